@@ -1,0 +1,9 @@
+namespace CALTETIX.Softphone.DataMeeting.Common
+{
+    public interface ISaveFile
+    {
+        void SaveImmediately();
+
+        void SaveOnClose();
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+
+namespace CALTETIX.Softphone.DataMeeting.Common
+{
+	/// <summary>
+	/// SerializableData(抽象Class)
+	/// </summary>
+	public abstract class SerializableData
+	{
+		/// <summary>
+		/// Holds one serializer per concrete type. The constructor below fills it, and Serialize()
+		/// and the two-argument Desirialize reuse it.
+		/// </summary>
+		private static Dictionary<Type, XmlSerializer> serializerTable = new Dictionary<Type, XmlSerializer>();
+
+		/// <summary>
+		/// Runs for every derived instance, so the first object of each type pays the cost of
+		/// building its XmlSerializer.
+		/// </summary>
+		public SerializableData()
+		{
+			XmlSerializer serializer = null;
+
+			if(!serializerTable.TryGetValue(this.GetType(), out serializer)) {
+				serializerTable[this.GetType()] = new XmlSerializer(this.GetType());
+			}
+		}
+
+		public string Serialize()
+		{
+			XmlSerializer serializer = null;
+
+			// When the type is missing from the table, a fresh serializer is used without being
+			// stored.
+			if(!serializerTable.TryGetValue(this.GetType(), out serializer)) {
+				serializer = new XmlSerializer(this.GetType());
+			}
+
+			StringBuilder ss= new StringBuilder();
+			using(StringWriter sw = new StringWriter(ss)) {
+				serializer.Serialize(sw,this);
+			}
+			return ss.ToString();
+		}
+
+		public string Serialize(Type[] extraTypes)
+		{
+			return SerializableData.Serialize(this,extraTypes);
+		}
+
+		static public string Serialize(object data)
+		{
+			XmlSerializer serializer = new XmlSerializer(data.GetType());
+			StringBuilder ss= new StringBuilder();
+			using(StringWriter sw = new StringWriter(ss)) {
+				serializer.Serialize(sw,data);
+			}
+			return ss.ToString();
+		}
+
+		/// <summary>
+		/// Never reads the table: extraTypes change the serializer, so one is built on every call.
+		/// Null extraTypes throws ArgumentException.
+		/// </summary>
+		static public string Serialize(object data, Type[] extraTypes)
+		{
+			if(extraTypes == null) {
+				throw new ArgumentException("ExtraTypes is null");
+			}
+
+			XmlSerializer serializer = new XmlSerializer(data.GetType(), extraTypes);
+			StringBuilder ss= new StringBuilder();
+			using(StringWriter sw = new StringWriter(ss)) {
+				serializer.Serialize(sw,data);
+			}
+			return ss.ToString();
+		}
+
+		static public object Desirialize(string xml,Type type)
+		{
+			XmlSerializer serializer = null;
+
+			if(!serializerTable.TryGetValue(type, out serializer)) {
+				serializer = new XmlSerializer(type);
+			}
+
+			using(StringReader sr = new StringReader(xml)) {
+				return serializer.Deserialize(sr);
+			}			
+		}
+
+		static public object Desirialize(string xml,Type type, Type[] extraTypes)
+		{
+			if(extraTypes == null) {
+				throw new ArgumentException("ExtraTypes is null");
+			}
+
+			XmlSerializer serializer = new XmlSerializer(type, extraTypes);
+			using(StringReader sr = new StringReader(xml)) {
+				return serializer.Deserialize(sr);
+			}						
+		}
+	}
+}

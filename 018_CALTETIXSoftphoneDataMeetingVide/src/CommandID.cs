@@ -1,0 +1,16 @@
+using System;
+
+namespace CALTETIX.Softphone.DataMeeting.Video
+{
+    [Serializable()]
+    public enum CommandID
+    {
+        /// <summary>
+        /// Must stay first, because the listen port command never sets its ID and relies on value
+        /// 0.
+        /// </summary>
+        ClientListenPortNotify,
+        UserListUpdateNotify,
+        UserLogoutNotify
+    }
+}

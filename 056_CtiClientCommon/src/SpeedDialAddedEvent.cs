@@ -1,0 +1,6 @@
+using TorvoTix.Directory;
+
+namespace CtiClientCommon
+{
+	public delegate void SpeedDialAddedEvent(ContactItem entry);
+}

@@ -1,0 +1,17 @@
+namespace ElUtils.My
+{
+    using global::System;
+    using global::System.CodeDom.Compiler;
+    using global::System.ComponentModel;
+    using global::System.Diagnostics;
+    using global::Microsoft.VisualBasic.ApplicationServices;
+
+    [EditorBrowsable(EditorBrowsableState.Never), GeneratedCode("MyTemplate", "8.0.0.0")]
+    internal class MyApplication : ApplicationBase
+    {
+        [DebuggerNonUserCode]
+        public MyApplication()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElriNia
+{
+    public interface BlfHandler
+    {
+        void FireDevChange(object state);
+    }
+}

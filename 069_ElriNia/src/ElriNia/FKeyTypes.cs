@@ -1,0 +1,16 @@
+using System;
+
+namespace ElriNia {
+  /// <summary>
+  /// Not marked Flags, yet OptPKey is ORed onto ProgramKey: 0 | 8 gives 8.
+  /// </summary>
+  public enum FKeyTypes {
+    ProgramKey = 0,
+    Dialpad = 1,
+    FixedKey = 2,
+    JogKey = 3,
+    SoftKey = 4,
+    OptPKey = 8,  // additional flag value, ORed on type ProgramKey
+    ConsoleKey = 16  // special type for Console+ and APP
+  }
+}

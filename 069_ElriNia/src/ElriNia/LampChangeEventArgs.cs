@@ -1,0 +1,6 @@
+namespace ElriNia {
+  /// <summary>
+  /// Delegate type for lamp change notifications, carrying LampChangeArgs.
+  /// </summary>
+  public delegate void LampChangeEvent(LampChangeArgs args);
+}

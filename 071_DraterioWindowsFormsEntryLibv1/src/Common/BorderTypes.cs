@@ -1,0 +1,19 @@
+namespace Draterio.Windows.Forms.EntryLib.v1.Common
+{
+	/// <summary>
+	/// Empty and None are distinct members, and Empty is the zero default.
+	/// </summary>
+	public enum BorderTypes 
+	{
+		Empty,
+		None,
+		Solid,
+		DoubleSolid, 
+		Inner3D, 
+		DoubleInner3D,
+		Outer3D, 
+		DoubleOuter3D,
+		Dot,
+		Dash
+	}  
+}

@@ -1,0 +1,11 @@
+namespace Draterio.Windows.Forms.EntryLib.v1
+{
+	/// <summary>
+	/// Selects plain or Office2003 painting for a control.
+	/// </summary>
+	public enum ControlVisualStyles
+	{
+		Standard,
+		Office2003,
+	}
+}

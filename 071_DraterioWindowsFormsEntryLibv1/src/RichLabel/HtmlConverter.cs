@@ -1,0 +1,11 @@
+using Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design;
+
+namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
+{
+	internal class HtmlConverter
+	{
+		public HtmlConverter()
+		{
+		}
+	}
+}

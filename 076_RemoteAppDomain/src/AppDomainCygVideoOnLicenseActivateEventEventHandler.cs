@@ -1,0 +1,7 @@
+namespace RemoteAppDomain
+{
+    /// <summary>
+    /// Raised with the result of license activation.
+    /// </summary>
+    public delegate void AppDomainCygVideoOnLicenseActivateEventEventHandler(int result);
+}

@@ -1,0 +1,7 @@
+namespace RemoteAppDomain
+{
+    /// <summary>
+    /// Raised when every message in the given voicemail box is saved.
+    /// </summary>
+    public delegate void AppDomainTellaViaExpSystemVmOnSaveVmMessageAllEventHandler(string boxNo);
+}

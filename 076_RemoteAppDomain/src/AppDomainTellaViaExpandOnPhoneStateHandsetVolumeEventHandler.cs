@@ -1,0 +1,7 @@
+namespace RemoteAppDomain
+{
+    /// <summary>
+    /// Raised with the handset volume.
+    /// </summary>
+    public delegate void AppDomainTellaViaExpandOnPhoneStateHandsetVolumeEventHandler(int volume);
+}

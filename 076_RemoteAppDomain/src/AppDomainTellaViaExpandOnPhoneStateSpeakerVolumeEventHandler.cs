@@ -1,0 +1,7 @@
+namespace RemoteAppDomain
+{
+    /// <summary>
+    /// Raised with the speaker volume.
+    /// </summary>
+    public delegate void AppDomainTellaViaExpandOnPhoneStateSpeakerVolumeEventHandler(int volume);
+}

@@ -1,0 +1,1076 @@
+using System;
+using System.Runtime.CompilerServices;
+
+using BraraRix;
+
+namespace RemoteObject
+{
+	// .NET Remoting의 원격객체 클래스
+	public partial class RemoteObjectClass : MarshalByRefObject
+	{
+		#region 코어컴포넌트 부분
+
+		// VIDEO
+		public void CoreCygVideoStartVideoSessionRequest(String		myIpAddress
+														,int			mySignalingPortNumber
+														,String		requestIpAddress
+														,int			requestSignalingPortNumber
+														,int			showWindowHandle
+														,int			showWindowWidth
+														,int			showWindowHeight
+														,out	String		conferenceHandle //out
+														,out	int			rvResult)  { //out
+
+			// Every public wrapper follows this pattern. It claims its own slot in the exclusion
+			// table first, so an overlapping call to the same slot returns S_REMOTING_EXCLUSION
+			// without reaching the COM component. Each method owns one fixed index, and no two
+			// methods shown here share one. Giving an index to a second method would make those
+			// two methods block each other.
+			if(!StartMethodExclusion(methodsIsStateCygVideo[6]))
+			{
+				// C# requires every out parameter to be assigned before returning. On the
+				// exclusion path the handle is therefore set to an empty string, and callers must
+				// check rvResult before using it.
+				rvResult = S_REMOTING_EXCLUSION;
+				conferenceHandle=	"";
+				return;
+			}
+
+																			
+			// Window handle, width and height pass through unchanged as ints. The caller supplies
+			// a handle that is valid in the process hosting the component.
+			rvResult = m_cygVideo_interface.StartVideoSessionRequest(myIpAddress,mySignalingPortNumber,requestIpAddress,requestSignalingPortNumber,showWindowHandle,showWindowWidth,showWindowHeight,out conferenceHandle);
+			// The slot is released only after the COM call has returned, so it covers the whole
+			// call. Moving this line above the call would let a second caller enter while the
+			// first is still inside the component.
+			EndMethodExclusion(methodsIsStateCygVideo[6]);
+		}
+
+
+		/// <summary>
+		/// The video slots shown here run from 6 to 31 in declaration order, with one slot per
+		/// method.
+		/// </summary>
+		public void CoreCygVideoAnswerStartVideoSessionRequest(String		conferenceHandle
+															  ,int			answerParticipant
+															  ,int			showWindowHandle
+															  ,int			showWindowWidth
+															  ,int			showWindowHeight
+															  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[7]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+
+			rvResult		= m_cygVideo_interface.AnswerStartVideoSessionRequest(conferenceHandle,answerParticipant,showWindowHandle,showWindowWidth,showWindowHeight);
+			EndMethodExclusion(methodsIsStateCygVideo[7]);
+		}
+
+		public void CoreCygVideoSendVideoOn(String		conferenceHandle
+										   ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[8]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SendVideoOn(conferenceHandle);
+			EndMethodExclusion(methodsIsStateCygVideo[8]);
+		}
+
+		public void CoreCygVideoSendVideoOff(String		conferenceHandle
+											,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[9]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SendVideoOff(conferenceHandle);
+			EndMethodExclusion(methodsIsStateCygVideo[9]);
+		}
+
+		public void CoreCygVideoGetVideoSendingState(String		conferenceHandle
+													,out	int			videoSendingState //out
+													,out	int			rvResult)  { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[10]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				// On the exclusion path, zero is written to satisfy out assignment. It cannot be
+				// told apart from a real state of zero unless rvResult is checked.
+				videoSendingState = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetVideoSendingState(conferenceHandle,out videoSendingState);
+			EndMethodExclusion(methodsIsStateCygVideo[10]);
+		}
+
+
+		public void CoreCygVideoGetVideoSessionList(out	Object		videoConferenceHandleList //out
+												   ,out	Object		videoConferenceStateList //out
+												   ,out	int			rvResult)  { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[11]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				// On the exclusion path, the list outputs are null rather than empty arrays.
+				// Callers must test rvResult or null before reading them.
+				videoConferenceHandleList = null;
+				videoConferenceStateList = null;
+				return;
+			}
+
+			// Both lists come back as untyped Objects from COM Interop. The handle list and the
+			// state list are filled together by one call.
+			rvResult		= m_cygVideo_interface.GetVideoSessionList(out videoConferenceHandleList,out videoConferenceStateList);
+			EndMethodExclusion(methodsIsStateCygVideo[11]);
+		}
+
+		public void CoreCygVideoGetVideoSessionState(String		conferenceHandle
+													,out	int			videoConferenceState //out
+													,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[12]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				videoConferenceState = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetVideoSessionState(conferenceHandle,out videoConferenceState);
+			EndMethodExclusion(methodsIsStateCygVideo[12]);
+		}
+
+
+		public void CoreCygVideoGetVideoSessionPartnerInformation(String		conferenceHandle
+																 ,out	String		partnerNickname //out
+																 ,out	int			partnerTerminal //out
+																 ,out	String		partnerExtension //out
+																 ,out	String		partnerIpAddress //out
+																 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[13]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				// On the exclusion path, all four partner outputs are set to empty or zero
+				// together, so no partial data is returned.
+				partnerNickname = "";
+				partnerTerminal = 0;
+				partnerExtension = "";
+				partnerIpAddress = "";
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetVideoSessionPartnerInformation(conferenceHandle,out partnerNickname,out partnerTerminal,out partnerExtension,out partnerIpAddress);
+			EndMethodExclusion(methodsIsStateCygVideo[13]);
+		}
+
+		public void CoreCygVideoGetMyVideoMirrorSetting(out	int		mirrorShowSetting //out
+													   ,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[14]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				mirrorShowSetting = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetMyVideoMirrorSetting(out mirrorShowSetting);
+			EndMethodExclusion(methodsIsStateCygVideo[14]);
+		}
+
+		public void CoreCygVideoSetMyVideoMirrorSetting(int		mirrorShowSetting
+													   ,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[15]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetMyVideoMirrorSetting(mirrorShowSetting);
+			EndMethodExclusion(methodsIsStateCygVideo[15]);
+		}
+
+		public void CoreCygVideoGetMyVideoPauseStatus(out	int		pauseStatus //out
+													 ,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[16]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				pauseStatus = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetMyVideoPauseStatus(out pauseStatus);
+			EndMethodExclusion(methodsIsStateCygVideo[16]);
+		}
+
+		public void CoreCygVideoPauseMyVideo(int		pauseStatus
+											,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[17]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.PauseMyVideo(pauseStatus);
+			EndMethodExclusion(methodsIsStateCygVideo[17]);
+		}
+
+		public void CoreCygVideoGetVideoSessionShowSetting(String		conferenceHandle 
+														  ,out	int			showWindowHandle //out
+														  ,out	int			showWindowWidth //out
+														  ,out	int			showWindowHeight //out
+														  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[18]))
+			{
+				rvResult	= S_REMOTING_EXCLUSION;				
+				// On the exclusion path, the handle and size outputs are zeroed. A zero handle
+				// here means the call did not run.
+				showWindowHandle = 0;
+				showWindowWidth = 0;
+				showWindowHeight = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetVideoSessionShowSetting(conferenceHandle,out showWindowHandle,out showWindowWidth,out showWindowHeight);
+			EndMethodExclusion(methodsIsStateCygVideo[18]);
+		}
+
+		public void CoreCygVideoSetVideoSessionShowSetting(String		conferenceHandle 
+														  ,int			showWindowHandle 
+														  ,int			showWindowWidth
+														  ,int			showWindowHeight
+														  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[19]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetVideoSessionShowSetting(conferenceHandle,showWindowHandle,showWindowWidth,showWindowHeight);
+			EndMethodExclusion(methodsIsStateCygVideo[19]);
+		}
+
+		public void CoreCygVideoGetMyVideoShowSetting(String		myVideoHandle 
+													 ,out	int			showWindowHandle //out
+													 ,out	int			showWindowWidth //out
+													 ,out	int			showWindowHeight //out
+													 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[20]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;			
+				showWindowHandle = 0;
+				showWindowWidth = 0;
+				showWindowHeight = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetMyVideoShowSetting(myVideoHandle,out showWindowHandle,out showWindowWidth,out showWindowHeight);
+			EndMethodExclusion(methodsIsStateCygVideo[20]);
+		}
+
+		public void CoreCygVideoSetMyVideoShowSetting(String		myVideoHandle 
+													 ,int			showWindowHandle 
+													 ,int			showWindowWidth
+													 ,int			showWindowHeight
+													 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[21]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetMyVideoShowSetting(myVideoHandle,showWindowHandle,showWindowWidth,showWindowHeight);
+			EndMethodExclusion(methodsIsStateCygVideo[21]);
+		}
+
+		public void CoreCygVideoGetSendVideoRateSetting(out	int		frameRate //out
+													   ,out	int		bitRate //out
+													   ,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[22]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// On the exclusion path, both rates are zeroed. Check rvResult before treating
+				// zero as a setting.
+				frameRate = 0;
+				bitRate = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetSendVideoRateSetting(out frameRate,out bitRate);
+			EndMethodExclusion(methodsIsStateCygVideo[22]);
+		}
+
+		public void CoreCygVideoSetSendVideoRateSetting(int		frameRate 
+													   ,int		bitRate
+													   ,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[23]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetSendVideoRateSetting(frameRate,bitRate);
+			EndMethodExclusion(methodsIsStateCygVideo[23]);
+		}
+
+		public void CoreCygVideoGetUseVideoCaptureDevice(out	String		videoCaptureDeviceName //out
+														,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[24]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// On the exclusion path, the device name is set to an empty string. It does not
+				// mean that no device is selected.
+				videoCaptureDeviceName = "";
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetUseVideoCaptureDevice(out videoCaptureDeviceName);
+			EndMethodExclusion(methodsIsStateCygVideo[24]);
+		}
+
+		public void CoreCygVideoSetUseVideoCaptureDevice(String		videoCaptureDeviceName 
+														,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[25]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetUseVideoCaptureDevice(videoCaptureDeviceName);
+			EndMethodExclusion(methodsIsStateCygVideo[25]);
+		}
+
+		public void CoreCygVideoGetVideoCaptureDeviceList(out	Object		videoCaptureDeviceName //out
+														 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[26]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// On the exclusion path, the device list is set to null. Otherwise it is the
+				// untyped Object returned by the component.
+				videoCaptureDeviceName = null;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetVideoCaptureDeviceList(out videoCaptureDeviceName);
+			EndMethodExclusion(methodsIsStateCygVideo[26]);
+		}
+
+		public void CoreCygVideoGetMemberInfoRelayInitialSetting(out	int		relayMode //out
+																,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[27]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				relayMode = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetMemberInfoRelayInitialSetting(out relayMode);
+			EndMethodExclusion(methodsIsStateCygVideo[27]);
+		}
+
+		public void CoreCygVideoSetMemberInfoRelayInitialSetting(int		relayMode
+																,out	int		rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[28]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.SetMemberInfoRelayInitialSetting(relayMode);
+			EndMethodExclusion(methodsIsStateCygVideo[28]);
+		}
+
+		/// <summary>
+		/// The parameter name is used as it stands. It carries the conference handle string to the
+		/// component.
+		/// </summary>
+		public void CoreCygVideoGetMemberInfoRelay(String		conferenceHandleint  
+												  ,out	int			relayMode //out
+												  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[29]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				relayMode = 0;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetMemberInfoRelay(conferenceHandleint,out relayMode);
+			EndMethodExclusion(methodsIsStateCygVideo[29]);
+		}
+
+		public void CoreCygVideoChangeMemberInfoRelay(String		conferenceHandleint  
+													 ,int			relayMode
+													 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[30]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.ChangeMemberInfoRelay(conferenceHandleint,relayMode);
+			EndMethodExclusion(methodsIsStateCygVideo[30]);
+		}
+
+		/// <summary>
+		/// The six lists are returned together from one component call. On the exclusion path, all
+		/// six are set to null.
+		/// </summary>
+		public void CoreCygVideoGetIndirectVideoMemberList(out	Object		videoClientHandleList //out
+														  ,out	Object		nicknameList //out
+														  ,out	Object		terminalList //out
+														  ,out	Object		extensionList //out
+														  ,out	Object		ipAddressList //out
+														  ,out	Object		signalingPortNumberList //out
+														  ,out	int			rvResult)  { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygVideo[31]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// Every list output is nulled because out parameters must be assigned on this
+				// early return.
+				videoClientHandleList = null;
+				nicknameList = null;
+				terminalList = null;
+				extensionList = null;
+				ipAddressList = null;
+				signalingPortNumberList = null;
+				return;
+			}
+
+			rvResult		= m_cygVideo_interface.GetIndirectVideoMemberList(out videoClientHandleList,out nicknameList,out terminalList,out extensionList,out ipAddressList,out signalingPortNumberList);
+			EndMethodExclusion(methodsIsStateCygVideo[31]);
+		}
+
+
+
+		// PRESENCE
+		public void CoreCCygPresenceSetPresenceRealtimeUpdate(int		setRealtimeUpdate
+															 ,out	int		rvResult) { //out
+
+			// Presence uses its own exclusion table, starting at index 0. Its indices do not
+			// collide with the video ones because the tables are separate.
+			if(!StartMethodExclusion(methodsIsStateCygPresence[0]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.SetPresenceRealtimeUpdate(setRealtimeUpdate);
+			EndMethodExclusion(methodsIsStateCygPresence[0]);
+		}
+
+		public void CoreCygPresenceGetPresenceUpdate(String		nickName
+													,String		extensionNumber
+													,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygPresence[1]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.GetPresenceUpdate(nickName,extensionNumber);
+			EndMethodExclusion(methodsIsStateCygPresence[1]);
+		}
+
+		public void CoreCygPresenceAddToBuddyList(String		nickName
+												 ,String		extensionNumber
+												 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygPresence[2]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.AddToBuddyList(nickName,extensionNumber);
+			EndMethodExclusion(methodsIsStateCygPresence[2]);
+		}
+
+		public void CoreCygPresenceDeleteBuddyList(String		nickName
+												  ,String		extensionNumber
+												  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygPresence[3]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.DeleteBuddyList(nickName,extensionNumber);
+			EndMethodExclusion(methodsIsStateCygPresence[3]);
+		}
+
+
+		public void CoreCygPresenceChangeSubStatus(String		subStatus
+												  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygPresence[4]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.ChangeSubStatus(subStatus);
+			EndMethodExclusion(methodsIsStateCygPresence[4]);
+		}
+
+
+		public void CoreCygPresenceChangeComment(String		comment
+												,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygPresence[5]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult		= m_cygPresence_interface.ChangeComment(comment);
+			EndMethodExclusion(methodsIsStateCygPresence[5]);
+		}
+
+
+
+		// LICENSE
+		public void CoreCygLicenseLicenseInfoCheck(out	int			rvResult) { //out
+
+			// Licence calls use a separate exclusion table, with indices 0 to 3.
+			if(!StartMethodExclusion(methodsIsStateCygLicense[0]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygLicense_interface.LicenseInfoCheck();
+			EndMethodExclusion(methodsIsStateCygLicense[0]);
+		}
+
+		public void CoreCygLicenseActivate(int			featureCode
+										  ,int			activateNumber
+										  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygLicense[1]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygLicense_interface.Activate(featureCode,activateNumber);
+			EndMethodExclusion(methodsIsStateCygLicense[1]);
+		}
+
+		public void CoreCygLicenseDeActivate(int			featureCode
+											,int			deActivateNumber
+											,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygLicense[2]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygLicense_interface.DeActivate(featureCode,deActivateNumber);
+			EndMethodExclusion(methodsIsStateCygLicense[2]);
+		}
+
+		public void CoreCygLicenseGetLicenseDeleteCodeOnlyTapi(out	String		licenseDeleteCode //out
+															  ,out	int			rvResult)  { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygLicense[3]))
+			{
+				// On the exclusion path, the delete code is set to an empty string before
+				// returning, so callers must rely on rvResult rather than on the code being empty.
+				licenseDeleteCode	= "";
+				rvResult			= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygLicense_interface.GetLicenseDeleteCodeOnlyTapi(out licenseDeleteCode);
+			EndMethodExclusion(methodsIsStateCygLicense[3]);
+		}
+
+		
+		// DATA_CONFERENCE
+		public void CoreCygDataConferenceInitialize(int			selectedLanguage
+												   ,int			licenseDeActivateMode
+												   ,out	int			rvResult) { //out
+
+			// Data conference calls use their own exclusion table, with indices 0 to 12 in
+			// declaration order.
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[0]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.Initialize(selectedLanguage,licenseDeActivateMode);
+			EndMethodExclusion(methodsIsStateCygDataConference[0]);
+		}
+
+		public void CoreCygDataConferenceShutdown(int			licenseRelease
+												 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[1]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.Shutdown(licenseRelease);
+			EndMethodExclusion(methodsIsStateCygDataConference[1]);
+		}
+
+		public void CoreCygDataConferenceOpen(Object		myIpAddress
+											 ,Object		mySignalingPort
+											 ,Object		requestExtension
+											 ,Object		requestIpAddress
+											 ,Object		requestSignalingPort
+											 ,Object		requestStatus
+											 ,int			xPos
+											 ,int			yPos
+											 ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[2]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			// The address and port arguments are untyped Objects and are passed straight to the
+			// component without conversion here.
+			rvResult			= m_cygDataConference_interface.Open(myIpAddress,mySignalingPort,requestExtension,requestIpAddress,requestSignalingPort,requestStatus,xPos,yPos);
+			EndMethodExclusion(methodsIsStateCygDataConference[2]);
+		}
+
+		public void CoreCygDataConferenceClose(out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[3]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.Close();
+			EndMethodExclusion(methodsIsStateCygDataConference[3]);
+		}
+
+		public void CoreCygDataConferenceReplyToInvite(String		gId
+													  ,int			answer
+													  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[4]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.ReplyToInvite(gId,answer);
+			EndMethodExclusion(methodsIsStateCygDataConference[4]);
+		}
+
+		public void CoreCygDataConferenceAddMember(Object		myIpAddress
+												  ,Object		mySignalingPort
+												  ,Object		requestExtension
+												  ,Object		requestIpAddress
+												  ,Object		requestSignalingPort
+												  ,Object		requestStatus
+												  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[5]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			// The arguments follow the same order as in Open, without the window position.
+			rvResult			= m_cygDataConference_interface.AddMember(myIpAddress,mySignalingPort,requestExtension,requestIpAddress,requestSignalingPort,requestStatus);
+			EndMethodExclusion(methodsIsStateCygDataConference[5]);
+		}
+
+		public void CoreCygDataConferenceLeave(out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[6]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.Leave();
+			EndMethodExclusion(methodsIsStateCygDataConference[6]);
+		}
+
+		public void CoreCygDataConferenceGetMemberList(out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[7]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.GetMemberList();
+			EndMethodExclusion(methodsIsStateCygDataConference[7]);
+		}
+
+		public void CoreCygDataConferenceSetMyUserName(String		myUserName
+													  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[8]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.SetMyUserName(myUserName);
+			EndMethodExclusion(methodsIsStateCygDataConference[8]);
+		}
+
+		public void CoreCygDataConferenceGetMyUserName(out	String		myUserName //out
+													  ,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[9]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// On the exclusion path, the user name is set to an empty string, so callers must
+				// check rvResult.
+				myUserName		= "";
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.GetMyUserName(out myUserName);
+			EndMethodExclusion(methodsIsStateCygDataConference[9]);
+		}
+
+		public void CoreCygDataConferenceGetMyStatus(out	int			myStatus //out
+													,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[10]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				// On the exclusion path, the status is set to zero, so callers must check rvResult
+				// before trusting it.
+				myStatus		= 0;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.GetMyStatus(out myStatus);
+			EndMethodExclusion(methodsIsStateCygDataConference[10]);
+		}
+
+		public void CoreCygDataConferenceSetLanguagePath(String		languagePath
+														,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[11]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.SetLanguagePath(languagePath);
+			EndMethodExclusion(methodsIsStateCygDataConference[11]);
+		}
+
+		public void CoreCygDataConferenceSetHelpPath(String		helpPath
+													,out	int			rvResult) { //out
+
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[12]))
+			{
+				rvResult		= S_REMOTING_EXCLUSION;
+				return;
+			}
+
+			rvResult			= m_cygDataConference_interface.SetHelpPath(helpPath);
+			EndMethodExclusion(methodsIsStateCygDataConference[12]);
+		}
+		#endregion
+
+		#region OnNotifyLongValue 이벤트
+		// OnNotifyLongValue 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event OnNotifyLongValueEventDelegate OnNotifyLongValueReceived
+		{
+			// Synchronized locks on this instance for the add and remove accessors, so concurrent
+			// subscribe and unsubscribe calls over remoting do not lose handlers while the
+			// delegate is combined.
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { a += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { a -= value; }
+		}
+
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void OnNotifyLongValue(int value)
+		{ 
+
+			// OneWay makes the remoting caller return without waiting for this method. Neither a
+			// result nor an exception thrown by a subscriber goes back to that caller.
+			a(value);
+		}
+		#endregion
+
+		#region OnTestA 이벤트
+		// OnTestA 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event OnTestAEventDelegate OnTestAReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { b += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { b -= value; }
+		}
+
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void OnTestA(int value) { 
+			// This raises the event for subscribers through OneWay, so the remote caller does not
+			// wait for the handlers.
+			b(value);
+		}
+		#endregion
+
+		#region TellaViaBasicOnLoginCompleteBySoftPhone 이벤트 - string
+		// TellaViaBasicOnLoginCompleteBySoftPhone 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnLoginCompleteBySoftPhone TellaViaBasicOnLoginCompleteBySoftPhoneReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { c += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { c -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnLoginCompleteBySoftPhone(String extensionNumber) { 
+			// The extension number is forwarded as received, and the caller does not wait for
+			// delivery.
+			c(extensionNumber);
+		}
+		#endregion
+
+		#region TellaViaBasicOnLoginCompleteByCti 이벤트 - string
+		// TellaViaBasicOnLoginCompleteByCti 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnLoginCompleteByCti TellaViaBasicOnLoginCompleteByCtiReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { d += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { d -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnLoginCompleteByCti(String extensionNumber) { 
+			// The extension number is forwarded as received, and the caller does not wait for
+			// delivery.
+			d(extensionNumber);
+		}
+		#endregion
+
+		#region TellaViaBasicOnLoginErrorBySoftPhone 이벤트 - int
+		// TellaViaBasicOnLoginErrorBySoftPhone 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnLoginErrorBySoftphone TellaViaBasicOnLoginErrorBySoftPhoneReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { e += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { e -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnLoginErrorBySoftPhone(int errorCode) { 
+			// The error code is forwarded unchanged, and subscribers interpret its value.
+			e(errorCode);
+		}
+		#endregion
+
+		#region TellaViaBasicOnLoginErrorByCti 이벤트 - int
+		// TellaViaBasicOnLoginErrorByCti 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnLoginErrorByCti TellaViaBasicOnLoginErrorByCtiReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { f += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { f -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnLoginErrorByCti(int errorCode) { 
+			// The error code is forwarded unchanged, and subscribers interpret its value.
+			f(errorCode);
+		}
+		#endregion
+
+		#region TellaViaBasicOnLoginOverride 이벤트
+		// TellaViaBasicOnLoginOverride 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnLoginOverride TellaViaBasicOnLoginOverrideReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { g += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { g -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnLoginOverride() { 
+			// This notification carries no arguments. It is delivered OneWay like the others.
+			g();
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateIdle 이벤트 - int,int
+		// TellaViaBasicOnCallStateIdle 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateIdle TellaViaBasicOnCallStateIdleReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { h += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { h -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateIdle(int keyNumber, int callKind) { 
+			// The key number and the call kind are forwarded in this order. All of the call-state
+			// events share this two-int shape.
+			h(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateDialTone 이벤트 - int,int
+		// TellaViaBasicOnCallStateDialTone 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateDialTone TellaViaBasicOnCallStateDialToneReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { i += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { i -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateDialTone(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			i(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateDialing 이벤트 - int,int
+		// TellaViaBasicOnCallStateDialing 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateDialing TellaViaBasicOnCallStateDialingReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { j += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { j -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateDialing(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			j(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateRingBack 이벤트 - int,int
+		// TellaViaBasicOnCallStateRingBack 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateRingBack TellaViaBasicOnCallStateRingBackReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { k += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { k -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateRingBack(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			k(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateBusy 이벤트 - int,int
+		// TellaViaBasicOnCallStateBusy 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateBusy TellaViaBasicOnCallStateBusyReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { l += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { l -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateBusy(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			l(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateConnected 이벤트 - int,int
+		// TellaViaBasicOnCallStateConnected 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateConnected TellaViaBasicOnCallStateConnectedReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { m += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { m -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateConnected(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			m(keyNumber, callKind);
+		}
+		#endregion
+
+		#region TellaViaBasicOnCallStateProceeding 이벤트 - int,int
+		// TellaViaBasicOnCallStateProceeding 이벤트 관련된 코드값. 수 만큼 코드 중복해서 사용할 수도 있다.
+		public  event DelegateTellaViaBasicOnCallStateProceeding TellaViaBasicOnCallStateProceedingReceived
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add { n += value; }
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove { n -= value; }
+		}
+		
+		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
+		[System.Runtime.Remoting.Messaging.OneWay] 
+		public void TellaViaBasicOnCallStateProceeding(int keyNumber, int callKind) { 
+			// The arguments are forwarded in the same order as the other call-state events.
+			n(keyNumber, callKind);
+		}
+		#endregion
+
+
+
+	}
+
+}
