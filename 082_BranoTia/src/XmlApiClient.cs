@@ -867,7 +867,7 @@ namespace BranoTia
 			{
                 ErrorEventEventHandler e = ErrorEventEvent;
                 if (e != null)
-				    e(XmlApiCommon.ERRORS.NO_EVENT_HANDLER);
+				    e(XmlApiCommon.ERRORS.OTHER);
 			}
 		}
 
@@ -1157,14 +1157,14 @@ namespace BranoTia
                 Log("OnDataReceived: SocketException: " + se.Message);
                 ErrorEventEventHandler e = ErrorEventEvent;
                 if (e != null)
-                    e(XmlApiCommon.ERRORS.SOCKET_PROBLEM);
+                    e(XmlApiCommon.ERRORS.CLIENT_SOCKET_ERROR);
             }
             catch (Exception ex)
             {
                 Log("OnDataReceived: "+ex.Message);
                 ErrorEventEventHandler e = ErrorEventEvent;
                 if (e != null)
-                    e(XmlApiCommon.ERRORS.SOCKET_PROBLEM);
+                    e(XmlApiCommon.ERRORS.CLIENT_SOCKET_ERROR);
             }
         }
 
@@ -1199,7 +1199,7 @@ namespace BranoTia
 
                         switch (m_ClientData.parseState)
                         {
-                             case XmlApiCommon.PARSE_STATES.NO_HEADER:
+                             case XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_VERSION:
                                 index = FindSubstring(m_ClientData.workingBuffer, xmlHeaderOpenBytes, m_ClientData.startIndex, length- m_ClientData.startIndex);
                                 index = index - m_ClientData.startIndex;
 
@@ -1209,7 +1209,7 @@ namespace BranoTia
                                 if (index == 0)
                                 {
                                     m_ClientData.startIndex += index + xmlHeaderOpenBytes.Length;
-                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.NO_LT;
+                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_CLASS;
 
                                     // Stops when the cursor has reached the end of the data, so
                                     // the next chunk resumes in the new state.
@@ -1231,14 +1231,14 @@ namespace BranoTia
                                     return false;
                                 }
 							    break;
-                            case XmlApiCommon.PARSE_STATES.NO_LT:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_CLASS:
                                 index = FindSubstring(m_ClientData.workingBuffer, xmlOpenBytes, m_ClientData.startIndex, length - m_ClientData.startIndex);
                                 index = index - m_ClientData.startIndex;
 
                                 if (index >= 0)
                                 {
                                     m_ClientData.startIndex += index + xmlOpenBytes.Length;
-                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.MESSAGE_NAME;
+                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS_NAME;
 
                                     if (length <= m_ClientData.startIndex)
                                     {
@@ -1265,7 +1265,7 @@ namespace BranoTia
 						    // The root name ends at the first space, so the root element must
 						    // carry at least one attribute, such as xmlns, before it is
 						    // recognised.
-						    case XmlApiCommon.PARSE_STATES.MESSAGE_NAME:
+						    case XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS_NAME:
                                 index = FindSubstring(m_ClientData.workingBuffer, spaceBytes, m_ClientData.startIndex, length - m_ClientData.startIndex);
                                 index = index - m_ClientData.startIndex;
                             
@@ -1274,7 +1274,7 @@ namespace BranoTia
                                     m_ClientData.className = m_ClientData.encoding.GetString(m_ClientData.workingBuffer, m_ClientData.startIndex, index);
                                     m_ClientData.typeID = FindType(m_ClientData.className);
                                     m_ClientData.startIndex += index + spaceBytes.Length;
-                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.PARSING;
+                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS;
                                     if (length <= m_ClientData.startIndex)
                                     {
                                         return false;
@@ -1302,7 +1302,7 @@ namespace BranoTia
                                     }
                                 }
 							    break;
-                            case XmlApiCommon.PARSE_STATES.PARSING:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS:
                                 // Searching for "Name>" also matches the closing tag "</Name>".
                                 // Example: for "<?xml ...?><HeldEvent xmlns=...>...</HeldEvent>",
                                 // className is "HeldEvent" and the match ends the message.
@@ -1329,7 +1329,7 @@ namespace BranoTia
 
                                     m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
                                     m_ClientData.startIndex = 0;
-                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.NO_HEADER;
+                                    m_ClientData.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_VERSION;
 
                                     if (_logVerbose == true) Log(fullMessage + "\r\n");
 
@@ -1358,7 +1358,7 @@ namespace BranoTia
 
                                         m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
                                         m_ClientData.startIndex = 0;
-                                        m_ClientData.parseState = XmlApiCommon.PARSE_STATES.NO_HEADER;
+                                        m_ClientData.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_VERSION;
 
                                         if (_logVerbose == true) Log(fullMessage + "\r\n");
 
@@ -1641,14 +1641,14 @@ namespace BranoTia
                 Log("WaitForData: SocketException: " + se.Message);
                 ErrorEventEventHandler e = ErrorEventEvent;
                 if (e != null)
-                    e(XmlApiCommon.ERRORS.SOCKET_PROBLEM);
+                    e(XmlApiCommon.ERRORS.CLIENT_SOCKET_ERROR);
             }
             catch (Exception ex)
             {
                 Log("WaitForData: "+ex.Message);
                 ErrorEventEventHandler e = ErrorEventEvent;
                 if (e != null)
-                    e(XmlApiCommon.ERRORS.SOCKET_PROBLEM);
+                    e(XmlApiCommon.ERRORS.CLIENT_SOCKET_ERROR);
             }
         }
 
@@ -2100,7 +2100,7 @@ namespace BranoTia
 				m.transferredTo = transferredTo;
 				// This is the only difference from SingleStepTransferCall: the voice-mail reason
 				// goes with the transfer.
-				m.reason = XmlApiCommon.CAUSE.VOICE_MAIL;
+				m.reason = XmlApiCommon.CAUSE.voiceMail;
 
 				return Send(m);
 			}

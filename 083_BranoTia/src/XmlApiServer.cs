@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Xml.Serialization;
 using System.IO;
-using XmlApiCommon;
+using static BranoTia.XmlApiCommon;
 using Microsoft.VisualBasic.CompilerServices;
 using System.Xml;
 
@@ -598,7 +598,7 @@ namespace BranoTia
                 Log("SendMsg: " + ex.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_FAILED));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.SERVER_SOCKET_ERROR));
                 }
             }
 
@@ -637,7 +637,7 @@ namespace BranoTia
                     Log("OnClientConnect: ObjectDisposedException: " + ex.Message);
                     if (ErrorEventEvent != null)
                     {
-                        ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_FAILED));
+                        ErrorEventEvent((XmlApiCommon.ERRORS.SERVER_SOCKET_ERROR));
                     }
                 }
             }
@@ -646,7 +646,7 @@ namespace BranoTia
                 Log("OnClientConnect: SocketException: " + err.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_FAILED));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.SERVER_SOCKET_ERROR));
                 }
                 if (!(String.IsNullOrEmpty(clientID)) & !(shuttingDown))
                 {
@@ -663,7 +663,7 @@ namespace BranoTia
                 Log("OnClientConnect: " + ex.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_FAILED));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.SERVER_SOCKET_ERROR));
                 }
             }
 
@@ -686,7 +686,7 @@ namespace BranoTia
                 Log("OnClientConnect: " + ex.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_FAILED));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.SERVER_SOCKET_ERROR));
                 }
             }
         }
@@ -852,7 +852,7 @@ namespace BranoTia
                     Log("OnDataReceived: ObjectDisposedException (Socket has been closed): " + ex.Message);
                     if (ErrorEventEvent != null)
                     {
-                        ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_LOST));
+                        ErrorEventEvent((XmlApiCommon.ERRORS.CLIENT_DISCONNECTED));
                     }
                 }
                 catch (SocketException ex)
@@ -888,7 +888,7 @@ namespace BranoTia
                 Log("OnDataReceived: " + ex.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.BAD_MESSAGE));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.OTHER));
                 }
             }
         }
@@ -927,7 +927,7 @@ namespace BranoTia
                 Log("WaitForData: " + ex.Message);
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.CONNECTION_LOST));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.CLIENT_DISCONNECTED));
                 }
             }
         }
@@ -956,14 +956,14 @@ namespace BranoTia
                         Array.Clear(buf, 0, buf.Length);
                         switch (cd.parseState)
                         {
-                            case XmlApiCommon.PARSE_STATES.FIND_XMLDECL:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_VERSION:
                                 //'--look for <?
                                 i = FindSubstring(cd.workingBuffer, declEOT, cd.startIndex, idx2 - cd.startIndex);
                                 i = (i - cd.startIndex);
                                 if (i == 0)
                                 {
                                     cd.startIndex += (i + declEOT.Length);
-                                    cd.parseState = XmlApiCommon.PARSE_STATES.FIND_ROOTTAG;
+                                    cd.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_CLASS;
                                     if (idx2 > cd.startIndex)
                                     {
                                         continue;
@@ -985,14 +985,14 @@ namespace BranoTia
                                 }
                                 break;
 
-                            case XmlApiCommon.PARSE_STATES.FIND_ROOTTAG:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_CLASS:
                                 //'--look for <                       
                                 i = FindSubstring(cd.workingBuffer, idcEOT, cd.startIndex, idx2 - cd.startIndex);
                                 i = (i - cd.startIndex);
                                 if (i >= 0)
                                 {
                                     cd.startIndex += (i + idcEOT.Length);
-                                    cd.parseState = XmlApiCommon.PARSE_STATES.FIND_ROOTNAME;
+                                    cd.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS_NAME;
                                     if (idx2 > cd.startIndex)
                                     {
                                         continue;
@@ -1018,7 +1018,7 @@ namespace BranoTia
                                 }
                                 break;
 
-                            case XmlApiCommon.PARSE_STATES.FIND_ROOTNAME:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS_NAME:
                                 //'--look for a space
                                 i = FindSubstring(cd.workingBuffer, space, cd.startIndex, idx2 - cd.startIndex);
                                 i = (i - cd.startIndex);
@@ -1027,7 +1027,7 @@ namespace BranoTia
                                     cd.className = cd.encoding.GetString(cd.workingBuffer, cd.startIndex, i);
                                     cd.typeID = FindType(cd.className);
                                     cd.startIndex += (i + space.Length);
-                                    cd.parseState = XmlApiCommon.PARSE_STATES.FIND_ENDTAG;
+                                    cd.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS;
                                     if (idx2 > cd.startIndex)
                                     {
                                         continue;
@@ -1054,7 +1054,7 @@ namespace BranoTia
                                 }
                                 break;
 
-                            case XmlApiCommon.PARSE_STATES.FIND_ENDTAG:
+                            case XmlApiCommon.PARSE_STATES.WAIT_FOR_END_OF_CLASS:
                                 byte[] ENDCLASS = cd.encoding.GetBytes(cd.className + ">");
                                 i = FindSubstring(cd.workingBuffer, ENDCLASS, cd.startIndex, idx2 - cd.startIndex);
                                 i = (i - cd.startIndex);
@@ -1068,7 +1068,7 @@ namespace BranoTia
                                     Array.Copy(cd.workingBuffer, tmpBuf.Length, buf, 0, copyLength);
                                     cd.workingBuffer = (byte[])buf.Clone();
                                     cd.startIndex = 0;
-                                    cd.parseState = XmlApiCommon.PARSE_STATES.FIND_XMLDECL;
+                                    cd.parseState = XmlApiCommon.PARSE_STATES.WAIT_FOR_START_OF_VERSION;
                                     if (_logVerbose)
                                     {
                                         Log(sMsgBuf + "\r\n");
@@ -1368,7 +1368,7 @@ namespace BranoTia
             {
                 if (ErrorEventEvent != null)
                 {
-                    ErrorEventEvent((XmlApiCommon.ERRORS.BAD_MESSAGE));
+                    ErrorEventEvent((XmlApiCommon.ERRORS.OTHER));
                 }
             }
         }
