@@ -8,6 +8,8 @@ namespace Constants
         ABANDONED_CALL,     //0 
         MISSED_CALL,        //1
         VOICEMAIL,          //2
+        AcdAlert,           //3 ACD alert (075 CtiClient)
+        CallLog,            //4 call log alert (075 CtiClient, 020 CtiConsole)
     }
 
     public enum ServiceCommands : int

@@ -1734,7 +1734,7 @@ namespace Constants
         /// <summary>
         /// With a null args array, String.Format throws, so the template comes back unchanged.
         /// </summary>
-        public static string Format(string text, object[] args)
+        public static string Format(string text, params object[] args)
         {
             string val = null;
             try
@@ -1746,6 +1746,14 @@ namespace Constants
                 val = text;
             }
             return val;
+        }
+
+        /// <summary>
+        /// The culture that GetString(key) looks up, the current UI culture that SetCulture sets.
+        /// </summary>
+        public static CultureInfo DefaultCulture
+        {
+            get { return CultureInfo.CurrentUICulture; }
         }
 
         /// <summary>

@@ -82,8 +82,8 @@ namespace XmlSubsetDataSetNameSpace
         private DataSet m_dataSet;
         private string m_CurrentXmlPatn;    //現在のXMLFILEのパスが入る
         /// <summary>
-        /// A null Tag means the slot is free. Slots are only freed again by DeleteExecute, so
-        /// entries from earlier requests on the same instance stay here.
+        /// A null Tag means the slot is free. ModifyExecute and DeleteExecute free the slots at
+        /// the end of each request, so no request writes or deletes the cells of an earlier one.
         /// </summary>
         private TargetData [] m_modifyTargets = new TargetData[(int)XmlMinMaxSet.MODIFY_TARGET_MAX];
 
@@ -868,7 +868,7 @@ namespace XmlSubsetDataSetNameSpace
         {
             // Keeps its value from one row to the next. A row without a phoneDevice column takes
             // the kind of the row before it.
-            PhoneDeviceKindClass.PhoneDeviceKindSet phoneKind = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.S_PHONE_DEVICE_KIND_UNKOWN_ERROR;
+            PhoneDeviceKindClass.PhoneDeviceKindSet phoneKind = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
             string phone1Sample = null;
             // Stays null until the first PHONE row has been seen in this call. After that it is
             // set, so every later PHONE row goes to Phone2.
@@ -1173,7 +1173,7 @@ namespace XmlSubsetDataSetNameSpace
         {
             // Keeps its value from one row to the next, the same as phoneKind. A row without a
             // "name" column uses the type of the row before it.
-            ExtensionTypeClass.ExtensionTypeSet type = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.S_EXTENSION_TYPE_UNKOWN_ERROR;
+            ExtensionTypeClass.ExtensionTypeSet type = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
 
             int column1Sample = 0;
 
@@ -1247,7 +1247,7 @@ namespace XmlSubsetDataSetNameSpace
         {
             switch (type)
             {
-                case ExtensionTypeClass.ExtensionTypeSet.NICKNAME:
+                case ExtensionTypeClass.ExtensionTypeSet.NICK_NAME:
 
                     ModifyTargetSet("NickName", row, column);
 
@@ -1370,6 +1370,7 @@ namespace XmlSubsetDataSetNameSpace
                 //サーチ未完のフィールドがあるか
                 if ((int)XmlFlagSet.MODIFY_COULD_NOT_SEARCHED == slotCheck[i].Searched)
                 {
+                    ModifyTargetSet(new TargetData[(int)XmlMinMaxSet.MODIFY_TARGET_MAX]);
 
                     return flag;
 
@@ -1377,6 +1378,7 @@ namespace XmlSubsetDataSetNameSpace
             }//next
 
             ModifyWriteToDataSet();
+            ModifyTargetSet(new TargetData[(int)XmlMinMaxSet.MODIFY_TARGET_MAX]);
 
             return flag;
 
@@ -2702,11 +2704,11 @@ namespace XmlSubsetDataSetNameSpace
 
         /// <summary>
         /// Maps the phoneDevice text, which is case-sensitive, to its kind. Any other text gives
-        /// S_PHONE_DEVICE_KIND_UNKOWN_ERROR.
+        /// UNKOWN_DEVICE.
         /// </summary>
         private PhoneDeviceKindClass.PhoneDeviceKindSet PhoneDeviceKindGet(string phoneDevice)
         {
-            PhoneDeviceKindClass.PhoneDeviceKindSet flag = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.S_PHONE_DEVICE_KIND_UNKOWN_ERROR;
+            PhoneDeviceKindClass.PhoneDeviceKindSet flag = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
 
             switch (phoneDevice)
             {
@@ -2736,17 +2738,17 @@ namespace XmlSubsetDataSetNameSpace
 
         /// <summary>
         /// Maps the ExtensionItem name text to its type. Any other text gives
-        /// S_EXTENSION_TYPE_UNKOWN_ERROR.
+        /// UNKOWN_TYPE.
         /// </summary>
         private ExtensionTypeClass.ExtensionTypeSet ExtensionTypeGetter(string name)
         {
-            ExtensionTypeClass.ExtensionTypeSet flag = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.S_EXTENSION_TYPE_UNKOWN_ERROR;
+            ExtensionTypeClass.ExtensionTypeSet flag = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
 
             switch (name)
             {
                 case "NickName":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.NICKNAME;
+                    flag = ExtensionTypeClass.ExtensionTypeSet.NICK_NAME;
                     break;
 
                 case "CallingPartyName1":

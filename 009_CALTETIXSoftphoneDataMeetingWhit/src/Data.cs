@@ -1,6 +1,4 @@
 using System;
-using Softphone.Util.Xml;
-using Softphone.Util.IO.Xml;
 
 namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 {

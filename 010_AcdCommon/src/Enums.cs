@@ -94,7 +94,11 @@ namespace AcdCommon
         Add,
         Change,
         Delete,
-        Settings
+        Settings,
+        StatusUpdate,
+        CallerAdded,
+        CallerRemoved,
+        AlertConfigChanged
     }
 
     public enum CallTypes

@@ -84,5 +84,15 @@ namespace SkyPDFWriterLibLib
         void DeleteAllFont([In] short fflag);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(144)]
         void setHDC([In, ComAliasName("SkyPDFWriterLibLib.LONG_PTR")] int lHDC);
+        /// <summary>
+        /// Properties that the document converter sets; they follow the methods above, so the
+        /// earlier slots keep their places.
+        /// </summary>
+        short SaveDialog { set; }
+        short Preview { set; }
+        short Overwrite { set; }
+        short Resolution { set; }
+        short Orientation { set; }
+        int Devmode { get; }
     }
 }

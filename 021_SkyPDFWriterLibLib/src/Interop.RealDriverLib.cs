@@ -88,6 +88,14 @@ namespace SkyPDFWriterLibLib
         public virtual extern void DeleteAllFont([In] short fflag);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x90)]
         public virtual extern void setHDC([ComAliasName("SkyPDFWriterLibLib.LONG_PTR"), In] int lHDC);
+        public virtual extern short SaveDialog { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern short Preview { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern short Overwrite { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern short Resolution { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern short Orientation { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern int Devmode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern event _IPDFPropertyEvents_ProcessingEventHandler Processing;
+        public virtual extern event _IPDFPropertyEvents_ErrorEventHandler Error;
     }
 
     /// <summary>

@@ -74,7 +74,9 @@ namespace SkyPDFWriterLibLib
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_Processing(_IPDFPropertyEvents_ProcessingEventHandler nHandler)
+        public event _IPDFPropertyEvents_ProcessingEventHandler Processing
+        {
+        add
         {
             // The lock is on the provider instance and is shared by the add and remove methods of
             // both events.
@@ -93,7 +95,7 @@ namespace SkyPDFWriterLibLib
                 // a null delegate and is ignored.
                 m_ConnectionPoint.Advise(eventSinkHelper, out dwCookie);
                 eventSinkHelper.m_dwCookie = dwCookie;
-                eventSinkHelper.m_ProcessingDelegate = nHandler;
+                eventSinkHelper.m_ProcessingDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             }
             finally
@@ -107,7 +109,7 @@ namespace SkyPDFWriterLibLib
         /// needs two removals. Removing an unknown handler, or removing before any add, does
         /// nothing.
         /// </summary>
-        public void remove_Processing(_IPDFPropertyEvents_ProcessingEventHandler nHandler)
+        remove
         {
             Monitor.Enter(this);
             
@@ -123,7 +125,7 @@ namespace SkyPDFWriterLibLib
                     {
                         _IPDFPropertyEvents_SinkHelper eventSinkHelper = (_IPDFPropertyEvents_SinkHelper)m_aEventSinkHelpers[idx];
                         
-                        if (eventSinkHelper.m_ProcessingDelegate != null && eventSinkHelper.m_ProcessingDelegate.Equals(nHandler))
+                        if (eventSinkHelper.m_ProcessingDelegate != null && eventSinkHelper.m_ProcessingDelegate.Equals(value))
                         {
                             m_aEventSinkHelpers.RemoveAt(idx);
                             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -146,8 +148,11 @@ namespace SkyPDFWriterLibLib
                 Monitor.Exit(this);
             }
         }
+        }
 
-        public void add_Error(_IPDFPropertyEvents_ErrorEventHandler nHandler)
+        public event _IPDFPropertyEvents_ErrorEventHandler Error
+        {
+        add
         {
             Monitor.Enter(this);
             
@@ -162,7 +167,7 @@ namespace SkyPDFWriterLibLib
                 int dwCookie = 0;
                 m_ConnectionPoint.Advise(eventSinkHelper, out dwCookie);
                 eventSinkHelper.m_dwCookie = dwCookie;
-                eventSinkHelper.m_ErrorDelegate = nHandler;
+                eventSinkHelper.m_ErrorDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             }
             finally
@@ -175,7 +180,7 @@ namespace SkyPDFWriterLibLib
         /// An Error removal can be the one that releases the connection point still shared with
         /// Processing sinks.
         /// </summary>
-        public void remove_Error(_IPDFPropertyEvents_ErrorEventHandler nHandler)
+        remove
         {
             Monitor.Enter(this);
             
@@ -189,7 +194,7 @@ namespace SkyPDFWriterLibLib
                     {
                         _IPDFPropertyEvents_SinkHelper eventSinkHelper = (_IPDFPropertyEvents_SinkHelper)m_aEventSinkHelpers[idx];
                         
-                        if (eventSinkHelper.m_ErrorDelegate != null && eventSinkHelper.m_ErrorDelegate.Equals(nHandler))
+                        if (eventSinkHelper.m_ErrorDelegate != null && eventSinkHelper.m_ErrorDelegate.Equals(value))
                         {
                             m_aEventSinkHelpers.RemoveAt(idx);
                             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -208,6 +213,7 @@ namespace SkyPDFWriterLibLib
             {
                 Monitor.Exit(this);
             }
+        }
         }
 
         public _IPDFPropertyEvents_EventProvider(object objectWithConnectionPoints)

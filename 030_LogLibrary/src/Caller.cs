@@ -22,5 +22,10 @@ namespace LogLibrary
         ContactLibrary,//for IM and App
         IMPreLibrary,
         Application,
+        // used by 012 LorveTroLibrary
+        UC100,
+        UC600,
+        Uc600PersnalDataBase,
+        LogLorveTroLibrary,
     }
 }

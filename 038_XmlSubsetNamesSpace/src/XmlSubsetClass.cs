@@ -350,6 +350,8 @@ namespace XmlSubsetNamesSpace
                     if(null != vDataSetInfoObject)
                     {
                         vDataSetObject.SaveXml();
+                        result_state = XmlSubsetETicketXLib_state_defins.API_RETURN_CODE_DONE;
+                        return result_state;
                     }
                 }
                 result_state = XmlSubsetETicketXLib_state_defins.XMLSUBSET_ETICKETXLIB_STATE_NO_ORGNAL_DATA;
@@ -674,6 +676,8 @@ namespace XmlSubsetNamesSpace
                                     break;
                             }
                         }
+                        result_state = XmlSubsetETicketXLib_state_defins.API_RETURN_CODE_DONE;
+                        return result_state;
                     }
                 }
                 result_state = XmlSubsetETicketXLib_state_defins.XMLSUBSET_ETICKETXLIB_STATE_NO_ORGNAL_DATA;

@@ -28,3 +28,11 @@ namespace CALTETIX.Rtc.RtcFoundationNet
         }
     }
 }
+
+namespace CALTETIX.Rtc.RtcFoundationNet
+{
+    /// <summary>
+    /// 受信通知を伝搬するイベントハンドラ
+    /// </summary>
+    public delegate void ReceivedDataEventHandler(object sender, ReceivedDataEventArgs e);
+}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
+using BranoTia;
 
 namespace CrmPlugin
 {
@@ -406,6 +407,7 @@ namespace CrmPlugin
 
                 m_client.MakeCallResponse += Client_MakeCallResponse;
                 m_client.MonitorStartResponse += Client_MonitorStartResponse;
+                m_client.MonitorStatus += Client_MonitorStatus;
 
                 m_client.NetworkReachedEvent += Client_NetworkReachedEvent;
 

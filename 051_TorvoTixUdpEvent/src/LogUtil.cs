@@ -141,7 +141,7 @@ namespace TorvoTix.UdpEvent
         /// </summary>
         /// <param name="format">Format string</param>
         /// <param name="args">Arguments array reference</param>
-        public static void Log(String format, Object[] args)
+        public static void Log(String format, params Object[] args)
         {
             try
             {

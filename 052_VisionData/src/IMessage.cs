@@ -8,6 +8,20 @@ using System.Xml.Serialization;
 namespace Vision.Data
 {
     /// <summary>
+    /// A message held in the message pool: display, data and text messages and references to them.
+    /// </summary>
+    public interface IMessage
+    {
+        string UniqueID { get; set; }
+        string Name { get; set; }
+        DateTime Modified { get; set; }
+        string Type { get; set; }
+        void Serialize(XmlWriter writer);
+        void Deserialize(XmlReader reader);
+        string ToHTML();
+    }
+
+    /// <summary>
     /// Lightweight message entry holding name, type, modified time and id. It writes a childless
     /// DisplayMessage element.
     /// </summary>

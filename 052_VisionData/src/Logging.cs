@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Collections;
 using System.Reflection;
+using TorvoTix.UdpEvent;
 
 
 namespace Vision.Data

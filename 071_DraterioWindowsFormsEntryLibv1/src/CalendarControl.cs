@@ -1193,10 +1193,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			SelectorActive = true;
 
-			Draterio.Windows.Forms.EntryLib.v1.Common.NoDeactivateWindow win = null;
+			Draterio.Windows.Forms.EntryLib.v1.NoDeactivateWindow win = null;
 			// Only on the first show is the form's handle wrapped, for the duration of ShowNA, and
 			// then released.
-			if (firstTimeShowingPopup) win = new Draterio.Windows.Forms.EntryLib.v1.Common.NoDeactivateWindow(this.FindForm().Handle);
+			if (firstTimeShowingPopup) win = new Draterio.Windows.Forms.EntryLib.v1.NoDeactivateWindow(this.FindForm().Handle);
 
 			_selector.ShowNA();
 

@@ -1,4 +1,3 @@
-using Draterio.Windows.Forms.EntryLib.v1.Base;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {

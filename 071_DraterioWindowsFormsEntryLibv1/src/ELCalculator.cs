@@ -200,7 +200,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 			} else { // Position the panel using borders
 				// If any corner is square, the full client area is trimmed on both axes by the
 				// border width; otherwise the container's inner rectangle is used.
-				if (PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderCornerShapes.Square || PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderCornerShapes.Square || PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderCornerShapes.Square || PContainerStyle.BorderStyle.BorderShape.TopRight == BorderCornerShapes.Square) {
+				if (PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderShapes.Rectangle || PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderShapes.Rectangle || PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderShapes.Rectangle || PContainerStyle.BorderStyle.BorderShape.TopRight == BorderShapes.Rectangle) {
 					MyCalculatorRectangle = new Rectangle(0, 0, Width, Height);
 					AdjustBorderType(ref MyCalculatorRectangle, true);
 				}

@@ -1,5 +1,4 @@
 using Draterio.Windows.Forms.EntryLib.v1.Common;
-using Draterio.Windows.Forms.EntryLib.v1.Base;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {

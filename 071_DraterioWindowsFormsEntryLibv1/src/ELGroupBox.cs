@@ -37,7 +37,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public event EventHandler CaptionClick;
 
 		protected PaintStyle PBackgroundStyle=new PaintStyle();
-		protected BorderStyle PBorderStyle=new BorderStyle();
+		protected Common.BorderStyle PBorderStyle=new Common.BorderStyle();
 		protected BackgroundImageStyle PBackgroundImageStyle=new BackgroundImageStyle();
 		protected GroupBoxCaptionStyle PCaptionStyle=new GroupBoxCaptionStyle();
 
@@ -271,7 +271,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		[Category("Appearance")]
 		[Description("Indicates the BorderStyle of the control.")]
-		public BorderStyle BorderStyle
+		public Common.BorderStyle BorderStyle
 		{
 			get
 			{

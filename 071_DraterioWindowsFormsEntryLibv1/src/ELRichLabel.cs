@@ -124,10 +124,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			// If any corner is flat, the inset comes from the border type. Only when all four
 			// corners are shaped does the border style compute the inner rectangle itself.
-			if(PBorderStyle.BorderShape.BottomLeft == BorderShapeTypes.Flat
-				|| PBorderStyle.BorderShape.BottomRight == BorderShapeTypes.Flat 
-				|| PBorderStyle.BorderShape.TopLeft == BorderShapeTypes.Flat 
-				|| PBorderStyle.BorderShape.TopRight == BorderShapeTypes.Flat)
+			if(PBorderStyle.BorderShape.BottomLeft == BorderShapes.Rectangle
+				|| PBorderStyle.BorderShape.BottomRight == BorderShapes.Rectangle 
+				|| PBorderStyle.BorderShape.TopLeft == BorderShapes.Rectangle 
+				|| PBorderStyle.BorderShape.TopRight == BorderShapes.Rectangle)
 			{
 				this.AdjustBorderType(ref RectToPosition, true);
 			}

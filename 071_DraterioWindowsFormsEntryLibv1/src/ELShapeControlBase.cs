@@ -30,7 +30,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		protected Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle PBackgroundStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
 		protected Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle PBorderStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
 		protected Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle PBackgroundImageStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
-		protected Office2003Schemes POffice2003Scheme = Office2003Schemes.ButtonBar;
+		protected Common.Office2003Schemes POffice2003Scheme = Common.Office2003Schemes.ButtonBar;
 		protected ControlVisualStyles PVisualStyle = ControlVisualStyles.Office2003;
 		protected System.Windows.Forms.Cursor PCursor = System.Windows.Forms.Cursors.Default;
 		/// <summary>
@@ -216,9 +216,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// Indicates which Office2003 color scheme should be used by the control while it is painted on Office2003 style
 		/// </summary>
 		[Description("Indicates the Office2003 Color Scheme to be used by the control if VisualStyle is Office2003.")]
-		[DefaultValue(Office2003Schemes.ButtonBar)]
+		[DefaultValue(Common.Office2003Schemes.ButtonBar)]
 		[Category("Appearance")]
-		public Office2003Schemes Office2003Scheme {
+		public Common.Office2003Schemes Office2003Scheme {
 			get {
 				return POffice2003Scheme;
 			}

@@ -1075,7 +1075,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			this.ELCBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.ELCBottom.Location = new System.Drawing.Point(0, 350);
 			this.ELCBottom.Name = "ELCBottom";
-			this.ELCBottom.Office2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Office2003Schemes.ClientArea;
+			this.ELCBottom.Office2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes.ClientArea;
 			this.ELCBottom.Size = new System.Drawing.Size(408, 40);
 			this.ELCBottom.TabIndex = 5;
 			// 

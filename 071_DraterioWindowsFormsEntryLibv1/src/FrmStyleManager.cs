@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Draterio.Windows.Forms.EntryLib.v1.Common;
 using Draterio.Windows.Forms.EntryLib.v1.Design;
-using Draterio.Windows.Forms.EntryLib.v1.Design.UITypeEditors;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {

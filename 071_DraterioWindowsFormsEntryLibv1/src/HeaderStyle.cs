@@ -39,7 +39,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// These two must match the DefaultValue attributes on Office2003Scheme and VisualStyle for
 		/// the same reason.
 		/// </summary>
-		protected Office2003Schemes POffice2003Scheme = Office2003Schemes.TitleBar;
+		protected Common.Office2003Schemes POffice2003Scheme = Common.Office2003Schemes.TitleBar;
 		protected ControlVisualStyles PVisualStyle = ControlVisualStyles.Office2003;
 		
 		#endregion " Protected Fields "
@@ -233,10 +233,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// <summary>
 		/// Indicates which Office2003 colors should be used to paint ELListBoxHeader
 		/// </summary>
-		[DefaultValue(Office2003Schemes.TitleBar)]
+		[DefaultValue(Common.Office2003Schemes.TitleBar)]
 		[Description("Indicates the Office2003 Color Scheme to be used by the control if VisualStyle is Office2003.")]
 		[Category("Appearance")]
-		public Office2003Schemes Office2003Scheme {
+		public Common.Office2003Schemes Office2003Scheme {
 			get {
 				return POffice2003Scheme;
 			}

@@ -15,7 +15,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 	/// </summary>
 
 	/// Ported Win32 interface methods
-	internal class XPThemes
+	internal partial class XPThemes
 	{
 		[DllImport("gdi32", CharSet=System.Runtime.InteropServices.CharSet.Auto, ExactSpelling=true)]
 		public static extern int GetDeviceCaps(IntPtr hDC, int nIndex);

@@ -20,6 +20,12 @@ namespace Localization
         /// strings and an empty collection.
         /// </summary>
         public StringCollection SelectedFiles = new StringCollection();
+        /// <summary>
+        /// The target is a web application: files go to its bin folder, and a copy to
+        /// DuplicateFolder (relative to CultureGen's folder) when that is set.
+        /// </summary>
+        public bool     IsWebApp = false;
+        public string   DuplicateFolder = string.Empty;
 
 
         public CultureSettings()

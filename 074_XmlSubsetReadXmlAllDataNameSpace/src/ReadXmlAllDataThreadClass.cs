@@ -597,9 +597,9 @@ namespace XmlSubsetReadXmlAllDataNameSpace
         /// </summary>
         private void ReadPhoneItem()
         {
-            // EntryMax stands for "no device read yet", and it matches none of the three branches
+            // UNKOWN_DEVICE stands for "no device read yet", and it matches none of the three branches
             // below.
-            PhoneDeviceKindClass.PhoneDeviceKindSet localPhoneDeviceKindSet = PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetEntryMax;
+            PhoneDeviceKindClass.PhoneDeviceKindSet localPhoneDeviceKindSet = PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
             // The device kind and the number are declared outside the row loop. A row that lacks
             // one of them reuses the value from the previous row.
             string temporaryPhone = null;
@@ -663,7 +663,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
                     }
                 }
                 //switch
-                if (PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetHome == localPhoneDeviceKindSet)
+                if (PhoneDeviceKindClass.PhoneDeviceKindSet.PHONE == localPhoneDeviceKindSet)
                 {
                     if (telHome == null) 
                     { 
@@ -677,11 +677,11 @@ namespace XmlSubsetReadXmlAllDataNameSpace
                     // seen.
                     ContactItemPhoneItemPhoneSetter(telHome, telCell);
                 }
-                if (PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetFax == localPhoneDeviceKindSet)
+                if (PhoneDeviceKindClass.PhoneDeviceKindSet.FAX == localPhoneDeviceKindSet)
                 {
                     ContactItemPhoneItemFaxSetter(temporaryPhone);
                 }
-                if (PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetCellular == localPhoneDeviceKindSet)
+                if (PhoneDeviceKindClass.PhoneDeviceKindSet.CELLULAR == localPhoneDeviceKindSet)
                 {
                     ContactItemPhoneItemCellularSetter(temporaryPhone);
                 }
@@ -690,7 +690,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         /// <summary>
         /// Maps the XML phoneDevice text to the device kind. The match is case-sensitive, and any
-        /// other text gives EntryMax, so the number is dropped.
+        /// other text gives UNKOWN_DEVICE, so the number is dropped.
         /// </summary>
         public PhoneDeviceKindClass.PhoneDeviceKindSet PhoneDeviceKindGet(string phoneDevice)
         {
@@ -699,17 +699,17 @@ namespace XmlSubsetReadXmlAllDataNameSpace
             switch (phoneDevice)
             {
                 case "Phone":
-                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetHome;
+                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.PHONE;
                     break;
                 case "Fax":
-                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetFax;
+                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.FAX;
                     break;
                 case "Cellular":
-                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetCellular;
+                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.CELLULAR;
                     break;
                 default:
                     Console.WriteLine("default:UNKOWN_DEVICE");
-                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.PhoneDeviceKindSetEntryMax;
+                    local = PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
                     break;
             }
             return local;
@@ -851,7 +851,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
         {
             // The type and the text are declared outside the row loop. A row missing its name or
             // its text reuses the previous row's value, so it can write over the same field again.
-            ExtensionTypeClass.ExtensionTypeSet localExtensionTypeSet = ExtensionTypeClass.ExtensionTypeSet.ExtensionMax;
+            ExtensionTypeClass.ExtensionTypeSet localExtensionTypeSet = ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
             string temporaryExtension = null;
             //new data set
             DataRelation localRelay = CurrentRelayGetter();
@@ -1164,7 +1164,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         /// <summary>
         /// Maps the extension name text to its type. The match is case-sensitive, and unknown names
-        /// give ExtensionMax, which ContactItemExtensionItemSetter ignores.
+        /// give UNKOWN_TYPE, which ContactItemExtensionItemSetter ignores.
         /// </summary>
         public ExtensionTypeClass.ExtensionTypeSet ExtensionTypeGetter(string name)
         {
@@ -1172,53 +1172,53 @@ namespace XmlSubsetReadXmlAllDataNameSpace
             switch (name)
             {
                 case "NickName":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetNickName;
+                    local = ExtensionTypeClass.ExtensionTypeSet.NICK_NAME;
                     break;
                 case "CallingPartyName1":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetCallingPartyName1;
+                    local = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_1;
                     break;
                 case "CallingPartyName2":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetCallingPartyName2;
+                    local = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_2;
                     break;
                 case "ExtensionName1":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName1;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_1;
                     break;
                 case "ExtensionName2":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName2;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_2;
                     break;
                 case "ExtensionName3":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName3;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_3;
                     break;
                 case "ExtensionNumber1":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber1;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_1;
                     break;
                 case "ExtensionNumber2":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber2;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_2;
                     break;
                 case "ExtensionNumber3":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber3;
+                    local = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_3;
                     break;
                 case "UserMemo":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetUserMemo;
+                    local = ExtensionTypeClass.ExtensionTypeSet.USER_MEMO;
                     break;
                 case "PimMemo":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetPimMemo;
+                    local = ExtensionTypeClass.ExtensionTypeSet.PIM_MEMO;
                     break;
                 case "FrequencyRank":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetFrequencyRank;
+                    local = ExtensionTypeClass.ExtensionTypeSet.FREQUENCY_RANK;
                     break;
                 case "Directory":
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetDirectory;
+                    local = ExtensionTypeClass.ExtensionTypeSet.DIRECTORY;
                     break;
                 default:
                     Console.WriteLine("default:UNKOWN_TYPE");
-                    local = ExtensionTypeClass.ExtensionTypeSet.ExtensionMax;
+                    local = ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
                     break;
             }
             return local;
         }
         /// <summary>
-        /// Stores the text in the field chosen by type. ExtensionMax and any other type not listed
+        /// Stores the text in the field chosen by type. UNKOWN_TYPE and any other type not listed
         /// are reported on the console and dropped.
         /// </summary>
         private void ContactItemExtensionItemSetter(ExtensionTypeClass.ExtensionTypeSet type, string extensionItem_Text)
@@ -1226,43 +1226,43 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
             switch (type)
             {
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetNickName:
+                case ExtensionTypeClass.ExtensionTypeSet.NICK_NAME:
                     ContactItemExtensionItemNickNameSetter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetCallingPartyName1:
+                case ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_1:
                     ContactItemExtensionItemCallingPartyName1Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetCallingPartyName2:
+                case ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_2:
                     ContactItemExtensionItemCallingPartyName2Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName1:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_1:
                     ContactItemExtensionItemExtensionName1Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName2:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_2:
                     ContactItemExtensionItemExtensionName2Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionName3:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_3:
                     ContactItemExtensionItemExtensionName3Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber1:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_1:
                     ContactItemExtensionItemExtensionNumber1Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber2:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_2:
                     ContactItemExtensionItemExtensionNumber2Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetExtensionNumber3:
+                case ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_3:
                     ContactItemExtensionItemExtensionNumber3Setter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetUserMemo:
+                case ExtensionTypeClass.ExtensionTypeSet.USER_MEMO:
                     ContactItemExtensionItemUserMemoSetter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetPimMemo:
+                case ExtensionTypeClass.ExtensionTypeSet.PIM_MEMO:
                     ContactItemExtensionItemPimMemoSetter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetFrequencyRank:
+                case ExtensionTypeClass.ExtensionTypeSet.FREQUENCY_RANK:
                     ContactItemExtensionItemFrequencyRankSetter(extensionItem_Text);
                     break;
-                case ExtensionTypeClass.ExtensionTypeSet.ExtensionTypeSetDirectory:
+                case ExtensionTypeClass.ExtensionTypeSet.DIRECTORY:
                     ContactItemExtensionItemDirectorySetter(extensionItem_Text);
                     break;
                 default:

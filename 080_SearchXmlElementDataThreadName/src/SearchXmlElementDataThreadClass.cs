@@ -1521,37 +1521,37 @@ namespace SearchXmlElementDataThreadName
 			ExtensionTypeClass.ExtensionTypeSet detectValue=type;
 			switch(detectValue)
 			{
-			case ExtensionTypeClass.ExtensionTypeSet.ET_NickName:
+			case ExtensionTypeClass.ExtensionTypeSet.NICK_NAME:
 
 				ContactItemExtensionItemNickNameSetter(extensionItem_Text);
 				break;
 		
-			case ExtensionTypeClass.ExtensionTypeSet.ET_CallingPartyName1:
+			case ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_1:
 
 				ContactItemExtensionItemCallingPartyName1Setter(extensionItem_Text);
 				break;
 
-			case ExtensionTypeClass.ExtensionTypeSet.ET_CallingPartyName2:
+			case ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_2:
 			
 				ContactItemExtensionItemCallingPartyName2Setter(extensionItem_Text);
 				break;
 
-			case ExtensionTypeClass.ExtensionTypeSet.ET_UserMemo:
+			case ExtensionTypeClass.ExtensionTypeSet.USER_MEMO:
 
 				ContactItemExtensionItemUserMemoSetter(extensionItem_Text);
 				break;
 		
-			case ExtensionTypeClass.ExtensionTypeSet.ET_PimMemo:
+			case ExtensionTypeClass.ExtensionTypeSet.PIM_MEMO:
 
 				ContactItemExtensionItemPimMemoSetter(extensionItem_Text);
 				break;
 
-			case ExtensionTypeClass.ExtensionTypeSet.ET_FrequencyRank :
+			case ExtensionTypeClass.ExtensionTypeSet.FREQUENCY_RANK:
 			
 				ContactItemExtensionItemFrequencyRankSetter(extensionItem_Text);
 				break;
 
-			case ExtensionTypeClass.ExtensionTypeSet.ET_Directory:
+			case ExtensionTypeClass.ExtensionTypeSet.DIRECTORY:
 
 				ContactItemExtensionItemDirectorySetter(extensionItem_Text);
 				break;

@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using BELNETIA.Network.Common;
-using BELNETIA.Network.Common.CommsTypes;
+using static BELNETIA.Network.Common.CommsTypes;
 using NLog;
 
 namespace BELNETIA.Network.TCPIP
@@ -61,7 +61,7 @@ namespace BELNETIA.Network.TCPIP
 				Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
 					// and try to connect to it
-				if (SynchMode.Asynch == mode)
+				if (SynchMode.Asynchronous == mode)
 				{		// asynch is easy, just pass the connection info to the asynch handler
 					// The socket travels as the async state so the callback can finish the connect
 					// on the same object; success or failure is then reported only through the

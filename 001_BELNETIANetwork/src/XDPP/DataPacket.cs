@@ -6,7 +6,7 @@ using System.Net;
 using System.Collections;
 using System.Collections.Specialized;
 using NLog;
-using BELNETIA.Network.Common.CommsTypes;
+using static BELNETIA.Network.Common.CommsTypes;
 
 namespace BELNETIA.Network.XDPP
 {

@@ -5,7 +5,7 @@ using System.Threading;
 using NLog;
 using System.Security;
 using System.Collections.Generic;
-using BELNETIA.Network.Common.CommsTypes;
+using static BELNETIA.Network.Common.CommsTypes;
 using BELNETIA.Network.TCPIP;
 
 

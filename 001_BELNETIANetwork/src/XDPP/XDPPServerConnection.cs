@@ -1,6 +1,6 @@
 using System.Net;
 using BELNETIA.Network.TCPIP;
-using BELNETIA.Network.Common.CommsTypes;
+using static BELNETIA.Network.Common.CommsTypes;
 
 namespace BELNETIA.Network.XDPP
 {

@@ -895,13 +895,15 @@ namespace WaveLib
 						int sourceSize = input.Length;
 
 						count = m_Stream.Read( input, 0, sourceSize );
+						bufferSize = sourceSize;
 						input = m_codec.Convert( input, 0, count );
 						Array.Copy( input, 0, bytes, 0, input.Length );
 
 						hdr.dwBufferLength = input.Length;
 					}
 
-					// A short read marks the end of the data. The unused tail is cleared so
+					// A short read (of the PCM data, or of the converter's source chunk) marks
+					// the end of the data. The unused tail is cleared so
 					// samples from the ring's previous pass are not replayed.
 					if( count < bufferSize )
 					{

@@ -2,7 +2,7 @@ using System;
 
 namespace ElriNia
 {
-  public enum PhoneStates
+  public enum PhoneApiStates
   {
     Other = 0,                // Phone does not have the API
     Connected = 1,            // The API is available
@@ -21,7 +21,7 @@ namespace ElriNia
     protected string m_name;
     protected string m_devName;
     protected string m_info;
-    protected PhoneStates m_state;
+    protected PhoneApiStates m_state;
     protected int m_apiVersion;
     protected int m_extVersion;
 
@@ -31,7 +31,7 @@ namespace ElriNia
       m_devName = string.Empty;
       m_id = 0;
       m_info = string.Empty;
-      m_state = PhoneStates.Other;
+      m_state = PhoneApiStates.Other;
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ namespace ElriNia
       m_id = id;
       m_name = name;
       m_info = info;
-      m_state = PhoneStates.Other;
+      m_state = PhoneApiStates.Other;
     }
 
     public int ID
@@ -70,7 +70,7 @@ namespace ElriNia
       get { return m_info; }
     }
 
-    public PhoneStates State
+    public PhoneApiStates State
     {
       set { m_state = value; }
       get { return m_state; }

@@ -7,11 +7,6 @@ using TorvoTix.UdpEvent;
 
 namespace ElriNia
 {
-    // Delegates for events
-
-    public delegate void CallInfoEvent(CallInfo info);
-    public delegate void CallRemoveEvent(int callID);
-    public delegate void AcdAgentStateEvent(AgentState state);
 
     #region Enumerated types and structures
 

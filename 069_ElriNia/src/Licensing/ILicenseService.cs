@@ -9,7 +9,9 @@ namespace Licensing
 		InvalidKey	= 1,
 		InvalidServer	= 2,
 		NoSeats		= 3,
-		WebError	= 4
+		WebError	= 4,
+		UnableToPerformUpgrade	= 5,
+		LicenseAlreadyRegistered	= 6
 	}
 	
 	/// <summary>

@@ -10,6 +10,7 @@ namespace WaveLib
 		protected RecordMode m_mode; // this session will be automatic,manual rec start.
 		protected WaveStream m_waveFile;
 		protected int m_track;
+		protected System.DateTime m_createTime;
 
 		/// <summary>
 		/// A session starts in the UNKNOWN state and MANUAL mode, with no stream and track -1 until
@@ -22,6 +23,7 @@ namespace WaveLib
 			m_mode = RecordMode.MANUAL;
 			m_waveFile = null;
 			m_track = -1;
+			m_createTime = System.DateTime.Now;
 		}
 
 		/// <summary>
@@ -47,6 +49,11 @@ namespace WaveLib
 		public string FileName
 		{
 			get{return fileName;}
+		}
+
+		public System.DateTime CreateTime
+		{
+			get{return m_createTime;}
 		}
 
 		public int Track

@@ -10,9 +10,7 @@ using System.Reflection;
 using System.IO;
 
 using Draterio.Windows.Forms.EntryLib.v1;
-using Draterio.Windows.Forms.EntryLib.v1.Components;
 using Draterio.Windows.Forms.EntryLib.v1.Common;
-using Draterio.Windows.Forms.EntryLib.v1.Spell;
 
 
 namespace Draterio.Windows.Forms.EntryLib.v1.Design

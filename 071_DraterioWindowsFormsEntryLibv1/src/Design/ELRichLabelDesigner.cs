@@ -4,9 +4,7 @@ using System.ComponentModel.Design;
 using System.Drawing.Design;
 
 using Draterio.Windows.Forms.EntryLib.v1;
-using Draterio.Windows.Forms.EntryLib.v1.Components;
 using Draterio.Windows.Forms.EntryLib.v1.Common;
-using Draterio.Windows.Forms.EntryLib.v1.Spell;
 
 
 namespace Draterio.Windows.Forms.EntryLib.v1.Design

@@ -24,7 +24,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 		private PaintStyle PBackgroundStyle = new PaintStyle();
 		
 		private Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes POffice2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes.TitleBar;
-		private Draterio.Windows.Forms.EntryLib.v1.Common.ControlVisualStyles PVisualStyle = Draterio.Windows.Forms.EntryLib.v1.Common.ControlVisualStyles.Office2003;
+		private Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles PVisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
 
 		private Color PForeColor = Color.Empty;
 		private Color PHoverForeColor = Color.Empty;
@@ -113,7 +113,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 
 		[Category("Appearance"),
 		Description("Indicates the VisualStyle of the Element."),
-		DefaultValue(Draterio.Windows.Forms.EntryLib.v1.Common.ControlVisualStyles.Office2003)]		
+		DefaultValue(Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003)]		
 		public ControlVisualStyles VisualStyle
 		{
 			get

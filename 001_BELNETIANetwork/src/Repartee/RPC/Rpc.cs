@@ -1218,10 +1218,10 @@ namespace BELNETIA.Network.Repartee.RPC
 
             try
             {
-                ushort notifyId;
-                ushort messageEvent;
-                ushort messageType;
-                int messageId;
+                ushort notifyId = 0;
+                ushort messageEvent = 0;
+                ushort messageType = 0;
+                int messageId = 0;
 
                 // The payload is read in a fixed order: three ushorts (notify ID, event, type) and
                 // then an int message ID. The && chain stops at the first read that fails, and

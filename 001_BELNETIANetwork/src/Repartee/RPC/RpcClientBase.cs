@@ -33,7 +33,7 @@ namespace BELNETIA.Network.Repartee.RPC
 			{
 				// All clients use the one Rpc instance, and each opens its own connection on it.
 				_rpc = Rpc.Instance;
-				_rpc.OpenConnection(out _rpcConnection, serverName, serverPort);
+				_rpc.OpenConnection(ref _rpcConnection, serverName, serverPort);
 				if (_rpcConnection == null) {
 					throw new RPCException("Error opening RPCInstance connection");
 				}
@@ -70,7 +70,7 @@ namespace BELNETIA.Network.Repartee.RPC
 			try
 			{
 				_rpc = Rpc.Instance;
-				_rpc.OpenConnection(out _rpcConnection, serverAddress, serverPort);
+				_rpc.OpenConnection(ref _rpcConnection, serverAddress, serverPort);
 				if (_rpcConnection == null) {
 					throw new RPCException("Error opening RPCInstance connection");
 				}

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using NLog;
 using BELNETIA.Network.Common;
 using BELNETIA.Network.Repartee;
-using BELNETIA.Network.Repartee.Bytestream;
 
 namespace BELNETIA.Network.Repartee.RPC
 {

@@ -1,6 +1,5 @@
 using System;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Structs;
 using NLog;
 
 namespace BELNETIA.Network.Repartee.VMInterface

@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using NLog;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using BELNETIA.Network.Repartee.VMInterface.Defs;
 
 namespace BELNETIA.Network.Repartee.VMInterface

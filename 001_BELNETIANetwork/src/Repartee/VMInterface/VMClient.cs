@@ -3,7 +3,7 @@ using System.Net;
 using System.Collections.Generic;
 using System.Diagnostics;
 using BELNETIA.Network.Common;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using BELNETIA.Network.Repartee.VMInterface.RCI;
 using BELNETIA.Network.Repartee.VMInterface.RMI;
 using NLog;

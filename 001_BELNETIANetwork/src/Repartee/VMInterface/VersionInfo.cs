@@ -1,6 +1,5 @@
 using System;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.RPC;
 using NLog;
 
 namespace BELNETIA.Network.Repartee.VMInterface

@@ -219,7 +219,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 			rpcParams.Write(0u);
 
 			// call remote procedure
-			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.OpenLine, rpcParams);
+			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.OpenLine, rpcParams);
 
 			if (rpcReturn != null)
 			{ // clear current position
@@ -280,7 +280,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 			rpcParams.Write(0u);
 
 			// call remote procedure
-			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.StartOutgoingCall, rpcParams);
+			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.StartOutgoingCall, rpcParams);
 
 			if (rpcReturn != null)
 			{ // clear current position
@@ -337,7 +337,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 			rpcParams.Write(0u);
 
 			// call remote procedure
-			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.Dial, rpcParams);
+			RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.Dial, rpcParams);
 
 			if (rpcReturn != null)
 			{ // clear current position
@@ -379,7 +379,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				rpcParams.Write(_line.CurrentCall.ReparteeCallHandle);
 
 				// call remote procedure
-				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.StartTransfer, rpcParams);
+				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.StartTransfer, rpcParams);
 
 				if (rpcReturn != null)
 				{ // clear current position
@@ -443,7 +443,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				rpcParams.Write(_line.TransferCall.ReparteeCallHandle);
 
 				// call remote procedure
-				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.EndTransfer, rpcParams);
+				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.EndTransfer, rpcParams);
 
 				if (rpcReturn != null)
 				{ // clear current position
@@ -497,7 +497,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				rpcParams.Write(_line.CurrentCall.ReparteeCallHandle);
 
 				// call remote procedure
-				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.DropCall, rpcParams);
+				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.DropCall, rpcParams);
 
 				if (rpcReturn != null)
 				{ // clear current position
@@ -557,7 +557,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				rpcParams.Write(_line.ReparteeLineHandle);
 
 				// call remote procedure
-				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((short)VmRpcId.CloseLine, rpcParams);
+				RpcBytestream rpcReturn = RpcHelper.CallRemoteProcedure((ushort)VmRpcId.CloseLine, rpcParams);
 
 				if (rpcReturn != null)
 				{ // clear current position
@@ -789,7 +789,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				_log.Debug("Entry method : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
 
 			// register our RPC callback function
-			Rpc.Register((short)VmRpcId.Callback, new ReparteeRpc.RegisteredFunction(ExecCallback));
+			Rpc.Register((ushort)VmRpcId.Callback, new ReparteeRpc.RegisteredFunction(ExecCallback));
 
 			// setup the vm rpc connection
 			_vmRpcConnection = new ReparteeVmRpcConnection(RpcConnection);

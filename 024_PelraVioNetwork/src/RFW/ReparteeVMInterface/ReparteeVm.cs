@@ -6,7 +6,7 @@ using System.Net;
 using System.Reflection;
 using PelraVio.Network.Common;
 using PelraVio.Network.RFW.ReparteeRPC;
-using PelraVio.Network.RFW.ReparteeVMInterface.Defs.Enums;
+using static PelraVio.Network.RFW.ReparteeVMInterface.Defs.Enums;
 using NLog;
 
 #endregion

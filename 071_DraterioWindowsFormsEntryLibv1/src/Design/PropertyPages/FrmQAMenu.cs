@@ -18,43 +18,43 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
     /// manual, so the caller must set Location before showing it.
     /// </summary>
     public class FrmQAMenu : System.Windows.Forms.Form {
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel ELRpPreDefinedStyles;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel ELRPStyleActions;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel ELLblEditStyle;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel ELLblLoadStyle;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel ELLblSaveStyle;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel ELLblDefaultStyle;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel ELRpPreDefinedStyles;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel ELRPStyleActions;
+        private Draterio.Windows.Forms.EntryLib.v1.ELLabel ELLblEditStyle;
+        private Draterio.Windows.Forms.EntryLib.v1.ELLabel ELLblLoadStyle;
+        private Draterio.Windows.Forms.EntryLib.v1.ELLabel ELLblSaveStyle;
+        private Draterio.Windows.Forms.EntryLib.v1.ELLabel ELLblDefaultStyle;
         private System.Drawing.Point MyMousePosition = System.Drawing.Point.Empty;
-        private EntryLib.v1.Common.ELRichPanel ELRPHelpAbout;
+        private EntryLib.v1.ELRichPanel ELRPHelpAbout;
         private System.Windows.Forms.ImageList ImgLstButtons;
-        private EntryLib.v1.Common.ELLabel ELLblLiveGreenStyle;
-        private EntryLib.v1.Common.ELLabel ELLblBurningRedStyle;
-        private EntryLib.v1.Common.ELLabel ELLblSoftXPStyle;
-        private EntryLib.v1.Common.ELLabel ELLblIceBlueStyle;
-        private EntryLib.v1.Common.ELLabel ELLblOffice2003Style;
-        private EntryLib.v1.Common.ELLabel ELLblRequestMoreInfo;
-        private EntryLib.v1.Common.ELLabel ELLblVisitSupportForum;
-        private EntryLib.v1.Common.ELLabel ELLblVisitWebSite;
-        private EntryLib.v1.Common.ELRichPanel ELRpActions;
-        private EntryLib.v1.Common.ELRichPanel ELRpCommonActions;
-        private EntryLib.v1.Common.ELDivider elDivider1;
-        private EntryLib.v1.Common.ELDivider elDivider2;
-        private EntryLib.v1.Common.ELDivider elDivider3;
-        private EntryLib.v1.Common.ELLabel ELLblCut;
-        private EntryLib.v1.Common.ELLabel ELLblSendToBack;
-        private EntryLib.v1.Common.ELLabel ELLblBringToFront;
-        private EntryLib.v1.Common.ELLabel ELLblCopy;
-        private EntryLib.v1.Common.ELLabel ELLblPaste;
-        private EntryLib.v1.Common.ELLabel ELLblDelete;
-        private EntryLib.v1.Common.ELLabel ELLblLockControls;
-        private EntryLib.v1.Common.ELTab elTab1;
-        private EntryLib.v1.Common.ELTabPage elTabPage1;
-        private EntryLib.v1.Common.ELTabPage elTabPage2;
-        private EntryLib.v1.Common.ELTabPage elTabPage3;
-        private EntryLib.v1.Common.ELTabPage elTabPage4;
-        private Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel ELLblWindowsClassicStyle;
-        private EntryLib.v1.Common.ELDivider elDivider4;
-        private EntryLib.v1.Common.ELLabel ELLblJellyBlueStyle;
+        private EntryLib.v1.ELLabel ELLblLiveGreenStyle;
+        private EntryLib.v1.ELLabel ELLblBurningRedStyle;
+        private EntryLib.v1.ELLabel ELLblSoftXPStyle;
+        private EntryLib.v1.ELLabel ELLblIceBlueStyle;
+        private EntryLib.v1.ELLabel ELLblOffice2003Style;
+        private EntryLib.v1.ELLabel ELLblRequestMoreInfo;
+        private EntryLib.v1.ELLabel ELLblVisitSupportForum;
+        private EntryLib.v1.ELLabel ELLblVisitWebSite;
+        private EntryLib.v1.ELRichPanel ELRpActions;
+        private EntryLib.v1.ELRichPanel ELRpCommonActions;
+        private EntryLib.v1.ELDivider elDivider1;
+        private EntryLib.v1.ELDivider elDivider2;
+        private EntryLib.v1.ELDivider elDivider3;
+        private EntryLib.v1.ELLabel ELLblCut;
+        private EntryLib.v1.ELLabel ELLblSendToBack;
+        private EntryLib.v1.ELLabel ELLblBringToFront;
+        private EntryLib.v1.ELLabel ELLblCopy;
+        private EntryLib.v1.ELLabel ELLblPaste;
+        private EntryLib.v1.ELLabel ELLblDelete;
+        private EntryLib.v1.ELLabel ELLblLockControls;
+        private EntryLib.v1.ELTab elTab1;
+        private EntryLib.v1.ELTabPage elTabPage1;
+        private EntryLib.v1.ELTabPage elTabPage2;
+        private EntryLib.v1.ELTabPage elTabPage3;
+        private EntryLib.v1.ELTabPage elTabPage4;
+        private Draterio.Windows.Forms.EntryLib.v1.ELLabel ELLblWindowsClassicStyle;
+        private EntryLib.v1.ELDivider elDivider4;
+        private EntryLib.v1.ELLabel ELLblJellyBlueStyle;
         private System.ComponentModel.IContainer components;
 
         public FrmQAMenu() {
@@ -79,23 +79,23 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmQAMenu));
-            Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle containerStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ContainerStyle containerStyle1 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle1 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle1 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent1 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle2 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle2 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
@@ -156,23 +156,23 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent10 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle containerStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ContainerStyle containerStyle2 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle12 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle14 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape10 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle3 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle13 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle15 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle3 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle16 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle11 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle11 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent11 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle4 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle14 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle17 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle4 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle18 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle12 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle12 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
@@ -198,23 +198,23 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle15 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle15 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent15 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle containerStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ContainerStyle containerStyle3 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle18 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle22 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle14 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape14 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle5 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle19 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle23 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle5 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle24 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle16 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle16 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent16 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle6 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle20 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle25 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle6 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle26 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle17 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle17 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
@@ -240,24 +240,24 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle20 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle20 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent20 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle containerStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ContainerStyle containerStyle4 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle24 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle30 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle18 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape18 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle7 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle25 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle31 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle7 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle32 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle21 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle21 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent21 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle8 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle26 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle33 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.ELHeaderButton elHeaderButton1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELHeaderButton();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle8 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton elHeaderButton1 = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle34 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle22 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles editorButtonStateStyles1 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles();
@@ -293,23 +293,23 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle25 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent25 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle27 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle containerStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.ContainerStyle();
+            Draterio.Windows.Forms.EntryLib.v1.ContainerStyle containerStyle5 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle29 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle41 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle19 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape19 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle9 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle9 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle30 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle42 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle9 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle9 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle43 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle28 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle26 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent26 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle headerStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle10 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle31 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle44 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
-            Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle headerButtonStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.HeaderButtonStyle();
+            Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle10 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle45 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle29 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle27 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
@@ -376,41 +376,41 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent36 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
             Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle40 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
             this.ImgLstButtons = new System.Windows.Forms.ImageList(this.components);
-            this.ELRpPreDefinedStyles = new Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel();
-            this.ELLblLiveGreenStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblBurningRedStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblIceBlueStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblSoftXPStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblJellyBlueStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblWindowsClassicStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblOffice2003Style = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblDefaultStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.elDivider4 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELDivider();
-            this.ELRPStyleActions = new Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel();
-            this.ELLblSaveStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblLoadStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblEditStyle = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELRPHelpAbout = new Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel();
-            this.ELLblRequestMoreInfo = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblVisitSupportForum = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblVisitWebSite = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELRpActions = new Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel();
-            this.elTab1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELTab();
-            this.elTabPage1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELTabPage();
-            this.elTabPage2 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELTabPage();
-            this.ELRpCommonActions = new Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel();
-            this.ELLblLockControls = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblDelete = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblPaste = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblCopy = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblCut = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblSendToBack = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.ELLblBringToFront = new Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel();
-            this.elDivider1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELDivider();
-            this.elDivider2 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELDivider();
-            this.elDivider3 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELDivider();
-            this.elTabPage3 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELTabPage();
-            this.elTabPage4 = new Draterio.Windows.Forms.EntryLib.v1.Common.ELTabPage();
+            this.ELRpPreDefinedStyles = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.ELLblLiveGreenStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblBurningRedStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblIceBlueStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblSoftXPStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblJellyBlueStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblWindowsClassicStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblOffice2003Style = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblDefaultStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.elDivider4 = new Draterio.Windows.Forms.EntryLib.v1.ELDivider();
+            this.ELRPStyleActions = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.ELLblSaveStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblLoadStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblEditStyle = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELRPHelpAbout = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.ELLblRequestMoreInfo = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblVisitSupportForum = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblVisitWebSite = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELRpActions = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.elTab1 = new Draterio.Windows.Forms.EntryLib.v1.ELTab();
+            this.elTabPage1 = new Draterio.Windows.Forms.EntryLib.v1.ELTabPage();
+            this.elTabPage2 = new Draterio.Windows.Forms.EntryLib.v1.ELTabPage();
+            this.ELRpCommonActions = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.ELLblLockControls = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblDelete = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblPaste = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblCopy = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblCut = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblSendToBack = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.ELLblBringToFront = new Draterio.Windows.Forms.EntryLib.v1.ELLabel();
+            this.elDivider1 = new Draterio.Windows.Forms.EntryLib.v1.ELDivider();
+            this.elDivider2 = new Draterio.Windows.Forms.EntryLib.v1.ELDivider();
+            this.elDivider3 = new Draterio.Windows.Forms.EntryLib.v1.ELDivider();
+            this.elTabPage3 = new Draterio.Windows.Forms.EntryLib.v1.ELTabPage();
+            this.elTabPage4 = new Draterio.Windows.Forms.EntryLib.v1.ELTabPage();
             ((System.ComponentModel.ISupportInitialize)(this.ELRpPreDefinedStyles)).BeginInit();
             this.ELRpPreDefinedStyles.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ELLblLiveGreenStyle)).BeginInit();
@@ -730,7 +730,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             // 
             // elDivider4
             // 
-            this.elDivider4.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.Common.DividerFadeStyles.Center;
+            this.elDivider4.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.DividerFadeStyles.Center;
             this.elDivider4.Location = new System.Drawing.Point(8, 40);
             this.elDivider4.Name = "elDivider4";
             this.elDivider4.Size = new System.Drawing.Size(112, 16);
@@ -1373,7 +1373,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             // 
             // elDivider1
             // 
-            this.elDivider1.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.Common.DividerFadeStyles.Center;
+            this.elDivider1.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.DividerFadeStyles.Center;
             this.elDivider1.Location = new System.Drawing.Point(8, 64);
             this.elDivider1.Name = "elDivider1";
             this.elDivider1.Size = new System.Drawing.Size(112, 16);
@@ -1381,7 +1381,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             // 
             // elDivider2
             // 
-            this.elDivider2.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.Common.DividerFadeStyles.Center;
+            this.elDivider2.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.DividerFadeStyles.Center;
             this.elDivider2.Location = new System.Drawing.Point(8, 144);
             this.elDivider2.Name = "elDivider2";
             this.elDivider2.Size = new System.Drawing.Size(112, 16);
@@ -1389,7 +1389,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             // 
             // elDivider3
             // 
-            this.elDivider3.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.Common.DividerFadeStyles.Center;
+            this.elDivider3.FadeStyle = Draterio.Windows.Forms.EntryLib.v1.DividerFadeStyles.Center;
             this.elDivider3.Location = new System.Drawing.Point(8, 176);
             this.elDivider3.Name = "elDivider3";
             this.elDivider3.Size = new System.Drawing.Size(112, 16);
@@ -1495,7 +1495,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
 
         }
         private void ELLblDefaultStyle_MouseEnter(object sender, System.EventArgs e) {
-            ((Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel)sender).TextStyle.Font = new System.Drawing.Font(((Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel)sender).TextStyle.Font, System.Drawing.FontStyle.Underline);
+            ((Draterio.Windows.Forms.EntryLib.v1.ELLabel)sender).TextStyle.Font = new System.Drawing.Font(((Draterio.Windows.Forms.EntryLib.v1.ELLabel)sender).TextStyle.Font, System.Drawing.FontStyle.Underline);
         }
 
         /// <summary>
@@ -1503,7 +1503,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
         /// well.
         /// </summary>
         private void ELLblDefaultStyle_MouseLeave(object sender, System.EventArgs e) {
-            ((Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel)sender).TextStyle.Font = new System.Drawing.Font(((Draterio.Windows.Forms.EntryLib.v1.Common.ELLabel)sender).TextStyle.Font, System.Drawing.FontStyle.Regular);
+            ((Draterio.Windows.Forms.EntryLib.v1.ELLabel)sender).TextStyle.Font = new System.Drawing.Font(((Draterio.Windows.Forms.EntryLib.v1.ELLabel)sender).TextStyle.Font, System.Drawing.FontStyle.Regular);
         }
 
         /// <summary>
@@ -1513,17 +1513,17 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             this.Hide();
         }
 
-        private void ELRpActions_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.Common.ELHeaderButtonClickEventArgs e) {
+        private void ELRpActions_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.ELHeaderButtonClickEventArgs e) {
             this.Hide();
         }
 
         private void ELRpActions_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
             // A drag can start only with a left press inside the header band (24 pixels high), and
             // not over a header button.
-            if ((e.Y < ((Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel)sender).HeaderStyle.Height) && (e.Button == System.Windows.Forms.MouseButtons.Left)) {
+            if ((e.Y < ((Draterio.Windows.Forms.EntryLib.v1.ELRichPanel)sender).HeaderStyle.Height) && (e.Button == System.Windows.Forms.MouseButtons.Left)) {
                 System.Boolean iFlag = true;
 
-                foreach (Draterio.Windows.Forms.EntryLib.v1.Common.ELHeaderButton elHeaderButton in ((Draterio.Windows.Forms.EntryLib.v1.Common.ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons) {
+                foreach (Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton elHeaderButton in ((Draterio.Windows.Forms.EntryLib.v1.ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons) {
                     if (elHeaderButton.Bounds.Contains(e.X, e.Y))
                         iFlag = false;
                 }
@@ -1547,7 +1547,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages {
             }
         }
 
-        private void ELRPStyleActions_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.Common.ELHeaderButtonClickEventArgs e) {
+        private void ELRPStyleActions_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.ELHeaderButtonClickEventArgs e) {
             // The image is chosen from the state before the toggle: index 0 when the panel was
             // expanded, 1 otherwise. The panel needs at least one header button.
             if (((ELRichPanel)sender).Expanded) {

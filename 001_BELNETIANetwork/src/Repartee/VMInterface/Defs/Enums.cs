@@ -122,5 +122,12 @@ namespace BELNETIA.Network.Repartee.VMInterface.Defs {
             NoDelivery,			    // VMNetErrorNoDelivery
             UndefinedError			// all other errors
         }
+	
+        /// <summary>TAPI messages that the server's VM-TAPI callback carries (LINE_* of Consts).</summary>
+        public enum TapiMessage : ushort {
+            LINE_CALLINFO = Consts.LINE_CALLSTATE - 1,
+            LINE_CALLSTATE = Consts.LINE_CALLSTATE,
+            LINE_REPLY = Consts.LINE_REPLY
+        }
 	}
 }

@@ -3,7 +3,7 @@ using System.Net;
 using System.Collections.Generic;
 using NLog;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 
 
 

@@ -1,7 +1,7 @@
 using System;
 using BELNETIA.Network.Common;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using NLog;
 
 namespace BELNETIA.Network.Repartee.VMInterface.RMI

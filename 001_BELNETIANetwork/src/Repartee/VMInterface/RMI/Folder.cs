@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using NLog;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using BELNETIA.Network.Repartee.RPC;
 
 using EntityFunc = BELNETIA.Network.Repartee.VMInterface.StreamUtils.Func<

@@ -2,10 +2,8 @@ using System;
 using System.Reflection;
 using System.Collections.Generic;
 using NLog;
-using BELNETIA.Network.Repartee.Common.Streaming;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
-using BELNETIA.Network.Repartee.VMInterface.Defs.RPC;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 
 namespace BELNETIA.Network.Repartee.VMInterface.RMI
 {

@@ -1,6 +1,6 @@
 using System;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using NLog;
 
 namespace BELNETIA.Network.Repartee.VMInterface.RMI

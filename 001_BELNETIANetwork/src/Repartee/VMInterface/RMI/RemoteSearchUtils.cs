@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BELNETIA.Network.Repartee.RPC;
-using BELNETIA.Network.RPC;
-using BELNETIA.Network.Common.TypeInfoFramework;
 using NLog;
 
 namespace BELNETIA.Network.Repartee.VMInterface.RMI

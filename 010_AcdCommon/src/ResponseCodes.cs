@@ -1,0 +1,11 @@
+namespace AcdCommon
+{
+	/// <summary>
+	/// Answer of the report manager's login, logoff and ping calls.
+	/// </summary>
+	public enum ResponseCodes
+	{
+		Success,
+		Failure
+	}
+}

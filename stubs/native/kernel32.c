@@ -1,0 +1,91 @@
+/*
+ * Stand-in for the kernel32.dll calls of 069 Licensing.APIWrap (used by Firmware to read a disk
+ * serial number through the SCSI miniport). CreateFile opens a path of this machine (a Windows
+ * device name such as \\.\SCSI0: does not exist here, so it fails as on a machine without that
+ * device), CloseHandle closes it, and DeviceIoControl answers that the handle is no device that
+ * takes the control code. Other helpers add the calls their parts make at the end of this file.
+ */
+#include <fcntl.h>
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+
+#define GENERIC_READ 0x80000000u
+#define GENERIC_WRITE 0x40000000u
+#define CREATE_NEW 1
+#define CREATE_ALWAYS 2
+#define OPEN_EXISTING 3
+#define OPEN_ALWAYS 4
+#define TRUNCATE_EXISTING 5
+#define INVALID_HANDLE ((intptr_t)-1)
+
+/* UTF-16 to UTF-8, with '\' turned into '/'. */
+static char *utf8_path(const uint16_t *w)
+{
+	size_t n = 0;
+	while (w[n])
+		n++;
+	char *s = malloc(n * 3 + 1), *p = s;
+	if (s == NULL)
+		return NULL;
+	for (size_t i = 0; i < n; i++) {
+		unsigned c = w[i];
+		if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && w[i + 1] >= 0xDC00 && w[i + 1] < 0xE000)
+			c = 0x10000 + ((c - 0xD800) << 10) + (w[++i] - 0xDC00);
+		if (c == '\\')
+			c = '/';
+		if (c < 0x80) {
+			*p++ = (char)c;
+		} else if (c < 0x800) {
+			*p++ = (char)(0xC0 | (c >> 6));
+			*p++ = (char)(0x80 | (c & 0x3F));
+		} else if (c < 0x10000) {
+			*p++ = (char)(0xE0 | (c >> 12));
+			*p++ = (char)(0x80 | ((c >> 6) & 0x3F));
+			*p++ = (char)(0x80 | (c & 0x3F));
+		} else {
+			*p++ = (char)(0xF0 | (c >> 18));
+			*p++ = (char)(0x80 | ((c >> 12) & 0x3F));
+			*p++ = (char)(0x80 | ((c >> 6) & 0x3F));
+			*p++ = (char)(0x80 | (c & 0x3F));
+		}
+	}
+	*p = 0;
+	return s;
+}
+
+intptr_t CreateFile(const uint16_t *name, uint32_t access, int share, void *security, int disposition, int flags, intptr_t templ)
+{
+	if (name == NULL)
+		return INVALID_HANDLE;
+	/* Windows device names (\\.\NAME) have no counterpart here. */
+	if (name[0] == '\\' && name[1] == '\\' && name[2] == '.' && name[3] == '\\')
+		return INVALID_HANDLE;
+	char *path = utf8_path(name);
+	if (path == NULL)
+		return INVALID_HANDLE;
+	int mode = (access & GENERIC_READ) && (access & GENERIC_WRITE) ? O_RDWR : (access & GENERIC_WRITE) ? O_WRONLY : O_RDONLY;
+	switch (disposition) {
+	case CREATE_NEW: mode |= O_CREAT | O_EXCL; break;
+	case CREATE_ALWAYS: mode |= O_CREAT | O_TRUNC; break;
+	case OPEN_ALWAYS: mode |= O_CREAT; break;
+	case TRUNCATE_EXISTING: mode |= O_TRUNC; break;
+	default: break;
+	}
+	int fd = open(path, mode, 0644);
+	free(path);
+	return fd < 0 ? INVALID_HANDLE : fd;
+}
+
+int CloseHandle(intptr_t handle)
+{
+	return handle >= 0 && close((int)handle) == 0;
+}
+
+int DeviceIoControl(intptr_t handle, int code, void *in, int inSize, void *out, int outSize, int *returned, void *overlapped)
+{
+	if (returned != NULL)
+		*returned = 0;
+	return 0;
+}

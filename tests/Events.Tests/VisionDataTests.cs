@@ -1,0 +1,82 @@
+using System.Data;
+using System.Drawing;
+using System.IO;
+using Vision.Data;
+using Xunit;
+
+// Vision data: VisionData and DataContainer save to XML and load back equal.
+public class VisionDataTests
+{
+    [Fact]
+    public void VisionDataRoundTrips()
+    {
+        VisionData v = new VisionData();
+        v.AgentNameFormat = "LastFirst";
+        DisplayMessage msg = new DisplayMessage();
+        msg.Name = "Welcome";
+        msg.Text = "<b>Hello & welcome</b>";
+        msg.Font_Descriptor.Name = "Courier New";
+        msg.Font_Descriptor.Size = 14.5f;
+        msg.Font_Descriptor.Style = FontStyle.Bold | FontStyle.Italic;
+        msg.Font_Descriptor.Color = Color.Red;
+        v.MessagePool.Add(msg);
+        AgentDisplay a = new AgentDisplay();
+        a.AgentID = "1234";
+        a.Name = "Fred";
+        a.Messages.Add(msg);
+        v.Agents.Add(a);
+        GroupDisplay g = new GroupDisplay();
+        g.Name = "Sales";
+        v.Groups.Add(g);
+        WallDisplay w = new WallDisplay();
+        w.Name = "Lobby";
+        w.Address = 3;
+        v.WallDisplays.Add(w);
+
+        string file = Path.GetTempFileName();
+        v.Save(file);
+        VisionData r = new VisionData();
+        r.Load(file);
+        File.Delete(file);
+
+        Assert.Equal("LastFirst", r.AgentNameFormat);
+        DisplayMessage m = (DisplayMessage)r.MessagePool.Find(msg.UniqueID);
+        Assert.Equal("Welcome", m.Name);
+        Assert.Equal(MessageTypes.Text, m.MessageType);
+        Assert.Equal(msg.Text, m.Text);
+        Assert.Equal("Courier New", m.Font_Descriptor.Name);
+        Assert.Equal(14.5f, m.Font_Descriptor.Size);
+        Assert.Equal(FontStyle.Bold | FontStyle.Italic, m.Font_Descriptor.Style);
+        Assert.Equal(Color.Red.ToArgb(), m.Font_Descriptor.Color.ToArgb());
+        AgentDisplay ra = r.Agents[0];
+        Assert.Equal("1234", ra.AgentID);
+        // the agent's message reference resolves to the pooled message
+        Assert.Same(m, ra.Messages[0]);
+        Assert.Equal("Sales", r.Groups[0].Name);
+        Assert.Equal(3, r.WallDisplays[0].Address);
+    }
+
+    [Fact]
+    public void DataContainerRoundTrips()
+    {
+        DataContainer c = new DataContainer("Stats");
+        DataTable t = c.Add("Queues").Tables.Add("Calls");
+        t.Columns.Add("Queue", typeof(string));
+        t.Columns.Add("Waiting", typeof(int));
+        t.Columns["Waiting"].Caption = "Calls Waiting";
+        t.Rows.Add("Sales", 4);
+        t.Rows.Add("Support", 0);
+
+        string file = Path.GetTempFileName();
+        c.Save(file);
+        DataContainer r = new DataContainer();
+        r.Load(file);
+        File.Delete(file);
+
+        DataTable rt = r.GetTable("Queues", "Calls");
+        Assert.Equal(2, rt.Rows.Count);
+        Assert.Equal("Support", rt.Rows[1]["Queue"]);
+        Assert.Equal("4", rt.Rows[0]["Waiting"].ToString());
+        Assert.Equal("Calls Waiting", rt.Columns["Waiting"].Caption);
+    }
+}
