@@ -50,7 +50,8 @@ namespace TorriNex
                     {
                         try
                         {
-                            ps[0].WaitForExit();
+                            // Mono's WaitForExit returns at once for a process this one did not start.
+                            while (!ps[0].HasExited) Thread.Sleep(500);
                         }
                         catch
                         {

@@ -9,6 +9,7 @@ using System.Threading;
 using AppLogger;
 using ProfilesCommon.ProfilesSrvrGlu;
 using ProfilesCommon;
+using PresenceCommon;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Win32;
 using System.Diagnostics;

@@ -148,7 +148,10 @@ namespace ProfilesManager
 			try
 			{
 				Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
-				string moduleName = Process.GetCurrentProcess().MainModule.ModuleName;
+				// The program's own file name; under Mono every managed process is named after the
+				// runtime, so the runtime's module name would match every other program.
+				System.Reflection.Assembly entry = System.Reflection.Assembly.GetEntryAssembly();
+				string moduleName = entry != null ? Path.GetFileName(entry.Location) : Process.GetCurrentProcess().MainModule.ModuleName;
 				string processName = Path.GetFileNameWithoutExtension(moduleName);
 				Process[] processes = Process.GetProcessesByName(processName);
 				if (processes.Length > 1)
@@ -340,7 +343,8 @@ namespace ProfilesManager
 					RemotingConfiguration.CustomErrorsMode = CustomErrorsModes.Off;
 				}
 
-				RemotingConfiguration.RegisterWellKnownServiceType(typeof(ProfilesGlue), "ProfilesGlue.binary", WellKnownObjectMode.Singleton);
+				// The instance is published by RemotingServices.Marshal below; registering the type under
+				// the same URI as well makes the Marshal fail ("Uri already in use") under Mono.
 				ProfilesDir = new ProfilesGlue(savedDirectory);
 				RemotingServices.Marshal(ProfilesDir, "ProfilesGlue.binary");
 				result = true;

@@ -805,16 +805,16 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             FlashOperationMode mode = FlashOperationMode.MoveTop;
             switch (type)
             {
-                case MoveType.TOP:
+                case MoveType.Top:
                     mode = FlashOperationMode.MoveTop;
                     break;
-                case MoveType.BOTTOM:
+                case MoveType.Bottom:
                     mode = FlashOperationMode.MoveBottom;
                     break;
-                case MoveType.UPPER:
+                case MoveType.Upper:
                     mode = FlashOperationMode.MoveUpper;
                     break;
-                case MoveType.LOWER:
+                case MoveType.Lower:
                     mode = FlashOperationMode.MoveLower;
                     break;
             }
@@ -834,16 +834,16 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             FlashOperationMode mode = FlashOperationMode.MoveTop;
             switch (info.Type)
             {
-                case MoveType.TOP:
+                case MoveType.Top:
                     mode = FlashOperationMode.MoveTop;
                     break;
-                case MoveType.BOTTOM:
+                case MoveType.Bottom:
                     mode = FlashOperationMode.MoveBottom;
                     break;
-                case MoveType.UPPER:
+                case MoveType.Upper:
                     mode = FlashOperationMode.MoveUpper;
                     break;
-                case MoveType.LOWER:
+                case MoveType.Lower:
                     mode = FlashOperationMode.MoveLower;
                     break;
             }
@@ -1074,7 +1074,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             lParam.logSizeMax = 10000000;
             lParam.queueSize = 16777216;
             lParam.retryMax = 1057792;
-            lParam.fileComplessType = (uint)1;
+            lParam.fileComplessType = 1;
             lParam.fileCountMax = LogUtil.MaxCountMiddleLogFile;
 
             //flashコールバックデータ
@@ -1290,7 +1290,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         /// <param name="ext"></param>
         private void Flash_OperatedMoveTop(string status, string objectXml, string ext)
         {
-            this.OperationNotify(status, MoveType.TOP, objectXml);
+            this.OperationNotify(status, MoveType.Top, objectXml);
         }
 
         /// <summary>
@@ -1301,7 +1301,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         /// <param name="ext"></param>
         private void Flash_OperatedMoveBottom(string status, string objectXml, string ext)
         {
-            this.OperationNotify(status, MoveType.BOTTOM, objectXml);
+            this.OperationNotify(status, MoveType.Bottom, objectXml);
         }
 
         /// <summary>
@@ -1312,7 +1312,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         /// <param name="ext"></param>
         private void Flash_OperatedMoveUpper(string status, string objectXml, string ext)
         {
-            this.OperationNotify(status, MoveType.UPPER, objectXml);
+            this.OperationNotify(status, MoveType.Upper, objectXml);
         }
 
         /// <summary>
@@ -1323,7 +1323,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         /// <param name="ext"></param>
         private void Flash_OperatedMoveLower(string status, string objectXml, string ext)
         {
-            this.OperationNotify(status, MoveType.LOWER, objectXml);
+            this.OperationNotify(status, MoveType.Lower, objectXml);
         }
 
         /// <summary>
@@ -1852,7 +1852,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             // 
             this.toolStripMenuItemTop.Name = "toolStripMenuItemTop";
             this.toolStripMenuItemTop.Size = new System.Drawing.Size(140, 22);
-            this.toolStripMenuItemTop.Tag = MoveType.TOP;
+            this.toolStripMenuItemTop.Tag = MoveType.Top;
             this.toolStripMenuItemTop.Text = "最前面へ移動";
             this.toolStripMenuItemTop.Click += new System.EventHandler(this.toolStripMenuOrder_Click);
             // 
@@ -1860,7 +1860,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             // 
             this.toolStripMenuItemBottom.Name = "toolStripMenuItemBottom";
             this.toolStripMenuItemBottom.Size = new System.Drawing.Size(140, 22);
-            this.toolStripMenuItemBottom.Tag = MoveType.BOTTOM;
+            this.toolStripMenuItemBottom.Tag = MoveType.Bottom;
             this.toolStripMenuItemBottom.Text = "最背面へ移動";
             this.toolStripMenuItemBottom.Click += new System.EventHandler(this.toolStripMenuOrder_Click);
             // 
@@ -1868,7 +1868,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             // 
             this.toolStripMenuItemUpper.Name = "toolStripMenuItemUpper";
             this.toolStripMenuItemUpper.Size = new System.Drawing.Size(140, 22);
-            this.toolStripMenuItemUpper.Tag = MoveType.UPPER;
+            this.toolStripMenuItemUpper.Tag = MoveType.Upper;
             this.toolStripMenuItemUpper.Text = "前面へ移動";
             this.toolStripMenuItemUpper.Click += new System.EventHandler(this.toolStripMenuOrder_Click);
             // 
@@ -1876,7 +1876,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             // 
             this.toolStripMenuItemLower.Name = "toolStripMenuItemLower";
             this.toolStripMenuItemLower.Size = new System.Drawing.Size(140, 22);
-            this.toolStripMenuItemLower.Tag = MoveType.LOWER;
+            this.toolStripMenuItemLower.Tag = MoveType.Lower;
             this.toolStripMenuItemLower.Text = "最背面へ移動";
             this.toolStripMenuItemLower.Click += new System.EventHandler(this.toolStripMenuOrder_Click);
             // 

@@ -166,17 +166,17 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			this.whiteboardClient.Error += new EventHandler<ErrorEventArgs>(whiteboardClient_Error);
 
 			// エラーハンドリング設定
-			this.errorHandler[WhiteboardError.DocumentTranslateErrorFile] = this.OnDocumentTranslateError;
+			this.errorHandler[WhiteboardError.DocumentTranslateError] = this.OnDocumentTranslateError;
 			this.errorHandler[WhiteboardError.RegisterDocumentError] = this.OnRegisterDocumentError;
-			this.errorHandler[WhiteboardError.MaxRegisterCountOver] = this.OnMaxRegisterCountOverError;
+			this.errorHandler[WhiteboardError.MaxRegisterCountOverError] = this.OnMaxRegisterCountOverError;
 			this.errorHandler[WhiteboardError.HandoutPageDataError] = this.OnHandoutPageDataError;
-			this.errorHandler[WhiteboardError.OverwriteBaseDocument] = this.OnOverwriteBaseDocumentError;
-			this.errorHandler[WhiteboardError.NoImageCaptured] = this.OnNoImageCapturedError;
+			this.errorHandler[WhiteboardError.OverwriteBaseDocumentError] = this.OnOverwriteBaseDocumentError;
+			this.errorHandler[WhiteboardError.NoImageCapturedError] = this.OnNoImageCapturedError;
 			this.errorHandler[WhiteboardError.SaveDocumentError] = this.OnSaveDocumentError;
-			this.errorHandler[WhiteboardError.UnsupportedDocument] = this.OnUnsupportedDocument;
-			this.errorHandler[WhiteboardError.CapturedImageTooLarge] = this.OnCapturedImageTooLarge;
-			this.errorHandler[WhiteboardError.InvalidSaveFileExtension] = this.OnInvalidSaveFileExtension;
-			this.errorHandler[WhiteboardError.CannotSaveReadonlyFile] = this.OnCannotSaveReadonlyFile;
+			this.errorHandler[WhiteboardError.UnsupportedDocumentError] = this.OnUnsupportedDocument;
+			this.errorHandler[WhiteboardError.CapturedImageTooLargeError] = this.OnCapturedImageTooLarge;
+			this.errorHandler[WhiteboardError.InvalidSaveFileExtensionError] = this.OnInvalidSaveFileExtension;
+			this.errorHandler[WhiteboardError.CannotSaveReadonlyFileError] = this.OnCannotSaveReadonlyFile;
 
 
 
@@ -196,12 +196,12 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 
 			this.openFileDialog.Filter = string.Format(settings.RegisterDocumentExtentionFilter,
 											FILETER_SEPARATOR,
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_REGISTABLEFILES),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_WORD),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_PPT),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_EXCEL),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_PDF),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_REGISTER_TEXT));
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_REGISTABLEFILES),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_WORD_FILE),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_PPT_FILE),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_EXCEL_FILE),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_PDF_FILE),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.REGISTER_TEXT_FILE));
 
 			this.logger = new LoggingNet(logPath);
 			this.logger.SetfileName(@"WhiteboardControl.cs");
@@ -375,8 +375,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 					if (outputFolder.Length == 0 || !Directory.Exists(outputFolder))
 					{
 						openResult = MessageBox.Show(this,
-													MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGEBOX_AUTOSAVE),
-													MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGEBOX_TITLE),
+													MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGEBOX_AUTOSAVE),
+													MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGEBOX_TITLE),
 													MessageBoxButtons.OKCancel);
 						// Either Cancel here, or Cancel in the folder browser, leaves openResult
 						// as Cancel, and the check below ends the save.
@@ -400,8 +400,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 					// resolved anyway and falls back to the Personal folder when the stored one is
 					// empty or missing.
 					openResult = MessageBox.Show(this,
-												MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGEBOX_MANUALSAVE),
-												MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGEBOX_TITLE),
+												MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGEBOX_MANUALSAVE),
+												MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGEBOX_TITLE),
 												MessageBoxButtons.YesNo);
 
 					outputFolder = settings.DefaultSaveFolder;
@@ -639,8 +639,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			{
 				this.logger.Warning("Documents can not be registered while operations are locked by another user.");
 				MessageBox.Show(this,
-								MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_CANNOTREGISTERINLOCK),
-								MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGCAPTION),
+								MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_CANNOTREGISTERINLOCK),
+								MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGCAPTION),
 								MessageBoxButtons.OK,
 								MessageBoxIcon.Warning);
 			
@@ -657,8 +657,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				if (CheckSaveFileLength(filePath))
 				{
 					if (MessageBox.Show(this,
-										MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_SAVEFILELENGTHTOOLONG),
-										MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGCAPTION),
+										MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_SAVEFILELENGTHTOOLONG),
+										MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGCAPTION),
 										MessageBoxButtons.OKCancel ) != DialogResult.OK)
 					{
 						return;
@@ -810,7 +810,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				ErrorEventArgs eea = new ErrorEventArgs();
 				eea.errorInfo = new ErrorInfo();
 				eea.errorInfo.Tag = string.Empty;
-				eea.errorInfo.Error = WhiteboardError.CannotSaveReadonlyFile;
+				eea.errorInfo.Error = WhiteboardError.CannotSaveReadonlyFileError;
 
 				// Errors are passed to the UI thread with BeginInvoke because the handlers show
 				// message boxes.
@@ -1081,11 +1081,11 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		{
 			this.logger.Debug("Show message of registering document.");
 
-			this.registeringMessageBox = new CALTETIX.Softphone.DataMeeting.Common.AnimationMessageBox();
+			this.registeringMessageBox = new AnimationMessageBox();
 			this.registeringMessageBox.Canceled += new EventHandler(registeringMessageBox_Canceled);
 			this.registeringMessageBox.StartPosition = FormStartPosition.Manual;
 			this.registeringMessageBox.HintVisible = true;
-			this.registeringMessageBox.Hint = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERHINT);
+			this.registeringMessageBox.Hint = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGHINT);
 
 			// 資料登録ウィンドウの座標を設定
 			Point location = new Point(0, 0);
@@ -1100,9 +1100,9 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 
 			//WhiteBoardControlからの座標を画面の座標で表す
 			this.registeringMessageBox.Show(this.TopLevelControl,
-											string.Format(REGISTER_MESSAGE_FORMAT, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGMESSAGE),
+											string.Format(REGISTER_MESSAGE_FORMAT, MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGMESSAGE),
 																					e.DocInfo.DocName),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGCAPTION));
+											MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGCAPTION));
 			// SetSaveButtonEnabled reads RegisteringDocument, so the save button goes off while
 			// registration runs.
 			this.SetSaveButtonEnabled(this.whiteboardClient.CurrentDocInfo);
@@ -1132,13 +1132,13 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 					// Cancel is offered only during translation. In the registering and handout
 					// steps it is disabled.
 					cancelEnabled = true;
-					message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_TRANSLATINGMESSAGE);
+					message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_TRANSLATINGMESSAGE);
 					break;
 				case RegisterDocumentStatus.Registering:
-					message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGMESSAGE);
+					message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGMESSAGE);
 					break;
 				case RegisterDocumentStatus.Handouting:
-					message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_HANDOUTINGMESSAGE);
+					message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_HANDOUTINGMESSAGE);
 					break;
 				default:
 					break;
@@ -1502,11 +1502,11 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			string messageID = string.Empty;
 			if (buttonOpenClose.Selected)
 			{
-				messageID = WhiteboardMessageID.WHITEBOARD_TOOLTIP_CLOSE;
+				messageID = WhiteboardMessageKey.TOOLTIP_CLOSE;
 			}
 			else
 			{
-				messageID = WhiteboardMessageID.WHITEBOARD_TOOLTIP_OPEN;
+				messageID = WhiteboardMessageKey.TOOLTIP_OPEN;
 			}
 			toolTip.SetToolTip(this.buttonOpenClose.ToolTipControl, MessageUtil.GetMessageString(messageID));
 		}
@@ -1608,11 +1608,11 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			string messageID = string.Empty;
 			if (this.buttonSynchronize.Selected)
 			{
-				messageID = WhiteboardMessageID.WHITEBOARD_TOOLTIP_ASYNCHRONIZE;
+				messageID = WhiteboardMessageKey.TOOLTIP_ASYNCHRONIZE;
 			}
 			else
 			{
-				messageID = WhiteboardMessageID.WHITEBOARD_TOOLTIP_SYNCHRONIZE;
+				messageID = WhiteboardMessageKey.TOOLTIP_SYNCHRONIZE;
 			}
 
 			toolTip.SetToolTip(this.buttonSynchronize.ToolTipControl, MessageUtil.GetMessageString(messageID));
@@ -1710,8 +1710,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void buttonAllErase_Click(object sender, EventArgs e)
 		{
 			PageInfo pageInfo = new PageInfo(this.whiteboardClient.CurrentPageInfo);
-			DialogResult result = MessageBox.Show(MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERASEALLCONFIRMATIONMESSAGE),
-											MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERASEALLCONFIRMATIONCAPTION),
+			DialogResult result = MessageBox.Show(MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERASEALLCONFIRMATIONMESSAGE),
+											MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERASEALLCONFIRMATIONCAPTION),
 											MessageBoxButtons.OKCancel);
 
 			if (result == DialogResult.OK)
@@ -1720,8 +1720,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				// while the dialog was open.
 				if (this.whiteboardClient.IsLocked)
 				{
-					MessageBox.Show(MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_CANNOTALLCLEARINLOCK),
-												MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERASEALLCONFIRMATIONCAPTION),
+					MessageBox.Show(MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_CANNOTALLCLEARINLOCK),
+												MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERASEALLCONFIRMATIONCAPTION),
 												MessageBoxButtons.OK,
 												MessageBoxIcon.Warning);
 					return;
@@ -1788,7 +1788,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 					// クリップボードからのキャプチャ情報がnullだったら終了
 					this.logger.Warning("No Image object in Clipboard.");
 					ErrorInfo eventArgs = new ErrorInfo();
-					eventArgs.Error = WhiteboardError.NoImageCaptured;
+					eventArgs.Error = WhiteboardError.NoImageCapturedError;
 					this.ProcessError(eventArgs);
 
 					return;
@@ -1804,7 +1804,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			catch (InvalidOperationException)
 			{
 				ErrorInfo eventArgs = new ErrorInfo();
-				eventArgs.Error = WhiteboardError.CapturedImageTooLarge;
+				eventArgs.Error = WhiteboardError.CapturedImageTooLargeError;
 				this.ProcessError(eventArgs);
 			}
 			catch (Exception exc)
@@ -1969,7 +1969,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			{
 				this.logger.Warning("Max count of documents has registerd.");
 				ErrorInfo info = new ErrorInfo();
-				info.Error = WhiteboardError.MaxRegisterCountOver;
+				info.Error = WhiteboardError.MaxRegisterCountOverError;
 				this.ProcessError(info);
 				return;
 			}
@@ -2173,7 +2173,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			if (DocumentType.Unknown.Equals(type))
 			{
 				ErrorInfo info = new ErrorInfo();
-				info.Error = WhiteboardError.UnsupportedDocument;
+				info.Error = WhiteboardError.UnsupportedDocumentError;
 				this.ProcessError(info);
 				e.Cancel = true;
 			}
@@ -2207,7 +2207,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			if (!fileInfo.Extension.Equals(extension))
 			{
 				ErrorInfo info = new ErrorInfo();
-				info.Error = WhiteboardError.InvalidSaveFileExtension;
+				info.Error = WhiteboardError.InvalidSaveFileExtensionError;
 				this.ProcessError(info);
 				e.Cancel = true;
 			}
@@ -2219,7 +2219,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				//保存ファイルと選択された資料が同じである場合
 				this.logger.Warning("Can not overwrite base document.");
 				ErrorInfo info = new ErrorInfo();
-				info.Error = WhiteboardError.OverwriteBaseDocument;
+				info.Error = WhiteboardError.OverwriteBaseDocumentError;
 				this.ProcessError(info);
 				e.Cancel = true;
 			}
@@ -2314,58 +2314,58 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			this.flashControl.TextFont = font;
 		
 			#region 多言語
-			this.labelHeader.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TITLE);
-			this.labelHeader.Font = MessageUtil.GetMessageFont(WhiteboardMessageID.WHITEBOARD_HEADERTITLEFONT);
+			this.labelHeader.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.TITLE);
+			this.labelHeader.Font = MessageUtil.GetMessageFont(WhiteboardMessageKey.FONT_TITLE);
 
-			this.buttonOpenClose.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_OPENCLOSE);
-			this.comboBoxDocList.Font = MessageUtil.GetMessageFont(WhiteboardMessageID.WHITEBOARD_TOOLFONT);
-			this.buttonHeadPage.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_HEADPAGE);
-			this.buttonPrevPage.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_PREVIOUSPAGE);
-			this.buttonNextPage.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_NEXTPAGE);
-			this.buttonTailPage.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_TAILPAGE);
-			this.buttonLock.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_LOCK);
-			this.buttonSynchronize.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_SYNCHRONIZE);
-			this.buttonAddPage.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_ADDPAGE);
-			this.buttonSaveDocument.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_SAVEDOCUMENT);
+			this.buttonOpenClose.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_OPENCLOSE);
+			this.comboBoxDocList.Font = MessageUtil.GetMessageFont(WhiteboardMessageKey.FONT_TOOL);
+			this.buttonHeadPage.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_HEADPAGE);
+			this.buttonPrevPage.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_PREVIOUSPAGE);
+			this.buttonNextPage.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_NEXTPAGE);
+			this.buttonTailPage.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_TAILPAGE);
+			this.buttonLock.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_LOCK);
+			this.buttonSynchronize.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_SYNCHRONIZE);
+			this.buttonAddPage.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_ADDPAGE);
+			this.buttonSaveDocument.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_SAVEDOCUMENT);
 
-			this.comboBoxZoom.Font = MessageUtil.GetMessageFont(WhiteboardMessageID.WHITEBOARD_TOOLFONT);
-			this.buttonSelection.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_SELECTION);
-			this.buttonHand.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_HAND);
-			this.buttonEraser.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_ERASER);
-			this.buttonAllErase.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_ALLERASE);
-			this.buttonTextBox.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_TEXTBOX);
-			this.buttonPen.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_PEN);
-			this.buttonMarker.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_MARKER);
-			this.buttonFigure.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_FIGURE);
-			this.buttonCapture.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_PASTECAPTURE);
-			this.buttonSelectColor.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_COLOR);
-			this.labelLineWidth.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_LABEL_LINEWIDTH);
-			this.labelLineWidth.Font = MessageUtil.GetMessageFont(WhiteboardMessageID.WHITEBOARD_TOOLFONT);
-			this.buttonSelectFont.Text = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_BUTTON_FONT) + OPENDIALOG_TEXT;
-			this.buttonSelectFont.Font = MessageUtil.GetMessageFont(WhiteboardMessageID.WHITEBOARD_TOOLFONT);
+			this.comboBoxZoom.Font = MessageUtil.GetMessageFont(WhiteboardMessageKey.FONT_TOOL);
+			this.buttonSelection.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_SELECTION);
+			this.buttonHand.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_HAND);
+			this.buttonEraser.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_ERASER);
+			this.buttonAllErase.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_ALLERASE);
+			this.buttonTextBox.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_TEXTBOX);
+			this.buttonPen.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_PEN);
+			this.buttonMarker.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_MARKER);
+			this.buttonFigure.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_FIGURE);
+			this.buttonCapture.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_PASTECAPTURE);
+			this.buttonSelectColor.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_COLOR);
+			this.labelLineWidth.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.LABEL_LINEWIDTH);
+			this.labelLineWidth.Font = MessageUtil.GetMessageFont(WhiteboardMessageKey.FONT_TOOL);
+			this.buttonSelectFont.Text = MessageUtil.GetMessageString(WhiteboardMessageKey.BUTTON_FONT) + OPENDIALOG_TEXT;
+			this.buttonSelectFont.Font = MessageUtil.GetMessageFont(WhiteboardMessageKey.FONT_TOOL);
 
-			this.toolTip.SetToolTip(this.buttonOpenClose.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_CLOSE));
-			this.toolTip.SetToolTip(this.buttonHeadPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_HEADPAGE));
-			this.toolTip.SetToolTip(this.buttonPrevPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_PREVIOUSPAGE));
-			this.toolTip.SetToolTip(this.buttonNextPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_NEXTPAGE));
-			this.toolTip.SetToolTip(this.buttonTailPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_TAILPAGE));
-			this.toolTip.SetToolTip(this.buttonLock.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_LOCK));
-			this.toolTip.SetToolTip(this.buttonSynchronize.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_ASYNCHRONIZE));
-			this.toolTip.SetToolTip(this.buttonAddPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_ADDPAGE));
-			this.toolTip.SetToolTip(this.buttonSaveDocument.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_SAVEDOCUMENT));
-			this.toolTip.SetToolTip(this.comboBoxZoom, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_ZOOM));
-			this.toolTip.SetToolTip(this.buttonSelection.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_SELECTION));
-			this.toolTip.SetToolTip(this.buttonHand.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_HAND));
-			this.toolTip.SetToolTip(this.buttonEraser.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_ERASER));
-			this.toolTip.SetToolTip(this.buttonAllErase.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_ALLERASE));
-			this.toolTip.SetToolTip(this.buttonTextBox.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_TEXTBOX));
-			this.toolTip.SetToolTip(this.buttonPen.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_PEN));
-			this.toolTip.SetToolTip(this.buttonMarker.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_MARKER));
-			this.toolTip.SetToolTip(this.buttonFigure.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_FIGURE));
-			this.toolTip.SetToolTip(this.buttonCapture.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_PASTECAPTURE));
-			this.toolTip.SetToolTip(this.buttonSelectColor.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_COLOR));
-			this.toolTip.SetToolTip(this.upDownLineWidth, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_LINEWIDTH));
-			this.toolTip.SetToolTip(this.buttonSelectFont.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_TOOLTIP_FONT));
+			this.toolTip.SetToolTip(this.buttonOpenClose.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_CLOSE));
+			this.toolTip.SetToolTip(this.buttonHeadPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_HEADPAGE));
+			this.toolTip.SetToolTip(this.buttonPrevPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_PREVIOUSPAGE));
+			this.toolTip.SetToolTip(this.buttonNextPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_NEXTPAGE));
+			this.toolTip.SetToolTip(this.buttonTailPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_TAILPAGE));
+			this.toolTip.SetToolTip(this.buttonLock.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_LOCK));
+			this.toolTip.SetToolTip(this.buttonSynchronize.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_ASYNCHRONIZE));
+			this.toolTip.SetToolTip(this.buttonAddPage.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_ADDPAGE));
+			this.toolTip.SetToolTip(this.buttonSaveDocument.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_SAVEDOCUMENT));
+			this.toolTip.SetToolTip(this.comboBoxZoom, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_ZOOM));
+			this.toolTip.SetToolTip(this.buttonSelection.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_SELECTION));
+			this.toolTip.SetToolTip(this.buttonHand.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_HAND));
+			this.toolTip.SetToolTip(this.buttonEraser.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_ERASER));
+			this.toolTip.SetToolTip(this.buttonAllErase.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_ALLERASE));
+			this.toolTip.SetToolTip(this.buttonTextBox.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_TEXTBOX));
+			this.toolTip.SetToolTip(this.buttonPen.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_PEN));
+			this.toolTip.SetToolTip(this.buttonMarker.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_MARKER));
+			this.toolTip.SetToolTip(this.buttonFigure.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_FIGURE));
+			this.toolTip.SetToolTip(this.buttonCapture.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_PASTECAPTURE));
+			this.toolTip.SetToolTip(this.buttonSelectColor.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_COLOR));
+			this.toolTip.SetToolTip(this.upDownLineWidth, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_LINEWIDTH));
+			this.toolTip.SetToolTip(this.buttonSelectFont.ToolTipControl, MessageUtil.GetMessageString(WhiteboardMessageKey.TOOLTIP_FONT));
 			#endregion
 
 			if (this.menu != null)
@@ -2459,7 +2459,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			{
 				this.logger.Warning("Max count of documents has registerd.");
 				ErrorInfo info = new ErrorInfo();
-				info.Error = WhiteboardError.MaxRegisterCountOver;
+				info.Error = WhiteboardError.MaxRegisterCountOverError;
 				this.ProcessError(info);
 				return;
 			}
@@ -2475,8 +2475,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			if (CheckSaveFileLength(filePath))
 			{
 				if (MessageBox.Show(this,
-									MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_SAVEFILELENGTHTOOLONG),
-									MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGCAPTION),
+									MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_SAVEFILELENGTHTOOLONG),
+									MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGCAPTION),
 									MessageBoxButtons.OKCancel) != DialogResult.OK)
 				{
 					return;
@@ -2795,8 +2795,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			this.savingDocumentForm.Location = location;
 
 			this.savingDocumentForm.Show(this.TopLevelControl,
-												MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_SAVINGMESSAGE),
-												MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_SAVINGCAPTION));
+												MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_SAVINGMESSAGE),
+												MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_SAVINGCAPTION));
 		}
 
 		/// <summary>
@@ -2878,15 +2878,15 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			{
 				// エラー情報ファイルがない
 				MessageBox.Show(this,
-								MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDTRANSLATEDOCUMENT),
-								MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+								MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDTRANSLATEDOCUMENT),
+								MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 								MessageBoxButtons.OK,
 								MessageBoxIcon.Error);
 			}
 			else
 			{
 				DocumentToSwfException docSwfEx = null;
-				DocumentToSwfException.DocumentToSwfErrorCode errorCode = DocumentToSwfException.DocumentToSwfErrorCode.Success;
+				DocumentToSwfException.DocumentToSwfErrorCode errorCode = DocumentToSwfException.DocumentToSwfErrorCode.None;
 				try
 				{
 					// A tag that is not a DocumentToSwfException makes the 'as' cast null; the
@@ -2897,49 +2897,49 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				}
 				catch
 				{
-					errorCode = DocumentToSwfException.DocumentToSwfErrorCode.Success;
+					errorCode = DocumentToSwfException.DocumentToSwfErrorCode.None;
 				}
 				
 				string message = string.Empty;
-				string caption = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR);
+				string caption = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR);
 				MessageBoxIcon icon = MessageBoxIcon.Error;
 
 				switch (errorCode)
 				{
-					case DocumentToSwfException.DocumentToSwfErrorCode.Timeout:
-					case DocumentToSwfException.DocumentToSwfErrorCode.ProcessTimeout:
+					case DocumentToSwfException.DocumentToSwfErrorCode.PdfConversionTimeout:
+					case DocumentToSwfException.DocumentToSwfErrorCode.SwfConversionTimeout:
 						// タイムアウトエラー
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERDOCUMENTTIMEOUT);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERDOCUMENTTIMEOUT);
 						break;
-					case DocumentToSwfException.DocumentToSwfErrorCode.SkyPDFNotInstalled:
+					case DocumentToSwfException.DocumentToSwfErrorCode.SkyPDFInvalid:
 						// SkyPDFがインストールされていない
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_NOTINSTALLSKYPDF);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_NOTINSTALLSKYPDF);
 						break;
-					case DocumentToSwfException.DocumentToSwfErrorCode.OfficeNotInstalled:
+					case DocumentToSwfException.DocumentToSwfErrorCode.OfficeInvalid:
 						// Officeがインストールされていない
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_NOTINSTALLOFFICE);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_NOTINSTALLOFFICE);
 						break;
-					case DocumentToSwfException.DocumentToSwfErrorCode.SwfToolNotInstalled:
+					case DocumentToSwfException.DocumentToSwfErrorCode.SwfToolsInvalid:
 						// swfToolsがインストールされていない
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_NOTINSTALLSWFTOOLS);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_NOTINSTALLSWFTOOLS);
 						break;
-					case DocumentToSwfException.DocumentToSwfErrorCode.ModalError:
+					case DocumentToSwfException.DocumentToSwfErrorCode.ConversionCancel:
 						// ユーザ操作によるキャンセル
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERDOCUMENTCANCELED);
-						caption = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_REGISTERINGCAPTION);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERDOCUMENTCANCELED);
+						caption = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_REGISTERINGCAPTION);
 						icon = MessageBoxIcon.None;
 						break;
-					case DocumentToSwfException.DocumentToSwfErrorCode.PageSizeError:
+					case DocumentToSwfException.DocumentToSwfErrorCode.PageSizeInvalid:
 						// ページサイズが大きすぎた
-						message = string.Format(MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_PAGESIZEILLEGAL), docSwfEx.ErrorInfo);
+						message = string.Format(MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_PAGESIZEILLEGAL), docSwfEx.ErrorInfo);
 						break;
 					case DocumentToSwfException.DocumentToSwfErrorCode.IOError:
 						// 入出力エラー
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_IOERROR);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_IOERROR);
 						break;
 					default:
 						// 失敗した
-						message = MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDREGISTERDOCUMENT);
+						message = MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDREGISTERDOCUMENT);
 						break;
 				}
 				MessageBox.Show(this,
@@ -2960,8 +2960,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnRegisterDocumentError(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDREGISTERDOCUMENT),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDREGISTERDOCUMENT),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error);
 			this.OnDocumentRegistered();
@@ -2973,8 +2973,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnMaxRegisterCountOverError(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_NOMOREREGISTERDOCUMENT),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_NOMOREREGISTERIDOCUMENT),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Warning);
             this.OnDocumentRegistered();
@@ -3005,14 +3005,14 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 			}
 			
             // When the tag is not a List<int>, the page part is empty.
-            string message = string.Format(MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDHANDOUT1)
+            string message = string.Format(MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDHANDOUT1)
 											+ "\n"
-											+ MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDHANDOUT2),
+											+ MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDHANDOUT2),
 											failedPages.ToString());
 			
 			MessageBox.Show(this,
 							message,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error);
 		}
@@ -3023,8 +3023,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnOverwriteBaseDocumentError(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_OVERWRITEBASEDOCUMENT),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_WARNING),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_OVERWRITEBASEDOCUMENT),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_WARNING),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Warning);
 		}
@@ -3035,8 +3035,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnNoImageCapturedError(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_NOCAPTUREDIMAGE),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_NOCAPTUREDIMAGE),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error);
 		}
@@ -3048,8 +3048,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		{
 			string saveFiles = (string)obj;
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_FAILEDSAVEDOCUMENT) + "\n" + saveFiles,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_ERROR),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_FAILEDSAVEDOCUMENT) + "\n" + saveFiles,
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_ERROR),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error);
 		}
@@ -3060,8 +3060,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnUnsupportedDocument(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_UNSUPPORTEDDOCUMENT),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_WARNING),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_UNSUPPORTEDDOCUMENT),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_WARNING),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Warning);
 		}
@@ -3072,8 +3072,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnCapturedImageTooLarge(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_CAPTUREDIMAGETOOLARGE),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_WARNING),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_CAPTUREDIMAGETOOLARGE),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_WARNING),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Warning);
 		}
@@ -3084,8 +3084,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnInvalidSaveFileExtension(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_INVALIDSAVEFILEEXTENSION),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_WARNING),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_INVALIDSAVEFILEEXTENSION),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_WARNING),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Warning);
 		}
@@ -3097,8 +3097,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		private void OnCannotSaveReadonlyFile(object obj)
 		{
 			MessageBox.Show(this,
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_CANNOTSAVEREADONLYFILE),
-							MessageUtil.GetMessageString(WhiteboardMessageID.WHITEBOARD_MESSAGE_WARNING),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_CANNOTSAVEREADONLYFILE),
+							MessageUtil.GetMessageString(WhiteboardMessageKey.MESSAGE_WARNING),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error);
 		}

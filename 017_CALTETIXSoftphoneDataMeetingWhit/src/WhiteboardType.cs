@@ -72,6 +72,8 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         Cut = 0x60,
         RButtonDown = 0x70,
         Delete = 0x80,
+        // text input in the selected object (FlashControl.Flash_Operate reads it)
+        Text = 0x90,
     }
 
     // Call Back Element Type

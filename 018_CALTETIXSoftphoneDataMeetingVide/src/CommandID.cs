@@ -10,7 +10,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// 0.
         /// </summary>
         ClientListenPortNotify,
-        UserListUpdateNotify,
-        UserLogoutNotify
+        VideoUserListUpdateNotify,
+        VideoUserLogoutNotify
     }
 }

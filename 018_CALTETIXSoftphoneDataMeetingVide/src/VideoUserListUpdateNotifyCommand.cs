@@ -7,7 +7,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
     public class VideoUserListUpdateNotifyCommand : BaseCommand<VideoUserListUpdateNotifyCommand>
     {
         private Dictionary<string, VideoInfo> _infoList;
-        private CommandID _commandID = CommandID.UserListUpdateNotify;
+        private CommandID _commandID = CommandID.VideoUserListUpdateNotify;
         private VideoUserListUpdateNotifyCommand()
         { }
         public CommandID CommandID { get { return this._commandID; } }

@@ -9,7 +9,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// BinaryFormatter runs no constructor or initializer when reading, so on the receiving
         /// side this value comes from the stream.
         /// </summary>
-        private CommandID _commandID = CommandID.UserLogoutNotify;
+        private CommandID _commandID = CommandID.VideoUserLogoutNotify;
         private string _userID = string.Empty;
         private VideoUserLogoutNotifyCommand()
         {

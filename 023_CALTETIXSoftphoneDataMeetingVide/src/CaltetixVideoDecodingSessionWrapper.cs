@@ -25,6 +25,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         /// </summary>
         public uint SessionID
         {
+            get
+            {
+                unsafe
+                {
+                    return (uint)CALTETIX.AVM.Module1.get_CALTETIXVideoDecodingSession_SessionID(_pVideoDecodingSessionWrapper);
+                }
+            }
             // The setters are write-only. Each value goes straight to the native decoding session
             // and cannot be read back through this wrapper.
             set

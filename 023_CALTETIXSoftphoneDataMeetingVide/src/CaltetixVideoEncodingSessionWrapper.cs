@@ -29,6 +29,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         /// </summary>
         public uint SessionID
         {
+            get
+            {
+                unsafe
+                {
+                    return (uint)CALTETIX.AVM.Module1.get_CALTETIXVideoEncodingSession_SessionID(_pVideoEncodingSessionWrapper);
+                }
+            }
             set
             {
                 unsafe

@@ -53,6 +53,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         /// </summary>
         public UInt16 ListenPort
         {
+            get
+            {
+                unsafe
+                {
+                    return (ushort)CALTETIX.AVM.Module1.get_CALTETIXVideoStreamReceiver_ListenPort(_pCaltetixVideoStreamReceiver);
+                }
+            }
             set
             {
                 unsafe

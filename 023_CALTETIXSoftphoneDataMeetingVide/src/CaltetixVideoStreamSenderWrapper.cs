@@ -215,6 +215,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         /// </summary>
         public UInt16 RenderType
         {
+            get
+            {
+                unsafe
+                {
+                    return (ushort)CALTETIX.AVM.Module1.get_CALTETIXVideoStreamSender_RenderType(_pCaltetixVideoStreamSender);
+                }
+            }
             set
             {
                 unsafe

@@ -15,7 +15,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             /// Typed as ValueType, so a Guid stored here is boxed and has to be cast back with
             /// (Guid) when read.
             /// </summary>
-            public ValueType Guid
+            public System.Guid Guid
             {
                 get
                 {
@@ -37,7 +37,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     _deviceName = value;
                 }
             }
-            private ValueType _guid;
+            private System.Guid _guid;
             private String _deviceName;
         }
         #endregion
@@ -72,6 +72,29 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         }
 
         private void ho() { }
+
+        /// <summary>
+        /// The video capture devices the middleware finds (at most the selector's maximum), each
+        /// with its name and GUID.
+        /// </summary>
+        public unsafe DeviceInfo[] GetVideoDeviceInfo()
+        {
+            int count = Math.Min(CALTETIX.AVM.Module1.CaptureDeviceSelector_GetCount(), _maxSize);
+            DeviceInfo[] infos = new DeviceInfo[Math.Max(count, 0)];
+            for (int i = 0; i < infos.Length; i++)
+            {
+                sbyte* name = stackalloc sbyte[256];
+                byte[] guid = new byte[16];
+                fixed (byte* pGuid = guid)
+                {
+                    CALTETIX.AVM.Module1.CaptureDeviceSelector_GetDevice(i, name, 256, pGuid);
+                }
+                infos[i] = new DeviceInfo();
+                infos[i].DeviceName = new string(name);
+                infos[i].Guid = new System.Guid(guid);
+            }
+            return infos;
+        }
 
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace PresenceServer
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.CompilerServices;
     using PresenceCommon;
-    using PresenceCommon.PresenceSrvrGlu;
+    using static PresenceCommon.PresenceSrvrGlu;
     using TorvoTix.Directory;
     
     public partial class PresenceGlue : MarshalByRefObject, IPresenceGlue
@@ -400,7 +400,7 @@ namespace PresenceServer
                     else
                     {
                         this._server.PresenceStateDescriptors = value;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_SD_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.DEFINITION_CHANGE);
                     }
                 }
             }
@@ -455,8 +455,8 @@ namespace PresenceServer
                         this._presenceContacts.Add(item.UniqueID, new PresenceCommon.PresenceContactItem(item));
                         this._dirty = true;
                         D = true;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_CONTACT_ADDED, item.UniqueID);
-                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.ADD_CONTACT, item.UniqueID);
+                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                     }
                 }
                 catch (Exception ex)
@@ -502,8 +502,8 @@ namespace PresenceServer
                         this._presenceContacts.Add(item.UniqueID, item);
                         this._dirty = true;
                         D = true;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_CONTACT_ADDED, item.UniqueID);
-                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.ADD_CONTACT, item.UniqueID);
+                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                     }
                 }
                 catch (Exception ex)
@@ -610,14 +610,14 @@ namespace PresenceServer
                             }
                             this.Log(string.Format("PresenceGlue.CheckForStateChanges:  Update presence for {0}:{1} to {2}", pci.Number, pci.Name, pres));
                             pci.FutureEvent();
-                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_PI_UPDATED, pci);
+                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT, pci);
                             if (sendForwardEvent)
                             {
-                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_USER_STATUS_CHANGED, pci);
+                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_CONTACT, pci);
                             }
                             if ((pci.CurrentVmGreeting != PresenceCommon.PresenceGreetingTypes.GT_NONE))
                             {
-                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_VM_OPTIONS_CHANGED, pci);
+                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_GREETING, pci);
                             }
                         }
                         this._dirty = true;
@@ -625,7 +625,7 @@ namespace PresenceServer
                         // is only checked for expiry on a later pass.
                         continue;
                     }
-                    if (((pci.PresenceStatus != PresenceCommon.PresenceStates.PS_NONE) && (!(pci.CurrentDetails == null))))
+                    if (((pci.PresenceStatus != PresenceCommon.PresenceStates.Unknown) && (!(pci.CurrentDetails == null))))
                     {
                         // The status is ended only if its details ask for it (EndApplyStatus) and
                         // its return time is strictly in the past.
@@ -640,11 +640,11 @@ namespace PresenceServer
                             {
                                 pci.ReturnTime = PresenceCommon.PresenceConstants.MAX_DATE;
                             }
-                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_PI_UPDATED, pci);
-                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_USER_STATUS_CHANGED, pci);
+                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT, pci);
+                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_CONTACT, pci);
                             if ((pci.CurrentVmGreeting != PresenceCommon.PresenceGreetingTypes.GT_NONE))
                             {
-                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_VM_OPTIONS_CHANGED, pci);
+                                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_GREETING, pci);
                             }
                             this._dirty = true;
                         }
@@ -655,7 +655,7 @@ namespace PresenceServer
                 // At most one such event goes out per pass, not one per contact.
                 if (this._dirty)
                 {
-                    this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                    this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                 }
             }
             catch (Exception ex)
@@ -676,7 +676,7 @@ namespace PresenceServer
             bool result = false;
             try
             {
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_CHECKSANITY, id);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PRESENCE_KEEP_ALIVE, id);
                 result = this.PresenceClient_EventHandlers.Contains(d);
             }
             catch (Exception ex)
@@ -760,7 +760,7 @@ namespace PresenceServer
         {
             try
             {
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_LOG, s);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.LOG, s);
             }
             catch (Exception ex)
             {
@@ -815,7 +815,7 @@ namespace PresenceServer
         {
             try
             {
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_SETUP);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PERFORM_SETUP);
             }
             catch (Exception ex)
             {
@@ -851,8 +851,8 @@ namespace PresenceServer
                         this._presenceContacts.Remove(item.UniqueID);
                         this._dirty = true;
                         D = true;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_CONTACT_DROPPED, item.UniqueID);
-                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.REMOVE_CONTACT, item.UniqueID);
+                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                     }
                 }
                 catch (Exception ex)
@@ -895,8 +895,8 @@ namespace PresenceServer
                         this._presenceContacts.Remove(ID);
                         this._dirty = true;
                         D = true;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_CONTACT_DROPPED, ID);
-                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.REMOVE_CONTACT, ID);
+                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                     }
                 }
                 catch (Exception ex)
@@ -942,8 +942,8 @@ namespace PresenceServer
                         ((PresenceCommon.PresenceContactItem)(this._presenceContacts[ID])).ResetPresence();
                         this._dirty = true;
                         D = true;
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_PI_UPDATED, ((PresenceCommon.PresenceContactItem)(this._presenceContacts[ID])));
-                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT, ((PresenceCommon.PresenceContactItem)(this._presenceContacts[ID])));
+                        this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                     }
                 }
                 catch (Exception ex)
@@ -969,7 +969,7 @@ namespace PresenceServer
         {
             try
             {
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_PLAYBACK, fileName);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.RUN_FROM_LOG, fileName);
             }
             catch (Exception ex)
             {
@@ -1020,7 +1020,7 @@ namespace PresenceServer
                 {
                     this._server.MobilityInfo = info;
                     result = true;
-                    this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_MOBILITY_DATA_RECEIVED, info);
+                    this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.MOBILITY_CHANGE, info);
                 }
                 catch (Exception ex)
                 {
@@ -1120,8 +1120,8 @@ namespace PresenceServer
                             pci.UpdateLegacy(item);
                             this._dirty = true;
                             mDirty = true;
-                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_PI_UPDATED, ((PresenceCommon.PresenceContactItem)(this._presenceContacts[item.UniqueID])));
-                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                            this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT, ((PresenceCommon.PresenceContactItem)(this._presenceContacts[item.UniqueID])));
+                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                         }
                         else
                         {
@@ -1203,7 +1203,7 @@ namespace PresenceServer
                     {
                         sendForwardEvent = false;
                         pci = ((PresenceCommon.PresenceContactItem)(this._presenceContacts[item.UniqueID]));
-                        if ((item.CurrentForwardMode != PresenceCommon.PresenceForwardMode.FM_FORWARD_NONE))
+                        if ((item.CurrentForwardMode != PresenceCommon.PresenceForwardMode.DoNotForward))
                         {
                             sendForwardEvent = true;
                             // A forward event is raised only if forwarding is on and
@@ -1220,16 +1220,16 @@ namespace PresenceServer
                         // on a pool thread, possibly after the lock is released and in any order
                         // relative to the events below.
                         System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(this.CheckLegacyUpdate), item);
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_PI_UPDATED, RuntimeHelpers.GetObjectValue(this._presenceContacts[item.UniqueID]));
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT, RuntimeHelpers.GetObjectValue(this._presenceContacts[item.UniqueID]));
                         if (sendForwardEvent)
                         {
-                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_USER_STATUS_CHANGED, RuntimeHelpers.GetObjectValue(this._presenceContacts[item.UniqueID]));
+                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_CONTACT, RuntimeHelpers.GetObjectValue(this._presenceContacts[item.UniqueID]));
                         }
                         // Greeting changes reach the host from this path only when thirdParty is
                         // true and a greeting is set.
                         if ((thirdParty && (item.CurrentVmGreeting != PresenceCommon.PresenceGreetingTypes.GT_NONE)))
                         {
-                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_VM_OPTIONS_CHANGED, item);
+                            this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.UPDATE_GREETING, item);
                         }
                     }
                     else
@@ -1237,11 +1237,11 @@ namespace PresenceServer
                         // A contact not yet known is added as is, with no forward or greeting
                         // event to the host.
                         this._presenceContacts.Add(item.UniqueID, item);
-                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.PCE_CONTACT_ADDED, item.UniqueID);
+                        this.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.ADD_CONTACT, item.UniqueID);
                     }
                     this._dirty = true;
                     mDirty = true;
-                    this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_DATA_CHANGED);
+                    this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.SAVE_DATABASE);
                 }
                 catch (Exception ex)
                 {
@@ -1268,7 +1268,7 @@ namespace PresenceServer
             try
             {
                 this.Log("PresenceGlue.VmConnected " + ID);
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_VM_CONNECTED, ID);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.VM_CONNECTED, ID);
             }
             catch (Exception ex)
             {
@@ -1286,7 +1286,7 @@ namespace PresenceServer
             try
             {
                 this.Log("PresenceGlue.VmConnectionEnded " + ID);
-                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.PSE_VM_CONN_ENDED, ID);
+                this.SendPresenceServerEvent(PRESENCE_SERVER_EVENTS.VM_CONNECTION_ENDED, ID);
             }
             catch (Exception ex)
             {

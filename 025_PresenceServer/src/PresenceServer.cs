@@ -223,7 +223,10 @@ namespace PresenceServer
             try
             {
                 Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
-                sProcessName = Process.GetCurrentProcess().MainModule.ModuleName;
+                // The program's own file name; under Mono every managed process is named after
+                // the runtime, so the runtime's module name would match every other program.
+                System.Reflection.Assembly entry = System.Reflection.Assembly.GetEntryAssembly();
+                sProcessName = entry != null ? Path.GetFileName(entry.Location) : Process.GetCurrentProcess().MainModule.ModuleName;
                 sModuleName = Path.GetFileNameWithoutExtension(sProcessName);
                 Procs = Process.GetProcessesByName(sModuleName);
                 if (Procs.Length > 1)
@@ -231,7 +234,7 @@ namespace PresenceServer
                     return;
                 }
                 this.savecmdargs = cmdargs;
-                this.AppDirectory = global::PresenceServer.My.MyProject.Computer.FileSystem.CurrentDirectory + @"\";
+                this.AppDirectory = Directory.GetCurrentDirectory() + @"\";
 
                 Constants.Strings.Initialize("Strings", AppDomain.CurrentDomain.BaseDirectory);
 
@@ -345,7 +348,7 @@ namespace PresenceServer
                     string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "SvcConfig.ini");
                     if (File.Exists(path))
                     {
-                        Localization.IniFile iniFile = new Localization.IniFile(path);
+                        WinUtils.IniFile iniFile = new WinUtils.IniFile(path);
                         flag = iniFile.ReadBoolean("Connection", "UseSoap", false);
                     }
                 }
@@ -676,7 +679,8 @@ namespace PresenceServer
                     RemotingConfiguration.CustomErrorsMode = CustomErrorsModes.Off;
                 }
 
-                RemotingConfiguration.RegisterWellKnownServiceType(typeof(PresenceGlue), "PresenceGlue.binary", WellKnownObjectMode.Singleton);
+                // The instance is published by RemotingServices.Marshal below; registering the type under
+                // the same URI as well makes the Marshal fail ("Uri already in use") under Mono.
 
                 Publics.PresenceDir = new PresenceGlue(Publics.savedDirectory, this);
 
@@ -1191,7 +1195,7 @@ namespace PresenceServer
                 StringCollection arg = new StringCollection();
                 arg.Add(text);
                 arg.Add(caption);
-                Publics.PresenceDir.SendPresenceClientEvent(PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_POPUP_MESSAGEBOX, arg);
+                Publics.PresenceDir.SendPresenceClientEvent(PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.MESSAGE_BOX, arg);
             }
             catch (Exception ex)
             {
@@ -1220,7 +1224,7 @@ namespace PresenceServer
                     StringCollection arg = new StringCollection();
                     arg.Add(text);
                     arg.Add(caption);
-                    Publics.PresenceDir.SendPresenceClientEvent(PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_SHUTDOWN_MESSAGE, arg);
+                    Publics.PresenceDir.SendPresenceClientEvent(PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.SHUTDOWN_WITH_MESSAGE, arg);
                 }
             }
             catch (Exception ex)
@@ -1312,11 +1316,7 @@ namespace PresenceServer
             {
                 switch (evt)
                 {
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_UNAVAILABLE:
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_INITIALIZING:
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_INITIALIZED:
-                        break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.PRESENCE_CLIENT_DEBUG_MESSAGE:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_CLIENT_EVENTS.LOG:
                         Log(Convert.ToString(arg));
                         break;
                 }
@@ -1338,22 +1338,22 @@ namespace PresenceServer
             {
                 switch (evt)
                 {
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_DEBUG:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.LOG:
                         Log(Convert.ToString(arg));
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_KEEP_ALIVE:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_KEEP_ALIVE:
                         if (PresenceKeepAliveEvent != null)
                         {
                             PresenceKeepAliveEvent(Convert.ToString(arg));
                         }
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_SAVE_DATA:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.SAVE_DATABASE:
                         if (Publics.PresenceDir != null && Publics.PresenceDir.Dirty)
                         {
                             this.SaveDatabase();
                         }
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_FORWARD_CHANGE:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.UPDATE_CONTACT:
                         myItem = (PresenceContactItem)arg;
                         e = new ForwardEventArgs(myItem.Number, myItem.CurrentForwardMode, myItem.CurrentForwardDestination, myItem.GetPreviousForwardMode());
                         if (ForwardEvent != null)
@@ -1361,7 +1361,7 @@ namespace PresenceServer
                             ForwardEvent(e);
                         }
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_VM_GREETING_CHANGE:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.UPDATE_GREETING:
                         item = (PresenceContactItem)arg;
                         ga = new VmGreetingArgs();
                         ga.Extension = item.Number;
@@ -1372,13 +1372,13 @@ namespace PresenceServer
                             GreetingEvent(ga);
                         }
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_VM_CONNECTED:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.VM_CONNECTED:
                         if (VmConnectedEvent != null)
                         {
                             VmConnectedEvent(Convert.ToString(arg));
                         }
                         break;
-                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.PRESENCE_SERVER_VM_CONNECTION_ENDED:
+                    case PresenceCommon.PresenceSrvrGlu.PRESENCE_SERVER_EVENTS.VM_CONNECTION_ENDED:
                         if (VmConnectionEndedEvent != null)
                         {
                             VmConnectionEndedEvent(Convert.ToString(arg));

@@ -364,6 +364,11 @@ namespace TorvoTix.QuickMessage
 
 		public IQMsgClient Login(QMsgUser user)
 		{
+			return Login(user, user.Name);
+		}
+
+		public IQMsgClient Login(QMsgUser user, string appName)
+		{
 			IQMsgClient client = currentClients.FindById(user.UniqueID);
 			if( client == null )
 			{
@@ -372,7 +377,7 @@ namespace TorvoTix.QuickMessage
 				if( def != null )
 				{
 					LogUtil.Log("ChatService.Login({0})", user.Name);
-					client = new ChatClientImpl(user);
+					client = new ChatClientImpl(user, appName);
 					currentClients.Add(client);
 					try
 					{
@@ -389,7 +394,8 @@ namespace TorvoTix.QuickMessage
 			else
 			{
 				LogUtil.Log("ChatService.Login: Client Exists for user {0}", user.Name);
-				client.Ping();
+				((ChatClientImpl)client).AddApp(appName);
+				client.Ping(appName);
 			}
 
 			return client;
@@ -412,6 +418,20 @@ namespace TorvoTix.QuickMessage
 			}
 
 			LogUtil.Log("ChatService.Logout({0})", user.Name);
+		}
+
+		/// <summary>
+		/// Signs out one application of the user; the user stays logged in while another of its
+		/// applications is.
+		/// </summary>
+		public void Logout(QMsgUser user, string appName)
+		{
+			ChatClientImpl client = currentClients.FindById(user.UniqueID) as ChatClientImpl;
+			if( client != null && client.RemoveApp(appName) > 0 )
+			{
+				return;
+			}
+			Logout(user);
 		}
 
 		public UdpEventSource AddSurrogate(Guid id, IPEndPoint ep)

@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using TorvoTix.QuickMessage;
 using Constants;
+using CtiClientCommon;
 
 
 namespace TorvoTix.QuickMessage

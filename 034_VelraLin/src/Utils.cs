@@ -1,4 +1,4 @@
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1;
 using System;
 using System.Windows.Forms;
 

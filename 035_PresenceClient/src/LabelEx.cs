@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using PresenceClient.My.Resources;
 using PresenceCommon;
 using TorvoTix.Controls;
-using Draterio.Windows.Forms.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
 
 namespace PresenceClient
 {
@@ -41,7 +41,7 @@ namespace PresenceClient
 		{
 			PictureBox1 = new PictureBox();
 			Label1 = new Label();
-			ElPanel1 = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+			ElPanel1 = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
 			PictureBox2 = new PictureBox();
 			Label2 = new Label();
 			LinkLabel1 = new LinkLabel();
@@ -76,7 +76,7 @@ namespace PresenceClient
 			// ElPanel1
 			// 
 			ElPanel1.BackgroundStyle.GradientAngle = 45f;
-			ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor;
+			ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			ElPanel1.BackgroundStyle.SolidColor = System.Drawing.Color.Transparent;
 			ElPanel1.Controls.Add(PictureBox2);
 			ElPanel1.Controls.Add(Label2);
@@ -88,7 +88,7 @@ namespace PresenceClient
 			ElPanel1.Name = "ElPanel1";
 			ElPanel1.Size = new System.Drawing.Size(230, 121);
 			ElPanel1.TabIndex = 2;
-			ElPanel1.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.XP;
+			ElPanel1.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			// 
 			// PictureBox2
 			// 
@@ -204,7 +204,7 @@ namespace PresenceClient
 			}
 		}
 
-		internal virtual Draterio.Windows.Forms.v1.EntryLib.ELPanel ElPanel1
+		internal virtual Draterio.Windows.Forms.EntryLib.v1.ELPanel ElPanel1
 		{
 			get { return _ElPanel1; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -360,14 +360,14 @@ namespace PresenceClient
 		}
 
 		/// <summary>
-		/// Only vertical gradients count as true. Any other paint type reads as false, and setting
+		/// Only linear gradients count as true. Any other paint type reads as false, and setting
 		/// false always switches to a solid colour.
 		/// </summary>
 		public bool PaintGradient
 		{
 			get
 			{
-				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.v1.Common.PaintTypes.GradientVertical)
+				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient)
 					return true;
 				else
 				{
@@ -377,16 +377,16 @@ namespace PresenceClient
 			set
 			{
 				if (value)
-					ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.GradientVertical;
+					ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
 				else
 				{
-					ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor;
+					ElPanel1.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 				}
 			}
 		}
 
 		public PictureBox pic { get { return PictureBox1; } }
-		public Draterio.Windows.Forms.v1.EntryLib.ELPanel pnl { get { return ElPanel1; } }
+		public Draterio.Windows.Forms.EntryLib.v1.ELPanel pnl { get { return ElPanel1; } }
 
 		public Image PresenceImage
 		{
@@ -430,7 +430,7 @@ namespace PresenceClient
 		[AccessedThroughProperty("Label1")]
 		private Label _Label1;
 		[AccessedThroughProperty("ElPanel1")]
-		private Draterio.Windows.Forms.v1.EntryLib.ELPanel _ElPanel1;
+		private Draterio.Windows.Forms.EntryLib.v1.ELPanel _ElPanel1;
 
 		[AccessedThroughProperty("LinkLabel1")]
 		private LinkLabel _LinkLabel1;
@@ -465,7 +465,7 @@ namespace PresenceClient
 			if (!b)
 			{
 				b = true;
-				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor)
+				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid)
 				{
 					ElPanel1.BackgroundStyle.SolidColor = Label1.BackColor;
 					ElPanel1.BackColor = Label1.BackColor; // So that the rounded corners show
@@ -486,7 +486,7 @@ namespace PresenceClient
 			if (!c)
 			{
 				c = true;
-				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor) ElPanel1.BackgroundStyle.SolidColor = LinkLabel1.BackColor;
+				if (ElPanel1.BackgroundStyle.PaintType == Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid) ElPanel1.BackgroundStyle.SolidColor = LinkLabel1.BackColor;
 				LinkLabel1.BackColor = Color.Transparent;
 				c = false;
 			}

@@ -27,7 +27,7 @@ namespace PresenceClient
     using Microsoft.VisualBasic.CompilerServices;
     using Microsoft.Win32;
     using PresenceCommon;
-    using PresenceCommon.PresenceSrvrGlu;
+    using static PresenceCommon.PresenceSrvrGlu;
     using TorvoTix.Controls;
     using TorvoTix.Directory;
     using TorvoTix.UdpEvent;
@@ -140,52 +140,90 @@ namespace PresenceClient
         private bool _useBmp = false;                      // Use BMP files or ICO files
         private bool _isBelnetia = false;
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void add_ContactUpdatedEvent(PresenceCommon.PresenceContactEvent obj)
+        public event ContactUpdatedEventEventHandler ContactUpdatedEvent
         {
-            ContactUpdatedEventEvent = (PresenceContactEvent)Delegate.Combine(ContactUpdatedEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ContactUpdatedEventEvent += AsEvent<PresenceContactEvent>(value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ContactUpdatedEventEvent -= AsEvent<PresenceContactEvent>(value); }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void remove_ContactUpdatedEvent(PresenceCommon.PresenceContactEvent obj)
+        public delegate void ContactUpdatedEventEventHandler(PresenceContactItem item);
+
+        event PresenceContactEvent IPresenceClient.ContactUpdatedEvent
         {
-            ContactUpdatedEventEvent = (PresenceContactEvent)Delegate.Remove(ContactUpdatedEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ContactUpdatedEventEvent += value; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ContactUpdatedEventEvent -= value; }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void add_LogEvent(PresenceCommon.PresenceTextEvent obj)
+        public event LogEventEventHandler LogEvent
         {
-            LogEventEvent = (PresenceTextEvent)Delegate.Combine(LogEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { LogEventEvent += AsEvent<PresenceTextEvent>(value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { LogEventEvent -= AsEvent<PresenceTextEvent>(value); }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void remove_LogEvent(PresenceCommon.PresenceTextEvent obj)
+        public delegate void LogEventEventHandler(string s);
+
+        event PresenceTextEvent IPresenceClient.LogEvent
         {
-            LogEventEvent = (PresenceTextEvent)Delegate.Remove(LogEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { LogEventEvent += value; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { LogEventEvent -= value; }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void add_ReadyEvent(PresenceCommon.PresenceVoidEvent obj)
+        public event ReadyEventEventHandler ReadyEvent
         {
-            ReadyEventEvent = (PresenceVoidEvent)Delegate.Combine(ReadyEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ReadyEventEvent += AsEvent<PresenceVoidEvent>(value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ReadyEventEvent -= AsEvent<PresenceVoidEvent>(value); }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void remove_ReadyEvent(PresenceCommon.PresenceVoidEvent obj)
+        public delegate void ReadyEventEventHandler();
+
+        event PresenceVoidEvent IPresenceClient.ReadyEvent
         {
-            ReadyEventEvent = (PresenceVoidEvent)Delegate.Remove(ReadyEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ReadyEventEvent += value; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ReadyEventEvent -= value; }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void add_ShutdownEvent(PresenceCommon.PresenceVoidEvent obj)
+        public event ShutdownEventEventHandler ShutdownEvent
         {
-            ShutdownEventEvent = (PresenceVoidEvent)Delegate.Combine(ShutdownEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ShutdownEventEvent += AsEvent<PresenceVoidEvent>(value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ShutdownEventEvent -= AsEvent<PresenceVoidEvent>(value); }
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        public void remove_ShutdownEvent(PresenceCommon.PresenceVoidEvent obj)
+        public delegate void ShutdownEventEventHandler();
+
+        event PresenceVoidEvent IPresenceClient.ShutdownEvent
         {
-            ShutdownEventEvent = (PresenceVoidEvent)Delegate.Remove(ShutdownEventEvent, obj);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { ShutdownEventEvent += value; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { ShutdownEventEvent -= value; }
+        }
+
+        /// <summary>
+        /// The events are raised through the PresenceCommon delegate types of IPresenceClient; a
+        /// handler given as one of this class's delegate types is held as the same method in that type.
+        /// </summary>
+        private static T AsEvent<T>(Delegate handler) where T : Delegate
+        {
+            if (handler == null)
+                return null;
+            Delegate result = null;
+            foreach (Delegate d in handler.GetInvocationList())
+                result = Delegate.Combine(result, Delegate.CreateDelegate(typeof(T), d.Target, d.Method));
+            return (T)result;
         }
 
         public bool AllowMobileExtension
@@ -193,46 +231,56 @@ namespace PresenceClient
             get { return _allowMobileExt; }
         }
 
-        public bool get_CanSchedule()
+        public bool CanSchedule
         {
-            return true;
-        }
-
-        public PresenceCommon.PresenceContactItem get_CurrentUser()
-        {
-            return _currentUser;
-        }
-
-        public string get_CurrentUserID()
-        {
-            return _currentUser.UniqueID;
-        }
-
-        public void set_CurrentUserID(string value)
-        {
-            if (Strings.Len(value) != 0)
+            get
             {
-                _currentUser = (PresenceCommon.PresenceContactItem)_presenceContacts[value];
-                Log("PresenceClient.CurrentUser = " + value);
-                if (((PresenceDir == null) | (_currentUser == null)) == false)
-                    PresenceDir.Log(string.Format(" {0} ({1}) PresenceClient Set Current User", _currentUser.Name, _currentUser.Number));
-                SetStatusText();
-            }
-            else
-            {
-                _currentUser.PresenceStatus = PresenceStates.Unknown;
-                SetStatusText();
+                return true;
             }
         }
 
-        public bool get_EnableGreetings()
+        public PresenceCommon.PresenceContactItem CurrentUser
         {
-            return _enableGreetings;
+            get
+            {
+                return _currentUser;
+            }
         }
 
-        public void set_EnableGreetings(bool value)
+        public string CurrentUserID
         {
-            _enableGreetings = value;
+            get
+            {
+                return _currentUser.UniqueID;
+            }
+            set
+            {
+                if (Strings.Len(value) != 0)
+                {
+                    _currentUser = (PresenceCommon.PresenceContactItem)_presenceContacts[value];
+                    Log("PresenceClient.CurrentUser = " + value);
+                    if (((PresenceDir == null) | (_currentUser == null)) == false)
+                        PresenceDir.Log(string.Format(" {0} ({1}) PresenceClient Set Current User", _currentUser.Name, _currentUser.Number));
+                    SetStatusText();
+                }
+                else
+                {
+                    _currentUser.PresenceStatus = PresenceStates.Unknown;
+                    SetStatusText();
+                }
+            }
+        }
+
+        public bool EnableGreetings
+        {
+            get
+            {
+                return _enableGreetings;
+            }
+            set
+            {
+                _enableGreetings = value;
+            }
         }
 
         public bool Hooked
@@ -240,17 +288,19 @@ namespace PresenceClient
             get { return _hooked; }
         }
 
-        public int get_IconSize()
+        public int IconSize
         {
-            return _iconSize;
-        }
-
-        public void set_IconSize(int value)
-        {
-            if (_iconSize != value)
+            get
             {
-                _iconSize = value;
-                SetStatusText();
+                return _iconSize;
+            }
+            set
+            {
+                if (_iconSize != value)
+                {
+                    _iconSize = value;
+                    SetStatusText();
+                }
             }
         }
 
@@ -295,12 +345,15 @@ namespace PresenceClient
             }
         }
 
-        public Hashtable get_PresenceContactItems()
+        public Hashtable PresenceContactItems
         {
-            if ((_presenceContacts != null))
-                return _presenceContacts;
-            else
-                return null;
+            get
+            {
+                if ((_presenceContacts != null))
+                    return _presenceContacts;
+                else
+                    return null;
+            }
         }
 
         public bool PresentingUI
@@ -308,9 +361,12 @@ namespace PresenceClient
             get { return _PresentingUI; }
         }
 
-        public bool get_Ready()
+        public bool Ready
         {
-            return _ready;
+            get
+            {
+                return _ready;
+            }
         }
 
         public ArrayList StateIcons
@@ -318,66 +374,77 @@ namespace PresenceClient
             get { return _StateIcons; }
         }
 
-        public ImageList get_StateImagesLarge()
+        public ImageList StateImagesLarge
         {
-            return _stateImagesLarge;
-        }
-
-        public ImageList get_StateImagesMedium()
-        {
-            return _stateImagesMedium;
-        }
-
-        public ImageList get_StateImagesSmall()
-        {
-            return _stateImagesSmall;
-        }
-
-        public object get_UI_Control()
-        {
-            return _UI_Control;
-        }
-
-        public void set_UI_Control(object value)
-        {
-            if ((value != _UI_Control) & !_PresentingUI)
+            get
             {
-                Log("PresenceClient.SetUI_Control: Build UI");
-                RemoveUI_Handlers();
-                if (value is StatusBarPanel)
+                return _stateImagesLarge;
+            }
+        }
+
+        public ImageList StateImagesMedium
+        {
+            get
+            {
+                return _stateImagesMedium;
+            }
+        }
+
+        public ImageList StateImagesSmall
+        {
+            get
+            {
+                return _stateImagesSmall;
+            }
+        }
+
+        public object UI_Control
+        {
+            get
+            {
+                return _UI_Control;
+            }
+            set
+            {
+                if ((value != _UI_Control) & !_PresentingUI)
                 {
-                    controlType = UI_CONTROL_TYPE.StatusBarPanel;
-                    _UI_Control = value;
-                    ((StatusBarPanel)value).Parent.PanelClick += this.StatusBarPanelClickEventHandler;
+                    Log("PresenceClient.SetUI_Control: Build UI");
+                    RemoveUI_Handlers();
+                    if (value is StatusBarPanel)
+                    {
+                        controlType = UI_CONTROL_TYPE.StatusBarPanel;
+                        _UI_Control = value;
+                        ((StatusBarPanel)value).Parent.PanelClick += this.StatusBarPanelClickEventHandler;
+                    }
+                    else if (value is ToolStripSplitButton)
+                    {
+                        controlType = UI_CONTROL_TYPE.ToolStripSplitButton;
+                        _UI_Control = value;
+                        ((ToolStripSplitButton)_UI_Control).Tag = new ImageWiper((ToolStripSplitButton)_UI_Control);
+                        dropDown = ((ToolStripSplitButton)value).DropDown;
+                        CreateDropDown();
+                    }
+                    else if (value is ToolStripStatusLabel)
+                    {
+                        controlType = UI_CONTROL_TYPE.ToolStripStatusLabel;
+                        _UI_Control = value;
+                        CreateContextMenu();
+                        ((ToolStripStatusLabel)value).MouseDown += new MouseEventHandler(ToolStripStatusLabelMouseDownEventHandler);
+                    }
+                    else if (value is Label)
+                    {
+                        controlType = UI_CONTROL_TYPE.Label;
+                        _UI_Control = value;
+                        CreateContextMenu();
+                        ((Label)value).MouseDown += new MouseEventHandler(LabelMouseDownEventHandler);
+                    }
+                    else
+                    {
+                        controlType = UI_CONTROL_TYPE.None;
+                        _UI_Control = null;
+                    }
+                    SetStatusText();
                 }
-                else if (value is ToolStripSplitButton)
-                {
-                    controlType = UI_CONTROL_TYPE.ToolStripSplitButton;
-                    _UI_Control = value;
-                    ((ToolStripSplitButton)_UI_Control).Tag = new ImageWiper((ToolStripSplitButton)_UI_Control);
-                    dropDown = ((ToolStripSplitButton)value).DropDown;
-                    CreateDropDown();
-                }
-                else if (value is ToolStripStatusLabel)
-                {
-                    controlType = UI_CONTROL_TYPE.ToolStripStatusLabel;
-                    _UI_Control = value;
-                    CreateContextMenu();
-                    ((ToolStripStatusLabel)value).MouseDown += new MouseEventHandler(ToolStripStatusLabelMouseDownEventHandler);
-                }
-                else if (value is Label)
-                {
-                    controlType = UI_CONTROL_TYPE.Label;
-                    _UI_Control = value;
-                    CreateContextMenu();
-                    ((Label)value).MouseDown += new MouseEventHandler(LabelMouseDownEventHandler);
-                }
-                else
-                {
-                    controlType = UI_CONTROL_TYPE.None;
-                    _UI_Control = null;
-                }
-                SetStatusText();
             }
         }
 
@@ -391,7 +458,7 @@ namespace PresenceClient
                     string configFile = Path.Combine(Application.StartupPath, "Config.ini");
                     if (File.Exists(configFile))
                     {
-                        Localization.IniFile ini = new Localization.IniFile(configFile);
+                        WinUtils.IniFile ini = new WinUtils.IniFile(configFile);
                         useSvr = ini.ReadBoolean("Connection", "UseSoap", false);
                     }
                 }
@@ -403,24 +470,28 @@ namespace PresenceClient
             }
         }
 
-        public string get_VoiceMail()
+        public string VoiceMail
         {
-            return _voiceMail;
+            get
+            {
+                return _voiceMail;
+            }
+            set
+            {
+                _voiceMail = value;
+            }
         }
 
-        public void set_VoiceMail(string value)
+        public List<string> GreetingNames
         {
-            _voiceMail = value;
-        }
-
-        public List<string> get_GreetingNames()
-        {
-            return _greetingNames;
-        }
-
-        public void set_GreetingNames(List<string> value)
-        {
-            _greetingNames = value;
+            get
+            {
+                return _greetingNames;
+            }
+            set
+            {
+                _greetingNames = value;
+            }
         }
 
         public IProfilesManager ProManager
@@ -689,15 +760,15 @@ namespace PresenceClient
             bool flag = false;
             int dev;
             string cfg;
-            Localization.IniFile ini;
-            Localization.IniFile ini2;
+            WinUtils.IniFile ini;
+            WinUtils.IniFile ini2;
             try
             {
                 cfg = Path.Combine(Application.StartupPath, "Config.ini");
                 dev = 800;
                 if (File.Exists(cfg))
                 {
-                    ini = new Localization.IniFile(cfg);
+                    ini = new WinUtils.IniFile(cfg);
                     dev = ini.ReadInteger(FEATURES_SECTION, "DevVersion", 800);
                     flag = dev >= 650;
                 }
@@ -706,7 +777,7 @@ namespace PresenceClient
                     cfg = Path.Combine(Application.StartupPath, "SvcConfig.ini");
                     if (File.Exists(cfg))
                     {
-                        ini2 = new Localization.IniFile(cfg);
+                        ini2 = new WinUtils.IniFile(cfg);
                         dev = ini2.ReadInteger(FEATURES_SECTION, "DevVersion", 800);
                         flag = dev >= 650;
                     }
@@ -1056,7 +1127,7 @@ namespace PresenceClient
                             break;
                         }
                 }
-                if ((user.CurrentForwardMode == PresenceForwardMode.Machine) | (user.CurrentForwardMode == PresenceForwardMode.Voicemail))
+                if ((user.CurrentForwardMode == PresenceForwardMode.ForwardImmediate) | (user.CurrentForwardMode == PresenceForwardMode.ForwardBothRinging))
                 {
                     if ((user.CurrentContactMethod != null))
                     {
@@ -1430,7 +1501,7 @@ namespace PresenceClient
                 string inipath = Path.Combine(path, ininame);
                 if (System.IO.File.Exists(inipath))
                 {
-                    Localization.IniFile ini = new Localization.IniFile(inipath);
+                    WinUtils.IniFile ini = new WinUtils.IniFile(inipath);
                     _allowMobileExt = ini.ReadBoolean(FEATURES_SECTION, ALLOW_MOBILE, false);
                 }
             }
@@ -2089,7 +2160,7 @@ namespace PresenceClient
                     details = new PresenceScheduleItem();
                     details.Status = setForm.PresenceStatus;
                     details.ForwardMode = setForm.PresenceForwardMode;
-                    if (details.ForwardMode == PresenceForwardMode.Machine | details.ForwardMode == PresenceForwardMode.Voicemail)
+                    if (details.ForwardMode == PresenceForwardMode.ForwardImmediate | details.ForwardMode == PresenceForwardMode.ForwardBothRinging)
                         details.ContactMethod = setForm.PresenceContactMethod;
                     details.Location = setForm.PresenceLocation;
                     details.ReturnTime = setForm.PresenceReturnTime;
@@ -2224,7 +2295,7 @@ namespace PresenceClient
                 StringCollection sc = new StringCollection();
                 sc.Add(text);
                 sc.Add(caption);
-                PresenceDir.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.ClientShutdown, sc);
+                PresenceDir.SendPresenceClientEvent(PRESENCE_CLIENT_EVENTS.SHUTDOWN_WITH_MESSAGE, sc);
             }
             catch (Exception ex)
             {
@@ -2238,7 +2309,7 @@ namespace PresenceClient
             try
             {
                 tmrCheckEventHook.Stop();
-                if (PresenceDir.EventIsHooked(CriticalDelegate, get_CurrentUserID()))
+                if (PresenceDir.EventIsHooked(CriticalDelegate, CurrentUserID))
                 {
                     if (!_hooked)
                     {
@@ -2466,7 +2537,7 @@ namespace PresenceClient
                     item = new PresenceScheduleItem();
                     item.Status = setForm.PresenceStatus;
                     item.ForwardMode = setForm.PresenceForwardMode;
-                    if (item.ForwardMode == PresenceForwardMode.Machine)
+                    if (item.ForwardMode == PresenceForwardMode.ForwardImmediate)
                         item.ContactMethod = setForm.PresenceContactMethod;
                     item.Location = setForm.PresenceLocation;
                     item.ReturnTime = setForm.PresenceReturnTime;
@@ -2475,7 +2546,7 @@ namespace PresenceClient
                     item.Title = setForm.PresenceTitle;
                     item.EndApplyStatus = setForm.PresenceEndApplyStatus;
                     item.EndForwardMode = setForm.PresenceEndForwardMode;
-                    if (item.EndForwardMode == PresenceForwardMode.Machine)
+                    if (item.EndForwardMode == PresenceForwardMode.ForwardImmediate)
                         item.EndContactMethod = setForm.PresenceEndContactMethod;
                     item.EndStatus = setForm.PresenceEndStatus;
                     item.Greeting = setForm.VmForwardGreeting;
@@ -2566,7 +2637,7 @@ namespace PresenceClient
             {
                 switch (evt)
                 {
-                    case PRESENCE_CLIENT_EVENTS.AddContact:
+                    case PRESENCE_CLIENT_EVENTS.ADD_CONTACT:
                         {
                             if ((_presenceContacts.Contains(Conversions.ToString(arg)) == false))
                             {
@@ -2579,7 +2650,7 @@ namespace PresenceClient
                             break;
                         }
 
-                    case PRESENCE_CLIENT_EVENTS.DefinitionsChange:
+                    case PRESENCE_CLIENT_EVENTS.DEFINITION_CHANGE:
                         {
                             Log("PresenceClientEventHandler:  Definitions Change ");
                             LoadStateDescriptors();
@@ -2587,13 +2658,13 @@ namespace PresenceClient
                             break;
                         }
 
-                    case PRESENCE_CLIENT_EVENTS.EventLog:
+                    case PRESENCE_CLIENT_EVENTS.LOG:
                         {
                             Log(Conversions.ToString(arg));
                             break;
                         }
 
-                    case PRESENCE_CLIENT_EVENTS.MobilityChange:
+                    case PRESENCE_CLIENT_EVENTS.MOBILITY_CHANGE:
                         {
                             Log("PresenceClientEventHandler:  Mobility Change ");
                             mobileInfoChangedEvent = this.MobileInfoChangedEventEvent;
@@ -2602,7 +2673,7 @@ namespace PresenceClient
                             break;
                         }
 
-                    case PRESENCE_CLIENT_EVENTS.RemoveContact:
+                    case PRESENCE_CLIENT_EVENTS.REMOVE_CONTACT:
                         {
                             if (_presenceContacts.Contains(Conversions.ToString(arg)))
                                 _presenceContacts.Remove(Conversions.ToString(arg));
@@ -2613,7 +2684,7 @@ namespace PresenceClient
                             break;
                         }
 
-                    case PRESENCE_CLIENT_EVENTS.UpdateContact:
+                    case PRESENCE_CLIENT_EVENTS.UPDATE_CONTACT:
                         {
                             Log("PresenceClientEventHandler:  Update Contact " + arg.ToString());
                             if ((_presenceContacts.Contains(((PresenceContactItem)arg).UniqueID)))
@@ -2646,7 +2717,7 @@ namespace PresenceClient
         {
             try
             {
-                if (((object)e.StatusBarPanel == get_UI_Control()) && (e.Button == System.Windows.Forms.MouseButtons.Right))
+                if (((object)e.StatusBarPanel == UI_Control) && (e.Button == System.Windows.Forms.MouseButtons.Right))
                     ShowPresenceDetailForm();
             }
             catch (Exception ex)

@@ -83,11 +83,11 @@ namespace PresenceClient
                 DataGridViewRow r = dgvDetails.Rows[row];
                 r.Cells[0].Value = _details[i].IsEnabled;
                 r.Cells[1].Value = _owner.PresenceStateString(_details[i].State);
-                // Only states from Other through Custom can be renamed.
-                r.Cells[1].ReadOnly = _details[i].State < PresenceStates.Other 
-                                    | _details[i].State > PresenceStates.Custom;
-                // Offline cannot be disabled.
-                if (_details[i].State == PresenceStates.Offline)
+                // Only the user-defined states can be renamed.
+                r.Cells[1].ReadOnly = _details[i].State < PresenceStates.UserDefined1 
+                                    | _details[i].State > PresenceStates.UserDefined4;
+                // Unavailable cannot be disabled.
+                if (_details[i].State == PresenceStates.Unavailable)
                     r.Cells[0].ReadOnly = true;
                 var image = _owner.StateImagesMedium.Images[(int)_details[i].State];
                 r.Cells[2].Value = image;

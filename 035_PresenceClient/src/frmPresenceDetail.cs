@@ -31,8 +31,8 @@ namespace PresenceClient
             _presenceLocationHistory = null;
             _presenceNoteHistory = null;
             _presenceReturnTimeHistory = null;
-            // User_Defined means no state chosen yet.
-            _presenceStatus = PresenceStates.User_Defined;
+            // Unknown means no state chosen yet.
+            _presenceStatus = PresenceStates.Unknown;
             AsyncInvoker = null;
             AsyncResult = null;
             // This call is required by the designer.
@@ -56,8 +56,8 @@ namespace PresenceClient
             get
             {
                 // The tab index equals the state's enum value, and there is no tab for
-                // User_Defined, so it gets an empty entry.
-                if (GivenState != PresenceCommon.PresenceStates.User_Defined)
+                // Unknown, so it gets an empty entry.
+                if (GivenState != PresenceCommon.PresenceStates.Unknown)
                 {
                     // SelectedIndex is -1 when the user typed a value rather than picking one, so
                     // the typed text serves as both name and number.
@@ -105,7 +105,7 @@ namespace PresenceClient
 
         internal string get_PresenceLocation(PresenceCommon.PresenceStates GivenState)
         {
-            if (GivenState != PresenceCommon.PresenceStates.User_Defined)
+            if (GivenState != PresenceCommon.PresenceStates.Unknown)
             {
                 return ((DetailsControls)_detailsControls[(int)GivenState]).cboLocation.Text;
             }
@@ -130,7 +130,7 @@ namespace PresenceClient
 
         internal string get_PresenceNote(PresenceCommon.PresenceStates GivenState)
         {
-            if (GivenState != PresenceCommon.PresenceStates.User_Defined)
+            if (GivenState != PresenceCommon.PresenceStates.Unknown)
             {
                 return ((DetailsControls)_detailsControls[(int)GivenState]).txtSpecial.Text;
             }
@@ -156,7 +156,7 @@ namespace PresenceClient
         internal DateTime get_PresenceReturnTime(PresenceCommon.PresenceStates GivenState)
         {
             DateTime tempReturnTime;
-            if (GivenState != PresenceCommon.PresenceStates.User_Defined)
+            if (GivenState != PresenceCommon.PresenceStates.Unknown)
             {
                 // The return time takes its day from dtpDate and its hour and minute from dtpTime,
                 // with seconds set to zero; e.g. a date of the 3rd and a time of 14:30:45 give
@@ -220,7 +220,7 @@ namespace PresenceClient
                     DetailsControls tempControl = null;
 
                     // Add tabs for states.
-                    for (int c = 0, loopTo = (int)PresenceStates.User_Defined - 1; c <= loopTo; c++)
+                    for (int c = 0, loopTo = (int)PresenceStates.Unknown - 1; c <= loopTo; c++)
                     {
                         // Tab titles come from the owner, so this throws without one; the
                         // exception is logged and the form shows no tabs.
@@ -258,10 +258,10 @@ namespace PresenceClient
                 if (_detailsControls != null)
                 {
                     ArrayList tempArray = null;
-                    // Only states up to Away_From_Desk are filled. Each history list needs an
+                    // Only states up to OutOfOffice are filled. Each history list needs an
                     // entry at index i; otherwise the exception is logged and initialized stays
                     // false.
-                    for (int i = 0, loopTo = (int)PresenceStates.Away_From_Desk; i <= loopTo; i++)
+                    for (int i = 0, loopTo = (int)PresenceStates.OutOfOffice; i <= loopTo; i++)
                     {
                         var tempControl = (DetailsControls)_detailsControls[i];
 
@@ -363,14 +363,14 @@ namespace PresenceClient
                     }
 
                     // Open to a specific tab if this presence state has been set.
-                    if (_presenceStatus != PresenceStates.User_Defined)
+                    if (_presenceStatus != PresenceStates.Unknown)
                     {
                         TabControl1.SelectedIndex = (int)_presenceStatus;
                     }
                     else
                     {
                         // Leave it alone.
-                        TabControl1.SelectedIndex = (int)PresenceStates.Away_From_Desk;
+                        TabControl1.SelectedIndex = (int)PresenceStates.OutOfOffice;
                     }
 
                     initialized = true;

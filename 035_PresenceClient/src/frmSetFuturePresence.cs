@@ -575,8 +575,8 @@ namespace PresenceClient
 			_presenceContactMethodHistory = null;
 			_presenceContactMethods = null;
 			_presenceLocationHistory = null;
-			_presenceStatus = PresenceCommon.PresenceStates.PS_UNKNOWN;
-			this._endStatus = PresenceCommon.PresenceStates.PS_UNKNOWN;
+			_presenceStatus = PresenceCommon.PresenceStates.Unknown;
+			this._endStatus = PresenceCommon.PresenceStates.Unknown;
 			this._ivm = null;
 			this._isForeign = false;
 			this._greetings = null;
@@ -726,7 +726,7 @@ namespace PresenceClient
 		{
 			get
 			{
-				PresenceCommon.PresenceForwardMode mode = PresenceCommon.PresenceForwardMode.PF_NONE;
+				PresenceCommon.PresenceForwardMode mode = PresenceCommon.PresenceForwardMode.DoNotForward;
 				if ((cbEndFwd.SelectedIndex >= 0))
 					mode = (PresenceCommon.PresenceForwardMode)cbEndFwd.SelectedIndex;
 				return mode;
@@ -759,13 +759,13 @@ namespace PresenceClient
 
 		/// <summary>
 		/// The enum value is the combo index, so the item order in cbFwdSetting must follow
-		/// PresenceForwardMode. No selection gives PF_NONE.
+		/// PresenceForwardMode. No selection gives DoNotForward.
 		/// </summary>
 		internal PresenceCommon.PresenceForwardMode PresenceForwardMode
 		{
 			get
 			{
-				PresenceCommon.PresenceForwardMode mode = PresenceCommon.PresenceForwardMode.PF_NONE;
+				PresenceCommon.PresenceForwardMode mode = PresenceCommon.PresenceForwardMode.DoNotForward;
 				if ((cbFwdSetting.SelectedIndex >= 0))
 					mode = (PresenceCommon.PresenceForwardMode)cbFwdSetting.SelectedIndex;
 				return mode;
@@ -1120,10 +1120,10 @@ namespace PresenceClient
 				var loopTo = (StateDescriptors.Length - 1);
 				for (i = 0; (i <= loopTo); i++)
 				{
-					// PS_NONE and disabled states are left out. Both state combos get the same
+					// Unknown and disabled states are left out. Both state combos get the same
 					// items in the same order, and each item's ImageIndex is its position in
 					// _validStates.
-					if (((StateDescriptors[i].State != PresenceCommon.PresenceStates.PS_NONE) & StateDescriptors[i].IsEnabled))
+					if (((StateDescriptors[i].State != PresenceCommon.PresenceStates.Unknown) & StateDescriptors[i].IsEnabled))
 					{
 						if (((int)StateDescriptors[i].State < _owner.StateImagesSmall.Images.Count))
 						{
@@ -1234,7 +1234,7 @@ namespace PresenceClient
 								}
 							}
 
-							if ((this._endStatus != PresenceCommon.PresenceStates.PS_NONE))
+							if ((this._endStatus != PresenceCommon.PresenceStates.Unknown))
 							{
 								i = _user.GetVmGreeting(this._endStatus);
 								// The user's greeting for a state is a greeting number and must be
@@ -1250,7 +1250,7 @@ namespace PresenceClient
 							else
 								this.cboEndGreetings.SelectedIndex = 0;
 
-							if ((this._presenceStatus != PresenceCommon.PresenceStates.PS_NONE))
+							if ((this._presenceStatus != PresenceCommon.PresenceStates.Unknown))
 							{
 								i = _user.GetVmGreeting(this._presenceStatus);
 								if (((i >= 0)) && this._enabledGreetings.IndexOf(i) >= 0)
@@ -1383,7 +1383,7 @@ namespace PresenceClient
 									this._enabledGreetings.Add(i);
 								}
 							}
-							if ((_endStatus != PresenceCommon.PresenceStates.PS_NONE))
+							if ((_endStatus != PresenceCommon.PresenceStates.Unknown))
 							{
 								i = _user.GetVmGreeting(_presenceStatus);
 								if (_sched != null && _sched.EndGreeting >= 0)
@@ -1589,7 +1589,7 @@ namespace PresenceClient
 		}
 
 		/// <summary>
-		/// Locations come from the history list indexed by the status value, and PS_NONE lists
+		/// Locations come from the history list indexed by the status value, and Unknown lists
 		/// none. Only free-typed text survives the reload; a selected entry is replaced by the
 		/// first item.
 		/// </summary>
@@ -1604,7 +1604,7 @@ namespace PresenceClient
 					sCurrentLocation = this.cboLocation.Text;
 
 				this.cboLocation.Items.Clear();
-				if ((_presenceStatus != PresenceCommon.PresenceStates.PS_NONE))
+				if ((_presenceStatus != PresenceCommon.PresenceStates.Unknown))
 				{
 					foreach (object LoopVariable in ((IEnumerable)_presenceLocationHistory[((int)_presenceStatus)]))
 					{
@@ -1761,12 +1761,12 @@ namespace PresenceClient
 
 		private void cbEndFwd_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			cbEndContactMethod.Enabled = (this.PresenceEndForwardMode == PresenceCommon.PresenceForwardMode.PF_MOBILE | this.PresenceEndForwardMode == PresenceCommon.PresenceForwardMode.PF_OTHER);
+			cbEndContactMethod.Enabled = (this.PresenceEndForwardMode == PresenceCommon.PresenceForwardMode.ForwardBothRinging | this.PresenceEndForwardMode == PresenceCommon.PresenceForwardMode.ForwardImmediate);
 		}
 
 		private void cbFwdSetting_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			cboContactMethods.Enabled = (this.PresenceForwardMode == PresenceCommon.PresenceForwardMode.PF_MOBILE | this.PresenceForwardMode == PresenceCommon.PresenceForwardMode.PF_OTHER);
+			cboContactMethods.Enabled = (this.PresenceForwardMode == PresenceCommon.PresenceForwardMode.ForwardBothRinging | this.PresenceForwardMode == PresenceCommon.PresenceForwardMode.ForwardImmediate);
 		}
 
 		private void dtpStartDate_ValueChanged(object sender, EventArgs e)
@@ -1812,7 +1812,7 @@ namespace PresenceClient
 		private void cbEndState_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			PresenceCommon.PresenceStates pStateTemp;
-			pStateTemp = PresenceCommon.PresenceStates.PS_NONE;
+			pStateTemp = PresenceCommon.PresenceStates.Unknown;
 			if (this.cbEndState.SelectedIndex >= 0)
 			{
 				pStateTemp = _validStates[((ComboBoxEx.ComboBoxExItem)this.cbEndState.SelectedItem).ImageIndex].State;

@@ -29,7 +29,7 @@ namespace PresenceClient
 			this._presenceLocationHistory = null;
 			this._presenceNoteHistory = null;
 			this._presenceReturnTimeHistory = null;
-			this._presenceStatus = PresenceStates.Null;
+			this._presenceStatus = PresenceStates.Unknown;
 			this._user = null;
 			this._userID = string.Empty;
 			this._ivm = null;
@@ -133,7 +133,7 @@ namespace PresenceClient
 					for (int i = 0; i < descriptor.Length; i++) {
 						// ImageList, _validStates and the combo items grow together, so an item's
 						// ImageIndex is both its image and its index into _validStates.
-						if (((int)descriptor[i].State != (int)PresenceStates.Null) && descriptor[i].IsEnabled) {
+						if (((int)descriptor[i].State != (int)PresenceStates.Unknown) && descriptor[i].IsEnabled) {
 							cboState.ImageList.Images.Add(_owner.StateImagesSmall.Images[(int)descriptor[i].State]);
 							this._validStates.Add(descriptor[i]);
 							cboState.Items.Add(new ComboBoxEx.ComboBoxExItem(_owner.PresenceStateString(descriptor[i].State), this._validStates.Count - 1));
@@ -180,10 +180,10 @@ namespace PresenceClient
 				this._presenceContactMethods = this._owner.AggregateContactMethods(this._user);
 				this._presenceNoteHistory = this._user.PresenceNoteHistory;
 				// The user's current state, title and return time are copied only when the caller
-				// left PresenceStatus as Null.
-				if (this._presenceStatus == PresenceStates.Null) {
-					this._presenceStatus = PresenceStates.Available;
-					if (this._user.PresenceStatus != PresenceStates.Null) {
+				// left PresenceStatus as Unknown.
+				if (this._presenceStatus == PresenceStates.Unknown) {
+					this._presenceStatus = PresenceStates.InTheOffice;
+					if (this._user.PresenceStatus != PresenceStates.Unknown) {
 						this._presenceStatus = this._user.PresenceStatus;
 						if (!string.IsNullOrEmpty(this._user.CurrentTitle))
 							this.txtTitle.Text = this._user.CurrentTitle;
@@ -241,7 +241,7 @@ namespace PresenceClient
 				string previousLocation = string.Empty;
 				history = new ArrayList();
 				this.cboContactMethods.Items.Clear();
-				if (this._presenceStatus != PresenceStates.Null) {		// null returned by status history items not set
+				if (this._presenceStatus != PresenceStates.Unknown) {		// null returned by status history items not set
 					PresenceForwardSetting setting = this._user.GetLastForwardSetting(this._presenceStatus);
 					if (setting != null) {
 						// "-1" counts as no number, just like an empty one.
@@ -276,7 +276,7 @@ namespace PresenceClient
 				if (this.cboContactMethods.Items.Count > 0) {
 					// A number is preselected only for modes that forward calls; otherwise the box
 					// is left blank.
-					if (this.cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.Forward || this.cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.MobilePhone)
+					if (this.cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.ForwardImmediate || this.cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.ForwardBothRinging)
 						this.cboContactMethods.SelectedIndex = 0;
 					else {
 						this.cboContactMethods.SelectedIndex = -1;
@@ -289,7 +289,7 @@ namespace PresenceClient
 					previousLocation = this.cboLocation.Text;
 				this.cboLocation.Items.Clear();
 				this.cboLocation.Text = string.Empty;
-				if (this._presenceStatus != PresenceStates.Null) {		// null returned by status history items not set
+				if (this._presenceStatus != PresenceStates.Unknown) {		// null returned by status history items not set
 					foreach (string location in (IEnumerable)this._presenceLocationHistory[(int)this._presenceStatus]) {
 						if (location != null)
 							this.cboLocation.Items.Add(location);
@@ -299,7 +299,7 @@ namespace PresenceClient
 					this.cboLocation.Text = previousLocation;
 				else if (this.cboLocation.Items.Count > 0)
 					this.cboLocation.SelectedIndex = 0;
-				if (this._presenceStatus != PresenceStates.Null) {		// null returned by status history items not set
+				if (this._presenceStatus != PresenceStates.Unknown) {		// null returned by status history items not set
 					// The first non-null note wins. If there is none, txtSpecial keeps its earlier
 					// text.
 					foreach (string note in (IEnumerable)this._presenceNoteHistory[Conversions.ToInteger(this._presenceStatus)]) {
@@ -309,15 +309,15 @@ namespace PresenceClient
 						}
 					}
 				}
-				// Away takes no return time.
-				if (this._presenceStatus == PresenceStates.Away) {
+				// OutOfOffice takes no return time.
+				if (this._presenceStatus == PresenceStates.OutOfOffice) {
 					this.dtpDate.Enabled = false;
 					this.dtpTime.Enabled = false;
 				} else {
 					this.dtpDate.Enabled = true;
 					this.dtpTime.Enabled = true;
 				}
-				if (this.cboGreetings.Visible && this._presenceStatus != PresenceStates.Null) {		// null returned by status history items not set
+				if (this.cboGreetings.Visible && this._presenceStatus != PresenceStates.Unknown) {		// null returned by status history items not set
 					int gi = this._user.GetVmGreeting(this._presenceStatus);
 					// Converts the stored greeting index to a combo position, falling back to the
 					// first entry.
@@ -377,7 +377,7 @@ namespace PresenceClient
 		}
 
 		internal PresenceForwardMode PresenceForwardMode {
-			get { return cbFwdSetting.SelectedIndex < 0 ? PresenceForwardMode.Disabled : (PresenceForwardMode)cbFwdSetting.SelectedIndex; }
+			get { return cbFwdSetting.SelectedIndex < 0 ? PresenceForwardMode.DoNotForward : (PresenceForwardMode)cbFwdSetting.SelectedIndex; }
 		}
 
 		internal string PresenceLocation {
@@ -471,7 +471,7 @@ namespace PresenceClient
 		private void cbFwdSetting_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Kept in step with the preselection rule in RefreshValues.
-			this.cboContactMethods.Enabled = cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.Forward || cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.MobilePhone;
+			this.cboContactMethods.Enabled = cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.ForwardImmediate || cbFwdSetting.SelectedIndex == (int)PresenceForwardMode.ForwardBothRinging;
 		}
 		#endregion
 

@@ -125,5 +125,11 @@ namespace BraraRix
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(29)]
 		public virtual extern int GetLocalRtpRecvPort(out int minport, out int maxport);
+
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		public virtual extern int SetAudioOption([In] int audioOption);
+
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		public virtual extern int GetAudioOption(out int audioOption);
 	}
 }

@@ -10,15 +10,15 @@ namespace BraraRix
     /// hides the type from type-library browsers.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
-    public sealed class _IRenvitraVideoEvents_SinkHelper : _IRenvitraVideoEvents
+    public sealed class _ICygVideoEvents_SinkHelper : _ICygVideoEvents
     {
-        public _IRenvitraVideoEvents_OnEndVideoSessionEventHandler m_OnEndVideoSessionDelegate;
-        public _IRenvitraVideoEvents_OnStartVideoSessionRequestEventHandler m_OnStartVideoSessionRequestDelegate;
-        public _IRenvitraVideoEvents_OnStartVideoSessionAnswerEventHandler m_OnStartVideoSessionAnswerDelegate;
-        public _IRenvitraVideoEvents_OnErrorVideoEventHandler m_OnErrorVideoDelegate;
-        public _IRenvitraVideoEvents_OnLicenseActivateEventEventHandler m_OnLicenseActivateEventDelegate;
-        public _IRenvitraVideoEvents_OnLicenseDeActivateEventEventHandler m_OnLicenseDeActivateEventDelegate;
-        public _IRenvitraVideoEvents_OnUpdateIndirectVideoMemberListEventHandler m_OnUpdateIndirectVideoMemberListDelegate;
+        public _ICygVideoEvents_OnEndVideoSessionEventHandler m_OnEndVideoSessionDelegate;
+        public _ICygVideoEvents_OnStartVideoSessionRequestEventHandler m_OnStartVideoSessionRequestDelegate;
+        public _ICygVideoEvents_OnStartVideoSessionAnswerEventHandler m_OnStartVideoSessionAnswerDelegate;
+        public _ICygVideoEvents_OnErrorVideoEventHandler m_OnErrorVideoDelegate;
+        public _ICygVideoEvents_OnLicenseActivateEventEventHandler m_OnLicenseActivateEventDelegate;
+        public _ICygVideoEvents_OnLicenseDeActivateEventEventHandler m_OnLicenseDeActivateEventDelegate;
+        public _ICygVideoEvents_OnUpdateIndirectVideoMemberListEventHandler m_OnUpdateIndirectVideoMemberListDelegate;
         /// <summary>
         /// Cookie returned by Advise. It stays 0 until the provider stores it just after advising.
         /// </summary>
@@ -28,7 +28,7 @@ namespace BraraRix
         /// Being internal, helpers can only be created inside this assembly. All fields start null
         /// or 0, so a fresh helper forwards nothing.
         /// </summary>
-        internal _IRenvitraVideoEvents_SinkHelper()
+        internal _ICygVideoEvents_SinkHelper()
         {
             m_dwCookie = 0;
             m_OnEndVideoSessionDelegate = null;
@@ -105,7 +105,7 @@ namespace BraraRix
         }
     }
 
-    internal sealed partial class _IRenvitraVideoEvents_EventProvider : _IRenvitraVideoEvents_Event, System.IDisposable
+    internal sealed partial class _ICygVideoEvents_EventProvider : _ICygVideoEvents_Event, System.IDisposable
     {
         /// <summary>
         /// Kept so that Init can look up the connection point again after a full release.
@@ -118,7 +118,7 @@ namespace BraraRix
         private System.Collections.ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
 
-        public _IRenvitraVideoEvents_EventProvider(object connectionPoint)
+        public _ICygVideoEvents_EventProvider(object connectionPoint)
         {
             // Throws InvalidCastException if the object is not a connection point container.
             // Despite the parameter name, the container is stored, kept for the provider's
@@ -152,7 +152,9 @@ namespace BraraRix
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_OnEndVideoSession(_IRenvitraVideoEvents_OnEndVideoSessionEventHandler handler)
+        public event _ICygVideoEvents_OnEndVideoSessionEventHandler OnEndVideoSession
+        {
+        add
         {
             // Locks on the provider itself, which serialises all adds, removes and Init. Calls
             // from the component into the sinks do not take this lock.
@@ -164,7 +166,7 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 // Each handler gets its own sink and its own Advise, so the component calls every
                 // sink for every event. The null checks in the sink keep helpers for other events
@@ -177,12 +179,13 @@ namespace BraraRix
                 // The delegate is set only after Advise returns, so an event raised in between
                 // finds it null and is dropped. If Advise throws, the helper is never added to the
                 // list.
-                sinkHelper.m_OnEndVideoSessionDelegate = handler;
+                sinkHelper.m_OnEndVideoSessionDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnEndVideoSession(_IRenvitraVideoEvents_OnEndVideoSessionEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -193,11 +196,11 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
                         // Delegate Equals compares target and method, so a newly built delegate
                         // for the same method removes the earlier subscription. A handler that was
                         // never added, or a null one, matches nothing and the call does nothing.
-                        if ((helper.m_OnEndVideoSessionDelegate != null) && (helper.m_OnEndVideoSessionDelegate.Equals(handler)))
+                        if ((helper.m_OnEndVideoSessionDelegate != null) && (helper.m_OnEndVideoSessionDelegate.Equals(value)))
                         {
                             // The helper leaves the list before Unadvise runs. If Unadvise throws,
                             // the helper is already gone and its cookie is held nowhere else.
@@ -225,12 +228,15 @@ namespace BraraRix
                 }
             }
         }
+        }
 
         /// <summary>
         /// Same steps as add_OnEndVideoSession: lazy Init, Advise a new helper, store the cookie,
         /// then the handler, then list it.
         /// </summary>
-        public void add_OnStartVideoSessionRequest(_IRenvitraVideoEvents_OnStartVideoSessionRequestEventHandler handler)
+        public event _ICygVideoEvents_OnStartVideoSessionRequestEventHandler OnStartVideoSessionRequest
+        {
+        add
         {
             lock (this)
             {
@@ -238,20 +244,21 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnStartVideoSessionRequestDelegate = handler;
+                sinkHelper.m_OnStartVideoSessionRequestDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
+
 
         /// <summary>
         /// Same removal rule as remove_OnEndVideoSession. Emptying the list here also drops the
         /// subscriptions for every other event's next add, which re-runs Init.
         /// </summary>
-        public void remove_OnStartVideoSessionRequest(_IRenvitraVideoEvents_OnStartVideoSessionRequestEventHandler handler)
+        remove
         {
             lock (this)
             {
@@ -260,8 +267,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnStartVideoSessionRequestDelegate != null) && (helper.m_OnStartVideoSessionRequestDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnStartVideoSessionRequestDelegate != null) && (helper.m_OnStartVideoSessionRequestDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -277,8 +284,11 @@ namespace BraraRix
                 }
             }
         }
+        }
 
-        public void add_OnStartVideoSessionAnswer(_IRenvitraVideoEvents_OnStartVideoSessionAnswerEventHandler handler)
+        public event _ICygVideoEvents_OnStartVideoSessionAnswerEventHandler OnStartVideoSessionAnswer
+        {
+        add
         {
             lock (this)
             {
@@ -286,16 +296,17 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnStartVideoSessionAnswerDelegate = handler;
+                sinkHelper.m_OnStartVideoSessionAnswerDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnStartVideoSessionAnswer(_IRenvitraVideoEvents_OnStartVideoSessionAnswerEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -304,8 +315,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnStartVideoSessionAnswerDelegate != null) && (helper.m_OnStartVideoSessionAnswerDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnStartVideoSessionAnswerDelegate != null) && (helper.m_OnStartVideoSessionAnswerDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -321,8 +332,11 @@ namespace BraraRix
                 }
             }
         }
+        }
 
-        public void add_OnErrorVideo(_IRenvitraVideoEvents_OnErrorVideoEventHandler handler)
+        public event _ICygVideoEvents_OnErrorVideoEventHandler OnErrorVideo
+        {
+        add
         {
             lock (this)
             {
@@ -330,16 +344,17 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnErrorVideoDelegate = handler;
+                sinkHelper.m_OnErrorVideoDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnErrorVideo(_IRenvitraVideoEvents_OnErrorVideoEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -348,8 +363,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnErrorVideoDelegate != null) && (helper.m_OnErrorVideoDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnErrorVideoDelegate != null) && (helper.m_OnErrorVideoDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -365,8 +380,11 @@ namespace BraraRix
                 }
             }
         }
+        }
 
-        public void add_OnLicenseActivateEvent(_IRenvitraVideoEvents_OnLicenseActivateEventEventHandler handler)
+        public event _ICygVideoEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+        {
+        add
         {
             lock (this)
             {
@@ -374,16 +392,17 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnLicenseActivateEventDelegate = handler;
+                sinkHelper.m_OnLicenseActivateEventDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnLicenseActivateEvent(_IRenvitraVideoEvents_OnLicenseActivateEventEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -392,8 +411,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnLicenseActivateEventDelegate != null) && (helper.m_OnLicenseActivateEventDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnLicenseActivateEventDelegate != null) && (helper.m_OnLicenseActivateEventDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -409,8 +428,11 @@ namespace BraraRix
                 }
             }
         }
+        }
 
-        public void add_OnLicenseDeActivateEvent(_IRenvitraVideoEvents_OnLicenseDeActivateEventEventHandler handler)
+        public event _ICygVideoEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+        {
+        add
         {
             lock (this)
             {
@@ -418,16 +440,17 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnLicenseDeActivateEventDelegate = handler;
+                sinkHelper.m_OnLicenseDeActivateEventDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnLicenseDeActivateEvent(_IRenvitraVideoEvents_OnLicenseDeActivateEventEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -436,8 +459,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnLicenseDeActivateEventDelegate != null) && (helper.m_OnLicenseDeActivateEventDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnLicenseDeActivateEventDelegate != null) && (helper.m_OnLicenseDeActivateEventDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -453,8 +476,11 @@ namespace BraraRix
                 }
             }
         }
+        }
 
-        public void add_OnUpdateIndirectVideoMemberList(_IRenvitraVideoEvents_OnUpdateIndirectVideoMemberListEventHandler handler)
+        public event _ICygVideoEvents_OnUpdateIndirectVideoMemberListEventHandler OnUpdateIndirectVideoMemberList
+        {
+        add
         {
             lock (this)
             {
@@ -462,16 +488,17 @@ namespace BraraRix
                 {
                     Init();
                 }
-                _IRenvitraVideoEvents_SinkHelper sinkHelper = new _IRenvitraVideoEvents_SinkHelper();
+                _ICygVideoEvents_SinkHelper sinkHelper = new _ICygVideoEvents_SinkHelper();
                 int cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnUpdateIndirectVideoMemberListDelegate = handler;
+                sinkHelper.m_OnUpdateIndirectVideoMemberListDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
         }
 
-        public void remove_OnUpdateIndirectVideoMemberList(_IRenvitraVideoEvents_OnUpdateIndirectVideoMemberListEventHandler handler)
+
+        remove
         {
             lock (this)
             {
@@ -480,8 +507,8 @@ namespace BraraRix
                     int helperCount = this.m_aEventSinkHelpers.Count;
                     for (int helperIndex = 0; helperIndex < helperCount; helperIndex++)
                     {
-                        _IRenvitraVideoEvents_SinkHelper helper = (_IRenvitraVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
-                        if ((helper.m_OnUpdateIndirectVideoMemberListDelegate != null) && (helper.m_OnUpdateIndirectVideoMemberListDelegate.Equals(handler)))
+                        _ICygVideoEvents_SinkHelper helper = (_ICygVideoEvents_SinkHelper)this.m_aEventSinkHelpers[helperIndex];
+                        if ((helper.m_OnUpdateIndirectVideoMemberListDelegate != null) && (helper.m_OnUpdateIndirectVideoMemberListDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(helperIndex);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -496,6 +523,7 @@ namespace BraraRix
                     }
                 }
             }
+        }
         }
     }
 
@@ -504,29 +532,29 @@ namespace BraraRix
     /// unless assigned. Each method forwards only when its own field is set.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
-    public sealed class _IRenvitraLcsCollaboEvents_SinkHelper : _IRenvitraLcsCollaboEvents
+    public sealed class _ICygLcsCollaboEvents_SinkHelper : _ICygLcsCollaboEvents
     {
-        public _IRenvitraLcsCollaboEvents_OnSelectOfficeSmartTagInfoEventHandler m_OnSelectOfficeSmartTagInfoDelegate;
-        public _IRenvitraLcsCollaboEvents_OnLcsSigninStatusChangeEventHandler m_OnLcsSigninStatusChangeDelegate;
-        public _IRenvitraLcsCollaboEvents_OnUpdateLcsPresenceEventHandler m_OnUpdateLcsPresenceDelegate;
-        public _IRenvitraLcsCollaboEvents_OnDeleteLcsPresenceBuddyEventHandler m_OnDeleteLcsPresenceBuddyDelegate;
-        public _IRenvitraLcsCollaboEvents_OnLcsPresenceWatcherOfferEventHandler m_OnLcsPresenceWatcherOfferDelegate;
-        public _IRenvitraLcsCollaboEvents_OnUpdateLcsPresenceWatcherEventHandler m_OnUpdateLcsPresenceWatcherDelegate;
-        public _IRenvitraLcsCollaboEvents_OnDeleteLcsPresenceWatcherEventHandler m_OnDeleteLcsPresenceWatcherDelegate;
-        public _IRenvitraLcsCollaboEvents_OnUpdateSessionConnectStatusChangeEventHandler m_OnUpdateSessionConnectStatusChangeDelegate;
-        public _IRenvitraLcsCollaboEvents_OnInviteForAppShareOrWhiteBoardEventHandler m_OnInviteForAppShareOrWhiteBoardDelegate;
-        public _IRenvitraLcsCollaboEvents_OnErrorInfoEventHandler m_OnErrorInfoDelegate;
-        public _IRenvitraLcsCollaboEvents_OnReceiveMessageEventHandler m_OnReceiveMessageDelegate;
-        public _IRenvitraLcsCollaboEvents_OnUpdateMemberEventHandler m_OnUpdateMemberDelegate;
-        public _IRenvitraLcsCollaboEvents_OnLicenseActivateEventEventHandler m_OnLicenseActivateEventDelegate;
-        public _IRenvitraLcsCollaboEvents_OnLicenseDeActivateEventEventHandler m_OnLicenseDeActivateEventDelegate;
+        public _ICygLcsCollaboEvents_OnSelectOfficeSmartTagInfoEventHandler m_OnSelectOfficeSmartTagInfoDelegate;
+        public _ICygLcsCollaboEvents_OnLcsSigninStatusChangeEventHandler m_OnLcsSigninStatusChangeDelegate;
+        public _ICygLcsCollaboEvents_OnUpdateLcsPresenceEventHandler m_OnUpdateLcsPresenceDelegate;
+        public _ICygLcsCollaboEvents_OnDeleteLcsPresenceBuddyEventHandler m_OnDeleteLcsPresenceBuddyDelegate;
+        public _ICygLcsCollaboEvents_OnLcsPresenceWatcherOfferEventHandler m_OnLcsPresenceWatcherOfferDelegate;
+        public _ICygLcsCollaboEvents_OnUpdateLcsPresenceWatcherEventHandler m_OnUpdateLcsPresenceWatcherDelegate;
+        public _ICygLcsCollaboEvents_OnDeleteLcsPresenceWatcherEventHandler m_OnDeleteLcsPresenceWatcherDelegate;
+        public _ICygLcsCollaboEvents_OnUpdateSessionConnectStatusChangeEventHandler m_OnUpdateSessionConnectStatusChangeDelegate;
+        public _ICygLcsCollaboEvents_OnInviteForAppShareOrWhiteBoardEventHandler m_OnInviteForAppShareOrWhiteBoardDelegate;
+        public _ICygLcsCollaboEvents_OnErrorInfoEventHandler m_OnErrorInfoDelegate;
+        public _ICygLcsCollaboEvents_OnReceiveMessageEventHandler m_OnReceiveMessageDelegate;
+        public _ICygLcsCollaboEvents_OnUpdateMemberEventHandler m_OnUpdateMemberDelegate;
+        public _ICygLcsCollaboEvents_OnLicenseActivateEventEventHandler m_OnLicenseActivateEventDelegate;
+        public _ICygLcsCollaboEvents_OnLicenseDeActivateEventEventHandler m_OnLicenseDeActivateEventDelegate;
         public int m_dwCookie;
 
         /// <summary>
         /// Every delegate starts null and the cookie 0, so no event is forwarded until a field is
         /// assigned.
         /// </summary>
-        internal _IRenvitraLcsCollaboEvents_SinkHelper()
+        internal _ICygLcsCollaboEvents_SinkHelper()
         {
             m_dwCookie = 0;
             m_OnSelectOfficeSmartTagInfoDelegate = null;

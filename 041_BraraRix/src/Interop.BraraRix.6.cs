@@ -12,7 +12,7 @@ namespace BraraRix
     /// \0 characters when adding or renaming a source.
     /// </summary>
     [ComImport, Guid("A44189A8-B98F-4498-ABA1-F20A634002C8"), ClassInterface((short) 0), ComSourceInterfaces("BraraRix._ITellaViaExpSystemVmEvents\0\0"), TypeLibType((short) 2)]
-    public class TellaViaExpSystemVmClass : ITellaViaExpSystemVm, TellaViaExpSystemVm, _ITellaViaExpSystemVmEvents_Event
+    public partial class TellaViaExpSystemVmClass : ITellaViaExpSystemVm, TellaViaExpSystemVm, _ITellaViaExpSystemVmEvents_Event
     {
         /// <summary>
         /// These externs have no managed body; the runtime dispatches each call to the COM object.
@@ -90,7 +90,7 @@ namespace BraraRix
     /// marks the coclass as creatable.
     /// </summary>
     [ComImport, ComSourceInterfaces("BraraRix._ITellaViaExpandEvents\0\0"), TypeLibType((short) 2), Guid("5FC66336-F21E-4AFB-9D0A-6CAF04EC595A"), ClassInterface((short) 0)]
-    public class TellaViaExpandClass : ITellaViaExpand, TellaViaExpand, _ITellaViaExpandEvents_Event
+    public partial class TellaViaExpandClass : ITellaViaExpand, TellaViaExpand, _ITellaViaExpandEvents_Event
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern int SetVolume([In] int item, [In] int volume);
@@ -198,7 +198,7 @@ namespace BraraRix
     /// _ICygUsbDevCtrlEvents_Event.
     /// </summary>
     [ComImport, TypeLibType((short)2), Guid("2248419B-0C05-48B8-9921-48B36774F469"), ClassInterface((short)0), ComSourceInterfaces("BraraRix._ICygUsbDevCtrlEvents\0\0")]
-    public class CygUsbDevCtrlClass : ICygUsbDevCtrl, CygUsbDevCtrl, _ICygUsbDevCtrlEvents_Event
+    public partial class CygUsbDevCtrlClass : ICygUsbDevCtrl, CygUsbDevCtrl, _ICygUsbDevCtrlEvents_Event
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern int SelectAudioDevice([In] int deviceId);

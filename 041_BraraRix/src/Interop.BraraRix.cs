@@ -113,7 +113,10 @@ namespace BraraRix {
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_OnFileMakedEvent(_ICygRecordEvents_OnFileMakedEventEventHandler handler) {
+        public event _ICygRecordEvents_OnFileMakedEventEventHandler OnFileMakedEvent
+        {
+        add
+        {
 
             // Locking the provider keeps add and remove calls from interleaving on the list and
             // the connection point. Callbacks into the sinks take no lock.
@@ -131,13 +134,15 @@ namespace BraraRix {
                 // finds it null and is dropped.
                 this.m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
                 eventSinkHelper.m_dwCookie = cookie;
-                eventSinkHelper.m_OnFileMakedEventDelegate = handler;
+                eventSinkHelper.m_OnFileMakedEventDelegate = value;
                 // If Advise throws, the helper is never listed and the handler stays unsubscribed.
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
 
-        public void remove_OnFileMakedEvent(_ICygRecordEvents_OnFileMakedEventEventHandler handler) {
+
+        remove
+        {
 
             lock (this) {
                 // Null before the first add and after the last remove, so a remove at those times
@@ -152,7 +157,7 @@ namespace BraraRix {
                             // wrapping the same method on the same object still matches. Helpers
                             // made by the other add methods have this field null and are skipped.
                             if ((eventSinkHelper.m_OnFileMakedEventDelegate != null)
-                                        && eventSinkHelper.m_OnFileMakedEventDelegate.Equals(handler)) {
+                                        && eventSinkHelper.m_OnFileMakedEventDelegate.Equals(value)) {
                                 // Only the first helper whose delegate equals the handler is
                                 // removed. A handler added twice has two helpers and two cookies,
                                 // so it needs two removes. A handler that was never added leaves
@@ -178,12 +183,16 @@ namespace BraraRix {
                 }
             }
         }
+        }
 
         /// <summary>
         /// Each message handler gets its own sink. That sink also receives the file and licence
         /// events, which it drops because those delegates are null.
         /// </summary>
-        public void add_OnMessageEvent(_ICygRecordEvents_OnMessageEventEventHandler handler) {
+        public event _ICygRecordEvents_OnMessageEventEventHandler OnMessageEvent
+        {
+        add
+        {
             lock (this) {
                 if ((this.m_ConnectionPoint == null)) {
                     this.Init();
@@ -192,15 +201,17 @@ namespace BraraRix {
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
                 eventSinkHelper.m_dwCookie = cookie;
-                eventSinkHelper.m_OnMessageEventDelegate = handler;
+                eventSinkHelper.m_OnMessageEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
 
+
         /// <summary>
         /// Matches by delegate equality and removes at most one helper per call.
         /// </summary>
-        public void remove_OnMessageEvent(_ICygRecordEvents_OnMessageEventEventHandler handler) {
+        remove
+        {
             lock (this) {
                 if ((this.m_aEventSinkHelpers != null)) {
                     int index = 0;
@@ -209,7 +220,7 @@ namespace BraraRix {
                         do {
                             _ICygRecordEvents_SinkHelper eventSinkHelper = ((_ICygRecordEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                             if ((eventSinkHelper.m_OnMessageEventDelegate != null)
-                                        && eventSinkHelper.m_OnMessageEventDelegate.Equals(handler)) {
+                                        && eventSinkHelper.m_OnMessageEventDelegate.Equals(value)) {
                                 this.m_aEventSinkHelpers.RemoveAt(index);
                                 this.m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
                                 if ((count <= 1)) {
@@ -226,11 +237,15 @@ namespace BraraRix {
                 }
             }
         }
+        }
 
         /// <summary>
         /// Same one-sink-per-handler pattern. The handler is attached only after Advise succeeds.
         /// </summary>
-        public void add_OnLicenseActivateEvent(_ICygRecordEvents_OnLicenseActivateEventEventHandler handler) {
+        public event _ICygRecordEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+        {
+        add
+        {
 
             lock (this) {
                 if ((this.m_ConnectionPoint == null)) {
@@ -240,16 +255,18 @@ namespace BraraRix {
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
                 eventSinkHelper.m_dwCookie = cookie;
-                eventSinkHelper.m_OnLicenseActivateEventDelegate = handler;
+                eventSinkHelper.m_OnLicenseActivateEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
 
         /// <summary>
         /// Releases the connection point when this removal empties the list, so later adds start
         /// over in Init.
         /// </summary>
-        public void remove_OnLicenseActivateEvent(_ICygRecordEvents_OnLicenseActivateEventEventHandler handler) {
+        remove
+        {
 
             lock (this) {
                 if ((this.m_aEventSinkHelpers != null)) {
@@ -259,7 +276,7 @@ namespace BraraRix {
                         do {
                             _ICygRecordEvents_SinkHelper eventSinkHelper = ((_ICygRecordEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                             if ((eventSinkHelper.m_OnLicenseActivateEventDelegate != null)
-                                        && eventSinkHelper.m_OnLicenseActivateEventDelegate.Equals(handler)) {
+                                        && eventSinkHelper.m_OnLicenseActivateEventDelegate.Equals(value)) {
 
                                 this.m_aEventSinkHelpers.RemoveAt(index);
                                 this.m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -277,11 +294,15 @@ namespace BraraRix {
                 }
             }
         }
+        }
 
         /// <summary>
         /// Same one-sink-per-handler pattern as the other record events.
         /// </summary>
-        public void add_OnLicenseDeActivateEvent(_ICygRecordEvents_OnLicenseDeActivateEventEventHandler handler) {
+        public event _ICygRecordEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+        {
+        add
+        {
             lock (this) {
                 if ((this.m_ConnectionPoint == null)) {
                     this.Init();
@@ -290,15 +311,17 @@ namespace BraraRix {
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
                 eventSinkHelper.m_dwCookie = cookie;
-                eventSinkHelper.m_OnLicenseDeActivateEventDelegate = handler;
+                eventSinkHelper.m_OnLicenseDeActivateEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
 
+
         /// <summary>
         /// At most one helper is removed per call. A handler that matches nothing changes no state.
         /// </summary>
-        public void remove_OnLicenseDeActivateEvent(_ICygRecordEvents_OnLicenseDeActivateEventEventHandler handler) {
+        remove
+        {
             lock (this) {
                 if ((this.m_aEventSinkHelpers != null)) {
                     int index = 0;
@@ -307,7 +330,7 @@ namespace BraraRix {
                         do {
                             _ICygRecordEvents_SinkHelper eventSinkHelper = ((_ICygRecordEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                             if ((eventSinkHelper.m_OnLicenseDeActivateEventDelegate != null)
-                                        && eventSinkHelper.m_OnLicenseDeActivateEventDelegate.Equals(handler)) {
+                                        && eventSinkHelper.m_OnLicenseDeActivateEventDelegate.Equals(value)) {
 
                                 this.m_aEventSinkHelpers.RemoveAt(index);
                                 this.m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -324,6 +347,7 @@ namespace BraraRix {
                     }
                 }
             }
+        }
         }
 
         public _ICygRecordEvents_EventProvider(object container) {
@@ -337,7 +361,7 @@ namespace BraraRix {
         /// explicit call.
         /// </summary>
         public void Dispose() {
-            this.Finalize();
+            GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }
@@ -413,7 +437,10 @@ namespace BraraRix {
         /// Same scheme as the record events: one sink and one cookie per handler. The delegate is
         /// set only after Advise, so an event arriving in between is dropped.
         /// </summary>
-        public void add_OnDeviceEvent(_ICygUsbDevCtrlEvents_OnDeviceEventEventHandler handler) {
+        public event _ICygUsbDevCtrlEvents_OnDeviceEventEventHandler OnDeviceEvent
+        {
+        add
+        {
             lock (this) {
                 if ((this.m_ConnectionPoint == null)) {
                     this.Init();
@@ -422,16 +449,18 @@ namespace BraraRix {
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
                 eventSinkHelper.m_dwCookie = cookie;
-                eventSinkHelper.m_OnDeviceEventDelegate = handler;
+                eventSinkHelper.m_OnDeviceEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
 
         /// <summary>
         /// Removes only the first matching helper. The connection point is released once the list
         /// had a single entry before removal.
         /// </summary>
-        public void remove_OnDeviceEvent(_ICygUsbDevCtrlEvents_OnDeviceEventEventHandler handler) {
+        remove
+        {
             lock (this) {
                 if ((this.m_aEventSinkHelpers != null)) {
                     int index = 0;
@@ -440,7 +469,7 @@ namespace BraraRix {
                         do {
                             _ICygUsbDevCtrlEvents_SinkHelper eventSinkHelper = ((_ICygUsbDevCtrlEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                             if ((eventSinkHelper.m_OnDeviceEventDelegate != null)
-                                        && eventSinkHelper.m_OnDeviceEventDelegate.Equals(handler)) {
+                                        && eventSinkHelper.m_OnDeviceEventDelegate.Equals(value)) {
 
                                 this.m_aEventSinkHelpers.RemoveAt(index);
                                 this.m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -460,6 +489,7 @@ namespace BraraRix {
                 }
             }
         }
+        }
 
         /// <summary>
         /// Throws InvalidCastException if container does not implement IConnectionPointContainer.
@@ -472,7 +502,7 @@ namespace BraraRix {
         /// SuppressFinalize follows, so the finalizer does not run again after this explicit call.
         /// </summary>
         public void Dispose() {
-            this.Finalize();
+            GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }
@@ -514,6 +544,8 @@ namespace BraraRix {
         public _ITellaViaExpSystemVmEvents_OnNewVmMessageAllEventHandler m_OnNewVmMessageAllDelegate;
 
         public _ITellaViaExpSystemVmEvents_OnVmBoxStatusChangeEventHandler m_OnVmBoxStatusChangeDelegate;
+
+        public _ITellaViaExpSystemVmEvents_OnSetActiveGreetingVmEventHandler m_OnSetActiveGreetingVmDelegate;
 
         /// <summary>
         /// Cookie from Advise, needed to unadvise this sink. It is 0 until advised.
@@ -653,6 +685,14 @@ namespace BraraRix {
 
             if ((this.m_OnVmBoxStatusChangeDelegate != null)) {
                 this.m_OnVmBoxStatusChangeDelegate(boxId);
+                return;
+            }
+        }
+
+        public void OnSetActiveGreetingVm(string boxId, int greetingNo) {
+
+            if ((this.m_OnSetActiveGreetingVmDelegate != null)) {
+                this.m_OnSetActiveGreetingVmDelegate(boxId, greetingNo);
                 return;
             }
         }

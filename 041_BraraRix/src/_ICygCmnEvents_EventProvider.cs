@@ -37,7 +37,7 @@ internal sealed partial class _ICygCmnEvents_EventProvider : _ICygCmnEvents_Even
 
 	public void Dispose()
 	{
-		Finalize();
+		GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 		GC.SuppressFinalize(this);
 	}
 }

@@ -52,7 +52,9 @@ namespace BraraRix {
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_OnSelectOfficeSmartTagInfo ( _ICygLcsCollaboEvents_OnSelectOfficeSmartTagInfoEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnSelectOfficeSmartTagInfoEventHandler OnSelectOfficeSmartTagInfo
+		{
+		add
 		{
 			// Locking serializes subscription, removal and Init, so two first subscriptions cannot
 			// both create a connection point.
@@ -79,7 +81,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnSelectOfficeSmartTagInfo ( _ICygLcsCollaboEvents_OnSelectOfficeSmartTagInfoEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -121,8 +124,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnLcsSigninStatusChange ( _ICygLcsCollaboEvents_OnLcsSigninStatusChangeEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnLcsSigninStatusChangeEventHandler OnLcsSigninStatusChange
+		{
+		add
 		{
 			lock( this )
 			{
@@ -139,7 +145,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnLcsSigninStatusChange ( _ICygLcsCollaboEvents_OnLcsSigninStatusChangeEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -167,8 +174,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnUpdateLcsPresence ( _ICygLcsCollaboEvents_OnUpdateLcsPresenceEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnUpdateLcsPresenceEventHandler OnUpdateLcsPresence
+		{
+		add
 		{
 			lock( this )
 			{
@@ -185,7 +195,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnUpdateLcsPresence ( _ICygLcsCollaboEvents_OnUpdateLcsPresenceEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -213,8 +224,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnDeleteLcsPresenceBuddy ( _ICygLcsCollaboEvents_OnDeleteLcsPresenceBuddyEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnDeleteLcsPresenceBuddyEventHandler OnDeleteLcsPresenceBuddy
+		{
+		add
 		{
 			lock( this )
 			{
@@ -231,7 +245,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnDeleteLcsPresenceBuddy ( _ICygLcsCollaboEvents_OnDeleteLcsPresenceBuddyEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -259,8 +274,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnLcsPresenceWatcherOffer ( _ICygLcsCollaboEvents_OnLcsPresenceWatcherOfferEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnLcsPresenceWatcherOfferEventHandler OnLcsPresenceWatcherOffer
+		{
+		add
 		{
 			lock( this )
 			{
@@ -277,7 +295,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnLcsPresenceWatcherOffer ( _ICygLcsCollaboEvents_OnLcsPresenceWatcherOfferEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -305,8 +324,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnUpdateLcsPresenceWatcher ( _ICygLcsCollaboEvents_OnUpdateLcsPresenceWatcherEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnUpdateLcsPresenceWatcherEventHandler OnUpdateLcsPresenceWatcher
+		{
+		add
 		{
 			lock( this )
 			{
@@ -323,7 +345,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnUpdateLcsPresenceWatcher ( _ICygLcsCollaboEvents_OnUpdateLcsPresenceWatcherEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -351,8 +374,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnDeleteLcsPresenceWatcher ( _ICygLcsCollaboEvents_OnDeleteLcsPresenceWatcherEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnDeleteLcsPresenceWatcherEventHandler OnDeleteLcsPresenceWatcher
+		{
+		add
 		{
 			lock( this )
 			{
@@ -369,7 +395,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnDeleteLcsPresenceWatcher ( _ICygLcsCollaboEvents_OnDeleteLcsPresenceWatcherEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -397,8 +424,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnUpdateSessionConnectStatusChange ( _ICygLcsCollaboEvents_OnUpdateSessionConnectStatusChangeEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnUpdateSessionConnectStatusChangeEventHandler OnUpdateSessionConnectStatusChange
+		{
+		add
 		{
 			lock( this )
 			{
@@ -415,7 +445,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnUpdateSessionConnectStatusChange ( _ICygLcsCollaboEvents_OnUpdateSessionConnectStatusChangeEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -443,8 +474,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnInviteForAppShareOrWhiteBoard ( _ICygLcsCollaboEvents_OnInviteForAppShareOrWhiteBoardEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnInviteForAppShareOrWhiteBoardEventHandler OnInviteForAppShareOrWhiteBoard
+		{
+		add
 		{
 			lock( this )
 			{
@@ -461,7 +495,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnInviteForAppShareOrWhiteBoard ( _ICygLcsCollaboEvents_OnInviteForAppShareOrWhiteBoardEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -489,8 +524,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnErrorInfo ( _ICygLcsCollaboEvents_OnErrorInfoEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnErrorInfoEventHandler OnErrorInfo
+		{
+		add
 		{
 			lock( this )
 			{
@@ -507,7 +545,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnErrorInfo ( _ICygLcsCollaboEvents_OnErrorInfoEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -535,8 +574,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnReceiveMessage ( _ICygLcsCollaboEvents_OnReceiveMessageEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnReceiveMessageEventHandler OnReceiveMessage
+		{
+		add
 		{
 			lock( this )
 			{
@@ -553,7 +595,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnReceiveMessage ( _ICygLcsCollaboEvents_OnReceiveMessageEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -581,8 +624,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnUpdateMember ( _ICygLcsCollaboEvents_OnUpdateMemberEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnUpdateMemberEventHandler OnUpdateMember
+		{
+		add
 		{
 			lock( this )
 			{
@@ -599,7 +645,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnUpdateMember ( _ICygLcsCollaboEvents_OnUpdateMemberEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -627,8 +674,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnLicenseActivateEvent ( _ICygLcsCollaboEvents_OnLicenseActivateEventEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+		{
+		add
 		{
 			lock( this )
 			{
@@ -645,7 +695,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnLicenseActivateEvent ( _ICygLcsCollaboEvents_OnLicenseActivateEventEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -673,8 +724,11 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
-		public void add_OnLicenseDeActivateEvent ( _ICygLcsCollaboEvents_OnLicenseDeActivateEventEventHandler value ) 
+		public event _ICygLcsCollaboEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+		{
+		add
 		{
 			lock( this )
 			{
@@ -691,7 +745,8 @@ namespace BraraRix {
 			}
 		}
 
-		public void remove_OnLicenseDeActivateEvent ( _ICygLcsCollaboEvents_OnLicenseDeActivateEventEventHandler value) 
+
+		remove
 		{
 			lock (this)
 			{		
@@ -719,6 +774,7 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 
 		#region IDisposable Members
 
@@ -728,7 +784,7 @@ namespace BraraRix {
 		/// </summary>
 		public void Dispose()
 		{
-			Finalize();
+			GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			GC.SuppressFinalize(this);
 		}
 

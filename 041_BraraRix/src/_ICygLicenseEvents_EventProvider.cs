@@ -33,7 +33,9 @@ namespace BraraRix
 						m_ConnectionPoint = TConnectionPoint;
 						m_aEventSinkHelpers = new ArrayList();
 				}
-				public void add_OnLicenseInfoEvent(_ICygLicenseEvents_OnLicenseInfoEventEventHandler TDelegate)
+				public event _ICygLicenseEvents_OnLicenseInfoEventEventHandler OnLicenseInfoEvent
+				{
+				add
 				{
 						// Add and remove run under one lock, so Init, Advise and the helper list
 						// stay consistent when threads race.
@@ -49,11 +51,12 @@ namespace BraraRix
 								// Advise records nothing.
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnLicenseInfoEventDelegate = TDelegate;
+								TCallback.m_OnLicenseInfoEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnLicenseInfoEvent(_ICygLicenseEvents_OnLicenseInfoEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -71,7 +74,7 @@ namespace BraraRix
 														_ICygLicenseEvents_SinkHelper TCallback = (_ICygLicenseEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnLicenseInfoEventDelegate != null) &&
-														TCallback.m_OnLicenseInfoEventDelegate.Equals(TDelegate)
+														TCallback.m_OnLicenseInfoEventDelegate.Equals(value)
 														)
 														{
 																// Only the first match goes, so a handler added
@@ -101,11 +104,14 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This follows the same pattern as the license info pair, keyed on the activate
 				/// delegate.
 				/// </summary>
-				public void add_OnLicenseActivateEvent(_ICygLicenseEvents_OnLicenseActivateEventEventHandler TDelegate)
+				public event _ICygLicenseEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -117,11 +123,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnLicenseActivateEventDelegate = TDelegate;
+								TCallback.m_OnLicenseActivateEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnLicenseActivateEvent(_ICygLicenseEvents_OnLicenseActivateEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -136,7 +143,7 @@ namespace BraraRix
 														_ICygLicenseEvents_SinkHelper TCallback = (_ICygLicenseEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnLicenseActivateEventDelegate != null) &&
-														TCallback.m_OnLicenseActivateEventDelegate.Equals(TDelegate)
+														TCallback.m_OnLicenseActivateEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -156,10 +163,13 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This follows the same pattern, keyed on the deactivate delegate.
 				/// </summary>
-				public void add_OnLicenseDeActivateEvent(_ICygLicenseEvents_OnLicenseDeActivateEventEventHandler TDelegate)
+				public event _ICygLicenseEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -171,11 +181,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnLicenseDeActivateEventDelegate = TDelegate;
+								TCallback.m_OnLicenseDeActivateEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnLicenseDeActivateEvent(_ICygLicenseEvents_OnLicenseDeActivateEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -190,7 +201,7 @@ namespace BraraRix
 														_ICygLicenseEvents_SinkHelper TCallback = (_ICygLicenseEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnLicenseDeActivateEventDelegate != null) &&
-														TCallback.m_OnLicenseDeActivateEventDelegate.Equals(TDelegate)
+														TCallback.m_OnLicenseDeActivateEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -210,10 +221,13 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This follows the same pattern, keyed on the forced deactivate delegate.
 				/// </summary>
-				public void add_OnLicenseForcedDeActivateEvent(_ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler TDelegate)
+				public event _ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler OnLicenseForcedDeActivateEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -225,11 +239,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnLicenseForcedDeActivateEventDelegate = TDelegate;
+								TCallback.m_OnLicenseForcedDeActivateEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnLicenseForcedDeActivateEvent(_ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -244,7 +259,7 @@ namespace BraraRix
 														_ICygLicenseEvents_SinkHelper TCallback = (_ICygLicenseEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnLicenseForcedDeActivateEventDelegate != null) &&
-														TCallback.m_OnLicenseForcedDeActivateEventDelegate.Equals(TDelegate)
+														TCallback.m_OnLicenseForcedDeActivateEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -264,6 +279,7 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				public _ICygLicenseEvents_EventProvider(Object TheObject)
 				{
 						// The cast throws InvalidCastException if the object does not expose
@@ -273,7 +289,7 @@ namespace BraraRix
 				}
 				public void Dispose()
 				{
-						Finalize();
+						GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 						GC.SuppressFinalize(this);
 				}
 		}

@@ -33,7 +33,9 @@ namespace BraraRix
 						m_ConnectionPoint = TConnectionPoint;
 						m_aEventSinkHelpers = new ArrayList();
 				}
-				public void add_OnPresenceInformationEvent(_ICygPresenceEvents_OnPresenceInformationEventEventHandler TDelegate)
+				public event _ICygPresenceEvents_OnPresenceInformationEventEventHandler OnPresenceInformationEvent
+				{
+				add
 				{
 						// The lock covers the whole add, so two first subscribers cannot both run
 						// Init.
@@ -49,11 +51,12 @@ namespace BraraRix
 								// throwing Advise leaves the list as it was.
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnPresenceInformationEventDelegate = TDelegate;
+								TCallback.m_OnPresenceInformationEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnPresenceInformationEvent(_ICygPresenceEvents_OnPresenceInformationEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -71,7 +74,7 @@ namespace BraraRix
 														_ICygPresenceEvents_SinkHelper TCallback = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnPresenceInformationEventDelegate != null) &&
-														TCallback.m_OnPresenceInformationEventDelegate.Equals(TDelegate)
+														TCallback.m_OnPresenceInformationEventDelegate.Equals(value)
 														)
 														{
 																// The helper leaves the list before Unadvise runs,
@@ -99,10 +102,13 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This uses the same add and remove scheme, matching on the substatus delegate.
 				/// </summary>
-				public void add_OnSubstatusInformationEvent(_ICygPresenceEvents_OnSubstatusInformationEventEventHandler TDelegate)
+				public event _ICygPresenceEvents_OnSubstatusInformationEventEventHandler OnSubstatusInformationEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -114,11 +120,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnSubstatusInformationEventDelegate = TDelegate;
+								TCallback.m_OnSubstatusInformationEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnSubstatusInformationEvent(_ICygPresenceEvents_OnSubstatusInformationEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -133,7 +140,7 @@ namespace BraraRix
 														_ICygPresenceEvents_SinkHelper TCallback = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnSubstatusInformationEventDelegate != null) &&
-														TCallback.m_OnSubstatusInformationEventDelegate.Equals(TDelegate)
+														TCallback.m_OnSubstatusInformationEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -153,10 +160,13 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This uses the same scheme, matching on the presence update response delegate.
 				/// </summary>
-				public void add_OnPresenceUpDateResponceEvent(_ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler TDelegate)
+				public event _ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler OnPresenceUpDateResponceEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -168,11 +178,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnPresenceUpDateResponceEventDelegate = TDelegate;
+								TCallback.m_OnPresenceUpDateResponceEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnPresenceUpDateResponceEvent(_ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -187,7 +198,7 @@ namespace BraraRix
 														_ICygPresenceEvents_SinkHelper TCallback = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnPresenceUpDateResponceEventDelegate != null) &&
-														TCallback.m_OnPresenceUpDateResponceEventDelegate.Equals(TDelegate)
+														TCallback.m_OnPresenceUpDateResponceEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -207,10 +218,13 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				/// <summary>
 				/// This uses the same scheme, matching on the presence response delegate.
 				/// </summary>
-				public void add_OnPresenceResponceEvent(_ICygPresenceEvents_OnPresenceResponceEventEventHandler TDelegate)
+				public event _ICygPresenceEvents_OnPresenceResponceEventEventHandler OnPresenceResponceEvent
+				{
+				add
 				{
 						lock (this)
 						{
@@ -222,11 +236,12 @@ namespace BraraRix
 								int cookie;
 								m_ConnectionPoint.Advise(TCallback, out cookie);
 								TCallback.m_dwCookie = cookie;
-								TCallback.m_OnPresenceResponceEventDelegate = TDelegate;
+								TCallback.m_OnPresenceResponceEventDelegate = value;
 								m_aEventSinkHelpers.Add(TCallback);
 						}
 				}
-				public void remove_OnPresenceResponceEvent(_ICygPresenceEvents_OnPresenceResponceEventEventHandler TDelegate)
+
+				remove
 				{
 						lock (this)
 						{
@@ -241,7 +256,7 @@ namespace BraraRix
 														_ICygPresenceEvents_SinkHelper TCallback = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[index];
 														if (
 														(TCallback.m_OnPresenceResponceEventDelegate != null) &&
-														TCallback.m_OnPresenceResponceEventDelegate.Equals(TDelegate)
+														TCallback.m_OnPresenceResponceEventDelegate.Equals(value)
 														)
 														{
 																m_aEventSinkHelpers.RemoveAt(index);
@@ -261,6 +276,7 @@ namespace BraraRix
 								}
 						}
 				}
+				}
 				public _ICygPresenceEvents_EventProvider(Object TheObject)
 				{
 						// A COM object lacking IConnectionPointContainer makes this cast throw
@@ -270,7 +286,7 @@ namespace BraraRix
 				}
 				public void Dispose()
 				{
-						Finalize();
+						GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 						GC.SuppressFinalize(this);
 				}
 		}

@@ -3022,7 +3022,7 @@ using System.Runtime.InteropServices;
 		/// </summary>
 		public void Dispose()
 		{
-			Finalize();
+			GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			System.GC.SuppressFinalize(this);
 		}
 	}

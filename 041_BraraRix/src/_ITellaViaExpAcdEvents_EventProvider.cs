@@ -26,7 +26,10 @@ namespace BraraRix {
 		}
 
 
-		public void add_OnAgentStateLoggedOff(_ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler eventSink) {
+		public event _ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler OnAgentStateLoggedOff
+		{
+		add
+		{
 			// Adds and removes for every event lock this same instance because they share the list
 			// and the connection point.
 			lock(this) {
@@ -43,12 +46,14 @@ namespace BraraRix {
 				// cookie from a successful Advise.
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateLoggedOffDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateLoggedOffDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAgentStateLoggedOff(_ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				// A null list means nothing was added yet or the last handler is already gone.
 				// Removing then, or removing a handler that was never added, does nothing.
@@ -61,7 +66,7 @@ namespace BraraRix {
 							// Only the first helper whose delegate for this event equals the
 							// handler is removed, so a handler added twice needs two removes.
 							// Helpers made for other events have null here and are skipped.
-							if (eventSinkHelper.m_OnAgentStateLoggedOffDelegate != null && eventSinkHelper.m_OnAgentStateLoggedOffDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateLoggedOffDelegate != null && eventSinkHelper.m_OnAgentStateLoggedOffDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								// The helper is taken out of the list before Unadvise, so the list
 								// never holds a helper whose cookie has been handed back.
@@ -84,10 +89,14 @@ namespace BraraRix {
 				}
 			}
 		}
+		}
 		/// <summary>
 		/// Same subscribe steps as OnAgentStateLoggedOff; only the stored delegate field differs.
 		/// </summary>
-		public void add_OnAgentStateBusyAcd(_ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler eventSink) {
+		public event _ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler OnAgentStateBusyAcd
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -96,16 +105,18 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateBusyAcdDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateBusyAcdDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
+
 
 		/// <summary>
 		/// Same removal rules as OnAgentStateLoggedOff, matched on the OnAgentStateBusyAcd
 		/// delegate.
 		/// </summary>
-		public void remove_OnAgentStateBusyAcd(_ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler eventSink) {
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -113,7 +124,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAgentStateBusyAcdDelegate != null && eventSinkHelper.m_OnAgentStateBusyAcdDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateBusyAcdDelegate != null && eventSinkHelper.m_OnAgentStateBusyAcdDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -131,7 +142,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnAgentStateReady(_ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler OnAgentStateReady
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -140,12 +155,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateReadyDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateReadyDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAgentStateReady(_ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -153,7 +170,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAgentStateReadyDelegate != null && eventSinkHelper.m_OnAgentStateReadyDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateReadyDelegate != null && eventSinkHelper.m_OnAgentStateReadyDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -171,7 +188,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnAgentStateNotReady(_ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler OnAgentStateNotReady
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -180,12 +201,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateNotReadyDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateNotReadyDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAgentStateNotReady(_ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -193,7 +216,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAgentStateNotReadyDelegate != null && eventSinkHelper.m_OnAgentStateNotReadyDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateNotReadyDelegate != null && eventSinkHelper.m_OnAgentStateNotReadyDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -211,7 +234,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnAgentStateUnknown(_ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler OnAgentStateUnknown
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -220,12 +247,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateUnknownDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateUnknownDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAgentStateUnknown(_ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -233,7 +262,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAgentStateUnknownDelegate != null && eventSinkHelper.m_OnAgentStateUnknownDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateUnknownDelegate != null && eventSinkHelper.m_OnAgentStateUnknownDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -251,7 +280,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnAgentStateWorkingAfterCall(_ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler OnAgentStateWorkingAfterCall
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -260,12 +293,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate = eventSink;
+				eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAgentStateWorkingAfterCall(_ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -273,7 +308,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate != null && eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate != null && eventSinkHelper.m_OnAgentStateWorkingAfterCallDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -291,7 +326,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnResult(_ITellaViaExpAcdEvents_OnResultEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnResultEventHandler OnResult
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -300,12 +339,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnResultDelegate = eventSink;
+				eventSinkHelper.m_OnResultDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnResult(_ITellaViaExpAcdEvents_OnResultEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -313,7 +354,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnResultDelegate != null && eventSinkHelper.m_OnResultDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnResultDelegate != null && eventSinkHelper.m_OnResultDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -331,7 +372,11 @@ namespace BraraRix {
 				}
 			}
 		}
-		public void add_OnAcdEmergencyOffering(_ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler eventSink) {
+		}
+		public event _ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler OnAcdEmergencyOffering
+		{
+		add
+		{
 			lock(this) {
 				if(m_ConnectionPoint == null) {
 					Init();
@@ -340,12 +385,14 @@ namespace BraraRix {
 				int cookie = 0;
 				m_ConnectionPoint.Advise(eventSinkHelper, out cookie);
 				eventSinkHelper.m_dwCookie = cookie;
-				eventSinkHelper.m_OnAcdEmergencyOfferingDelegate = eventSink;
+				eventSinkHelper.m_OnAcdEmergencyOfferingDelegate = value;
 				m_aEventSinkHelpers.Add(eventSinkHelper);
 			}
 		}
 
-		public void remove_OnAcdEmergencyOffering(_ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler eventSink) {
+
+		remove
+		{
 			lock(this) {
 				if(m_aEventSinkHelpers != null) {
 					int helperCount = m_aEventSinkHelpers.Count;
@@ -353,7 +400,7 @@ namespace BraraRix {
 					if(0 < helperCount) {
 						for(;;) {
 							_ITellaViaExpAcdEvents_SinkHelper eventSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper)m_aEventSinkHelpers[index];
-							if (eventSinkHelper.m_OnAcdEmergencyOfferingDelegate != null && eventSinkHelper.m_OnAcdEmergencyOfferingDelegate.Equals(eventSink)) {
+							if (eventSinkHelper.m_OnAcdEmergencyOfferingDelegate != null && eventSinkHelper.m_OnAcdEmergencyOfferingDelegate.Equals(value)) {
 								m_aEventSinkHelpers.RemoveAt(index);
 								m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
 								if(helperCount == 1) {
@@ -370,6 +417,7 @@ namespace BraraRix {
 					}
 				}
 			}
+		}
 		}
 
 		/// <summary>

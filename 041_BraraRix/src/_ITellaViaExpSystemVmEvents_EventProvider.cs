@@ -49,7 +49,9 @@ namespace BraraRix
 		/// it. Adding the same delegate twice gives two sinks, so the handler is called twice for
 		/// each event.
 		/// </summary>
-		public void add_OnFinishPlayingVmMessage(_ITellaViaExpSystemVmEvents_OnFinishPlayingVmMessageEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnFinishPlayingVmMessageEventHandler OnFinishPlayingVmMessage
+		{
+		add
 		{
 			// Locking on this serializes all add and remove calls. That keeps the helper list, the
 			// cookies and the connection point field consistent with each other.
@@ -70,7 +72,7 @@ namespace BraraRix
 				// The cookie is the only way to Unadvise this sink later, so it is kept on the
 				// helper itself.
 				helper.m_dwCookie = cookie;
-				helper.m_OnFinishPlayingVmMessageDelegate = processData;
+				helper.m_OnFinishPlayingVmMessageDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -78,12 +80,13 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Every remove method detaches at most one sink whose delegate for this event equals the
 		/// given one. Passing a delegate that was never added, or calling before any add, changes
 		/// nothing.
 		/// </summary>
-		public void remove_OnFinishPlayingVmMessage(_ITellaViaExpSystemVmEvents_OnFinishPlayingVmMessageEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -98,7 +101,7 @@ namespace BraraRix
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
 						// Helpers added for other events have null in this field, so the null
 						// check skips them.
-						if( helper.m_OnFinishPlayingVmMessageDelegate != null && helper.m_OnFinishPlayingVmMessageDelegate.Equals(processData) )
+						if( helper.m_OnFinishPlayingVmMessageDelegate != null && helper.m_OnFinishPlayingVmMessageDelegate.Equals(value) )
 						{
 							// The helper leaves the list first and its cookie is unadvised
 							// afterwards.
@@ -130,12 +133,15 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+		}
 
 		/// <summary>
 		/// Subscribes to OnFinishRecordingVm using the same advise-then-record steps as the other
 		/// add methods.
 		/// </summary>
-		public void add_OnFinishRecordingVm(_ITellaViaExpSystemVmEvents_OnFinishRecordingVmEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnFinishRecordingVmEventHandler OnFinishRecordingVm
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -150,7 +156,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnFinishRecordingVmDelegate = processData;
+				helper.m_OnFinishRecordingVmDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -158,11 +164,12 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnFinishRecordingVm sink. The connection point is released when it was the
 		/// last helper.
 		/// </summary>
-		public void remove_OnFinishRecordingVm(_ITellaViaExpSystemVmEvents_OnFinishRecordingVmEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -174,7 +181,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnFinishRecordingVmDelegate != null && helper.m_OnFinishRecordingVmDelegate.Equals(processData) )
+						if( helper.m_OnFinishRecordingVmDelegate != null && helper.m_OnFinishRecordingVmDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -194,12 +201,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmMessageInfo through its own advised sink.
 		/// </summary>
-		public void add_OnVmMessageInfo(_ITellaViaExpSystemVmEvents_OnVmMessageInfoEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmMessageInfoEventHandler OnVmMessageInfo
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -214,7 +224,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmMessageInfoDelegate = processData;
+				helper.m_OnVmMessageInfoDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -222,10 +232,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmMessageInfo sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmMessageInfo(_ITellaViaExpSystemVmEvents_OnVmMessageInfoEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -237,7 +248,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmMessageInfoDelegate != null && helper.m_OnVmMessageInfoDelegate.Equals(processData) )
+						if( helper.m_OnVmMessageInfoDelegate != null && helper.m_OnVmMessageInfoDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -257,12 +268,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmBoxInfo through its own advised sink.
 		/// </summary>
-		public void add_OnVmBoxInfo(_ITellaViaExpSystemVmEvents_OnVmBoxInfoEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmBoxInfoEventHandler OnVmBoxInfo
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -277,7 +291,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmBoxInfoDelegate = processData;
+				helper.m_OnVmBoxInfoDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -285,10 +299,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmBoxInfo sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmBoxInfo(_ITellaViaExpSystemVmEvents_OnVmBoxInfoEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -300,7 +315,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmBoxInfoDelegate != null && helper.m_OnVmBoxInfoDelegate.Equals(processData) )
+						if( helper.m_OnVmBoxInfoDelegate != null && helper.m_OnVmBoxInfoDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -320,12 +335,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnResult through its own advised sink.
 		/// </summary>
-		public void add_OnResult(_ITellaViaExpSystemVmEvents_OnResultEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnResultEventHandler OnResult
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -340,7 +358,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnResultDelegate = processData;
+				helper.m_OnResultDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -348,10 +366,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnResult sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnResult(_ITellaViaExpSystemVmEvents_OnResultEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -363,7 +382,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnResultDelegate != null && helper.m_OnResultDelegate.Equals(processData) )
+						if( helper.m_OnResultDelegate != null && helper.m_OnResultDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -383,12 +402,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmHazard through its own advised sink.
 		/// </summary>
-		public void add_OnVmHazard(_ITellaViaExpSystemVmEvents_OnVmHazardEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmHazardEventHandler OnVmHazard
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -403,7 +425,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmHazardDelegate = processData;
+				helper.m_OnVmHazardDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -411,10 +433,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmHazard sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmHazard(_ITellaViaExpSystemVmEvents_OnVmHazardEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -426,7 +449,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmHazardDelegate != null && helper.m_OnVmHazardDelegate.Equals(processData) )
+						if( helper.m_OnVmHazardDelegate != null && helper.m_OnVmHazardDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -446,12 +469,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmBoxCounts through its own advised sink.
 		/// </summary>
-		public void add_OnVmBoxCounts(_ITellaViaExpSystemVmEvents_OnVmBoxCountsEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmBoxCountsEventHandler OnVmBoxCounts
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -466,7 +492,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmBoxCountsDelegate = processData;
+				helper.m_OnVmBoxCountsDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -474,10 +500,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmBoxCounts sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmBoxCounts(_ITellaViaExpSystemVmEvents_OnVmBoxCountsEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -489,7 +516,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmBoxCountsDelegate != null && helper.m_OnVmBoxCountsDelegate.Equals(processData) )
+						if( helper.m_OnVmBoxCountsDelegate != null && helper.m_OnVmBoxCountsDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -509,12 +536,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmMessageCounts through its own advised sink.
 		/// </summary>
-		public void add_OnVmMessageCounts(_ITellaViaExpSystemVmEvents_OnVmMessageCountsEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmMessageCountsEventHandler OnVmMessageCounts
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -529,7 +559,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmMessageCountsDelegate = processData;
+				helper.m_OnVmMessageCountsDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -537,10 +567,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmMessageCounts sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmMessageCounts(_ITellaViaExpSystemVmEvents_OnVmMessageCountsEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -552,7 +583,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmMessageCountsDelegate != null && helper.m_OnVmMessageCountsDelegate.Equals(processData) )
+						if( helper.m_OnVmMessageCountsDelegate != null && helper.m_OnVmMessageCountsDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -572,12 +603,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnDeleteVmMessage through its own advised sink.
 		/// </summary>
-		public void add_OnDeleteVmMessage(_ITellaViaExpSystemVmEvents_OnDeleteVmMessageEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnDeleteVmMessageEventHandler OnDeleteVmMessage
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -592,7 +626,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnDeleteVmMessageDelegate = processData;
+				helper.m_OnDeleteVmMessageDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -600,10 +634,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnDeleteVmMessage sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnDeleteVmMessage(_ITellaViaExpSystemVmEvents_OnDeleteVmMessageEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -615,7 +650,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnDeleteVmMessageDelegate != null && helper.m_OnDeleteVmMessageDelegate.Equals(processData) )
+						if( helper.m_OnDeleteVmMessageDelegate != null && helper.m_OnDeleteVmMessageDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -635,12 +670,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnDeleteVmMessageAll through its own advised sink.
 		/// </summary>
-		public void add_OnDeleteVmMessageAll(_ITellaViaExpSystemVmEvents_OnDeleteVmMessageAllEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnDeleteVmMessageAllEventHandler OnDeleteVmMessageAll
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -655,7 +693,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnDeleteVmMessageAllDelegate = processData;
+				helper.m_OnDeleteVmMessageAllDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -663,10 +701,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnDeleteVmMessageAll sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnDeleteVmMessageAll(_ITellaViaExpSystemVmEvents_OnDeleteVmMessageAllEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -678,7 +717,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnDeleteVmMessageAllDelegate != null && helper.m_OnDeleteVmMessageAllDelegate.Equals(processData) )
+						if( helper.m_OnDeleteVmMessageAllDelegate != null && helper.m_OnDeleteVmMessageAllDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -698,12 +737,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnSaveVmMessage through its own advised sink.
 		/// </summary>
-		public void add_OnSaveVmMessage(_ITellaViaExpSystemVmEvents_OnSaveVmMessageEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnSaveVmMessageEventHandler OnSaveVmMessage
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -718,7 +760,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnSaveVmMessageDelegate = processData;
+				helper.m_OnSaveVmMessageDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -726,10 +768,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnSaveVmMessage sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnSaveVmMessage(_ITellaViaExpSystemVmEvents_OnSaveVmMessageEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -741,7 +784,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnSaveVmMessageDelegate != null && helper.m_OnSaveVmMessageDelegate.Equals(processData) )
+						if( helper.m_OnSaveVmMessageDelegate != null && helper.m_OnSaveVmMessageDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -761,12 +804,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnSaveVmMessageAll through its own advised sink.
 		/// </summary>
-		public void add_OnSaveVmMessageAll(_ITellaViaExpSystemVmEvents_OnSaveVmMessageAllEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnSaveVmMessageAllEventHandler OnSaveVmMessageAll
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -781,7 +827,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnSaveVmMessageAllDelegate = processData;
+				helper.m_OnSaveVmMessageAllDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -789,10 +835,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnSaveVmMessageAll sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnSaveVmMessageAll(_ITellaViaExpSystemVmEvents_OnSaveVmMessageAllEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -804,7 +851,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnSaveVmMessageAllDelegate != null && helper.m_OnSaveVmMessageAllDelegate.Equals(processData) )
+						if( helper.m_OnSaveVmMessageAllDelegate != null && helper.m_OnSaveVmMessageAllDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -824,12 +871,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnNewVmMessage through its own advised sink.
 		/// </summary>
-		public void add_OnNewVmMessage(_ITellaViaExpSystemVmEvents_OnNewVmMessageEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnNewVmMessageEventHandler OnNewVmMessage
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -844,7 +894,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnNewVmMessageDelegate = processData;
+				helper.m_OnNewVmMessageDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -852,10 +902,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnNewVmMessage sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnNewVmMessage(_ITellaViaExpSystemVmEvents_OnNewVmMessageEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -867,7 +918,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnNewVmMessageDelegate != null && helper.m_OnNewVmMessageDelegate.Equals(processData) )
+						if( helper.m_OnNewVmMessageDelegate != null && helper.m_OnNewVmMessageDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -887,12 +938,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnNewVmMessageAll through its own advised sink.
 		/// </summary>
-		public void add_OnNewVmMessageAll(_ITellaViaExpSystemVmEvents_OnNewVmMessageAllEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnNewVmMessageAllEventHandler OnNewVmMessageAll
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -907,7 +961,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnNewVmMessageAllDelegate = processData;
+				helper.m_OnNewVmMessageAllDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -915,10 +969,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnNewVmMessageAll sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnNewVmMessageAll(_ITellaViaExpSystemVmEvents_OnNewVmMessageAllEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -930,7 +985,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnNewVmMessageAllDelegate != null && helper.m_OnNewVmMessageAllDelegate.Equals(processData) )
+						if( helper.m_OnNewVmMessageAllDelegate != null && helper.m_OnNewVmMessageAllDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -950,12 +1005,15 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
 		}
 
 		/// <summary>
 		/// Subscribes to OnVmBoxStatusChange through its own advised sink.
 		/// </summary>
-		public void add_OnVmBoxStatusChange(_ITellaViaExpSystemVmEvents_OnVmBoxStatusChangeEventHandler processData)
+		public event _ITellaViaExpSystemVmEvents_OnVmBoxStatusChangeEventHandler OnVmBoxStatusChange
+		{
+		add
 		{
 			Monitor.Enter(this);
 
@@ -970,7 +1028,7 @@ namespace BraraRix
 				int cookie = 0;
 				m_ConnectionPoint.Advise(helper, out cookie);
 				helper.m_dwCookie = cookie;
-				helper.m_OnVmBoxStatusChangeDelegate = processData;
+				helper.m_OnVmBoxStatusChangeDelegate = value;
 				m_aEventSinkHelpers.Add(helper);
 			}
 			finally
@@ -978,10 +1036,11 @@ namespace BraraRix
 				Monitor.Exit(this);
 			}
 		}
+
 		/// <summary>
 		/// Detaches one OnVmBoxStatusChange sink that matches the given delegate.
 		/// </summary>
-		public void remove_OnVmBoxStatusChange(_ITellaViaExpSystemVmEvents_OnVmBoxStatusChangeEventHandler processData)
+		remove
 		{
 			Monitor.Enter(this);
 
@@ -993,7 +1052,7 @@ namespace BraraRix
 					for( int index = 0; index < count; index++ )
 					{
 						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-						if( helper.m_OnVmBoxStatusChangeDelegate != null && helper.m_OnVmBoxStatusChangeDelegate.Equals(processData) )
+						if( helper.m_OnVmBoxStatusChangeDelegate != null && helper.m_OnVmBoxStatusChangeDelegate.Equals(value) )
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -1013,6 +1072,68 @@ namespace BraraRix
 			{
 				Monitor.Exit(this);
 			}
+		}
+		}
+
+
+		public event _ITellaViaExpSystemVmEvents_OnSetActiveGreetingVmEventHandler OnSetActiveGreetingVm
+		{
+		add
+		{
+			Monitor.Enter(this);
+
+			try
+			{
+				if( m_ConnectionPoint == null )
+				{
+					Init();
+				}
+				
+				_ITellaViaExpSystemVmEvents_SinkHelper helper = new _ITellaViaExpSystemVmEvents_SinkHelper();
+				int cookie = 0;
+				m_ConnectionPoint.Advise(helper, out cookie);
+				helper.m_dwCookie = cookie;
+				helper.m_OnSetActiveGreetingVmDelegate = value;
+				m_aEventSinkHelpers.Add(helper);
+			}
+			finally
+			{
+				Monitor.Exit(this);
+			}
+		}
+		remove
+		{
+			Monitor.Enter(this);
+
+			try
+			{
+				if( m_aEventSinkHelpers != null )
+				{
+					int count = m_aEventSinkHelpers.Count;
+					for( int index = 0; index < count; index++ )
+					{
+						_ITellaViaExpSystemVmEvents_SinkHelper helper = (_ITellaViaExpSystemVmEvents_SinkHelper)(m_aEventSinkHelpers[index]);
+						if( helper.m_OnSetActiveGreetingVmDelegate != null && helper.m_OnSetActiveGreetingVmDelegate.Equals(value) )
+						{
+							m_aEventSinkHelpers.RemoveAt(index);
+							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+
+							if( count == 1 )
+							{
+								Marshal.ReleaseComObject(m_ConnectionPoint);
+								m_ConnectionPoint = null;
+								m_aEventSinkHelpers = null;
+							}
+							break;
+						}
+					}
+				}
+			}
+			finally
+			{
+				Monitor.Exit(this);
+			}
+		}
 		}
 
         /// <summary>
@@ -1028,7 +1149,7 @@ namespace BraraRix
 
         public void Dispose()
         {
-            this.Finalize();
+            GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // After the explicit Finalize call, this stops the garbage collector from running the
             // finalizer a second time.
             GC.SuppressFinalize(this);

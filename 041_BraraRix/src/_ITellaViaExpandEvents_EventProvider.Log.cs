@@ -68,7 +68,9 @@ namespace BraraRix
         /// on first use, and a new helper is advised with its cookie stored. Every other add method
         /// follows these same steps for its own event.
         /// </summary>
-        public void add_OnPhoneStateOffhookRequest(_ITellaViaExpandEvents_OnPhoneStateOffhookRequestEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateOffhookRequestEventHandler OnPhoneStateOffhookRequest
+        {
+        add
         {
             // All add and remove methods lock this instance. Because of that, Init, the list edits
             // and the Advise and Unadvise calls of different threads never interleave.
@@ -103,13 +105,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Unsubscribes the first helper whose offhook-request delegate equals value. It releases
         /// the connection point only when that helper was the last one of any event. Every other
         /// remove method follows these same steps.
         /// </summary>
-        public void remove_OnPhoneStateOffhookRequest(_ITellaViaExpandEvents_OnPhoneStateOffhookRequestEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -181,12 +184,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnCallingPartyList with a fresh helper and its own cookie. The handler
         /// goes into m_OnCallingPartyListDelegate.
         /// </summary>
-        public void add_OnCallingPartyList(_ITellaViaExpandEvents_OnCallingPartyListEventHandler value)
+        public event _ITellaViaExpandEvents_OnCallingPartyListEventHandler OnCallingPartyList
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -207,12 +213,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one calling-party-list registration. When other helpers remain, the connection
         /// point is kept.
         /// </summary>
-        public void remove_OnCallingPartyList(_ITellaViaExpandEvents_OnCallingPartyListEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -251,11 +258,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnTermInfoList. The first add after a full release triggers a new lookup.
         /// </summary>
-        public void add_OnTermInfoList(_ITellaViaExpandEvents_OnTermInfoListEventHandler value)
+        public event _ITellaViaExpandEvents_OnTermInfoListEventHandler OnTermInfoList
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -276,12 +286,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes the earliest matching terminal-list helper. Nothing happens if none matches or
         /// the list is null.
         /// </summary>
-        public void remove_OnTermInfoList(_ITellaViaExpandEvents_OnTermInfoListEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -320,12 +331,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnTermInfo. This needs its own remove even when the same delegate also
         /// listens to OnTermInfoList, since each event has a separate helper.
         /// </summary>
-        public void add_OnTermInfo(_ITellaViaExpandEvents_OnTermInfoEventHandler value)
+        public event _ITellaViaExpandEvents_OnTermInfoEventHandler OnTermInfo
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -346,11 +360,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one OnTermInfo registration by delegate equality on m_OnTermInfoDelegate only.
         /// </summary>
-        public void remove_OnTermInfo(_ITellaViaExpandEvents_OnTermInfoEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -389,11 +404,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnFtpEvent. If Advise fails, no helper is kept.
         /// </summary>
-        public void add_OnFtpEvent(_ITellaViaExpandEvents_OnFtpEventEventHandler value)
+        public event _ITellaViaExpandEvents_OnFtpEventEventHandler OnFtpEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -414,12 +432,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one OnFtpEvent helper. Its cookie is unadvised after the helper has left the
         /// list.
         /// </summary>
-        public void remove_OnFtpEvent(_ITellaViaExpandEvents_OnFtpEventEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -458,11 +477,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateDisplay and records the cookie for a later Unadvise.
         /// </summary>
-        public void add_OnPhoneStateDisplay(_ITellaViaExpandEvents_OnPhoneStateDisplayEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateDisplayEventHandler OnPhoneStateDisplay
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -483,12 +505,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one display-state registration. It releases the point only when the count read
         /// at entry was 1.
         /// </summary>
-        public void remove_OnPhoneStateDisplay(_ITellaViaExpandEvents_OnPhoneStateDisplayEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -527,12 +550,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateConnected. The Connected and DisConnected events keep
         /// separate helpers.
         /// </summary>
-        public void add_OnPhoneStateConnected(_ITellaViaExpandEvents_OnPhoneStateConnectedEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateConnectedEventHandler OnPhoneStateConnected
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -553,12 +579,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one connected-state helper. Helpers for other events have this field null and
         /// are skipped.
         /// </summary>
-        public void remove_OnPhoneStateConnected(_ITellaViaExpandEvents_OnPhoneStateConnectedEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -597,11 +624,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateDisConnected through a dedicated helper.
         /// </summary>
-        public void add_OnPhoneStateDisConnected(_ITellaViaExpandEvents_OnPhoneStateDisConnectedEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateDisConnectedEventHandler OnPhoneStateDisConnected
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -622,11 +652,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one disconnected-state registration, the first match in list order.
         /// </summary>
-        public void remove_OnPhoneStateDisConnected(_ITellaViaExpandEvents_OnPhoneStateDisConnectedEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -665,11 +696,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneButtonInfo. A duplicate add makes a second, independent advise.
         /// </summary>
-        public void add_OnPhoneButtonInfo(_ITellaViaExpandEvents_OnPhoneButtonInfoEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneButtonInfoEventHandler OnPhoneButtonInfo
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -690,11 +724,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes a single button-info helper. Duplicates need one call each.
         /// </summary>
-        public void remove_OnPhoneButtonInfo(_ITellaViaExpandEvents_OnPhoneButtonInfoEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -733,11 +768,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneButtonState under the instance lock.
         /// </summary>
-        public void add_OnPhoneButtonState(_ITellaViaExpandEvents_OnPhoneButtonStateEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneButtonStateEventHandler OnPhoneButtonState
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -758,12 +796,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one button-state registration. The lock is held for both the list edit and the
         /// Unadvise call.
         /// </summary>
-        public void remove_OnPhoneButtonState(_ITellaViaExpandEvents_OnPhoneButtonStateEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -802,11 +841,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateHandsetHookSwitch with its own cookie.
         /// </summary>
-        public void add_OnPhoneStateHandsetHookSwitch(_ITellaViaExpandEvents_OnPhoneStateHandsetHookSwitchEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateHandsetHookSwitchEventHandler OnPhoneStateHandsetHookSwitch
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -827,12 +869,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one handset hook-switch helper. An empty or null list leaves everything
         /// unchanged.
         /// </summary>
-        public void remove_OnPhoneStateHandsetHookSwitch(_ITellaViaExpandEvents_OnPhoneStateHandsetHookSwitchEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -871,12 +914,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateHandsetVolume. It runs Init first when no connection point is
         /// held.
         /// </summary>
-        public void add_OnPhoneStateHandsetVolume(_ITellaViaExpandEvents_OnPhoneStateHandsetVolumeEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateHandsetVolumeEventHandler OnPhoneStateHandsetVolume
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -897,12 +943,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one handset-volume registration. The shared point survives while other helpers
         /// exist.
         /// </summary>
-        public void remove_OnPhoneStateHandsetVolume(_ITellaViaExpandEvents_OnPhoneStateHandsetVolumeEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -941,12 +988,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateHeadsetHookSwitch, which is separate from the handset and
         /// speaker hook-switch events.
         /// </summary>
-        public void add_OnPhoneStateHeadsetHookSwitch(_ITellaViaExpandEvents_OnPhoneStateHeadsetHookSwitchEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateHeadsetHookSwitchEventHandler OnPhoneStateHeadsetHookSwitch
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -967,11 +1017,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one headset hook-switch helper, compared by delegate equality.
         /// </summary>
-        public void remove_OnPhoneStateHeadsetHookSwitch(_ITellaViaExpandEvents_OnPhoneStateHeadsetHookSwitchEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1010,11 +1061,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateHeadsetVolume with a fresh helper.
         /// </summary>
-        public void add_OnPhoneStateHeadsetVolume(_ITellaViaExpandEvents_OnPhoneStateHeadsetVolumeEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateHeadsetVolumeEventHandler OnPhoneStateHeadsetVolume
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1035,12 +1089,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one headset-volume registration. Removing the last helper of any kind releases
         /// the point.
         /// </summary>
-        public void remove_OnPhoneStateHeadsetVolume(_ITellaViaExpandEvents_OnPhoneStateHeadsetVolumeEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1079,11 +1134,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateSpeakerHookSwitch.
         /// </summary>
-        public void add_OnPhoneStateSpeakerHookSwitch(_ITellaViaExpandEvents_OnPhoneStateSpeakerHookSwitchEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateSpeakerHookSwitchEventHandler OnPhoneStateSpeakerHookSwitch
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1104,11 +1162,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one speaker hook-switch helper. It stops after the first match.
         /// </summary>
-        public void remove_OnPhoneStateSpeakerHookSwitch(_ITellaViaExpandEvents_OnPhoneStateSpeakerHookSwitchEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1147,12 +1206,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateSpeakerVolume, and its cookie is stored before the helper
         /// joins the list.
         /// </summary>
-        public void add_OnPhoneStateSpeakerVolume(_ITellaViaExpandEvents_OnPhoneStateSpeakerVolumeEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateSpeakerVolumeEventHandler OnPhoneStateSpeakerVolume
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1173,11 +1235,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one speaker-volume registration. A non-matching delegate changes nothing.
         /// </summary>
-        public void remove_OnPhoneStateSpeakerVolume(_ITellaViaExpandEvents_OnPhoneStateSpeakerVolumeEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1216,11 +1279,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateLamp.
         /// </summary>
-        public void add_OnPhoneStateLamp(_ITellaViaExpandEvents_OnPhoneStateLampEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateLampEventHandler OnPhoneStateLamp
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1241,11 +1307,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one lamp-state helper. It unadvises with the cookie from its add.
         /// </summary>
-        public void remove_OnPhoneStateLamp(_ITellaViaExpandEvents_OnPhoneStateLampEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1284,11 +1351,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneStateRing. A failed Advise leaves the list as it was.
         /// </summary>
-        public void add_OnPhoneStateRing(_ITellaViaExpandEvents_OnPhoneStateRingEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneStateRingEventHandler OnPhoneStateRing
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1309,12 +1379,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one ring-state registration. When this was the only helper, both fields go back
         /// to null.
         /// </summary>
-        public void remove_OnPhoneStateRing(_ITellaViaExpandEvents_OnPhoneStateRingEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1353,11 +1424,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnMessageWaiting.
         /// </summary>
-        public void add_OnMessageWaiting(_ITellaViaExpandEvents_OnMessageWaitingEventHandler value)
+        public event _ITellaViaExpandEvents_OnMessageWaitingEventHandler OnMessageWaiting
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1378,11 +1452,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one message-waiting helper, the earliest one that matches.
         /// </summary>
-        public void remove_OnMessageWaiting(_ITellaViaExpandEvents_OnMessageWaitingEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1421,11 +1496,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneButtonControlResult, one of the control-result events.
         /// </summary>
-        public void add_OnPhoneButtonControlResult(_ITellaViaExpandEvents_OnPhoneButtonControlResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneButtonControlResultEventHandler OnPhoneButtonControlResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1446,11 +1524,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one button-control-result registration.
         /// </summary>
-        public void remove_OnPhoneButtonControlResult(_ITellaViaExpandEvents_OnPhoneButtonControlResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1489,12 +1568,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetDisplayResult. This is separate from OnPhoneStateDisplay, each
         /// with its own helper.
         /// </summary>
-        public void add_OnPhoneSetDisplayResult(_ITellaViaExpandEvents_OnPhoneSetDisplayResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetDisplayResultEventHandler OnPhoneSetDisplayResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1515,12 +1597,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-display-result helper. Only m_OnPhoneSetDisplayResultDelegate is
         /// compared.
         /// </summary>
-        public void remove_OnPhoneSetDisplayResult(_ITellaViaExpandEvents_OnPhoneSetDisplayResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1559,11 +1642,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetButtonInfoResult.
         /// </summary>
-        public void add_OnPhoneSetButtonInfoResult(_ITellaViaExpandEvents_OnPhoneSetButtonInfoResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetButtonInfoResultEventHandler OnPhoneSetButtonInfoResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1584,11 +1670,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-button-info-result registration. It is a no-op when the list is null.
         /// </summary>
-        public void remove_OnPhoneSetButtonInfoResult(_ITellaViaExpandEvents_OnPhoneSetButtonInfoResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1627,11 +1714,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetHookSwitchResult with its own advise.
         /// </summary>
-        public void add_OnPhoneSetHookSwitchResult(_ITellaViaExpandEvents_OnPhoneSetHookSwitchResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetHookSwitchResultEventHandler OnPhoneSetHookSwitchResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1652,11 +1742,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-hook-switch-result helper. It keeps the point while others remain.
         /// </summary>
-        public void remove_OnPhoneSetHookSwitchResult(_ITellaViaExpandEvents_OnPhoneSetHookSwitchResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1695,11 +1786,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetLampResult.
         /// </summary>
-        public void add_OnPhoneSetLampResult(_ITellaViaExpandEvents_OnPhoneSetLampResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetLampResultEventHandler OnPhoneSetLampResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1720,11 +1814,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-lamp-result registration by cookie.
         /// </summary>
-        public void remove_OnPhoneSetLampResult(_ITellaViaExpandEvents_OnPhoneSetLampResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1763,11 +1858,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetRingResult.
         /// </summary>
-        public void add_OnPhoneSetRingResult(_ITellaViaExpandEvents_OnPhoneSetRingResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetRingResultEventHandler OnPhoneSetRingResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1788,11 +1886,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-ring-result helper, the first match only.
         /// </summary>
-        public void remove_OnPhoneSetRingResult(_ITellaViaExpandEvents_OnPhoneSetRingResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1831,12 +1930,15 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetVolumeResult. It covers the result event, not the state volume
         /// events.
         /// </summary>
-        public void add_OnPhoneSetVolumeResult(_ITellaViaExpandEvents_OnPhoneSetVolumeResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetVolumeResultEventHandler OnPhoneSetVolumeResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1857,11 +1959,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-volume-result registration.
         /// </summary>
-        public void remove_OnPhoneSetVolumeResult(_ITellaViaExpandEvents_OnPhoneSetVolumeResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1900,11 +2003,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneSetStatusMessagesResult.
         /// </summary>
-        public void add_OnPhoneSetStatusMessagesResult(_ITellaViaExpandEvents_OnPhoneSetStatusMessagesResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneSetStatusMessagesResultEventHandler OnPhoneSetStatusMessagesResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1925,12 +2031,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one set-status-messages-result helper. When the entry count is 1, the point is
         /// released.
         /// </summary>
-        public void remove_OnPhoneSetStatusMessagesResult(_ITellaViaExpandEvents_OnPhoneSetStatusMessagesResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1969,11 +2076,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneDisplayControlResult.
         /// </summary>
-        public void add_OnPhoneDisplayControlResult(_ITellaViaExpandEvents_OnPhoneDisplayControlResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneDisplayControlResultEventHandler OnPhoneDisplayControlResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -1994,11 +2104,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one display-control-result registration.
         /// </summary>
-        public void remove_OnPhoneDisplayControlResult(_ITellaViaExpandEvents_OnPhoneDisplayControlResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2037,11 +2148,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnPhoneLampControlResult. This is separate from OnPhoneSetLampResult.
         /// </summary>
-        public void add_OnPhoneLampControlResult(_ITellaViaExpandEvents_OnPhoneLampControlResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnPhoneLampControlResultEventHandler OnPhoneLampControlResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2062,11 +2176,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one lamp-control-result helper, matched on its own field only.
         /// </summary>
-        public void remove_OnPhoneLampControlResult(_ITellaViaExpandEvents_OnPhoneLampControlResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2105,11 +2220,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnRtpEncryptionStatus through a fresh helper and cookie.
         /// </summary>
-        public void add_OnRtpEncryptionStatus(_ITellaViaExpandEvents_OnRtpEncryptionStatusEventHandler value)
+        public event _ITellaViaExpandEvents_OnRtpEncryptionStatusEventHandler OnRtpEncryptionStatus
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2130,11 +2248,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one RTP-encryption-status registration.
         /// </summary>
-        public void remove_OnRtpEncryptionStatus(_ITellaViaExpandEvents_OnRtpEncryptionStatusEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2173,11 +2292,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnResetTerminalResult.
         /// </summary>
-        public void add_OnResetTerminalResult(_ITellaViaExpandEvents_OnResetTerminalResultEventHandler value)
+        public event _ITellaViaExpandEvents_OnResetTerminalResultEventHandler OnResetTerminalResult
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2198,11 +2320,12 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one reset-terminal-result helper. It does nothing when nothing matches.
         /// </summary>
-        public void remove_OnResetTerminalResult(_ITellaViaExpandEvents_OnResetTerminalResultEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2241,11 +2364,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnSystemDateTime.
         /// </summary>
-        public void add_OnSystemDateTime(_ITellaViaExpandEvents_OnSystemDateTimeEventHandler value)
+        public event _ITellaViaExpandEvents_OnSystemDateTimeEventHandler OnSystemDateTime
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2266,12 +2392,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one system-date-time registration. The list is emptied to null after the last
         /// helper of any event.
         /// </summary>
-        public void remove_OnSystemDateTime(_ITellaViaExpandEvents_OnSystemDateTimeEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2310,11 +2437,14 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// Subscribes for OnShortcutIconUpdate, with its cookie stored for removal.
         /// </summary>
-        public void add_OnShortcutIconUpdate(_ITellaViaExpandEvents_OnShortcutIconUpdateEventHandler value)
+        public event _ITellaViaExpandEvents_OnShortcutIconUpdateEventHandler OnShortcutIconUpdate
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2335,12 +2465,13 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         
         /// <summary>
         /// Removes one shortcut-icon-update helper. It unadvises, and it releases the point only
         /// when no helpers remain.
         /// </summary>
-        public void remove_OnShortcutIconUpdate(_ITellaViaExpandEvents_OnShortcutIconUpdateEventHandler value)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -2379,6 +2510,7 @@ namespace BraraRix
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
         
         /// <summary>
         /// The cast is explicit, so an object that lacks IConnectionPointContainer throws
@@ -2392,7 +2524,7 @@ namespace BraraRix
         
         public void Dispose()
         {
-            this.Finalize();
+            GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // This keeps the garbage collector from running the finalizer again once Dispose has
             // done the cleanup.
             System.GC.SuppressFinalize(this);

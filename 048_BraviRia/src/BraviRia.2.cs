@@ -88,7 +88,9 @@ namespace BraviRia
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
-        public void add_OnLicenseInfoEvent(_ICygLicenseEvents_OnLicenseInfoEventEventHandler value)
+        public event _ICygLicenseEvents_OnLicenseInfoEventEventHandler OnLicenseInfoEvent
+        {
+        add
         {
             // Locking on the provider keeps Init, Advise and the list update together, so
             // concurrent adds and removes cannot leave the list and the connection point out of
@@ -112,8 +114,9 @@ namespace BraviRia
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
         
-        public void remove_OnLicenseInfoEvent(_ICygLicenseEvents_OnLicenseInfoEventEventHandler value)
+        remove
         {
             lock (this)
             {
@@ -152,8 +155,11 @@ namespace BraviRia
                 }
             }
         }
+        }
         
-        public void add_OnLicenseActivateEvent(_ICygLicenseEvents_OnLicenseActivateEventEventHandler value)
+        public event _ICygLicenseEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+        {
+        add
         {
             lock (this)
             {
@@ -170,8 +176,9 @@ namespace BraviRia
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
         
-        public void remove_OnLicenseActivateEvent(_ICygLicenseEvents_OnLicenseActivateEventEventHandler value)
+        remove
         {
             lock (this)
             {
@@ -201,8 +208,11 @@ namespace BraviRia
                 }
             }
         }
+        }
         
-        public void add_OnLicenseDeActivateEvent(_ICygLicenseEvents_OnLicenseDeActivateEventEventHandler value)
+        public event _ICygLicenseEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+        {
+        add
         {
             lock (this)
             {
@@ -219,8 +229,9 @@ namespace BraviRia
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
         
-        public void remove_OnLicenseDeActivateEvent(_ICygLicenseEvents_OnLicenseDeActivateEventEventHandler value)
+        remove
         {
             lock (this)
             {
@@ -250,8 +261,11 @@ namespace BraviRia
                 }
             }
         }
+        }
         
-        public void add_OnLicenseForcedDeActivateEvent(_ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler value)
+        public event _ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler OnLicenseForcedDeActivateEvent
+        {
+        add
         {
             lock (this)
             {
@@ -268,8 +282,9 @@ namespace BraviRia
                 this.m_aEventSinkHelpers.Add(eventSinkHelper);
             }
         }
+
         
-        public void remove_OnLicenseForcedDeActivateEvent(_ICygLicenseEvents_OnLicenseForcedDeActivateEventEventHandler value)
+        remove
         {
             lock (this)
             {
@@ -298,6 +313,7 @@ namespace BraviRia
                     }
                 }
             }
+        }
         }
         
         /// <summary>

@@ -221,7 +221,9 @@ namespace BraviRia
     /// event. All add_ and remove_ methods lock the same instance, so Init, the list and the
     /// connection point change together.
     /// </summary>
-    public void add_OnLicenseActivate(_ICygDataConferenceEvents_OnLicenseActivateEventHandler value)
+    public event _ICygDataConferenceEvents_OnLicenseActivateEventHandler OnLicenseActivate
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -253,12 +255,13 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// This detaches one registration of the handler. Only the first helper whose delegate equals
     /// value is removed, so a handler added twice needs two removes. A null or unknown value
     /// changes nothing.
     /// </summary>
-    public void remove_OnLicenseActivate(_ICygDataConferenceEvents_OnLicenseActivateEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -302,12 +305,15 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only
     /// m_OnLicenseDeActivateDelegate.
     /// </summary>
-    public void add_OnLicenseDeActivate(_ICygDataConferenceEvents_OnLicenseDeActivateEventHandler value)
+    public event _ICygDataConferenceEvents_OnLicenseDeActivateEventHandler OnLicenseDeActivate
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -333,11 +339,12 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on
     /// m_OnLicenseDeActivateDelegate.
     /// </summary>
-    public void remove_OnLicenseDeActivate(_ICygDataConferenceEvents_OnLicenseDeActivateEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -371,11 +378,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnStartDelegate.
     /// </summary>
-    public void add_OnStart(_ICygDataConferenceEvents_OnStartEventHandler value)
+    public event _ICygDataConferenceEvents_OnStartEventHandler OnStart
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -401,10 +411,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnStartDelegate.
     /// </summary>
-    public void remove_OnStart(_ICygDataConferenceEvents_OnStartEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -438,11 +449,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnInviteDelegate.
     /// </summary>
-    public void add_OnInvite(_ICygDataConferenceEvents_OnInviteEventHandler value)
+    public event _ICygDataConferenceEvents_OnInviteEventHandler OnInvite
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -468,10 +482,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnInviteDelegate.
     /// </summary>
-    public void remove_OnInvite(_ICygDataConferenceEvents_OnInviteEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -505,12 +520,15 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only
     /// m_OnInviteCancelDelegate.
     /// </summary>
-    public void add_OnInviteCancel(_ICygDataConferenceEvents_OnInviteCancelEventHandler value)
+    public event _ICygDataConferenceEvents_OnInviteCancelEventHandler OnInviteCancel
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -536,10 +554,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnInviteCancelDelegate.
     /// </summary>
-    public void remove_OnInviteCancel(_ICygDataConferenceEvents_OnInviteCancelEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -573,11 +592,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnReplyDelegate.
     /// </summary>
-    public void add_OnReply(_ICygDataConferenceEvents_OnReplyEventHandler value)
+    public event _ICygDataConferenceEvents_OnReplyEventHandler OnReply
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -603,10 +625,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnReplyDelegate.
     /// </summary>
-    public void remove_OnReply(_ICygDataConferenceEvents_OnReplyEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -640,12 +663,15 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only
     /// m_OnReplyToInviteDelegate.
     /// </summary>
-    public void add_OnReplyToInvite(_ICygDataConferenceEvents_OnReplyToInviteEventHandler value)
+    public event _ICygDataConferenceEvents_OnReplyToInviteEventHandler OnReplyToInvite
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -671,10 +697,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnReplyToInviteDelegate.
     /// </summary>
-    public void remove_OnReplyToInvite(_ICygDataConferenceEvents_OnReplyToInviteEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -708,11 +735,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnAddMemberDelegate.
     /// </summary>
-    public void add_OnAddMember(_ICygDataConferenceEvents_OnAddMemberEventHandler value)
+    public event _ICygDataConferenceEvents_OnAddMemberEventHandler OnAddMember
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -738,10 +768,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnAddMemberDelegate.
     /// </summary>
-    public void remove_OnAddMember(_ICygDataConferenceEvents_OnAddMemberEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -775,11 +806,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnEndDelegate.
     /// </summary>
-    public void add_OnEnd(_ICygDataConferenceEvents_OnEndEventHandler value)
+    public event _ICygDataConferenceEvents_OnEndEventHandler OnEnd
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -805,10 +839,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnEndDelegate.
     /// </summary>
-    public void remove_OnEnd(_ICygDataConferenceEvents_OnEndEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -842,11 +877,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnLeaveDelegate.
     /// </summary>
-    public void add_OnLeave(_ICygDataConferenceEvents_OnLeaveEventHandler value)
+    public event _ICygDataConferenceEvents_OnLeaveEventHandler OnLeave
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -872,10 +910,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnLeaveDelegate.
     /// </summary>
-    public void remove_OnLeave(_ICygDataConferenceEvents_OnLeaveEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -909,11 +948,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnMemberListDelegate.
     /// </summary>
-    public void add_OnMemberList(_ICygDataConferenceEvents_OnMemberListEventHandler value)
+    public event _ICygDataConferenceEvents_OnMemberListEventHandler OnMemberList
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -939,10 +981,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnMemberListDelegate.
     /// </summary>
-    public void remove_OnMemberList(_ICygDataConferenceEvents_OnMemberListEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -976,11 +1019,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnEndRequestDelegate.
     /// </summary>
-    public void add_OnEndRequest(_ICygDataConferenceEvents_OnEndRequestEventHandler value)
+    public event _ICygDataConferenceEvents_OnEndRequestEventHandler OnEndRequest
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -1006,10 +1052,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnEndRequestDelegate.
     /// </summary>
-    public void remove_OnEndRequest(_ICygDataConferenceEvents_OnEndRequestEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -1043,11 +1090,14 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The steps are the same as add_OnLicenseActivate, but this fills only m_OnErrorInfoDelegate.
     /// </summary>
-    public void add_OnErrorInfo(_ICygDataConferenceEvents_OnErrorInfoEventHandler value)
+    public event _ICygDataConferenceEvents_OnErrorInfoEventHandler OnErrorInfo
+    {
+    add
     {
       // Monitor can lock based upon an object instance only.
 
@@ -1073,10 +1123,11 @@ namespace BraviRia
       }
     }
 
+
     /// <summary>
     /// The steps are the same as remove_OnLicenseActivate, matching on m_OnErrorInfoDelegate.
     /// </summary>
-    public void remove_OnErrorInfo(_ICygDataConferenceEvents_OnErrorInfoEventHandler value)
+    remove
     {
       // Monitor can lock based upon an object instance only.
 
@@ -1110,6 +1161,7 @@ namespace BraviRia
         System.Threading.Monitor.Exit(this);
       }
     }
+    }
 
     /// <summary>
     /// The container is cast at once, so an object that is not an IConnectionPointContainer throws
@@ -1123,7 +1175,7 @@ namespace BraviRia
 
     public void Dispose()
     {
-      this.Finalize();
+      GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
       GC.SuppressFinalize(this);
     }
   }

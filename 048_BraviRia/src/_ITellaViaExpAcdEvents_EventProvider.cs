@@ -37,7 +37,9 @@ namespace BraviRia
 
 		#region add_OnAgentStateLoggedOff
 
-		public void add_OnAgentStateLoggedOff(_ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler OnAgentStateLoggedOff
+		{
+		add
 		{
 			// All add and remove calls lock on this instance, so list changes and their Advise or
 			// Unadvise calls don't interleave.
@@ -56,16 +58,17 @@ namespace BraviRia
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				// The cookie is the only way to Unadvise this sink later.
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateLoggedOffDelegate = handler;
+				aSinkHelper.m_OnAgentStateLoggedOffDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateLoggedOff
 
-		public void remove_OnAgentStateLoggedOff(_ITellaViaExpAcdEvents_OnAgentStateLoggedOffEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -82,7 +85,7 @@ namespace BraviRia
 					// Delegate.Equals matches on target and method, so a delegate built anew from
 					// the same method on the same object still finds its entry. Each entry holds
 					// one delegate, so entries for other events are skipped.
-					if (aSinkHelper.m_OnAgentStateLoggedOffDelegate != null && aSinkHelper.m_OnAgentStateLoggedOffDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateLoggedOffDelegate != null && aSinkHelper.m_OnAgentStateLoggedOffDelegate.Equals(value))
 					{
 						// The entry leaves the list before Unadvise is called, so an exception
 						// from Unadvise still leaves it removed here.
@@ -107,12 +110,15 @@ namespace BraviRia
 				}
 			}
 		}
+		}
 
 		#endregion
 
 		#region add_OnAgentStateBusyAcd
 
-		public void add_OnAgentStateBusyAcd(_ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler OnAgentStateBusyAcd
+		{
+		add
 		{
 			lock (this)
 			{
@@ -122,16 +128,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateBusyAcdDelegate = handler;
+				aSinkHelper.m_OnAgentStateBusyAcdDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateBusyAcd
 
-		public void remove_OnAgentStateBusyAcd(_ITellaViaExpAcdEvents_OnAgentStateBusyAcdEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -141,7 +148,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAgentStateBusyAcdDelegate != null && aSinkHelper.m_OnAgentStateBusyAcdDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateBusyAcdDelegate != null && aSinkHelper.m_OnAgentStateBusyAcdDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -155,13 +162,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnAgentStateReady
 
-		public void add_OnAgentStateReady(_ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler OnAgentStateReady
+		{
+		add
 		{
 			lock (this)
 			{
@@ -171,16 +181,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateReadyDelegate = handler;
+				aSinkHelper.m_OnAgentStateReadyDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateReady
 
-		public void remove_OnAgentStateReady(_ITellaViaExpAcdEvents_OnAgentStateReadyEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -190,7 +201,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAgentStateReadyDelegate != null && aSinkHelper.m_OnAgentStateReadyDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateReadyDelegate != null && aSinkHelper.m_OnAgentStateReadyDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -204,13 +215,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnAgentStateNotReady
 
-		public void add_OnAgentStateNotReady(_ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler OnAgentStateNotReady
+		{
+		add
 		{
 			lock (this)
 			{
@@ -220,16 +234,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateNotReadyDelegate = handler;
+				aSinkHelper.m_OnAgentStateNotReadyDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateNotReady
 
-		public void remove_OnAgentStateNotReady(_ITellaViaExpAcdEvents_OnAgentStateNotReadyEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -239,7 +254,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAgentStateNotReadyDelegate != null && aSinkHelper.m_OnAgentStateNotReadyDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateNotReadyDelegate != null && aSinkHelper.m_OnAgentStateNotReadyDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -253,13 +268,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnAgentStateUnknown
 
-		public void add_OnAgentStateUnknown(_ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler OnAgentStateUnknown
+		{
+		add
 		{
 			lock (this)
 			{
@@ -269,16 +287,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateUnknownDelegate = handler;
+				aSinkHelper.m_OnAgentStateUnknownDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateUnknown
 
-		public void remove_OnAgentStateUnknown(_ITellaViaExpAcdEvents_OnAgentStateUnknownEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -288,7 +307,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAgentStateUnknownDelegate != null && aSinkHelper.m_OnAgentStateUnknownDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateUnknownDelegate != null && aSinkHelper.m_OnAgentStateUnknownDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -302,13 +321,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnAgentStateWorkingAfterCall
 
-		public void add_OnAgentStateWorkingAfterCall(_ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler OnAgentStateWorkingAfterCall
+		{
+		add
 		{
 			lock (this)
 			{
@@ -318,16 +340,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate = handler;
+				aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAgentStateWorkingAfterCall
 
-		public void remove_OnAgentStateWorkingAfterCall(_ITellaViaExpAcdEvents_OnAgentStateWorkingAfterCallEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -337,7 +360,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate != null && aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate != null && aSinkHelper.m_OnAgentStateWorkingAfterCallDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -351,13 +374,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnResult
 
-		public void add_OnResult(_ITellaViaExpAcdEvents_OnResultEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnResultEventHandler OnResult
+		{
+		add
 		{
 			lock (this)
 			{
@@ -367,16 +393,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnResultDelegate = handler;
+				aSinkHelper.m_OnResultDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnResult
 
-		public void remove_OnResult(_ITellaViaExpAcdEvents_OnResultEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -386,7 +413,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnResultDelegate != null && aSinkHelper.m_OnResultDelegate.Equals(handler))
+					if (aSinkHelper.m_OnResultDelegate != null && aSinkHelper.m_OnResultDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -400,13 +427,16 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion
 
 		#region add_OnAcdEmergencyOffering
 
-		public void add_OnAcdEmergencyOffering(_ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler handler)
+		public event _ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler OnAcdEmergencyOffering
+		{
+		add
 		{
 			lock (this)
 			{
@@ -416,16 +446,17 @@ namespace BraviRia
 				int aCookie;
 				m_ConnectionPoint.Advise(aSinkHelper, out aCookie);
 				aSinkHelper.m_dwCookie = aCookie;
-				aSinkHelper.m_OnAcdEmergencyOfferingDelegate = handler;
+				aSinkHelper.m_OnAcdEmergencyOfferingDelegate = value;
 				m_aEventSinkHelpers.Add(aSinkHelper);
 			}
 		}
+
 
 		#endregion
 
 		#region remove_OnAcdEmergencyOffering
 
-		public void remove_OnAcdEmergencyOffering(_ITellaViaExpAcdEvents_OnAcdEmergencyOfferingEventHandler handler)
+		remove
 		{
 			lock (this)
 			{
@@ -435,7 +466,7 @@ namespace BraviRia
 				for (int i = 0; i < helperCount; i++)
 				{
 					_ITellaViaExpAcdEvents_SinkHelper aSinkHelper = (_ITellaViaExpAcdEvents_SinkHelper) m_aEventSinkHelpers[i];
-					if (aSinkHelper.m_OnAcdEmergencyOfferingDelegate != null && aSinkHelper.m_OnAcdEmergencyOfferingDelegate.Equals(handler))
+					if (aSinkHelper.m_OnAcdEmergencyOfferingDelegate != null && aSinkHelper.m_OnAcdEmergencyOfferingDelegate.Equals(value))
 					{
 						m_aEventSinkHelpers.RemoveAt(i);
 						m_ConnectionPoint.Unadvise(aSinkHelper.m_dwCookie);
@@ -449,6 +480,7 @@ namespace BraviRia
 					}
 				}
 			}
+		}
 		}
 
 		#endregion

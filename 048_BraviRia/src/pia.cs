@@ -48,7 +48,9 @@ namespace BraviRia
         /// Each add advises a separate sink. Adding the same handler twice gives two callbacks per
         /// event and needs two removes.
         /// </summary>
-        public void add_OnPresenceInformationEvent(_ICygPresenceEvents_OnPresenceInformationEventEventHandler handler)
+        public event _ICygPresenceEvents_OnPresenceInformationEventEventHandler OnPresenceInformationEvent
+        {
+        add
         {
             // Every add and remove locks the provider itself, so the sink list and the connection
             // point always change together.
@@ -67,7 +69,7 @@ namespace BraviRia
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 // The cookie is the only handle Unadvise accepts, so it is kept on the sink.
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnPresenceInformationEventDelegate = handler;
+                sinkHelper.m_OnPresenceInformationEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -75,11 +77,12 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         /// <summary>
         /// Removes only the first sink whose delegate for this event equals the handler. An unknown
         /// handler, or a null list, leaves everything unchanged.
         /// </summary>
-        public void remove_OnPresenceInformationEvent(_ICygPresenceEvents_OnPresenceInformationEventEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -99,7 +102,7 @@ namespace BraviRia
                         {
                             // Delegate equality compares target and method, and the whole
                             // invocation list for a multicast delegate.
-                            if (sinkHelper.m_OnPresenceInformationEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnPresenceInformationEventDelegate.Equals(value))
                             {
                                 // The sink leaves the list before Unadvise, so it stays unlisted
                                 // even if Unadvise throws.
@@ -128,11 +131,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the presence information pair; only the delegate field differs.
         /// </summary>
-        public void add_OnSubstatusInformationEvent(_ICygPresenceEvents_OnSubstatusInformationEventEventHandler handler)
+        public event _ICygPresenceEvents_OnSubstatusInformationEventEventHandler OnSubstatusInformationEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -145,7 +151,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnSubstatusInformationEventDelegate = handler;
+                sinkHelper.m_OnSubstatusInformationEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -153,10 +159,11 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         /// <summary>
         /// Any remaining sink, whatever its event, keeps the connection point alive.
         /// </summary>
-        public void remove_OnSubstatusInformationEvent(_ICygPresenceEvents_OnSubstatusInformationEventEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -170,7 +177,7 @@ namespace BraviRia
                         _ICygPresenceEvents_SinkHelper sinkHelper = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnSubstatusInformationEventDelegate)
                         {
-                            if (sinkHelper.m_OnSubstatusInformationEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnSubstatusInformationEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -194,11 +201,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the presence information pair; only the delegate field differs.
         /// </summary>
-        public void add_OnPresenceUpDateResponceEvent(_ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler handler)
+        public event _ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler OnPresenceUpDateResponceEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -211,7 +221,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnPresenceUpDateResponceEventDelegate = handler;
+                sinkHelper.m_OnPresenceUpDateResponceEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -219,7 +229,8 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
-        public void remove_OnPresenceUpDateResponceEvent(_ICygPresenceEvents_OnPresenceUpDateResponceEventEventHandler handler)
+
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -233,7 +244,7 @@ namespace BraviRia
                         _ICygPresenceEvents_SinkHelper sinkHelper = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnPresenceUpDateResponceEventDelegate)
                         {
-                            if (sinkHelper.m_OnPresenceUpDateResponceEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnPresenceUpDateResponceEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -257,11 +268,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the presence information pair; only the delegate field differs.
         /// </summary>
-        public void add_OnPresenceResponceEvent(_ICygPresenceEvents_OnPresenceResponceEventEventHandler handler)
+        public event _ICygPresenceEvents_OnPresenceResponceEventEventHandler OnPresenceResponceEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -274,7 +288,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnPresenceResponceEventDelegate = handler;
+                sinkHelper.m_OnPresenceResponceEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -282,7 +296,8 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
-        public void remove_OnPresenceResponceEvent(_ICygPresenceEvents_OnPresenceResponceEventEventHandler handler)
+
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -296,7 +311,7 @@ namespace BraviRia
                         _ICygPresenceEvents_SinkHelper sinkHelper = (_ICygPresenceEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnPresenceResponceEventDelegate)
                         {
-                            if (sinkHelper.m_OnPresenceResponceEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnPresenceResponceEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -319,6 +334,7 @@ namespace BraviRia
             {
                 System.Threading.Monitor.Exit(this);
             }
+        }
         }
 
         /// <summary>
@@ -432,7 +448,9 @@ namespace BraviRia
         /// <summary>
         /// Each call advises a new sink, so one handler added twice fires twice per event.
         /// </summary>
-        public void add_OnFileMakedEvent(_ICygRecordEvents_OnFileMakedEventEventHandler handler)
+        public event _ICygRecordEvents_OnFileMakedEventEventHandler OnFileMakedEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -447,7 +465,7 @@ namespace BraviRia
                 // throwing Advise leaves the list unchanged.
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnFileMakedEventDelegate = handler;
+                sinkHelper.m_OnFileMakedEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -455,10 +473,11 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+
         /// <summary>
         /// Only the first matching sink is removed; a null list or an unknown handler does nothing.
         /// </summary>
-        public void remove_OnFileMakedEvent(_ICygRecordEvents_OnFileMakedEventEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -474,7 +493,7 @@ namespace BraviRia
                         _ICygRecordEvents_SinkHelper sinkHelper = (_ICygRecordEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnFileMakedEventDelegate)
                         {
-                            if (sinkHelper.m_OnFileMakedEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnFileMakedEventDelegate.Equals(value))
                             {
                                 // The sink leaves the list before Unadvise, so it stays unlisted
                                 // even if Unadvise throws.
@@ -503,11 +522,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the file event pair; only the delegate field differs.
         /// </summary>
-        public void add_OnMessageEvent(_ICygRecordEvents_OnMessageEventEventHandler handler)
+        public event _ICygRecordEvents_OnMessageEventEventHandler OnMessageEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -520,7 +542,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnMessageEventDelegate = handler;
+                sinkHelper.m_OnMessageEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -528,7 +550,8 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
-        public void remove_OnMessageEvent(_ICygRecordEvents_OnMessageEventEventHandler handler)
+
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -542,7 +565,7 @@ namespace BraviRia
                         _ICygRecordEvents_SinkHelper sinkHelper = (_ICygRecordEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnMessageEventDelegate)
                         {
-                            if (sinkHelper.m_OnMessageEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnMessageEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -566,11 +589,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the file event pair; only the delegate field differs.
         /// </summary>
-        public void add_OnLicenseActivateEvent(_ICygRecordEvents_OnLicenseActivateEventEventHandler handler)
+        public event _ICygRecordEvents_OnLicenseActivateEventEventHandler OnLicenseActivateEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -583,7 +609,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnLicenseActivateEventDelegate = handler;
+                sinkHelper.m_OnLicenseActivateEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -591,7 +617,8 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
-        public void remove_OnLicenseActivateEvent(_ICygRecordEvents_OnLicenseActivateEventEventHandler handler)
+
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -605,7 +632,7 @@ namespace BraviRia
                         _ICygRecordEvents_SinkHelper sinkHelper = (_ICygRecordEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnLicenseActivateEventDelegate)
                         {
-                            if (sinkHelper.m_OnLicenseActivateEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnLicenseActivateEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -629,11 +656,14 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
+        }
 
         /// <summary>
         /// Same pattern as the file event pair; only the delegate field differs.
         /// </summary>
-        public void add_OnLicenseDeActivateEvent(_ICygRecordEvents_OnLicenseDeActivateEventEventHandler handler)
+        public event _ICygRecordEvents_OnLicenseDeActivateEventEventHandler OnLicenseDeActivateEvent
+        {
+        add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -646,7 +676,7 @@ namespace BraviRia
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_OnLicenseDeActivateEventDelegate = handler;
+                sinkHelper.m_OnLicenseDeActivateEventDelegate = value;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
@@ -654,7 +684,8 @@ namespace BraviRia
                 System.Threading.Monitor.Exit(this);
             }
         }
-        public void remove_OnLicenseDeActivateEvent(_ICygRecordEvents_OnLicenseDeActivateEventEventHandler handler)
+
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -668,7 +699,7 @@ namespace BraviRia
                         _ICygRecordEvents_SinkHelper sinkHelper = (_ICygRecordEvents_SinkHelper)m_aEventSinkHelpers[currentSink];
                         if (null != sinkHelper.m_OnLicenseDeActivateEventDelegate)
                         {
-                            if (sinkHelper.m_OnLicenseDeActivateEventDelegate.Equals(handler))
+                            if (sinkHelper.m_OnLicenseDeActivateEventDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(currentSink);
                                 this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -691,6 +722,7 @@ namespace BraviRia
             {
                 System.Threading.Monitor.Exit(this);
             }
+        }
         }
 
         /// <summary>

@@ -687,7 +687,7 @@ namespace TorvoTix.UdpEvent
 	        }
 
             // Save the IP address and port from local NIC
-            m_local = new IPEndPoint(ipv4Local, m_port);
+            m_local = new IPEndPoint(new IPAddress(ipv4Local.GetAddressBytes()), m_port); // a plain copy: Mono's IPAddress.Loopback does not serialize for remoting
             if (m_port == 0)
             {
                 // Keep the port of the local endpoint

@@ -13,6 +13,7 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using Localization;
 using Constants;
+using WinUtils;
 
 namespace CustomInstaller
 {
@@ -591,12 +592,12 @@ namespace CustomInstaller
                             {
                                 args = args.Replace("/I", "/passive /X");
                             }
-                            cmdString = findProg + " \"" + args + "\" " + Process.GetCurrentProcess().Id.ToString();
+                            cmdString = "exe=" + findProg + " \"exeargs=" + args + "\" pid=" + Process.GetCurrentProcess().Id.ToString();
                             Log("UninstallPackage command = " + cmdString);
                         }
                         else
                         {
-                            cmdString = unString;
+                            cmdString = "exe=" + unString;
                             Log("UninstallPackage.Command = " + cmdString);
                         }
 

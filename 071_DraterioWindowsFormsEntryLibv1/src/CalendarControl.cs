@@ -1154,9 +1154,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		private void buttonNone_Click(object sender, EventArgs e)
 		{
-			// Parent must be an ELCalendar, or the cast throws. With NullType.Today the None
+			// Parent must be an ELCalendar, or the cast throws. Under NullTypes.NoNulls (no empty value) the None
 			// button acts as the Today button.
-			if (((ELCalendar)Parent).NullType == NullType.Today)
+			if (((ELCalendar)Parent).NullType == NullTypes.NoNulls)
 			{
 				this.buttonToday_Click(sender, e);
 				return;

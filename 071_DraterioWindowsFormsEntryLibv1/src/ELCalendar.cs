@@ -722,13 +722,13 @@ public class ELCalendar : ELPanelControlBase
            return;
          if ((value == null) || (value == DBNull.Value))
            {
-            // Under AllowNull both null and DBNull clear the value to null.
+            // Under AllowNull null or DBNull clears the value to null; under AllowDBNull it becomes DBNull.
             if (PNullType == NullTypes.AllowNull)
               {
                MyCalendarControl.Value = null;
                return;
               }
-            if (PNullType == NullTypes.AllowNull)
+            if (PNullType == NullTypes.AllowDBNull)
               {
                MyCalendarControl.Value = DBNull.Value;
                return;
@@ -800,16 +800,16 @@ public class ELCalendar : ELPanelControlBase
       // corners next to the visible bands, or all four corners, are RoundedMaximum. In every other
       // case the size is measured through the border's inner rectangle below.
       if ((PHeaderStyle.Visible && PFooterStyle.Visible) ||
-          (PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderShapes.RoundedMaximum &&
-           PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderShapes.RoundedMaximum &&
-           PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderShapes.RoundedMaximum &&
-           PContainerStyle.BorderStyle.BorderShape.TopRight == BorderShapes.RoundedMaximum) ||
+          (PContainerStyle.BorderStyle.BorderShape.BottomLeft == Common.BorderShapes.Circle &&
+           PContainerStyle.BorderStyle.BorderShape.BottomRight == Common.BorderShapes.Circle &&
+           PContainerStyle.BorderStyle.BorderShape.TopLeft == Common.BorderShapes.Circle &&
+           PContainerStyle.BorderStyle.BorderShape.TopRight == Common.BorderShapes.Circle) ||
           (!PHeaderStyle.Visible && PFooterStyle.Visible && 
-           PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderShapes.RoundedMaximum &&
-           PContainerStyle.BorderStyle.BorderShape.TopRight == BorderShapes.RoundedMaximum) ||
+           PContainerStyle.BorderStyle.BorderShape.TopLeft == Common.BorderShapes.Circle &&
+           PContainerStyle.BorderStyle.BorderShape.TopRight == Common.BorderShapes.Circle) ||
           (!PFooterStyle.Visible && PHeaderStyle.Visible && 
-           PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderShapes.RoundedMaximum &&
-           PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderShapes.RoundedMaximum))
+           PContainerStyle.BorderStyle.BorderShape.BottomLeft == Common.BorderShapes.Circle &&
+           PContainerStyle.BorderStyle.BorderShape.BottomRight == Common.BorderShapes.Circle))
         {
          // Example: calendar 180x150, header 20, footer 20, both visible. The size is 184 by
          // 150+20+20+2, and the two pixels taken off further down give 190. The location is

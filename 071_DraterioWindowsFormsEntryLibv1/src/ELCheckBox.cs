@@ -438,7 +438,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// In System and Office2003 style, hits are tested against the border path built by the
 			// last paint. Before the first paint the path is empty, and after Dispose it is null,
 			// so every point misses. The other styles use the whole client rectangle.
-			if (PVisualStyle == CheckBoxVisualStyles.System || PVisualStyle == CheckBoxVisualStyles.Office2003)
+			if (PVisualStyle == CheckBoxVisualStyles.Standard || PVisualStyle == CheckBoxVisualStyles.Office2003)
 			{
 				if (MyGraphicsPath != null)
 				{

@@ -1312,7 +1312,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                 // The plain text path covers every case except a Checked combo with images. That
                 // case uses the bitmap strip below. The Standard type draws its single image after
                 // this block.
-                if (PComboDisplayType == DisplayTypes.TextOnly | ((ComboBoxType == ListBoxTypes.Standard) && PComboDisplayType == DisplayTypes.TextAndImage) | MyListBox.ImageList == null)
+                if (PComboDisplayType == DisplayTypes.Text | ((ComboBoxType == ListBoxTypes.Standard) && PComboDisplayType == DisplayTypes.TextAndImage) | MyListBox.ImageList == null)
                 {
                     string MyText = "";
                     if (MyListBox.ListBoxType == ListBoxTypes.Standard)
@@ -1439,7 +1439,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
         {
             // The text box height is the taller of the font and the image height when images are
             // shown. For example, a 13-pixel font with 16-pixel images gives 16.
-            if (MyListBox.ImageList == null || PComboDisplayType == DisplayTypes.TextOnly)
+            if (MyListBox.ImageList == null || PComboDisplayType == DisplayTypes.Text)
             {
                 return MyTextBox.Font.Height;
             }

@@ -60,30 +60,46 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		public void LoadStyle(string fileName)
 		{
-			System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
-			MyXmlDocument.Load(fileName);
-			DeSerializeClass(MyXmlDocument);
+			try
+			{
+				System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
+				MyXmlDocument.Load(fileName);
+				DeSerializeClass(MyXmlDocument);
+			}
+			catch {}
 		}
 
 		public void LoadStyle(System.Xml.XmlReader xmlReader)
 		{
-			System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
-			MyXmlDocument.Load(xmlReader);
-			DeSerializeClass(MyXmlDocument);
+			try
+			{
+				System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
+				MyXmlDocument.Load(xmlReader);
+				DeSerializeClass(MyXmlDocument);
+			}
+			catch {}
 		}
 
 		public void LoadStyle(System.IO.TextReader textReader)
 		{
-			System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
-			MyXmlDocument.Load(textReader);
-			DeSerializeClass(MyXmlDocument);
+			try
+			{
+				System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
+				MyXmlDocument.Load(textReader);
+				DeSerializeClass(MyXmlDocument);
+			}
+			catch {}
 		}
 
 		public void LoadStyle(System.IO.Stream stream)
 		{
-			System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
-			MyXmlDocument.Load(stream);
-			DeSerializeClass(MyXmlDocument);
+			try
+			{
+				System.Xml.XmlDocument MyXmlDocument = new System.Xml.XmlDocument();
+				MyXmlDocument.Load(stream);
+				DeSerializeClass(MyXmlDocument);
+			}
+			catch {}
 		}
 
 		public void SaveStyle(string fileName)
@@ -138,6 +154,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			{
 				EndInit();
 			}
+		}
+
+		/// <summary>Swaps Left and Right of a sign image position when RightToLeft is on.</summary>
+		protected SignImagePositions RtlTranslateLeftRight(SignImagePositions align)
+		{
+			return RtlTranslateLeftRight((LeftRightAlignment)align) == LeftRightAlignment.Left ? SignImagePositions.Left : SignImagePositions.Right;
 		}
 
 		/// <summary>Called by EndInit once every property is set, before the single refresh.</summary>

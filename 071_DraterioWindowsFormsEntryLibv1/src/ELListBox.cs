@@ -554,10 +554,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				// A rounded corner on any side makes the control rebuild the rectangle from the
 				// full control size and trim the border on all four sides. The inner rectangle is
 				// not used in that case.
-				if ((this.PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderShapes.Rounded)
-					|| (this.PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderShapes.Rounded)
-					|| (this.PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderShapes.Rounded)
-					|| (this.PContainerStyle.BorderStyle.BorderShape.TopRight == BorderShapes.Rounded))
+				if ((this.PContainerStyle.BorderStyle.BorderShape.BottomLeft == BorderShapes.Round)
+					|| (this.PContainerStyle.BorderStyle.BorderShape.BottomRight == BorderShapes.Round)
+					|| (this.PContainerStyle.BorderStyle.BorderShape.TopLeft == BorderShapes.Round)
+					|| (this.PContainerStyle.BorderStyle.BorderShape.TopRight == BorderShapes.Round))
 				{
 					MyRectangle = new Rectangle(0, 0, this.Width, this.Height);
 					this.AdjustBorderType(ref MyRectangle, true);

@@ -375,7 +375,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
     /// other look uses the whole client rectangle.
     /// </summary>
     private bool CheckPointInPath(int MyX, int MyY) {
-      if (PVisualStyle == CheckBoxVisualStyles.Default || // Default and
+      if (PVisualStyle == CheckBoxVisualStyles.Standard || // Standard and
         PVisualStyle == CheckBoxVisualStyles.Office2003) { // Office2003
         if (MyGraphicsPath == null) {
           return false;
@@ -699,7 +699,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
     /// </summary>
     private void DrawControlDefault(Graphics MyRefGraphics, ControlStates MyRefControlState) {
       PaintStyle MyPaintStyle = (PaintStyle)PBackgroundStyle.Clone();
-      BorderStyle MyBorderStyle = (BorderStyle)PBorderStyle.Clone();
+      Common.BorderStyle MyBorderStyle = (Common.BorderStyle)PBorderStyle.Clone();
       TextStyle MyTextStyle = (TextStyle)PTextStyle.Clone();
       BackgroundImageStyle MyBackgroundImageStyle = (BackgroundImageStyle)PBackgroundImageStyle.Clone();
       ForegroundImageStyle MyForegroundImageStyle = (ForegroundImageStyle)PForegroundImageStyle.Clone();

@@ -498,7 +498,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			// A fixed culture with user overrides off keeps the written values the same on every
 			// machine.
-			CultureInfo culture = new CultureInfo("tr-TR", false);
+			CultureInfo culture = CultureInfo.InvariantCulture;
 			foreach(ELListBoxItem Item in ELCboTypes.Items)
 			{
 				XmlElement element = XmlSerializer.SerializeClassToXml(Item.Key, MyStyleXmlDocument, true, culture);

@@ -285,7 +285,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			// Empty bounds return Size.Empty without opening theme data.
 			if (this.PBounds.Width == 0 | this.PBounds.Height == 0)
-				return Size.Empty;
+				return System.Drawing.Size.Empty;
 
 			IntPtr Handle = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.TOOLBAR_CLASS);
 			Size Size = XPThemes.GetThemePartSize(Handle, graphics, (int)XPTOOLBARPARTS.TP_SPLITBUTTON, (int)this.PState, this.PBounds, sizeType);

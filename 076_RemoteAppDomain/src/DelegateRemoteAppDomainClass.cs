@@ -80,14 +80,6 @@ namespace RemoteAppDomain
     public delegate void AppDomainCygLicenseOnLicenseForcedDeActivateEventEventHandler();
     #endregion
     #region CygUsbDevCtrlActiveXLib
-    /// <summary>
-    /// Parameter order is positional and easy to shift by mistake: button, volumes, ring and bell
-    /// flags, then headphone state and volumes, with 11 ints in all.
-    /// </summary>
-    public delegate void AppDomainCygUsbDevCtrlOnDeviceEventEventHandler(int result, int reason,
-                             int handset_bsp, int handset_receiver_volume, int handset_sp_volume,
-                             int handset_ym, int handset_rg, int receiver_bell,
-                             int head_phon, int head_phon_volume, int head_microphone_volume);
     #endregion
     #region CygRecordActiveXLib
     /// <summary>

@@ -18,64 +18,64 @@ namespace RemoteAppDomain
 			// Plain assignment, not +=, so each call replaces whatever handler the slot held
 			// before. Registering twice keeps only the last delegate, and passing null empties the
 			// slot. No null check is made here. Every setter in this class follows the same rule.
-			TellaViaBasicDoOnSwapHoldResultEvent = callTellaViaBasicDoOnSwapHoldResultEvent;
+			AppDomainTellaViaBasicOnSwapHoldResultEventHandler = callTellaViaBasicDoOnSwapHoldResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnAddToConferenceResultEvent(AppDomainTellaViaBasicOnAddToConferenceResultEventHandler callTellaViaBasicDoOnAddToConferenceResultEvent)
 		{
 			// No lock is taken. A reference write is atomic in the CLR, so a thread reading this
 			// slot at the same moment sees either the old or the new delegate, never a torn value.
-			TellaViaBasicDoOnAddToConferenceResultEvent = callTellaViaBasicDoOnAddToConferenceResultEvent;
+			AppDomainTellaViaBasicOnAddToConferenceResultEventHandler = callTellaViaBasicDoOnAddToConferenceResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnSecureCallResultEvent(AppDomainTellaViaBasicOnSecureCallResultEventHandler callTellaViaBasicDoOnSecureCallResultEvent)
 		{
-			TellaViaBasicDoOnSecureCallResultEvent = callTellaViaBasicDoOnSecureCallResultEvent;
+			AppDomainTellaViaBasicOnSecureCallResultEventHandler = callTellaViaBasicDoOnSecureCallResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnCompleteCallResultEvent(AppDomainTellaViaBasicOnCompleteCallResultEventHandler callTellaViaBasicDoOnCompleteCallResultEvent)
 		{
-			TellaViaBasicDoOnCompleteCallResultEvent = callTellaViaBasicDoOnCompleteCallResultEvent;
+			AppDomainTellaViaBasicOnCompleteCallResultEventHandler = callTellaViaBasicDoOnCompleteCallResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnUncompleteCallResultEvent(AppDomainTellaViaBasicOnUncompleteCallResultEventHandler callTellaViaBasicDoOnUncompleteCallResultEvent)
 		{
-			TellaViaBasicDoOnUncompleteCallResultEvent = callTellaViaBasicDoOnUncompleteCallResultEvent;
+			AppDomainTellaViaBasicOnUncompleteCallResultEventHandler = callTellaViaBasicDoOnUncompleteCallResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnBreakInResultEvent(AppDomainTellaViaBasicOnBreakInResultEventHandler callTellaViaBasicDoOnBreakInResultEvent)
 		{
-			TellaViaBasicDoOnBreakInResultEvent = callTellaViaBasicDoOnBreakInResultEvent;
+			AppDomainTellaViaBasicOnBreakInResultEventHandler = callTellaViaBasicDoOnBreakInResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnCallInfoStateRedirectionIdEvent(AppDomainTellaViaBasicOnCallInfoStateRedirectionIdEventHandler callTellaViaBasicDoOnCallInfoStateRedirectionIdEvent)
 		{
-			TellaViaBasicDoOnCallInfoStateRedirectionIdEvent = callTellaViaBasicDoOnCallInfoStateRedirectionIdEvent;
+			AppDomainTellaViaBasicOnCallInfoStateRedirectionIdEventHandler = callTellaViaBasicDoOnCallInfoStateRedirectionIdEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnPhoneStatusKeyIconEvent(AppDomainTellaViaBasicOnPhoneStatusKeyIconEventHandler callTellaViaBasicDoOnPhoneStatusKeyIconEvent)
 		{
-			TellaViaBasicDoOnPhoneStatusKeyIconEvent = callTellaViaBasicDoOnPhoneStatusKeyIconEvent;
+			AppDomainTellaViaBasicOnPhoneStatusKeyIconEventHandler = callTellaViaBasicDoOnPhoneStatusKeyIconEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnPhoneStatusKeyDisplayEvent(AppDomainTellaViaBasicOnPhoneStatusKeyDisplayEventHandler callTellaViaBasicDoOnPhoneStatusKeyDisplayEvent)
 		{
-			TellaViaBasicDoOnPhoneStatusKeyDisplayEvent = callTellaViaBasicDoOnPhoneStatusKeyDisplayEvent;
+			AppDomainTellaViaBasicOnPhoneStatusKeyDisplayEventHandler = callTellaViaBasicDoOnPhoneStatusKeyDisplayEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnDisplayPageDesilessEvent(AppDomainTellaViaBasicOnDisplayPageDesilessEventHandler callTellaViaBasicDoOnDisplayPageDesilessEvent)
 		{
-			TellaViaBasicDoOnDisplayPageDesilessEvent = callTellaViaBasicDoOnDisplayPageDesilessEvent;
+			AppDomainTellaViaBasicOnDisplayPageDesilessEventHandler = callTellaViaBasicDoOnDisplayPageDesilessEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnForwardInfoEvent(AppDomainTellaViaBasicOnForwardInfoEventHandler callTellaViaBasicDoOnForwardInfoEvent)
 		{
-			TellaViaBasicDoOnForwardInfoEvent = callTellaViaBasicDoOnForwardInfoEvent;
+			AppDomainTellaViaBasicOnForwardInfoEventHandler = callTellaViaBasicDoOnForwardInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaBasicDoOnIncomingCallEvent(AppDomainTellaViaBasicOnIncomingCallEventHandler callTellaViaBasicDoOnIncomingCallEvent)
 		{
-			TellaViaBasicDoOnIncomingCallEvent = callTellaViaBasicDoOnIncomingCallEvent;
+			AppDomainTellaViaBasicOnIncomingCallEventHandler = callTellaViaBasicDoOnIncomingCallEvent;
 		}
 
 		 /// <summary>
@@ -84,27 +84,27 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateDisplayEvent(AppDomainTellaViaExpandOnPhoneStateDisplayEventHandler callTellaViaExpandDoOnPhoneStateDisplayEvent)
 		{
-			TellaViaExpandDoOnPhoneStateDisplayEvent = callTellaViaExpandDoOnPhoneStateDisplayEvent;
+			AppDomainTellaViaExpandOnPhoneStateDisplayEventHandler = callTellaViaExpandDoOnPhoneStateDisplayEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateConnectedEvent(AppDomainTellaViaExpandOnPhoneStateConnectedEventHandler callTellaViaExpandDoOnPhoneStateConnectedEvent)
 		{
-			TellaViaExpandDoOnPhoneStateConnectedEvent = callTellaViaExpandDoOnPhoneStateConnectedEvent;
+			AppDomainTellaViaExpandOnPhoneStateConnectedEventHandler = callTellaViaExpandDoOnPhoneStateConnectedEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateDisConnectedEvent(AppDomainTellaViaExpandOnPhoneStateDisConnectedEventHandler callTellaViaExpandDoOnPhoneStateDisConnectedEvent)
 		{
-			TellaViaExpandDoOnPhoneStateDisConnectedEvent = callTellaViaExpandDoOnPhoneStateDisConnectedEvent;
+			AppDomainTellaViaExpandOnPhoneStateDisConnectedEventHandler = callTellaViaExpandDoOnPhoneStateDisConnectedEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneButtonInfoEvent(AppDomainTellaViaExpandOnPhoneButtonInfoEventHandler callTellaViaExpandDoOnPhoneButtonInfoEvent)
 		{
-			TellaViaExpandDoOnPhoneButtonInfoEvent = callTellaViaExpandDoOnPhoneButtonInfoEvent;
+			AppDomainTellaViaExpandOnPhoneButtonInfoEventHandler = callTellaViaExpandDoOnPhoneButtonInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneButtonStateEvent(AppDomainTellaViaExpandOnPhoneButtonStateEventHandler callTellaViaExpandDoOnPhoneButtonStateEvent)
 		{
-			TellaViaExpandDoOnPhoneButtonStateEvent = callTellaViaExpandDoOnPhoneButtonStateEvent;
+			AppDomainTellaViaExpandOnPhoneButtonStateEventHandler = callTellaViaExpandDoOnPhoneButtonStateEvent;
 		}
 
 		 /// <summary>
@@ -113,32 +113,32 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateHandsetHookSwitchEvent(AppDomainTellaViaExpandOnPhoneStateHandsetHookSwitchEventHandler callTellaViaExpandDoOnPhoneStateHandsetHookSwitchEvent)
 		{
-			TellaViaExpandDoOnPhoneStateHandsetHookSwitchEvent = callTellaViaExpandDoOnPhoneStateHandsetHookSwitchEvent;
+			AppDomainTellaViaExpandOnPhoneStateHandsetHookSwitchEventHandler = callTellaViaExpandDoOnPhoneStateHandsetHookSwitchEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateHandsetVolumeEvent(AppDomainTellaViaExpandOnPhoneStateHandsetVolumeEventHandler callTellaViaExpandDoOnPhoneStateHandsetVolumeEvent)
 		{
-			TellaViaExpandDoOnPhoneStateHandsetVolumeEvent = callTellaViaExpandDoOnPhoneStateHandsetVolumeEvent;
+			AppDomainTellaViaExpandOnPhoneStateHandsetVolumeEventHandler = callTellaViaExpandDoOnPhoneStateHandsetVolumeEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateHeadsetHookSwitchEvent(AppDomainTellaViaExpandOnPhoneStateHeadsetHookSwitchEventHandler callTellaViaExpandDoOnPhoneStateHeadsetHookSwitchEvent)
 		{
-			TellaViaExpandDoOnPhoneStateHeadsetHookSwitchEvent = callTellaViaExpandDoOnPhoneStateHeadsetHookSwitchEvent;
+			AppDomainTellaViaExpandOnPhoneStateHeadsetHookSwitchEventHandler = callTellaViaExpandDoOnPhoneStateHeadsetHookSwitchEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateHeadsetVolumeEvent(AppDomainTellaViaExpandOnPhoneStateHeadsetVolumeEventHandler callTellaViaExpandDoOnPhoneStateHeadsetVolumeEvent)
 		{
-			TellaViaExpandDoOnPhoneStateHeadsetVolumeEvent = callTellaViaExpandDoOnPhoneStateHeadsetVolumeEvent;
+			AppDomainTellaViaExpandOnPhoneStateHeadsetVolumeEventHandler = callTellaViaExpandDoOnPhoneStateHeadsetVolumeEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateSpeakerHookSwitchEvent(AppDomainTellaViaExpandOnPhoneStateSpeakerHookSwitchEventHandler callTellaViaExpandDoOnPhoneStateSpeakerHookSwitchEvent)
 		{
-			TellaViaExpandDoOnPhoneStateSpeakerHookSwitchEvent = callTellaViaExpandDoOnPhoneStateSpeakerHookSwitchEvent;
+			AppDomainTellaViaExpandOnPhoneStateSpeakerHookSwitchEventHandler = callTellaViaExpandDoOnPhoneStateSpeakerHookSwitchEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateSpeakerVolumeEvent(AppDomainTellaViaExpandOnPhoneStateSpeakerVolumeEventHandler callTellaViaExpandDoOnPhoneStateSpeakerVolumeEvent)
 		{
-			TellaViaExpandDoOnPhoneStateSpeakerVolumeEvent = callTellaViaExpandDoOnPhoneStateSpeakerVolumeEvent;
+			AppDomainTellaViaExpandOnPhoneStateSpeakerVolumeEventHandler = callTellaViaExpandDoOnPhoneStateSpeakerVolumeEvent;
 		}
 
 		 /// <summary>
@@ -148,37 +148,37 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateLampEvent(AppDomainTellaViaExpandOnPhoneStateLampEventHandler callTellaViaExpandDoOnPhoneStateLampEvent)
 		{
-			TellaViaExpandDoOnPhoneStateLampEvent = callTellaViaExpandDoOnPhoneStateLampEvent;
+			AppDomainTellaViaExpandOnPhoneStateLampEventHandler = callTellaViaExpandDoOnPhoneStateLampEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateRingEvent(AppDomainTellaViaExpandOnPhoneStateRingEventHandler callTellaViaExpandDoOnPhoneStateRingEvent)
 		{
-			TellaViaExpandDoOnPhoneStateRingEvent = callTellaViaExpandDoOnPhoneStateRingEvent;
+			AppDomainTellaViaExpandOnPhoneStateRingEventHandler = callTellaViaExpandDoOnPhoneStateRingEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnFtpEventEvent(AppDomainTellaViaExpandOnFtpEventEventHandler callTellaViaExpandDoOnFtpEventEvent)
 		{
-			TellaViaExpandDoOnFtpEventEvent = callTellaViaExpandDoOnFtpEventEvent;
+			AppDomainTellaViaExpandOnFtpEventEventHandler = callTellaViaExpandDoOnFtpEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnCallingPartyListEvent(AppDomainTellaViaExpandOnCallingPartyListEventHandler callTellaViaExpandDoOnCallingPartyListEvent)
 		{
-			TellaViaExpandDoOnCallingPartyListEvent = callTellaViaExpandDoOnCallingPartyListEvent;
+			AppDomainTellaViaExpandOnCallingPartyListEventHandler = callTellaViaExpandDoOnCallingPartyListEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnTermInfoListEvent(AppDomainTellaViaExpandOnTermInfoListEventHandler callTellaViaExpandDoOnTermInfoListEvent)
 		{
-			TellaViaExpandDoOnTermInfoListEvent = callTellaViaExpandDoOnTermInfoListEvent;
+			AppDomainTellaViaExpandOnTermInfoListEventHandler = callTellaViaExpandDoOnTermInfoListEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnTermInfoEvent(AppDomainTellaViaExpandOnTermInfoEventHandler callTellaViaExpandDoOnTermInfoEvent)
 		{
-			TellaViaExpandDoOnTermInfoEvent = callTellaViaExpandDoOnTermInfoEvent;
+			AppDomainTellaViaExpandOnTermInfoEventHandler = callTellaViaExpandDoOnTermInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnMessageWaitingEvent(AppDomainTellaViaExpandOnMessageWaitingEventHandler callTellaViaExpandDoOnMessageWaitingEvent)
 		{
-			TellaViaExpandDoOnMessageWaitingEvent = callTellaViaExpandDoOnMessageWaitingEvent;
+			AppDomainTellaViaExpandOnMessageWaitingEventHandler = callTellaViaExpandDoOnMessageWaitingEvent;
 		}
 
 		 /// <summary>
@@ -188,77 +188,77 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneButtonControlResultEvent(AppDomainTellaViaExpandOnPhoneButtonControlResultEventHandler callTellaViaExpandDoOnPhoneButtonControlResultEvent)
 		{
-			TellaViaExpandDoOnPhoneButtonControlResultEvent = callTellaViaExpandDoOnPhoneButtonControlResultEvent;
+			AppDomainTellaViaExpandOnPhoneButtonControlResultEventHandler = callTellaViaExpandDoOnPhoneButtonControlResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetDisplayResultEvent(AppDomainTellaViaExpandOnPhoneSetDisplayResultEventHandler callTellaViaExpandDoOnPhoneSetDisplayResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetDisplayResultEvent = callTellaViaExpandDoOnPhoneSetDisplayResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetDisplayResultEventHandler = callTellaViaExpandDoOnPhoneSetDisplayResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetButtonInfoResultEvent(AppDomainTellaViaExpandOnPhoneSetButtonInfoResultEventHandler callTellaViaExpandDoOnPhoneSetButtonInfoResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetButtonInfoResultEvent = callTellaViaExpandDoOnPhoneSetButtonInfoResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetButtonInfoResultEventHandler = callTellaViaExpandDoOnPhoneSetButtonInfoResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetHookSwitchResultEvent(AppDomainTellaViaExpandOnPhoneSetHookSwitchResultEventHandler callTellaViaExpandDoOnPhoneSetHookSwitchResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetHookSwitchResultEvent = callTellaViaExpandDoOnPhoneSetHookSwitchResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetHookSwitchResultEventHandler = callTellaViaExpandDoOnPhoneSetHookSwitchResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetLampResultEvent(AppDomainTellaViaExpandOnPhoneSetLampResultEventHandler callTellaViaExpandDoOnPhoneSetLampResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetLampResultEvent = callTellaViaExpandDoOnPhoneSetLampResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetLampResultEventHandler = callTellaViaExpandDoOnPhoneSetLampResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetRingResultEvent(AppDomainTellaViaExpandOnPhoneSetRingResultEventHandler callTellaViaExpandDoOnPhoneSetRingResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetRingResultEvent = callTellaViaExpandDoOnPhoneSetRingResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetRingResultEventHandler = callTellaViaExpandDoOnPhoneSetRingResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetVolumeResultEvent(AppDomainTellaViaExpandOnPhoneSetVolumeResultEventHandler callTellaViaExpandDoOnPhoneSetVolumeResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetVolumeResultEvent = callTellaViaExpandDoOnPhoneSetVolumeResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetVolumeResultEventHandler = callTellaViaExpandDoOnPhoneSetVolumeResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneSetStatusMessagesResultEvent(AppDomainTellaViaExpandOnPhoneSetStatusMessagesResultEventHandler callTellaViaExpandDoOnPhoneSetStatusMessagesResultEvent)
 		{
-			TellaViaExpandDoOnPhoneSetStatusMessagesResultEvent = callTellaViaExpandDoOnPhoneSetStatusMessagesResultEvent;
+			AppDomainTellaViaExpandOnPhoneSetStatusMessagesResultEventHandler = callTellaViaExpandDoOnPhoneSetStatusMessagesResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneDisplayControlResultEvent(AppDomainTellaViaExpandOnPhoneDisplayControlResultEventHandler callTellaViaExpandDoOnPhoneDisplayControlResultEvent)
 		{
-			TellaViaExpandDoOnPhoneDisplayControlResultEvent = callTellaViaExpandDoOnPhoneDisplayControlResultEvent;
+			AppDomainTellaViaExpandOnPhoneDisplayControlResultEventHandler = callTellaViaExpandDoOnPhoneDisplayControlResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneLampControlResultEvent(AppDomainTellaViaExpandOnPhoneLampControlResultEventHandler callTellaViaExpandDoOnPhoneLampControlResultEvent)
 		{
-			TellaViaExpandDoOnPhoneLampControlResultEvent = callTellaViaExpandDoOnPhoneLampControlResultEvent;
+			AppDomainTellaViaExpandOnPhoneLampControlResultEventHandler = callTellaViaExpandDoOnPhoneLampControlResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnRtpEncryptionStatusEvent(AppDomainTellaViaExpandOnRtpEncryptionStatusEventHandler callTellaViaExpandDoOnRtpEncryptionStatusEvent)
 		{
-			TellaViaExpandDoOnRtpEncryptionStatusEvent = callTellaViaExpandDoOnRtpEncryptionStatusEvent;
+			AppDomainTellaViaExpandOnRtpEncryptionStatusEventHandler = callTellaViaExpandDoOnRtpEncryptionStatusEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnResetTerminalResultEvent(AppDomainTellaViaExpandOnResetTerminalResultEventHandler callTellaViaExpandDoOnResetTerminalResultEvent)
 		{
-			TellaViaExpandDoOnResetTerminalResultEvent = callTellaViaExpandDoOnResetTerminalResultEvent;
+			AppDomainTellaViaExpandOnResetTerminalResultEventHandler = callTellaViaExpandDoOnResetTerminalResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnSystemDateTimeEvent(AppDomainTellaViaExpandOnSystemDateTimeEventHandler callTellaViaExpandDoOnSystemDateTimeEvent)
 		{
-			TellaViaExpandDoOnSystemDateTimeEvent = callTellaViaExpandDoOnSystemDateTimeEvent;
+			AppDomainTellaViaExpandOnSystemDateTimeEventHandler = callTellaViaExpandDoOnSystemDateTimeEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnShortcutIconUpdateEvent(AppDomainTellaViaExpandOnShortcutIconUpdateEventHandler callTellaViaExpandDoOnShortcutIconUpdateEvent)
 		{
-			TellaViaExpandDoOnShortcutIconUpdateEvent = callTellaViaExpandDoOnShortcutIconUpdateEvent;
+			AppDomainTellaViaExpandOnShortcutIconUpdateEventHandler = callTellaViaExpandDoOnShortcutIconUpdateEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpandDoOnPhoneStateOffhookRequestEvent(AppDomainTellaViaExpandOnPhoneStateOffhookRequestEventHandler callTellaViaExpandDoOnPhoneStateOffhookRequestEvent)
 		{
-			TellaViaExpandDoOnPhoneStateOffhookRequestEvent = callTellaViaExpandDoOnPhoneStateOffhookRequestEvent;
+			AppDomainTellaViaExpandOnPhoneStateOffhookRequestEventHandler = callTellaViaExpandDoOnPhoneStateOffhookRequestEvent;
 		}
 
 		 /// <summary>
@@ -267,47 +267,47 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnFinishPlayingVmMessageEvent(AppDomainTellaViaExpSystemVmOnFinishPlayingVmMessageEventHandler callTellaViaExpSystemVmDoOnFinishPlayingVmMessageEvent)
 		{
-			TellaViaExpSystemVmDoOnFinishPlayingVmMessageEvent = callTellaViaExpSystemVmDoOnFinishPlayingVmMessageEvent;
+			AppDomainTellaViaExpSystemVmOnFinishPlayingVmMessageEventHandler = callTellaViaExpSystemVmDoOnFinishPlayingVmMessageEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnFinishRecordingVmEvent(AppDomainTellaViaExpSystemVmOnFinishRecordingVmEventHandler callTellaViaExpSystemVmDoOnFinishRecordingVmEvent)
 		{
-			TellaViaExpSystemVmDoOnFinishRecordingVmEvent = callTellaViaExpSystemVmDoOnFinishRecordingVmEvent;
+			AppDomainTellaViaExpSystemVmOnFinishRecordingVmEventHandler = callTellaViaExpSystemVmDoOnFinishRecordingVmEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmMessageInfoEvent(AppDomainTellaViaExpSystemVmOnVmMessageInfoEventHandler callTellaViaExpSystemVmDoOnVmMessageInfoEvent)
 		{
-			TellaViaExpSystemVmDoOnVmMessageInfoEvent = callTellaViaExpSystemVmDoOnVmMessageInfoEvent;
+			AppDomainTellaViaExpSystemVmOnVmMessageInfoEventHandler = callTellaViaExpSystemVmDoOnVmMessageInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmBoxInfoEvent(AppDomainTellaViaExpSystemVmOnVmBoxInfoEventHandler callTellaViaExpSystemVmDoOnVmBoxInfoEvent)
 		{
-			TellaViaExpSystemVmDoOnVmBoxInfoEvent = callTellaViaExpSystemVmDoOnVmBoxInfoEvent;
+			AppDomainTellaViaExpSystemVmOnVmBoxInfoEventHandler = callTellaViaExpSystemVmDoOnVmBoxInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnResultEvent(AppDomainTellaViaExpSystemVmOnResultEventHandler callTellaViaExpSystemVmDoOnResultEvent)
 		{
-			TellaViaExpSystemVmDoOnResultEvent = callTellaViaExpSystemVmDoOnResultEvent;
+			AppDomainTellaViaExpSystemVmOnResultEventHandler = callTellaViaExpSystemVmDoOnResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmHazardEvent(AppDomainTellaViaExpSystemVmOnVmHazardEventHandler callTellaViaExpSystemVmDoOnVmHazardEvent)
 		{
-			TellaViaExpSystemVmDoOnVmHazardEvent = callTellaViaExpSystemVmDoOnVmHazardEvent;
+			AppDomainTellaViaExpSystemVmOnVmHazardEventHandler = callTellaViaExpSystemVmDoOnVmHazardEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmBoxCountsEvent(AppDomainTellaViaExpSystemVmOnVmBoxCountsEventHandler callTellaViaExpSystemVmDoOnVmBoxCountsEvent)
 		{
-			TellaViaExpSystemVmDoOnVmBoxCountsEvent = callTellaViaExpSystemVmDoOnVmBoxCountsEvent;
+			AppDomainTellaViaExpSystemVmOnVmBoxCountsEventHandler = callTellaViaExpSystemVmDoOnVmBoxCountsEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmMessageCountsEvent(AppDomainTellaViaExpSystemVmOnVmMessageCountsEventHandler callTellaViaExpSystemVmDoOnVmMessageCountsEvent)
 		{
-			TellaViaExpSystemVmDoOnVmMessageCountsEvent = callTellaViaExpSystemVmDoOnVmMessageCountsEvent;
+			AppDomainTellaViaExpSystemVmOnVmMessageCountsEventHandler = callTellaViaExpSystemVmDoOnVmMessageCountsEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnDeleteVmMessageEvent(AppDomainTellaViaExpSystemVmOnDeleteVmMessageEventHandler callTellaViaExpSystemVmDoOnDeleteVmMessageEvent)
 		{
-			TellaViaExpSystemVmDoOnDeleteVmMessageEvent = callTellaViaExpSystemVmDoOnDeleteVmMessageEvent;
+			AppDomainTellaViaExpSystemVmOnDeleteVmMessageEventHandler = callTellaViaExpSystemVmDoOnDeleteVmMessageEvent;
 		}
 
 		 /// <summary>
@@ -317,37 +317,37 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnDeleteVmMessageAllEvent(AppDomainTellaViaExpSystemVmOnDeleteVmMessageAllEventHandler callTellaViaExpSystemVmDoOnDeleteVmMessageAllEvent)
 		{
-			TellaViaExpSystemVmDoOnDeleteVmMessageAllEvent = callTellaViaExpSystemVmDoOnDeleteVmMessageAllEvent;
+			AppDomainTellaViaExpSystemVmOnDeleteVmMessageAllEventHandler = callTellaViaExpSystemVmDoOnDeleteVmMessageAllEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnSaveVmMessageEvent(AppDomainTellaViaExpSystemVmOnSaveVmMessageEventHandler callTellaViaExpSystemVmDoOnSaveVmMessageEvent)
 		{
-			TellaViaExpSystemVmDoOnSaveVmMessageEvent = callTellaViaExpSystemVmDoOnSaveVmMessageEvent;
+			AppDomainTellaViaExpSystemVmOnSaveVmMessageEventHandler = callTellaViaExpSystemVmDoOnSaveVmMessageEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnSaveVmMessageAllEvent(AppDomainTellaViaExpSystemVmOnSaveVmMessageAllEventHandler callTellaViaExpSystemVmDoOnSaveVmMessageAllEvent)
 		{
-			TellaViaExpSystemVmDoOnSaveVmMessageAllEvent = callTellaViaExpSystemVmDoOnSaveVmMessageAllEvent;
+			AppDomainTellaViaExpSystemVmOnSaveVmMessageAllEventHandler = callTellaViaExpSystemVmDoOnSaveVmMessageAllEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnNewVmMessageEvent(AppDomainTellaViaExpSystemVmOnNewVmMessageEventHandler callTellaViaExpSystemVmDoOnNewVmMessageEvent)
 		{
-			TellaViaExpSystemVmDoOnNewVmMessageEvent = callTellaViaExpSystemVmDoOnNewVmMessageEvent;
+			AppDomainTellaViaExpSystemVmOnNewVmMessageEventHandler = callTellaViaExpSystemVmDoOnNewVmMessageEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnNewVmMessageAllEvent(AppDomainTellaViaExpSystemVmOnNewVmMessageAllEventHandler callTellaViaExpSystemVmDoOnNewVmMessageAllEvent)
 		{
-			TellaViaExpSystemVmDoOnNewVmMessageAllEvent = callTellaViaExpSystemVmDoOnNewVmMessageAllEvent;
+			AppDomainTellaViaExpSystemVmOnNewVmMessageAllEventHandler = callTellaViaExpSystemVmDoOnNewVmMessageAllEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnVmBoxStatusChangeEvent(AppDomainTellaViaExpSystemVmOnVmBoxStatusChangeEventHandler callTellaViaExpSystemVmDoOnVmBoxStatusChangeEvent)
 		{
-			TellaViaExpSystemVmDoOnVmBoxStatusChangeEvent = callTellaViaExpSystemVmDoOnVmBoxStatusChangeEvent;
+			AppDomainTellaViaExpSystemVmOnVmBoxStatusChangeEventHandler = callTellaViaExpSystemVmDoOnVmBoxStatusChangeEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpSystemVmDoOnSetActiveGreetingVmEvent(AppDomainTellaViaExpSystemVmOnSetActiveGreetingVmEventHandler callTellaViaExpSystemVmDoOnSetActiveGreetingVmEvent)
 		{
-			TellaViaExpSystemVmDoOnSetActiveGreetingVmEvent = callTellaViaExpSystemVmDoOnSetActiveGreetingVmEvent;
+			AppDomainTellaViaExpSystemVmOnSetActiveGreetingVmEventHandler = callTellaViaExpSystemVmDoOnSetActiveGreetingVmEvent;
 		}
 
 		 /// <summary>
@@ -357,42 +357,42 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateLoggedOffEvent(AppDomainTellaViaExpAcdOnAgentStateLoggedOffEventHandler callTellaViaExpAcdDoOnAgentStateLoggedOffEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateLoggedOffEvent = callTellaViaExpAcdDoOnAgentStateLoggedOffEvent;
+			AppDomainTellaViaExpAcdOnAgentStateLoggedOffEventHandler = callTellaViaExpAcdDoOnAgentStateLoggedOffEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateBusyAcdEvent(AppDomainTellaViaExpAcdOnAgentStateBusyAcdEventHandler callTellaViaExpAcdDoOnAgentStateBusyAcdEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateBusyAcdEvent = callTellaViaExpAcdDoOnAgentStateBusyAcdEvent;
+			AppDomainTellaViaExpAcdOnAgentStateBusyAcdEventHandler = callTellaViaExpAcdDoOnAgentStateBusyAcdEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateReadyEvent(AppDomainTellaViaExpAcdOnAgentStateReadyEventHandler callTellaViaExpAcdDoOnAgentStateReadyEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateReadyEvent = callTellaViaExpAcdDoOnAgentStateReadyEvent;
+			AppDomainTellaViaExpAcdOnAgentStateReadyEventHandler = callTellaViaExpAcdDoOnAgentStateReadyEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateNotReadyEvent(AppDomainTellaViaExpAcdOnAgentStateNotReadyEventHandler callTellaViaExpAcdDoOnAgentStateNotReadyEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateNotReadyEvent = callTellaViaExpAcdDoOnAgentStateNotReadyEvent;
+			AppDomainTellaViaExpAcdOnAgentStateNotReadyEventHandler = callTellaViaExpAcdDoOnAgentStateNotReadyEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateUnknownEvent(AppDomainTellaViaExpAcdOnAgentStateUnknownEventHandler callTellaViaExpAcdDoOnAgentStateUnknownEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateUnknownEvent = callTellaViaExpAcdDoOnAgentStateUnknownEvent;
+			AppDomainTellaViaExpAcdOnAgentStateUnknownEventHandler = callTellaViaExpAcdDoOnAgentStateUnknownEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAgentStateWorkingAfterCallEvent(AppDomainTellaViaExpAcdOnAgentStateWorkingAfterCallEventHandler callTellaViaExpAcdDoOnAgentStateWorkingAfterCallEvent)
 		{
-			TellaViaExpAcdDoOnAgentStateWorkingAfterCallEvent = callTellaViaExpAcdDoOnAgentStateWorkingAfterCallEvent;
+			AppDomainTellaViaExpAcdOnAgentStateWorkingAfterCallEventHandler = callTellaViaExpAcdDoOnAgentStateWorkingAfterCallEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnResultEvent(AppDomainTellaViaExpAcdOnResultEventHandler callTellaViaExpAcdDoOnResultEvent)
 		{
-			TellaViaExpAcdDoOnResultEvent = callTellaViaExpAcdDoOnResultEvent;
+			AppDomainTellaViaExpAcdOnResultEventHandler = callTellaViaExpAcdDoOnResultEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainTellaViaExpAcdDoOnAcdEmergencyOfferingEvent(AppDomainTellaViaExpAcdOnAcdEmergencyOfferingEventHandler callTellaViaExpAcdDoOnAcdEmergencyOfferingEvent)
 		{
-			TellaViaExpAcdDoOnAcdEmergencyOfferingEvent = callTellaViaExpAcdDoOnAcdEmergencyOfferingEvent;
+			AppDomainTellaViaExpAcdOnAcdEmergencyOfferingEventHandler = callTellaViaExpAcdDoOnAcdEmergencyOfferingEvent;
 		}
 
 		 /// <summary>
@@ -401,22 +401,22 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnEndVideoSessionEvent(AppDomainCygVideoOnEndVideoSessionEventHandler callCygVideoDoOnEndVideoSessionEvent)
 		{
-			CygVideoDoOnEndVideoSessionEvent = callCygVideoDoOnEndVideoSessionEvent;
+			AppDomainCygVideoOnEndVideoSessionEventHandler = callCygVideoDoOnEndVideoSessionEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnStartVideoSessionRequestEvent(AppDomainCygVideoOnStartVideoSessionRequestEventHandler callCygVideoDoOnStartVideoSessionRequestEvent)
 		{
-			CygVideoDoOnStartVideoSessionRequestEvent = callCygVideoDoOnStartVideoSessionRequestEvent;
+			AppDomainCygVideoOnStartVideoSessionRequestEventHandler = callCygVideoDoOnStartVideoSessionRequestEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnStartVideoSessionAnswerEvent(AppDomainCygVideoOnStartVideoSessionAnswerEventHandler callCygVideoDoOnStartVideoSessionAnswerEvent)
 		{
-			CygVideoDoOnStartVideoSessionAnswerEvent = callCygVideoDoOnStartVideoSessionAnswerEvent;
+			AppDomainCygVideoOnStartVideoSessionAnswerEventHandler = callCygVideoDoOnStartVideoSessionAnswerEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnErrorVideoEvent(AppDomainCygVideoOnErrorVideoEventHandler callCygVideoDoOnErrorVideoEvent)
 		{
-			CygVideoDoOnErrorVideoEvent = callCygVideoDoOnErrorVideoEvent;
+			AppDomainCygVideoOnErrorVideoEventHandler = callCygVideoDoOnErrorVideoEvent;
 		}
 
 		 /// <summary>
@@ -426,17 +426,17 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnLicenseActivateEventEvent(AppDomainCygVideoOnLicenseActivateEventEventHandler callCygVideoDoOnLicenseActivateEventEvent)
 		{
-			CygVideoDoOnLicenseActivateEventEvent = callCygVideoDoOnLicenseActivateEventEvent;
+			AppDomainCygVideoOnLicenseActivateEventEventHandler = callCygVideoDoOnLicenseActivateEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnLicenseDeActivateEventEvent(AppDomainCygVideoOnLicenseDeActivateEventEventHandler callCygVideoDoOnLicenseDeActivateEventEvent)
 		{
-			CygVideoDoOnLicenseDeActivateEventEvent = callCygVideoDoOnLicenseDeActivateEventEvent;
+			AppDomainCygVideoOnLicenseDeActivateEventEventHandler = callCygVideoDoOnLicenseDeActivateEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygVideoDoOnUpdateIndirectVideoMemberListEvent(AppDomainCygVideoOnUpdateIndirectVideoMemberListEventHandler callCygVideoDoOnUpdateIndirectVideoMemberListEvent)
 		{
-			CygVideoDoOnUpdateIndirectVideoMemberListEvent = callCygVideoDoOnUpdateIndirectVideoMemberListEvent;
+			AppDomainCygVideoOnUpdateIndirectVideoMemberListEventHandler = callCygVideoDoOnUpdateIndirectVideoMemberListEvent;
 		}
 
 		 /// <summary>
@@ -445,17 +445,17 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygLicenseDoOnLicenseInfoEventEvent(AppDomainCygLicenseOnLicenseInfoEventEventHandler callCygLicenseDoOnLicenseInfoEventEvent)
 		{
-			CygLicenseDoOnLicenseInfoEventEvent = callCygLicenseDoOnLicenseInfoEventEvent;
+			AppDomainCygLicenseOnLicenseInfoEventEventHandler = callCygLicenseDoOnLicenseInfoEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLicenseDoOnLicenseActivateEventEvent(AppDomainCygLicenseOnLicenseActivateEventEventHandler callCygLicenseDoOnLicenseActivateEventEvent)
 		{
-			CygLicenseDoOnLicenseActivateEventEvent = callCygLicenseDoOnLicenseActivateEventEvent;
+			AppDomainCygLicenseOnLicenseActivateEventEventHandler = callCygLicenseDoOnLicenseActivateEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLicenseDoOnLicenseDeActivateEventEvent(AppDomainCygLicenseOnLicenseDeActivateEventEventHandler callCygLicenseDoOnLicenseDeActivateEventEvent)
 		{
-			CygLicenseDoOnLicenseDeActivateEventEvent = callCygLicenseDoOnLicenseDeActivateEventEvent;
+			AppDomainCygLicenseOnLicenseDeActivateEventEventHandler = callCygLicenseDoOnLicenseDeActivateEventEvent;
 		}
 
 		 /// <summary>
@@ -464,7 +464,7 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygLicenseDoOnLicenseForcedDeActivateEventEvent(AppDomainCygLicenseOnLicenseForcedDeActivateEventEventHandler callCygLicenseDoOnLicenseForcedDeActivateEventEvent)
 		{
-			CygLicenseDoOnLicenseForcedDeActivateEventEvent = callCygLicenseDoOnLicenseForcedDeActivateEventEvent;
+			AppDomainCygLicenseOnLicenseForcedDeActivateEventEventHandler = callCygLicenseDoOnLicenseForcedDeActivateEventEvent;
 		}
 
 		 /// <summary>
@@ -473,7 +473,7 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygUsbDevCtrlDoOnDeviceEventEvent(AppDomainCygUsbDevCtrlOnDeviceEventEventHandler callCygUsbDevCtrlDoOnDeviceEventEvent)
 		{
-			CygUsbDevCtrlDoOnDeviceEventEvent = callCygUsbDevCtrlDoOnDeviceEventEvent;
+			AppDomainCygUsbDevCtrlOnDeviceEventEventHandler = callCygUsbDevCtrlDoOnDeviceEventEvent;
 		}
 
 		 /// <summary>
@@ -482,22 +482,22 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygRecordDoOnFileMakedEventEvent(AppDomainCygRecordOnFileMakedEventEventHandler callCygRecordDoOnFileMakedEventEvent)
 		{
-			CygRecordDoOnFileMakedEventEvent = callCygRecordDoOnFileMakedEventEvent;
+			AppDomainCygRecordOnFileMakedEventEventHandler = callCygRecordDoOnFileMakedEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygRecordDoOnMessageEventEvent(AppDomainCygRecordOnMessageEventEventHandler callCygRecordDoOnMessageEventEvent)
 		{
-			CygRecordDoOnMessageEventEvent = callCygRecordDoOnMessageEventEvent;
+			AppDomainCygRecordOnMessageEventEventHandler = callCygRecordDoOnMessageEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygRecordDoOnLicenseActivateEventEvent(AppDomainCygRecordOnLicenseActivateEventEventHandler callCygRecordDoOnLicenseActivateEventEvent)
 		{
-			CygRecordDoOnLicenseActivateEventEvent = callCygRecordDoOnLicenseActivateEventEvent;
+			AppDomainCygRecordOnLicenseActivateEventEventHandler = callCygRecordDoOnLicenseActivateEventEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygRecordDoOnLicenseDeActivateEventEvent(AppDomainCygRecordOnLicenseDeActivateEventEventHandler callCygRecordDoOnLicenseDeActivateEventEvent)
 		{
-			CygRecordDoOnLicenseDeActivateEventEvent = callCygRecordDoOnLicenseDeActivateEventEvent;
+			AppDomainCygRecordOnLicenseDeActivateEventEventHandler = callCygRecordDoOnLicenseDeActivateEventEvent;
 		}
 
 		 /// <summary>
@@ -507,17 +507,17 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnSelectOfficeSmartTagInfoEvent(AppDomainCygLcsCollaboOnSelectOfficeSmartTagInfoEventHandler callCygLcsCollaboDoOnSelectOfficeSmartTagInfoEvent)
 		{
-			CygLcsCollaboDoOnSelectOfficeSmartTagInfoEvent = callCygLcsCollaboDoOnSelectOfficeSmartTagInfoEvent;
+			AppDomainCygLcsCollaboOnSelectOfficeSmartTagInfoEventHandler = callCygLcsCollaboDoOnSelectOfficeSmartTagInfoEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnLcsSigninStatusChangeEvent(AppDomainCygLcsCollaboOnLcsSigninStatusChangeEventHandler callCygLcsCollaboDoOnLcsSigninStatusChangeEvent)
 		{
-			CygLcsCollaboDoOnLcsSigninStatusChangeEvent = callCygLcsCollaboDoOnLcsSigninStatusChangeEvent;
+			AppDomainCygLcsCollaboOnLcsSigninStatusChangeEventHandler = callCygLcsCollaboDoOnLcsSigninStatusChangeEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnUpdateLcsPresenceEvent(AppDomainCygLcsCollaboOnUpdateLcsPresenceEventHandler callCygLcsCollaboDoOnUpdateLcsPresenceEvent)
 		{
-			CygLcsCollaboDoOnUpdateLcsPresenceEvent = callCygLcsCollaboDoOnUpdateLcsPresenceEvent;
+			AppDomainCygLcsCollaboOnUpdateLcsPresenceEventHandler = callCygLcsCollaboDoOnUpdateLcsPresenceEvent;
 		}
 
 		 /// <summary>
@@ -526,22 +526,22 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnDeleteLcsPresenceBuddyEvent(AppDomainCygLcsCollaboOnDeleteLcsPresenceBuddyEventHandler callCygLcsCollaboDoOnDeleteLcsPresenceBuddyEvent)
 		{
-			CygLcsCollaboDoOnDeleteLcsPresenceBuddyEvent = callCygLcsCollaboDoOnDeleteLcsPresenceBuddyEvent;
+			AppDomainCygLcsCollaboOnDeleteLcsPresenceBuddyEventHandler = callCygLcsCollaboDoOnDeleteLcsPresenceBuddyEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnLcsPresenceWatcherOfferEvent(AppDomainCygLcsCollaboOnLcsPresenceWatcherOfferEventHandler callCygLcsCollaboDoOnLcsPresenceWatcherOfferEvent)
 		{
-			CygLcsCollaboDoOnLcsPresenceWatcherOfferEvent = callCygLcsCollaboDoOnLcsPresenceWatcherOfferEvent;
+			AppDomainCygLcsCollaboOnLcsPresenceWatcherOfferEventHandler = callCygLcsCollaboDoOnLcsPresenceWatcherOfferEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnUpdateLcsPresenceWatcherEvent(AppDomainCygLcsCollaboOnUpdateLcsPresenceWatcherEventHandler callCygLcsCollaboDoOnUpdateLcsPresenceWatcherEvent)
 		{
-			CygLcsCollaboDoOnUpdateLcsPresenceWatcherEvent = callCygLcsCollaboDoOnUpdateLcsPresenceWatcherEvent;
+			AppDomainCygLcsCollaboOnUpdateLcsPresenceWatcherEventHandler = callCygLcsCollaboDoOnUpdateLcsPresenceWatcherEvent;
 		}
 
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnDeleteLcsPresenceWatcherEvent(AppDomainCygLcsCollaboOnDeleteLcsPresenceWatcherEventHandler callCygLcsCollaboDoOnDeleteLcsPresenceWatcherEvent)
 		{
-			CygLcsCollaboDoOnDeleteLcsPresenceWatcherEvent = callCygLcsCollaboDoOnDeleteLcsPresenceWatcherEvent;
+			AppDomainCygLcsCollaboOnDeleteLcsPresenceWatcherEventHandler = callCygLcsCollaboDoOnDeleteLcsPresenceWatcherEvent;
 		}
 
 		 /// <summary>
@@ -551,7 +551,7 @@ namespace RemoteAppDomain
 		 /// </summary>
 		 void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnUpdateSessionConnectStatusChangeEvent(AppDomainCygLcsCollaboOnUpdateSessionConnectStatusChangeEventHandler callCygLcsCollaboDoOnUpdateSessionConnectStatusChangeEvent)
 		{
-			CygLcsCollaboDoOnUpdateSessionConnectStatusChangeEvent = callCygLcsCollaboDoOnUpdateSessionConnectStatusChangeEvent;
+			AppDomainCygLcsCollaboOnUpdateSessionConnectStatusChangeEventHandler = callCygLcsCollaboDoOnUpdateSessionConnectStatusChangeEvent;
 		}
 	}
 }

@@ -14,124 +14,124 @@ namespace RemoteAppDomain
         /// handler slot and overwrites whatever was stored before. Calling a setter twice keeps
         /// only the second delegate, and passing null empties the slot.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent(AppDomainRenvitraLcsCollaboOnInviteForAppShareOrWhiteBoardEventHandler callRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent(AppDomainCygLcsCollaboOnInviteForAppShareOrWhiteBoardEventHandler callRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent)
         {
-            this.callRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent = callRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent;
+            this.AppDomainCygLcsCollaboOnInviteForAppShareOrWhiteBoardEventHandler = callRenvitraLcsCollaboDoOnInviteForAppShareOrWhiteBoardEvent;
         }
         /// <summary>
         /// The collaboration error slot is separate from the data-conference error slot further
         /// down. Setting one leaves the other untouched, so a host that wants both kinds of error
         /// must register twice.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnErrorInfoEvent(AppDomainRenvitraLcsCollaboOnErrorInfoEventHandler callRenvitraLcsCollaboDoOnErrorInfoEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnErrorInfoEvent(AppDomainCygLcsCollaboOnErrorInfoEventHandler callRenvitraLcsCollaboDoOnErrorInfoEvent)
         {
-            this.callRenvitraLcsCollaboDoOnErrorInfoEvent = callRenvitraLcsCollaboDoOnErrorInfoEvent;
+            this.AppDomainCygLcsCollaboOnErrorInfoEventHandler = callRenvitraLcsCollaboDoOnErrorInfoEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnReceiveMessageEvent(AppDomainRenvitraLcsCollaboOnReceiveMessageEventHandler callRenvitraLcsCollaboDoOnReceiveMessageEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnReceiveMessageEvent(AppDomainCygLcsCollaboOnReceiveMessageEventHandler callRenvitraLcsCollaboDoOnReceiveMessageEvent)
         {
-            this.callRenvitraLcsCollaboDoOnReceiveMessageEvent = callRenvitraLcsCollaboDoOnReceiveMessageEvent;
+            this.AppDomainCygLcsCollaboOnReceiveMessageEventHandler = callRenvitraLcsCollaboDoOnReceiveMessageEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnUpdateMemberEvent(AppDomainRenvitraLcsCollaboOnUpdateMemberEventHandler callRenvitraLcsCollaboDoOnUpdateMemberEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnUpdateMemberEvent(AppDomainCygLcsCollaboOnUpdateMemberEventHandler callRenvitraLcsCollaboDoOnUpdateMemberEvent)
         {
-            this.callRenvitraLcsCollaboDoOnUpdateMemberEvent = callRenvitraLcsCollaboDoOnUpdateMemberEvent;
+            this.AppDomainCygLcsCollaboOnUpdateMemberEventHandler = callRenvitraLcsCollaboDoOnUpdateMemberEvent;
         }
         /// <summary>
         /// The doubled "EventEvent" suffix belongs to the delegate and interface member names.
         /// Renaming only the field or only the method would break the match with
         /// IRemoteAppDomainClass.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnLicenseActivateEventEvent(AppDomainRenvitraLcsCollaboOnLicenseActivateEventEventHandler callRenvitraLcsCollaboDoOnLicenseActivateEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnLicenseActivateEventEvent(AppDomainCygLcsCollaboOnLicenseActivateEventEventHandler callRenvitraLcsCollaboDoOnLicenseActivateEventEvent)
         {
-            this.callRenvitraLcsCollaboDoOnLicenseActivateEventEvent = callRenvitraLcsCollaboDoOnLicenseActivateEventEvent;
+            this.AppDomainCygLcsCollaboOnLicenseActivateEventEventHandler = callRenvitraLcsCollaboDoOnLicenseActivateEventEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent(AppDomainRenvitraLcsCollaboOnLicenseDeActivateEventEventHandler callRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygLcsCollaboDoOnLicenseDeActivateEventEvent(AppDomainCygLcsCollaboOnLicenseDeActivateEventEventHandler callRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent)
         {
-            this.callRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent = callRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent;
+            this.AppDomainCygLcsCollaboOnLicenseDeActivateEventEventHandler = callRenvitraLcsCollaboDoOnLicenseDeActivateEventEvent;
         }
         /// <summary>
         /// The four presence setters follow the same overwrite rule as the collaboration setters.
         /// Each stores exactly one handler, and the most recent call wins.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraPresenceDoOnPresenceInformationEventEvent(AppDomainRenvitraPresenceOnPresenceInformationEventEventHandler callRenvitraPresenceDoOnPresenceInformationEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygPresenceDoOnPresenceInformationEventEvent(AppDomainCygPresenceOnPresenceInformationEventEventHandler callRenvitraPresenceDoOnPresenceInformationEventEvent)
         {
-            this.callRenvitraPresenceDoOnPresenceInformationEventEvent = callRenvitraPresenceDoOnPresenceInformationEventEvent;
+            this.AppDomainCygPresenceOnPresenceInformationEventEventHandler = callRenvitraPresenceDoOnPresenceInformationEventEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraPresenceDoOnSubstatusInformationEventEvent(AppDomainRenvitraPresenceOnSubstatusInformationEventEventHandler callRenvitraPresenceDoOnSubstatusInformationEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygPresenceDoOnSubstatusInformationEventEvent(AppDomainCygPresenceOnSubstatusInformationEventEventHandler callRenvitraPresenceDoOnSubstatusInformationEventEvent)
         {
-            this.callRenvitraPresenceDoOnSubstatusInformationEventEvent = callRenvitraPresenceDoOnSubstatusInformationEventEvent;
+            this.AppDomainCygPresenceOnSubstatusInformationEventEventHandler = callRenvitraPresenceDoOnSubstatusInformationEventEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraPresenceDoOnPresenceUpDateResponceEventEvent(AppDomainRenvitraPresenceOnPresenceUpDateResponceEventEventHandler callRenvitraPresenceDoOnPresenceUpDateResponceEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygPresenceDoOnPresenceUpDateResponceEventEvent(AppDomainCygPresenceOnPresenceUpDateResponceEventEventHandler callRenvitraPresenceDoOnPresenceUpDateResponceEventEvent)
         {
-            this.callRenvitraPresenceDoOnPresenceUpDateResponceEventEvent = callRenvitraPresenceDoOnPresenceUpDateResponceEventEvent;
+            this.AppDomainCygPresenceOnPresenceUpDateResponceEventEventHandler = callRenvitraPresenceDoOnPresenceUpDateResponceEventEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraPresenceDoOnPresenceResponceEventEvent(AppDomainRenvitraPresenceOnPresenceResponceEventEventHandler callRenvitraPresenceDoOnPresenceResponceEventEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygPresenceDoOnPresenceResponceEventEvent(AppDomainCygPresenceOnPresenceResponceEventEventHandler callRenvitraPresenceDoOnPresenceResponceEventEvent)
         {
-            this.callRenvitraPresenceDoOnPresenceResponceEventEvent = callRenvitraPresenceDoOnPresenceResponceEventEvent;
+            this.AppDomainCygPresenceOnPresenceResponceEventEventHandler = callRenvitraPresenceDoOnPresenceResponceEventEvent;
         }
         /// <summary>
         /// The data-conference license slots are kept apart from the collaboration license slots
         /// above, even though their names differ only in the middle segment. Registering one pair
         /// does not fill the other.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnLicenseActivateEvent(AppDomainRenvitraDataConferenceOnLicenseActivateEventHandler callRenvitraDataConferenceDoOnLicenseActivateEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnLicenseActivateEvent(AppDomainCygDataConferenceOnLicenseActivateEventHandler callRenvitraDataConferenceDoOnLicenseActivateEvent)
         {
-            this.callRenvitraDataConferenceDoOnLicenseActivateEvent = callRenvitraDataConferenceDoOnLicenseActivateEvent;
+            this.AppDomainCygDataConferenceOnLicenseActivateEventHandler = callRenvitraDataConferenceDoOnLicenseActivateEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnLicenseDeActivateEvent(AppDomainRenvitraDataConferenceOnLicenseDeActivateEventHandler callRenvitraDataConferenceDoOnLicenseDeActivateEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnLicenseDeActivateEvent(AppDomainCygDataConferenceOnLicenseDeActivateEventHandler callRenvitraDataConferenceDoOnLicenseDeActivateEvent)
         {
-            this.callRenvitraDataConferenceDoOnLicenseDeActivateEvent = callRenvitraDataConferenceDoOnLicenseDeActivateEvent;
+            this.AppDomainCygDataConferenceOnLicenseDeActivateEventHandler = callRenvitraDataConferenceDoOnLicenseDeActivateEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnStartEvent(AppDomainRenvitraDataConferenceOnStartEventHandler callRenvitraDataConferenceDoOnStartEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnStartEvent(AppDomainCygDataConferenceOnStartEventHandler callRenvitraDataConferenceDoOnStartEvent)
         {
-            this.callRenvitraDataConferenceDoOnStartEvent = callRenvitraDataConferenceDoOnStartEvent;
+            this.AppDomainCygDataConferenceOnStartEventHandler = callRenvitraDataConferenceDoOnStartEvent;
         }
         /// <summary>
         /// Invite and invite-cancel are separate slots, so a host can register one without the
         /// other. A slot that was never set keeps its default value of null.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnInviteEvent(AppDomainRenvitraDataConferenceOnInviteEventHandler callRenvitraDataConferenceDoOnInviteEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnInviteEvent(AppDomainCygDataConferenceOnInviteEventHandler callRenvitraDataConferenceDoOnInviteEvent)
         {
-            this.callRenvitraDataConferenceDoOnInviteEvent = callRenvitraDataConferenceDoOnInviteEvent;
+            this.AppDomainCygDataConferenceOnInviteEventHandler = callRenvitraDataConferenceDoOnInviteEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnInviteCancelEvent(AppDomainRenvitraDataConferenceOnInviteCancelEventHandler callRenvitraDataConferenceDoOnInviteCancelEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnInviteCancelEvent(AppDomainCygDataConferenceOnInviteCancelEventHandler callRenvitraDataConferenceDoOnInviteCancelEvent)
         {
-            this.callRenvitraDataConferenceDoOnInviteCancelEvent = callRenvitraDataConferenceDoOnInviteCancelEvent;
+            this.AppDomainCygDataConferenceOnInviteCancelEventHandler = callRenvitraDataConferenceDoOnInviteCancelEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnReplyEvent(AppDomainRenvitraDataConferenceOnReplyEventHandler callRenvitraDataConferenceDoOnReplyEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnReplyEvent(AppDomainCygDataConferenceOnReplyEventHandler callRenvitraDataConferenceDoOnReplyEvent)
         {
-            this.callRenvitraDataConferenceDoOnReplyEvent = callRenvitraDataConferenceDoOnReplyEvent;
+            this.AppDomainCygDataConferenceOnReplyEventHandler = callRenvitraDataConferenceDoOnReplyEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnReplyToInviteEvent(AppDomainRenvitraDataConferenceOnReplyToInviteEventHandler callRenvitraDataConferenceDoOnReplyToInviteEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnReplyToInviteEvent(AppDomainCygDataConferenceOnReplyToInviteEventHandler callRenvitraDataConferenceDoOnReplyToInviteEvent)
         {
-            this.callRenvitraDataConferenceDoOnReplyToInviteEvent = callRenvitraDataConferenceDoOnReplyToInviteEvent;
+            this.AppDomainCygDataConferenceOnReplyToInviteEventHandler = callRenvitraDataConferenceDoOnReplyToInviteEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnAddMemberEvent(AppDomainRenvitraDataConferenceOnAddMemberEventHandler callRenvitraDataConferenceDoOnAddMemberEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnAddMemberEvent(AppDomainCygDataConferenceOnAddMemberEventHandler callRenvitraDataConferenceDoOnAddMemberEvent)
         {
-            this.callRenvitraDataConferenceDoOnAddMemberEvent = callRenvitraDataConferenceDoOnAddMemberEvent;
+            this.AppDomainCygDataConferenceOnAddMemberEventHandler = callRenvitraDataConferenceDoOnAddMemberEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnEndEvent(AppDomainRenvitraDataConferenceOnEndEventHandler callRenvitraDataConferenceDoOnEndEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnEndEvent(AppDomainCygDataConferenceOnEndEventHandler callRenvitraDataConferenceDoOnEndEvent)
         {
-            this.callRenvitraDataConferenceDoOnEndEvent = callRenvitraDataConferenceDoOnEndEvent;
+            this.AppDomainCygDataConferenceOnEndEventHandler = callRenvitraDataConferenceDoOnEndEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnLeaveEvent(AppDomainRenvitraDataConferenceOnLeaveEventHandler callRenvitraDataConferenceDoOnLeaveEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnLeaveEvent(AppDomainCygDataConferenceOnLeaveEventHandler callRenvitraDataConferenceDoOnLeaveEvent)
         {
-            this.callRenvitraDataConferenceDoOnLeaveEvent = callRenvitraDataConferenceDoOnLeaveEvent;
+            this.AppDomainCygDataConferenceOnLeaveEventHandler = callRenvitraDataConferenceDoOnLeaveEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnMemberListEvent(AppDomainRenvitraDataConferenceOnMemberListEventHandler callRenvitraDataConferenceDoOnMemberListEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnMemberListEvent(AppDomainCygDataConferenceOnMemberListEventHandler callRenvitraDataConferenceDoOnMemberListEvent)
         {
-            this.callRenvitraDataConferenceDoOnMemberListEvent = callRenvitraDataConferenceDoOnMemberListEvent;
+            this.AppDomainCygDataConferenceOnMemberListEventHandler = callRenvitraDataConferenceDoOnMemberListEvent;
         }
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnEndRequestEvent(AppDomainRenvitraDataConferenceOnEndRequestEventHandler callRenvitraDataConferenceDoOnEndRequestEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnEndRequestEvent(AppDomainCygDataConferenceOnEndRequestEventHandler callRenvitraDataConferenceDoOnEndRequestEvent)
         {
-            this.callRenvitraDataConferenceDoOnEndRequestEvent = callRenvitraDataConferenceDoOnEndRequestEvent;
+            this.AppDomainCygDataConferenceOnEndRequestEventHandler = callRenvitraDataConferenceDoOnEndRequestEvent;
         }
         /// <summary>
         /// This is the last data-conference slot. The host registers the handlers in any order,
         /// since each setter touches only its own field.
         /// </summary>
-        void IRemoteAppDomainClass.SetAppDomainRenvitraDataConferenceDoOnErrorInfoEvent(AppDomainRenvitraDataConferenceOnErrorInfoEventHandler callRenvitraDataConferenceDoOnErrorInfoEvent)
+        void IRemoteAppDomainClass.SetAppDomainCygDataConferenceDoOnErrorInfoEvent(AppDomainCygDataConferenceOnErrorInfoEventHandler callRenvitraDataConferenceDoOnErrorInfoEvent)
         {
-            this.callRenvitraDataConferenceDoOnErrorInfoEvent = callRenvitraDataConferenceDoOnErrorInfoEvent;
+            this.AppDomainCygDataConferenceOnErrorInfoEventHandler = callRenvitraDataConferenceDoOnErrorInfoEvent;
         }
 
 

@@ -909,155 +909,155 @@ namespace RemoteAppDomain
 			// thread, so handlers that touch controls must do that themselves. Unlike the request
 			// wrappers above, an exception thrown by a handler is not caught here and goes back to
 			// whoever raised the event.
-			clsTellaViaBasicOnLoginCompleteBySoftPhone tempDelegate =  new clsTellaViaBasicOnLoginCompleteBySoftPhone( OnLoginCompleteBySoftPhone ) ;
+			clsTellaViaBasicOnLoginCompleteBySoftPhone tempDelegate =  new clsTellaViaBasicOnLoginCompleteBySoftPhone( AppDomainTellaViaBasicOnLoginCompleteBySoftPhoneEventHandler ) ;
 			tempDelegate(extensionNumber);
 		}
 		private void TellaViaBasicOnLoginCompleteByCti( string extensionNumber ) 
 		{
-			clsTellaViaBasicOnLoginCompleteByCti tempDelegate =  new clsTellaViaBasicOnLoginCompleteByCti( OnLoginCompleteByCti ) ;
+			clsTellaViaBasicOnLoginCompleteByCti tempDelegate =  new clsTellaViaBasicOnLoginCompleteByCti( AppDomainTellaViaBasicOnLoginCompleteByCtiEventHandler ) ;
 			tempDelegate(extensionNumber);
 		}
 		private void TellaViaBasicOnLoginErrorBySoftphone( int errorCode ) 
 		{
-			clsTellaViaBasicOnLoginErrorBySoftphone tempDelegate =  new clsTellaViaBasicOnLoginErrorBySoftphone( OnLoginErrorBySoftphone ) ;
+			clsTellaViaBasicOnLoginErrorBySoftphone tempDelegate =  new clsTellaViaBasicOnLoginErrorBySoftphone( AppDomainTellaViaBasicOnLoginErrorBySoftphoneEventHandler ) ;
 			tempDelegate(errorCode);
 		}
 		private void TellaViaBasicOnLoginErrorByCti( int errorCode ) 
 		{
-			clsTellaViaBasicOnLoginErrorByCti tempDelegate =  new clsTellaViaBasicOnLoginErrorByCti( OnLoginErrorByCti ) ;
+			clsTellaViaBasicOnLoginErrorByCti tempDelegate =  new clsTellaViaBasicOnLoginErrorByCti( AppDomainTellaViaBasicOnLoginErrorByCtiEventHandler ) ;
 			tempDelegate(errorCode);
 		}
 		private void TellaViaBasicOnLoginOverride() 
 		{
-			clsTellaViaBasicOnLoginOverride tempDelegate =  new clsTellaViaBasicOnLoginOverride( OnLoginOverride ) ;
+			clsTellaViaBasicOnLoginOverride tempDelegate =  new clsTellaViaBasicOnLoginOverride( AppDomainTellaViaBasicOnLoginOverrideEventHandler ) ;
 			tempDelegate();
 		}
 		private void TellaViaBasicOnCallStateIdle( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateIdle tempDelegate =  new clsTellaViaBasicOnCallStateIdle( OnCallStateIdle ) ;
+			clsTellaViaBasicOnCallStateIdle tempDelegate =  new clsTellaViaBasicOnCallStateIdle( AppDomainTellaViaBasicOnCallStateIdleEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateDialTone( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateDialTone tempDelegate =  new clsTellaViaBasicOnCallStateDialTone( OnCallStateDialTone ) ;
+			clsTellaViaBasicOnCallStateDialTone tempDelegate =  new clsTellaViaBasicOnCallStateDialTone( AppDomainTellaViaBasicOnCallStateDialToneEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateDialing( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateDialing tempDelegate =  new clsTellaViaBasicOnCallStateDialing( OnCallStateDialing ) ;
+			clsTellaViaBasicOnCallStateDialing tempDelegate =  new clsTellaViaBasicOnCallStateDialing( AppDomainTellaViaBasicOnCallStateDialingEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateRingBack( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateRingBack tempDelegate =  new clsTellaViaBasicOnCallStateRingBack( OnCallStateRingBack ) ;
+			clsTellaViaBasicOnCallStateRingBack tempDelegate =  new clsTellaViaBasicOnCallStateRingBack( AppDomainTellaViaBasicOnCallStateRingBackEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateBusy( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateBusy tempDelegate =  new clsTellaViaBasicOnCallStateBusy( OnCallStateBusy ) ;
+			clsTellaViaBasicOnCallStateBusy tempDelegate =  new clsTellaViaBasicOnCallStateBusy( AppDomainTellaViaBasicOnCallStateBusyEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateConnected( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateConnected tempDelegate =  new clsTellaViaBasicOnCallStateConnected( OnCallStateConnected ) ;
+			clsTellaViaBasicOnCallStateConnected tempDelegate =  new clsTellaViaBasicOnCallStateConnected( AppDomainTellaViaBasicOnCallStateConnectedEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateProceeding( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateProceeding tempDelegate =  new clsTellaViaBasicOnCallStateProceeding( OnCallStateProceeding ) ;
+			clsTellaViaBasicOnCallStateProceeding tempDelegate =  new clsTellaViaBasicOnCallStateProceeding( AppDomainTellaViaBasicOnCallStateProceedingEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateOnHold( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateOnHold tempDelegate =  new clsTellaViaBasicOnCallStateOnHold( OnCallStateOnHold ) ;
+			clsTellaViaBasicOnCallStateOnHold tempDelegate =  new clsTellaViaBasicOnCallStateOnHold( AppDomainTellaViaBasicOnCallStateOnHoldEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateOnHoldPendingTransfer( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateOnHoldPendingTransfer tempDelegate =  new clsTellaViaBasicOnCallStateOnHoldPendingTransfer( OnCallStateOnHoldPendingTransfer ) ;
+			clsTellaViaBasicOnCallStateOnHoldPendingTransfer tempDelegate =  new clsTellaViaBasicOnCallStateOnHoldPendingTransfer( AppDomainTellaViaBasicOnCallStateOnHoldPendingTransferEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateUnknown( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateUnknown tempDelegate =  new clsTellaViaBasicOnCallStateUnknown( OnCallStateUnknown ) ;
+			clsTellaViaBasicOnCallStateUnknown tempDelegate =  new clsTellaViaBasicOnCallStateUnknown( AppDomainTellaViaBasicOnCallStateUnknownEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateOffering( int keyNumber, int callKind, int callFeature ) 
 		{
-			clsTellaViaBasicOnCallStateOffering tempDelegate =  new clsTellaViaBasicOnCallStateOffering( OnCallStateOffering ) ;
+			clsTellaViaBasicOnCallStateOffering tempDelegate =  new clsTellaViaBasicOnCallStateOffering( AppDomainTellaViaBasicOnCallStateOfferingEventHandler ) ;
 			tempDelegate(keyNumber, callKind, callFeature);
 		}
 		private void TellaViaBasicOnCallStateConferenced( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateConferenced tempDelegate =  new clsTellaViaBasicOnCallStateConferenced( OnCallStateConferenced ) ;
+			clsTellaViaBasicOnCallStateConferenced tempDelegate =  new clsTellaViaBasicOnCallStateConferenced( AppDomainTellaViaBasicOnCallStateConferencedEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateOnHoldPendConf( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateOnHoldPendConf tempDelegate =  new clsTellaViaBasicOnCallStateOnHoldPendConf( OnCallStateOnHoldPendConf ) ;
+			clsTellaViaBasicOnCallStateOnHoldPendConf tempDelegate =  new clsTellaViaBasicOnCallStateOnHoldPendConf( AppDomainTellaViaBasicOnCallStateOnHoldPendConfEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 
 		private void TellaViaBasicOnCallStateDisconnected( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateDisconnected tempDelegate =  new clsTellaViaBasicOnCallStateDisconnected( OnCallStateDisconnected ) ;
+			clsTellaViaBasicOnCallStateDisconnected tempDelegate =  new clsTellaViaBasicOnCallStateDisconnected( AppDomainTellaViaBasicOnCallStateDisconnectedEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallStateSpecialInfo( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallStateSpecialInfo tempDelegate =  new clsTellaViaBasicOnCallStateSpecialInfo( OnCallStateSpecialInfo ) ;
+			clsTellaViaBasicOnCallStateSpecialInfo tempDelegate =  new clsTellaViaBasicOnCallStateSpecialInfo( AppDomainTellaViaBasicOnCallStateSpecialInfoEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 
 		private void TellaViaBasicOnCallInfoStateBearerMode( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateBearerMode tempDelegate =  new clsTellaViaBasicOnCallInfoStateBearerMode( OnCallInfoStateBearerMode ) ;
+			clsTellaViaBasicOnCallInfoStateBearerMode tempDelegate =  new clsTellaViaBasicOnCallInfoStateBearerMode( AppDomainTellaViaBasicOnCallInfoStateBearerModeEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateCallerId( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateCallerId tempDelegate =  new clsTellaViaBasicOnCallInfoStateCallerId( OnCallInfoStateCallerId ) ;
+			clsTellaViaBasicOnCallInfoStateCallerId tempDelegate =  new clsTellaViaBasicOnCallInfoStateCallerId( AppDomainTellaViaBasicOnCallInfoStateCallerIdEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateCalledId( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateCalledId tempDelegate =  new clsTellaViaBasicOnCallInfoStateCalledId( OnCallInfoStateCalledId ) ;
+			clsTellaViaBasicOnCallInfoStateCalledId tempDelegate =  new clsTellaViaBasicOnCallInfoStateCalledId( AppDomainTellaViaBasicOnCallInfoStateCalledIdEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateRedirectingId( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateRedirectingId tempDelegate =  new clsTellaViaBasicOnCallInfoStateRedirectingId( OnCallInfoStateRedirectingId ) ;
+			clsTellaViaBasicOnCallInfoStateRedirectingId tempDelegate =  new clsTellaViaBasicOnCallInfoStateRedirectingId( AppDomainTellaViaBasicOnCallInfoStateRedirectingIdEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateConnectedId( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateConnectedId tempDelegate =  new clsTellaViaBasicOnCallInfoStateConnectedId( OnCallInfoStateConnectedId ) ;
+			clsTellaViaBasicOnCallInfoStateConnectedId tempDelegate =  new clsTellaViaBasicOnCallInfoStateConnectedId( AppDomainTellaViaBasicOnCallInfoStateConnectedIdEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateOrigin( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateOrigin tempDelegate =  new clsTellaViaBasicOnCallInfoStateOrigin( OnCallInfoStateOrigin ) ;
+			clsTellaViaBasicOnCallInfoStateOrigin tempDelegate =  new clsTellaViaBasicOnCallInfoStateOrigin( AppDomainTellaViaBasicOnCallInfoStateOriginEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateReason( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateReason tempDelegate =  new clsTellaViaBasicOnCallInfoStateReason( OnCallInfoStateReason ) ;
+			clsTellaViaBasicOnCallInfoStateReason tempDelegate =  new clsTellaViaBasicOnCallInfoStateReason( AppDomainTellaViaBasicOnCallInfoStateReasonEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnCallInfoStateTrunk( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateTrunk tempDelegate =  new clsTellaViaBasicOnCallInfoStateTrunk( OnCallInfoStateTrunk ) ;
+			clsTellaViaBasicOnCallInfoStateTrunk tempDelegate =  new clsTellaViaBasicOnCallInfoStateTrunk( AppDomainTellaViaBasicOnCallInfoStateTrunkEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 
 		private void TellaViaBasicOnPhoneShowDisplay( string dispChar, string detailStatus, int timeDisp, int doubleTargetArea, int cursorFlashLine, int cursorFlashFigure ) 
 		{
-			clsTellaViaBasicOnPhoneShowDisplay tempDelegate =  new clsTellaViaBasicOnPhoneShowDisplay( OnPhoneShowDisplay ) ;
+			clsTellaViaBasicOnPhoneShowDisplay tempDelegate =  new clsTellaViaBasicOnPhoneShowDisplay( AppDomainTellaViaBasicOnPhoneShowDisplayEventHandler ) ;
 			tempDelegate(dispChar, detailStatus, timeDisp, doubleTargetArea, cursorFlashLine, cursorFlashFigure);
 		}
 		private void TellaViaBasicOnPhoneClearDisplay() 
 		{
-			clsTellaViaBasicOnPhoneClearDisplay tempDelegate =  new clsTellaViaBasicOnPhoneClearDisplay( OnPhoneClearDisplay ) ;
+			clsTellaViaBasicOnPhoneClearDisplay tempDelegate =  new clsTellaViaBasicOnPhoneClearDisplay( AppDomainTellaViaBasicOnPhoneClearDisplayEventHandler ) ;
 			tempDelegate();
 		}
 		/// <summary>
@@ -1066,62 +1066,62 @@ namespace RemoteAppDomain
 		/// </summary>
 		private void TellaViaBasicOnPhoneStatusKeyLamp( object keyKind, object keyNumber, object keyLampStatus, object keyLampColor ) 
 		{
-			clsTellaViaBasicOnPhoneStatusKeyLamp tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyLamp( OnPhoneStatusKeyLamp ) ;
+			clsTellaViaBasicOnPhoneStatusKeyLamp tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyLamp( AppDomainTellaViaBasicOnPhoneStatusKeyLampEventHandler ) ;
 			tempDelegate(keyKind, keyNumber, keyLampStatus, keyLampColor);
 		}
 		private void TellaViaBasicOnPhoneStatusLamp( int lampStatus, int lampColor ) 
 		{
-			clsTellaViaBasicOnPhoneStatusLamp tempDelegate =  new clsTellaViaBasicOnPhoneStatusLamp( OnPhoneStatusLamp ) ;
+			clsTellaViaBasicOnPhoneStatusLamp tempDelegate =  new clsTellaViaBasicOnPhoneStatusLamp( AppDomainTellaViaBasicOnPhoneStatusLampEventHandler ) ;
 			tempDelegate(lampStatus, lampColor);
 		}
 		private void TellaViaBasicOnPhoneShowTalkTime( int dispMode, int dispTime, string hour, string min, string sec, int countSet, int row, int column ) 
 		{
-			clsTellaViaBasicOnPhoneShowTalkTime tempDelegate =  new clsTellaViaBasicOnPhoneShowTalkTime( OnPhoneShowTalkTime ) ;
+			clsTellaViaBasicOnPhoneShowTalkTime tempDelegate =  new clsTellaViaBasicOnPhoneShowTalkTime( AppDomainTellaViaBasicOnPhoneShowTalkTimeEventHandler ) ;
 			tempDelegate(dispMode, dispTime, hour, min, sec, countSet, row, column);
 		}
 		private void TellaViaBasicOnPhoneDateTime( int timeKind, int year, int month, int day, int hour, int min, int sec, int week ) 
 		{
-			clsTellaViaBasicOnPhoneDateTime tempDelegate =  new clsTellaViaBasicOnPhoneDateTime( OnPhoneDateTime ) ;
+			clsTellaViaBasicOnPhoneDateTime tempDelegate =  new clsTellaViaBasicOnPhoneDateTime( AppDomainTellaViaBasicOnPhoneDateTimeEventHandler ) ;
 			tempDelegate(timeKind, year, month, day, hour, min, sec, week);
 		}
 		private void TellaViaBasicOnTimeFormat( int dispLine ) 
 		{
-			clsTellaViaBasicOnTimeFormat tempDelegate =  new clsTellaViaBasicOnTimeFormat( OnTimeFormat ) ;
+			clsTellaViaBasicOnTimeFormat tempDelegate =  new clsTellaViaBasicOnTimeFormat( AppDomainTellaViaBasicOnTimeFormatEventHandler ) ;
 			tempDelegate(dispLine);
 		}
 		private void TellaViaBasicOnLogout( int reason ) 
 		{
-			clsTellaViaBasicOnLogout tempDelegate =  new clsTellaViaBasicOnLogout( OnLogout ) ;
+			clsTellaViaBasicOnLogout tempDelegate =  new clsTellaViaBasicOnLogout( AppDomainTellaViaBasicOnLogoutEventHandler ) ;
 			tempDelegate(reason);
 		}
 		private void TellaViaBasicOnMakeCallResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnMakeCallResult tempDelegate =  new clsTellaViaBasicOnMakeCallResult( OnMakeCallResult ) ;
+			clsTellaViaBasicOnMakeCallResult tempDelegate =  new clsTellaViaBasicOnMakeCallResult( AppDomainTellaViaBasicOnMakeCallResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnDialResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnDialResult tempDelegate =  new clsTellaViaBasicOnDialResult( OnDialResult ) ;
+			clsTellaViaBasicOnDialResult tempDelegate =  new clsTellaViaBasicOnDialResult( AppDomainTellaViaBasicOnDialResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnHoldResult( int requestId, int result, int holdType ) 
 		{
-			clsTellaViaBasicOnHoldResult tempDelegate =  new clsTellaViaBasicOnHoldResult( OnHoldResult ) ;
+			clsTellaViaBasicOnHoldResult tempDelegate =  new clsTellaViaBasicOnHoldResult( AppDomainTellaViaBasicOnHoldResultEventHandler ) ;
 			tempDelegate(requestId, result, holdType);
 		}
 		private void TellaViaBasicOnAnswerResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnAnswerResult tempDelegate =  new clsTellaViaBasicOnAnswerResult( OnAnswerResult ) ;
+			clsTellaViaBasicOnAnswerResult tempDelegate =  new clsTellaViaBasicOnAnswerResult( AppDomainTellaViaBasicOnAnswerResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnPrepareAddToConferenceResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnPrepareAddToConferenceResult tempDelegate =  new clsTellaViaBasicOnPrepareAddToConferenceResult( OnPrepareAddToConferenceResult ) ;
+			clsTellaViaBasicOnPrepareAddToConferenceResult tempDelegate =  new clsTellaViaBasicOnPrepareAddToConferenceResult( AppDomainTellaViaBasicOnPrepareAddToConferenceResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnSetupConferenceResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnSetupConferenceResult tempDelegate =  new clsTellaViaBasicOnSetupConferenceResult( OnSetupConferenceResult ) ;
+			clsTellaViaBasicOnSetupConferenceResult tempDelegate =  new clsTellaViaBasicOnSetupConferenceResult( AppDomainTellaViaBasicOnSetupConferenceResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		/// <summary>
@@ -1130,107 +1130,107 @@ namespace RemoteAppDomain
 		/// </summary>
 		private void TellaViaBasicOnForwardResult( int requestId, int result, object forwardMode, object setMode, object destNumber, int numRingsNoAnswer ) 
 		{
-			clsTellaViaBasicOnForwardResult tempDelegate =  new clsTellaViaBasicOnForwardResult( OnForwardResult ) ;
+			clsTellaViaBasicOnForwardResult tempDelegate =  new clsTellaViaBasicOnForwardResult( AppDomainTellaViaBasicOnForwardResultEventHandler ) ;
 			tempDelegate(requestId, result, forwardMode, setMode, destNumber, numRingsNoAnswer);
 		}
 		private void TellaViaBasicOnParkResult( int requestId, int result, int parkNumber ) 
 		{
-			clsTellaViaBasicOnParkResult tempDelegate =  new clsTellaViaBasicOnParkResult( OnParkResult ) ;
+			clsTellaViaBasicOnParkResult tempDelegate =  new clsTellaViaBasicOnParkResult( AppDomainTellaViaBasicOnParkResultEventHandler ) ;
 			tempDelegate(requestId, result, parkNumber);
 		}
 		private void TellaViaBasicOnUnparkResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnUnparkResult tempDelegate =  new clsTellaViaBasicOnUnparkResult( OnUnparkResult ) ;
+			clsTellaViaBasicOnUnparkResult tempDelegate =  new clsTellaViaBasicOnUnparkResult( AppDomainTellaViaBasicOnUnparkResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnPickupResult( int requestId, int result, int keyNumber ) 
 		{
-			clsTellaViaBasicOnPickupResult tempDelegate =  new clsTellaViaBasicOnPickupResult( OnPickupResult ) ;
+			clsTellaViaBasicOnPickupResult tempDelegate =  new clsTellaViaBasicOnPickupResult( AppDomainTellaViaBasicOnPickupResultEventHandler ) ;
 			tempDelegate(requestId, result, keyNumber);
 		}
 		private void TellaViaBasicOnDropResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnDropResult tempDelegate =  new clsTellaViaBasicOnDropResult( OnDropResult ) ;
+			clsTellaViaBasicOnDropResult tempDelegate =  new clsTellaViaBasicOnDropResult( AppDomainTellaViaBasicOnDropResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnUnholdResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnUnholdResult tempDelegate =  new clsTellaViaBasicOnUnholdResult( OnUnholdResult ) ;
+			clsTellaViaBasicOnUnholdResult tempDelegate =  new clsTellaViaBasicOnUnholdResult( AppDomainTellaViaBasicOnUnholdResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnSetupTransferResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnSetupTransferResult tempDelegate =  new clsTellaViaBasicOnSetupTransferResult( OnSetupTransferResult ) ;
+			clsTellaViaBasicOnSetupTransferResult tempDelegate =  new clsTellaViaBasicOnSetupTransferResult( AppDomainTellaViaBasicOnSetupTransferResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnCompleteTransferResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnCompleteTransferResult tempDelegate =  new clsTellaViaBasicOnCompleteTransferResult( OnCompleteTransferResult ) ;
+			clsTellaViaBasicOnCompleteTransferResult tempDelegate =  new clsTellaViaBasicOnCompleteTransferResult( AppDomainTellaViaBasicOnCompleteTransferResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnBlindTransferResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnBlindTransferResult tempDelegate =  new clsTellaViaBasicOnBlindTransferResult( OnBlindTransferResult ) ;
+			clsTellaViaBasicOnBlindTransferResult tempDelegate =  new clsTellaViaBasicOnBlindTransferResult( AppDomainTellaViaBasicOnBlindTransferResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnRedirectResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnRedirectResult tempDelegate =  new clsTellaViaBasicOnRedirectResult( OnRedirectResult ) ;
+			clsTellaViaBasicOnRedirectResult tempDelegate =  new clsTellaViaBasicOnRedirectResult( AppDomainTellaViaBasicOnRedirectResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnSwapHoldResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnSwapHoldResult tempDelegate =  new clsTellaViaBasicOnSwapHoldResult( OnSwapHoldResult ) ;
+			clsTellaViaBasicOnSwapHoldResult tempDelegate =  new clsTellaViaBasicOnSwapHoldResult( AppDomainTellaViaBasicOnSwapHoldResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnAddToConferenceResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnAddToConferenceResult tempDelegate =  new clsTellaViaBasicOnAddToConferenceResult( OnAddToConferenceResult ) ;
+			clsTellaViaBasicOnAddToConferenceResult tempDelegate =  new clsTellaViaBasicOnAddToConferenceResult( AppDomainTellaViaBasicOnAddToConferenceResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnSecureCallResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnSecureCallResult tempDelegate =  new clsTellaViaBasicOnSecureCallResult( OnSecureCallResult ) ;
+			clsTellaViaBasicOnSecureCallResult tempDelegate =  new clsTellaViaBasicOnSecureCallResult( AppDomainTellaViaBasicOnSecureCallResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnCompleteCallResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnCompleteCallResult tempDelegate =  new clsTellaViaBasicOnCompleteCallResult( OnCompleteCallResult ) ;
+			clsTellaViaBasicOnCompleteCallResult tempDelegate =  new clsTellaViaBasicOnCompleteCallResult( AppDomainTellaViaBasicOnCompleteCallResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnUncompleteCallResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnUncompleteCallResult tempDelegate =  new clsTellaViaBasicOnUncompleteCallResult( OnUncompleteCallResult ) ;
+			clsTellaViaBasicOnUncompleteCallResult tempDelegate =  new clsTellaViaBasicOnUncompleteCallResult( AppDomainTellaViaBasicOnUncompleteCallResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnBreakInResult( int requestId, int result ) 
 		{
-			clsTellaViaBasicOnBreakInResult tempDelegate =  new clsTellaViaBasicOnBreakInResult( OnBreakInResult ) ;
+			clsTellaViaBasicOnBreakInResult tempDelegate =  new clsTellaViaBasicOnBreakInResult( AppDomainTellaViaBasicOnBreakInResultEventHandler ) ;
 			tempDelegate(requestId, result);
 		}
 		private void TellaViaBasicOnCallInfoStateRedirectionId( int keyNumber, int callKind ) 
 		{
-			clsTellaViaBasicOnCallInfoStateRedirectionId tempDelegate =  new clsTellaViaBasicOnCallInfoStateRedirectionId( OnCallInfoStateRedirectionId ) ;
+			clsTellaViaBasicOnCallInfoStateRedirectionId tempDelegate =  new clsTellaViaBasicOnCallInfoStateRedirectionId( AppDomainTellaViaBasicOnCallInfoStateRedirectionIdEventHandler ) ;
 			tempDelegate(keyNumber, callKind);
 		}
 		private void TellaViaBasicOnPhoneStatusKeyIcon( int keyKind, int keyNumber, int iconNumber, int dispFigure, int keyIconStatus, int keyIconColor ) 
 		{
-			clsTellaViaBasicOnPhoneStatusKeyIcon tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyIcon( OnPhoneStatusKeyIcon ) ;
+			clsTellaViaBasicOnPhoneStatusKeyIcon tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyIcon( AppDomainTellaViaBasicOnPhoneStatusKeyIconEventHandler ) ;
 			tempDelegate(keyKind, keyNumber, iconNumber, dispFigure, keyIconStatus, keyIconColor);
 		}
 		private void TellaViaBasicOnPhoneStatusKeyDisplay( int keyKind, int keyNumber, string keyDispChar, string keyDetailStatus ) 
 		{
-			clsTellaViaBasicOnPhoneStatusKeyDisplay tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyDisplay( OnPhoneStatusKeyDisplay ) ;
+			clsTellaViaBasicOnPhoneStatusKeyDisplay tempDelegate =  new clsTellaViaBasicOnPhoneStatusKeyDisplay( AppDomainTellaViaBasicOnPhoneStatusKeyDisplayEventHandler ) ;
 			tempDelegate(keyKind, keyNumber, keyDispChar, keyDetailStatus);
 		}
 		private void TellaViaBasicOnDisplayPageDesiless( int pageNumber ) 
 		{
-			clsTellaViaBasicOnDisplayPageDesiless tempDelegate =  new clsTellaViaBasicOnDisplayPageDesiless( OnDisplayPageDesiless ) ;
+			clsTellaViaBasicOnDisplayPageDesiless tempDelegate =  new clsTellaViaBasicOnDisplayPageDesiless( AppDomainTellaViaBasicOnDisplayPageDesilessEventHandler ) ;
 			tempDelegate(pageNumber);
 		}
 		private void TellaViaBasicOnForwardInfo() 
 		{
-			clsTellaViaBasicOnForwardInfo tempDelegate =  new clsTellaViaBasicOnForwardInfo( OnForwardInfo ) ;
+			clsTellaViaBasicOnForwardInfo tempDelegate =  new clsTellaViaBasicOnForwardInfo( AppDomainTellaViaBasicOnForwardInfoEventHandler ) ;
 			tempDelegate();
 		}
 		/// <summary>
@@ -1239,7 +1239,7 @@ namespace RemoteAppDomain
 		/// </summary>
 		private void TellaViaBasicOnIncomingCall( int state, int origin, int trunkNo, string callerId ) 
 		{
-			clsTellaViaBasicOnIncomingCall tempDelegate =  new clsTellaViaBasicOnIncomingCall( OnIncomingCall ) ;
+			clsTellaViaBasicOnIncomingCall tempDelegate =  new clsTellaViaBasicOnIncomingCall( AppDomainTellaViaBasicOnIncomingCallEventHandler ) ;
 			tempDelegate(state, origin, trunkNo, callerId);
 		}
 
@@ -1248,22 +1248,22 @@ namespace RemoteAppDomain
 		/// </summary>
 		private void TellaViaExpandOnPhoneStateDisplay( string data ) 
 		{
-			clsTellaViaExpandOnPhoneStateDisplay tempDelegate =  new clsTellaViaExpandOnPhoneStateDisplay( OnPhoneStateDisplay ) ;
+			clsTellaViaExpandOnPhoneStateDisplay tempDelegate =  new clsTellaViaExpandOnPhoneStateDisplay( AppDomainTellaViaExpandOnPhoneStateDisplayEventHandler ) ;
 			tempDelegate(data);
 		}
 		private void TellaViaExpandOnPhoneStateConnected() 
 		{
-			clsTellaViaExpandOnPhoneStateConnected tempDelegate =  new clsTellaViaExpandOnPhoneStateConnected( OnPhoneStateConnected ) ;
+			clsTellaViaExpandOnPhoneStateConnected tempDelegate =  new clsTellaViaExpandOnPhoneStateConnected( AppDomainTellaViaExpandOnPhoneStateConnectedEventHandler ) ;
 			tempDelegate();
 		}
 		private void TellaViaExpandOnPhoneStateDisConnected() 
 		{
-			clsTellaViaExpandOnPhoneStateDisConnected tempDelegate =  new clsTellaViaExpandOnPhoneStateDisConnected( OnPhoneStateDisConnected ) ;
+			clsTellaViaExpandOnPhoneStateDisConnected tempDelegate =  new clsTellaViaExpandOnPhoneStateDisConnected( AppDomainTellaViaExpandOnPhoneStateDisConnectedEventHandler ) ;
 			tempDelegate();
 		}
 		private void TellaViaExpandOnPhoneButtonInfo( int keyNumber, string functionNumber, string exData ) 
 		{
-			clsTellaViaExpandOnPhoneButtonInfo tempDelegate =  new clsTellaViaExpandOnPhoneButtonInfo( OnPhoneButtonInfo ) ;
+			clsTellaViaExpandOnPhoneButtonInfo tempDelegate =  new clsTellaViaExpandOnPhoneButtonInfo( AppDomainTellaViaExpandOnPhoneButtonInfoEventHandler ) ;
 			tempDelegate(keyNumber, functionNumber, exData);
 		}
 	}

@@ -8,7 +8,7 @@ namespace RemoteObject
 		/// first value, Max the last, and Count is Max + 1, so it can size a per-method array; here
 		/// 24 + 1 = 25. When a method is added, Max and Count must both move with it.
 		/// </summary>
-		private enum methodNumbersCygCmn{
+		private enum CygCmnCallSeq{
 			Min							= 0,
 
 			Initialize					= 0,
@@ -157,7 +157,7 @@ namespace RemoteObject
 		/// <summary>
 		/// Same layout: Max 45, Count 46.
 		/// </summary>
-		private enum methodNumbersTellaViaBasic{
+		private enum TellaViaBasicCallSeq{
 			Min						= 0,
 
 			Initialize				= 0,
@@ -378,10 +378,10 @@ namespace RemoteObject
 		/// </summary>
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygLicenseOnLicenseDeActivateEvent(int result, int reason, int error, int number)
-		{ fc(result, reason, error, number); }
+		{ CygLicenseOnLicenseDeActivateEventReceived(result, reason, error, number); }
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygLicenseOnLicenseForcedDeActivateEvent()
-		{ fd(); }
+		{ delegateLicenseOnLicenseForcedDeActivateEvent(); }
 		/// <summary>
 		/// Synchronized accessors lock on the instance, so adding and removing listeners from
 		/// several threads cannot lose a subscription. Raising the event in the OneWay method above
@@ -390,119 +390,119 @@ namespace RemoteObject
 		public event DelegateCygLicenseOnLicenseForcedDeActivateEvent CygLicenseOnLicenseForcedDeActivateEventReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fd += value; }
+			add { delegateLicenseOnLicenseForcedDeActivateEvent += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fd -= value; }
+			remove { delegateLicenseOnLicenseForcedDeActivateEvent -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnLicenseActivate(int result)
-		{ fe(result); }
+		{ delegateDataConferenceOnLicenseActivate(result); }
 		public event DelegateCygDataConferenceOnLicenseActivate CygDataConferenceOnLicenseActivateReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fe += value; }
+			add { delegateDataConferenceOnLicenseActivate += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fe -= value; }
+			remove { delegateDataConferenceOnLicenseActivate -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnLicenseDeActivate(int result)
-		{ ff(result); }
+		{ delegateDataConferenceOnLicenseDeActivate(result); }
 		public event DelegateCygDataConferenceOnLicenseDeActivate CygDataConferenceOnLicenseDeActivateReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { ff += value; }
+			add { delegateDataConferenceOnLicenseDeActivate += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { ff -= value; }
+			remove { delegateDataConferenceOnLicenseDeActivate -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnStart(int startCode)
-		{ fg(startCode); }
+		{ delegateDataConferenceOnStart(startCode); }
 		public event DelegateCygDataConferenceOnStart CygDataConferenceOnStartReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fg += value; }
+			add { delegateDataConferenceOnStart += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fg -= value; }
+			remove { delegateDataConferenceOnStart -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnInvite(string gId, string masterExtension, string masterIpAddress)
-		{ fh(gId, masterExtension, masterIpAddress); }
+		{ delegateDataConferenceOnInvite(gId, masterExtension, masterIpAddress); }
 		public event DelegateCygDataConferenceOnInvite CygDataConferenceOnInviteReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fh += value; }
+			add { delegateDataConferenceOnInvite += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fh -= value; }
+			remove { delegateDataConferenceOnInvite -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnInviteCancel(string gId, string masterExtension, string masterIpAddress)
-		{ fi(gId, masterExtension, masterIpAddress); }
+		{ delegateDataConferenceOnInviteCancel(gId, masterExtension, masterIpAddress); }
 		public event DelegateCygDataConferenceOnInviteCancel CygDataConferenceOnInviteCancelReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fi += value; }
+			add { delegateDataConferenceOnInviteCancel += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fi -= value; }
+			remove { delegateDataConferenceOnInviteCancel -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnReply(int answerCode, string answerExtension, string answerIpAddress)
-		{ fj(answerCode, answerExtension, answerIpAddress); }
+		{ delegateDataConferenceOnReply(answerCode, answerExtension, answerIpAddress); }
 		public event DelegateCygDataConferenceOnReply CygDataConferenceOnReplyReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fj += value; }
+			add { delegateDataConferenceOnReply += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fj -= value; }
+			remove { delegateDataConferenceOnReply -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnReplyToInvite(int replyCode)
-		{ fk(replyCode); }
+		{ delegateDataConferenceOnReplyToInvite(replyCode); }
 		public event DelegateCygDataConferenceOnReplyToInvite CygDataConferenceOnReplyToInviteReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fk += value; }
+			add { delegateDataConferenceOnReplyToInvite += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fk -= value; }
+			remove { delegateDataConferenceOnReplyToInvite -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnAddMember()
-		{ fl(); }
+		{ delegateDataConferenceOnAddMember(); }
 		public event DelegateCygDataConferenceOnAddMember CygDataConferenceOnAddMemberReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fl += value; }
+			add { delegateDataConferenceOnAddMember += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fl -= value; }
+			remove { delegateDataConferenceOnAddMember -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnEnd()
-		{ fm(); }
+		{ delegateDataConferenceOnEnd(); }
 		public event DelegateCygDataConferenceOnEnd CygDataConferenceOnEndReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fm += value; }
+			add { delegateDataConferenceOnEnd += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fm -= value; }
+			remove { delegateDataConferenceOnEnd -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnLeave(string leaveExtension, string leaveIpAddress)
-		{ fn(leaveExtension, leaveIpAddress); }
+		{ delegateDataConferenceOnLeave(leaveExtension, leaveIpAddress); }
 		public event DelegateCygDataConferenceOnLeave CygDataConferenceOnLeaveReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fn += value; }
+			add { delegateDataConferenceOnLeave += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fn -= value; }
+			remove { delegateDataConferenceOnLeave -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnEndRequest()
-		{ fo(); }
+		{ delegateDataConferenceOnEndRequest(); }
 		public event DelegateCygDataConferenceOnEndRequest CygDataConferenceOnEndRequestReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fo += value; }
+			add { delegateDataConferenceOnEndRequest += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fo -= value; }
+			remove { delegateDataConferenceOnEndRequest -= value; }
 		}
 		/// <summary>
 		/// The member arguments are passed as object, so whatever the sender supplies goes straight
@@ -510,23 +510,23 @@ namespace RemoteObject
 		/// </summary>
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnMemberList(object memberUserName, object memberIpAddress, object memberExtension, object memberParticipate, object memberIsMaster)
-		{ fp(memberUserName, memberIpAddress, memberExtension, memberParticipate, memberIsMaster); }
+		{ delegateDataConferenceOnMemberList(memberUserName, memberIpAddress, memberExtension, memberParticipate, memberIsMaster); }
 		public event DelegateCygDataConferenceOnMemberList CygDataConferenceOnMemberListReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fp += value; }
+			add { delegateDataConferenceOnMemberList += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fp -= value; }
+			remove { delegateDataConferenceOnMemberList -= value; }
 		}
 		[System.Runtime.Remoting.Messaging.OneWay]
 		public void CygDataConferenceOnErrorInfo(int errorCode, string gId, string ipAddress)
-		{ fq(errorCode, gId, ipAddress); }
+		{ delegateDataConferenceOnErrorInfo(errorCode, gId, ipAddress); }
 		public event DelegateCygDataConferenceOnErrorInfo CygDataConferenceOnErrorInfoReceived
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { fq += value; }
+			add { delegateDataConferenceOnErrorInfo += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { fq -= value; }
+			remove { delegateDataConferenceOnErrorInfo -= value; }
 		}
 		/// <summary>
 		/// Remoting lifetime hook. A zero initial lease time gives the object an infinite lease, so

@@ -35,7 +35,8 @@ namespace RemoteObject
             {
                 // Wait until the client process has exited
                 curProcess = System.Diagnostics.Process.GetProcessById(m_clientProcessId);
-                curProcess.WaitForExit();
+                // Mono's WaitForExit returns at once for a process this one did not start.
+                while (!curProcess.HasExited) System.Threading.Thread.Sleep(500);
             }
             catch
             {

@@ -815,9 +815,9 @@ namespace RemoteObject
 			// subscribe and unsubscribe calls over remoting do not lose handlers while the
 			// delegate is combined.
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { a += value; }
+			add { onNotifyLongValueEvent += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { a -= value; }
+			remove { onNotifyLongValueEvent -= value; }
 		}
 
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
@@ -827,7 +827,7 @@ namespace RemoteObject
 
 			// OneWay makes the remoting caller return without waiting for this method. Neither a
 			// result nor an exception thrown by a subscriber goes back to that caller.
-			a(value);
+			onNotifyLongValueEvent(value);
 		}
 		#endregion
 
@@ -836,9 +836,9 @@ namespace RemoteObject
 		public  event OnTestAEventDelegate OnTestAReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { b += value; }
+			add { onTestAEvent += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { b -= value; }
+			remove { onTestAEvent -= value; }
 		}
 
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
@@ -846,7 +846,7 @@ namespace RemoteObject
 		public void OnTestA(int value) { 
 			// This raises the event for subscribers through OneWay, so the remote caller does not
 			// wait for the handlers.
-			b(value);
+			onTestAEvent(value);
 		}
 		#endregion
 
@@ -855,9 +855,9 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnLoginCompleteBySoftPhone TellaViaBasicOnLoginCompleteBySoftPhoneReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { c += value; }
+			add { delegateTelBasicOnLoginCompleteBySoftPhone += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { c -= value; }
+			remove { delegateTelBasicOnLoginCompleteBySoftPhone -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
@@ -865,7 +865,7 @@ namespace RemoteObject
 		public void TellaViaBasicOnLoginCompleteBySoftPhone(String extensionNumber) { 
 			// The extension number is forwarded as received, and the caller does not wait for
 			// delivery.
-			c(extensionNumber);
+			delegateTelBasicOnLoginCompleteBySoftPhone(extensionNumber);
 		}
 		#endregion
 
@@ -874,9 +874,9 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnLoginCompleteByCti TellaViaBasicOnLoginCompleteByCtiReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { d += value; }
+			add { delegateTelBasicOnLoginCompleteByCti += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { d -= value; }
+			remove { delegateTelBasicOnLoginCompleteByCti -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
@@ -884,7 +884,7 @@ namespace RemoteObject
 		public void TellaViaBasicOnLoginCompleteByCti(String extensionNumber) { 
 			// The extension number is forwarded as received, and the caller does not wait for
 			// delivery.
-			d(extensionNumber);
+			delegateTelBasicOnLoginCompleteByCti(extensionNumber);
 		}
 		#endregion
 
@@ -893,16 +893,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnLoginErrorBySoftphone TellaViaBasicOnLoginErrorBySoftPhoneReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { e += value; }
+			add { delegateTelBasicOnLoginErrorBySoftphone += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { e -= value; }
+			remove { delegateTelBasicOnLoginErrorBySoftphone -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnLoginErrorBySoftPhone(int errorCode) { 
 			// The error code is forwarded unchanged, and subscribers interpret its value.
-			e(errorCode);
+			delegateTelBasicOnLoginErrorBySoftphone(errorCode);
 		}
 		#endregion
 
@@ -911,16 +911,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnLoginErrorByCti TellaViaBasicOnLoginErrorByCtiReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { f += value; }
+			add { delegateTelBasicOnLoginErrorByCti += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { f -= value; }
+			remove { delegateTelBasicOnLoginErrorByCti -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnLoginErrorByCti(int errorCode) { 
 			// The error code is forwarded unchanged, and subscribers interpret its value.
-			f(errorCode);
+			delegateTelBasicOnLoginErrorByCti(errorCode);
 		}
 		#endregion
 
@@ -929,16 +929,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnLoginOverride TellaViaBasicOnLoginOverrideReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { g += value; }
+			add { delegateTelBasicOnLoginOverride += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { g -= value; }
+			remove { delegateTelBasicOnLoginOverride -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnLoginOverride() { 
 			// This notification carries no arguments. It is delivered OneWay like the others.
-			g();
+			delegateTelBasicOnLoginOverride();
 		}
 		#endregion
 
@@ -947,9 +947,9 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateIdle TellaViaBasicOnCallStateIdleReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { h += value; }
+			add { delegateTelBasicOnCallStateIdle += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { h -= value; }
+			remove { delegateTelBasicOnCallStateIdle -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
@@ -957,7 +957,7 @@ namespace RemoteObject
 		public void TellaViaBasicOnCallStateIdle(int keyNumber, int callKind) { 
 			// The key number and the call kind are forwarded in this order. All of the call-state
 			// events share this two-int shape.
-			h(keyNumber, callKind);
+			delegateTelBasicOnCallStateIdle(keyNumber, callKind);
 		}
 		#endregion
 
@@ -966,16 +966,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateDialTone TellaViaBasicOnCallStateDialToneReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { i += value; }
+			add { delegateTelBasicOnCallStateDialTone += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { i -= value; }
+			remove { delegateTelBasicOnCallStateDialTone -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateDialTone(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			i(keyNumber, callKind);
+			delegateTelBasicOnCallStateDialTone(keyNumber, callKind);
 		}
 		#endregion
 
@@ -984,16 +984,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateDialing TellaViaBasicOnCallStateDialingReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { j += value; }
+			add { delegateTelBasicOnCallStateDialing += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { j -= value; }
+			remove { delegateTelBasicOnCallStateDialing -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateDialing(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			j(keyNumber, callKind);
+			delegateTelBasicOnCallStateDialing(keyNumber, callKind);
 		}
 		#endregion
 
@@ -1002,16 +1002,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateRingBack TellaViaBasicOnCallStateRingBackReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { k += value; }
+			add { delegateTelBasicOnCallStateRingBack += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { k -= value; }
+			remove { delegateTelBasicOnCallStateRingBack -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateRingBack(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			k(keyNumber, callKind);
+			delegateTelBasicOnCallStateRingBack(keyNumber, callKind);
 		}
 		#endregion
 
@@ -1020,16 +1020,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateBusy TellaViaBasicOnCallStateBusyReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { l += value; }
+			add { delegateTelBasicOnCallStateBusy += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { l -= value; }
+			remove { delegateTelBasicOnCallStateBusy -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateBusy(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			l(keyNumber, callKind);
+			delegateTelBasicOnCallStateBusy(keyNumber, callKind);
 		}
 		#endregion
 
@@ -1038,16 +1038,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateConnected TellaViaBasicOnCallStateConnectedReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { m += value; }
+			add { delegateTelBasicOnCallStateConnected += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { m -= value; }
+			remove { delegateTelBasicOnCallStateConnected -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateConnected(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			m(keyNumber, callKind);
+			delegateTelBasicOnCallStateConnected(keyNumber, callKind);
 		}
 		#endregion
 
@@ -1056,16 +1056,16 @@ namespace RemoteObject
 		public  event DelegateTellaViaBasicOnCallStateProceeding TellaViaBasicOnCallStateProceedingReceived
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { n += value; }
+			add { delegateTelBasicOnCallStateProceeding += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { n -= value; }
+			remove { delegateTelBasicOnCallStateProceeding -= value; }
 		}
 		
 		// OneWay 이벤트 를 발생시킴(동기방식 이벤트 처리를 하지않음)
 		[System.Runtime.Remoting.Messaging.OneWay] 
 		public void TellaViaBasicOnCallStateProceeding(int keyNumber, int callKind) { 
 			// The arguments are forwarded in the same order as the other call-state events.
-			n(keyNumber, callKind);
+			delegateTelBasicOnCallStateProceeding(keyNumber, callKind);
 		}
 		#endregion
 

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Remoting.Messaging;
-using Interop.BraraRix;
+using BraraRix;
 
 namespace RemoteObject
 {

@@ -6,242 +6,242 @@ namespace RemoteObject
 	/// These delegate types are declared at namespace level rather than inside the class. Server
 	/// and client code can then name the same types when handlers cross the remoting boundary.
 	/// </summary>
-	public delegate void OnNotifyLongValueEventDelegate(string msg, int id);
-	public delegate void OnTestAEventDelegate();
+	public delegate void OnNotifyLongValueEventDelegate(int value);
+	public delegate void OnTestAEventDelegate(int value);
 
 	/// <summary>
 	/// Every event delegate in these groups returns int, so the raising side receives a result code
 	/// from the handler. The group prefix in each name matches the component field set further
 	/// down.
 	/// </summary>
-	public delegate int DelegateTellaViaBasicOnLoginCompleteBySoftPhone();
-	public delegate int DelegateTellaViaBasicOnLoginCompleteByCti();
-	public delegate int DelegateTellaViaBasicOnLoginErrorBySoftphone();
-	public delegate int DelegateTellaViaBasicOnLoginErrorByCti();
-	public delegate int DelegateTellaViaBasicOnLoginOverride();
-	public delegate int DelegateTellaViaBasicOnCallStateIdle(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateDialTone(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateDialing(int iSeq,  string PhoneNumber);
-	public delegate int DelegateTellaViaBasicOnCallStateRingBack(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateBusy(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateConnected(int iSeq,  int iMediaAvail);
-	public delegate int DelegateTellaViaBasicOnCallStateProceeding(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateOnHold(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateOnHoldPendingTransfer(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateUnknown(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateOffering(int iSeq,  int iHookup,  int iMediaAvail);
-	public delegate int DelegateTellaViaBasicOnCallStateConferenced(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateOnHoldPendConf(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateDisconnected(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallStateSpecialInfo(int iSeq);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateBearerMode(int iSeq,  int nBearerMode,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateCallerId(int iSeq,  string strCallerID,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateCalledId(int iSeq,  string strCalledID,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateRedirectingId(int iSeq,  string strRedirectingID,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateConnectedId(int iSeq,  string strConnectedID,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateOrigin(int iSeq,  int Origin,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateReason(int iSeq,  int Reason);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateTrunk(int iSeq,  int Trunk);
-	public delegate int DelegateTellaViaBasicOnPhoneShowDisplay(string Display);
-	public delegate int DelegateTellaViaBasicOnPhoneClearDisplay();
-	public delegate int DelegateTellaViaBasicOnPhoneStatusKeyLamp(int Lamp);
-	public delegate int DelegateTellaViaBasicOnPhoneStatusLamp(int Lamp);
-	public delegate int DelegateTellaViaBasicOnPhoneShowTalkTime(string TalkTime);
-	public delegate int DelegateTellaViaBasicOnPhoneDateTime(string Date);
-	public delegate int DelegateTellaViaBasicOnTimeFormat(string errInfo);
-	public delegate int DelegateTellaViaBasicOnLogout(string errInfo);
-	public delegate int DelegateTellaViaBasicOnMakeCallResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnDialResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnHoldResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnAnswerResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnPrepareAddToConferenceResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnSetupConferenceResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnForwardResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnParkResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnUnparkResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnPickupResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnDropResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnUnholdResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnSetupTransferResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCompleteTransferResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnBlindTransferResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnRedirectResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnSwapHoldResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnAddToConferenceResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnSecureCallResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCompleteCallResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnUncompleteCallResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnBreakInResult(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnCallInfoStateRedirectionId(int iSeq,  string strRedirectionID,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnPhoneStatusKeyIcon(int action, string strDescription); 
-	public delegate int DelegateTellaViaBasicOnPhoneStatusKeyDisplay(int iKeyNum,  string strDisplay,  int iKeyDispState);
-	public delegate int DelegateTellaViaBasicOnDisplayPageDesiless(int iSeq,  int iResult,  string errInfo);
-	public delegate int DelegateTellaViaBasicOnForwardInfo(string strNumber, int nForwardID, int nForwardType);
-	public delegate int DelegateTellaViaBasicOnIncomingCall(int iSeq, int iMediaAvail);
+	public delegate void DelegateTellaViaBasicOnLoginCompleteBySoftPhone(string extensionNumber);
+	public delegate void DelegateTellaViaBasicOnLoginCompleteByCti(string extensionNumber);
+	public delegate void DelegateTellaViaBasicOnLoginErrorBySoftphone(int errorCode);
+	public delegate void DelegateTellaViaBasicOnLoginErrorByCti(int errorCode);
+	public delegate void DelegateTellaViaBasicOnLoginOverride();
+	public delegate void DelegateTellaViaBasicOnCallStateIdle(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateDialTone(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateDialing(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateRingBack(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateBusy(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateConnected(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateProceeding(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateOnHold(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateOnHoldPendingTransfer(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateUnknown(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateOffering(int keyNumber, int callKind, int callFeature);
+	public delegate void DelegateTellaViaBasicOnCallStateConferenced(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateOnHoldPendConf(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateDisconnected(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallStateSpecialInfo(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateBearerMode(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateCallerId(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateCalledId(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateRedirectingId(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateConnectedId(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateOrigin(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateReason(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateTrunk(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnPhoneShowDisplay(string dispChar, string detailStatus, int timeDisp, int doubleTargetArea, int cursorFlashLine, int cursorFlashFigure);
+	public delegate void DelegateTellaViaBasicOnPhoneClearDisplay();
+	public delegate void DelegateTellaViaBasicOnPhoneStatusKeyLamp(object keyKind, object keyNumber, object keyLampStatus, object keyLampColor);
+	public delegate void DelegateTellaViaBasicOnPhoneStatusLamp(int lampStatus, int lampColor);
+	public delegate void DelegateTellaViaBasicOnPhoneShowTalkTime(int dispMode, int dispTime, string hour, string min, string sec, int countSet, int row, int column);
+	public delegate void DelegateTellaViaBasicOnPhoneDateTime(int timeKind, int year, int month, int day, int hour, int min, int sec, int week);
+	public delegate void DelegateTellaViaBasicOnTimeFormat(int dispLine);
+	public delegate void DelegateTellaViaBasicOnLogout(int reason);
+	public delegate void DelegateTellaViaBasicOnMakeCallResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnDialResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnHoldResult(int requestId, int result, int holdType);
+	public delegate void DelegateTellaViaBasicOnAnswerResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnPrepareAddToConferenceResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnSetupConferenceResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnForwardResult(int requestId, int result, object forwardMode, object setMode, object destNumber, int numRingsNoAnswer);
+	public delegate void DelegateTellaViaBasicOnParkResult(int requestId, int result, int parkNumber);
+	public delegate void DelegateTellaViaBasicOnUnparkResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnPickupResult(int requestId, int result, int keyNumber);
+	public delegate void DelegateTellaViaBasicOnDropResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnUnholdResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnSetupTransferResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnCompleteTransferResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnBlindTransferResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnRedirectResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnSwapHoldResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnAddToConferenceResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnSecureCallResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnCompleteCallResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnUncompleteCallResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnBreakInResult(int requestId, int result);
+	public delegate void DelegateTellaViaBasicOnCallInfoStateRedirectionId(int keyNumber, int callKind);
+	public delegate void DelegateTellaViaBasicOnPhoneStatusKeyIcon(int keyKind, int keyNumber, int iconNumber, int dispFigure, int keyIconStatus, int keyIconColor); 
+	public delegate void DelegateTellaViaBasicOnPhoneStatusKeyDisplay(int keyKind, int keyNumber, string keyDispChar, string keyDetailStatus);
+	public delegate void DelegateTellaViaBasicOnDisplayPageDesiless(int pageNumber);
+	public delegate void DelegateTellaViaBasicOnForwardInfo();
+	public delegate void DelegateTellaViaBasicOnIncomingCall(int state, int origin, int trunkNo, string callerId);
 
-	public delegate int DelegateTellaViaExpandOnPhoneStateDisplay(int iResult, string display);
-	public delegate int DelegateTellaViaExpandOnPhoneStateConnected(int iResult);
-	public delegate int DelegateTellaViaExpandOnPhoneStateDisConnected(int iResult);
+	public delegate void DelegateTellaViaExpandOnPhoneStateDisplay(string data);
+	public delegate void DelegateTellaViaExpandOnPhoneStateConnected();
+	public delegate void DelegateTellaViaExpandOnPhoneStateDisConnected();
 	/// <summary>
 	/// The button info arrives as a plain object. A receiver has to cast it to the runtime type
 	/// that the component supplies.
 	/// </summary>
-	public delegate int DelegateTellaViaExpandOnPhoneButtonInfo(System.Object vBtnInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneButtonState(int iResult, int iButtonNum, int iButtonState);
-	public delegate int DelegateTellaViaExpandOnPhoneStateHandsetHookSwitch(int iResult, int iState);
-	public delegate int DelegateTellaViaExpandOnPhoneStateHandsetVolume(int iResult, int iVolume);
-	public delegate int DelegateTellaViaExpandOnPhoneStateHeadsetHookSwitch(int iResult, int iState);
-	public delegate int DelegateTellaViaExpandOnPhoneStateHeadsetVolume(int iResult, int iVolume);
-	public delegate int DelegateTellaViaExpandOnPhoneStateSpeakerHookSwitch(int iResult, int iState);
-	public delegate int DelegateTellaViaExpandOnPhoneStateSpeakerVolume(int iResult, int iVolume);
+	public delegate void DelegateTellaViaExpandOnPhoneButtonInfo(int keyNumber, string functionNumber, string exData);
+	public delegate void DelegateTellaViaExpandOnPhoneButtonState(int keyNumber, int buttonState);
+	public delegate void DelegateTellaViaExpandOnPhoneStateHandsetHookSwitch(int hookSwitchMode);
+	public delegate void DelegateTellaViaExpandOnPhoneStateHandsetVolume(int volume);
+	public delegate void DelegateTellaViaExpandOnPhoneStateHeadsetHookSwitch(int hookSwitchMode);
+	public delegate void DelegateTellaViaExpandOnPhoneStateHeadsetVolume(int volume);
+	public delegate void DelegateTellaViaExpandOnPhoneStateSpeakerHookSwitch(int hookSwitchMode);
+	public delegate void DelegateTellaViaExpandOnPhoneStateSpeakerVolume(int volume);
 	/// <summary>
 	/// The lamp data is passed as an object rather than a typed value, so the receiver must cast
 	/// it.
 	/// </summary>
-	public delegate int DelegateTellaViaExpandOnPhoneStateLamp(int iResult, System.Object vLamp);
-	public delegate int DelegateTellaViaExpandOnPhoneStateRing(int iResult, int iMode, int iPattern);
-	public delegate int DelegateTellaViaExpandOnFtpEvent(int iResult, string file, int byteTransfered, int byteTotal, int bActiveDisconnect);
+	public delegate void DelegateTellaViaExpandOnPhoneStateLamp(int keyNumber, int lightPattern, int color);
+	public delegate void DelegateTellaViaExpandOnPhoneStateRing(int ringMode, int ringVolume, int ringType);
+	public delegate void DelegateTellaViaExpandOnFtpEvent(int ftpStatus);
 	/// <summary>
 	/// The list is an untyped object, and the receiver needs to know its runtime shape before
 	/// reading it.
 	/// </summary>
-	public delegate int DelegateTellaViaExpandOnCallingPartyList(System.Object CallingPartyList);
-	public delegate int DelegateTellaViaExpandOnTermInfoList(int iSeq, System.Object TermInfoList);
-	public delegate int DelegateTellaViaExpandOnTermInfo(int iResult, string DispImg);
-	public delegate int DelegateTellaViaExpandOnMessageWaiting(int iResult);
-	public delegate int DelegateTellaViaExpandOnPhoneButtonControlResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetDisplayResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetButtonInfoResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetHookSwitchResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetLampResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetRingResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetVolumeResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneSetStatusMessagesResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneDisplayControlResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnPhoneLampControlResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpandOnRtpEncryptionStatus(int iSeq, string SrcAddr, string DestAddr, int Result);
-	public delegate int DelegateTellaViaExpandOnResetTerminalResult(int iResult, string errInfo);
+	public delegate void DelegateTellaViaExpandOnCallingPartyList(int otherParties, object termKind, object nickName, object partyNumber, object name, object jpnSyllabary);
+	public delegate void DelegateTellaViaExpandOnTermInfoList(string nickName, int loginTerminals, object extensionNumber, object termKind, object ipAddress, object videoSignalingPortNumber, object myIpAddress, object myVideoSignalingPortNumber);
+	public delegate void DelegateTellaViaExpandOnTermInfo(string extensionNumber, int termKind, string ipAddress, int videoSignalingPortNumber, string myIpAddress, int myVideoSignalingPortNumber);
+	public delegate void DelegateTellaViaExpandOnMessageWaiting();
+	public delegate void DelegateTellaViaExpandOnPhoneButtonControlResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetDisplayResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetButtonInfoResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetHookSwitchResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetLampResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetRingResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetVolumeResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneSetStatusMessagesResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneDisplayControlResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnPhoneLampControlResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpandOnRtpEncryptionStatus(int status);
+	public delegate void DelegateTellaViaExpandOnResetTerminalResult(int requestId, int result);
 	/// <summary>
 	/// Date and time come as six separate ints rather than one DateTime, so the receiver must
 	/// combine them and check their ranges itself.
 	/// </summary>
-	public delegate int DelegateTellaViaExpandOnSystemDateTime(int wYear, int wMonth, int wDay, int wHour, int wMinute, int wSecond);
-	public delegate int DelegateTellaViaExpandOnShortcutIconUpdate();
-	public delegate int DelegateTellaViaExpandOnPhoneStateOffhookRequest(string Number);
+	public delegate void DelegateTellaViaExpandOnSystemDateTime(string year, string month, string day, string week, string hour, string min, string sec);
+	public delegate void DelegateTellaViaExpandOnShortcutIconUpdate(int iconType, int iconIndicate);
+	public delegate void DelegateTellaViaExpandOnPhoneStateOffhookRequest();
 
-	public delegate int DelegateCygUsbDevCtrlOnDeviceEvent(int lEventId);
+	public delegate void DelegateCygUsbDevCtrlOnDeviceEvent(int eventId);
 
-	public delegate int DelegateTellaViaExpSystemVmOnFinishPlayingVmMessage();
-	public delegate int DelegateTellaViaExpSystemVmOnFinishRecordingVm();
-	public delegate int DelegateTellaViaExpSystemVmOnVmMessageInfo(System.Object vMsgInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnVmBoxInfo(System.Object vBoxInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnResult(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnVmHazard(int iState);
-	public delegate int DelegateTellaViaExpSystemVmOnVmBoxCounts(int cPri, int cSec, int cPer, int cDlt);
-	public delegate int DelegateTellaViaExpSystemVmOnVmMessageCounts(int cPri, int cSec);
-	public delegate int DelegateTellaViaExpSystemVmOnDeleteVmMessage(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnDeleteVmMessageAll(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnSaveVmMessage(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnSaveVmMessageAll(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnNewVmMessage(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnNewVmMessageAll(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnVmBoxStatusChange(int iResult, string errInfo);
-	public delegate int DelegateTellaViaExpSystemVmOnSetActiveGreetingVm(int iResult, string errInfo);
+	public delegate void DelegateTellaViaExpSystemVmOnFinishPlayingVmMessage();
+	public delegate void DelegateTellaViaExpSystemVmOnFinishRecordingVm(int state, string boxNo, int messageNo, string dateTime, string information);
+	public delegate void DelegateTellaViaExpSystemVmOnVmMessageInfo(int count, object messageNos, object dateTimes, object informations, object callerName1, object callerNumber1, object length1, object dateTimes2, object callerName2, object callerNumber2, object length2);
+	public delegate void DelegateTellaViaExpSystemVmOnVmBoxInfo(int count, object boxNos, object informations);
+	public delegate void DelegateTellaViaExpSystemVmOnResult(int requestId, int result);
+	public delegate void DelegateTellaViaExpSystemVmOnVmHazard();
+	public delegate void DelegateTellaViaExpSystemVmOnVmBoxCounts(int count);
+	public delegate void DelegateTellaViaExpSystemVmOnVmMessageCounts(int count, int archive, int ogmbitmask, int status, int selectGreetingNo);
+	public delegate void DelegateTellaViaExpSystemVmOnDeleteVmMessage(string boxNo, int messageNo, string dateTime);
+	public delegate void DelegateTellaViaExpSystemVmOnDeleteVmMessageAll(string boxNo);
+	public delegate void DelegateTellaViaExpSystemVmOnSaveVmMessage(string boxNo, int messageNo);
+	public delegate void DelegateTellaViaExpSystemVmOnSaveVmMessageAll(string boxNo);
+	public delegate void DelegateTellaViaExpSystemVmOnNewVmMessage(string boxNo, int messageNo);
+	public delegate void DelegateTellaViaExpSystemVmOnNewVmMessageAll(string boxNo);
+	public delegate void DelegateTellaViaExpSystemVmOnVmBoxStatusChange(string boxNo);
+	public delegate void DelegateTellaViaExpSystemVmOnSetActiveGreetingVm(string boxNo, int greetingNo);
 
-	public delegate int DelegateTellaViaExpAcdOnAgentStateLoggedOff();
-	public delegate int DelegateTellaViaExpAcdOnAgentStateBusyAcd();
-	public delegate int DelegateTellaViaExpAcdOnAgentStateReady();
-	public delegate int DelegateTellaViaExpAcdOnAgentStateNotReady();
-	public delegate int DelegateTellaViaExpAcdOnAgentStateUnknown();
-	public delegate int DelegateTellaViaExpAcdOnAgentStateWorkingAfterCall();
-	public delegate int DelegateTellaViaExpAcdOnAcdEmergencyOffering();
-	public delegate int DelegateTellaViaExpAcdOnResult(int iResult, string errInfo);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateLoggedOff(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateBusyAcd(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateReady(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateNotReady(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateUnknown(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAgentStateWorkingAfterCall(int acdGroup);
+	public delegate void DelegateTellaViaExpAcdOnAcdEmergencyOffering(int acdGroup, int keyNumber, int callKind, string information);
+	public delegate void DelegateTellaViaExpAcdOnResult(int requestId, int result);
 
-	public delegate int DelegateCygRecordOnFileMakedEvent(string strFileName);
-	public delegate int DelegateCygRecordOnMessageEvent(int nMessage, int nResult, string strInfo);
-	public delegate int DelegateCygRecordOnLicenseActivateEvent();
-	public delegate int DelegateCygRecordOnLicenseDeActivateEvent();
+	public delegate void DelegateCygRecordOnFileMakedEvent(int result, int recordingTrack, string fileName);
+	public delegate void DelegateCygRecordOnMessageEvent(int result);
+	public delegate void DelegateCygRecordOnLicenseActivateEvent(int result);
+	public delegate void DelegateCygRecordOnLicenseDeActivateEvent(int result);
 
-	public delegate int DelegateCygLcsCollaboOnSelectOfficeSmartTagInfo(string domain, string guid, int status);
-	public delegate int DelegateCygLcsCollaboOnLcsSigninStatusChange(int nState, int nErrorInfo, string strErrorInfo);
-	public delegate int DelegateCygLcsCollaboOnUpdateLcsPresence(string uri);
-	public delegate int DelegateCygLcsCollaboOnDeleteLcsPresenceBuddy(string uri);
-	public delegate int DelegateCygLcsCollaboOnLcsPresenceWatcherOffer(string uri, string userDisplayName, string avatarProviderUri, string jpegPhotoAvatarUri);
-	public delegate int DelegateCygLcsCollaboOnUpdateLcsPresenceWatcher(string uri, string userDisplayName, string avatarProviderUri, string jpegPhotoAvatarUri);
-	public delegate int DelegateCygLcsCollaboOnDeleteLcsPresenceWatcher(string uri);
-	public delegate int DelegateCygLcsCollaboOnUpdateSessionConnectStatusChange(int connectState, int connectReason, string message);
-	public delegate int DelegateCygLcsCollaboOnInviteForAppShareOrWhiteBoard(int appType, int appRoleType, string connectionGuid, string fromUri, string toUri, string uri, string fromUserDisplayName);
-	public delegate int DelegateCygLcsCollaboOnErrorInfo(string uri, int errType, int errCode, string strErrDescription);
+	public delegate void DelegateCygLcsCollaboOnSelectOfficeSmartTagInfo(string menuInfo);
+	public delegate void DelegateCygLcsCollaboOnLcsSigninStatusChange(int signinStatus);
+	public delegate void DelegateCygLcsCollaboOnUpdateLcsPresence(string buddyName, string buddySipUri, int buddyStatus);
+	public delegate void DelegateCygLcsCollaboOnDeleteLcsPresenceBuddy(string buddySipUri);
+	public delegate void DelegateCygLcsCollaboOnLcsPresenceWatcherOffer(string watcherName, string watcherSipUri);
+	public delegate void DelegateCygLcsCollaboOnUpdateLcsPresenceWatcher(string watcherSipUri, int permission);
+	public delegate void DelegateCygLcsCollaboOnDeleteLcsPresenceWatcher(string watcherSipUri);
+	public delegate void DelegateCygLcsCollaboOnUpdateSessionConnectStatusChange(int sessionId, int sessionStatus, int sessionType);
+	public delegate void DelegateCygLcsCollaboOnInviteForAppShareOrWhiteBoard(int sessionId, int sessionStatus, int sessionType, string memberName, string memberInfo);
+	public delegate void DelegateCygLcsCollaboOnErrorInfo(int errKind, int errInfo);
 	/// <summary>
 	/// The received time is passed as a double. No conversion to DateTime happens in this
 	/// declaration.
 	/// </summary>
-	public delegate int DelegateCygLcsCollaboOnReceiveMessage(string from7, string to, string message, double receivedTime);
-	public delegate int DelegateCygLcsCollaboOnUpdateMember(int member, int bJoin, string user);
-	public delegate int DelegateCygLcsCollaboOnLicenseActivateEvent();
-	public delegate int DelegateCygLcsCollaboOnLicenseDeActivateEvent();
+	public delegate void DelegateCygLcsCollaboOnReceiveMessage(int sessionId, string memberName, string memberInfo, string message);
+	public delegate void DelegateCygLcsCollaboOnUpdateMember(int sessionId, string memberName, string memberInfo, int myMemberStatus);
+	public delegate void DelegateCygLcsCollaboOnLicenseActivateEvent(int result);
+	public delegate void DelegateCygLcsCollaboOnLicenseDeActivateEvent(int result);
 
-	public delegate int DelegateCygVideoOnEndVideoSession(string userName);
-	public delegate int DelegateCygVideoOnStartVideoSessionRequest(string userName, int videoCapability);
-	public delegate int DelegateCygVideoOnStartVideoSessionAnswer(int bAccept, string userName, int videoCapability, int reason);
-	public delegate int DelegateCygVideoOnErrorVideo(int errCode, string strErrDescription);
-	public delegate int DelegateCygVideoOnLicenseActivateEvent();
-	public delegate int DelegateCygVideoOnLicenseDeActivateEvent();
+	public delegate void DelegateCygVideoOnEndVideoSession(string conferenceHandle);
+	public delegate void DelegateCygVideoOnStartVideoSessionRequest(string conferenceHandle, string requestNickname, int repuestTerminal, string requestExtension, string requestIpAddress);
+	public delegate void DelegateCygVideoOnStartVideoSessionAnswer(string conferenceHandle, int answerCode, int windowsSystemErrorCode);
+	public delegate void DelegateCygVideoOnErrorVideo(int videoErrorCode, string makeErrorHandle, int windowsSystemErrorCode);
+	public delegate void DelegateCygVideoOnLicenseActivateEvent(int result);
+	public delegate void DelegateCygVideoOnLicenseDeActivateEvent(int result);
 	/// <summary>
 	/// The member count and member list are passed separately. The count is not checked against the
 	/// list here.
 	/// </summary>
-	public delegate int DelegateCygVideoOnUpdateIndirectVideoMemberList(int nMemberNum, System.Object pMemberList);
+	public delegate void DelegateCygVideoOnUpdateIndirectVideoMemberList(int updateType, string videoClientHandle, string nickname, int terminal, string extension, string ipAddress, int signalingPortNumber);
 
 	/// <summary>
 	/// Several fields here are plain objects, including the address, status, sub-status and time.
 	/// Each needs a cast on the receiving side.
 	/// </summary>
-	public delegate int DelegateCygPresenceDoOnPresenceInformationEvent(System.Object lpszAddress, int Availability, int Status, int Confirmed, int Delete, System.Object lpStatus, int Type, System.Object lpSubStatus, System.Object lpSystemTime);
-	public delegate int DelegateCygPresenceDoOnSubstatusInformationEvent(int SubStatus, int Confirmed, int Type);
+	public delegate void DelegateCygPresenceDoOnPresenceInformationEvent(string nickName, string extensionNumber, string terminalType, string mainStatus, string subStatus, string comment);
+	public delegate void DelegateCygPresenceDoOnSubstatusInformationEvent(object subStatusList);
 	/// <summary>
 	/// The response time is a double and the payload an object. Neither is converted here.
 	/// </summary>
-	public delegate int DelegateCygPresenceDoOnPresenceUpDateResponceEvent(int hResult, double SystemTime, System.Object string2);
-	public delegate int DelegateCygPresenceDoOnPresenceResponceEvent(int hResult, int Type, System.Object string1);
+	public delegate void DelegateCygPresenceDoOnPresenceUpDateResponceEvent(int result, int cause, string nickName, string extensionNumber);
+	public delegate void DelegateCygPresenceDoOnPresenceResponceEvent(int result, int cause, int execId);
 
 	/// <summary>
 	/// Error information is an untyped object, while the license counts are plain ints.
 	/// </summary>
-	public delegate int DelegateCygLicenseOnLicenseInfoEvent(int itemId, int maxLicenseNum, int useLicenseNum, int serverStatus, System.Object errInfo);
-	public delegate int DelegateCygLicenseOnLicenseActivateEvent();
-	public delegate int DelegateCygLicenseOnLicenseDeActivateEvent();
-	public delegate int DelegateCygLicenseOnLicenseForcedDeActivateEvent();
+	public delegate void DelegateCygLicenseOnLicenseInfoEvent(int result, int reason, object activateLicenses);
+	public delegate void DelegateCygLicenseOnLicenseActivateEvent(int result, int reason, int error, int number);
+	public delegate void DelegateCygLicenseOnLicenseDeActivateEvent(int result, int reason, int error, int number);
+	public delegate void DelegateCygLicenseOnLicenseForcedDeActivateEvent();
 	
-	public delegate int DelegateCygDataConferenceOnLicenseActivate();
-	public delegate int DelegateCygDataConferenceOnLicenseDeActivate();
-	public delegate int DelegateCygDataConferenceOnStart();
+	public delegate void DelegateCygDataConferenceOnLicenseActivate(int result);
+	public delegate void DelegateCygDataConferenceOnLicenseDeActivate(int result);
+	public delegate void DelegateCygDataConferenceOnStart(int startCode);
 	/// <summary>
 	/// The handler writes its accept decision back through the ref parameter. Over a multicast
 	/// delegate every subscriber sees the value left by the one before it, and the caller gets the
 	/// value left by the last one.
 	/// </summary>
-	public delegate int DelegateCygDataConferenceOnInvite(ref int bAccept, string friendly, string SIPAddress);
-	public delegate int DelegateCygDataConferenceOnInviteCancel();
-	public delegate int DelegateCygDataConferenceOnReply(int bResult);
+	public delegate void DelegateCygDataConferenceOnInvite(string gId, string masterExtension, string masterIpAddress);
+	public delegate void DelegateCygDataConferenceOnInviteCancel(string gId, string masterExtension, string masterIpAddress);
+	public delegate void DelegateCygDataConferenceOnReply(int answerCode, string answerExtension, string answerIpAddress);
 	/// <summary>
 	/// Same ref contract as the invite delegate above: the accept flag set by the handler is what
 	/// flows back to the caller, and chained subscribers can overwrite each other's choice.
 	/// </summary>
-	public delegate int DelegateCygDataConferenceOnReplyToInvite(ref int bAccept, string friendly, string SIPAddress);
-	public delegate int DelegateCygDataConferenceOnAddMember(string friendlyName, string SIPAddress);
-	public delegate int DelegateCygDataConferenceOnEnd();
-	public delegate int DelegateCygDataConferenceOnLeave();
+	public delegate void DelegateCygDataConferenceOnReplyToInvite(int replyCode);
+	public delegate void DelegateCygDataConferenceOnAddMember();
+	public delegate void DelegateCygDataConferenceOnEnd();
+	public delegate void DelegateCygDataConferenceOnLeave(string leaveExtension, string leaveIpAddress);
 	/// <summary>
 	/// The flag is passed by ref so the handler can answer the end request. With several
 	/// subscribers, the last writer decides.
 	/// </summary>
-	public delegate int DelegateCygDataConferenceOnEndRequest(ref int bFlag);
+	public delegate void DelegateCygDataConferenceOnEndRequest();
 	/// <summary>
 	/// The member list is an untyped object.
 	/// </summary>
-	public delegate int DelegateCygDataConferenceOnMemberList(System.Object member);
-	public delegate int DelegateCygDataConferenceOnErrorInfo(int errCode, string strErrDescription);
+	public delegate void DelegateCygDataConferenceOnMemberList(object memberUserName, object memberIpAddress, object memberExtension, object memberParticipate, object memberIsMaster);
+	public delegate void DelegateCygDataConferenceOnErrorInfo(int errorCode, string gId, string ipAddress);
 
 	public partial class RemoteObjectClass : System.MarshalByRefObject
 	{

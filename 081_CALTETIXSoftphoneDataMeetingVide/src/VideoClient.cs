@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CALTETIX.Rtc.RtcApSdk;
 using CALTETIX.Softphone.DataMeeting.Common;
 using CALTETIX.Rtc.RtcLoggingNet;
-using CALTETIX.Rtc.AVMiddleWrapper.VieControlNet;
 
 namespace CALTETIX.Softphone.DataMeeting.Video
 {
@@ -84,12 +83,12 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         public enum VideoQuality
         {
-            /// <summary> 高 </summary>
-            High = 3,
-            /// <summary> 中 </summary>
-            Normal = 2,
-            /// <summary> 低 </summary>
-            Low = 1,
+            /// <summary> 高: video alone </summary>
+            NORMAL = 3,
+            /// <summary> 中: video beside one data tool </summary>
+            DATA1BW = 2,
+            /// <summary> 低: video beside two data tools </summary>
+            DATA2BW = 1,
         }
 
         #endregion

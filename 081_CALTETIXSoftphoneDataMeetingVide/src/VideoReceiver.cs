@@ -17,6 +17,12 @@ namespace CALTETIX.Softphone.DataMeeting.Video
     /// </summary>
     internal class VideoReceiver:IDisposable
     {
+        /// <summary>The middleware's render types that the client switches to.</summary>
+        internal static class VRRenderType
+        {
+            internal const ushort VR = (ushort)CALTETIXVideoStreamDefine.RenderType.VR;
+        }
+
         /// <summary>Listenポートのバインドに失敗したときのメッセージコード</summary>
         private const int ListenPortErrorMessage = -2113765347;
         /// <summary>Listenポートが使用中のときのStart戻り値</summary>
@@ -298,7 +304,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             _loggingNet.Information(string.Format("_receiver.Initialize in"));
             // Each step returns 0 on success; any non-zero result from Initialize, CreateFilter or
             // Start throws VideoReceiverException, leaving the receiver partly set up.
-            ret = _receiver.Initialize(CALTETIXVideoStreamDefine.TransmissionMode.ClientServerType, CALTETIXVideoStreamDefine.IPVersion.IPv6);
+            ret = _receiver.Initialize(CALTETIXVideoStreamDefine.TransmissionMode.UDP, CALTETIXVideoStreamDefine.IPVersion.IPV6);
             if (ret != 0)
             {
                 _loggingNet.Error(string.Format("_receiver.Initialize : ReturnCode[{0}]", ret));

@@ -5,7 +5,6 @@ using System.Net;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CALTETIX.Rtc.RtcLoggingNet;
-using CALTETIX.Softphone.DataMeeting.Base;
 using CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper;
 using CALTETIX.Softphone.DataMeeting.Common;
 using System.Threading;
@@ -62,7 +61,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// this object lives.
         /// </summary>
         private CALTETIXVideoStreamSenderWrapper.MessageNotify _messageNotifyDelegate;            //送信通知デリゲート
-        private VideoClient.VideoQuality _quality = VideoClient.VideoQuality.Normal; 
+        private VideoClient.VideoQuality _quality = VideoClient.VideoQuality.DATA1BW; 
         /// <summary>
         /// Indexed by the current length of the binary ToS string, giving the zeros needed to reach
         /// 8 digits: a length of 6 takes index 6, which is "00".
@@ -186,6 +185,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         internal enum SenderNotifyType
         {
             DirectDrawAcceleratorDisable = 0,        //ビデオ送信機能が応答なし
+            onUdpSndError = 1,                       // UDP send failed (the middleware's message notify)
         }
 
         /// <summary>
@@ -213,16 +213,16 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             int ret = 0;
 
             // The quality level picks a bitrate and frame rate from the stored settings; any value
-            // other than Low or High uses the Normal pair.
+            // other than DATA2BW (low) or NORMAL (high) uses the Normal pair.
             switch (this._quality)
             //送信時のパラメータを(設定値から)設定
             {
-                case VideoClient.VideoQuality.Low:      //ビデオ品質低（下）
+                case VideoClient.VideoQuality.DATA2BW:      //ビデオ品質低（下）
                     this._bitRate = this._senderParam.Bitrate_Low;
                     this._frameRate = this._senderParam.Framerate_Low;
                     break;
 
-                case VideoClient.VideoQuality.High:     //ビデオ品質高（上）
+                case VideoClient.VideoQuality.NORMAL:     //ビデオ品質高（上）
                     this._bitRate = this._senderParam.Bitrate_High;
                     this._frameRate = this._senderParam.Framerate_High;
                     break;
@@ -238,7 +238,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             this._loggingNet.Information(string.Format("_sender.Initialize in"));
             // Must come first; the filter, format and session calls below run on the initialized
             // sender, and any failure here stops Begin with an exception.
-            ret = this._sender.Initialize(CALTETIXVideoStreamDefine.TransmissionMode.UNICAST, CALTETIXVideoStreamDefine.IPVersion.IPV4);
+            ret = this._sender.Initialize(CALTETIXVideoStreamDefine.TransmissionMode.UDP, CALTETIXVideoStreamDefine.IPVersion.IPV4);
             if (ret != 0)
             {
                 this._loggingNet.Error(string.Format("_sender.Initialize ErrorCode:[{0}]", ret));

@@ -89,3 +89,75 @@ int DeviceIoControl(intptr_t handle, int code, void *in, int inSize, void *out, 
 		*returned = 0;
 	return 0;
 }
+
+/* --- Added for 044 CrmPlugin (DSApi.Start reads OpenAPI.ini): GetPrivateProfileStringA and
+ * GetPrivateProfileIntA, ANSI paths and strings. "key=value" is found in "[section]", names
+ * matched without case, blanks around names and values dropped. --- */
+#include <ctype.h>
+#include <stdio.h>
+#include <strings.h>
+
+/* Copies the value into val and returns 1, or 0 when the file, section or key is missing. */
+static int a2_ini_find(const char *sec, const char *key, const char *file, char *val, size_t n)
+{
+	char line[1024];
+	int insec = 0, found = 0;
+	FILE *f = file ? fopen(file, "r") : NULL;
+	if (!f)
+		return 0;
+	while (!found && fgets(line, sizeof line, f)) {
+		char *s = line, *e, *eq;
+		while (isspace((unsigned char)*s))
+			s++;
+		e = s + strlen(s);
+		while (e > s && isspace((unsigned char)e[-1]))
+			*--e = 0;
+		if (*s == '[') {
+			char *r = strchr(s, ']');
+			if (r)
+				*r = 0;
+			insec = strcasecmp(s + 1, sec) == 0;
+		} else if (insec && *s != ';' && (eq = strchr(s, '='))) {
+			char *k = eq;
+			while (k > s && isspace((unsigned char)k[-1]))
+				k--;
+			*k = 0;
+			if (strcasecmp(s, key) == 0) {
+				char *v = eq + 1;
+				while (isspace((unsigned char)*v))
+					v++;
+				snprintf(val, n, "%s", v);
+				found = 1;
+			}
+		}
+	}
+	fclose(f);
+	return found;
+}
+
+/* The value, or the default when absent, in ret (at most size-1 bytes and a NUL); returns the
+ * bytes copied without the NUL. */
+int GetPrivateProfileStringA(const char *sec, const char *key, const char *def, char *ret, int size, const char *file)
+{
+	char val[1024];
+	size_t len;
+	if (size <= 0)
+		return 0;
+	if (!a2_ini_find(sec, key, file, val, sizeof val))
+		snprintf(val, sizeof val, "%s", def ? def : "");
+	len = strlen(val);
+	if (len > (size_t)size - 1)
+		len = size - 1;
+	memcpy(ret, val, len);
+	ret[len] = 0;
+	return (int)len;
+}
+
+/* The value's leading decimal number (0 when it has none), or the default when absent. */
+int GetPrivateProfileIntA(const char *sec, const char *key, int def, const char *file)
+{
+	char val[1024];
+	if (!a2_ini_find(sec, key, file, val, sizeof val))
+		return def;
+	return (int)strtol(val, NULL, 10);
+}

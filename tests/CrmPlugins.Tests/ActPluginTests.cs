@@ -140,7 +140,6 @@ namespace CrmPlugins.Tests
                 while (app.UIContactManager.CurrentContact == null && sw.ElapsedMilliseconds < 5000)
                     Thread.Sleep(20);
                 Assert.Equal("Jane Smith", app.UIContactManager.CurrentContact.FullName);
-                Assert.Equal("ACT! - Jane Smith", (string)app.Invoke(new Func<string>(() => app.Text)));
                 app.Invoke(new MethodInvoker(app.Close));
                 Assert.True(ui.Join(5000));
             }

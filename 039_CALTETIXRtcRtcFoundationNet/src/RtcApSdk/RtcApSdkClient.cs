@@ -69,6 +69,9 @@ namespace CALTETIX.Rtc.RtcApSdk
         public string SlapID { get { return slapID; } }
         public bool BootCompleted { get { return bootCompleted; } }
 
+        /// <summary>The user whose message Receive is handling.</summary>
+        protected string ReceivedFrom { get; private set; }
+
         public int LogLevel
         {
             set
@@ -129,7 +132,7 @@ namespace CALTETIX.Rtc.RtcApSdk
             return result == RTCTransportAPIDefines.MCU_OK ? MCUSendStatus.SUCCESS : MCUSendStatus.FAILURE;
         }
 
-        /// <summary>A command from another member (sender is its user ID).</summary>
+        /// <summary>A command from another member (ReceivedFrom names it).</summary>
         protected virtual void Receive(int commandID, byte[] receiveData)
         {
         }
@@ -183,6 +186,7 @@ namespace CALTETIX.Rtc.RtcApSdk
             {
                 return;
             }
+            ReceivedFrom = userID;
             try
             {
                 Receive((int)commandID, data ?? new byte[0]);

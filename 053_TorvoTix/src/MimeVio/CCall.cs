@@ -333,7 +333,7 @@ namespace MimeVio
 					Rvalue = TapiProvider.lineGetCallInfo(m_HCall, hCallInfo);
 					Marshal.PtrToStructure(hCallInfo, callInfo);
 					neededSize = callInfo.dwNeededSize;
-					recheck = (Rvalue == LineErrReturn.LINEERR_NONE && 
+					recheck = (Rvalue == LineErrReturn.LINEERR_OK && 
 						neededSize > requestSize) ||
 						Rvalue == LineErrReturn.LINEERR_STRUCTURETOOSMALL;
 
@@ -347,7 +347,7 @@ namespace MimeVio
 
 				// On success the unmanaged block is handed to CLineCallInfo and not freed here;
 				// the call ID is refreshed from every successful fetch.
-				if(Rvalue == LineErrReturn.LINEERR_NONE)
+				if(Rvalue == LineErrReturn.LINEERR_OK)
 				{
 					m_CallInfo = new CLineCallInfo(hCallInfo);
 					m_callID = m_CallInfo.CallID;
@@ -767,7 +767,7 @@ namespace MimeVio
 				m_parkHandle = IntPtr.Zero;
 				if(!CtiManager.monitorPark)
 				{
-					this.State = CallStates.Hold;
+					this.State = CallStates.OnHold;
 				}
 			}
 			m_LastRequest = 0;
@@ -796,7 +796,7 @@ namespace MimeVio
 		{
 			// A held call is never refreshed. An Idle state coming back from the switch is stored
 			// as IdleError so it can be told apart from a normal idle.
-			if(m_desc.State != CallStates.Hold)
+			if(m_desc.State != CallStates.OnHold)
 			{
 				var ts = getCallStatus();
 				if(ts != null)
@@ -862,7 +862,7 @@ namespace MimeVio
 			}
 			// An inbound call that goes to dial tone is being reused to place a call, so it is
 			// marked outbound.
-			if((CallStates)state == CallStates.DialTone && m_desc.Inbound)
+			if((CallStates)state == CallStates.Dialtone && m_desc.Inbound)
 			{
 				m_desc.Outbound = true;
 			}
@@ -912,7 +912,7 @@ namespace MimeVio
 				Rvalue = TapiProvider.lineGetCallStatus(m_HCall, hCallStatus);
 				Marshal.PtrToStructure(hCallStatus, callStatus);
 				neededSize = callStatus.dwNeededSize;
-				recheck = (Rvalue == LineErrReturn.LINEERR_NONE && 
+				recheck = (Rvalue == LineErrReturn.LINEERR_OK && 
 					neededSize > requestSize) || 
 					Rvalue == LineErrReturn.LINEERR_STRUCTURETOOSMALL;
 
@@ -924,7 +924,7 @@ namespace MimeVio
 				}
 			}
 
-			if(Rvalue == LineErrReturn.LINEERR_NONE)
+			if(Rvalue == LineErrReturn.LINEERR_OK)
 			{
 				tstatus = new CLineCallStatus(hCallStatus);
 			}
@@ -1164,7 +1164,7 @@ namespace MimeVio
 			TapiProvider.lineSetCallParams(this.m_HCall, bearerMode, minRate, maxRate, IntPtr.Zero);
 		}
 
-		public virtual int addToConference(ElriNia.ICall consultCall)
+		public virtual int addToConference(ICall consultCall)
 		{
 			
 			int result = TapiProvider.lineAddToConference(this.m_HCall, (uint)consultCall.CallHandle);
@@ -1230,7 +1230,7 @@ namespace MimeVio
 			return result;
 		}
 
-		public virtual int swapHold(ElriNia.ICall heldCall)
+		public virtual int swapHold(ICall heldCall)
 		{
 			var handle = ((CCall)heldCall).m_Handle;
 			int result = TapiProvider.lineSwapHold(m_HCall, (uint)heldCall.CallHandle);

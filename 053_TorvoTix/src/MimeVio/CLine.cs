@@ -41,7 +41,7 @@ namespace MimeVio
 		{
 			get
 			{
-				LineAddressState as_ret = LineAddressState.LINEADDRESSSTATE_OTHER;
+				LineAddressState as_ret = LineAddressState.Other;
 				LineStates ls_ret;
 				TapiProvider.lineGetStatusMessages(m_Handle, out ls_ret, out as_ret);
 				return (Int32)ls_ret;
@@ -51,7 +51,7 @@ namespace MimeVio
 		{
 			get
 			{
-				LineAddressState as_ret = LineAddressState.LINEADDRESSSTATE_OTHER;
+				LineAddressState as_ret = LineAddressState.Other;
 				LineStates ls_ret;
 				TapiProvider.lineGetStatusMessages(m_Handle, out ls_ret, out as_ret);
 				return (Int32)as_ret;
@@ -198,7 +198,7 @@ namespace MimeVio
 			Int32 nDevID = 0;
 			IntPtr vSize = TapiProvider.AllocHGlobal(1024);
 			// The buffer is freed whatever the outcome, and 0 is returned if lookup fails.
-			if (LineErrReturn.LINEERR_OK == TapiProvider.lineGetID(m_Handle, 0, 0, (UInt32)LineCallSelect.LINECALLSELECT_LINE, vSize, devClass))
+			if (LineErrReturn.LINEERR_OK == TapiProvider.lineGetID(m_Handle, 0, 0, (Int32)LineCallSelect.LINECALLSELECT_LINE, vSize, devClass))
 			{
 				VarString vs = new VarString();
 				Marshal.PtrToStructure(vSize, vs);
@@ -265,7 +265,7 @@ namespace MimeVio
 		{
 			Int32 nAddressID = 0;
 
-			TapiProvider.lineGetAddressID(m_Handle, out nAddressID, (uint)LineAddressMode.LINEADDRESSMODE_DIALABLEADDR,
+			TapiProvider.lineGetAddressID(m_Handle, out nAddressID, (int)LineAddressMode.LINEADDRESSMODE_DIALABLEADDR,
 									      dialAddress, dialAddress.Length * 2);
 			return nAddressID;
 		}
@@ -351,7 +351,7 @@ namespace MimeVio
 		{
 			Int32 tapiReq = TapiProvider.lineCompleteTransfer(
 				(UInt32)original.CallHandle, (uint) consult.CallHandle, GetConfHandle(), 
-								LineTransferMode.LINETRANSFERMODE_TRANSFER);
+								LineTransferMode.Transfer);
 			if (tapiReq > 0) m_LastRequest = tapiReq;
 			return tapiReq;
 		}
@@ -433,7 +433,7 @@ namespace MimeVio
 		{
 			Int32 tapiReq = TapiProvider.lineCompleteTransfer(
 				(UInt32)original.CallHandle, (uint) consult.CallHandle,  GetConfHandle(),
-					LineTransferMode.LINETRANSFERMODE_CONFERENCE);
+					LineTransferMode.Conference);
 			
 			if (tapiReq > 0) m_LastRequest = tapiReq;
 			return tapiReq;

@@ -501,7 +501,7 @@ namespace   MimeVio
 		    				// deviceId is also passed as the callback instance. TAPI hands it back
 		    				// in every message for this line, and lineCallback relies on that
 		    				// value to tell which line a call belongs to.
-		    				LineErrReturn err = TapiProvider.lineOpen(m_Handle, deviceId, out hLine, APIVersion, ExtVersion, deviceId, (LineCallPrivilege) privilege, LineMediaMode.Interactive, cp);
+		    				LineErrReturn err = TapiProvider.lineOpen(m_Handle, deviceId, out hLine, APIVersion, ExtVersion, deviceId, (LineCallPrivilege) privilege, LineMediaMode.InterpelraVio, cp);
 		    				
 		    				// Kept so callers can read the LINEERR code after lineOpen returns
 		    				// null. m_CurLine changes only on success.

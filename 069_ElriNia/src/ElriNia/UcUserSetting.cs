@@ -230,7 +230,7 @@ namespace ElriNia
 		/// </summary>
 		public bool PropertiesEquals(UcUserSetting copy) { return PropertiesEquals(copy, new string[]{}); }
 
-		public bool PropertiesEquals(UcUserSetting to, string[] ignore)
+		public bool PropertiesEquals(UcUserSetting to, params string[] ignore)
 		{
 			// The class does not override Equals, so this is a reference comparison with null and
 			// returns false for any live instance.

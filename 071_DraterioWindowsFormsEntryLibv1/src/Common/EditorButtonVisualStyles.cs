@@ -7,6 +7,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 	{
 		Standard, 
 		System, 
-		Office2003
+		Office2003,
+		Custom
 	}
 }

@@ -38,7 +38,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 				LstGradientTypes.MeasureItem += new MeasureItemEventHandler(LstGradientTypes_MeasureItem);
 				LstGradientTypes.DrawItem += new DrawItemEventHandler(LstGradientTypes_DrawItem);
 
-				LstGradientTypes.BorderStyle = BorderStyle.None;
+				LstGradientTypes.BorderStyle = System.Windows.Forms.BorderStyle.None;
 				LstGradientTypes.DrawMode = DrawMode.OwnerDrawVariable;
 				// The items are strings. The chosen one is returned as an int, and DrawItem reads
 				// them as float angles.

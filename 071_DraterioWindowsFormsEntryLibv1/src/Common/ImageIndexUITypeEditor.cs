@@ -112,11 +112,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
                 if (LstImageList != null)
                     LstImageList.Dispose();
                 LstImageList = new ListBox();
-                LstImageList.BorderStyle = BorderStyle.None;
+                LstImageList.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 LstImageList.SelectedIndexChanged += new EventHandler(LstImageList_SelectedIndexChanged);
                 LstImageList.MeasureItem += new MeasureItemEventHandler(LstImageList_MeasureItem);
                 LstImageList.DrawItem += new DrawItemEventHandler(LstImageList_DrawItem);
-                LstImageList.BorderStyle = BorderStyle.None;
+                LstImageList.BorderStyle = System.Windows.Forms.BorderStyle.None;
 
                 LstImageList.DrawMode = DrawMode.OwnerDrawVariable;
                 LstImageList.Items.Clear();

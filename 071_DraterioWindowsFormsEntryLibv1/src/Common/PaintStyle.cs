@@ -186,7 +186,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
         }
 
         [DefaultValue((float)90)]
-        [Editor(typeof(Designers.GradientAngleUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(GradientAngleUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("Indicates the Angle for the Gradient drawing.")]
         public float GradientAngle
         {

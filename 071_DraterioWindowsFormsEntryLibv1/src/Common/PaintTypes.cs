@@ -8,6 +8,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 		Empty, 
 		Solid, 
 		LinearGradient,
-		Transparent
+		Transparent,
+		Undefined
 	} 
 }

@@ -281,3 +281,45 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
         }
     }
 }
+
+namespace Draterio.Windows.Forms.EntryLib.v1.Common
+{
+    /// <summary>
+    /// Shows a form as a pop-up and closes it when the mouse is pressed outside it (through
+    /// PopupWindowHelperMessageFilter).
+    /// </summary>
+    internal class PopupWindowHelper
+    {
+        private readonly PopupWindowHelperMessageFilter MyFilter;
+        private Form PPopup;
+
+        public event PopupClosedEventHandler PopupClosed;
+
+        public PopupWindowHelper()
+        {
+            MyFilter = new PopupWindowHelperMessageFilter(this);
+        }
+
+        public void ShowPopup(Form popup, Point location)
+        {
+            PPopup = popup;
+            PPopup.StartPosition = FormStartPosition.Manual;
+            PPopup.Location = location;
+            MyFilter.Popup = PPopup;
+            Application.AddMessageFilter(MyFilter);
+            PPopup.Show();
+        }
+
+        public void ClosePopup()
+        {
+            Application.RemoveMessageFilter(MyFilter);
+            if (PPopup == null)
+                return;
+            Form MyPopup = PPopup;
+            PPopup = null;
+            MyPopup.Hide();
+            if (PopupClosed != null)
+                PopupClosed(this, new PopupClosedEventArgs(MyPopup));
+        }
+    }
+}

@@ -25,7 +25,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 
         public static void SerializeObjectToXml(object MyObject, XmlDocument MyXmlDocument, bool FilterProperties)
         {
-            CultureInfo MyCultureInfo = new CultureInfo("tr-TR", false);
+            CultureInfo MyCultureInfo = CultureInfo.InvariantCulture;
             XmlElement MyXmlElement = MyXmlDocument.CreateElement("EntryLibNetControlStyle");
             MyXmlElement.AppendChild(XmlSerializer.SerializeClassToXml(MyObject, MyXmlDocument, FilterProperties, MyCultureInfo));
             if (MyObject is ELPanelControlBase)
@@ -283,7 +283,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 
         private static void DeSerializeClassFromXml(object MyClass, XmlElement MyXmlElement)
         {
-            CultureInfo MyCultureInfo = new CultureInfo("tr-TR", false);
+            CultureInfo MyCultureInfo = CultureInfo.InvariantCulture;
             if (MyXmlElement.HasChildNodes)
             {
                 PropertyDescriptor MyPropertyDescriptor;

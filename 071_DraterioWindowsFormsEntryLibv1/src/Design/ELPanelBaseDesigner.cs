@@ -36,7 +36,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design
             base.OnPaintAdornments(pe);
             // If the border style is none, draw a dashed line so the panel size can be seen at design time.
             Panel cnt = (Panel)this.Control;
-            if (cnt.BorderStyle == BorderStyle.None)
+            if (cnt.BorderStyle == System.Windows.Forms.BorderStyle.None)
             {
                 Pen p = new Pen(SystemColors.ControlDark);
                 p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;

@@ -6,6 +6,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 	public enum SizingMode
 	{
 		Percent,
-		Fixed
+		Fixed,
+		Remain
 	}
 }

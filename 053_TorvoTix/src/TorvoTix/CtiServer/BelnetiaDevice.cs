@@ -5,7 +5,7 @@ using System.IO;
 using BELNETIA.Network.Repartee.FileClient;
 using BELNETIA.Network.Repartee.Vox;
 using BELNETIA.Network.Repartee.VMInterface;
-using BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using BELNETIA.Network.Repartee.VMInterface.RMI;
 using BELNETIA.Network.Common;
 

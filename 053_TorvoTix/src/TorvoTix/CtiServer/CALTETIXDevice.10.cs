@@ -139,7 +139,7 @@ namespace TorvoTix.CtiServer
                                                 , call.Descriptor));
                                             ((MimeVio.CCall)pendingCall).setHidden(true);
                                             pendingCall.Descriptor.IsValid = false;
-                                            QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, pendingCall.Descriptor));
+                                            QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, pendingCall.Descriptor));
                                             removeCall(pendingCall);
                                         }
                                         else
@@ -153,7 +153,7 @@ namespace TorvoTix.CtiServer
                                                 log(string.Format("Removing duplicate original {0} for new offering call {1}"
                                                     , d
                                                     , call));
-                                                QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, d.Descriptor));
+                                                QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, d.Descriptor));
                                             }
                                         }
                                     }
@@ -185,7 +185,7 @@ namespace TorvoTix.CtiServer
                                             , call.Descriptor));
                                         ((MimeVio.CCall)pendingCall).setHidden(true);
                                         pendingCall.Descriptor.IsValid = false;
-                                        QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, pendingCall.Descriptor));
+                                        QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, pendingCall.Descriptor));
                                         removeCall(pendingCall);
                                     }
                                 }
@@ -246,7 +246,7 @@ namespace TorvoTix.CtiServer
                         // Only a call with no children yet becomes the conference. Its first child
                         // is the active call, or failing that the first call in the Conferenced
                         // state.
-                        if (state == ElriNia.CallStates.OnHoldPendConference
+                        if (state == ElriNia.CallStates.OnHoldPendConf
                             && call.ChildCount == 0)
 						{
 							MimeVio.ICall actCall = m_ActiveCall;
@@ -307,7 +307,7 @@ namespace TorvoTix.CtiServer
                         }
 
                         // Mapped to Idle so the call takes the normal removal path below.
-                        if (state == ElriNia.CallStates.ParkSystemIdle)
+                        if (state == ElriNia.CallStates.ParkIdle)
                         {
                             state = ElriNia.CallStates.Idle;
                             call.State = ElriNia.CallStates.Idle;
@@ -338,7 +338,7 @@ namespace TorvoTix.CtiServer
 						default:
 
 						if (state == ElriNia.CallStates.Connected || state == ElriNia.CallStates.Offering
-							|| state == ElriNia.CallStates.OnHoldPendTransfer || state == ElriNia.CallStates.OnHoldPendConference)
+							|| state == ElriNia.CallStates.OnHoldPendTransfer || state == ElriNia.CallStates.OnHoldPendConf)
 						{
 							///////////////////////
 							// hide duplicate call
@@ -364,7 +364,7 @@ namespace TorvoTix.CtiServer
 									other.Descriptor.IsHidden = true;
 									other.Descriptor.IsValid = false;
 									log(string.Format("callStateChange Connected:  Hide call {0} for duplicate call {1}", other, call));
-									QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, other.Descriptor));
+									QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, other.Descriptor));
 								}
 								else
 								{
@@ -415,7 +415,7 @@ namespace TorvoTix.CtiServer
                                 // Hold states clear the current call. The first call seen in
                                 // OnHoldPendTransfer becomes the transfer call.
                                 case ElriNia.CallStates.OnHold:
-                                case ElriNia.CallStates.OnHoldPendConference:
+                                case ElriNia.CallStates.OnHoldPendConf:
 								case ElriNia.CallStates.OnHoldPendTransfer:
 								case ElriNia.CallStates.ParkHold:
 								{
@@ -442,7 +442,7 @@ namespace TorvoTix.CtiServer
 								ElriNia.KeyLamp fk = this.FindLamp(fkn);
 								if (fk != null)
 								{
-									if (fk.KeyType == ElriNia.DeviceTypes.SingleLine || fk.KeyType == ElriNia.DeviceTypes.Analog)
+									if (fk.KeyType == ElriNia.DeviceTypes.Extension || fk.KeyType == ElriNia.DeviceTypes.Extension)
 									{
 										// On SingleLine and Analog keys, the offering call is
 										// shown only while the device is alerting.
@@ -467,8 +467,8 @@ namespace TorvoTix.CtiServer
                                 , m_parkOriginator.Descriptor.Number), true);
                                 // The fields are cleared only after the originator is notified,
                                 // because the notification uses them.
-                                m_parkOrigCall.State = ElriNia.CallStates.ParkSystemIdle;
-                                m_parkOriginator.callStateChange(m_parkOrigCall, ElriNia.CallStates.ParkSystemIdle, 0, 0);
+                                m_parkOrigCall.State = ElriNia.CallStates.ParkIdle;
+                                m_parkOriginator.callStateChange(m_parkOrigCall, ElriNia.CallStates.ParkIdle, 0, 0);
                                 m_localParkCall.Descriptor.ParkLocation = string.Empty;
                                 m_parkOrigCall = null;
                                 m_parkOriginator = null;
@@ -793,7 +793,7 @@ namespace TorvoTix.CtiServer
 							{
 								log("callStateChange NOT Removing ParkHold call " + call);
 								this.UpdateFeatureMask(true);
-								QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, call.Descriptor));
+								QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, call.Descriptor));
 							}
 							else
 							{
@@ -829,7 +829,7 @@ namespace TorvoTix.CtiServer
 						{
 							// Idle calls never reach here. For other states a pending call gets
 							// DeleteWait, 1 s later, instead of an event.
-							QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, call.Descriptor));
+							QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, call.Descriptor));
 						}
 					}
 				}
@@ -875,7 +875,7 @@ namespace TorvoTix.CtiServer
 				else
 				{
 					log("DeleteWait:  Leave call " + cd.ToString());
-					QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, cd));
+					QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, cd));
 				}
 			}
 			else
@@ -917,7 +917,7 @@ namespace TorvoTix.CtiServer
                     {
                         log(string.Format("WaitForCOCall: Unhide call {0} with no CO duplicate", call.Descriptor));
                         call.Descriptor.IsHidden = false;
-                        QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallStateChange, call.Descriptor));
+                        QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.CallState, call.Descriptor));
                     }
                     else
                     {
@@ -1059,7 +1059,7 @@ namespace TorvoTix.CtiServer
 				removeCall(c);
             }
             m_desc.CurrentState = ElriNia.DeviceStates.Offline;
-            var args = new ElriNia.DevEventArgs(this, ElriNia.DevEventType.DeviceStateChange, new ElriNia.DeviceChangeArgs(m_desc, string.Empty));
+            var args = new ElriNia.DevEventArgs(this, ElriNia.DevEventType.DevChange, new ElriNia.DeviceChangeArgs(m_desc, string.Empty));
             this.QueueEvent(args);
 			// A close during shutdown does not request a reset.
 			if (!this.shuttingDown)
@@ -1099,17 +1099,17 @@ namespace TorvoTix.CtiServer
 			{
 				// dspec2 values not listed below leave the state at ACD_IDLE. dspec3 is the agent
 				// group.
-				ElriNia.AcdAgentStates evt = ElriNia.AcdAgentStates.ACD_IDLE;
+				ElriNia.AcdAgentStates evt = ElriNia.AcdAgentStates.Ready;
                 switch (dspec2)
                 {
                     case 1:
-						evt = ElriNia.AcdAgentStates.ACD_IDLE;
+						evt = ElriNia.AcdAgentStates.Ready;
                         break;
                     case 2:
 						evt = ElriNia.AcdAgentStates.ACD_LOGIN_PEND;
                         break;
                     case 4:
-						evt = ElriNia.AcdAgentStates.ACD_WORKING;
+						evt = ElriNia.AcdAgentStates.Busy;
                         break;
                     case 8:
 						evt = ElriNia.AcdAgentStates.ACD_LOGOUT_PEND;
@@ -1119,15 +1119,15 @@ namespace TorvoTix.CtiServer
                         break;
                 }
                 // Logout pending is reported as emergency while the emergency key's lamp is On.
-                if (evt == ElriNia.AcdAgentStates.ACD_LOGOUT_PEND && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.On)
+                if (evt == ElriNia.AcdAgentStates.ACD_LOGOUT_PEND && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.Steady)
                 {
-                    evt = ElriNia.AcdAgentStates.ACD_EMERGENCY;
+                    evt = ElriNia.AcdAgentStates.Emergency;
 				}
 				m_acdState = evt;
                 m_acdGrp = dspec3;
                 log(string.Format("AgentState Event {0} for group {1}"
 					, m_acdState, m_acdGrp));
-				QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.AgentState, new ElriNia.AgentStateArgs(m_desc.Number, evt, dspec3)));
+				QueueEvent(new ElriNia.DevEventArgs(this, ElriNia.DevEventType.AcdState, new ElriNia.AgentStateArgs(m_desc.Number, evt, dspec3)));
 			}
 			else if (dspec1 == int.MinValue) // voice mail event #1
 			{

@@ -9,7 +9,6 @@ using BraviRia;
 using MimeVio;
 using ElriNia;
 
-using TorvoTix.Drivers.CALTETIX;
 using TorvoTix.UdpEvent;
 namespace TorvoTix.CtiServer {
 	public partial class CALTETIXDevice : MarshalByRefObject, SelteLioDevice, DeviceEventHandler, BlfHandler, ILineListener, IPhoneListener, IVoiceMail 	{
@@ -37,8 +36,8 @@ namespace TorvoTix.CtiServer {
         // repeated IN_SERVICE events don't resend OnServiceStateChanged or rebuild the feature
         // mask. UPDATE_TELEPHONE is too frequent to log.
         LineStates e = (LineStates) state;
-        if ( e == LineStates.OUT_OF_SERVICE ||
-             e == LineStates.IN_SERVICE )
+        if ( e == LineStates.OutOfService ||
+             e == LineStates.InService )
         {
           if (e != m_curState) {
               log("DeviceStateChange: " + e.ToString(), true);
@@ -79,10 +78,10 @@ namespace TorvoTix.CtiServer {
       // handle, so the id is -1.
       if ( m_tspReq ) {
         m_tspReq = false;
-        QueueEvent(new DevEventArgs(this,DevEventType.Reply,new CallReplyArgs(-1, status)));
+        QueueEvent(new DevEventArgs(this,DevEventType.CallReply,new CallReplyArgs(-1, status)));
       }
 
-		if ( status != (int) LineErrReturn.NONE) {
+		if ( status != (int) LineErrReturn.LINEERR_OK) {
 			LineErrReturn e = (LineErrReturn) status;
 			log (string.Format("LineReply: Status = {0}/0x{1}", e, Convert.ToString(status,16)),true);
             // A reply matching a pending voicemail request clears only that request and leaves
@@ -109,7 +108,7 @@ namespace TorvoTix.CtiServer {
 
         // Park is handled first because it may deallocate the call or push it to MSG_COMPLETED
         // before the generic reply handling below reads call.State.
-        if ( parker == call || call.State == CallStates.PARK_HOLD ) {
+        if ( parker == call || call.State == CallStates.ParkHold ) {
         CCall ccall = (CCall) call;
         if ( status != (int) CallErrReturn.NONE ) {
           parker = null;
@@ -134,7 +133,7 @@ namespace TorvoTix.CtiServer {
           // tells clients the call left this phone.
           ccall.deallocate();
 		  parker = null;
-          QueueEvent (new DevEventArgs (this, DevEventType.CallChange, ccall.Descriptor));
+          QueueEvent (new DevEventArgs (this, DevEventType.CallInfo, ccall.Descriptor));
         }
       }
       // The request id is kept for hidden calls, which are answered by request id instead of by
@@ -147,21 +146,21 @@ namespace TorvoTix.CtiServer {
 
         // A call still in PARK_HOLD when the command fails or finishes is forced to IDLE, so it
         // doesn't linger in clients.
-        if(call.State == CallStates.PARK_HOLD) {
+        if(call.State == CallStates.ParkHold) {
             log ("Removing ParkHold call " + call.ToString());
-            call.State = CallStates.IDLE;
+            call.State = CallStates.Idle;
             callStateChange(call, call.State, (int)CallOriginations.ORIG_UNKNOWN, (int)CallErrReturn.TRUNK_UNAVAILABLE);
         }
         // Visible calls are replied to by call handle. Hidden calls, or calls with a negative
         // address, fall back to the request id saved above.
         if (!call.isHidden() && call.Address >= 0)
         {
-            QueueEvent(new DevEventArgs(this, DevEventType.Reply, new CallReplyArgs(call.Descriptor.Handle, status)));
+            QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(call.Descriptor.Handle, status)));
         }
         else
         {
             log("Ignoring reply for hidden call");
-            QueueEvent(new DevEventArgs(this, DevEventType.Reply, new CallReplyArgs(oldId, status)));
+            QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(oldId, status)));
         }
       }
 
@@ -344,7 +343,7 @@ namespace TorvoTix.CtiServer {
 
         if (m_tspReq)
         {
-            QueueEvent(new DevEventArgs(this, DevEventType.Reply, new CallReplyArgs(reqId, result)));
+            QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(reqId, result)));
             m_tspReq = false;
         }
       } catch {
@@ -364,7 +363,7 @@ namespace TorvoTix.CtiServer {
       {
 		  switch ( args.EventType )
 		  {
-			  case DevEventType.CallInfoChange:
+			  case DevEventType.CallInfo:
 				  if ( _CallInfoChange == null ) {
   					  delivered = false;
 				  }
@@ -376,13 +375,13 @@ namespace TorvoTix.CtiServer {
                       onCallInfoChange((CallInfoArgs)ev);
                   }
                   break;
-			  case DevEventType.RemoveCall:
+			  case DevEventType.CallRemove:
 				  if ( _RemoveCall == null ) {
 					  delivered = false;
 				  }
 				  ev = new CallRemoveArgs( (int) args.EventData );
 				  break;
-			  case DevEventType.Reply:
+			  case DevEventType.CallReply:
 				  if ( _CallReply == null ) {
 					  delivered = false;
 				  }
@@ -398,13 +397,13 @@ namespace TorvoTix.CtiServer {
                       onCallChange((CallDescriptor)args.EventData);
                   }
                   break;
-			  case DevEventType.StateChange:
+			  case DevEventType.DevChange:
 				  if ( _StateChanged == null ) {
 					  delivered = false;
 				  }
 				  ev = (DeviceChangeArgs) args.EventData;
 				  break;
-			  case DevEventType.DisplayChange:
+			  case DevEventType.Display:
 				  if ( _DisplayChanged == null ) {
 					  delivered = false;
 				  }
@@ -422,13 +421,13 @@ namespace TorvoTix.CtiServer {
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.AgentStateChange:
+			  case DevEventType.AcdState:
 				  if ( _AgentStateChanged == null ) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.ParkOrbitChange:
+			  case DevEventType.ParkState:
 				  if ( _ParkOrbitChanged == null) {
 					  delivered = false;
 				  }
@@ -452,13 +451,13 @@ namespace TorvoTix.CtiServer {
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.VoiceMailMsgCnt:
+			  case DevEventType.VmMsgCount:
 				  if ( _VmMsgCountHandler == null ) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.VoiceMailOpen:
+			  case DevEventType.VmBoxInfo:
 				  if ( _VmMsgInfoHandler == null ) {
 					  delivered = false;
 				  }
@@ -476,19 +475,19 @@ namespace TorvoTix.CtiServer {
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.VoiceMailPlayFinished:
+			  case DevEventType.VmPlayFinished:
 				  if ( _VmPlayFinished == null ) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.VoiceMailLimit:
+			  case DevEventType.VmBoxCount:
 				  if ( _VmLimitHandler == null) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
-			  case DevEventType.VoiceMailResult:
+			  case DevEventType.VmResult:
 				  if ( _VmResultHandler == null ) {
 					  delivered = false;
 				  }
@@ -507,7 +506,7 @@ namespace TorvoTix.CtiServer {
 
 				  // Device state changes go only to BLF monitors, and every other event goes only
 				  // to device monitors.
-				  if (ev.EventType == DevEventType.StateChange)
+				  if (ev.EventType == DevEventType.DevChange)
 			  {
 					  try {
 						  Monitor.Enter (m_blfMonitors);

@@ -7,15 +7,10 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Text;
 using System.Threading;
-using AcdEntities;
-using AcdServices;
 using OandM;
-using Torvotix.BraviRia;
 using ElriNia;
 using MimeVio;
 using Vision.Data;
-using RPUDPEVENTLib;
-using ConstantNameSpace;
 
 namespace TorvoTix.CtiServer
 {
@@ -176,7 +171,7 @@ namespace TorvoTix.CtiServer
             }
             // An AIC is added by keypad sequence only when an agent is already logged in and a
             // login key is known. Otherwise the login command is sent.
-            if (!String.IsNullOrEmpty(aic) && m_acdState != AcdAgentStates.Logged_Out && loginKey>0)
+            if (!String.IsNullOrEmpty(aic) && m_acdState != AcdAgentStates.Out && loginKey>0)
             {   // don't use reference count
                 // adding an AIC to an existing agent login also can be accomplished with Login Key
                 log(String.Format("AcdLogin: Add AIC {0} to existing agent login", aic));
@@ -339,6 +334,7 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
+        private VmRecordingEvent u;
         public event VmRecordingEvent OnVmRecordingFinished
         {
             add
@@ -395,6 +391,7 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
+        private VmBoxInfoEvent v;
         public event VmBoxInfoEvent OnVmBoxInfo
         {
             add
@@ -422,6 +419,7 @@ namespace TorvoTix.CtiServer
                 while (OnVmBoxInfo3 != OnVmBoxInfo2);
             }
         }
+        private VmBoxCountEvent w;
         public event VmBoxCountEvent OnVmBoxCount
         {
             add
@@ -497,6 +495,7 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
+        private VmVoidEvent x;
         public event VmVoidEvent OnVmConnectionEnded
         {
             add
@@ -524,6 +523,7 @@ namespace TorvoTix.CtiServer
                 while (OnVmConnectionEnded3 != OnVmConnectionEnded2);
             }
         }
+        private VmStringEvent y;
         public event VmStringEvent OnVmMessageBegin
         {
             add
@@ -551,6 +551,7 @@ namespace TorvoTix.CtiServer
                 while (OnVmMessageBegin3 != OnVmMessageBegin2);
             }
         }
+        private VmVoidEvent z;
         public event VmVoidEvent OnVmMessageEnd
         {
             add
@@ -578,6 +579,7 @@ namespace TorvoTix.CtiServer
                 while (OnVmMessageEnd3 != OnVmMessageEnd2);
             }
         }
+        private VmStringEvent aa;
         public event VmStringEvent OnVmWaiting
         {
             add
@@ -605,6 +607,7 @@ namespace TorvoTix.CtiServer
                 while (OnVmWaiting3 != OnVmWaiting2);
             }
         }
+        private VmStringEvent ab;
         public event VmStringEvent OnVmDoneWaiting
         {
             add

@@ -86,8 +86,8 @@ namespace TorvoTix.CtiServer
                             m_vmInfo = newInfo;                           
                             log("VmProcessEvent(VM Counts): " + m_vmInfo.ToString());
                             m_vmInfoPending = false;
-                            VmEventArgs vmArgs = new VmEventArgs(DevEventType.VmGetMessageCounts, m_vmInfo);
-                            QueueEvent(new DevEventArgs(this, DevEventType.VmGetMessageCounts, vmArgs));
+                            VmEventArgs vmArgs = new VmEventArgs(DevEventType.VmMsgCount, m_vmInfo);
+                            QueueEvent(new DevEventArgs(this, DevEventType.VmMsgCount, vmArgs));
                             if (getMsgDetails)
                             {
                                 if (m_vmOpen)
@@ -142,8 +142,8 @@ namespace TorvoTix.CtiServer
                                     m_vmMsgInfo = new List<VmMessageInfo>(tmpMessages.Values);
 
                                     msgArgs.Messages = m_vmMsgInfo.ToArray();
-                                    VmEventArgs vmArgs2 = new VmEventArgs(DevEventType.VmGetMessageInfo, msgArgs);
-                                    QueueEvent(new DevEventArgs(this, DevEventType.VmGetMessageInfo, vmArgs2));
+                                    VmEventArgs vmArgs2 = new VmEventArgs(DevEventType.VmMsgInfo, msgArgs);
+                                    QueueEvent(new DevEventArgs(this, DevEventType.VmMsgInfo, vmArgs2));
                                 }
                                 // This releases the wait loop in VmGetAllMessageInfo. If anything
                                 // above throws, this line is skipped and that loop ends only by
@@ -1240,6 +1240,39 @@ namespace TorvoTix.CtiServer
         public Boolean VmSetAllMessagesUnread()
         {
             return false;
+        }
+
+        /// <summary>
+        /// The TSP's voice mail commands have no message transfer, so, as with the two above,
+        /// the request is refused.
+        /// </summary>
+        public Boolean VmTransferMessage(int msgNo, string box)
+        {
+            log(String.Format("VmTransferMessage({0}, {1}) not supported", msgNo, box), true);
+            return false;
+        }
+        #endregion
+
+        #region Owner and client state
+        public bool SetClientState(UcClientStates state, DateTime lastInput)
+        {
+            m_desc.UcState = state;
+            m_desc.LastUIActivity = lastInput;
+            QueueEvent(new DevEventArgs(this, DevEventType.DevChange,
+                new DeviceChangeArgs(m_desc, lastInput.ToString("yyyy-MM-ddTHH:mm:ss"))));
+            return true;
+        }
+
+        public void SetOwner(string owner)
+        {
+            m_desc.Owner = owner;
+        }
+
+        /// <summary>Only the current owner's name (any case) clears the owner.</summary>
+        public void ClearOwner(string owner)
+        {
+            if (String.Compare(m_desc.Owner, owner, true) == 0)
+                m_desc.Owner = String.Empty;
         }
         #endregion
     }

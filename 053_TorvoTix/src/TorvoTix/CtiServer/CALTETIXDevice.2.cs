@@ -12,11 +12,9 @@ using BraviRia;
 using System.Xml.Serialization;
 using TorvoTix.UdpEvent;
 using ElriNia;
-using RPCom;
 using MimeVio;
 using Microsoft.Win32;
 
-using DB = RPCom.DbReader;
 using Localization;
 
 namespace TorvoTix.CtiServer
@@ -330,7 +328,7 @@ namespace TorvoTix.CtiServer
                             // The listener is attached before setMonitorStates, so events raised
                             // once monitoring starts have a receiver.
                             m_Line.Listener = this;
-                            m_desc.CurrentState = DeviceStates.LINE_IN_SERVICE;
+                            m_desc.CurrentState = DeviceStates.Idle;
                             err = 0;
                             m_Line.setMonitorStates(0x1fffff, 0x1ff);
                             // Lamp loading has its own catch, so a bad address list leaves the
@@ -426,12 +424,12 @@ namespace TorvoTix.CtiServer
                             if (!String.IsNullOrEmpty(temp))
                             {
                                 lastDisplay = temp;
-                                if (CtiManager.curNightMode == NightServiceModes.NIGHT_SERVICE_NIGHT)
+                                if (CtiManager.curNightMode == NightServiceModes.Night)
                                 {
                                     CheckNightMode();
                                 }
                             }
-                            if (m_desc.DeviceType == DeviceTypes.STATION)
+                            if (m_desc.DeviceType == DeviceTypes.Extension)
                             {
                                 FindDndForwardKeys();
                             }
@@ -485,11 +483,11 @@ namespace TorvoTix.CtiServer
                                 log(string.Format("CaltetixDevice.CheckCalls: Removal of phantom call {0}", safeCalls[x].Descriptor), true);
                                 removeCall(safeCalls[x]);
                             }
-                            else if (lcs.CallState == (int)CallStates.IDLE)
+                            else if (lcs.CallState == (int)CallStates.Idle)
                             {
                                 log(string.Format("CaltetixDevice.CheckCalls: Removal of idle call {0}", safeCalls[x].Descriptor), true);
                                 ICall call = safeCalls[x];
-                                call.Descriptor.State = ElriNia.CallStates.IDLE;
+                                call.Descriptor.State = ElriNia.CallStates.Idle;
                                 removeCall(call);
                             }
                             else
@@ -632,7 +630,7 @@ namespace TorvoTix.CtiServer
                             log(string.Format("CaltetixDevice.SendDeviceStatus: LastContact time exceeded {0}; Removing owner {1} ", tSpan.TotalSeconds, m_desc.Owner), true);
                             remOwner = true;
                         }
-                        else if (m_desc.UcState != UcClientStates.UC_OUT)
+                        else if (m_desc.UcState != UcClientStates.Out)
                         {
                             tSpan = DateTime.Now.Subtract(m_lastUC);
                             if (tSpan.TotalSeconds > 300.0)
@@ -645,10 +643,10 @@ namespace TorvoTix.CtiServer
                         {
                             // The UC state is set to out before the owners are cleared, and
                             // licenses are returned last.
-                            if (m_desc.UcState != UcClientStates.UC_OUT)
+                            if (m_desc.UcState != UcClientStates.Out)
                             {
                                 log("SendDeviceStatus: Set UC State to Out");
-                                SetClientState(UcClientStates.UC_OUT, DateTime.Now);
+                                SetClientState(UcClientStates.Out, DateTime.Now);
                             }
                             m_owners.Clear();
                             m_desc.Owner = string.Empty;

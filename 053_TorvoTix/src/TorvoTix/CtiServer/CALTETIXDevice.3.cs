@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using TorvoTix.UdpEvent;
-using execs.ctiboot;
 using ElriNia;
 using MimeVio;
-using RPConfig;
-using TorvoTix.Config;
 
 namespace TorvoTix.CtiServer
 {
@@ -63,7 +60,7 @@ namespace TorvoTix.CtiServer
                             if (bi.DevSpecificSize > 0)
                                 extLamp.Description = bi.DevSpecific;
 
-                            extLamp.KeyType = DeviceTypes.VirtualAnalog;
+                            extLamp.KeyType = DeviceTypes.VirtualExtension;
                             if (CtiManager.makeCallWithOffering)
                             {
                                 // Fetched on the first extension-appearance key and reused. If the
@@ -100,11 +97,11 @@ namespace TorvoTix.CtiServer
                         {
                             if (bi.DevSpecificSize > 0)
                                 extLamp.Description = bi.DevSpecific;
-                            extLamp.KeyType = DeviceTypes.Normal;
+                            extLamp.KeyType = DeviceTypes.Ordinary;
                         }
                         else if (func == ButtonFunctions.PhoneButtonTrunk)
                         {
-                            extLamp.KeyType = DeviceTypes.CO;
+                            extLamp.KeyType = DeviceTypes.Trunk;
                             if (bi.DevSpecificSize > 0)
                             {
                                 extLamp.Description = bi.DevSpecific;
@@ -170,19 +167,19 @@ namespace TorvoTix.CtiServer
                         }
                         else if (string.Compare(buttonText, ACDLOGIN, true) == 0)
                         {
-                            m_acdCommands |= AcdButtons.Login_0ut;
+                            m_acdCommands |= AcdButtons.Login;
                             loginKey = i;
                             LogUtil.Log("{0} ACD Login Key = {1}/{2}", m_desc.Number, i, button);
                         }
                         else if (string.Compare(buttonText, ACDOFFDUTY, true) == 0)
                         {
-                            m_acdCommands |= AcdButtons.Rest;
+                            m_acdCommands |= AcdButtons.OffDuty;
                             LogUtil.Log("{0} ACD Off Duty Key = {1}/{2}", m_desc.Number, i, button);
                             restKey = i;
                         }
                         else if (string.Compare(buttonText, ACDWRAPUP, true) == 0)
                         {
-                            m_acdCommands |= AcdButtons.WrapUp;
+                            m_acdCommands |= AcdButtons.Wrapup;
                             LogUtil.Log("{0} ACD Wrapup Key = {1}/{2}", m_desc.Number, i, button);
                             wrapKey = i;
                         }
@@ -201,15 +198,15 @@ namespace TorvoTix.CtiServer
                 if (loginKey > 0)
                 {
                     LampModes lampState = (LampModes)getLamp(loginKey);
-                    if (lampState == LampModes.On)
+                    if (lampState == LampModes.Steady)
                     {
-                        m_acdState = AcdAgentStates.LoggedIn;
+                        m_acdState = AcdAgentStates.Ready;
                         m_localLamps[loginKey].Pattern = LampPattern.Flutter;
                         m_localLamps[loginKey].Color = (LampColor)0xff0000; // Red
                         if (wrapKey > 0)
                         {
                             lampState = (LampModes)getLamp(wrapKey);
-                            if (lampState == LampModes.On)
+                            if (lampState == LampModes.Steady)
                             {
                                 m_acdState = AcdAgentStates.WrapUp;
                                 m_localLamps[wrapKey].Pattern = LampPattern.Flutter;
@@ -219,7 +216,7 @@ namespace TorvoTix.CtiServer
                         if (restKey > 0)
                         {
                             lampState = (LampModes)getLamp(restKey);
-                            if (lampState == LampModes.On)
+                            if (lampState == LampModes.Steady)
                             {
                                 m_acdState = AcdAgentStates.OffDuty;
                                 m_localLamps[restKey].Pattern = LampPattern.Flutter;
@@ -229,7 +226,7 @@ namespace TorvoTix.CtiServer
                         if (emgKey > 0)
                         {
                             lampState = (LampModes)getLamp(emgKey);
-                            if (lampState == LampModes.On)
+                            if (lampState == LampModes.Steady)
                             {
                                 m_acdState = AcdAgentStates.Emergency;
                                 m_localLamps[emgKey].Pattern = LampPattern.Flutter;
@@ -280,15 +277,15 @@ namespace TorvoTix.CtiServer
                 {
                     LampModes lampState = (LampModes)m_Phone.getPhoneLamp(loginKey);
                     log("CheckAcd: Check Login lamp = " + lampState.ToString());
-                    if (lampState == LampModes.On)
+                    if (lampState == LampModes.Steady)
                     {
                         loggedIn = true;
-                        m_acdState = AcdAgentStates.LoggedIn;
+                        m_acdState = AcdAgentStates.Ready;
                         if (wrapKey > 0)
                         {
                             lampState = (LampModes)m_Phone.getPhoneLamp(wrapKey);
                             log("CheckAcd: Check Wrap lamp = " + lampState.ToString());
-                            if (lampState == LampModes.On)
+                            if (lampState == LampModes.Steady)
                             {
                                 m_acdState = AcdAgentStates.WrapUp;
                             }
@@ -297,7 +294,7 @@ namespace TorvoTix.CtiServer
                         {
                             lampState = (LampModes)m_Phone.getPhoneLamp(restKey);
                             log("CheckAcd: Check Rest lamp = " + lampState.ToString());
-                            if (lampState == LampModes.On)
+                            if (lampState == LampModes.Steady)
                             {
                                 m_acdState = AcdAgentStates.OffDuty;
                             }
@@ -327,7 +324,7 @@ namespace TorvoTix.CtiServer
             {
 
                 ForwardStates oldFwd = m_fwdState;
-                ForwardModes mode = ForwardModes.ForwardImmediate;
+                ForwardModes mode = ForwardModes.Unconditional;
                 string immediate = null;
                 string voicemail = null;
                 string sim_ring = null;
@@ -355,42 +352,42 @@ namespace TorvoTix.CtiServer
                         m_fwdDest = string.Empty;
                         getStatus = false;
                         // Use XML Pro
-                        if (status.DoNotDisturb != UcDndModes.None)
+                        if (status.DoNotDisturb != UcDndModes.DndOff)
                             m_fwdState = ForwardStates.Dnd;
-                        else if (status.ForwardState == UcForwardState.ForwardImmediate)
+                        else if (status.ForwardState == UcForwardState.ForwardAll)
                         {
-                            m_fwdState = ForwardStates.Forward;
+                            m_fwdState = ForwardStates.On;
                             immediate = status.ForwardDestination;
                             m_fwdDest = status.ForwardDestination;
                             log("CheckDndForward: Set forward on with dest " + status.ForwardDestination);
                         }
                         else if (status.ForwardState == UcForwardState.ForwardBusy)
                         {
-                            m_fwdState = ForwardStates.ExternalForward;
+                            m_fwdState = ForwardStates.On;
                             m_fwdDest = status.ForwardDestination;
                         }
                         else
-                            m_fwdState = ForwardStates.None;
+                            m_fwdState = ForwardStates.Off;
 
                         log(string.Format("CheckDndForward: Forward/DND state is {0}", m_fwdState));
                     }
                     else if (m_fwdSettings != null)
                     {
                         getStatus = false;
-                        if (m_fwdSettings.ForwardType == UcForwardState.ForwardImmediate)
+                        if (m_fwdSettings.ForwardType == UcForwardState.ForwardAll)
                         {
-                            m_fwdState = ForwardStates.Forward;
+                            m_fwdState = ForwardStates.On;
                             immediate = status.ForwardDestination;
                             m_fwdDest = status.ForwardDestination;
                             log("CheckDndForward: Set forward on with dest " + status.ForwardDestination);
                         }
                         else if (status.ForwardState == UcForwardState.ForwardBusy)
                         {
-                            m_fwdState = ForwardStates.ExternalForward;
+                            m_fwdState = ForwardStates.On;
                             m_fwdDest = status.ForwardDestination;
                         }
                         else
-                            m_fwdState = ForwardStates.None;
+                            m_fwdState = ForwardStates.Off;
 
                         log(string.Format("CheckDndForward: VE Forward/DND state is {0}", m_fwdState));
                     }
@@ -409,10 +406,10 @@ namespace TorvoTix.CtiServer
 
                     // Only address 0 is read. For VirtualAnalog devices, or when no address status
                     // is returned, m_fwdState keeps its previous value.
-                    if (addrStatus != null && m_desc.DeviceType != DeviceTypes.VirtualAnalog)
+                    if (addrStatus != null && m_desc.DeviceType != DeviceTypes.VirtualExtension)
                     {
                         log("CheckDndForward");
-                        m_fwdState = ForwardStates.None;
+                        m_fwdState = ForwardStates.Off;
                         if (addrStatus.ForwardNumEntries > 0)
                         {
                             ILineForward tapiFwd;
@@ -428,7 +425,7 @@ namespace TorvoTix.CtiServer
 
                                     mode = (ForwardModes)tapiFwd.ForwardMode;
 
-                                    if (mode == ForwardModes.ForwardImmediate)
+                                    if (mode == ForwardModes.Unconditional)
                                     {
                                         // An immediate forward with no destination means DND and
                                         // ends the scan. Later entries, including the
@@ -445,15 +442,15 @@ namespace TorvoTix.CtiServer
                                             // with a destination is kept.
                                             immediate = desto;
                                             log("Forward Immediate is set to " + desto, true);
-                                            m_fwdState = ForwardStates.Forward;
+                                            m_fwdState = ForwardStates.On;
                                         }
                                     }
                                     else
                                     {
                                         log(String.Format("Forward Mode = {0} to {1}", mode, desto), true);
-                                        if (mode == ForwardModes.ForwardBusy)
+                                        if (mode == ForwardModes.Busy)
                                             voicemail = desto;
-                                        else if (mode == ForwardModes.ForwardNoAnswer)
+                                        else if (mode == ForwardModes.NoAnswer)
                                             sim_ring = desto;
                                     }
                                 }
@@ -493,9 +490,9 @@ namespace TorvoTix.CtiServer
 
                     DeviceStates oldState = m_desc.CurrentState;
 
-                    if (m_fwdState == ForwardStates.Forward)
+                    if (m_fwdState == ForwardStates.On)
                     {
-                        m_desc.CurrentState = DeviceStates.ForwardImmediate;
+                        m_desc.CurrentState = DeviceStates.Forward;
                         if (immediate != null)
                         {
                             // The saved destination is the formatted number, which replaces the
@@ -504,7 +501,7 @@ namespace TorvoTix.CtiServer
                             m_fwdDest = info;
                             log("Save forward destination of " + info);
                         }
-                        else if (m_fwdState == ForwardStates.ExternalForward && !string.IsNullOrEmpty(m_fwdDest))
+                        else if (m_fwdState == ForwardStates.On && !string.IsNullOrEmpty(m_fwdDest))
                             info = m_fwdDest;
                         else
                             m_fwdDest = string.Empty;
@@ -513,10 +510,10 @@ namespace TorvoTix.CtiServer
                     {
                         m_desc.CurrentState = DeviceStates.Dnd;
                     }
-                    else if (m_fwdState == ForwardStates.ExternalForward  && CtiManager.DualRingState)
-                        m_desc.CurrentState = DeviceStates.DualRing;
+                    else if (m_fwdState == ForwardStates.On  && CtiManager.DualRingState)
+                        m_desc.CurrentState = DeviceStates.DualRinging;
                     else
-                        m_desc.CurrentState = DeviceStates.IdleActive;
+                        m_desc.CurrentState = DeviceStates.Idle;
 
                     // A parked line always shows as Busy, whatever the forward state.
                     if (m_curState == LineStates.Parked)
@@ -530,7 +527,7 @@ namespace TorvoTix.CtiServer
                     if (oldState != m_desc.CurrentState)
                     {
                         log(string.Format("CheckDndForward: Change state from {0} to {1}", oldState, m_desc.CurrentState));
-                        QueueEvent(new DevEventArgs(this, DevEventType.StateChanged, new DeviceChangeArgs(m_desc, info)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, info)));
                     }
                 }
             }
@@ -838,7 +835,7 @@ namespace TorvoTix.CtiServer
                     foreach (ICall call in m_Calls)
                     {
                         bingo = false;
-                        if (call.State == CallStates.Offered)
+                        if (call.State == CallStates.Offering)
                         {
                             if (call.Address == 0 || call.Address >= 250)
                             {
@@ -850,7 +847,7 @@ namespace TorvoTix.CtiServer
                                 if (kl.KeyNumber == call.Address)
                                 {
                                     bingo = true;
-                                    if (kl.KeyType == DeviceTypes.VirtualAnalog)
+                                    if (kl.KeyType == DeviceTypes.VirtualExtension)
                                     {
                                         if (!kl.WillRing)
                                             continue;
@@ -908,7 +905,7 @@ namespace TorvoTix.CtiServer
         public bool SetParked(string orbit)
         {
             bool parked = false;
-            if (m_desc.DeviceType == DeviceTypes.CO && m_CurrentCall != null && m_CurrentCall.State == CallStates.Held)
+            if (m_desc.DeviceType == DeviceTypes.Trunk && m_CurrentCall != null && m_CurrentCall.State == CallStates.OnHold)
             {
                 if (string.Compare(orbit, m_CurrentCall.ParkLocation, true) == 0)
                     log(string.Format("CaltetixDevice.SetParked({0}) location already set for call {1}",
@@ -918,7 +915,7 @@ namespace TorvoTix.CtiServer
                     log(string.Format("CaltetixDevice.SetParked({0}) location for call {1}",
                         orbit, m_CurrentCall), true);
                     m_CurrentCall.Descriptor.ParkLocation = orbit;
-                    m_desc.CurrentState = DeviceStates.CallParked;
+                    m_desc.CurrentState = DeviceStates.Parked;
                     parked = true;
                     UpdateFeatureMask(true);
                 }
@@ -1037,7 +1034,7 @@ namespace TorvoTix.CtiServer
                     {
                         m_monitors.Add(mon);
                         string callInfo = string.Empty;
-                        if (m_CurrentCall != null && m_desc.CurrentState != DeviceStates.IdleActive)
+                        if (m_CurrentCall != null && m_desc.CurrentState != DeviceStates.Idle)
                             callInfo = m_CurrentCall.Descriptor.ToIniString();
                         mon.QueueEvent(new DeviceChangeArgs(m_desc,callInfo));
                     }
@@ -1080,7 +1077,7 @@ namespace TorvoTix.CtiServer
                     {
                         m_blfMonitors.Add(mon);
                         string callInfo = string.Empty;
-                        if (m_CurrentCall != null && m_desc.CurrentState != DeviceStates.IdleActive)
+                        if (m_CurrentCall != null && m_desc.CurrentState != DeviceStates.Idle)
                             callInfo = m_CurrentCall.Descriptor.ToIniString();
                         mon.QueueEvent(new DeviceChangeArgs(m_desc, callInfo));
                     }
@@ -1132,7 +1129,7 @@ namespace TorvoTix.CtiServer
             lock (this)
             {
                 tapiCall = null;
-                if (m_CurrentCall != null && m_CurrentCall.State == CallStates.Offered)
+                if (m_CurrentCall != null && m_CurrentCall.State == CallStates.Offering)
                 {
                     tapiCall = m_CurrentCall;
                 }

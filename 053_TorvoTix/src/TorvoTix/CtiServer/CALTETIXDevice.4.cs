@@ -6,19 +6,10 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Contexts;
 using System.Resources;
 using Microsoft.Win32;
-using Vision.Network;
-using OAM.Tapi;
 using TorvoTix;
-using TorvoTix.Windows;
-using TorvoTix.Communications;
 using ElriNia;
 using MimeVio;
 using System.Windows.Forms;
-using TorvoTix.Data;
-using TorvoTix.Math;
-using TorvoTix.Resources;
-using TorvoTix.SpeechApi;
-using TorvoTix.Activities;
 using TorvoTix.UdpEvent;
 
 namespace TorvoTix.CtiServer
@@ -270,7 +261,7 @@ namespace TorvoTix.CtiServer
 
 						if (lamp != null)
 						{
-							if (lamp.Pattern == LampPattern.On)
+							if (lamp.Pattern == LampPattern.Steady)
 								lampOff = false;
 						}
 						// The key is pressed only when the lamp is off or not found, then the loop
@@ -398,7 +389,7 @@ namespace TorvoTix.CtiServer
 						call = (MimeVio.ICall)m_Calls[i];
 						if (call.State != CallStates.OnHold &&
 							call.State != CallStates.Offering &&
-							call.State != CallStates.Ringing &&
+							call.State != CallStates.Offering &&
 							call.State != CallStates.Transferring &&
 							call.State != CallStates.Suspended)
 						{
@@ -1070,7 +1061,7 @@ namespace TorvoTix.CtiServer
 
 				// With Unhold enabled and a current call present, that call is dropped first, or a
 				// pending reply is awaited instead, before the target is retrieved.
-				if (((int)m_FeatureMask & (int)TelephonyFeatures.Unhold) != 0 && m_CurrentCall != null)
+				if (((int)m_FeatureMask & (int)TelephonyFeatures.Hold) != 0 && m_CurrentCall != null)
 				{ // Drop current non-connected call
 					MimeVio.ICall preCall = m_CurrentCall;
 					int i;

@@ -32,7 +32,7 @@ namespace TorvoTix.CtiServer {
 							// Blind transfer is used only when the destination is a known device
 							// that is not forwarded. An unknown number also falls back to consult.
 							if(d != null) {
-								if(d.CurrentState == DeviceStates.Forwarded) {
+								if(d.CurrentState == DeviceStates.Forward) {
 									doBlind = false;
 									log("BlindTransfer:  Use consult with device forward " + dest);
 								}
@@ -130,7 +130,7 @@ namespace TorvoTix.CtiServer {
 							//  Don't set parker for CO key call
 							if(iamparker && m_ActiveCall.Address > 0 && m_ActiveCall.Address < 250) {
 								KeyLamp k = FindLamp(m_ActiveCall.Address + 28 - 1);
-								if(k != null && k.KeyType == DeviceTypes.Line) {
+								if(k != null && k.KeyType == DeviceTypes.Extension) {
 									log("CaltetixDevice.park: Don't set parker for CO key call " + m_ActiveCall.ToString());
 									iamparker = false;
 								}
@@ -203,7 +203,7 @@ namespace TorvoTix.CtiServer {
 										log("CaltetixDevice.Park:  Unable to monitor park of call " + c.ToString());
 									}
 
-									if(c.State != CallStates.None) {
+									if(c.State != CallStates.Undefined) {
 										// Listeners are told the final state even when the park
 										// failed, but not when the call has gone to None.
 										callStateChange(c, c.State, 0, 4);
@@ -760,7 +760,7 @@ namespace TorvoTix.CtiServer {
 				//  Allow extra time for CO lines
 				for(; count < 200; count ++) {
 					System.Threading.Thread.Sleep(100);
-					if(call.State == CallStates.Connected || call.State == CallStates.Ringing) {
+					if(call.State == CallStates.Connected || call.State == CallStates.Offering) {
 						log("Connected to voice mail pilot: " + call.State);
 						break;
 					}
@@ -843,7 +843,7 @@ namespace TorvoTix.CtiServer {
 					}
 					else if(m_CurrentCall != null) {
 						//  If we have called out to the pilot, send the mailbox to the app level
-						if(m_CurrentCall.State == CallStates.Ringing || m_CurrentCall.State == CallStates.Ringback ||
+						if(m_CurrentCall.State == CallStates.Offering || m_CurrentCall.State == CallStates.Ringback ||
 							m_CurrentCall.State == CallStates.Dialing) {
 							m_CurrentCall.dial(vmDial, 0);
 							result = 0;
@@ -893,9 +893,9 @@ namespace TorvoTix.CtiServer {
 		public virtual bool forwardAllCalls(string dest) {
 			//  Follow-me forwarding
 			bool ret = false;
-			ret = setForward(dest, ForwardModes.FwdAll);
+			ret = setForward(dest, ForwardModes.Unconditional);
 			// The forward state is updated only when setForward succeeds.
-			if(ret) m_fwdState = ForwardStates.ForwardAll;
+			if(ret) m_fwdState = ForwardStates.On;
 			return ret;
 		}
 	}

@@ -54,7 +54,7 @@ namespace TorvoTix.CtiServer
                             changedFwd = true;
                             m_fwdSettings.InternalDestination = dest;
                             m_fwdSettings.ExternalDestination = dest;
-                            m_fwdSettings.ForwardType = UcForwardState.BothRing;
+                            m_fwdSettings.ForwardType = UcForwardState.ForwardBothRing;
                         }
                         else if (mode == ForwardModes.Unconditional)
                         {
@@ -74,13 +74,13 @@ namespace TorvoTix.CtiServer
                             // all-calls or both-ring forward is active. That way an existing
                             // ForwardAll or BothRing keeps its own destination and only the busy
                             // destinations change.
-                            if (m_fwdSettings.ForwardType != UcForwardState.ForwardAll && m_fwdSettings.ForwardType != UcForwardState.BothRing)
+                            if (m_fwdSettings.ForwardType != UcForwardState.ForwardAll && m_fwdSettings.ForwardType != UcForwardState.ForwardBothRing)
                             {
                                 //xml pro supports busy with forward on busy, but it does not support 
                                 //busy with forward on busy/no answer.  set them both to the same.
                                 m_fwdSettings.InternalDestination = dest;
                                 m_fwdSettings.ExternalDestination = dest;
-                                m_fwdSettings.ForwardType = UcForwardState.BusyOnly;
+                                m_fwdSettings.ForwardType = UcForwardState.ForwardBusy;
                             }
                         }
                         // When ForwardViaPhone is set and the device is a Voiceview, the
@@ -120,7 +120,7 @@ namespace TorvoTix.CtiServer
 
                         if (changedFwd)
                         {
-                            if (m_desc.DeviceType == DeviceTypes.Virtual || m_desc.DeviceType == DeviceTypes.Agent)
+                            if (m_desc.DeviceType == DeviceTypes.VirtualExtension || m_desc.DeviceType == DeviceTypes.Agent)
                             {
                                 int fmode = (int)mode;
                                 // Mode values above VIRTUAL_FWD_MODE_LIMIT are not handed to the
@@ -143,7 +143,7 @@ namespace TorvoTix.CtiServer
                                 {
                                     // Every successful virtual forward is recorded as ForwardAll,
                                     // whatever mode was requested.
-                                    m_fwdState = ForwardStates.ForwardAll;
+                                    m_fwdState = ForwardStates.On;
                                     UpdateFeatureMask(true);
                                 }
                             }
@@ -156,7 +156,7 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.ForwardAllRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
-                                    case ForwardModes.ForwardNoAnswer:
+                                    case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
@@ -272,7 +272,7 @@ namespace TorvoTix.CtiServer
                                     // TransferAndCoveringStation.
                                     switch (mode)
                                     {
-                                        case ForwardModes.ForwardNoAnswer:
+                                        case ForwardModes.NoAnswer:
                                         case ForwardModes.BothRing:
                                             fcode += "7";
                                             fcode += dest;
@@ -307,7 +307,7 @@ namespace TorvoTix.CtiServer
                                             fcode += Convert.ToInt32(ForwardTypes.OneRingAndCoveringPark).ToString();
                                             break;
 
-                                        case ForwardModes.ForwardImmediate:
+                                        case ForwardModes.Unconditional:
                                             fcode += "6";
                                             fcode += dest;
                                             fcode += Convert.ToInt32(ForwardTypes.TransferAndCoveringStation).ToString();
@@ -425,7 +425,7 @@ namespace TorvoTix.CtiServer
                             // A cancel that does not match the current forward type leaves
                             // changedFwd false. doFC then stays true, so the feature-code path
                             // below still runs.
-                            if (m_fwdSettings.ForwardType != UcForwardState.BothRing)
+                            if (m_fwdSettings.ForwardType != UcForwardState.ForwardBothRing)
                             {
                                 log("cancelForward(BothRing): Forward state is not BothRing, but " + m_fwdSettings.ForwardType.ToString(), true);
                             }
@@ -440,11 +440,11 @@ namespace TorvoTix.CtiServer
                                 m_fwdSettings.ExternalDestination = m_fwdSettings.ExternalBusyDest;
                                 if (!String.IsNullOrEmpty(m_fwdSettings.InternalDestination))
                                 {
-                                    m_fwdSettings.ForwardType = UcForwardState.BusyOnly;
+                                    m_fwdSettings.ForwardType = UcForwardState.ForwardBusy;
                                 }
                                 else
                                 {
-                                    m_fwdSettings.ForwardType = UcForwardState.None;
+                                    m_fwdSettings.ForwardType = UcForwardState.NoForward;
                                 }
                             }
                         }
@@ -464,11 +464,11 @@ namespace TorvoTix.CtiServer
                                 m_fwdSettings.ExternalDestination = m_fwdSettings.ExternalBusyDest;
                                 if (!String.IsNullOrEmpty(m_fwdSettings.InternalDestination))
                                 {
-                                    m_fwdSettings.ForwardType = UcForwardState.BusyOnly;
+                                    m_fwdSettings.ForwardType = UcForwardState.ForwardBusy;
                                 }
                                 else
                                 {
-                                    m_fwdSettings.ForwardType = UcForwardState.None;
+                                    m_fwdSettings.ForwardType = UcForwardState.NoForward;
                                 }
                             }
                         }
@@ -479,7 +479,7 @@ namespace TorvoTix.CtiServer
                             // destinations are cleared so the other forward keeps running. When
                             // busy was the only forward, every destination is cleared and the type
                             // set to None.
-                            if (m_fwdSettings.ForwardType != UcForwardState.BusyOnly)
+                            if (m_fwdSettings.ForwardType != UcForwardState.ForwardBusy)
                             {
                                 m_fwdSettings.InternalBusyDest = String.Empty;
                                 m_fwdSettings.ExternalBusyDest = String.Empty;
@@ -487,7 +487,7 @@ namespace TorvoTix.CtiServer
                             else
                             {
                                 //VOX sets them all back to NONE, might as well do the same.
-                                m_fwdSettings.ForwardType = UcForwardState.None;
+                                m_fwdSettings.ForwardType = UcForwardState.NoForward;
                                 m_fwdSettings.InternalDestination = String.Empty;
                                 m_fwdSettings.ExternalDestination = String.Empty;
                                 m_fwdSettings.InternalBusyDest = String.Empty;
@@ -517,7 +517,7 @@ namespace TorvoTix.CtiServer
                         bool onPrem = false;
                         // Virtual and agent lines cancel every forward with one line request,
                         // whatever mode was passed.
-                        if (m_desc.DeviceType == DeviceTypes.Virtual || m_desc.DeviceType == DeviceTypes.Agent)
+                        if (m_desc.DeviceType == DeviceTypes.VirtualExtension || m_desc.DeviceType == DeviceTypes.Agent)
                         {
                             int r = m_Line.fwdCancel();
                             result = (r > 0);
@@ -528,7 +528,7 @@ namespace TorvoTix.CtiServer
                             }
                             else
                             {
-                                m_fwdState = ForwardStates.FwdOff;
+                                m_fwdState = ForwardStates.Off;
                                 UpdateFeatureMask(true);
                             }
 
@@ -545,7 +545,7 @@ namespace TorvoTix.CtiServer
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
 
-                                    case ForwardModes.ForwardNoAnswer:
+                                    case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
@@ -611,7 +611,7 @@ namespace TorvoTix.CtiServer
                                     if (onPrem)
                                         fcode = fcode + 6;
                                     else
-                                        fcode += Convert.ToInt32(ForwardConditions.Off).ToString();
+                                        fcode += Convert.ToInt32(ForwardConditions.Cancel).ToString();
                                 }
                             }
 
@@ -647,7 +647,7 @@ namespace TorvoTix.CtiServer
                                     }
                                     // The call is dropped only when it has not already gone idle
                                     // after the code and any Hold press.
-                                    if (c.State != CallStates.CSIDLE)
+                                    if (c.State != CallStates.Idle)
                                     {
                                         log("CancelForward Drop call", true);
                                         drop(c);
@@ -693,7 +693,7 @@ namespace TorvoTix.CtiServer
             ret = cancelForward(ForwardModes.Unconditional);
             if (ret)
             {
-                m_fwdState = ForwardStates.FwdOff;
+                m_fwdState = ForwardStates.Off;
             }
 
             return ret;
@@ -716,10 +716,10 @@ namespace TorvoTix.CtiServer
                 log(String.Format("DoNotDisturb mode {0}", mode), true);
                 // A virtual extension has no DND of its own. DND is sent as a forward with a null
                 // destination, and Off cancels the forward.
-                if (m_desc.DeviceType == DeviceTypes.Virtual)
+                if (m_desc.DeviceType == DeviceTypes.VirtualExtension)
                 {
                     log("DoNotDisturb:  Virtual Extension treat as forward immediate", true);
-                    if (mode == DndTypes.Off)
+                    if (mode == DndTypes.Cancel)
                     {
                         replyPending = m_Line.fwdCancel();
                     }
@@ -736,13 +736,13 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        if (mode == DndTypes.Off)
+                        if (mode == DndTypes.Cancel)
                         {
-                            m_fwdState = ForwardStates.FwdOff;
+                            m_fwdState = ForwardStates.Off;
                         }
                         else
                         {
-                            m_fwdState = ForwardStates.ForwardImmediate;
+                            m_fwdState = ForwardStates.On;
                         }
 
                         UpdateFeatureMask(true);
@@ -750,13 +750,13 @@ namespace TorvoTix.CtiServer
                 }
                 //If we are already in the correct mode, toggling the setting results in no change,
                 //therefore, we must explicitly cancel the fwd/dnd only when we have to
-                else if (m_extStatus != null && (mode == DndTypes.Total || mode == DndTypes.Off))
+                else if (m_extStatus != null && (mode == DndTypes.AllCalls || mode == DndTypes.Cancel))
                 {
                     // This keeps the forward settings held before the line request. They are
                     // pushed back after the reset, since the TAPI forward change also affects
                     // forwarding.
                     UcForwardSetting saveForwardSetting = m_fwdSettings; //Keep a safe version of the forwarding setting
-                    if (mode == DndTypes.Off)
+                    if (mode == DndTypes.Cancel)
                     {
                         if (m_extStatus.DoNotDisturb != UcDndModes.DndOff)
                         {
@@ -770,7 +770,7 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        if (m_extStatus.DoNotDisturb != UcDndModes.DndFwdAll)
+                        if (m_extStatus.DoNotDisturb != UcDndModes.DndAll)
                         {
                             log("DoNotDisturb Set via TAPI forward all to NULL", true);
                             replyPending = m_Line.forward(null);
@@ -804,10 +804,10 @@ namespace TorvoTix.CtiServer
                         string v = "0";
                         switch (mode)
                         {
-                            case DndTypes.Off:
+                            case DndTypes.Cancel:
                                 v = "0";
                                 break;
-                            case DndTypes.Total:
+                            case DndTypes.AllCalls:
                                 v = "3";
                                 break;
                             case DndTypes.Personal:

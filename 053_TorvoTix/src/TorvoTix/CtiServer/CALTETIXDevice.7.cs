@@ -673,7 +673,7 @@ namespace TorvoTix.CtiServer
                 if (confCall != null)
                 {
                     Thread.Sleep(600);
-                    if (m_Calls.Contains(confCall) && confCall.State == CallStates.OnHoldPendingConference)
+                    if (m_Calls.Contains(confCall) && confCall.State == CallStates.OnHoldPendConf)
                     {
                         if (confCall.ChildCount == 0)
                         {
@@ -681,7 +681,7 @@ namespace TorvoTix.CtiServer
                             ((CCall)confCall).setConferenceCall(false);
                             confCall.State = CallStates.Unknown;
                             confCall.Descriptor.IsHidden = true;
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallRemoved, confCall.Descriptor.Handle));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, confCall.Descriptor.Handle));
                         }
                         else if (confCall.ChildCount == 1 && m_ConsultCall == null)
                         {
@@ -699,7 +699,7 @@ namespace TorvoTix.CtiServer
                             ((CCall)confCall).setConferenceCall(false);
                             confCall.State = CallStates.Unknown;
                             confCall.Descriptor.IsHidden = true;
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallRemoved, confCall.Descriptor.Handle));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, confCall.Descriptor.Handle));
                         }
                     }
                     else
@@ -793,7 +793,7 @@ namespace TorvoTix.CtiServer
                     // ConferenceLeave is sent to the ACD only from extension devices.
                     if (call.Trunk > 0 && CtiManager.acdProxy != null)
                     {
-                        if (m_desc.DeviceType == DeviceTypes.Extension || m_desc.DeviceType == DeviceTypes.IPExtension)
+                        if (m_desc.DeviceType == DeviceTypes.Extension || m_desc.DeviceType == DeviceTypes.Extension)
                         {
                             log("RemoveCall: Raise ConferenceLeave for ACD");
                             CtiManager.acdProxy.ConferenceLeave(m_desc.Number, call.Trunk);
@@ -866,12 +866,12 @@ namespace TorvoTix.CtiServer
                     UpdateFeatureMask(true);
                     if (index >= 0)
                     {
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallRemoved, call.Descriptor.Handle));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, call.Descriptor.Handle));
                     }
                     else
                     {
                         log("removeCall:  No record of call " + call.Descriptor.ToString());
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallRemoved, call.Descriptor.Handle));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, call.Descriptor.Handle));
                     }
                 }
                 else
@@ -896,14 +896,14 @@ namespace TorvoTix.CtiServer
                 bool isLineKey = false;
                 // Only valid, non-consult, non-conference calls on extensions are logged. An
                 // address from 1 to 249 is looked up as a key lamp to flag line-key calls.
-                if (m_desc.DeviceType == DeviceTypes.Extension || m_desc.DeviceType == DeviceTypes.IPExtension)
+                if (m_desc.DeviceType == DeviceTypes.Extension || m_desc.DeviceType == DeviceTypes.Extension)
                 {
                     if (CtiManager.CallLogger != null && desc.IsValid && !desc.IsConsultCall && !desc.IsConferenceCall)
                     {
                         if (desc.Address > 0 && desc.Address < 250)
                         {
                             KeyLamp lamp = FindLamp(desc.Address);
-                            if (lamp != null && lamp.KeyType == DeviceTypes.Line)
+                            if (lamp != null && lamp.KeyType == DeviceTypes.Extension)
                             {
                                 isLineKey = true;
                             }
@@ -1111,8 +1111,8 @@ namespace TorvoTix.CtiServer
                 {
                     if (offPremise > 0)
                     {
-                        m_fwdState = ForwardStates.ForwardAll;
-                        m_desc.CurrentState = DeviceStates.Forwarded;
+                        m_fwdState = ForwardStates.On;
+                        m_desc.CurrentState = DeviceStates.Forward;
                         log("CheckDisplay:  Set Forward On for Off-Premise", true);
                         m_offPremActive = true;
                     }
@@ -1123,7 +1123,7 @@ namespace TorvoTix.CtiServer
                     // An event is raised only when the check above moved the device out of Idle.
                     if (m_desc.CurrentState != DeviceStates.Idle)
                     {
-                        QueueEvent(new DevEventArgs(this, DevEventType.DeviceChanged, new DeviceChangeArgs(m_desc, string.Empty)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, string.Empty)));
                     }
                 }
             }
@@ -1150,7 +1150,7 @@ namespace TorvoTix.CtiServer
             }
             else if (mode.StartsWith("<Mid-night>"))
             {
-                CtiManager.curNightMode = NightServiceModes.Midnight;
+                CtiManager.curNightMode = NightServiceModes.Mignight;
             }
             else if (mode.StartsWith("<Rest>"))
             {

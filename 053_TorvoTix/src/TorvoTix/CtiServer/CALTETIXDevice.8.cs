@@ -21,7 +21,7 @@ namespace TorvoTix.CtiServer
 				// is connected.
 				if (call == m_parkOrigCall && m_localParkCall != null)
 				{
-					parked = m_localParkCall.State == CallStates.CONNECTED;
+					parked = m_localParkCall.State == CallStates.Connected;
 				}
 			}
 			catch (Exception ex)
@@ -66,10 +66,10 @@ namespace TorvoTix.CtiServer
 			if (found && parkedCall != null)
 			{
 				log("CheckParkedTrunks:  Remove parked call " + parkedCall);
-				parkedCall.State = CallStates.UNKNOWN;
+				parkedCall.State = CallStates.Unknown;
 				parkedCall.Descriptor.IsValid = false;
 				parkedCall.Descriptor.HasBeenConnected = false;
-				QueueEvent(new DevEventArgs(this, DevEventType.CALL_STATE, parkedCall.Descriptor));
+				QueueEvent(new DevEventArgs(this, DevEventType.CallState, parkedCall.Descriptor));
 				removeCall(parkedCall);
 			}
 		}
@@ -87,10 +87,10 @@ namespace TorvoTix.CtiServer
 			{
 				// The display is reserved only when no rows are held yet. If the reserve fails,
 				// the negative result skips everything below.
-				if (m_allocRows == DisplayRows.NONE)
+				if (m_allocRows == DisplayRows.None)
 				{
 					log("Reserve display for " + request.Extension, true);
-					result = ReserveDisplay(DisplayRows.ROW2 | DisplayRows.ROW3);
+					result = ReserveDisplay(DisplayRows.Row2 | DisplayRows.Row3);
 				}
 				// The earlier request's handler and monitor are told "Overwritten" before the new
 				// ones replace them.
@@ -179,11 +179,11 @@ namespace TorvoTix.CtiServer
 						result = SetDisplay(3, 0, text);
 						if (CtiManager.RingOnPhoneMsg)
 						{
-							m_ringRequest = GenerateRing(RingTypes.ALERT, 2000);
+							m_ringRequest = GenerateRing(RingTypes.Alarm, 2000);
 						}
 						// A lamp failure is only logged and does not fail the message.
 						// ReleaseDisplay later restores the saved lamp mode.
-						int lampResult = m_Phone.setLamp(BIG_LED, unchecked((uint)(LampModes.FLUTTER | LampModes.OVERRIDE)));
+						int lampResult = m_Phone.setLamp(BIG_LED, unchecked((uint)(LampModes.Flutter | LampModes.OVERRIDE)));
 						if (lampResult < 0)
 						{
 							log(string.Format("SendPhoneMessage Set MW Lamp Error: {0}", Convert.ToString(lampResult, 16)), true);
@@ -223,7 +223,7 @@ namespace TorvoTix.CtiServer
 					if (keyPending >= 0)
 					{
 						waitForKeyPress();
-						if (m_allocRows == DisplayRows.NONE)
+						if (m_allocRows == DisplayRows.None)
 						{
 							m_allocRows = rows;
 						}
@@ -281,11 +281,11 @@ namespace TorvoTix.CtiServer
 			try
 			{
 				// When no rows are held this does nothing and returns -1.
-				if (m_allocRows != DisplayRows.NONE)
+				if (m_allocRows != DisplayRows.None)
 				{
 					LampModes mwMode = m_saveMW;
 					// While ringing, the ringing lamp mode is restored instead of the saved one.
-					if (m_desc.CurrentState == DeviceStates.RINGING)
+					if (m_desc.CurrentState == DeviceStates.Ringing)
 					{
 						mwMode = m_ringMW;
 					}
@@ -298,7 +298,7 @@ namespace TorvoTix.CtiServer
 					}
 					// This result replaces the lamp result, so a lamp failure is only logged.
 					result = m_Phone.DisplayControlEnd();
-					m_allocRows = DisplayRows.NONE;
+					m_allocRows = DisplayRows.None;
 					// Clearing these stops phoneButton and phoneReply from routing to the finished
 					// message.
 					m_displayReq = null;
@@ -397,19 +397,19 @@ namespace TorvoTix.CtiServer
 			switch (state & 7)
 			{
 				case 0:
-					return LampModes.OFF;
+					return LampModes.Off;
 				case 1:
-					return LampModes.FLASH;
+					return LampModes.Flash;
 				case 2:
-					return LampModes.WINK;
+					return LampModes.Wink;
 				case 3:
-					return LampModes.FLUTTER;
+					return LampModes.Flutter;
 				case 7:
-					return LampModes.STEADY;
+					return LampModes.Steady;
 				case 4:
-					return LampModes.BROKENFLUTTER;
+					return LampModes.BrokenFlutter;
 				default:
-					return LampModes.DUMMY;
+					return LampModes.Dummy;
 			}
 		}
 
@@ -522,13 +522,13 @@ namespace TorvoTix.CtiServer
 				// Buttons are acted on only while a soft-key handler or monitor is registered.
 				if (m_skHandler != null || m_skMonitor != null)
 				{
-					if (buttonMode == PhoneButtonModes.DISPLAY)
+					if (buttonMode == PhoneButtonModes.Display)
 					{
 						// Display-mode IDs are shifted so that LAST_LINE_KEY becomes SOFTKEY1 and
 						// the next ID becomes SOFTKEY2.
 						button = (ButtonIds)((int)button - LAST_LINE_KEY + (int)ButtonIds.SOFTKEY1);
 					}
-					else if (buttonMode == PhoneButtonModes.FEATURE)
+					else if (buttonMode == PhoneButtonModes.Feature)
 					{
 						if (button == ButtonIds.CLEAR)
 						{
@@ -668,7 +668,7 @@ namespace TorvoTix.CtiServer
 			{
 				try
 				{
-					if ((phoneState & (int)PhoneStates.DISPLAY) != 0)
+					if ((phoneState & (int)PhoneStates.Display) != 0)
 					{
 						string display = phone.getDisplay();
 						try
@@ -685,11 +685,11 @@ namespace TorvoTix.CtiServer
 								// WAIT_DISPLAY.
 								if ((m_FeatureMask & TelephonyFeatures.WAIT_DISPLAY) == 0 && m_ActiveCall != null)
 								{
-									QueueEvent(new DevEventArgs(this, DevEventType.CALL_STATE, m_ActiveCall.Descriptor));
+									QueueEvent(new DevEventArgs(this, DevEventType.CallState, m_ActiveCall.Descriptor));
 								}
 							}
 							CheckDisplay();
-							QueueEvent(new DevEventArgs(this, DevEventType.DISPLAY, lastDisplay));
+							QueueEvent(new DevEventArgs(this, DevEventType.Display, lastDisplay));
 							// The full text is already queued above. Only the trunk check uses
 							// this trimmed 24-character copy.
 							if (display.Length > 24)
@@ -735,7 +735,7 @@ namespace TorvoTix.CtiServer
 						checkTrunk = false;
 						displayHandled = true;
 					}
-					if ((phoneState & (int)PhoneStates.LAMP) != 0)
+					if ((phoneState & (int)PhoneStates.Lamp) != 0)
 					{
 						LampModes lampMode = (LampModes)phone.getLamp(details);
 						bool forceLog = false;
@@ -755,14 +755,14 @@ namespace TorvoTix.CtiServer
 							// The lamp is recorded only while no display rows are held. Otherwise
 							// the flutter set by SendPhoneMessage would be saved and later
 							// restored as the message-waiting state.
-							if (m_allocRows == DisplayRows.NONE)
+							if (m_allocRows == DisplayRows.None)
 							{
-								if (m_desc.CurrentState == DeviceStates.RINGING)
+								if (m_desc.CurrentState == DeviceStates.Ringing)
 								{
 									// While ringing, OFF, or a non-flutter mode with a message
 									// waiting, counts as the message-waiting state. Any other mode
 									// is kept as the ringing lamp.
-									if ((lampMode != LampModes.FLUTTER && m_msgWait) || lampMode == LampModes.OFF)
+									if ((lampMode != LampModes.Flutter && m_msgWait) || lampMode == LampModes.Off)
 									{
 										m_saveMW = lampMode;
 									}
@@ -780,23 +780,23 @@ namespace TorvoTix.CtiServer
 									log("MW Lamp = " + lampMode.ToString() + " with phone state = " + m_desc.CurrentState.ToString());
 								}
 							}
-							if (lampMode == LampModes.FLUTTER || lampMode == LampModes.BROKENFLUTTER)
+							if (lampMode == LampModes.Flutter || lampMode == LampModes.BrokenFlutter)
 							{
-								if (m_desc.CurrentState != DeviceStates.RINGING)
+								if (m_desc.CurrentState != DeviceStates.Ringing)
 								{
 									for (int i = 0; i < m_Calls.Count; i++)
 									{
 										ICall call = m_Calls[i] as ICall;
-										if (call.isHidden() && call.State == CallStates.OFFERING)
+										if (call.isHidden() && call.State == CallStates.Offering)
 										{
 											// Line lamps start at 28 for address 1, so address 3
 											// uses lamp 30.
 											KeyLamp lamp = FindLamp(call.Address + 28 - 1);
-											if (lamp != null && lamp.KeyType == DeviceTypes.LINE)
+											if (lamp != null && lamp.KeyType == DeviceTypes.Extension)
 											{
 												call.Descriptor.IsHidden = false;
 												log("MW Lamp flutter Unhide call " + call.Descriptor);
-												QueueEvent(new DevEventArgs(this, DevEventType.CALL_STATE, call.Descriptor));
+												QueueEvent(new DevEventArgs(this, DevEventType.CallState, call.Descriptor));
 											}
 										}
 									}
@@ -806,7 +806,7 @@ namespace TorvoTix.CtiServer
 						}
 						else if (details == loginKey)
 						{
-							if (lampMode == LampModes.STEADY)
+							if (lampMode == LampModes.Steady)
 							{
 								loggedIn = true;
 							}
@@ -821,21 +821,21 @@ namespace TorvoTix.CtiServer
 							AcdAgentStates oldState = m_acdState;
 							// Only READY and EMERGENCY switch between each other. Other agent
 							// states are left as they are, and an event is sent only on a change.
-							if (lampMode == LampModes.STEADY)
+							if (lampMode == LampModes.Steady)
 							{
-								if (m_acdState == AcdAgentStates.READY)
+								if (m_acdState == AcdAgentStates.Ready)
 								{
-									m_acdState = AcdAgentStates.EMERGENCY;
+									m_acdState = AcdAgentStates.Emergency;
 								}
 							}
-							else if (m_acdState == AcdAgentStates.EMERGENCY)
+							else if (m_acdState == AcdAgentStates.Emergency)
 							{
-								m_acdState = AcdAgentStates.READY;
+								m_acdState = AcdAgentStates.Ready;
 							}
 							if (oldState != m_acdState)
 							{
 								log(string.Format("phoneStateLamp:  Update Agent State from {0} to {1}", oldState, m_acdState));
-								QueueEvent(new DevEventArgs(this, DevEventType.AGENT_STATE, new AgentStateArgs(m_desc.Number, m_acdState, m_acdGrp)));
+								QueueEvent(new DevEventArgs(this, DevEventType.AcdState, new AgentStateArgs(m_desc.Number, m_acdState, m_acdGrp)));
 							}
 						}
 					}
@@ -843,7 +843,7 @@ namespace TorvoTix.CtiServer
 					{
 						PhoneStates state = (PhoneStates)phoneState;
 						log(string.Format("Phone State Event: {0}/0x{1}; Details: {2}", state, Convert.ToString(phoneState, 16), Convert.ToString(details, 16)));
-						if (state == PhoneStates.OTHER)
+						if (state == PhoneStates.Other)
 						{
 							log("Refresh button definitions from Phone State Other event");
 							FindDndForwardKeys();

@@ -44,13 +44,13 @@ namespace TorvoTix.CtiServer
                             // 0, and more strongly when above 1.
                             if (call.Trunk <= 0 && !call.ChildCall && !call.isConferenceCall())
                                 count++;
-                        } else if (call.State == CallStates.Ringing || call.State == CallStates.Proceeding) {
+                        } else if (call.State == CallStates.Offering || call.State == CallStates.Proceeding) {
                             hasSecondaryCall = true;
                             if (m_CurrentCall == null) {
                                 m_CurrentCall = call;
                             }
                             hasOutboundCall = true;
-                        } else if (call.State == CallStates.Offered) {
+                        } else if (call.State == CallStates.Offering) {
                             if (!call.isHidden() && m_CurrentCall == null) {
                                 log("UpdateFeatureMask:  Set current call to " + call.Descriptor.ToString());
                                 m_CurrentCall = call;
@@ -62,7 +62,7 @@ namespace TorvoTix.CtiServer
                         {
                             m_ActiveCall = call;
                             m_CurrentCall = call;
-                        } else if (call.State == CallStates.Dialing || call.State == CallStates.OnHoldPendConference) {
+                        } else if (call.State == CallStates.Dialing || call.State == CallStates.OnHoldPendConf) {
                             hasOutboundCall = true;
                             if (m_CurrentCall == null) {
                                 m_CurrentCall = call;
@@ -74,17 +74,17 @@ namespace TorvoTix.CtiServer
                 if (m_CurrentCall == null) {
                     // If no current call, set features for idle
                     if (count > 0) {
-                        m_FeatureMask = TelephonyFeatures.MakeCall;
+                        m_FeatureMask = TelephonyFeatures.Dial;
                     } else {
                         m_FeatureMask =
-                            TelephonyFeatures.MakeCall |
-                            TelephonyFeatures.CallForward |
+                            TelephonyFeatures.Dial |
+                            TelephonyFeatures.Forward |
                             TelephonyFeatures.Intercom |
                             TelephonyFeatures.CallForwardActive |
                             TelephonyFeatures.MessageWaiting |
-                            TelephonyFeatures.Dnd |
-                            TelephonyFeatures.PickupGroup |
-                            TelephonyFeatures.PickupCall |
+                            TelephonyFeatures.DoNotDisturb |
+                            TelephonyFeatures.Pickup |
+                            TelephonyFeatures.Pickup |
                             TelephonyFeatures.AcdLogIn |
                             TelephonyFeatures.AcdLogOut |
                             TelephonyFeatures.AcdNotReady;
@@ -95,7 +95,7 @@ namespace TorvoTix.CtiServer
                     newState = DeviceStates.Busy;
                     if (m_ActiveCall == null) {
                         CallStates currState = m_CurrentCall.State;
-                        if (currState == CallStates.Offered) {
+                        if (currState == CallStates.Offering) {
                             if (!hasOutboundCall) {
                                 // The only time a phone device should have a current call in Offered state is an inbound alerting call
                                 if (m_CurrentCall.Address == 0 || m_CurrentCall.Address >= 250) {
@@ -115,11 +115,11 @@ namespace TorvoTix.CtiServer
                         // OnHoldPendConference is matched here, so the else-if below is reached
                         // only for Conferenced calls.
                         if (currState == CallStates.Busy || currState == CallStates.Dialing || currState == CallStates.Disconnected ||
-                            currState == CallStates.Proceeding || currState == CallStates.Ringing || currState == CallStates.VoiceOver ||
-                            currState == CallStates.OnHoldPendConference)
+                            currState == CallStates.Proceeding || currState == CallStates.Offering || currState == CallStates.VoiceOver ||
+                            currState == CallStates.OnHoldPendConf)
                         {
                             hasActiveCall = true;
-                            hasSecondaryCall = currState == CallStates.Proceeding || currState == CallStates.Ringing;
+                            hasSecondaryCall = currState == CallStates.Proceeding || currState == CallStates.Offering;
                             hasBusyCall = currState == CallStates.Busy;
                             hasMonitor = currState == CallStates.VoiceOver;
                             if (m_CurrentCall.Trunk > 0)
@@ -127,7 +127,7 @@ namespace TorvoTix.CtiServer
                             if (hasSecondaryCall || hasBusyCall || hasMonitor) {
                                 hasRelease = false;
                             }
-                        } else if (currState == CallStates.Conferenced || currState == CallStates.OnHoldPendConference) {
+                        } else if (currState == CallStates.Conferenced || currState == CallStates.OnHoldPendConf) {
                             hasActiveCall = true;
                             // Conferenced calls get Drop only. The early return skips the
                             // forwarding, Invalid and event logic below, so no DevStateChange is
@@ -166,9 +166,9 @@ namespace TorvoTix.CtiServer
                             }
                         } else if (m_CurrentCall.State != CallStates.Disconnected) {
                             if (hasRelease) {
-                                m_FeatureMask = TelephonyFeatures.Hold | TelephonyFeatures.Release | TelephonyFeatures.MakeCall;
+                                m_FeatureMask = TelephonyFeatures.Hold | TelephonyFeatures.Drop | TelephonyFeatures.Dial;
                             } else {
-                                m_FeatureMask = TelephonyFeatures.Hold | TelephonyFeatures.MakeCall;
+                                m_FeatureMask = TelephonyFeatures.Hold | TelephonyFeatures.Dial;
                             }
 
                             if (m_XfrCall == null) {
@@ -180,7 +180,7 @@ namespace TorvoTix.CtiServer
                                         if (canConference) {
                                             m_FeatureMask |= TelephonyFeatures.Conference;
                                             if (m_ConsultCall != null &&
-                                                ((m_ConsultCall.Trunk > 0 && m_ConsultCall.State == CallStates.Ringing) ||
+                                                ((m_ConsultCall.Trunk > 0 && m_ConsultCall.State == CallStates.Offering) ||
                                                 m_ConsultCall.State == CallStates.Connected)) {
                                                 m_FeatureMask |= TelephonyFeatures.HoldOther;
                                             }
@@ -198,7 +198,7 @@ namespace TorvoTix.CtiServer
                                 if (m_ConsultCall != null &&
                                     (m_ConsultCall.State == CallStates.Connected ||
                                     m_ConsultCall.State == CallStates.Proceeding ||
-                                    m_ConsultCall.State == CallStates.Ringing ||
+                                    m_ConsultCall.State == CallStates.Offering ||
                                     m_ConsultCall.State == CallStates.Dialing))
                                 {
                                     // Complete Transfer is withheld while the consult call is
@@ -206,7 +206,7 @@ namespace TorvoTix.CtiServer
                                     if (m_ConsultCall.State == CallStates.Dialing && waitCompleteTransfer) {
                                         log("UpdateFeatureMask:  Defer Complete Transfer while dialing");
                                     } else {
-                                        m_FeatureMask |= TelephonyFeatures.Completetransfer;
+                                        m_FeatureMask |= TelephonyFeatures.CompleteTransfer;
                                     }
                                 } else {
                                     log("UpdateFeatureMask:  No valid consult call for transfer call " + m_XfrCall.ToString());
@@ -217,8 +217,8 @@ namespace TorvoTix.CtiServer
                                 // With more than one idle dialing call and release hidden,
                                 // Completetransfer and HoldOther are kept only if they were
                                 // already set. Drop and MakeCall are then added back.
-                                m_FeatureMask &= TelephonyFeatures.Completetransfer | TelephonyFeatures.HoldOther;
-                                m_FeatureMask |= TelephonyFeatures.Drop | TelephonyFeatures.MakeCall;
+                                m_FeatureMask &= TelephonyFeatures.CompleteTransfer | TelephonyFeatures.HoldOther;
+                                m_FeatureMask |= TelephonyFeatures.Drop | TelephonyFeatures.Dial;
                             }
                             call = findOfferingCall();
                             if (call != null) {
@@ -237,12 +237,12 @@ namespace TorvoTix.CtiServer
 
                             if (hasDial) {
                                 if (hasBusyCall) {
-                                    m_FeatureMask |= TelephonyFeatures.CampOn;
+                                    m_FeatureMask |= TelephonyFeatures.AutoCallback;
                                     if (hasVoiceMail()) {
                                         m_FeatureMask |= TelephonyFeatures.VmMonitor;
                                     }
                                 } else if (hasSecondaryCall) {
-                                    m_FeatureMask |= TelephonyFeatures.CampOn;
+                                    m_FeatureMask |= TelephonyFeatures.AutoCallback;
                                     if (hasVoiceMail()) {
                                         m_FeatureMask |= TelephonyFeatures.VmMonitor;
                                     }
@@ -274,11 +274,11 @@ namespace TorvoTix.CtiServer
                                 m_FeatureMask = TelephonyFeatures.Drop;
                             }
                         } else {
-                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.MakeCall;
+                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.Dial;
                         }
                     } else {
                         m_FeatureMask = 0;
-                        if (m_CurrentCall.State == CallStates.Offered || findOfferingCall() != null) {
+                        if (m_CurrentCall.State == CallStates.Offering || findOfferingCall() != null) {
                             m_FeatureMask = TelephonyFeatures.Answer;
                             if (hasSecondaryCall) {
                                 m_FeatureMask |= TelephonyFeatures.Drop;
@@ -289,15 +289,15 @@ namespace TorvoTix.CtiServer
                         }
                         if (!this.IsAlerting) {
                             m_FeatureMask |=
-                                    TelephonyFeatures.MakeCall |
+                                    TelephonyFeatures.Dial |
                                     TelephonyFeatures.Intercom |
-                                    TelephonyFeatures.CallForward |
+                                    TelephonyFeatures.Forward |
                                     TelephonyFeatures.CallForwardActive |
                                     TelephonyFeatures.MessageWaiting |
-                                    TelephonyFeatures.PickupCall |
+                                    TelephonyFeatures.Pickup |
                                     TelephonyFeatures.LaunchMonitor |
-                                    TelephonyFeatures.PickupGroup |
-                                    TelephonyFeatures.Dnd;
+                                    TelephonyFeatures.Pickup |
+                                    TelephonyFeatures.DoNotDisturb;
                             newState = DeviceStates.Idle;
                             log("Setting idle device with call in state " + m_CurrentCall.State.ToString());
                         }
@@ -307,8 +307,8 @@ namespace TorvoTix.CtiServer
                     if (count > 1) {
                         if ((m_FeatureMask & TelephonyFeatures.Drop) != 0) {
                             m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.Hold;
-                        } else if ((m_FeatureMask & TelephonyFeatures.MakeCall) != 0) {
-                            m_FeatureMask = TelephonyFeatures.MakeCall;
+                        } else if ((m_FeatureMask & TelephonyFeatures.Dial) != 0) {
+                            m_FeatureMask = TelephonyFeatures.Dial;
                         }
                     }
                 }
@@ -327,19 +327,19 @@ namespace TorvoTix.CtiServer
                     // Forwarding overrides Idle. ForwardStale is shown as Dnd.
                     if (m_fwdState == ForwardStates.On) {
                         log("UpdateFeatureMask: Forcing Forward On", true);
-                        newState = DeviceStates.ForwardOn;
+                        newState = DeviceStates.Forward;
                     } else if (m_fwdState == ForwardStates.ForwardStale) {
                         newState = DeviceStates.Dnd;
-                    } else if (m_fwdState == ForwardStates.ForwardBusy) {
+                    } else if (m_fwdState == ForwardStates.On) {
                         newState = DeviceStates.ForwardOnButBusy;
                     }
-                } else if (newState == DeviceStates.Busy && m_desc.CurrentState == DeviceStates.Outofservice) {
+                } else if (newState == DeviceStates.Busy && m_desc.CurrentState == DeviceStates.Offline) {
                     newState = m_desc.CurrentState;
                 }
 
                 // An invalid line overrides every state chosen above.
                 if (m_curState == LineStates.Invalid) {
-                    newState = DeviceStates.Invalid;
+                    newState = DeviceStates.Unknown;
                 }
 
 
@@ -359,12 +359,12 @@ namespace TorvoTix.CtiServer
                             log("CaltetixDevice.UpdateFeatureMask:  Device is busy with no current call", true);
                         m_desc.CurrentCall = null;
                     }
-                    if (m_desc.CurrentState == DeviceStates.ForwardOn || m_desc.CurrentState == DeviceStates.ForwardOnButBusy) {
+                    if (m_desc.CurrentState == DeviceStates.Forward || m_desc.CurrentState == DeviceStates.ForwardOnButBusy) {
                         log("UpdateFeatureMask: Forward on with destination " + m_fwdDest);
                         fwdDestination = m_fwdDest;
                     }
                         
-                    QueueEvent(new DevEventArgs(this, DevEventType.DevStateChange, new DeviceChangeArgs(m_desc, fwdDestination)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, fwdDestination)));
                 }
             } catch (Exception ex) {
                 log("UpdateFeatureMask Exception: " + ex.Message);
@@ -389,7 +389,7 @@ namespace TorvoTix.CtiServer
                         // An exception returns the result reached so far.
                         if (m_desc.CurrentState != DeviceStates.Ringing) {
                             foreach (ICall call in m_Calls) {
-                                if (call.isHidden() && call.State == CallStates.Offered) {
+                                if (call.isHidden() && call.State == CallStates.Offering) {
                                     if (call.Address > 0 && call.Address < 250) {
                                         // The lamp index is the address plus 27. For example,
                                         // address 5 looks up lamp 32. Only Flash keys count, and
@@ -458,7 +458,7 @@ namespace TorvoTix.CtiServer
                         // 3, and GetParkInfo adds 255 back to query the line address.
                         int orbit = addressId - 255;
                         ParkChangeArgs pUpdate;
-                        if (((ParkOrbitState)reason) == ParkOrbitState.Occupied) {
+                        if (((ParkOrbitState)reason) == ParkOrbitState.Used) {
                             log("CaltetixDevice.AddressStateChange:  Park Orbit Occupied " + orbit.ToString());
                         } else
                             log("CaltetixDevice.AddressStateChange:  Park Orbit Free " + orbit.ToString());
@@ -477,10 +477,10 @@ namespace TorvoTix.CtiServer
                                     ix++;
                                 }
                                 pUpdate = GetParkInfo(orbit, (ParkOrbitState)reason);
-                                if (pUpdate.State == ParkOrbitState.Occupied) {
+                                if (pUpdate.State == ParkOrbitState.Used) {
                                     m_usedOrbits.Add(pUpdate);
                                 }
-                                QueueEvent(new DevEventArgs(this, DevEventType.ParkOrbitChange, pUpdate));
+                                QueueEvent(new DevEventArgs(this, DevEventType.ParkState, pUpdate));
                             }
                         }
                     }
@@ -551,7 +551,7 @@ namespace TorvoTix.CtiServer
                         pInfo.CalledID = calledID;
                         pInfo.CalledName = calledName;
                         pInfo.Trunk = lineInfo.Trunk;
-                        if (reason == ParkOrbitState.Occupied) {
+                        if (reason == ParkOrbitState.Used) {
                             pInfo.State = CallStates.WaitOnHold;
                         } else
                             pInfo.State = CallStates.Idle;
@@ -571,10 +571,10 @@ namespace TorvoTix.CtiServer
             if (parkInfo != null) {
                 // The parker is filled only for Occupied and the unparker only for Available. The
                 // parked number is filled in either case.
-                if (reason == ParkOrbitState.Occupied) {
+                if (reason == ParkOrbitState.Used) {
                     upd.Parker = parkInfo.GetParkingNumber();
                 }
-                if (reason == ParkOrbitState.Available) {
+                if (reason == ParkOrbitState.Disconnected) {
                     upd.Unparker = parkInfo.GetUnparkingNumber();
                 }
                 upd.Parked = parkInfo.GetParkedNumber();
@@ -621,13 +621,13 @@ namespace TorvoTix.CtiServer
             try {
                 Monitor.Enter(TapiLock, ref lockTaken);
                 // Ignore the callinfo change of call switching line address
-                if (state != (int)CallInfoStates.CallOrigin) {
+                if (state != (int)CallInfoStates.Origin) {
                     cstate = (CallInfoStates)state;
                     index = findCall(call);
                     if (index >= 0) {
                         info = ((CCall)call).CallInfo;
                         log(string.Format("CallInfoChange {0} for Call {1}", cstate, call.ToString()));
-                        if ((state & (int)(CallInfoStates.Redirection | CallInfoStates.Redirecting)) != 0) {
+                        if ((state & (int)(CallInfoStates.RedirectionId | CallInfoStates.RedirectingId)) != 0) {
                             // HiddenJoined calls and the coDuplicate call stay hidden. Any other
                             // hidden call becomes visible once it is redirected.
                             if (call.isHidden() && call.State != CallStates.HiddenJoined && call != this.coDuplicate) {
@@ -681,10 +681,10 @@ namespace TorvoTix.CtiServer
                                     log(String.Format("callInfoState Reason = Transfer hiding pending call {0}", pendingCall.Descriptor));
                                     ((CCall)pendingCall).setHidden(true);
                                     pendingCall.Descriptor.IsValid = false;
-                                    QueueEvent(new DevEventArgs(this, DevEventType.CallChange, pendingCall.Descriptor));
+                                    QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, pendingCall.Descriptor));
                                     removeCall(pendingCall);
                                 }
-                            } else if (cReason == CallReasons.Recall) {
+                            } else if (cReason == CallReasons.Reminder) {
                                 call.Descriptor.IsRecalling = true;
                             } else if (cReason == CallReasons.Pickup && !call.Inbound) {
                                 log("CallInfoState Reason Pickup: Switch outbound call to inbound");
@@ -692,7 +692,7 @@ namespace TorvoTix.CtiServer
                             }
                             call.Descriptor.Reason = cReason;
                         }
-                        if ((state & (int)CallInfoStates.Caller) != 0) {
+                        if ((state & (int)CallInfoStates.CallerId) != 0) {
                             // The first call whose text is "Conference" becomes the conference
                             // call while none is set.
                             if (m_ConfCall == null && call.ToString().Equals("Conference")) {
@@ -773,7 +773,7 @@ namespace TorvoTix.CtiServer
                             }
                             stateChange = true;
                         }
-                        if ((state & (int)CallInfoStates.Connected) != 0) {
+                        if ((state & (int)CallInfoStates.ConnectedId) != 0) {
                             // Connecting the local park call ends the park linkage. The originator
                             // is told Unparked unless its call is already Connected, and all three
                             // link fields are cleared together.
@@ -787,7 +787,7 @@ namespace TorvoTix.CtiServer
                                 m_parkOrigCall = this.m_localParkCall = null;
                                 m_parkOriginator = null;
                             }
-                            if (this.m_desc.CurrentState == DeviceStates.Outofservice)
+                            if (this.m_desc.CurrentState == DeviceStates.Offline)
                                 m_desc.CurrentState = DeviceStates.Busy;
                             raw = info.ConnectedID;
                             if (String.IsNullOrEmpty(raw)) {
@@ -835,7 +835,7 @@ namespace TorvoTix.CtiServer
                                 dupCall.Descriptor.IsHidden = true;
                                 dupCall.State = CallStates.HiddenJoined;
                                 log(String.Format("CallInfoChange: Hide/Remove call {0}", dupCall.ToString()));
-                                QueueEvent(new DevEventArgs(this, DevEventType.CallChange, dupCall.Descriptor));
+                                QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, dupCall.Descriptor));
                             }
                         }
                         // Hidden calls raise no events. The feature mask is recomputed, forcing an
@@ -844,7 +844,7 @@ namespace TorvoTix.CtiServer
                             if (stateChange) {
                                 UpdateFeatureMask(true);
                             }
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfoChange, new CallInfoArgs(call.Descriptor, cstate)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call.Descriptor, cstate)));
                         }
                     }
                 }

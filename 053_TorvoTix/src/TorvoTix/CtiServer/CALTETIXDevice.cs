@@ -10,7 +10,6 @@ using System.Net.Sockets;
 using System.IO;
 using ElriNia;
 using TorvoTix.UdpEvent;
-using Vision.DbClasses;
 
 namespace TorvoTix.CtiServer
 {
@@ -59,7 +58,7 @@ namespace TorvoTix.CtiServer
         internal int wrapKey = -1;
         internal int restKey = -1;
         internal int emgKey = -1;
-        internal AcdAgentStates m_acdState = AcdAgentStates.Logout;
+        internal AcdAgentStates m_acdState = AcdAgentStates.Out;
 
 
         internal int saveTrunk = -1;
@@ -803,7 +802,7 @@ namespace TorvoTix.CtiServer
 
             if (m_desc != null)
             {
-                m_desc.CurrentState = DeviceStates.Ready;
+                m_desc.CurrentState = DeviceStates.Idle;
                 // Trunk numbers are a one-character prefix followed by digits. Example: "T12"
                 // gives Substring(1) = "12" and a trunk number of 12. A number of length 1 or less
                 // is skipped, and m_trunkNo stays 0.

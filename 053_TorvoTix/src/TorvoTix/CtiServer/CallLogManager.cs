@@ -607,7 +607,7 @@ namespace TorvoTix.CtiServer {
 					// The largest ID is the row just inserted, because ID is the rowid and dbLock
 					// is still held, so no other AddEntry can insert in between.
 					entry.UniqueID = GetMaxID();
-					QueueEvent(LogEventType.Added, entry);
+					QueueEvent(LogEventType.Add, entry);
 					if ((m_totalCalls > m_maxCalls) && (!m_deleting)) {
 						ThreadPool.QueueUserWorkItem(DeleteOldestWorker, m_maxCalls);
 					}
@@ -643,7 +643,7 @@ namespace TorvoTix.CtiServer {
 						int count = CallCounts[entry.User] - ret;
 						CallCounts[entry.User] = count;
 					}
-					QueueEvent(LogEventType.Removed, entry);
+					QueueEvent(LogEventType.Delete, entry);
 				}
 				catch (Exception ex) {
 					LogUtil.Log("RemoveEntry Error: " + ex.Message);
@@ -716,7 +716,7 @@ namespace TorvoTix.CtiServer {
 					updateCmd.Parameters[9].Value = Convert.ToInt64(entry.UniqueID);
 					int ret = updateCmd.ExecuteNonQuery();
 					LogUtil.Log("Update Rows: " + ret.ToString());
-					QueueEvent(LogEventType.Updated, entry);
+					QueueEvent(LogEventType.Change, entry);
 				}
 				catch (Exception ex) {
 					LogUtil.Log("UpdateEntry Error: " + ex.Message);
@@ -775,5 +775,90 @@ namespace TorvoTix.CtiServer {
 		}
 		#endregion
 		#endregion
+	}
+
+	class CallLogImpl : MarshalByRefObject, ICallLog
+	{
+		CallLogManager m_owner;
+
+		internal CallLogImpl(CallLogManager owner, string user)
+		{
+			m_owner = owner;
+			User = user;
+		}
+
+		public event CallLogEvent CallLogChanged;
+
+		public string User
+		{
+			get;
+			set;
+		}
+
+		public DateTime LastContact
+		{
+			get;
+			set;
+		}
+
+		public bool IsConnected
+		{
+			get
+			{
+				LastContact = DateTime.Now;
+				return (m_owner.CurrentLogs.Contains(this));
+			}
+		}
+
+		public LogEntry[] FetchEntries()
+		{
+			LastContact = DateTime.Now;
+			return m_owner.LoadCallRecords(User);
+		}
+
+		public void AddEntry(LogEntry entry)
+		{
+			LastContact = DateTime.Now;
+			m_owner.AddEntry(entry);
+		}
+
+		public void RemoveEntry(LogEntry entry)
+		{
+			LastContact = DateTime.Now;
+			m_owner.RemoveEntry(entry);
+		}
+
+		public void UpdateEntry(LogEntry entry)
+		{
+			LastContact = DateTime.Now;
+			m_owner.UpdateEntry(entry);
+		}
+
+		public void Release()
+		{
+			LastContact = DateTime.Now;
+			if (m_owner.CurrentLogs.Contains(this))
+			{
+				m_owner.CurrentLogs.Remove(this);
+			}
+		}
+
+		internal bool FireEvent(LogEventData data)
+		{
+			bool retVal = true;
+			try
+			{
+				if (CallLogChanged != null)
+				{
+					CallLogChanged(data);
+				}
+			}
+			catch (Exception e)
+			{
+				LogUtil.Log("CallLogImpl {0} FireEvent Error: {1}", User, e.Message);
+				retVal = false;
+			}
+			return retVal;
+		}
 	}
 }

@@ -204,7 +204,7 @@ namespace TorvoTix.CtiServer
 			m_monitors = ArrayList.Synchronized(new ArrayList());
 			m_blfMonitors = ArrayList.Synchronized(new ArrayList());
 
-			m_desc.CurrentState = DeviceStates.Online;
+			m_desc.CurrentState = DeviceStates.Idle;
 			// These masks apply until the first UpdateFeatureMask replaces the feature mask.
 			m_SupportedFeatures = (TelephonyFeatures)0x3707FFFF;
 			m_FeatureMask = (TelephonyFeatures)0x01061F81;
@@ -442,7 +442,7 @@ namespace TorvoTix.CtiServer
 
 		public bool IsOnline
 		{
-			get { return m_desc.CurrentState != DeviceStates.Unavailable; }
+			get { return m_desc.CurrentState != DeviceStates.Offline; }
 		}
 
 		public bool CanControlHook
@@ -576,12 +576,12 @@ namespace TorvoTix.CtiServer
 						m_line.Listener = this;
 						res = 0;
 
-                        m_desc.CurrentState = DeviceStates.Online;
+                        m_desc.CurrentState = DeviceStates.Idle;
 
 						// Register for address and line states
 						m_line.setMonitorStates(0x1FFFFF, 0x1FF);
 
-						m_isCtiPort = m_desc.DeviceType == DeviceTypes.CiscoCtiPort;
+						m_isCtiPort = m_desc.DeviceType == DeviceTypes.CtiPort;
 
 						// An appearance that fails to open is logged and skipped; the device still
 						// opens.
@@ -602,7 +602,7 @@ namespace TorvoTix.CtiServer
 
 								cur.Listener = this;
 
-                                desc.CurrentState = DeviceStates.Online;
+                                desc.CurrentState = DeviceStates.Idle;
 
 								// Register for address and line states
 								cur.setMonitorStates(0x1FFFFF, 0x1FF);
@@ -786,7 +786,7 @@ namespace TorvoTix.CtiServer
 						{
 							for (int i = 20 ; i > 0 ; i--)
 							{
-								if (resultCall.State == CallStates.DialTone)
+								if (resultCall.State == CallStates.Dialtone)
 									break;
 								Thread.Sleep(100);
 							}
@@ -937,8 +937,8 @@ namespace TorvoTix.CtiServer
                 foreach(CallDescriptor cd in m_calls)
                 {
                     if (cd.State != CallStates.OnHold && cd.State != CallStates.Offering && 
-                        cd.State != CallStates.Conference && cd.State != CallStates.OnHoldPendingTransfer &&
-                        cd.State != CallStates.ParkedHold)
+                        cd.State != CallStates.Conferenced && cd.State != CallStates.OnHoldPendTransfer &&
+                        cd.State != CallStates.ParkHold)
                     {
                         sel = cd;
                         break;
@@ -1030,7 +1030,7 @@ namespace TorvoTix.CtiServer
 
 						ICall consultCall = null;
 
-						if (m_consultCall != null && m_consultCall.State == CallStates.DialTone)
+						if (m_consultCall != null && m_consultCall.State == CallStates.Dialtone)
 						{
 							consultCall = this.FindTapiCall(m_consultCall.Handle);
 							if (consultCall != null)
@@ -1110,7 +1110,7 @@ namespace TorvoTix.CtiServer
 					m_consultCall.IsChildCall = true;
 				}
 					
-				if (m_consultCall.State != CallStates.Active)
+				if (m_consultCall.State != CallStates.Connected)
                 {
                     waitCompleteTransfer = false;
                 }
@@ -1129,10 +1129,10 @@ namespace TorvoTix.CtiServer
                 try
                 {
                     CallDescriptor consult = m_consultCall;
-                    if (consult.Trunk > 0 && consult.State == CallStates.Active)
+                    if (consult.Trunk > 0 && consult.State == CallStates.Connected)
                     {
                         waitCompleteTransfer = false;
-                        if (consult.State == CallStates.Active)
+                        if (consult.State == CallStates.Connected)
                         {
                             Log("ConsultWait:  Update feature mask for {0}", consult);
                             UpdateFeatureMask(true);
@@ -1273,7 +1273,7 @@ namespace TorvoTix.CtiServer
 						{
 							while (count < 50)
 							{
-								if (consultCall.State == CallStates.DialTone)
+								if (consultCall.State == CallStates.Dialtone)
 									break;
 								Thread.Sleep(100);
 								count++;
@@ -1284,7 +1284,7 @@ namespace TorvoTix.CtiServer
 							Log("Conference Exception: " + e1.Message);
 						}
 
-						if (consultCall.State == CallStates.DialTone)
+						if (consultCall.State == CallStates.Dialtone)
 						{
 							if (!string.IsNullOrEmpty(dest))
 							{
@@ -1819,7 +1819,7 @@ namespace TorvoTix.CtiServer
                 }
                 else
                 {
-                    m_fwdState = ForwardStates.Active;
+                    m_fwdState = ForwardStates.On;
                     m_fwdDest = dest;
                     UpdateFeatureMask(true);
                 }
@@ -1858,7 +1858,7 @@ namespace TorvoTix.CtiServer
 		{
             bool retVal = false;
 
-			if (mode == DndTypes.TurnOff)
+			if (mode == DndTypes.Cancel)
 			{
 				retVal = this.cancelForward(ForwardModes.Unconditional);
 			}
@@ -1979,14 +1979,14 @@ namespace TorvoTix.CtiServer
 								{
 									Log("Set DND");
 
-									this.m_fwdState = ForwardStates.DoNotDisturb;
+									this.m_fwdState = ForwardStates.Dnd;
 									break;
 								}
 
 								tempDest = curDest;
 
 								Log("Forward Immediate is set to " + curDest);
-								this.m_fwdState = ForwardStates.Active;
+								this.m_fwdState = ForwardStates.On;
                                 this.m_fwdDest = curDest;
 							}
 							else
@@ -2015,7 +2015,7 @@ namespace TorvoTix.CtiServer
 						noAnsDest.Equals(tempDest) && tempDest.StartsWith(busyDest) && 
 						tempDest.EndsWith(busyDest) && tempDest.Length == busyDest.Length * 2)
 					{
-						this.m_fwdState = ForwardStates.DoNotDisturb;
+						this.m_fwdState = ForwardStates.Dnd;
 					}
                 }
 			}
@@ -2030,22 +2030,22 @@ namespace TorvoTix.CtiServer
 				// A Busy or Ringing device keeps its state here. The forward state shows once
 				// UpdateFeatureMask finds it idle.
 				DeviceStates last = m_desc.CurrentState;
-				if (this.m_fwdState == ForwardStates.Active)
+				if (this.m_fwdState == ForwardStates.On)
 				{
-					m_desc.CurrentState = DeviceStates.Forwarded;
+					m_desc.CurrentState = DeviceStates.Forward;
 				}
-				else if (this.m_fwdState == ForwardStates.DoNotDisturb)					
+				else if (this.m_fwdState == ForwardStates.Dnd)					
 				{
-					m_desc.CurrentState = DeviceStates.DoNotDisturb;
+					m_desc.CurrentState = DeviceStates.Dnd;
 				}
 				else
 				{
-					m_desc.CurrentState = DeviceStates.Online;
+					m_desc.CurrentState = DeviceStates.Idle;
 				}
 
 				if (last != m_desc.CurrentState)
 				{
-					QueueEvent(new DevEventArgs(this, DevEventType.StateChange, 
+					QueueEvent(new DevEventArgs(this, DevEventType.DevChange, 
 						new DeviceChangeArgs(m_desc, String.Empty)));
 				}
 			}
@@ -2064,11 +2064,11 @@ namespace TorvoTix.CtiServer
 
                 // Push current device state to the new monitor
                 string info = String.Empty;
-                if (m_curCall != null && m_desc.CurrentState != DeviceStates.Online)
+                if (m_curCall != null && m_desc.CurrentState != DeviceStates.Idle)
                 {
                     info = m_curCall.ToString();
                 }
-                QueueEvent(new DevEventArgs(this, DevEventType.StateChange, 
+                QueueEvent(new DevEventArgs(this, DevEventType.DevChange, 
                     new DeviceChangeArgs(m_desc, info)));
 			}
 		}
@@ -2089,11 +2089,11 @@ namespace TorvoTix.CtiServer
 
                 // Push current device state to the new monitor
                 string info = String.Empty;
-                if (m_curCall != null && m_desc.CurrentState != DeviceStates.Online)
+                if (m_curCall != null && m_desc.CurrentState != DeviceStates.Idle)
                 {
                     info = m_curCall.ToString();
                 }
-                QueueEvent(new DevEventArgs(this, DevEventType.StateChange,
+                QueueEvent(new DevEventArgs(this, DevEventType.DevChange,
                                             new DeviceChangeArgs(m_desc, info)));
 			}
 		}
@@ -2181,7 +2181,7 @@ namespace TorvoTix.CtiServer
 		internal void CheckCallerID(object state)
 		{
 			ICall call = state as ICall;
-			callInfoChange(call,(int)CallInfoStates.CallerID);
+			callInfoChange(call,(int)CallInfoStates.CallerId);
 		}
 
 		internal CallDescriptor FindCall (int handle)
@@ -2377,7 +2377,7 @@ namespace TorvoTix.CtiServer
 						if (this.m_confCall == this.m_curCall)
 							m_curCall = null;
 
-						QueueEvent(new DevEventArgs(this, DevEventType.RemoveCall, this.m_confCall.Handle));
+						QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, this.m_confCall.Handle));
 
 						this.m_confCall = null;
 					}
@@ -2406,7 +2406,7 @@ namespace TorvoTix.CtiServer
 						for (int i = 0 ; i < m_calls.Count ; i++)
 						{
 							if (!m_calls[i].IsHidden && m_calls[i].State != CallStates.OnHold &&
-								m_calls[i].State != CallStates.OnHoldPendingTransfer)
+								m_calls[i].State != CallStates.OnHoldPendTransfer)
 							{
 								if (this.m_curCall == null)
 								{
@@ -2457,8 +2457,8 @@ namespace TorvoTix.CtiServer
 							if (!m_curCall.IsHidden)
 							{
 								if (m_curCall.State != CallStates.OnHold &&
-									m_curCall.State != CallStates.OnHoldPendingTransfer &&
-									m_curCall.State != CallStates.ParkedHold)
+									m_curCall.State != CallStates.OnHoldPendTransfer &&
+									m_curCall.State != CallStates.ParkHold)
 								{
 									CallStates last = m_curCall.State;
 									ICall callInfo = FindTapiCall(m_curCall.Handle);
@@ -2498,8 +2498,8 @@ namespace TorvoTix.CtiServer
 						// allows.
 						if (m_parkOrigCall.State != CallStates.Connected)
 						{
-							m_parkOrigCall.State = CallStates.ParkReverting;
-							m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkReverting, 0, 0);
+							m_parkOrigCall.State = CallStates.ParkRecall;
+							m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkRecall, 0, 0);
 						}
 						m_parkOrigCall = null;
 						m_parkOriginator = null;
@@ -2509,7 +2509,7 @@ namespace TorvoTix.CtiServer
 
 				this.UpdateFeatureMask(true);
 
-				QueueEvent(new DevEventArgs(this, DevEventType.RemoveCall, call.Handle));
+				QueueEvent(new DevEventArgs(this, DevEventType.CallRemove, call.Handle));
 				if (OnTspCallState != null) OnTspCallState(call);
 			}
 			catch (Exception e)
@@ -2730,7 +2730,7 @@ namespace TorvoTix.CtiServer
 					// Proceeding call anywhere in the list sets hasIncoming, even when it is not
 					// the current call.
 					cdesc = m_calls[idx];
-					if (cdesc.State == CallStates.OnHoldPendingTransfer || cdesc.State == CallStates.Conference || 
+					if (cdesc.State == CallStates.OnHoldPendTransfer || cdesc.State == CallStates.Conferenced || 
 						cdesc.State == CallStates.OnHold)
 					{
 						if (cdesc.Trunk <= 0 && !cdesc.IsChildCall && !cdesc.IsConferenceCall)
@@ -2756,7 +2756,7 @@ namespace TorvoTix.CtiServer
 						this.m_FeatureMask = (TelephonyFeatures)0x07041F81;
 					}
 
-					state = DeviceStates.Online;
+					state = DeviceStates.Idle;
 				}
 				else
 				{
@@ -2775,7 +2775,7 @@ namespace TorvoTix.CtiServer
 							else
 							{
 								state = m_desc.CurrentState;
-								if (state == DeviceStates.Online)
+								if (state == DeviceStates.Idle)
 								{
                                     state = DeviceStates.Ringing;
 								}
@@ -2786,8 +2786,8 @@ namespace TorvoTix.CtiServer
 						// Proceeding, Ringback, Busy or InUse clear noDrop, which removes the base
 						// bit 0x4 and the bits that depend on noDrop.
 						if (cst == CallStates.Busy ||
-							cst == CallStates.Active ||
-							cst == CallStates.DialTone ||
+							cst == CallStates.Connected ||
+							cst == CallStates.Dialtone ||
 							cst == CallStates.Proceeding ||
 							cst == CallStates.Ringback ||
 							cst == CallStates.InUse ||
@@ -2839,7 +2839,7 @@ namespace TorvoTix.CtiServer
 					if (isRinging)
 					{
 						// Reset feature mask since we are in call
-						if (this.pageCall == null && m_curCall.State != CallStates.DialTone)
+						if (this.pageCall == null && m_curCall.State != CallStates.Dialtone)
 						{
 							// The mask is rebuilt from scratch here: 0x4 when noDrop holds,
 							// otherwise 0. Everything below only ORs bits in, except the MAX_HOLD
@@ -2993,7 +2993,7 @@ namespace TorvoTix.CtiServer
 						this.m_FeatureMask |= (TelephonyFeatures)0x00000800;
 
 						// reset state to Online to enable dial out
-						state = DeviceStates.Online;
+						state = DeviceStates.Idle;
 
 						Log("Setting idle device with call in state " + m_curCall.State);
 					}
@@ -3015,16 +3015,16 @@ namespace TorvoTix.CtiServer
 
 				// Forward and DND only override Online. A Busy or Ringing device keeps that state
 				// while forwarded.
-				if (state == DeviceStates.Online)
+				if (state == DeviceStates.Idle)
 				{
-					if (this.m_fwdState == ForwardStates.Active)
+					if (this.m_fwdState == ForwardStates.On)
 					{
 						Log("UpdateFeatureMask: Forcing Forward On");
-						state = DeviceStates.Forwarded;
+						state = DeviceStates.Forward;
 					}
-					else if (this.m_fwdState == ForwardStates.DoNotDisturb)					
+					else if (this.m_fwdState == ForwardStates.Dnd)					
 					{
-						state = DeviceStates.DoNotDisturb;
+						state = DeviceStates.Dnd;
 					}
 				}
 
@@ -3033,7 +3033,7 @@ namespace TorvoTix.CtiServer
 					m_desc.CurrentState = state;
 
 					string info = String.Empty;
-					if (m_curCall != null && m_desc.CurrentState != DeviceStates.Online)
+					if (m_curCall != null && m_desc.CurrentState != DeviceStates.Idle)
 					{
 						info = m_curCall.ToString();
 						// Send park info for parked device state
@@ -3057,7 +3057,7 @@ namespace TorvoTix.CtiServer
 
 					// Push eventhandler
 					this.QueueEvent(new DevEventArgs(
-						this, DevEventType.StateChange, new DeviceChangeArgs(m_desc, info)));
+						this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, info)));
 				}
 			}
 			catch (Exception e2)
@@ -3241,7 +3241,7 @@ namespace TorvoTix.CtiServer
 					if (cdesc != null)
 					{
 						info = ((CCall)call).NewCallInfo;
-						if ((state & (int)CallInfoStates.Redirecting) != 0)
+						if ((state & (int)CallInfoStates.RedirectingId) != 0)
 						{
 							if (call.isHidden() && call.State != CallStates.Unknown)
 							{
@@ -3262,7 +3262,7 @@ namespace TorvoTix.CtiServer
 							}
 						}
 
-						if ((state & (int)CallInfoStates.Redirection) != 0 && info != null)
+						if ((state & (int)CallInfoStates.RedirectionId) != 0 && info != null)
 						{
 							tmpStr = info.RedirectionID;
 							if (!string.IsNullOrEmpty(tmpStr))
@@ -3299,7 +3299,7 @@ namespace TorvoTix.CtiServer
 
 								}
 	                        }
-	                        else if (cr == CallReasons.Recall)
+	                        else if (cr == CallReasons.Reminder)
 	                        {
 								call.Descriptor.IsRecalling = true;
 	                        }
@@ -3307,7 +3307,7 @@ namespace TorvoTix.CtiServer
 							call.Descriptor.Reason = cr;
 						}
 
-						if ((state & (int)CallInfoStates.CallerID) != 0)
+						if ((state & (int)CallInfoStates.CallerId) != 0)
 						{
 							// A call whose text is "Conference" becomes the conference call when
 							// none is tracked yet.
@@ -3360,7 +3360,7 @@ namespace TorvoTix.CtiServer
 							}
 						}
 
-						if ((state & (int)CallInfoStates.CalledID) != 0)
+						if ((state & (int)CallInfoStates.CalledId) != 0)
 						{
 							tmpStr = info.CalledID;
 
@@ -3389,7 +3389,7 @@ namespace TorvoTix.CtiServer
 							update = true;
 						}
 
-						if ((state & (int)CallInfoStates.ConnectedID) != 0)
+						if ((state & (int)CallInfoStates.ConnectedId) != 0)
 						{
 	                        if (m_desc.CurrentState == DeviceStates.Parked)
 							{
@@ -3481,14 +3481,14 @@ namespace TorvoTix.CtiServer
 					this.Log("CallStateChange State Detail = {0}", Convert.ToString(stateDetail, 16));
 				}
 
-				if (state == CallStates.ParkedHold && call.isHidden())
+				if (state == CallStates.ParkHold && call.isHidden())
 				{
 					((CCall)call).setHidden(false);
 				}
 
 				call.Descriptor.IsRecalling = false;
 
-				if (state == CallStates.DialTone)
+				if (state == CallStates.Dialtone)
 				{
 					this.Log("New dialtone call {0}  hash: {1}", 
 						Convert.ToString(((CCall)call).CallHandle, 16),
@@ -3561,7 +3561,7 @@ namespace TorvoTix.CtiServer
                     // A new conference call with no children adopts the active call and any
                     // transfer call as children. m_xferCall is cleared because the transfer has
                     // become a conference.
-                    if (state == CallStates.Conference && this.m_activeCall != null && call.ChildCount == 0)
+                    if (state == CallStates.Conferenced && this.m_activeCall != null && call.ChildCount == 0)
 					{
 						// Join original call 
 						Log("Adding active call " + m_activeCall + " as child of conference");
@@ -3603,7 +3603,7 @@ namespace TorvoTix.CtiServer
 
 				// ParkReverting is mapped to Idle before the switch, so the call is removed at the
 				// end like any idle call.
-				if (state == CallStates.ParkReverting)
+				if (state == CallStates.ParkRecall)
 				{
 					state = CallStates.Idle;
 					call.State = CallStates.Idle;
@@ -3618,7 +3618,7 @@ namespace TorvoTix.CtiServer
 						break;
 					default:
 						if (state == CallStates.Connected || state == CallStates.Offering ||
-							state == CallStates.OnHoldPendingTransfer || state == CallStates.Conference)
+							state == CallStates.OnHoldPendTransfer || state == CallStates.Conferenced)
 						{
 							// A hidden call reaching a live state is unhidden unless another call
 							// on the same trunk exists. In that case a Connected call hides the
@@ -3684,8 +3684,8 @@ namespace TorvoTix.CtiServer
 
 							// Held, conference, pending-transfer and parked calls are never
 							// current. The current call stays null until another event sets it.
-							if (state == CallStates.OnHold || state == CallStates.Conference ||
-								state == CallStates.OnHoldPendingTransfer || state == CallStates.ParkedHold)
+							if (state == CallStates.OnHold || state == CallStates.Conferenced ||
+								state == CallStates.OnHoldPendTransfer || state == CallStates.ParkHold)
 							{
 								m_curCall = null;
 							}
@@ -3697,7 +3697,7 @@ namespace TorvoTix.CtiServer
 						break;
 				}
 
-				if (state == CallStates.ConferenceHold && !call.ChildCall)
+				if (state == CallStates.OnHoldPendConf && !call.ChildCall)
 				{// Seems to happen when conferencing in a "pending" call
 					((CCall)call).Child = true;
 					if (this.m_confCall != null)
@@ -3761,7 +3761,7 @@ namespace TorvoTix.CtiServer
 						// instead of waiting for a call-info event.
 						if (string.IsNullOrEmpty(call.CallerID))
 						{
-							this.callInfoChange(call, (int)CallInfoStates.CallerID);
+							this.callInfoChange(call, (int)CallInfoStates.CallerId);
 						}
 
 						newCall = true;
@@ -3790,9 +3790,9 @@ namespace TorvoTix.CtiServer
 					{
 						this.waitCompleteTransfer = false;
 					}
-					else if (state == CallStates.DialTone)
+					else if (state == CallStates.Dialtone)
 					{
-						if (call.PreviousState == CallStates.DialTone && call.Trunk < 0)
+						if (call.PreviousState == CallStates.Dialtone && call.Trunk < 0)
 						{// To display Trunk Blocked correctly
 							((CCall)call).setTrunk(99);
 						}
@@ -3975,9 +3975,9 @@ namespace TorvoTix.CtiServer
 				this.removeCall(call);
 			}
 
-			m_desc.CurrentState = DeviceStates.Unavailable;
+			m_desc.CurrentState = DeviceStates.Offline;
 			QueueEvent(new DevEventArgs(
-				this, DevEventType.StateChange, new DeviceChangeArgs(m_desc, string.Empty)));
+				this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, string.Empty)));
 		}
 
 		public virtual void lineCreate(ILine line)
@@ -4117,7 +4117,7 @@ namespace TorvoTix.CtiServer
 
 				// A failed request on a ParkedHold call sets it Idle and runs it through
 				// callStateChange, which removes it.
-				if (call.State == CallStates.ParkedHold)
+				if (call.State == CallStates.ParkHold)
 				{
 					Log("Removing ParkHold call " + call.ToString());
 
@@ -4143,7 +4143,7 @@ namespace TorvoTix.CtiServer
 			}
 
 			// Set park location when park succeeds
-			if (this.parker == call || call.State == CallStates.ParkedHold)
+			if (this.parker == call || call.State == CallStates.ParkHold)
 			{
 				// Park completion. parker is the call passed to park(). On failure the call is
 				// marked Disconnected and its state republished. On success the orbit number is
@@ -4196,12 +4196,12 @@ namespace TorvoTix.CtiServer
 					}
 					else if (((CiscoDevice)park).CreateParkLinkage(this, cur))
 					{
-						if (cur.State != CallStates.ParkedHold)
+						if (cur.State != CallStates.ParkHold)
 						{
-							cur.State = CallStates.ParkedHold;
+							cur.State = CallStates.ParkHold;
 						}
 					}
-					else if (cur.State == CallStates.ParkedHold)
+					else if (cur.State == CallStates.ParkHold)
 					{
 						cur.State = CallStates.Disconnected;
 						((CCall)cur).RefreshState();
@@ -4474,7 +4474,7 @@ namespace TorvoTix.CtiServer
 							}
 							this.lastDisplay = text;
 							this.QueueEvent(new DevEventArgs(
-								this, DevEventType.DisplayChanged, this.lastDisplay));
+								this, DevEventType.Display, this.lastDisplay));
 						}
 						catch (Exception e)
 						{
@@ -4578,8 +4578,8 @@ namespace TorvoTix.CtiServer
 						{
 							Log(true, string.Format("CiscoDevice.CreateParkLinkage:  Force removal of linked call {0} for {1}", 
 								m_parkOrigCall, m_parkOriginator.Descriptor.Number));
-							m_parkOrigCall.State = CallStates.ParkReverting;
-							m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkReverting, 0, 0);
+							m_parkOrigCall.State = CallStates.ParkRecall;
+							m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkRecall, 0, 0);
 						}
 
 						m_parkOriginator = originator;
@@ -4704,7 +4704,7 @@ namespace TorvoTix.CtiServer
 			m_desc.LastUIActivity = lastInput;
 
 			this.QueueEvent(new DevEventArgs(
-					this, DevEventType.StateChange, 
+					this, DevEventType.DevChange, 
 					new DeviceChangeArgs(m_desc, lastInput.ToString("yyyy-MM-ddTHH:mm:ss"))));
 
 			retVal = true;
@@ -4803,7 +4803,7 @@ namespace TorvoTix.CtiServer
                     break;
                 #endregion
                 #region RemoveCall
-                case DevEventType.RemoveCall:
+                case DevEventType.CallRemove:
                     if (_RemoveCall == null)
                         fire = false;
                     blf = new CallRemoveArgs((int)args.EventData);
@@ -4829,14 +4829,14 @@ namespace TorvoTix.CtiServer
                     break;
                 #endregion
                 #region StateChange
-                case DevEventType.StateChange:
+                case DevEventType.DevChange:
                     if (_StateChanged == null)
                         fire = false;
                     blf = (DeviceChangeArgs)args.EventData;
                     break;
                 #endregion
                 #region DisplayChanged
-                case DevEventType.DisplayChanged:
+                case DevEventType.Display:
                     if (_DisplayChanged == null)
                         fire = false;
 
@@ -4860,7 +4860,7 @@ namespace TorvoTix.CtiServer
                     break;
                 #endregion
                 #region ParkStateChange
-                case DevEventType.ParkStateChange:
+                case DevEventType.ParkState:
                     if (_ParkOrbitChanged == null)
                         fire = false;
 
@@ -4877,7 +4877,7 @@ namespace TorvoTix.CtiServer
 			// Now queue state changes to anyone interested
 			if (blf != null)
 			{
-				if (blf.EventType == DevEventType.StateChange)
+				if (blf.EventType == DevEventType.DevChange)
 				{
 					foreach (UdpEventSource mon in m_blfMonitors)
 					{

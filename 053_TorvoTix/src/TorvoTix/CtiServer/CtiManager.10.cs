@@ -566,7 +566,7 @@ namespace TorvoTix.CtiServer
 
         internal static DateTime lastLicenseFetch = DateTime.Now;
         internal static Object licenseLock = new Object();
-        internal static MobilePresenceState presenceLicenseStatus = MobilePresenceState.None;
+        internal static MobilePresenceState presenceLicenseStatus = MobilePresenceState.Missing;
         internal static LicenseMode sharedLicenses = LicenseMode.None;
         internal static List<LicenseCount> availableLicenses = new List<LicenseCount>();
         internal static List<RemoteLicensing> remoteLicensees = new List<RemoteLicensing>();

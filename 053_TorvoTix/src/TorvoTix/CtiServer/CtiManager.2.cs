@@ -536,7 +536,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (ndd.Name.ToLower().Contains("[ctiparkdevice]"))
                             {
-                                ndd.DeviceType = DeviceTypes.Parking;
+                                ndd.DeviceType = DeviceTypes.ParkOrbit;
                             }
                             odev = new CiscoDevice(ndd, pd, addLines);
                             // Open() returning 0 means success. A line that fails to open is added
@@ -840,7 +840,7 @@ namespace TorvoTix.CtiServer
                                                     }
                                                     else if(s.IndexOf("VIRTUAL") >= 0)
                                                     {
-                                                        ndd.DeviceType = DeviceTypes.VirtualDevice;
+                                                        ndd.DeviceType = DeviceTypes.VirtualExtension;
                                                         // BLF is enabled on virtual extensions only for
                                                         // non-IPK providers.
                                                         ndd.BlfEnabled = !ipk;
@@ -858,7 +858,7 @@ namespace TorvoTix.CtiServer
                                                             break;
                                                         }
                                                     }
-                                                    if (ndd.DeviceType == DeviceTypes.VirtualDevice)
+                                                    if (ndd.DeviceType == DeviceTypes.VirtualExtension)
                                                     {
                                                         if (virtualsIgnored)
                                                         {

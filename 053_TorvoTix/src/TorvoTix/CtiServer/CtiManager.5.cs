@@ -973,7 +973,7 @@ namespace TorvoTix.CtiServer
                                                 generateEvent = true;
                                             }
                                         }
-                                        else if (dev.Descriptor.DeviceType == ElriNia.DeviceTypes.Phone && !dev.IsAlerting)
+                                        else if (dev.Descriptor.DeviceType == ElriNia.DeviceTypes.Extension && !dev.IsAlerting)
                                         {
                                             log(String.Format("{0} Phone is not alerting: Hiding long offering call via State Unknown", dev.Descriptor.Number));
                                             call.State = ElriNia.CallStates.Unknown;

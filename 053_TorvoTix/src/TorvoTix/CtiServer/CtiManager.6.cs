@@ -327,9 +327,9 @@ namespace TorvoTix.CtiServer
             {
             CALTETIXDevice n = devList[i] as CALTETIXDevice;
 
-            if (n.IsOpen && (n.Descriptor.DeviceType == DeviceTypes.Phone))
+            if (n.IsOpen && (n.Descriptor.DeviceType == DeviceTypes.Extension))
               {
-              n.QueueEvent(new DevEventArgs((IRPCtiDevice)n, DevEventType.ParkOrbitChange, pArgs));
+              n.QueueEvent(new DevEventArgs((IRPCtiDevice)n, DevEventType.ParkState, pArgs));
               }
             }
           }
@@ -569,10 +569,10 @@ namespace TorvoTix.CtiServer
             desc.Add(d);
             }
 
-          if (k != null)
+          if (OnExtensionNamesFetched != null)
             {
             LogUtil.Log("OnAllExtensionNameResult:  Raise OnExtensionNamesFetched event");
-            k(desc);
+            OnExtensionNamesFetched(desc);
             }
           else
             {
@@ -620,7 +620,7 @@ namespace TorvoTix.CtiServer
           LogUtil.Log("OnDndResult:  Dnd Mode {0} for {1}", mode, ext);
           // Auto counts as on. This handler only sets do-not-disturb and never clears it.
           if ((mode == OandM.OMDnDMode.Auto) || (mode == OandM.OMDnDMode.On))
-            dev.CurrentState = DeviceStates.DoNotDisturb;
+            dev.CurrentState = DeviceStates.Dnd;
           }
         }
       else
@@ -644,7 +644,7 @@ namespace TorvoTix.CtiServer
             // Only an unconditional forward that is switched on marks the device Forwarded.
             // Conditional forwards are logged only.
             if ((mode == OandM.OMForwardMode.Unconditional) && fwdItems[i].On)
-              dev.CurrentState = DeviceStates.Forwarded; 
+              dev.CurrentState = DeviceStates.Forward; 
             }
           }
         }
@@ -986,10 +986,10 @@ namespace TorvoTix.CtiServer
             {
             // Forwarding takes precedence over do-not-disturb when both are reported. The state is
             // set here so it is tracked before BLF reports it.
-            if (status.ForwardState == UcForwardState.Forward)
-              dev.CurrentState = DeviceStates.Forwarded;
-            else if (status.DoNotDisturb == UcDndModes.DoNotDisturb)
-              dev.CurrentState = DeviceStates.DoNotDisturb;
+            if (status.ForwardState == UcForwardState.ForwardAll)
+              dev.CurrentState = DeviceStates.Forward;
+            else if (status.DoNotDisturb == UcDndModes.DndAll)
+              dev.CurrentState = DeviceStates.Dnd;
             }
           }
         }
@@ -1050,21 +1050,21 @@ namespace TorvoTix.CtiServer
               for (int i = 0; i < devDescriptorList.Count; i++)
                 {
                 DeviceDescriptor d = devDescriptorList[i];
-                if (d.DeviceType == DeviceTypes.Phone)
+                if (d.DeviceType == DeviceTypes.Extension)
                   {
                   CheckDnd(d);
                   // The forward check is skipped when do-not-disturb is already set, so
                   // do-not-disturb wins over forwarding.
-                  if (d.CurrentState != DeviceStates.DoNotDisturb)
+                  if (d.CurrentState != DeviceStates.Dnd)
                     {
                     CheckForward(d);
                     }
 
                   // A Status event is queued only for phones found in do-not-disturb or forwarded
                   // state. Other phones raise no event.
-                  if ((d.CurrentState == DeviceStates.DoNotDisturb) || (d.CurrentState == DeviceStates.Forwarded))
+                  if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                     {
-                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((IRPCtiDevice)devList[0], DevEventType.Status, new DeviceChangeArgs(d, string.Empty)));
+                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((IRPCtiDevice)devList[0], DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                     }
                   }
                 }
@@ -1077,14 +1077,14 @@ namespace TorvoTix.CtiServer
             // This branch reads only the first descriptor.
             DeviceDescriptor d = devDescriptorList[0];
             // don't fetch if not associated or DND
-            if ((d.CurrentState != DeviceStates.NotAssociated) && (d.CurrentState != DeviceStates.DoNotDisturb))
+            if ((d.CurrentState != DeviceStates.Offline) && (d.CurrentState != DeviceStates.Dnd))
               {
               CheckForward(d);
               // if DND or forwarded now, send an event to clients
-              if ((d.CurrentState == DeviceStates.DoNotDisturb) || (d.CurrentState == DeviceStates.Forwarded))
+              if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                 {
                 ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((IRPCtiDevice)devList[0], 
-                                              DevEventType.Status, new DeviceChangeArgs(d, string.Empty)));
+                                              DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                 }
               }
             }
@@ -1106,9 +1106,9 @@ namespace TorvoTix.CtiServer
 
           foreach (DeviceDescriptor d in devDescriptorList)
             {
-            if (d.DeviceType == DeviceTypes.Phone)
+            if (d.DeviceType == DeviceTypes.Extension)
               {
-                if ((d.CurrentState == DeviceStates.Forwarded) || cyg.m_ctiMode)
+                if ((d.CurrentState == DeviceStates.Forward) || cyg.m_ctiMode)
                   cyg.CheckDnd(d);
               }
             }

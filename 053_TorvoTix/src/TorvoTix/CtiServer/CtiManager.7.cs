@@ -126,11 +126,11 @@ namespace TorvoTix.CtiServer
                                         cygDev.IsAnalog = det.IsAnalog;
                                         if (det.IsAnalog)
                                         {
-                                            cygDev.Descriptor.DeviceType = DeviceTypes.Station;
+                                            cygDev.Descriptor.DeviceType = DeviceTypes.Extension;
                                         }
                                         else
                                         {
-                                            cygDev.Descriptor.DeviceType = DeviceTypes.Desk;
+                                            cygDev.Descriptor.DeviceType = DeviceTypes.Extension;
                                         }
                                         log(string.Format("XmlLoadExtNames: Change device type {0} IsAnalog={1}", det.Number, cygDev.Descriptor.DeviceType));
                                         cygDev.UpdateFeatureMask(true);
@@ -146,10 +146,10 @@ namespace TorvoTix.CtiServer
                     }
                     if (bSync)
                     {
-                        if (k != null)
+                        if (OnExtensionNamesFetched != null)
                         {
                             LogUtil.Log("XmlLoadExtNames:  Raise OnExtensionNamesFetched event");
-                            k(list);
+                            OnExtensionNamesFetched(list);
                         }
                         if (namesChanged)
                         {

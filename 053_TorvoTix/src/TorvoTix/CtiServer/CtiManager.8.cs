@@ -16,14 +16,11 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using TorvoTix.UdpEvent;
 
-using PbxScaSignal;
-using PbxScaCommand;
 using BraviRia;
 using Constants;
 
 using Microsoft.Win32;
 using System.Collections.Generic;
-using Vision.Data.Sqlite;
 using AcdCommon;
 using WinUtils;
 #endregion Using directives
@@ -705,7 +702,7 @@ namespace TorvoTix.CtiServer
                     InitAppPath();
                     PreInitialize(provider);
                     cfg = new System.IO.FileInfo(System.IO.Path.Combine(appPath, CONFIG_FILE_NAME));
-                    this.loadConfig(cfg);
+                    loadConfig(cfg);
                     udpSender = sender;
                 }
             }
@@ -966,7 +963,7 @@ namespace TorvoTix.CtiServer
                                     {
                                         // We don't create these.
                                     }
-                                    else if (lamp.KeyType == DeviceTypes.Orbit)
+                                    else if (lamp.KeyType == DeviceTypes.ParkOrbit)
                                     {
                                         LogUtil.Log("OpenDevice:  Don't create descriptor for Park Orbit {0}", lamp.Description);
                                     }
@@ -994,7 +991,7 @@ namespace TorvoTix.CtiServer
                                                 desc.Number = desc.Number.Substring(3);
                                             }
                                             desc.DeviceType = cyDev.m_lamps[iLamp].KeyType;
-                                            if (desc.DeviceType == DeviceTypes.Co ||
+                                            if (desc.DeviceType == DeviceTypes.Trunk ||
                                                 desc.DeviceType == DeviceTypes.Qtm)
                                             {
                                                 i = desc.Number.Length;
@@ -1010,7 +1007,7 @@ namespace TorvoTix.CtiServer
                                             // A Co lamp carrying the device's own number is not
                                             // added, so the device does not appear twice in the
                                             // descriptor list.
-                                            if (desc.DeviceType == DeviceTypes.Co &&
+                                            if (desc.DeviceType == DeviceTypes.Trunk &&
                                                 desc.Number.Equals(device.Descriptor.Number))
                                             {
                                                 log("Ignore duplicate lamp/device descriptor for current cygnus device");
@@ -1135,7 +1132,7 @@ namespace TorvoTix.CtiServer
                             // Any other UC state is kept.
                             if (ucMode)
                             {
-                                if (device.Descriptor.UcState == UcClientStates.Logout)
+                                if (device.Descriptor.UcState == UcClientStates.Out)
                                 {
                                     LogUtil.Log("{0} OpenDevice: Set client active for new owner {1}", device.Descriptor.Number, appName);
                                     device.SetClientState(UcClientStates.Active, DateTime.Now);
@@ -1232,7 +1229,7 @@ namespace TorvoTix.CtiServer
                         if (string.IsNullOrEmpty(device.Descriptor.Owner))
                         {
                             LogUtil.Log("{0} CloseDevice: Set client out", device.Descriptor.Number);
-                            device.SetClientState(UcClientStates.Logout, DateTime.Now);
+                            device.SetClientState(UcClientStates.Out, DateTime.Now);
                             if (device is IVoiceMail)
                             {
                                 IVoiceMail IVm = device as IVoiceMail;
@@ -1309,8 +1306,8 @@ namespace TorvoTix.CtiServer
                 // Changes are saved and the command mask is rebuilt, so clients see the new
                 // voicemail state.
                 settings.VoiceMailEnabled = value;
-                this.saveSettings();
-                this.UpdateCommandMask();
+                saveSettings();
+                UpdateCommandMask();
             }
         }
 
@@ -1324,8 +1321,8 @@ namespace TorvoTix.CtiServer
             {
                 // Saving here also rebuilds the command mask for the new pilot.
                 settings.VoiceMailPilot = value;
-                this.saveSettings();
-                this.UpdateCommandMask();
+                saveSettings();
+                UpdateCommandMask();
                 
             }
         }

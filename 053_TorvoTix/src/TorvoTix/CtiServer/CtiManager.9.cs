@@ -68,7 +68,7 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.vMailDialTerm;
+                return vMailDialTerm;
             }
             set
             {
@@ -270,21 +270,21 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.settings.AllFeatureCodes;
+                return settings.AllFeatureCodes;
             }
             set
             {
                 // Check for changes
-                FeatureCode[] oldCodes = this.settings.AllFeatureCodes;
+                FeatureCode[] oldCodes = settings.AllFeatureCodes;
                 // oldCodes is captured before the assignment because MergeFeatures compares the
                 // new set in settings against it. Settings are saved only when it reports a
                 // change.
-                this.settings.AllFeatureCodes = value;
+                settings.AllFeatureCodes = value;
 
                 // Merge the new OM codes in the CTI set
-                if (this.MergeFeatures(this.settings, oldCodes))
+                if (this.MergeFeatures(settings, oldCodes))
                 {
-                    this.saveSettings();
+                    saveSettings();
                     LogUtil.Log("CtiManager.AllFeatureCodes set: Feature Codes changed");
                 }
                 else
@@ -296,7 +296,7 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.curNightMode;
+                return curNightMode;
             }
         }
 
@@ -324,11 +324,11 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.settings.BlfGroups;
+                return settings.BlfGroups;
             }
             set
             {
-                this.settings.BlfGroups = value;
+                settings.BlfGroups = value;
                 saveSettings();
             }
         }
@@ -340,11 +340,11 @@ namespace TorvoTix.CtiServer
                 // Update and Add both upsert by UniqueID, and a match has its name, device names
                 // and DID list replaced by the incoming group's. Only AddBlfGroup issues a GUID
                 // for an empty ID. Any exception is logged and the settings are not saved.
-                BlfGroup bGroup = this.settings.BlfGroups.Find(group.UniqueID);
+                BlfGroup bGroup = settings.BlfGroups.Find(group.UniqueID);
                 if (bGroup == null)
                 {
-                    this.settings.BlfGroups.Add(group);
-                    LogUtil.Log("CtiManager.UpdateBlfGroup({0}/{1}) add group count = {2}", group.UniqueID, group.Name, this.settings.BlfGroups.Count);
+                    settings.BlfGroups.Add(group);
+                    LogUtil.Log("CtiManager.UpdateBlfGroup({0}/{1}) add group count = {2}", group.UniqueID, group.Name, settings.BlfGroups.Count);
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace TorvoTix.CtiServer
                     bGroup.DidList = group.DidList;
                     LogUtil.Log("CtiManager.UpdateBlfGroup({0}/{1}) Replace", group.UniqueID, bGroup.Name);
                 }
-                this.saveSettings();
+                saveSettings();
             }
             catch (Exception ex)
             {
@@ -365,12 +365,12 @@ namespace TorvoTix.CtiServer
         public virtual void RemoveBlfGroup(string groupID)
         {
             // An unknown ID is a no-op and does not save.
-            BlfGroup bGroup = this.settings.BlfGroups.Find(groupID);
+            BlfGroup bGroup = settings.BlfGroups.Find(groupID);
             if (bGroup != null)
             {
-                this.settings.BlfGroups.Remove(bGroup);
-                LogUtil.Log("CtiManager.RemoveBlfGroup({0}/{1}) remaining count = {2}", groupID, bGroup.Name, this.settings.BlfGroups.Count);
-                this.saveSettings();
+                settings.BlfGroups.Remove(bGroup);
+                LogUtil.Log("CtiManager.RemoveBlfGroup({0}/{1}) remaining count = {2}", groupID, bGroup.Name, settings.BlfGroups.Count);
+                saveSettings();
             }
         }
 
@@ -382,11 +382,11 @@ namespace TorvoTix.CtiServer
                 if (string.IsNullOrEmpty(group.UniqueID))
                     group.UniqueID = Guid.NewGuid().ToString();
 
-                BlfGroup bGroup = this.settings.BlfGroups.Find(group.UniqueID);
+                BlfGroup bGroup = settings.BlfGroups.Find(group.UniqueID);
                 if (bGroup == null)
                 {
-                    this.settings.BlfGroups.Add(group);
-                    LogUtil.Log("CtiManager.AddBlfGroup({0}/{1}) group count = {2}", group.UniqueID, group.Name, this.settings.BlfGroups.Count);
+                    settings.BlfGroups.Add(group);
+                    LogUtil.Log("CtiManager.AddBlfGroup({0}/{1}) group count = {2}", group.UniqueID, group.Name, settings.BlfGroups.Count);
                 }
                 else
                 {
@@ -395,7 +395,7 @@ namespace TorvoTix.CtiServer
                     bGroup.DidList = group.DidList;
                     LogUtil.Log("CtiManager.AddBlfGroup({0}/{1}) Replace", group.UniqueID, bGroup.Name);
                 }
-                this.saveSettings();
+                saveSettings();
             }
             catch (Exception ex)
             {
@@ -419,7 +419,7 @@ namespace TorvoTix.CtiServer
                     deviceInfo.BlfEnabled = dev.BlfEnabled;
                 }
             }
-            this.saveSettings();
+            saveSettings();
         }
 
         public virtual void SetBlfLabel(string deviceName, string label)
@@ -428,7 +428,7 @@ namespace TorvoTix.CtiServer
             if (deviceInfo != null)
             {
                 deviceInfo.BlfLabel = label;
-                this.saveSettings();
+                saveSettings();
             }
         }
 
@@ -445,9 +445,9 @@ namespace TorvoTix.CtiServer
                     // most once. Disabling leaves group membership untouched.
                     BlfGroup grp;
                     if (deviceInfo.DeviceType == DeviceTypes.Trunk)
-                        grp = this.settings.BlfGroups.FindByName(CtiManager.BLF_TRUNKS);
+                        grp = settings.BlfGroups.FindByName(CtiManager.BLF_TRUNKS);
                     else
-                        grp = this.settings.BlfGroups.FindByName(CtiManager.BLF_ALL);
+                        grp = settings.BlfGroups.FindByName(CtiManager.BLF_ALL);
 
                     if (grp != null && !grp.DeviceNames.Contains(deviceName))
                         grp.DeviceNames.Add(deviceName);
@@ -462,7 +462,7 @@ namespace TorvoTix.CtiServer
                     ((CiscoDevice)dev).QueueEvent(new DevEventArgs(dev, DevEventType.BlfUpdate, new DeviceChangeArgs(deviceInfo, CtiManager.BLF_HIDE)));
             }
             // Settings are saved even when the device name is unknown.
-            this.saveSettings();
+            saveSettings();
         }
 
         public virtual CtiUserList Users
@@ -497,7 +497,7 @@ namespace TorvoTix.CtiServer
                             if (dev != null)
                                 dev.CurrentUser = usr;
                         }
-                        this.SaveUsers();
+                        SaveUsers();
                     }
                     else
                         LogUtil.Log("CtiManager.Users set CtiUserList:  Ignore NULL pointer");
@@ -515,12 +515,12 @@ namespace TorvoTix.CtiServer
             // Unknown IDs are ignored.
             CtiUser user = userList.FindById(userID);
             if (user != null)
-                this.ProcessUserDelete(user);
+                ProcessUserDelete(user);
         }
 
         public virtual void AddUser(CtiUser user)
         {
-            this.ProcessUserChange(user);
+            ProcessUserChange(user);
         }
 
         public virtual void MobilityLicenseChanged(MobilePresenceState state)
@@ -546,17 +546,17 @@ namespace TorvoTix.CtiServer
                 primeDev.FetchButtonInfo();
 
                 // Update the device descriptor list from the primary device
-                this.devDescriptorList.Clear();
+                devDescriptorList.Clear();
                 // The list is cleared so that Find below only matches descriptors added during
                 // this pass. Anything set on the old descriptor objects, such as BLF labels or
                 // flags, is dropped from the list.
-                this.devDescriptorList.Add(primeDev.Descriptor);
+                devDescriptorList.Add(primeDev.Descriptor);
 
                 DeviceDescriptor dev;
                 for (int i = 0; i < primeDev.m_lamps.Count; i++)
                 {
                     // Don't retain these key types
-                    if (primeDev.m_lamps[i].KeyType != DeviceTypes.Station && (int)primeDev.m_lamps[i].KeyType != (int)DeviceTypes.H323)
+                    if (primeDev.m_lamps[i].KeyType != DeviceTypes.Extension && (int)primeDev.m_lamps[i].KeyType != (int)DeviceTypes.H323)
                     {
                         // Find existing info or add new
                         dev = devDescriptorList.Find(primeDev.m_lamps[i].KeyNumber);
@@ -585,19 +585,19 @@ namespace TorvoTix.CtiServer
                         switch (primeDev.m_lamps[i].Pattern)
                         {
                             case LampPattern.Off:
-                                dev.CurrentState = DeviceStates.Offhook;
+                                dev.CurrentState = DeviceStates.Busy;
                                 break;
-                            case LampPattern.Winking:
+                            case LampPattern.Wink:
                                 // Prime device lamp assumed to be color 8000 (Red)
                                 dev.CurrentState = DeviceStates.OnRedLamp;
                                 break;
-                            case LampPattern.On:
+                            case LampPattern.Steady:
                                 dev.CurrentState = DeviceStates.Ringing;
                                 break;
                             case LampPattern.Disabled:
-                                dev.CurrentState = DeviceStates.Offhook;
+                                dev.CurrentState = DeviceStates.Busy;
                                 break;
-                            case LampPattern.Blinking:
+                            case LampPattern.Flash:
                                 // Only blinking lamps check color: 0x8000 gives the red state and
                                 // any other color gives green.
                                 if ((int)primeDev.m_lamps[i].Color == 0x8000)
@@ -606,10 +606,10 @@ namespace TorvoTix.CtiServer
                                     dev.CurrentState = DeviceStates.OnGreenLamp;
                                 break;
                             case LampPattern.Flashing:
-                                dev.CurrentState = DeviceStates.Offhook;
+                                dev.CurrentState = DeviceStates.Busy;
                                 break;
                             case LampPattern.Pending:
-                                dev.CurrentState = DeviceStates.Offhook;
+                                dev.CurrentState = DeviceStates.Busy;
                                 break;
                             case LampPattern.Wink:
                                 dev.CurrentState = DeviceStates.Flashing;
@@ -624,7 +624,7 @@ namespace TorvoTix.CtiServer
             {
                 // Without a Cygnus primary device the TAPI path is used, and SyncDevices runs only
                 // if InitTapi succeeds.
-                if (this.InitTapi())
+                if (InitTapi())
                     SyncDevices();
             }
         }
@@ -747,12 +747,12 @@ namespace TorvoTix.CtiServer
             set
             {
                 attdEdit = value;
-                LogUtil.Log("CtiManager.AttendantCanEdit = {0}", this.attdEdit);
+                LogUtil.Log("CtiManager.AttendantCanEdit = {0}", attdEdit);
                 // These flags are written straight to the INI settings file under the Settings
                 // section instead of through saveSettings.
                 string fName = Path.Combine(appPath, SETTINGS_FILE_NAME);
                 IniFile setini = new IniFile(fName);
-                setini.WriteString("Settings", "AttendantEdit", this.attdEdit.ToString());
+                setini.WriteString("Settings", "AttendantEdit", attdEdit.ToString());
             }
         }
 
@@ -765,10 +765,10 @@ namespace TorvoTix.CtiServer
             set
             {
                 attdEditPresence = value;
-                LogUtil.Log("CtiManager.AttendantCanEditPresence = {0}", this.attdEditPresence);
+                LogUtil.Log("CtiManager.AttendantCanEditPresence = {0}", attdEditPresence);
                 string fName = Path.Combine(appPath, SETTINGS_FILE_NAME);
                 IniFile setini = new IniFile(fName);
-                setini.WriteString("Settings", "AttendantEditPresence", this.attdEditPresence.ToString());
+                setini.WriteString("Settings", "AttendantEditPresence", attdEditPresence.ToString());
             }
         }
 
@@ -781,10 +781,10 @@ namespace TorvoTix.CtiServer
             set
             {
                 allEdit = value;
-                LogUtil.Log("CtiManager.AllCanEdit = {0}", this.allEdit);
+                LogUtil.Log("CtiManager.AllCanEdit = {0}", allEdit);
                 string fName = Path.Combine(appPath, SETTINGS_FILE_NAME);
                 IniFile setini = new IniFile(fName);
-                setini.WriteString("Settings", "AllUserEdit", this.allEdit.ToString());
+                setini.WriteString("Settings", "AllUserEdit", allEdit.ToString());
             }
         }
 
@@ -989,7 +989,7 @@ namespace TorvoTix.CtiServer
 
         public int GetLastErrorCode()
         {
-            return this.lastError;
+            return lastError;
         }
 
         public string GetVersion()
@@ -999,15 +999,15 @@ namespace TorvoTix.CtiServer
 
         public void Close()
         {
-            this.Shutdown();
+            Shutdown();
         }
 
         public virtual ICollaboration GetCollaboration()
         {
             ICollaboration retVal = null;
             // Collaboration is offered only through the first device.
-            if (this.devList.Count > 0 && (this.devList[0] is ICollaboration))
-                retVal = (ICollaboration)this.devList[0];
+            if (devList.Count > 0 && (devList[0] is ICollaboration))
+                retVal = (ICollaboration)devList[0];
 
             return retVal;
         }
@@ -1049,7 +1049,7 @@ namespace TorvoTix.CtiServer
 								else if (currentPbx == PbxType.CALTETIX && xmlPort != cygnusSettings.XmlPort)
 								{
 									// If different XML port - refetch names
-									this.xmlPort = this.cygnusSettings.XmlPort;
+									xmlPort = cygnusSettings.XmlPort;
 									refreshNames = true;
 								}
                                 else
@@ -1059,23 +1059,23 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        if (this.xmlPort != value.XmlPort)
+                        if (xmlPort != value.XmlPort)
                         {
                             Assembly a = Assembly.GetExecutingAssembly();
                             FileInfo fi = new FileInfo(a.Location);
                             string iniName = Path.Combine(fi.Directory.FullName, "SvcConfig.ini");
-                            this.xmlPort = value.XmlPort;
+                            xmlPort = value.XmlPort;
                             xpWrapper = null;
                             if (File.Exists(iniName))
                             {
                                 IniFile ini = new IniFile(iniName);
-                                ini.WriteString("Connection", "XmlPort", this.xmlPort.ToString());
+                                ini.WriteString("Connection", "XmlPort", xmlPort.ToString());
                             }
-                            log(string.Format("CtiManager.CygnusSettings: Update XML Port={0}", this.xmlPort));
+                            log(string.Format("CtiManager.CygnusSettings: Update XML Port={0}", xmlPort));
                         }
                     }
                     // Update the internal settings
-                    this.cygnusSettings = value;
+                    cygnusSettings = value;
                     // Additional step for TSP
                     if (cygnusSettings != null)
                     {
@@ -1105,7 +1105,7 @@ namespace TorvoTix.CtiServer
             }
             set
             {
-                this.SetTraceLogging(value);
+                SetTraceLogging(value);
             }
         }
 
@@ -1190,14 +1190,14 @@ namespace TorvoTix.CtiServer
         {
             // The phone object and list are assigned before Start so the monitor begins with them
             // in place.
-            this.phMon.TapiPhone = tapiPhone;
-            this.phMon.Phones = phoneDescList;
-            this.phMon.Start();
+            phMon.TapiPhone = tapiPhone;
+            phMon.Phones = phoneDescList;
+            phMon.Start();
         }
 
         public void PhoneMonitorStop()
         {
-            this.phMon.Stop();
+            phMon.Stop();
         }
 
         public virtual bool SetForward(string ext, string dest, ForwardModes mode)
@@ -1321,12 +1321,12 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.definedTemplates.Messages;
+                return definedTemplates.Messages;
             }
 
             set
             {
-                this.definedTemplates.Messages = value;
+                definedTemplates.Messages = value;
                 saveTemplates();
             }
         }

@@ -95,7 +95,7 @@ namespace TorvoTix.CtiServer
                                 // ringing or connected.
                                 for (; m_actCall == null && i < 100; i++)
                                 {
-                                    if (m_curCall != null && (m_curCall.State == CallStates.ALERTING || m_curCall.State == CallStates.CONNECTED))
+                                    if (m_curCall != null && (m_curCall.State == CallStates.Offering || m_curCall.State == CallStates.Connected))
                                     {
                                         break;
                                     }
@@ -108,7 +108,7 @@ namespace TorvoTix.CtiServer
                                 // current call is still ringing. If the loop stopped because
                                 // m_curCall reached CONNECTED while m_actCall stayed null, the
                                 // key-press path below runs instead.
-                                if (m_actCall != null || (m_curCall != null && m_curCall.State == CallStates.ALERTING))
+                                if (m_actCall != null || (m_curCall != null && m_curCall.State == CallStates.Offering))
                                 {
                                     Log("Complete VoiceMail Transfer via CompleteTransfer");
                                     completeTransfer();
@@ -180,7 +180,7 @@ namespace TorvoTix.CtiServer
                                 // whether or not ringing or hold was seen.
                                 for (int i = 0; i < 25; i++)
                                 {
-                                    if (m_curCall != null && (m_curCall.State == CallStates.ALERTING || m_curCall.State == CallStates.ON_HOLD))
+                                    if (m_curCall != null && (m_curCall.State == CallStates.Offering || m_curCall.State == CallStates.OnHold))
                                     {
                                         break;
                                     }
@@ -198,7 +198,7 @@ namespace TorvoTix.CtiServer
                                 // Without a consult call, the code is dialled into the current
                                 // call only while it is connected, proceeding or ringing. The Dial
                                 // result is not checked.
-                                if (m_curCall.State == CallStates.CONNECTED || m_curCall.State == CallStates.PROCEEDING || m_curCall.State == CallStates.ALERTING)
+                                if (m_curCall.State == CallStates.Connected || m_curCall.State == CallStates.Proceeding || m_curCall.State == CallStates.Offering)
                                 {
                                     m_telBasic.Dial(code, out replyPending);
                                 }
@@ -305,7 +305,7 @@ namespace TorvoTix.CtiServer
                                 for (bool loop = true; loop && c < 50; c++)
                                 {
                                     System.Threading.Thread.Sleep(100);
-                                    if (m_curCall != null && (m_curCall.State == CallStates.ALERTING || m_curCall.State == CallStates.CONNECTED || m_curCall.State == CallStates.PROCEEDING))
+                                    if (m_curCall != null && (m_curCall.State == CallStates.Offering || m_curCall.State == CallStates.Connected || m_curCall.State == CallStates.Proceeding))
                                     {
                                         break;
                                     }
@@ -352,10 +352,10 @@ namespace TorvoTix.CtiServer
             bool result = false;
             // m_fwdState changes only on success. m_fwdDest is recorded even when forwarding
             // fails.
-            result = setForward(dest, ForwardModes.UNCONDITIONAL);
+            result = setForward(dest, ForwardModes.Unconditional);
             if (result)
             {
-                m_fwdState = ForwardStates.LIST_FORWARDED;
+                m_fwdState = ForwardStates.On;
             }
             m_fwdDest = dest;
             return result;
@@ -389,21 +389,21 @@ namespace TorvoTix.CtiServer
                     // mode goes straight to the phone.
                     if (m_fwdSettings != null)
                     {
-                        if (mode == ForwardModes.ALWAYS)
+                        if (mode == ForwardModes.Unconditional)
                         {
                             ucFlag = true;
                             m_fwdSettings.InternalDestination = dest;
                             m_fwdSettings.ExternalDestination = dest;
                             m_fwdSettings.ForwardType = UcForwardState.F_INTERNAL_AND_EXTERNAL;
                         }
-                        else if (mode == ForwardModes.UNCONDITIONAL)
+                        else if (mode == ForwardModes.Unconditional)
                         {
                             ucFlag = true;
                             m_fwdSettings.InternalDestination = dest;
                             m_fwdSettings.ExternalDestination = dest;
                             m_fwdSettings.ForwardType = UcForwardState.F_INTERNAL_AND_EXTERNAL_BUSY;
                         }
-                        else if (mode == ForwardModes.BUSY)
+                        else if (mode == ForwardModes.Busy)
                         {
                             ucFlag = true;
                             m_fwdSettings.InternalBusyDest = dest;
@@ -443,7 +443,7 @@ namespace TorvoTix.CtiServer
                     if (ok)
                     {
                         conds = new int[1];
-                        code = ElriNia.ForwardConditions.always;
+                        code = ElriNia.ForwardConditions.Immediate;
                         // On Aspire systems, a destination longer than the dial plan skips Forward
                         // and uses the treatment programming code for every mode. The length
                         // checked here is the one after any translation above.
@@ -455,20 +455,20 @@ namespace TorvoTix.CtiServer
                         {
                             switch (mode)
                             {
-                                case ForwardModes.UNCONDITIONAL:
-                                case ForwardModes.UNCONDITIONAL_INTERNAL:
-                                case ForwardModes.UNCONDITIONAL_EXTERNAL:
-                                    code = ElriNia.ForwardConditions.always;
+                                case ForwardModes.Unconditional:
+                                case ForwardModes.UnconditionalInternal:
+                                case ForwardModes.UnconditionalExternal:
+                                    code = ElriNia.ForwardConditions.Immediate;
                                     break;
-                                case ForwardModes.ON_BUSY:
-                                case ForwardModes.ON_BUSY_INTERNAL:
-                                case ForwardModes.ON_BUSY_EXTERNAL:
-                                    code = ElriNia.ForwardConditions.busy;
+                                case ForwardModes.Busy:
+                                case ForwardModes.BusyInternal:
+                                case ForwardModes.BusyExternal:
+                                    code = ElriNia.ForwardConditions.Busy;
                                     break;
-                                case ForwardModes.ON_NO_ANSWER:
-                                case ForwardModes.ON_NO_ANSWER_INTERNAL:
-                                case ForwardModes.ON_NO_ANSWER_EXTERNAL:
-                                    code = ElriNia.ForwardConditions.notanswered;
+                                case ForwardModes.NoAnswer:
+                                case ForwardModes.NoAnswerInternal:
+                                case ForwardModes.NoAnswerExternal:
+                                    code = ElriNia.ForwardConditions.NoAnswer;
                                     break;
                                 case ForwardModes.BUSY:
                                 case ForwardModes.BUSY_INTERNAL:
@@ -529,19 +529,19 @@ namespace TorvoTix.CtiServer
                             {
                                 switch (mode)
                                 {
-                                    case ForwardModes.UNCONDITIONAL:
-                                    case ForwardModes.UNCONDITIONAL_INTERNAL:
-                                    case ForwardModes.UNCONDITIONAL_EXTERNAL:
+                                    case ForwardModes.Unconditional:
+                                    case ForwardModes.UnconditionalInternal:
+                                    case ForwardModes.UnconditionalExternal:
                                         fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.AlwaysForward);
                                         break;
-                                    case ForwardModes.ON_BUSY:
-                                    case ForwardModes.ON_BUSY_INTERNAL:
-                                    case ForwardModes.ON_BUSY_EXTERNAL:
+                                    case ForwardModes.Busy:
+                                    case ForwardModes.BusyInternal:
+                                    case ForwardModes.BusyExternal:
                                         fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.ForwardOnBusy);
                                         break;
-                                    case ForwardModes.ON_NO_ANSWER:
-                                    case ForwardModes.ON_NO_ANSWER_INTERNAL:
-                                    case ForwardModes.ON_NO_ANSWER_EXTERNAL:
+                                    case ForwardModes.NoAnswer:
+                                    case ForwardModes.NoAnswerInternal:
+                                    case ForwardModes.NoAnswerExternal:
                                         fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.ForwardOnNoAnswer);
                                         break;
                                     case ForwardModes.BUSY:
@@ -616,23 +616,23 @@ namespace TorvoTix.CtiServer
             bool result = true;
             bool ucSetCancel = (mode == ForwardModes.DND);
             int[] conds = new int[1];
-            ElriNia.ForwardConditions code = ElriNia.ForwardConditions.always;
+            ElriNia.ForwardConditions code = ElriNia.ForwardConditions.Immediate;
             switch (mode)
             {
-                case ForwardModes.UNCONDITIONAL:
-                case ForwardModes.UNCONDITIONAL_INTERNAL:
-                case ForwardModes.UNCONDITIONAL_EXTERNAL:
-                    code = ElriNia.ForwardConditions.always;
+                case ForwardModes.Unconditional:
+                case ForwardModes.UnconditionalInternal:
+                case ForwardModes.UnconditionalExternal:
+                    code = ElriNia.ForwardConditions.Immediate;
                     break;
-                case ForwardModes.ON_BUSY:
-                case ForwardModes.ON_BUSY_INTERNAL:
-                case ForwardModes.ON_BUSY_EXTERNAL:
-                    code = ElriNia.ForwardConditions.busy;
+                case ForwardModes.Busy:
+                case ForwardModes.BusyInternal:
+                case ForwardModes.BusyExternal:
+                    code = ElriNia.ForwardConditions.Busy;
                     break;
-                case ForwardModes.ON_NO_ANSWER:
-                case ForwardModes.ON_NO_ANSWER_INTERNAL:
-                case ForwardModes.ON_NO_ANSWER_EXTERNAL:
-                    code = ElriNia.ForwardConditions.notanswered;
+                case ForwardModes.NoAnswer:
+                case ForwardModes.NoAnswerInternal:
+                case ForwardModes.NoAnswerExternal:
+                    code = ElriNia.ForwardConditions.NoAnswer;
                     break;
                 case ForwardModes.BUSY:
                 case ForwardModes.BUSY_INTERNAL:
@@ -693,10 +693,10 @@ namespace TorvoTix.CtiServer
             bool result = false;
             // cancelForward always returns true, so the state always becomes NOT_FORWARDED.
             // m_fwdDest is cleared in every case.
-            result = cancelForward(ForwardModes.UNCONDITIONAL);
+            result = cancelForward(ForwardModes.Unconditional);
             if (result)
             {
-                m_fwdState = ForwardStates.NOT_FORWARDED;
+                m_fwdState = ForwardStates.Off;
             }
             m_fwdDest = string.Empty;
             return result;
@@ -717,9 +717,9 @@ namespace TorvoTix.CtiServer
                         conds[0] = DSS_MASK + (int)mode;
                         // OFF is sent as the ON condition with option 0, which clears it rather
                         // than setting a separate OFF condition.
-                        if (mode == DndTypes.OFF)
+                        if (mode == DndTypes.Cancel)
                         {
-                            conds[0] = DSS_MASK + (int)DndTypes.ON;
+                            conds[0] = DSS_MASK + (int)DndTypes.AllCalls;
                             opts[0] = 0;
                         }
                         string[] nums = new string[1];
@@ -916,7 +916,7 @@ namespace TorvoTix.CtiServer
                         {
                             break;
                         }
-                        else if (m_curCall != null && m_curCall.State != CallStates.NOT_INITIALIZED)
+                        else if (m_curCall != null && m_curCall.State != CallStates.Undefined)
                         {
                             System.Threading.Thread.Sleep(500);
                             cd = m_curCall;

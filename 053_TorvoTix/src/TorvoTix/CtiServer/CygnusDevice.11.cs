@@ -71,7 +71,7 @@ namespace TorvoTix.CtiServer
         {
             TorvoTix.UdpEvent.LogUtil.Log(msg, arg0, arg1);
         }
-        internal void Log(string msg, object[] args)
+        internal void Log(string msg, params object[] args)
         {
             TorvoTix.UdpEvent.LogUtil.Log(msg, args);
         }
@@ -377,7 +377,7 @@ namespace TorvoTix.CtiServer
                         {
                             Log("CygnusDevice.CallWait:  Unhide call {0}", d);
                             d.IsHidden = false;
-                            d.State = CallStates.DialTone;
+                            d.State = CallStates.Dialtone;
                             QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(d)));
                         }
                     }
@@ -459,7 +459,7 @@ namespace TorvoTix.CtiServer
                 {
                     // && binds tighter than ||, so the last test reads as IsValid && (not a child,
                     // or no conference pending). Any one of the four conditions hides the call.
-                    if (d.PreviousState == CallStates.DialTone ||
+                    if (d.PreviousState == CallStates.Dialtone ||
                         d.PreviousState == CallStates.Busy ||
                         d.PreviousState == CallStates.Dialing ||
                         d.IsValid && (!d.IsChildCall || !confPending)
@@ -588,8 +588,8 @@ namespace TorvoTix.CtiServer
                     {
                         if (!m_calls[i].IsHidden)
                         {
-                            if (m_calls[i].State != CallStates.Hold &&
-                                m_calls[i].State != CallStates.HoldPendingTransfer)
+                            if (m_calls[i].State != CallStates.OnHold &&
+                                m_calls[i].State != CallStates.OnHoldPendTransfer)
                             {
                                 if (m_curCall == null) m_curCall = m_calls[i];
                                 if (m_calls[i].State == CallStates.Connected)
@@ -637,7 +637,7 @@ namespace TorvoTix.CtiServer
                 }
             }
             QueueEvent(
-                new DevEventArgs(this, DevEventType.CallDeleted, call.Handle)
+                new DevEventArgs(this, DevEventType.CallRemove, call.Handle)
                 );
             // The callback runs last, after the deletion event is queued.
             if (be != null) be(call);
@@ -704,19 +704,19 @@ namespace TorvoTix.CtiServer
                             if (xchg.CanRedirect) extra += 0x20000;
                             OnCallStateOffering(xchg.Address, xchg.Kind, extra);
                             break;
-                        case CallStates.RingBack:
+                        case CallStates.Ringback:
                             OnCallStateRingBack(xchg.Address, xchg.Kind);
                             break;
                         case CallStates.Busy:
                             OnCallStateBusy(xchg.Address, xchg.Kind);
                             break;
-                        case CallStates.Special:
+                        case CallStates.SpecialInfo:
                             OnCallStateSpecialInfo(xchg.Address, xchg.Kind);
                             break;
                         case CallStates.Dialing:
                             OnCallStateDialing(xchg.Address, xchg.Kind);
                             break;
-                        case CallStates.DialTone:
+                        case CallStates.Dialtone:
                             OnCallStateDialTone(xchg.Address, xchg.Kind);
                             break;
                         case CallStates.Proceeding:
@@ -725,13 +725,13 @@ namespace TorvoTix.CtiServer
                         case CallStates.Connected:
                             OnCallStateConnected(xchg.Address, xchg.Kind);
                             break;
-                        case CallStates.Hold:
+                        case CallStates.OnHold:
                             OnCallStateOnHold(xchg.Address, xchg.Kind);
                             break;
-                        case CallStates.HoldPendConf:
+                        case CallStates.OnHoldPendConf:
                             OnCallStateOnHoldPendConf(xchg.Address, xchg.Kind);
                             break;
-                        case CallStates.HoldPendingTransfer:
+                        case CallStates.OnHoldPendTransfer:
                             OnCallStateOnHoldPendingTransfer(xchg.Address, xchg.Kind);
                             break;
                         case CallStates.Conferenced:

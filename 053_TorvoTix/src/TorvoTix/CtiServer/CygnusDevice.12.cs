@@ -72,7 +72,7 @@ namespace TorvoTix.CtiServer
                 bool tmp_virt_ring = CtiManager.checkVirtualRinging;
                 ElriNia.DeviceStates newState = m_desc.CurrentState;
                 CallDescriptor offeringCall;
-                CallStates callState = CallStates.None;
+                CallStates callState = CallStates.Undefined;
                 int holdCount = 0;
                 CallDescriptor idleCall = null;
                 // The active call is only ever a connected call; anything else is dropped and
@@ -86,7 +86,7 @@ namespace TorvoTix.CtiServer
                 {
                     // A holding or hidden call can never stay current; the loop below picks a new
                     // one.
-                    if (m_curCall.State == CallStates.Holding || m_curCall.IsHidden)
+                    if (m_curCall.State == CallStates.OnHold || m_curCall.IsHidden)
                     {   //  Current Call is no longer alive or is hidden
                         m_curCall = null;
                     }
@@ -94,8 +94,8 @@ namespace TorvoTix.CtiServer
                 for (int idx = 0; idx < m_calls.Count; idx++)
                 {
                     offeringCall = m_calls[idx];
-                    if (offeringCall.State == CallStates.Held
-                        || offeringCall.State == CallStates.Hold
+                    if (offeringCall.State == CallStates.OnHold
+                        || offeringCall.State == CallStates.OnHold
                         || offeringCall.State == CallStates.PrivateHold)
                     {   // count the hold calls only
                         // Only visible, non-trunk, stand-alone held calls count towards the hold
@@ -105,7 +105,7 @@ namespace TorvoTix.CtiServer
                             holdCount++;
                         }
                     }
-                    else if (offeringCall.State == CallStates.RemoteAlerting || offeringCall.State == CallStates.Alerting)
+                    else if (offeringCall.State == CallStates.Ringback || offeringCall.State == CallStates.Offering)
                     {   // remember we need answer enable
                         anyAlerting = true;
                         if (m_curCall == null)
@@ -117,7 +117,7 @@ namespace TorvoTix.CtiServer
                         // same pass makes the device Active rather than Idle.
                         anyHeld = true;
                     }
-                    else if (offeringCall.State == CallStates.OfferingInbound)
+                    else if (offeringCall.State == CallStates.Offering)
                     {   // Make sure we don't overwrite current call
                         if (!offeringCall.IsHidden && m_curCall == null)
                         {
@@ -140,7 +140,7 @@ namespace TorvoTix.CtiServer
                         m_curCall = offeringCall;
                         m_actCall = offeringCall;
                     }
-                    else if (!offeringCall.IsHidden && offeringCall.State != CallStates.None)
+                    else if (!offeringCall.IsHidden && offeringCall.State != CallStates.Undefined)
                     {   // in case we removed the current call and it didn't exist
                         // The call just created by a request is kept even while Idle, so it is not
                         // deleted before it progresses.
@@ -177,10 +177,10 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {     // idle with buttons
-                        m_FeatureMask = TelephonyFeatures.DialPad | TelephonyFeatures.Speaker | TelephonyFeatures.HoldFlash
-                            | TelephonyFeatures.BlindTransfer | TelephonyFeatures.Directory | TelephonyFeatures.Pickup
+                        m_FeatureMask = TelephonyFeatures.Dial | TelephonyFeatures.Speaker | TelephonyFeatures.Hold
+                            | TelephonyFeatures.Transfer | TelephonyFeatures.Directory | TelephonyFeatures.Pickup
                             | TelephonyFeatures.Park | TelephonyFeatures.HistoryCall | TelephonyFeatures.DoNotDisturb
-                            | TelephonyFeatures.CallForward | TelephonyFeatures.Intercom;
+                            | TelephonyFeatures.Forward | TelephonyFeatures.Intercom;
                         m_FeatureMask |= TelephonyFeatures.HuntGroupButtons;
                         if (m_isJapan && CtiManager.HasVoiceMail &&
                             !string.IsNullOrEmpty(CtiManager.settings.VoiceMailPilot))
@@ -190,7 +190,7 @@ namespace TorvoTix.CtiServer
                 }  // Idle
                 else
                 {       // set active call state
-                    newState = ElriNia.DeviceStates.Active;
+                    newState = ElriNia.DeviceStates.Busy;
                     callState = m_curCall.State;
                     if (m_curCall.State == CallStates.Connected)
                         m_actCall = m_curCall;          //  If current is connect, Active call is current
@@ -199,25 +199,25 @@ namespace TorvoTix.CtiServer
                     //
                     if (m_actCall == null)
                     {
-                        if (callState == CallStates.OfferingInbound)
+                        if (callState == CallStates.Offering)
                         {
                             if (IsAlerting)
-                                newState = DeviceStates.Alerting;
+                                newState = DeviceStates.Ringing;
                             else if (anyHeld)
-                                newState = DeviceStates.Active;
+                                newState = DeviceStates.Busy;
                             else
                                 newState = DeviceStates.Idle;
                         }
                         if (callState == CallStates.Busy || callState == CallStates.Dialing || callState == CallStates.OnHooking
-                            || callState == CallStates.Alerting || callState == CallStates.RemoteAlerting || callState == CallStates.ConferenceHold
+                            || callState == CallStates.Offering || callState == CallStates.Ringback || callState == CallStates.OnHoldPendConf
                             || callState == CallStates.Proceeding)
                         {   // bad spec decision that mask state is not consistent
                             hasEndCall = true;
                             // Recomputed from the current call alone, so alerting seen on other
                             // calls in the loop no longer counts from here on.
-                            anyAlerting = callState == CallStates.Alerting || callState == CallStates.RemoteAlerting;
+                            anyAlerting = callState == CallStates.Offering || callState == CallStates.Ringback;
                             swhasEndCall = callState == CallStates.Busy;
-                            videoSupport = callState == CallStates.ConferenceHold;
+                            videoSupport = callState == CallStates.OnHoldPendConf;
                             // Button support is turned off whenever the current call is on a
                             // trunk.
                             if (m_curCall.Trunk > 0)
@@ -240,14 +240,14 @@ namespace TorvoTix.CtiServer
                                 // this pass.
                                 return;
                             }
-                            if (callState == CallStates.Hold || callState == CallStates.Conferencing)
+                            if (callState == CallStates.OnHold || callState == CallStates.Conferenced)
                             {   // for hold include drop but no other features
                                 hasEndCall = true;
                                 isBtnSupported = m_curCall.Trunk <= 0;
                                 conferenceSupport = false;
                                 // Conference stays allowed on hold only while a conference call
                                 // exists and is not itself on hold.
-                                if (m_confCall != null && m_confCall.State != CallStates.Hold)
+                                if (m_confCall != null && m_confCall.State != CallStates.OnHold)
                                 {   // standard hold state
                                     conferenceSupport = true;
                                 }
@@ -280,9 +280,9 @@ namespace TorvoTix.CtiServer
                         if (pageCall == null && m_curCall.State != CallStates.OnHooking)
                         {
                             if (makeCallOk)
-                                m_FeatureMask = TelephonyFeatures.DialPad | TelephonyFeatures.MakeCall | TelephonyFeatures.Redial;
+                                m_FeatureMask = TelephonyFeatures.Dial | TelephonyFeatures.Dial | TelephonyFeatures.AutoRedial;
                             else
-                                m_FeatureMask = TelephonyFeatures.DialPad | TelephonyFeatures.Redial;
+                                m_FeatureMask = TelephonyFeatures.Dial | TelephonyFeatures.AutoRedial;
                             if (m_xferCall == null)
                             {   // setup new call headset
                                 if (makeCallOk)
@@ -306,7 +306,7 @@ namespace TorvoTix.CtiServer
                                             // consult call shows on any line, a remote-alerting
                                             // one only on a trunk.
                                             if (m_consultCall != null && (m_consultCall.Trunk > 0 &&
-                                                m_consultCall.State == CallStates.RemoteAlerting ||
+                                                m_consultCall.State == CallStates.Ringback ||
                                                 m_consultCall.State == CallStates.Connected))
                                                 m_FeatureMask |= TelephonyFeatures.ShowConsultCall;
                                         }
@@ -316,7 +316,7 @@ namespace TorvoTix.CtiServer
                             else if (m_consultCall != null)
                             {   // xferring
                                 if (m_consultCall.State == CallStates.Connected ||
-                                    m_consultCall.State == CallStates.RemoteAlerting || m_consultCall.State == CallStates.Dialing)
+                                    m_consultCall.State == CallStates.Ringback || m_consultCall.State == CallStates.Dialing)
                                 {   // allow transfer complete, but defer if still dialing
                                     // While waitCompleteTransfer is set, the complete-transfer
                                     // button waits until the consult call leaves Dialing.
@@ -334,7 +334,7 @@ namespace TorvoTix.CtiServer
                                 // from the mask built above, so a transfer in progress can still
                                 // complete; DialPad and Drop are then put back.
                                 m_FeatureMask &= TelephonyFeatures.TransferSwitch | TelephonyFeatures.ShowConsultCall;
-                                m_FeatureMask |= TelephonyFeatures.DialPad | TelephonyFeatures.Drop;
+                                m_FeatureMask |= TelephonyFeatures.Dial | TelephonyFeatures.Drop;
                                 // Reaching here with makeCallOk still true means the hold limit
                                 // alone blocked further calls.
                                 if (makeCallOk)
@@ -348,28 +348,28 @@ namespace TorvoTix.CtiServer
                             {
                                 m_FeatureMask |= TelephonyFeatures.Answer;        // allow answer for incoming calls or g-call
                                 // Hold is taken away while any call is offering.
-                                m_FeatureMask &= ~TelephonyFeatures.HoldFlash;   // don't allow hold so answer fails if no holding line available
+                                m_FeatureMask &= ~TelephonyFeatures.Hold;   // don't allow hold so answer fails if no holding line available
                                 if (offeringCall.CanRedirect)
                                 {
-                                    m_FeatureMask |= TelephonyFeatures.ForwardCall; // Enable Send to Vmail
+                                    m_FeatureMask |= TelephonyFeatures.Forward; // Enable Send to Vmail
                                 }
                             }
                             // Drop is always present when an end call applies, whatever the
                             // branches above removed.
                             m_FeatureMask |= TelephonyFeatures.Drop;
                             if (!videoSupport && makeCallOk)
-                                m_FeatureMask |= TelephonyFeatures.Redial;
+                                m_FeatureMask |= TelephonyFeatures.AutoRedial;
                             if (isBtnSupported)
                             {   // extra buttons for non trunk calls
                                 if (swhasEndCall)
                                 {
-                                    m_FeatureMask |= TelephonyFeatures.AddToConference | TelephonyFeatures.VideoConference;
+                                    m_FeatureMask |= TelephonyFeatures.CompleteConference | TelephonyFeatures.VideoConference;
                                     if (hasVoiceMail() && !m_isJapan)
                                         m_FeatureMask |= TelephonyFeatures.DigitalSoftKeys;
                                 }
                                 else if (anyAlerting)
                                 {
-                                    m_FeatureMask |= TelephonyFeatures.AddToConference | TelephonyFeatures.VideoConference;
+                                    m_FeatureMask |= TelephonyFeatures.CompleteConference | TelephonyFeatures.VideoConference;
                                     if (hasVoiceMail() && !m_isJapan)
                                         m_FeatureMask |= TelephonyFeatures.DigitalSoftKeys;
                                 }
@@ -398,7 +398,7 @@ namespace TorvoTix.CtiServer
                         }  // Done hasEndCall
                         else if (m_curCall.State == CallStates.OnHooking)
                         {   // this state has to allow the drop to cancel dial
-                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.DialPad;
+                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.Dial;
                         }
                         else
                         {
@@ -412,7 +412,7 @@ namespace TorvoTix.CtiServer
                         bool hasAlertTerm = false;
                         m_FeatureMask = TelephonyFeatures.None;
                         // Answer appears when the current call or any other call is offering.
-                        if (m_curCall.State == CallStates.OfferingInbound || FindOfferingCall() != null)
+                        if (m_curCall.State == CallStates.Offering || FindOfferingCall() != null)
                         {
                             m_FeatureMask = TelephonyFeatures.Answer;
                             if (anyAlerting)
@@ -420,11 +420,11 @@ namespace TorvoTix.CtiServer
                                 m_FeatureMask |= TelephonyFeatures.Drop;
                             }
                             else if (tmp_conference)
-                                m_FeatureMask |= TelephonyFeatures.DialPad;
+                                m_FeatureMask |= TelephonyFeatures.Dial;
 
                             if( m_curCall.CanRedirect )
                             {
-                                m_FeatureMask |= TelephonyFeatures.ForwardCall; // Enable Vmail Activation
+                                m_FeatureMask |= TelephonyFeatures.Forward; // Enable Vmail Activation
                             }
 
                             // With virtual ringing checked, only real alerting keeps the offering
@@ -441,10 +441,10 @@ namespace TorvoTix.CtiServer
                         // buttons, even though a current call exists.
                         if (!hasAlertTerm)
                         {   // idle or newly constructed like box call (not accepted yet)
-                            m_FeatureMask |= TelephonyFeatures.DialPad;
-                            m_FeatureMask |= TelephonyFeatures.HoldFlash;
+                            m_FeatureMask |= TelephonyFeatures.Dial;
+                            m_FeatureMask |= TelephonyFeatures.Hold;
                             m_FeatureMask |= TelephonyFeatures.Speaker;
-                            m_FeatureMask |= TelephonyFeatures.BlindTransfer;
+                            m_FeatureMask |= TelephonyFeatures.Transfer;
                             m_FeatureMask |= TelephonyFeatures.Directory;
                             m_FeatureMask |= TelephonyFeatures.HistoryCall;
                             m_FeatureMask |= TelephonyFeatures.HuntGroupButtons;   // button features
@@ -460,9 +460,9 @@ namespace TorvoTix.CtiServer
                     if (holdCount > MaxHold)
                     {   // no more calls allowed
                         if ((m_FeatureMask & TelephonyFeatures.Drop) != 0)
-                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.Redial;
-                        else if ((m_FeatureMask & TelephonyFeatures.DialPad) != 0)
-                            m_FeatureMask = TelephonyFeatures.DialPad;
+                            m_FeatureMask = TelephonyFeatures.Drop | TelephonyFeatures.AutoRedial;
+                        else if ((m_FeatureMask & TelephonyFeatures.Dial) != 0)
+                            m_FeatureMask = TelephonyFeatures.Dial;
                     }
                    // end else Active
                 }
@@ -471,7 +471,7 @@ namespace TorvoTix.CtiServer
                 // SupportedFeatures; Answer is added only for an incoming SIP call while on hook.
                 if (m_sipOnly)
                 {   // set for sip mask
-                    m_FeatureMask = TelephonyFeatures.DialPad | TelephonyFeatures.Drop;
+                    m_FeatureMask = TelephonyFeatures.Dial | TelephonyFeatures.Drop;
                     if (sipIncoming && !m_offhook)
                     {
                         m_FeatureMask |= TelephonyFeatures.Answer;
@@ -484,14 +484,14 @@ namespace TorvoTix.CtiServer
                 // call state.
                 if (newState == ElriNia.DeviceStates.Idle)
                 {   // check forward states
-                    if (m_fwdState == ForwardStates.AllEnabled)
+                    if (m_fwdState == ForwardStates.On)
                     {   // send idle forwarded state
                         Log(MethodInfo.GetCurrentMethod().Name + ": Forcing Forward On");
-                        newState = ElriNia.DeviceStates.Forwarded;
+                        newState = ElriNia.DeviceStates.Forward;
                     }
-                    else if (m_fwdState == ForwardStates.DoDisabled)
+                    else if (m_fwdState == ForwardStates.Off)
                     {   // do not disturb
-                        newState = ElriNia.DeviceStates.DontDisturb;
+                        newState = ElriNia.DeviceStates.Dnd;
                     }
                 }
 
@@ -510,7 +510,7 @@ namespace TorvoTix.CtiServer
                     }
                     else
                         m_desc.CurrentCall = null;
-                    QueueEvent(new DevEventArgs(this, DevEventType.DeviceChange, new DeviceChangeArgs(m_desc, displayText)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, displayText)));
                 }
                 if (m_FeatureMask == TelephonyFeatures.Drop && m_confCall != null)
                 {  
@@ -532,12 +532,12 @@ namespace TorvoTix.CtiServer
             if (m_sipOnly && !m_ctiMode)
             {   // sip calls will indicate phone mode
                 if (m_speakerOffhook || m_offhook)
-                    m_desc.CurrentState = DeviceStates.Active;
-                else if (m_MWLamp.Color == 0xFF0000 && m_MWLamp.Pattern == LampPattern.Winking)
-                    m_desc.CurrentState = DeviceStates.Alerting;
+                    m_desc.CurrentState = DeviceStates.Busy;
+                else if (m_MWLamp.Color == 0xFF0000 && m_MWLamp.Pattern == LampPattern.Wink)
+                    m_desc.CurrentState = DeviceStates.Ringing;
                 else
                     m_desc.CurrentState = DeviceStates.Idle;
-                QueueEvent(new DevEventArgs(this, DevEventType.DeviceChange, new DeviceChangeArgs(m_desc, string.Empty)));
+                QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(m_desc, string.Empty)));
             }
             else
             {   // Confirm hack for TT128 (clear 3-way active flag)
@@ -558,7 +558,7 @@ namespace TorvoTix.CtiServer
                 return;
             for (int idx = 0; idx < m_calls.Count; idx++)
             {
-                if (m_calls[idx].State == CallStates.Conferencing && m_confCall.HasChild(m_calls[idx].Handle) == false) {
+                if (m_calls[idx].State == CallStates.Conferenced && m_confCall.HasChild(m_calls[idx].Handle) == false) {
                     m_calls[idx].IsChildCall = true;
                     m_confCall.AddChild(m_calls[idx].Handle);
                 }
@@ -651,21 +651,21 @@ namespace TorvoTix.CtiServer
                 {
                     switch (cmd)
                     {
-                        case TspCommands.TSP_MAKECALL:
+                        case TspCommands.MakeCall:
                             if (!string.IsNullOrEmpty(number))
                             {
                                 Log("OnReceiveTsp MakeCall {0}", number);
                                 hResult = m_telBasic.MakeCall(number, 0, out replyPending);
                             }
                             break;
-                        case TspCommands.TSP_DIAL:
+                        case TspCommands.Dial:
                             if (!string.IsNullOrEmpty(number))
                             {
                                 Log("OnReceiveTsp Dial {0}", number);
                                 hResult = m_telBasic.Dial(number, out replyPending);
                             }
                             break;
-                        case TspCommands.TSP_DROP:
+                        case TspCommands.Drop:
                             hResult = unchecked((int)0x80000005);
                             if (handle > 0)
                             {
@@ -678,7 +678,7 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                             break;
-                        case TspCommands.TSP_ANSWER:
+                        case TspCommands.Answer:
                             hResult = unchecked((int)0x80000005);
                             if (handle > 0)
                             {
@@ -689,7 +689,7 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                             break;
-                        case TspCommands.TSP_HOLD:
+                        case TspCommands.Hold:
                             hResult = unchecked((int)0x80000005);
                             if (handle > 0)
                             {
@@ -702,7 +702,7 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                             break;
-                        case TspCommands.TSP_UNHOLD:
+                        case TspCommands.Unhold:
                             hResult = unchecked((int)0x80000005);
                             if (handle > 0)
                             {
@@ -713,33 +713,33 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                             break;
-                        case TspCommands.TSP_BLINDTRANSFER:
+                        case TspCommands.BlindTransfer:
                             if (!string.IsNullOrEmpty(number))
                             {
                                 Log("OnReceiveTsp BlindTransfer to {0}", number);
                                 hResult = m_telBasic.BlindTransfer(number, out replyPending);
                             }
                             break;
-                        case TspCommands.TSP_SETUPTRANSFER:
+                        case TspCommands.SetupTransfer:
                             Log("OnReceiveTsp SetupTransfer");
                             hResult = m_telBasic.SetupTransfer(0, out replyPending);
                             break;
-                        case TspCommands.TSP_SETUPCONFERENCE:
+                        case TspCommands.SetupConference:
                             Log("OnReceiveTsp SetupConference");
                             hResult = m_telBasic.SetupConference(0, out replyPending);
                             // confPending is set only when the request was accepted.
                             if (hResult == 0)
                                 confPending = true;     // Suppress device state and display change
                             break;
-                        case TspCommands.TSP_COMPLETETRANSFER:
+                        case TspCommands.CompleteTransfer:
                             Log("OnReceiveTsp CompleteTransfer");
                             hResult = m_telBasic.CompleteTransfer(1, out replyPending);
                             break;
-                        case TspCommands.TSP_ADDTOCONFERENCE:
+                        case TspCommands.AddToConference:
                             Log("OnReceiveTsp AddToConference");
                             hResult = m_telBasic.AddToConference(out replyPending);
                             break;
-                        case TspCommands.TSP_PREPAREADDTOCONF:
+                        case TspCommands.PrepareAddToConference:
                             Log("OnReceiveTsp PrepareAddToConference");
                             hResult = m_telBasic.PrepareAddToConference(0, out replyPending);
                             break;
@@ -780,7 +780,7 @@ namespace TorvoTix.CtiServer
                     if (callInfo != null)
                         callInfo((CallInfoArgs)trace);
                     break;
-                case DevEventType.CallRemoved:
+                case DevEventType.CallRemove:
                     if (evCallRemoved == null)
                         doEvent = false;
                     trace = new CallRemoveArgs((int)args.EventData);
@@ -807,7 +807,7 @@ namespace TorvoTix.CtiServer
                             tspCallState(call);
                     }
                     break;
-                case DevEventType.DeviceChange:
+                case DevEventType.DevChange:
                     if (evDeviceChange == null)
                         doEvent = false;
                     trace = (DeviceChangeArgs)args.EventData;
@@ -837,7 +837,7 @@ namespace TorvoTix.CtiServer
                         doEvent = false;
                     trace = (CtiEventArgs)args.EventData;
                     break;
-                case DevEventType.ParkOrbitChanged:
+                case DevEventType.ParkState:
                     if (_ParkOrbitChanged == null)
                         doEvent = false;
                     trace = (CtiEventArgs)args.EventData;
@@ -857,7 +857,7 @@ namespace TorvoTix.CtiServer
             {
                 // Device changes go only to the BLF monitors; every other event goes only to the
                 // general monitors.
-                if (trace.EventType == DevEventType.DeviceChange) {
+                if (trace.EventType == DevEventType.DevChange) {
                     foreach (UdpEventSource m_monitor in m_blfMonitors) {
                         m_monitor.QueueEvent(trace);
                     }

@@ -290,7 +290,7 @@ namespace TorvoTix.CtiServer
                 if (m_vidEvent != null)
                     m_vidEvent.OnEndVideo(ve);
                 else
-                    QueueEvent(new DevEventArgs(this, DevEventType.EndVideo, new VideoArgs(DevEventType.EndVideo, ve)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.VideoEnd, new VideoArgs(DevEventType.VideoEnd, ve)));
             }
             catch (Exception ex)
             {
@@ -571,10 +571,10 @@ namespace TorvoTix.CtiServer
                     s.State = status;
                     // A type set by StartSession or an earlier event is kept; only None is filled
                     // in.
-                    if (s.SessionType == RtcSessionType.None)
+                    if (s.SessionType == RtcSessionType.Unknown)
                         s.SessionType = (RtcSessionType)sessionType;
                     // remove from sessions list
-                    if (s.State == RtcSessionState.Failed || s.State == RtcSessionState.Closed)
+                    if (s.State == RtcSessionState.Failed || s.State == RtcSessionState.Disconnected)
                     {
                         if (m_rtcSessions.Contains(s))
                         {
@@ -597,7 +597,7 @@ namespace TorvoTix.CtiServer
                     if (m_rtcHandler != null)
                         m_rtcHandler.OnSessionStatusChange(s);
                     else
-                        QueueEvent(new DevEventArgs(this, DevEventType.RtcSessionUpdate, new RtcEventArgs(DevEventType.RtcSessionUpdate, s)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.RtcStatus, new RtcEventArgs(DevEventType.RtcStatus, s)));
                 }
             }
         }
@@ -623,7 +623,7 @@ namespace TorvoTix.CtiServer
                     if (m_rtcHandler != null)
                         m_rtcHandler.OnMemberUpdate(s.Member);
                     else
-                        QueueEvent(new DevEventArgs(this, DevEventType.RtcMemberUpdate, new RtcMemberArgs(s.Member)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.RtcMember, new RtcMemberArgs(s.Member)));
                 }
             }
         }
@@ -642,7 +642,7 @@ namespace TorvoTix.CtiServer
                         s.Member.Name = memberName;
                     if (!String.IsNullOrEmpty(memberInfo))
                         s.Member.Info = memberInfo;
-                    if (s.State == RtcSessionState.Calling)
+                    if (s.State == RtcSessionState.InProgress)
                     {
                         // The first message on a session still Calling promotes it to Connected.
                         // The status event is raised before the message event, so listeners see
@@ -651,14 +651,14 @@ namespace TorvoTix.CtiServer
                         if (m_rtcHandler != null)
                             m_rtcHandler.OnSessionStatusChange(s);
                         else
-                            QueueEvent(new DevEventArgs(this, DevEventType.RtcSessionUpdate, new RtcEventArgs(DevEventType.RtcSessionUpdate, s)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.RtcStatus, new RtcEventArgs(DevEventType.RtcStatus, s)));
 
                     }
                     RtcMessageData md = new RtcMessageData(s, message);
                     if (m_rtcHandler != null)
                         m_rtcHandler.OnReceiveMessage(md);
                     else
-                        QueueEvent(new DevEventArgs(this, DevEventType.RtcMessage, new RtcMessageArgs(md)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.RtcMsg, new RtcMessageArgs(md)));
                 }
             }
         }

@@ -8,8 +8,6 @@ using BELNETIA.Network;
 using WaveLib;
 using BraviRia;
 using Vision.Data;
-using Vision.OandM.Logging;
-using Vision.OandM.ExceptionManagement;
 using System.IO;
 
 namespace TorvoTix.CtiServer
@@ -217,12 +215,12 @@ namespace TorvoTix.CtiServer
             }
             try
             {
-                if (bp != null)
+                if (OnVmResult != null)
                 {
                     // The multicast delegate is invoked as a whole, so a handler that throws ends
                     // the call for the handlers after it. The exception is swallowed and that
                     // handler stays subscribed.
-                    bp(args);
+                    OnVmResult(args);
                 }
             }
             catch { }
@@ -243,9 +241,9 @@ namespace TorvoTix.CtiServer
             }
             try
             {
-                if (bo != null)
+                if (OnVmMessageCount != null)
                 {
-                    bo(args);
+                    OnVmMessageCount(args);
                 }
             }
             catch { }
@@ -266,9 +264,9 @@ namespace TorvoTix.CtiServer
                 {
                     args = (VmMessageArgs)state;
                 }
-                if (bl != null)
+                if (OnVmMessageInfo != null)
                 {
-                    bl(args);
+                    OnVmMessageInfo(args);
                 }
             }
             catch { }
@@ -294,6 +292,7 @@ namespace TorvoTix.CtiServer
         /// <summary>
         /// Event indicating a Playback was completed
         /// </summary>
+        private PlaybackCompleteEvent bg;
         public event PlaybackCompleteEvent OnPlaybackComplete
         {
             // bg is also checked by RecordOnMessageEvent. With a subscriber it is called directly;
@@ -304,6 +303,7 @@ namespace TorvoTix.CtiServer
         /// <summary>
         /// Event indicating a recording was saved
         /// </summary>
+        private RecordingSaved bh;
         public event RecordingSaved OnRecordSaved
         {
             // bh is checked the same way by RecordOnFileMakedEvent.
@@ -313,6 +313,7 @@ namespace TorvoTix.CtiServer
         /// <summary>
         /// Fired when an invalid audio format is detected
         /// </summary>
+        private System.EventHandler bi;
         public event System.EventHandler InvalidAudioFormat
         {
             add { bi += value; }
@@ -586,7 +587,7 @@ namespace TorvoTix.CtiServer
                 }
                 else
                 {
-                    m_recSess.State = RecordState.Recording;
+                    m_recSess.State = RecordState.STARTED;
                     m_recSess.Track = track;
                     Log("Recording Started on Track {0}", track);
                 }
@@ -608,7 +609,7 @@ namespace TorvoTix.CtiServer
             }
             // The state becomes Pausing whatever SuspendRec returns; a failure only shows in the
             // log.
-            session.State = RecordState.Pausing;
+            session.State = RecordState.PAUSED;
             Log("Recording Paused on Track {0}", session.Track);
         }
 
@@ -630,7 +631,7 @@ namespace TorvoTix.CtiServer
             }
             // The state becomes Recording whatever ResumeRec returns; a failure only shows in the
             // log.
-            session.State = RecordState.Recording;
+            session.State = RecordState.STARTED;
         }
 
         /// <summary>
@@ -663,7 +664,7 @@ namespace TorvoTix.CtiServer
             {
                 Thread.Sleep(100);
             }
-            session.State = RecordState.Saved;
+            session.State = RecordState.CLOSED;
         }
 
         private void RecordOnLicenseActivateEvent(int result)
@@ -706,7 +707,7 @@ namespace TorvoTix.CtiServer
             }
             else
                 QueueEvent(
-                new DevEventArgs(this, DevEventType.OnPlaybackComplete, new AudioEventArgs(DevEventType.OnPlaybackComplete, new AudioEventData((result == 0 ? false : true), 0, null))));
+                new DevEventArgs(this, DevEventType.PlaybackComplete, new AudioEventArgs(DevEventType.PlaybackComplete, new AudioEventData((result == 0 ? false : true), 0, null))));
         }
 
         private void RecordOnFileMakedEvent(int result, int track, string fileName)
@@ -728,7 +729,7 @@ namespace TorvoTix.CtiServer
             }
             else
                 QueueEvent(
-                new DevEventArgs(this, DevEventType.OnRecordSaved, new AudioEventArgs(DevEventType.OnRecordSaved, new AudioEventData((result == 0 ? true : false), track, fileName))));
+                new DevEventArgs(this, DevEventType.RecordingSaved, new AudioEventArgs(DevEventType.RecordingSaved, new AudioEventData((result == 0 ? true : false), track, fileName))));
         }
 
         #endregion
@@ -1041,7 +1042,7 @@ namespace TorvoTix.CtiServer
         public bool AcdIsLoggedIn
         {
             // Every state except deviceNotLoggedIn counts as logged in.
-            get { return (m_acdState == AcdAgentStates.deviceNotLoggedIn) ? false : true; }
+            get { return (m_acdState == AcdAgentStates.Out) ? false : true; }
         }
 
         public AcdAgentStates AcdState
@@ -1059,7 +1060,7 @@ namespace TorvoTix.CtiServer
             // An AIC for an agent who is already logged in, with a login key configured, is added
             // by pressing keys on the device instead of calling LoginAcd. This path makes no call
             // that clears replyPending. It returns true even when no key is pressed.
-            if ((!string.IsNullOrEmpty(aic)) && (AcdState != AcdAgentStates.deviceNotLoggedIn) && loginKey > 0)
+            if ((!string.IsNullOrEmpty(aic)) && (AcdState != AcdAgentStates.Out) && loginKey > 0)
             {
                 Log(string.Format("AcdLogin: Add AIC {0} to existing agent login", aic));
                 List<ButtonIds> keyList = new List<ButtonIds>();
@@ -1124,11 +1125,11 @@ namespace TorvoTix.CtiServer
             // Any state other than deviceUnavailable or deviceAfterCallWork is sent as 4. Values
             // are logged in hex, so 128 appears as 80.
             int stateVal = 4;
-            if (state == AcdAgentStates.deviceUnavailable)
+            if (state == AcdAgentStates.OffDuty)
             {
                 stateVal = 2;
             }
-            else if (state == AcdAgentStates.deviceAfterCallWork)
+            else if (state == AcdAgentStates.WrapUp)
             {
                 stateVal = 128;
             }
@@ -1193,6 +1194,7 @@ namespace TorvoTix.CtiServer
         #endregion
         #region IVoiceMail Members
 
+        private VmVoidEvent bj;
         public event VmVoidEvent OnVmPlayFinished
         {
             add { bj += value; }

@@ -7,32 +7,6 @@ namespace TorvoTix.CtiServer
     public partial class CygnusDevice : System.MarshalByRefObject, ElriNia.SelteLioDevice, ElriNia.DeviceEventHandler, ElriNia.BlfHandler, ElriNia.IVideoDevice, ElriNia.ICollaboration, ElriNia.IAudioDevice, ElriNia.IDataConference, ElriNia.IVoiceMail
     {
         #region Private Members to hold vm device variables
-        /// <summary>
-        /// Each command calls this COM object only while holding VmLock.
-        /// </summary>
-        internal BraviRia.TellaViaExpSystemVm m_cygVm;
-        private System.Collections.Generic.List<string> _greetingNames;
-        internal bool m_vmAvail = false;
-        internal bool _signedIn = false;
-        /// <summary>
-        /// The pending id of the command in flight, written by each device call's out argument and
-        /// then waited on by waitForVm.
-        /// </summary>
-        internal int vmPending = 0;
-        /// <summary>
-        /// The device's final status for the command being waited on; 0 means success. It is read
-        /// only after waitForVm returns true.
-        /// </summary>
-        internal int vmResult = 0;
-        /// <summary>
-        /// Serialises every voice-mail command, so no two device requests overlap.
-        /// </summary>
-        internal object VmLock = new object();
-        /// <summary>
-        /// True only after a VmPlayMessage completed with vmResult 0. Every later VmPlayMessage
-        /// call resets it first.
-        /// </summary>
-        internal bool m_vmPlaying = false;
         #endregion
 
         #region Vm Device Events

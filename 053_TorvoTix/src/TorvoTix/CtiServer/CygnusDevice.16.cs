@@ -75,47 +75,6 @@ namespace TorvoTix.CtiServer
             internal object pattern;
         }
 
-        /// <summary>
-        /// Holds either a call state or a call-info state, and IsCallInfo says which one was set.
-        /// The other field keeps its default, so readers must check IsCallInfo before they trust
-        /// State or InfoState.
-        /// </summary>
-        internal class CallEventData
-        {
-            internal int Key;
-            internal int Kind;
-            internal int Flags;
-            internal CallStates State;
-            internal CallInfoStates InfoState;
-            internal bool IsCallInfo;
-            internal CallEventData(CallStates state, int key, int kind)
-            {
-                Key = key;
-                Kind = kind;
-                State = state;
-                Flags = 0;
-                IsCallInfo = false;
-            }
-            internal CallEventData(CallStates state, int key, int kind, int flags)
-            {
-                Key = key;
-                Kind = kind;
-                State = state;
-                Flags = flags;
-                IsCallInfo = false;
-            }
-            /// <summary>
-            /// This is the only overload that sets IsCallInfo. It leaves State at its default.
-            /// </summary>
-            internal CallEventData(CallInfoStates state, int key, int kind)
-            {
-                Key = key;
-                Kind = kind;
-                InfoState = state;
-                Flags = 0;
-                IsCallInfo = true;
-            }
-        }
 
         #region Public SelteLioDevice Methods
         /// <summary>
@@ -717,8 +676,8 @@ namespace TorvoTix.CtiServer
                     }
                 }
                 // The whole batch is built even when no listener is attached to bl.
-                if (bl != null)
-                    bl(vmInfo);
+                if (OnVmMessageInfo != null)
+                    OnVmMessageInfo(vmInfo);
 
             }
             catch (Exception e)
@@ -739,7 +698,7 @@ namespace TorvoTix.CtiServer
                 VmRecordingMask ogm = (VmRecordingMask)ogmbitmask;
                 Log(string.Format("OnVmMessageCount count={0}; archive={1}; greetmask={2}; state={3}", count, archive, ogm, state));
                 VmMessageCountArgs args;
-                if (bo != null)
+                if (OnVmMessageCount != null)
                 {
                     args = new VmMessageCountArgs();
                     args.Count = count;
@@ -748,7 +707,7 @@ namespace TorvoTix.CtiServer
                     // Only state 1 counts as not in use. Every other value, including 0, reports
                     // InUse.
                     args.InUse = (state != 1);
-                    bo(args);
+                    OnVmMessageCount(args);
                 }
             }
             catch (Exception e)
@@ -771,7 +730,7 @@ namespace TorvoTix.CtiServer
             try
             {
                 Log("OnVmBoxInfo {0}", count);
-                if (bm != null)
+                if (OnVmBoxInfo != null)
                 {
                     VmBoxArgs args = new VmBoxArgs();
                     args.BoxInfo = new VmBoxInfo[count];
@@ -786,7 +745,7 @@ namespace TorvoTix.CtiServer
                         binfo.MailBox = nos[i];
                         binfo.Information = info[i];
                     }
-                    bm(args);
+                    OnVmBoxInfo(args);
                 }
             }
             catch (Exception e)
@@ -800,9 +759,9 @@ namespace TorvoTix.CtiServer
             try
             {
                 Log("OnVmBoxCounts {0}", count);
-                if (bn != null)
+                if (OnVmBoxCount != null)
                 {
-                    bn(count);
+                    OnVmBoxCount(count);
                 }
             }
             catch (Exception e)
@@ -839,12 +798,12 @@ namespace TorvoTix.CtiServer
                 // We should operate with one voicemail event at a time, so just clear the pending counter
                 vmPending = 0;
 
-                if (bp != null)
+                if (OnVmResult != null)
                 {
                     VmResultArgs args = new VmResultArgs();
                     args.RequestId = requestId;
                     args.Result = result;
-                    bp(args);
+                    OnVmResult(args);
                 }
             }
             catch (Exception e)
@@ -874,7 +833,7 @@ namespace TorvoTix.CtiServer
             {
                 VmRecordingStatus status = (VmRecordingStatus)state;
                 Log(string.Format("OnFinishRecordingVm {0} for box {1} with state {2}", messageNo, boxNo, status));
-                if (bk != null)
+                if (OnVmRecordingFinished != null)
                 {
                     VmRecordingArgs args = new VmRecordingArgs();
                     args.Information = information;
@@ -882,7 +841,7 @@ namespace TorvoTix.CtiServer
                     args.Mailbox = boxNo;
                     args.MessageNumber = messageNo;
                     args.Status = status;
-                    bk(args);
+                    OnVmRecordingFinished(args);
                 }
             }
             catch (Exception e)

@@ -15,42 +15,10 @@ namespace TorvoTix.CtiServer
     /// Follows one desk phone. The phone system's event handlers take CtiLock, update the tracked
     /// calls and queue events for client applications.
     /// </summary>
-    public class CygnusDevice : MarshalByRefObject, SelteLioDevice, DeviceEventHandler, BlfHandler, IVideoDevice, ICollaboration, IAudioDevice, IDataConference, IVoiceMail
+    public partial class CygnusDevice : MarshalByRefObject, SelteLioDevice, DeviceEventHandler, BlfHandler, IVideoDevice, ICollaboration, IAudioDevice, IDataConference, IVoiceMail
     {
-        internal const int BUTTON_MASK                        = 0x20000;
-        /// <summary>
-        /// Used here as the retry limit of GetCallerId's wait loop.
-        /// </summary>
-        private const int CRM_CODE                      = 10;
-
-        
-        internal TellaViaBasic m_telBasic;
-        private Object CtiLock = new Object();
-     	internal DeviceDescriptor m_desc;
-        internal TelephonyFeatures m_FeatureMask;  // Feature Mask
-       
-	    internal CallDescriptor m_curCall  = null;
-        internal CallDescriptor m_actCall = null;
-        internal CallDescriptor m_xferCall = null;
-        internal CallDescriptor m_confCall = null;
-        internal CallDescriptor m_consultCall = null;
-        /// <summary>
-        /// Keys that reported a conferenced state for kind 0. Each key appears at most once.
-        /// </summary>
-        internal List<Int32> m_confKeys;
-
-        /// <summary>
-        /// The call left disconnected by a transfer. The next connected call with no record of its
-        /// own reuses it and clears it.
-        /// </summary>
-        internal CallDescriptor pendingCall = null;
-        internal CallDescriptorList m_calls;
         private CallInfoEvent bd;
 
-        /// <summary>
-        /// When set, a busy event also finishes voicemail playback.
-        /// </summary>
-        internal Boolean m_vmPlaying = false;
 
 
         /// <summary>
@@ -98,7 +66,7 @@ namespace TorvoTix.CtiServer
                     Log(String.Format("GetCalledId {0} for {1}", call.CalledID, call.ToString()));
                     // The CALLEDID event is queued whenever the read succeeds, even if the ID was
                     // skipped or unchanged.
-                    QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.CALLEDID)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.CalledId)));
                 }
                 else
                 {
@@ -142,14 +110,14 @@ namespace TorvoTix.CtiServer
                 }
 
                 // Calls that have ended are not updated. Connected calls keep their caller ID.
-                if ((call == null) || (call.State == CallStates.CALL_STATE_DISCONNECTED) || (call.State == CallStates.CALL_STATE_IDLE))
+                if ((call == null) || (call.State == CallStates.Disconnected) || (call.State == CallStates.Idle))
                 {
                     Log("CygnusDevice.GetCallerId: Ignore for call {0}", call);
                     return;
                 }
 
                 // don't update caller id once connected
-                if ((call != null) && call.State != CallStates.CALL_STATE_CONNECTED)
+                if ((call != null) && call.State != CallStates.Connected)
                 {
                     int retval = m_telBasic.GetCallInfoStateCallerId(call.Address, call.Kind, out id, out error, out name);
                     if (retval == 0)
@@ -186,7 +154,7 @@ namespace TorvoTix.CtiServer
                                 // the call is unhidden.
                                 if (!call.IsHidden)
                                 {
-                                    QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.CALLERID)));
+                                    QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.CallerId)));
                                 }
                             }
                         }
@@ -206,7 +174,7 @@ namespace TorvoTix.CtiServer
             String id;
             String name;
             bool forceEvent = false;
-            CallInfoStates info = CallInfoStates.CONNECTEDID;
+            CallInfoStates info = CallInfoStates.ConnectedId;
 
             lock (this.CtiLock)
             {
@@ -216,7 +184,7 @@ namespace TorvoTix.CtiServer
                     id = null;
                     name = null;
                     CallDescriptor call = this.FindCallByAddress(keyNumber, callKind);
-                    if (call != null && call.State != CallStates.CALL_STATE_DISCONNECTED)
+                    if (call != null && call.State != CallStates.Disconnected)
                     {
                         int retval = this.m_telBasic.GetCallInfoStateConnectedId(keyNumber, callKind, out id, out err, out name);
                         if (retval != 0)
@@ -254,7 +222,7 @@ namespace TorvoTix.CtiServer
                                                 call.CalledName = name;
                                             }
                                             Log("GetConnectedId Override Called ID to {0} Name {1}", call.CalledID, call.CalledName);
-                                            info |= CallInfoStates.CALLEDID;
+                                            info |= CallInfoStates.CalledId;
                                         }
                                     }
                                 }
@@ -273,7 +241,7 @@ namespace TorvoTix.CtiServer
                                             call.CallerName = name;
                                         }
                                         Log("GetConnectedId Override Caller ID to {0} and Name {1}", call.CallerID, call.CallerName);
-                                        info |= CallInfoStates.CALLERID;
+                                        info |= CallInfoStates.CallerId;
                                     }
                                 }
                                 if (forceEvent)
@@ -315,7 +283,7 @@ namespace TorvoTix.CtiServer
                     // The first conferenced origin creates or adopts the conference record. It
                     // returns early, so no origin event is sent and no trunk refresh is queued for
                     // it.
-                    if ((orig == CallOrigins.CALL_ORIGIN_CONFERENCED) && (m_confCall == null))
+                    if ((orig == CallOrigins.Conference) && (m_confCall == null))
                     {
                         if (call == null)
                         {
@@ -339,11 +307,11 @@ namespace TorvoTix.CtiServer
                     if (call != null)
                     {
                         Log(String.Format("OnCallInfoStateOrigin {0} for call {1}", orig, call));
-                        if ((call.State == CallStates.CALL_STATE_DIALTONE) && call.HasBeenConnected)
+                        if ((call.State == CallStates.Dialtone) && call.HasBeenConnected)
                         {
                             Log("Ignore Origin for Dialtone call previously connected");
                         }
-                        else if ((call.State == CallStates.CALL_STATE_DISCONNECTED) || (call.State == CallStates.CALL_STATE_IDLE))
+                        else if ((call.State == CallStates.Disconnected) || (call.State == CallStates.Idle))
                         {
                             Log("Ignore Origin for Disconnected/Idle call");
                         }
@@ -352,23 +320,23 @@ namespace TorvoTix.CtiServer
                             call.Origin = orig;
                             // The inbound bit is tested first, so an origin that carries both bits
                             // is treated as inbound.
-                            if ((orig & CallOrigins.CALL_ORIGIN_INBOUND) != 0)
+                            if ((orig & CallOrigins.Inbound) != 0)
                             {
                                 call.Outbound = false;
                             }
-                            else if ((orig & CallOrigins.CALL_ORIGIN_OUTBOUND) != 0)
+                            else if ((orig & CallOrigins.Outbound) != 0)
                             {
                                 call.Outbound = true;
                             }
 
                             if (!call.IsHidden && (bd != null))
                             {
-                                bd(new CallInfoArgs(call, CallInfoStates.ORIGIN));
+                                bd(new CallInfoArgs(call, CallInfoStates.Origin));
                             }
 
                             // External calls with no trunk yet (0 or less) get the trunk read on a
                             // pool thread, so the lock is not held while it waits.
-                            if ((call.Origin == CallOrigins.CALL_ORIGIN_EXTERNAL) && (call.Trunk <= 0))
+                            if ((call.Origin == CallOrigins.External) && (call.Trunk <= 0))
                             {
                                 Log("OnCallInfoStateOrigin:  Call RefreshTrunk for external call {0}", call);
                                 ThreadPool.QueueUserWorkItem(new WaitCallback(RefreshTrunk), call);
@@ -409,11 +377,11 @@ namespace TorvoTix.CtiServer
                         // For transfer: a hidden call that is no longer incoming is shown again. A
                         // hidden incoming call on a known trunk instead hides the ringback call on
                         // address 0 (kind 1) as a consult call.
-                        if (cr == CallReasons.CALL_REASON_TRANSFER)
+                        if (cr == CallReasons.Transfer)
                         {
                             if (call.IsHidden)
                             {
-                                if (call.State != CallStates.CALL_STATE_INCOMING)
+                                if (call.State != CallStates.Offering)
                                 {
                                     Log("OnCallInfoStateReason Unhide Transfer Call " + call.ToString());
                                     call.IsHidden = false;
@@ -422,7 +390,7 @@ namespace TorvoTix.CtiServer
                                 else if (call.Trunk > 0)
                                 {
                                     call = this.FindCallByAddress(0, 1);
-                                    if ((call != null) && (call.State == CallStates.CALL_STATE_RINGBACK))
+                                    if ((call != null) && (call.State == CallStates.Ringback))
                                     {
                                         Log("OnCallInfoStateReason: Transfer - Hide consult call {0}", call);
                                         call.IsHidden = true;
@@ -431,7 +399,7 @@ namespace TorvoTix.CtiServer
                                     }
                                 }
                             }
-                            else if (call.State == CallStates.CALL_STATE_DISCONNECTED)
+                            else if (call.State == CallStates.Disconnected)
                             {
                                 // Only one pending call is held at a time. A later transfer
                                 // disconnect is ignored while one waits. The pending call is
@@ -444,17 +412,17 @@ namespace TorvoTix.CtiServer
                                     ThreadPool.QueueUserWorkItem(new WaitCallback(DeleteWait), call);
                                 }
                             }
-                            else if (call.State == CallStates.CALL_STATE_CONNECTED)
+                            else if (call.State == CallStates.Connected)
                             {
                                 postUpdate = true;
                             }
                         }
-                        else if (cr == CallReasons.CALL_REASON_RECALL)
+                        else if (cr == CallReasons.Reminder)
                         {
                             call.IsRecalling = true;
                             postUpdate = true;
                         }
-                        else if ((cr == CallReasons.CALL_REASON_PICKUP) && call.Outbound)
+                        else if ((cr == CallReasons.Pickup) && call.Outbound)
                         {
                             Log("OnCallInfoStateReason: Switch outbound to inbound for Reason = Pickup");
                             call.Outbound = false;
@@ -464,27 +432,27 @@ namespace TorvoTix.CtiServer
                         // queue. A plain reason update on a visible call goes straight to bd.
                         if (postUpdate)
                         {
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.CALLREASON)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.Reason)));
                         }
                         else if (bd != null)
                         {
                             if (!call.IsHidden)
                             {
-                                bd(new CallInfoArgs(call, CallInfoStates.CALLREASON));
+                                bd(new CallInfoArgs(call, CallInfoStates.Reason));
                             }
                         }
                     }
                     else
                     {
                         Log("OnCallInfoStateReason {0} on key {1}", cr, keyNumber);
-                        if (cr == CallReasons.CALL_REASON_TRANSFER)
+                        if (cr == CallReasons.Transfer)
                         {
                             // With no record on this key, a transfer only logs the ringback
                             // consult call. It is left visible until its own key reports.
                             if (keyNumber > 0)
                             {
                                 call = FindCallByAddress(0, 1);
-                                if ((call != null) && (call.State == CallStates.CALL_STATE_RINGBACK))
+                                if ((call != null) && (call.State == CallStates.Ringback))
                                 {
                                     Log("OnCallInfoStateReason: Transfer - Consult call {0}.  Not hiding yet.", call);
                                 }
@@ -558,11 +526,11 @@ namespace TorvoTix.CtiServer
                             }
                             // Only a hidden call that is no longer incoming raises an event here,
                             // and is shown again. Other updates are stored without an event.
-                            if (call.IsHidden && (call.State != CallStates.CALL_STATE_INCOMING))
+                            if (call.IsHidden && (call.State != CallStates.Offering))
                             {
                                 Log("OnCallInfoStateRedirectingId Unhide Transfer Call " + call.ToString());
                                 call.IsHidden = false;
-                                this.QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.REDIRECTINGID)));
+                                this.QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.RedirectingId)));
                             }
                         }
                     }
@@ -629,7 +597,7 @@ namespace TorvoTix.CtiServer
                         // or 251 is dropped. The duplicate is checked first, so if both records
                         // sit on those addresses, the duplicate goes. If neither does, both are
                         // kept.
-                        if (call.State == CallStates.CALL_STATE_RINGBACK && err > 0)
+                        if (call.State == CallStates.Ringback && err > 0)
                         {
                             CallDescriptor duplicate = FindDuplicateCall(call);
                             if (duplicate != null)
@@ -655,7 +623,7 @@ namespace TorvoTix.CtiServer
                         Log(String.Format("OnCallInfoStateTrunk {0} for call {1}", err, call));
                         if (display)
                         {
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.TRUNK)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.Trunk)));
                         }
                     }
                     else
@@ -691,7 +659,7 @@ namespace TorvoTix.CtiServer
                     if (result == 0)
                     {
                         CallStates state1 = (CallStates)val;
-                        if (state1 == CallStates.CALL_STATE_BUSY)
+                        if (state1 == CallStates.Busy)
                         {
                             KeyLamp lamp = FindLamp(call.Address);
                             if (lamp != null)
@@ -745,7 +713,7 @@ namespace TorvoTix.CtiServer
                         call.Address = keyNumber;
                         call.Kind = callKind;
                         call.Outbound = true;
-                        call.State = CallStates.CALL_STATE_BUSY;
+                        call.State = CallStates.Busy;
                         Log("OnCallStateBusy:  Defer unexpected busy on key {0}", keyNumber);
                         ThreadPool.QueueUserWorkItem(new WaitCallback(CheckBusy), call);
                         return;
@@ -753,7 +721,7 @@ namespace TorvoTix.CtiServer
 
                     if (call != null)
                     {
-                        call.State = CallStates.CALL_STATE_BUSY;
+                        call.State = CallStates.Busy;
                         call.IsRecalling = false;
                         call.RedirectingID = String.Empty;
                         call.RedirectingName = String.Empty;
@@ -777,7 +745,7 @@ namespace TorvoTix.CtiServer
                         if (call == m_consultCall)
                         {
                             Log("OnCallStateBusy:  call {0} is consult call", call);
-                            if (call.PreviousState == CallStates.CALL_STATE_DIALING)
+                            if (call.PreviousState == CallStates.Dialing)
                             {
                                 drop(call.Handle);
                             }
@@ -859,7 +827,7 @@ namespace TorvoTix.CtiServer
                     {
                         // A conferenced call is always visible and loses any recall or redirect
                         // details.
-                        call.State = CallStates.CALL_STATE_CONFERENCED;
+                        call.State = CallStates.Conferenced;
                         call.IsHidden = false;
                         call.IsRecalling = false;
                         call.RedirectingID = String.Empty;
@@ -895,7 +863,7 @@ namespace TorvoTix.CtiServer
                         {
                             ringback = FindCallByAddress(250, 1);
                         }
-                        if ((ringback != null) && (ringback.State == CallStates.CALL_STATE_DIALING))
+                        if ((ringback != null) && (ringback.State == CallStates.Dialing))
                         {
                             Log("OnCallStateConnected: Reuse Dialing call {0} for connected call on key {1}", ringback, keyNumber);
                             call = ringback;
@@ -943,7 +911,7 @@ namespace TorvoTix.CtiServer
                             pendingCall = null;
                             Log("OnCallStateConnected:  Reset pending call for Connected");
                         }
-                        else if (pendingCall.State == CallStates.CALL_STATE_DISCONNECTED)
+                        else if (pendingCall.State == CallStates.Disconnected)
                         {
                             int val = 0;
                             Log("OnCallStateConnected:  Recheck pending call {0}", pendingCall);
@@ -952,7 +920,7 @@ namespace TorvoTix.CtiServer
                             Log("OnCallStateConnected:  Recheck pending call {0} now in state {1}", pendingCall, state);
                             pendingCall = null;
                         }
-                        else if (pendingCall.State == CallStates.CALL_STATE_IDLE)
+                        else if (pendingCall.State == CallStates.Idle)
                         {
                             Log("OnCallStateConnected:  Delete pending {0}", pendingCall);
                             DeleteCall(pendingCall);
@@ -965,16 +933,16 @@ namespace TorvoTix.CtiServer
                         call.RedirectingName = String.Empty;
                         call.ParkLocation = String.Empty;
                         // A connected call no longer counts as being transferred.
-                        if (call.Reason == CallReasons.CALL_REASON_TRANSFER)
+                        if (call.Reason == CallReasons.Transfer)
                         {
-                            call.Reason = CallReasons.CALL_REASON_NONE;
+                            call.Reason = CallReasons.None;
                         }
                         if (call.Address != keyNumber)
                         {
                             Log("OnCallStateConnected:  Switch address of call {0} to {1}", call, keyNumber);
                             call.Address = keyNumber;
                         }
-                        if (call.State == CallStates.CALL_STATE_CONNECTED)
+                        if (call.State == CallStates.Connected)
                         {
                             Log("OnCallStateConnected Duplicate Event for {0}", call);
                         }
@@ -982,11 +950,11 @@ namespace TorvoTix.CtiServer
                         {
                             // A call that goes from dial tone straight to connected is marked
                             // inbound.
-                            if (call.State == CallStates.CALL_STATE_DIALTONE)
+                            if (call.State == CallStates.Dialtone)
                             {
                                 call.Outbound = false;
                             }
-                            call.State = CallStates.CALL_STATE_CONNECTED;
+                            call.State = CallStates.Connected;
                             if (call.IsHidden)
                             {
                                 Log("OnCallStateConnected unhide call {0}", call);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using BraviRia;
 using ElriNia;
 
-using UES = TorvoTix.UdpEvent.ServerPacket;
 
 namespace TorvoTix.CtiServer
 {
@@ -90,7 +89,7 @@ namespace TorvoTix.CtiServer
                         UpdateFeatureMask(false);
                         if (queueIt)
                         {
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                         }
                         else
                         {
@@ -179,7 +178,7 @@ namespace TorvoTix.CtiServer
                             dialToneCall.IsConsultCall = true;
                         }
                     }
-                    else if (dialToneCall.State == CallStates.OnHoldPendingTransfer || dialToneCall.State == CallStates.OnHoldPendConf)
+                    else if (dialToneCall.State == CallStates.OnHoldPendTransfer || dialToneCall.State == CallStates.OnHoldPendConf)
                     {
                         // Ignore secondary dial tone on held calls
                         foreach (CallDescriptor call in m_calls)
@@ -237,7 +236,7 @@ namespace TorvoTix.CtiServer
                             dialToneCall.IsConsultCall = true;
                         }
 
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(dialToneCall)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(dialToneCall)));
                     }
                 }
                 catch (Exception ex)
@@ -397,7 +396,7 @@ namespace TorvoTix.CtiServer
                                 System.Threading.ThreadPool.QueueUserWorkItem(DeleteWait, disconnectedCall);
                             }
 
-                            QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(disconnectedCall)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(disconnectedCall)));
                         }
                         else
                         {
@@ -662,7 +661,7 @@ namespace TorvoTix.CtiServer
                                         // On IP Office dupCall is real call and cd is virtual call. Swap so both show
                                         dupCall.IsHidden = true;
                                         dupCall.CanRedirect = (((int)features & BUTTON_MASK) != 0);
-                                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(dupCall)));
+                                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(dupCall)));
                                         Log(string.Format("Hiding duplicate offering call on {0} for trunk {1}", dupCall, trunk));
                                     }
                                     else
@@ -715,7 +714,7 @@ namespace TorvoTix.CtiServer
                         Log(string.Format("OnCallStateOffering call {0} with features {1}", cd.ToString(), features));
                         UpdateFeatureMask(false);
                         // This is queued only after the ID lookups, so the event carries them.
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
 
                         // Temporary fix for BLF issue where the state does not change going to Ringback and Redirect key not updated
                         OnCallInfoStateReasonQ(keyNumber, callKind);
@@ -777,7 +776,7 @@ namespace TorvoTix.CtiServer
                             }
                         }
                         UpdateFeatureMask(false);
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                     }
                 }
                 catch (Exception ex)
@@ -869,7 +868,7 @@ namespace TorvoTix.CtiServer
                         }
                         Log(string.Format("OnCallStateOnHoldPendConf call {0}", cd.ToString()));
                         UpdateFeatureMask(false);
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                     }
                 }
                 catch (Exception ex)
@@ -900,7 +899,7 @@ namespace TorvoTix.CtiServer
 
                     if (cd != null)
                     {
-                        cd.State = CallStates.OnHoldPendingTransfer;
+                        cd.State = CallStates.OnHoldPendTransfer;
                         cd.IsRecalling = false;
                         cd.RedirectingID = string.Empty;
                         cd.RedirectingName = string.Empty;
@@ -914,7 +913,7 @@ namespace TorvoTix.CtiServer
                         }
                         Log(string.Format("OnCallStateOnHoldPendTransfer call {0}", cd.ToString()));
                         UpdateFeatureMask(false);
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                     }
                 }
                 catch (Exception ex)
@@ -946,7 +945,7 @@ namespace TorvoTix.CtiServer
                     }
                     Log(string.Format("OnCallStateParkHold call {0}", cd.ToString()));
                     UpdateFeatureMask(false);
-                    QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                 }
                 catch (Exception)
                 {
@@ -1045,7 +1044,7 @@ namespace TorvoTix.CtiServer
                         m_curCall = cd;
                         Log(string.Format("OnCallStateProceeding call {0}", cd.ToString()));
                         UpdateFeatureMask(false);
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                     }
                 }
                 catch (Exception ex)
@@ -1146,7 +1145,7 @@ namespace TorvoTix.CtiServer
                         // Any ringback clears waitCompleteTransfer.
                         waitCompleteTransfer = false;
                         UpdateFeatureMask(false);
-                        QueueEvent(new DevEventArgs(this, DevEventType.CallStateChanged, new CallStateArgs(cd)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(cd)));
                     }
                 }
                 catch (Exception ex)

@@ -27,7 +27,7 @@ namespace TorvoTix.CtiServer
                     }
                     if (call != null)
                     {
-                        call.State = CallStates.STATE_SPECIALINFO;
+                        call.State = CallStates.SpecialInfo;
                         call.IsRecalling = false;
                         call.RedirectingID = string.Empty;
                         call.RedirectingName = string.Empty;
@@ -64,8 +64,8 @@ namespace TorvoTix.CtiServer
                     {
                         Log(String.Format("OnCallStateUnknown call {0}", call.ToString()));
 
-                        if (call.State == CallStates.STATE_OFFERING ||
-                            call.State == CallStates.STATE_CONNECTED)
+                        if (call.State == CallStates.Offering ||
+                            call.State == CallStates.Connected)
                         {
                             if (call.Trunk > 0 && call.Address > 0)
                             {
@@ -73,17 +73,17 @@ namespace TorvoTix.CtiServer
                                 KeyLamp lamp = FindLamp(keyNumber);
                                 if (lamp != null)
                                 {
-                                    if (lamp.KeyType == DeviceTypes.DEVICE_TYPE_LINE ||
+                                    if (lamp.KeyType == DeviceTypes.Extension ||
                                         lamp.Code.Equals("*08"))
                                     {
                                         bool is_busy = false;
                                         if (lamp.KeyNumber > 40)
                                         {
-                                            is_busy = (lamp.GreenPattern == LampPattern.PATTERN_ON);
+                                            is_busy = (lamp.GreenPattern == LampPattern.Steady);
                                         }
                                         else
                                         {
-                                            is_busy = (lamp.Pattern == LampPattern.PATTERN_ON &&
+                                            is_busy = (lamp.Pattern == LampPattern.Steady &&
                                                 lamp.Color == LampColor.COLOR_GREEN);
                                         }
                                         if (is_busy)
@@ -102,7 +102,7 @@ namespace TorvoTix.CtiServer
                             DeleteCall(call);
                             return;
                         }
-                        call.State = CallStates.STATE_UNKNOWN;
+                        call.State = CallStates.Unknown;
                         call.IsRecalling = false;
                         call.RedirectingID = string.Empty;
                         call.RedirectingName = string.Empty;
@@ -150,13 +150,13 @@ namespace TorvoTix.CtiServer
                     if (keyLamp != null)
                     {
                         bool forceIdle = false;
-                        if (keyLamp.Pattern == LampPattern.PATTERN_OFF &&
-                            call.State != CallStates.STATE_IDLE)
+                        if (keyLamp.Pattern == LampPattern.Off &&
+                            call.State != CallStates.Idle)
                         {
                             forceIdle = true;
                         }
-                        else if (call.State == CallStates.STATE_ONHOLDPENDXFER &&
-                            keyLamp.Pattern != LampPattern.PATTERN_FLASH1)
+                        else if (call.State == CallStates.OnHoldPendTransfer &&
+                            keyLamp.Pattern != LampPattern.Flash)
                         {
                             forceIdle = true;
                         }
@@ -193,22 +193,22 @@ namespace TorvoTix.CtiServer
                         Log("CygnusDevice.RefreshCall: Switch call state to {0} for {1}", dwState, found);
                         switch (dwState)
                         {
-                            case CallStates.STATE_BUSY:
+                            case CallStates.Busy:
                                 OnCallStateBusy(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_CONNECTED:
+                            case CallStates.Connected:
                                 OnCallStateConnected(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_DIALING:
+                            case CallStates.Dialing:
                                 OnCallStateDialing(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_DIALTONE:
+                            case CallStates.Dialtone:
                                 OnCallStateDialTone(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_IDLE:
+                            case CallStates.Idle:
                                 OnCallStateIdle(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_OFFERING:
+                            case CallStates.Offering:
                                 {
                                     int stateFlags = 4;
                                     if (found.CanRedirect)
@@ -216,31 +216,31 @@ namespace TorvoTix.CtiServer
                                     OnCallStateOffering(found.Address, found.Kind, stateFlags);
                                 }
                                 break;
-                            case CallStates.STATE_RINGBACK:
+                            case CallStates.Ringback:
                                 OnCallStateRingBack(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_SPECIALINFO:
+                            case CallStates.SpecialInfo:
                                 OnCallStateSpecialInfo(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_UNKNOWN:
+                            case CallStates.Unknown:
                                 OnCallStateUnknown(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_CONFERENCED:
+                            case CallStates.Conferenced:
                                 OnCallStateConferenced(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_DISCONNECTED:
+                            case CallStates.Disconnected:
                                 OnCallStateDisconnected(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_ONHOLD:
+                            case CallStates.OnHold:
                                 OnCallStateOnHold(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_ONHOLDPENDCONF:
+                            case CallStates.OnHoldPendConf:
                                 OnCallStateOnHoldPendConf(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_ONHOLDPENDXFER:
+                            case CallStates.OnHoldPendTransfer:
                                 OnCallStateOnHoldPendingTransfer(found.Address, found.Kind);
                                 break;
-                            case CallStates.STATE_PROCEEDING:
+                            case CallStates.Proceeding:
                                 OnCallStateProceeding(found.Address, found.Kind);
                                 break;
                         }
@@ -691,7 +691,7 @@ namespace TorvoTix.CtiServer
                             Log("OnPhoneShowDisplay: {0}", disp);
                         }
                         lastDisplay = disp;
-                        QueueEvent(new DevEventArgs(this, DevEventType.DisplayChange, lastDisplay));
+                        QueueEvent(new DevEventArgs(this, DevEventType.Display, lastDisplay));
                     }
                     else
                     {
@@ -699,7 +699,7 @@ namespace TorvoTix.CtiServer
                         {
                             Log("OnPhoneShowDisplay:  Display is unchanged");
                         }
-                        QueueEvent(new DevEventArgs(this, DevEventType.DisplayChange, lastDisplay));
+                        QueueEvent(new DevEventArgs(this, DevEventType.Display, lastDisplay));
                     }
                 }
                 catch (Exception error)
@@ -749,7 +749,7 @@ namespace TorvoTix.CtiServer
 
                     KeyLamp lamp = null;
                     int keyNumber = 0;
-                    DeviceTypes keyType = DeviceTypes.DEVICE_TYPE_UNKNOWN;
+                    DeviceTypes keyType = DeviceTypes.Unknown;
                     FKeyTypes kindCode = FKeyTypes.FKEY_EXT;
                     bool configKey = false;
                     LampColor lampColor = 0;
@@ -778,7 +778,7 @@ namespace TorvoTix.CtiServer
                                 if (kindCode == FKeyTypes.FKEY_EXT ||
                                     kindCode == FKeyTypes.FKEY_EXTRED)
                                 {
-                                    if (candidate.KeyType != DeviceTypes.DEVICE_TYPE_UNKNOWN)
+                                    if (candidate.KeyType != DeviceTypes.Unknown)
                                     {
                                         continue;
                                     }
@@ -804,7 +804,7 @@ namespace TorvoTix.CtiServer
                             lampColor == LampColor.COLOR_GREEN)
                         {
                             lamp.GreenPattern = lampPattern;
-                            QueueEvent(new DevEventArgs(this, DevEventType.LampChanged, new LampChangeArgs(lamp.KeyType, lamp.KeyNumber, lampPattern, lampColor)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.LampChange, new LampChangeArgs(lamp.KeyType, lamp.KeyNumber, lampPattern, lampColor)));
                         }
                         else if (lampColor != lamp.Color ||
                             lampPattern != lamp.Pattern)
@@ -812,10 +812,10 @@ namespace TorvoTix.CtiServer
                             lamp.Color = (LampColor)color[i];
                             lamp.Pattern = (LampPattern)pattern[i];
                             Log("Lamp Change " + lamp.ToString());
-                            if (lamp.KeyType == DeviceTypes.DEVICE_TYPE_UNKNOWN &&
+                            if (lamp.KeyType == DeviceTypes.Unknown &&
                                 lamp.KeyNumber == 8)
                             {
-                                if (lamp.Pattern == LampPattern.PATTERN_OFF)
+                                if (lamp.Pattern == LampPattern.Off)
                                 {
                                     m_speakerOffhook = false;
                                 }
@@ -825,7 +825,7 @@ namespace TorvoTix.CtiServer
                                 }
                                 UpdateDeviceState();
                             }
-                            QueueEvent(new DevEventArgs(this, DevEventType.LampChanged, new LampChangeArgs(lamp.KeyType, lamp.KeyNumber, lamp.Pattern, lamp.Color)));
+                            QueueEvent(new DevEventArgs(this, DevEventType.LampChange, new LampChangeArgs(lamp.KeyType, lamp.KeyNumber, lamp.Pattern, lamp.Color)));
 
                             switch (kindCode)
                             {
@@ -838,8 +838,8 @@ namespace TorvoTix.CtiServer
                                         {
                                             UpdateDeviceViaLamp(lamp, desc);
                                         }
-                                        else if (lamp.KeyType == DeviceTypes.DEVICE_TYPE_EXT &&
-                                            lamp.Pattern != LampPattern.PATTERN_ON &&
+                                        else if (lamp.KeyType == DeviceTypes.Extension &&
+                                            lamp.Pattern != LampPattern.Steady &&
                                             m_desc.Number.Equals(lamp.Description))
                                         {
                                             Log("OnPhoneStatusKeyLamp: Check forward status for self");
@@ -859,7 +859,7 @@ namespace TorvoTix.CtiServer
                         }
 
                         // if lamp is a line, check if it has a call
-                        if (lamp.KeyType == DeviceTypes.DEVICE_TYPE_LINE)
+                        if (lamp.KeyType == DeviceTypes.Extension)
                         {
                             CallDescriptor call = FindCallByAddress(lamp.KeyNumber, 1);
                             if (call != null)
@@ -883,7 +883,7 @@ namespace TorvoTix.CtiServer
             {
                 DeviceDescriptor desc = (DeviceDescriptor)state;
                 if (desc != null &&
-                    desc.CurrentState == DeviceStates.DEVICE_STATE_INSERVICE)
+                    desc.CurrentState == DeviceStates.Idle)
                 {
                     UcExtStatus extStatus = CtiManager.CheckForward(desc);
                     if (extStatus != null &&
@@ -892,7 +892,7 @@ namespace TorvoTix.CtiServer
                         m_extStatus = extStatus;
                         m_fwdSettings = CtiManager.xpWrapper.GetForwardStatus(desc.Number);
                     }
-                    QueueEvent(new DevEventArgs(this, DevEventType.DeviceChange, new DeviceChangeArgs(desc, string.Empty)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.DevChange, new DeviceChangeArgs(desc, string.Empty)));
                 }
             }
             catch (Exception error)

@@ -18,7 +18,7 @@ namespace TorvoTix.CtiServer
             DeviceDescriptor desc = (DeviceDescriptor)state;
 			Log( "CheckDnd for {0} with state {1}", desc.Number, desc.CurrentState );
 			DeviceStates prevState = desc.CurrentState;
-            if (desc.CurrentState != DeviceStates.Dialing && desc.CurrentState != DeviceStates.Dialtone)
+            if (desc.CurrentState != DeviceStates.Busy && desc.CurrentState != DeviceStates.Busy)
             {
 				Log( "CheckForward for {0} with state {1}", desc.Number, desc.CurrentState );
             }
@@ -32,9 +32,9 @@ namespace TorvoTix.CtiServer
             }
 			// An event is queued when the state changed. It is also queued while the state is
 			// still Dialing, even if unchanged.
-			if( prevState != desc.CurrentState || desc.CurrentState == DeviceStates.Dialing)
+			if( prevState != desc.CurrentState || desc.CurrentState == DeviceStates.Busy)
 			{
-				QueueEvent( new DevEventArgs( this, DevEventType.DeviceStatus, new DeviceChangeArgs( desc, string.Empty )));
+				QueueEvent( new DevEventArgs( this, DevEventType.DevChange, new DeviceChangeArgs( desc, string.Empty )));
 			}
        }
 
@@ -55,7 +55,7 @@ namespace TorvoTix.CtiServer
 			m_MWLamp.Pattern = pattern;
 			m_MWLamp.Color = color;
 			// The message-waiting lamp is always reported with key number 515.
-			QueueEvent( new DevEventArgs( this, DevEventType.KeyLamp,
+			QueueEvent( new DevEventArgs( this, DevEventType.LampChange,
 			                              new LampChangeArgs(
 				                              DeviceTypes.MessageWaiting,
 				                              515,
@@ -68,14 +68,14 @@ namespace TorvoTix.CtiServer
 				for (int i = 0; i < m_calls.Count; i++)
 				{
 					call = m_calls[i];
-					if (call.State == CallStates.Alert && call.IsHidden)
+					if (call.State == CallStates.Offering && call.IsHidden)
 					{
 						KeyLamp lamp = FindLamp(call.Address);
-						if (lamp != null && lamp.KeyType == DeviceTypes.Line)
+						if (lamp != null && lamp.KeyType == DeviceTypes.Extension)
 						{
 							// hidden call on line key
 							call.IsHidden = false;
-							QueueEvent( new DevEventArgs( this, DevEventType.CallStatus,
+							QueueEvent( new DevEventArgs( this, DevEventType.CallState,
 							                              new CallStateArgs(call) ) );
 							fShow = true;
 						}
@@ -450,7 +450,7 @@ namespace TorvoTix.CtiServer
 					{
 						if (string.Compare("*03", functionNumber) == 0)
 						{
-							keyType = DeviceTypes.Line;
+							keyType = DeviceTypes.Extension;
 						}
 						else
 						{
@@ -509,7 +509,7 @@ namespace TorvoTix.CtiServer
 					important.Description = exData;
 					return;
 				}
-				if (important.KeyType == DeviceTypes.Line)
+				if (important.KeyType == DeviceTypes.Extension)
 				{ 
                     // No special processing. 
                     important.Description = exData;
@@ -549,7 +549,7 @@ namespace TorvoTix.CtiServer
 
 		private void OnPhoneStateDisplay(string data)
 		{
-			QueueEvent(new DevEventArgs(this, DevEventType.PhoneDisplay, data));
+			QueueEvent(new DevEventArgs(this, DevEventType.Display, data));
 		}
 
 		private void OnPhoneStateHandsetHookSwitch(int hookSwitchMode)
@@ -618,7 +618,7 @@ namespace TorvoTix.CtiServer
 
 			// The KeyLamp event is queued on every report. Only the stored state and its side
 			// effects are skipped when nothing changed.
-			DevEventArgs de = new DevEventArgs(this, DevEventType.KeyLamp, info);
+			DevEventArgs de = new DevEventArgs(this, DevEventType.LampChange, info);
 			QueueEvent(de);
 			if (lamp != null)
 			{
@@ -640,7 +640,7 @@ namespace TorvoTix.CtiServer
 						Log("OnPhoneStateLamp:  Check forward status for lamp of self");
 						OnForwardInfo();
 					}
-					if (lamp.KeyType == DeviceTypes.Line
+					if (lamp.KeyType == DeviceTypes.Extension
 					    || lamp.KeyType == DeviceTypes.Pooled)
 					{
 						// Only refresh hidden calls for Line or Pooled keytypes

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using ElriNia;
 using TorvoTix.UdpEvent;
-using CygnusConstants;
 
 namespace TorvoTix.CtiServer
 {
@@ -19,6 +18,7 @@ namespace TorvoTix.CtiServer
 	{
         /********* START OF EVENTS *********/
         #region Events
+        private CallRemoveEvent at;
         internal virtual event CallRemoveEvent _RemoveCall
         {
             // Lock-free add: read the current delegate list, build a new combined list, and
@@ -54,6 +54,7 @@ namespace TorvoTix.CtiServer
         /// Same compare-and-swap pattern as _RemoveCall, applied to field au. The following
         /// internal events use fields av through bc in the same way.
         /// </summary>
+        private CallStateEvent au;
         internal virtual event CallStateEvent _CallStateChange
         {
             add
@@ -78,6 +79,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private CallInfoEvent av;
         internal virtual event CallInfoEvent _CallInfoChange
         {
             add
@@ -103,6 +105,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private CallReplyEvent aw;
         internal virtual event CallReplyEvent _CallReply
         {
             add
@@ -127,6 +130,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private DisplayChangeEvent ax;
         internal virtual event DisplayChangeEvent _DisplayChanged
         {
             add
@@ -151,6 +155,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private LampChangeEvent ay;
         internal virtual event LampChangeEvent _LampChanged
         {
             add
@@ -175,6 +180,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private FeatureChangeEvent az;
         internal virtual event FeatureChangeEvent _FeatureChanged
         {
             add
@@ -199,6 +205,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private DeviceStateChangeEvent ba;
         internal virtual event DeviceStateChangeEvent _StateChanged
         {
             add
@@ -223,6 +230,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private MessageWaitingChangeEvent bb;
         internal virtual event MessageWaitingChangeEvent _MsgWaitChanged
         {
             add
@@ -247,6 +255,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private AcdAgentStateEvent bc;
         internal virtual event AcdAgentStateEvent _AgentStateChanged
         {
             add
@@ -913,6 +922,7 @@ namespace TorvoTix.CtiServer
             }
         }
 
+        private CallStateEvent be;
         public event CallStateEvent OnTspCallState
         {
             add

@@ -9,7 +9,6 @@ using BraviRia;
 
 using TorvoTix.UdpEvent;
 using System.Diagnostics;
-using TorvoTix.Data;
 
 namespace TorvoTix.CtiServer
 {
@@ -160,7 +159,7 @@ namespace TorvoTix.CtiServer
                 // Set before login so the wait loop below blocks until the login reply clears it.
                 replyPending = 1;
                 m_msgWait = false;
-                m_desc.DeviceType = DeviceTypes.None;
+                m_desc.DeviceType = DeviceTypes.Unknown;
                 if (this.m_ctiMode)
                 {
                     m_canHook = false;
@@ -402,7 +401,7 @@ namespace TorvoTix.CtiServer
                     }
                     FetchButtonInfo();
                     IsAnalog = false;
-                    m_desc.DeviceType = DeviceTypes.None;
+                    m_desc.DeviceType = DeviceTypes.Unknown;
                     // IsAnalog is settled after FetchButtonInfo and only in CTI mode. It switches
                     // SupportedFeatures to the analog set, and the logged value reflects that.
                     if (m_ctiMode && (!string.IsNullOrEmpty(settings.CtiExtension)))
@@ -418,7 +417,7 @@ namespace TorvoTix.CtiServer
                             if (info.IsAnalog)
                             {
                                 IsAnalog = true;
-                                m_desc.DeviceType = DeviceTypes.Analog;
+                                m_desc.DeviceType = DeviceTypes.Extension;
                             }
                         }
                         Log("CygnusDevice.Open: Supported Features = {0}", SupportedFeatures);
@@ -619,7 +618,7 @@ namespace TorvoTix.CtiServer
                     bool willRing = false;
                     ButtonIds id;
                     List<UcButtonDef> ringVirtuals = null;
-                    DeviceTypes type = DeviceTypes.Other;
+                    DeviceTypes type = DeviceTypes.Unknown;
 
                     Log("Phone Button Count = {0}", kCount.Length);
                     // The three arrays are read in parallel by index i. Entries with a key number
@@ -644,7 +643,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (string.Compare("*03", btnName[i]) == 0)
                             {
-                                type = DeviceTypes.Line;
+                                type = DeviceTypes.Extension;
                                 if (CtiManager.makeCallWithOffering)
                                 {
                                     if (CtiManager.xpWrapper != null && ringVirtuals == null)
@@ -700,7 +699,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (string.Compare(btnName[i], ACDOFFDUTY, true) == 0)
                             {
-                                m_acdCommands = m_acdCommands | AcdButtons.Rest;
+                                m_acdCommands = m_acdCommands | AcdButtons.OffDuty;
                                 LogUtil.Log("{0} ACD Off Duty Key = {1}", m_desc.Number, id);
                                 restKey = key;
                             }
@@ -749,7 +748,7 @@ namespace TorvoTix.CtiServer
                                 {
                                     myLamp.Description = btnDesc[i];
                                 }
-                                if (type == DeviceTypes.Line)
+                                if (type == DeviceTypes.Extension)
                                 {
                                     myLamp.WillRing = willRing;
                                     Log("FetchButtonInfo:  Add Lamp kind {0}: {1} WillRing = {2}", btnName[i], myLamp.ToString(), willRing);
@@ -772,7 +771,7 @@ namespace TorvoTix.CtiServer
                             else
                             {
                                 myLamp.Description = btnDesc[i];
-                                if (myLamp.KeyType == DeviceTypes.Line ||
+                                if (myLamp.KeyType == DeviceTypes.Extension ||
                                     myLamp.KeyType == DeviceTypes.CallKey)
                                 {
                                     if (btnDesc[i].Length == 3 && btnDesc[i][0] == '0')
@@ -1076,16 +1075,16 @@ namespace TorvoTix.CtiServer
                 {
                     if (IsAnalog)
                     {
-                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DND |
-                            TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.SpeedDial |
-                            TelephonyFeatures.Transfer | TelephonyFeatures.Voicemail |
+                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
+                            TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.ProgramSpeedDial |
+                            TelephonyFeatures.Transfer | TelephonyFeatures.VoiceMail |
                             TelephonyFeatures.MakeCallWithOffering | (TelephonyFeatures.Ringing3 | TelephonyFeatures.Ringing1);
                     }
                     else
                     {
-                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DND |
-                            TelephonyFeatures.DSSKeys | TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.SpeedDial |
-                            TelephonyFeatures.Transfer | TelephonyFeatures.Voicemail | TelephonyFeatures.MakeCallWithOffering |
+                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
+                            TelephonyFeatures.DSSKeys | TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.ProgramSpeedDial |
+                            TelephonyFeatures.Transfer | TelephonyFeatures.VoiceMail | TelephonyFeatures.MakeCallWithOffering |
                             TelephonyFeatures.VideoCall | TelephonyFeatures.Video | TelephonyFeatures.Whiteboard | TelephonyFeatures.ScreenShot |
                             TelephonyFeatures.Collaboration | TelephonyFeatures.DataConference | TelephonyFeatures.DataReceive | 
                             TelephonyFeatures.BLF | TelephonyFeatures.Extended | TelephonyFeatures.ManageCallLimit |
@@ -1094,7 +1093,7 @@ namespace TorvoTix.CtiServer
                 }
                 else
                 {
-                    ret = TelephonyFeatures.NoCallControl | TelephonyFeatures.Speaker | TelephonyFeatures.SpeedDial;
+                    ret = TelephonyFeatures.NoCallControl | TelephonyFeatures.Speaker | TelephonyFeatures.ProgramSpeedDial;
                 }
                 return ret;
             }

@@ -47,7 +47,7 @@ namespace TorvoTix.CtiServer
                 {
                     foreach (CallDescriptor call in m_calls)
                     {
-                        if (call.State == CallStates.Alerting)
+                        if (call.State == CallStates.Offering)
                         {
                             bool found = false;
                             if (call.Address == 0 || call.Address >= 250)
@@ -318,7 +318,7 @@ namespace TorvoTix.CtiServer
 						{
 							switch(m_lamps[i].KeyType)
 							{
-								case DeviceTypes.None:
+								case DeviceTypes.Unknown:
 								case DeviceTypes.CallAppearance:
 								case DeviceTypes.VirtualExtension:
 									n = m_lamps[i].Description;
@@ -512,7 +512,7 @@ namespace TorvoTix.CtiServer
                 // Numbers are translated only when starting a new call, meaning no current call or
                 // only an alerting one. Otherwise, and whenever translate is false, only digits,
                 // '#' and '*' are kept: "(555) 123-4567" becomes "5551234567".
-                if (translate && ((m_curCall == null) || (m_curCall.State == CallStates.Alerting)) )
+                if (translate && ((m_curCall == null) || (m_curCall.State == CallStates.Offering)) )
                 {
                     number = translateNumber(dest);
                 }
@@ -554,7 +554,7 @@ namespace TorvoTix.CtiServer
                             }
                         }
                     }
-                    else if ((m_curCall == null) || (m_curCall.State == CallStates.Alerting))
+                    else if ((m_curCall == null) || (m_curCall.State == CallStates.Offering))
                     {
                         Log("MakeCall to {0}", number);
                         hr = ((ITellaViaBasic)m_telBasic).MakeCall(number, 0, out replyPending);
@@ -592,7 +592,7 @@ namespace TorvoTix.CtiServer
             }
             else if (m_curCall != null)
             {
-                if (m_curCall.State != CallStates.Alerting)
+                if (m_curCall.State != CallStates.Offering)
                 {
                     drop(m_curCall.Handle);
                 }
@@ -601,7 +601,7 @@ namespace TorvoTix.CtiServer
                     bool found = false;
                     for (int i = 0; i < m_calls.Count; i++)
                     {
-                        if (m_calls[i].State != CallStates.Alerting && (int)m_calls[i].State != 1024
+                        if (m_calls[i].State != CallStates.Offering && (int)m_calls[i].State != 1024
                             && (int)m_calls[i].State != 4096 && (int)m_calls[i].State != 8192
                             && (int)m_calls[i].State != DSS_MASK
                             )

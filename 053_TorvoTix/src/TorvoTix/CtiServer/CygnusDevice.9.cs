@@ -361,7 +361,7 @@ namespace TorvoTix.CtiServer {
             for( int i = 0; i < m_calls.Count; i++ ) {
                 // Only non-trunk calls (Trunk <= 0) that are not hidden and are in Hold or
                 // RingHold are counted.
-                if( m_calls[i].State == CallStates.Hold || 
+                if( m_calls[i].State == CallStates.OnHold || 
                     m_calls[i].State == CallStates.RingHold ) {
                     if( m_calls[i].Trunk <= 0 && !m_calls[i].IsHidden ) {
                         cnt++;
@@ -738,9 +738,9 @@ namespace TorvoTix.CtiServer {
                     m_curCall.CalledID += DIALPAD[(int)button];
                     Log( "KeyPress:  CalledId = {0}", m_curCall.CalledID );
                     // Only the non-CTI path raises CalledIDAvailable for the digit just added.
-                    QueueEvent( new DevEventArgs( this, DevEventType.CallInformation,
+                    QueueEvent( new DevEventArgs( this, DevEventType.CallInfo,
                         new CallInfoArgs( m_curCall, 
-                            CallInfoStates.CalledIDAvailable ) ) );
+                            CallInfoStates.CalledId ) ) );
                 }
             } else {
                 if( (int)button <= (int)ButtonIds.LP20 ) {
@@ -858,16 +858,16 @@ namespace TorvoTix.CtiServer {
             // Patterns not listed leave the state unchanged, and no event follows.
             switch( curLamp.Pattern ) {
             case LampPattern.Off:
-                desc.CurrentState = DeviceStates.Available;
+                desc.CurrentState = DeviceStates.Idle;
                 break;
             case LampPattern.Flutter:
-                desc.CurrentState = DeviceStates.Active;
-                break;
-            case LampPattern.WinkOff:
                 desc.CurrentState = DeviceStates.Busy;
                 break;
-            case LampPattern.WinkOn:
-                desc.CurrentState = DeviceStates.Available;
+            case LampPattern.InterruptedWink:
+                desc.CurrentState = DeviceStates.Busy;
+                break;
+            case LampPattern.Wink:
+                desc.CurrentState = DeviceStates.Idle;
                 // The state is already set to Available, but the event is left to CheckDndForward
                 // on the thread pool.
                 if( desc.DeviceType == DeviceTypes.Extension && CtiManager.OmInit ) {
@@ -881,33 +881,33 @@ namespace TorvoTix.CtiServer {
                 // OmInit is set this is confirmed asynchronously by CheckDnd. Other device types
                 // show Alerting.
                 if( curLamp.Color == LampColor.Amber ) {
-                    desc.CurrentState = DeviceStates.Active;
+                    desc.CurrentState = DeviceStates.Busy;
                 } else if( desc.DeviceType == DeviceTypes.Extension ) {
-                    desc.CurrentState = DeviceStates.DND;
+                    desc.CurrentState = DeviceStates.Dnd;
                     if( CtiManager.OmInit ) {
                         // It's possible that this is an error steady condition
                         sendEvent = false;
                         ThreadPool.QueueUserWorkItem( new WaitCallback( CheckDnd ), desc );
                     }
                 } else {
-                    desc.CurrentState = DeviceStates.Alerting;
+                    desc.CurrentState = DeviceStates.Ringing;
                 }
                 break;
             case LampPattern.DblFlutter:
-                desc.CurrentState = DeviceStates.Available;
+                desc.CurrentState = DeviceStates.Idle;
                 break;
-            case LampPattern.SlowFlash:
-                desc.CurrentState = DeviceStates.Available;
+            case LampPattern.Flash:
+                desc.CurrentState = DeviceStates.Idle;
                 break;
             case LampPattern.SglFlash:
-                desc.CurrentState = DeviceStates.Available;
+                desc.CurrentState = DeviceStates.Idle;
                 break;
             }
             // The event is sent only when the state changed and no asynchronous check took it
             // over.
             if( sendEvent && oldState != desc.CurrentState ) {
                 Log( "UpdateDeviceViaLamp {0} state = {1}", desc.Number, desc.CurrentState );
-                QueueEvent( new DevEventArgs( this, DevEventType.DeviceChange,
+                QueueEvent( new DevEventArgs( this, DevEventType.DevChange,
                     new DeviceChangeArgs( desc, string.Empty ) ) );
             }
         }

@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 using ElriNia;
+using CallStates = ElriNia.CallStates;
 using AcdCommon;
 using TorvoTix.UdpEvent;
 using OandM;
@@ -271,9 +272,9 @@ namespace TorvoTix.CtiServer
         {
             Log("OnAgentStateBusy: Group {0}", acdGroup);
 
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_BUSY_ACD;
+            m_acdState = AcdAgentStates.Busy;
             m_acdGrp = acdGroup;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
@@ -281,44 +282,44 @@ namespace TorvoTix.CtiServer
         {
             Log("OnAgentStateLoggedOff: Group {0}", acdGroup);
             m_acdGrp = acdGroup;
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_LOGGED_OFF;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            m_acdState = AcdAgentStates.Out;
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
         private void OnAgentStateNotReady(int acdGroup)
         {
             Log("OnAgentStateNotReady: Group {0}", acdGroup);
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_NOT_READY;
+            m_acdState = AcdAgentStates.OffDuty;
             m_acdGrp = acdGroup;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
         private void OnAgentStateReady(int acdGroup)
         {
             Log("OnAgentStateReady: Group {0}", acdGroup);
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_READY;
+            m_acdState = AcdAgentStates.Ready;
             m_acdGrp = acdGroup;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
         private void OnAgentStateUnknown(int acdGroup)
         {
             Log("OnAgentStateUnkown: Group {0}", acdGroup);
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_NOT_READY;
+            m_acdState = AcdAgentStates.OffDuty;
             m_acdGrp = acdGroup;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
         private void OnAgentStateWorkingAfterCall(int acdGroup)
         {
             Log("OnAgentStateWorkingAfterCall: Group {0}", acdGroup);
-            m_acdState = AcdAgentStates.ACD_AGENT_STATE_AUX;
+            m_acdState = AcdAgentStates.OffDuty;
             m_acdGrp = acdGroup;
-            QueueEvent(new DevEventArgs(this, DevEventType.AcdAgentState,
+            QueueEvent(new DevEventArgs(this, DevEventType.AcdState,
                 new AgentStateArgs(m_desc.Number, m_acdState, acdGroup)));
         }
 
@@ -350,16 +351,16 @@ namespace TorvoTix.CtiServer
             {
                 Log("UsbDeviceEvent Wave Format Error 0x{0}", Convert.ToString(eventId, 16));
                 m_validWaveFmt = false;
-                if (InvalidAudioFormat != null)
+                if (bi != null)
                 {
                     Log("UsbOnDeviceEvent:  Raise InavlidAudioFormat");
-                    InvalidAudioFormat(this, new EventArgs());
+                    bi(this, new EventArgs());
                 }
                 else
                 {
                     Log("UsbOnDeviceEvent:  Queue InvalidAudio Event");
-                    QueueEvent(new DevEventArgs(this, DevEventType.InvalidAudioConfig,
-                        new AudioEventArgs(DevEventType.InvalidAudioConfig,
+                    QueueEvent(new DevEventArgs(this, DevEventType.InvalidAudio,
+                        new AudioEventArgs(DevEventType.InvalidAudio,
                         new AudioEventData(false, 0, null))));
                 }
             }
@@ -422,16 +423,16 @@ namespace TorvoTix.CtiServer
                         {
                             switch (item.InfoState)
                             {
-                                case CallInfoStates.Bearermode:
+                                case CallInfoStates.BearerMode:
                                     OnCallInfoStateBearerMode(item.Key, item.Kind);
                                     break;
-                                case CallInfoStates.Calledid:
+                                case CallInfoStates.CalledId:
                                     OnCallInfoStateCalledId(item.Key, item.Kind);
                                     break;
-                                case CallInfoStates.Callerid:
+                                case CallInfoStates.CallerId:
                                     OnCallInfoStateCallerId(item.Key, item.Kind);
                                     break;
-                                case CallInfoStates.Connectedid:
+                                case CallInfoStates.ConnectedId:
                                     OnCallInfoStateConnectedId(item.Key, item.Kind);
                                     break;
                                 case CallInfoStates.Origin:
@@ -440,7 +441,7 @@ namespace TorvoTix.CtiServer
                                 case CallInfoStates.Reason:
                                     OnCallInfoStateReason(item.Key, item.Kind);
                                     break;
-                                case CallInfoStates.Redirectingid:
+                                case CallInfoStates.RedirectingId:
                                     OnCallInfoStateRedirectingId(item.Key, item.Kind);
                                     break;
                                 case CallInfoStates.Trunk:
@@ -464,7 +465,7 @@ namespace TorvoTix.CtiServer
                                 case CallStates.Dialing:
                                     OnCallStateDialing(item.Key, item.Kind);
                                     break;
-                                case CallStates.DialTone:
+                                case CallStates.Dialtone:
                                     OnCallStateDialTone(item.Key, item.Kind);
                                     break;
                                 case CallStates.Disconnected:
@@ -482,13 +483,13 @@ namespace TorvoTix.CtiServer
                                 case CallStates.OnHoldPendConf:
                                     OnCallStateOnHoldPendConf(item.Key, item.Kind);
                                     break;
-                                case CallStates.OnHoldPendingTransfer:
+                                case CallStates.OnHoldPendTransfer:
                                     OnCallStateOnHoldPendingTransfer(item.Key, item.Kind);
                                     break;
                                 case CallStates.Proceeding:
                                     OnCallStateProceeding(item.Key, item.Kind);
                                     break;
-                                case CallStates.RingBack:
+                                case CallStates.Ringback:
                                     OnCallStateRingBack(item.Key, item.Kind);
                                     break;
                                 case CallStates.SpecialInfo:
@@ -563,22 +564,22 @@ namespace TorvoTix.CtiServer
 
         private void OnCallInfoStateBearerModeQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallInfoStates.Bearermode, keyNum, callKind));
+            Enqueue(new CallEventData(CallInfoStates.BearerMode, keyNum, callKind));
         }
 
         private void OnCallInfoStateCalledIdQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallInfoStates.Calledid, keyNum, callKind));
+            Enqueue(new CallEventData(CallInfoStates.CalledId, keyNum, callKind));
         }
 
         private void OnCallInfoStateCallerIdQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallInfoStates.Callerid, keyNum, callKind));
+            Enqueue(new CallEventData(CallInfoStates.CallerId, keyNum, callKind));
         }
 
         private void OnCallInfoStateConnectedIdQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallInfoStates.Connectedid, keyNum, callKind));
+            Enqueue(new CallEventData(CallInfoStates.ConnectedId, keyNum, callKind));
         }
 
         private void OnCallInfoStateOriginQ(int keyNum, int callKind)
@@ -593,7 +594,7 @@ namespace TorvoTix.CtiServer
 
         private void OnCallInfoStateRedirectingIdQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallInfoStates.Redirectingid, keyNum, callKind));
+            Enqueue(new CallEventData(CallInfoStates.RedirectingId, keyNum, callKind));
         }
 
         private void OnCallInfoStateTrunkQ(int keyNum, int callKind)
@@ -623,7 +624,7 @@ namespace TorvoTix.CtiServer
 
         private void OnCallStateDialToneQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallStates.DialTone, keyNum, callKind));
+            Enqueue(new CallEventData(CallStates.Dialtone, keyNum, callKind));
         }
 
         private void OnCallStateDisconnectedQ(int keyNum, int callKind)
@@ -653,7 +654,7 @@ namespace TorvoTix.CtiServer
 
         private void OnCallStateOnHoldPendingTransferQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallStates.OnHoldPendingTransfer, keyNum, callKind));
+            Enqueue(new CallEventData(CallStates.OnHoldPendTransfer, keyNum, callKind));
         }
 
 
@@ -664,7 +665,7 @@ namespace TorvoTix.CtiServer
 
         private void OnCallStateRingBackQ(int keyNum, int callKind)
         {
-            Enqueue(new CallEventData(CallStates.RingBack, keyNum, callKind));
+            Enqueue(new CallEventData(CallStates.Ringback, keyNum, callKind));
         }
 
         private void OnCallStateSpecialInfoQ(int keyNum, int callKind)
@@ -819,45 +820,45 @@ namespace TorvoTix.CtiServer
                         // found ftoAll, ftoByLine or FOtoOveride, special (card handles 0xC0000000)
                         if (!string.IsNullOrEmpty(forwardTo))
                         {
-                            m_fwdMode = ForwardModes.AllCalls;
+                            m_fwdMode = ForwardModes.Unconditional;
                             m_fwdDest = forwardTo;
                         }
                         // found ftoAllEx
                         if (!string.IsNullOrEmpty(forwardToB))
                         {
-                            m_fwdMode |= ForwardModes.ExCalls;
-                            if ((m_fwdMode & ForwardModes.AllCalls) != 0)
-                                m_fwdMode |= ForwardModes.ExAll;
+                            m_fwdMode |= ForwardModes.UnconditionalExternal;
+                            if ((m_fwdMode & ForwardModes.Unconditional) != 0)
+                                m_fwdMode |= ForwardModes.UnconditionalExternal;
                         }
 
                         // found ftoBus
                         if (!string.IsNullOrEmpty(FToIvBCC))
                         {
-                            m_fwdMode |= ForwardModes.BusyCalls;
+                            m_fwdMode |= ForwardModes.Busy;
                             if (string.IsNullOrEmpty(m_fwdDest))
                                 m_fwdDest = FToIvBCC;
                         }
                         // found ftoBusEx
                         if (!string.IsNullOrEmpty(FToIvHC))
                         {
-                            m_fwdMode |= ForwardModes.BusyExCalls;
-                            if ((m_fwdMode & ForwardModes.BusyCalls) != 0)
-                                m_fwdMode |= ForwardModes.ExBusy;
+                            m_fwdMode |= ForwardModes.BusyExternal;
+                            if ((m_fwdMode & ForwardModes.Busy) != 0)
+                                m_fwdMode |= ForwardModes.BusyExternal;
                         }
 
                         // found ftoNR all
                         if (!string.IsNullOrEmpty(FToIvOC))
                         {
-                            m_fwdMode |= ForwardModes.NoAnswerCalls;
+                            m_fwdMode |= ForwardModes.NoAnswer;
                             if (string.IsNullOrEmpty(m_fwdDest))
                                 m_fwdDest = FToIvOC;
                         }
                         // found ftoNRex
                         if (!string.IsNullOrEmpty(FToIvONC))
                         {
-                            m_fwdMode |= ForwardModes.NoAnswerExCalls;
-                            if ((m_fwdMode & ForwardModes.NoAnswerCalls) != 0)
-                                m_fwdMode |= ForwardModes.ExNoAnswer;
+                            m_fwdMode |= ForwardModes.NoAnswerExternal;
+                            if ((m_fwdMode & ForwardModes.NoAnswer) != 0)
+                                m_fwdMode |= ForwardModes.NoAnswerExternal;
                         }
 
                         // found ftoVm
@@ -879,7 +880,7 @@ namespace TorvoTix.CtiServer
                         }
 
                         // all-calls forward modes
-                        ForwardModes keyMask = ForwardModes.AllCallsMask | ForwardModes.ExCalls;
+                        ForwardModes keyMask = ForwardModes.AllCallsMask | ForwardModes.UnconditionalExternal;
 
                         if (((keyMask & m_fwdMode) != ForwardModes.None))
                             m_fwdState = ForwardStates.On;

@@ -234,7 +234,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
       this.ELRPBackground.Name = "ELRPBackground";
       this.ELRPBackground.Size = new System.Drawing.Size(488, 310);
       this.ELRPBackground.TabIndex = 5;
-      this.ELRPBackground.HeaderButtonClick += new Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design.ELPanelControlBase.ELHeaderButtonClickEventHandler(this.ELRPBackground_HeaderButtonClick);
+      this.ELRPBackground.HeaderButtonClick += new Draterio.Windows.Forms.EntryLib.v1.ELPanelControlBase.ELHeaderButtonClickEventHandler(this.ELRPBackground_HeaderButtonClick);
       // 
       // ELCBottom
       // 
@@ -645,7 +645,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
 
 			public int GetLineStartIndex(int lineIndex)
 			{
-				return NativeWin32.SendMessage(this.Handle,NativeWin32.Win32_EM_LINEINDEX,lineIndex,0);
+				return NativeWin32.SendMessage(this.Handle,NativeWin32.EM_LINEINDEX,lineIndex,0);
 			}
 
 		}
@@ -770,7 +770,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
 				Point scroll=new Point();
 				// Changing the selection during colouring can scroll the view, so the position is
 				// saved and put back afterwards.
-				NativeWin32.SendMessage(rtfEditor.Handle, NativeWin32.Win32_EM_GETSCROLLPOS, 0, ref scroll);
+				NativeWin32.SendMessage(rtfEditor.Handle, NativeWin32.EM_GETSCROLLPOS, 0, ref scroll);
 
 				// begin colorizing
 				ColorizeLine(line,-1);
@@ -782,7 +782,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
 				this.rtfEditor.SelectionColor = RichTextBox.DefaultForeColor;			
 			
 				// restore the scroll position
-				NativeWin32.SendMessage(rtfEditor.Handle, NativeWin32.Win32_EM_SETSCROLLPOS, 0, ref scroll);
+				NativeWin32.SendMessage(rtfEditor.Handle, NativeWin32.EM_SETSCROLLPOS, 0, ref scroll);
 
 				// unlock the painting
 				PRichEdit.LockPaint=false;

@@ -1,0 +1,1280 @@
+/*
+ * Stand-in for Tapi32.dll (TAPI 2.x) under 053 MimeVio.TapiProvider and CiscoDevice, over a
+ * plain PBX held in this library. The PBX has one line per extension it is configured with:
+ * TAPI_STUB_EXTENSIONS (comma separated, default "101,102,103,104"), each named
+ * "Extension <n> Ordinary" on the provider "CALTETIX TSP". Calls follow TAPI's states:
+ * lineMakeCall goes dialing -> ringback and rings the called line when it is one of the
+ * extensions (offering there, connected on both sides once answered), or is connected by the
+ * outside party when it is not; hold, unhold, transfer (setup/complete and blind), conference
+ * (setup, prepare, add, complete to conference) and drop change the states of every call they
+ * touch. Every change is queued as the LINE_* message (LINE_REPLY, LINE_CALLSTATE, LINE_NEWCALL,
+ * LINE_CALLINFO) that lineGetMessage hands out, and the structures (LINEDEVCAPS, LINEADDRESSCAPS,
+ * LINECALLINFO, LINECALLSTATUS, ...) are filled in the TAPI 2.x layout with UTF-16 strings.
+ * Strings passed in arrive as UTF-8 (Mono marshals CharSet.Auto as UTF-8 here).
+ * There are no phone devices (phoneInitializeEx reports none).
+ */
+#include <pthread.h>
+#include <stdio.h>
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <time.h>
+
+typedef uint32_t DWORD;
+
+#define LINEERR_INVALCALLHANDLE 0x80000018u
+#define LINEERR_INVALCALLSTATE 0x8000001Cu
+#define LINEERR_INVALLINEHANDLE 0x8000002Bu
+#define LINEERR_INVALADDRESSID 0x80000011u
+#define LINEERR_BADDEVICEID 0x80000002u
+#define LINEERR_INVALPOINTER 0x80000035u
+#define LINEERR_OPERATIONFAILED 0x80000048u
+#define LINEERR_OPERATIONUNAVAIL 0x80000049u
+#define LINEERR_RESOURCEUNAVAIL 0x8000004Bu
+#define LINEERR_STRUCTURETOOSMALL 0x8000004Du
+#define LINEERR_INVALADDRESS 0x80000010u
+#define LINEERR_UNINITIALIZED 0x80000050u
+#define PHONEERR_OPERATIONFAILED 0x9000001Cu
+
+#define LINE_CALLINFO 1
+#define LINE_CALLSTATE 2
+#define LINE_CLOSE 3
+#define LINE_REPLY 12
+#define LINE_NEWCALL 23
+
+#define ST_IDLE 0x1
+#define ST_OFFERING 0x2
+#define ST_DIALTONE 0x8
+#define ST_DIALING 0x10
+#define ST_RINGBACK 0x20
+#define ST_BUSY 0x40
+#define ST_CONNECTED 0x100
+#define ST_ONHOLD 0x400
+#define ST_CONFERENCED 0x800
+#define ST_ONHOLDPENDCONF 0x1000
+#define ST_ONHOLDPENDTRANSFER 0x2000
+#define ST_DISCONNECTED 0x4000
+
+#define ORIGIN_OUTBOUND 0x1
+#define ORIGIN_INTERNAL 0x2
+#define ORIGIN_EXTERNAL 0x4
+#define INFO_CALLERID 0x8000
+#define INFO_CONNECTEDID 0x20000
+#define PARTYID_NAME 0x4
+#define PARTYID_ADDRESS 0x8
+#define PARTYID_UNKNOWN 0x20
+#define PRIV_OWNER 0x4
+
+#define MAX_LINES 32
+#define MAX_CALLS 128
+#define MAX_MSGS 1024
+#define NUM_LEN 64
+
+typedef struct {
+	DWORD hDevice;
+	DWORD dwMessageID;
+	uintptr_t dwCallbackInstance;
+	uintptr_t dwParam1, dwParam2, dwParam3;
+} LINEMESSAGE;
+
+typedef struct {
+	char ext[NUM_LEN];
+	int open;          /* lineOpen done */
+	uintptr_t instance; /* callback instance given to lineOpen */
+	DWORD statusLines, statusAddrs;
+	int numRings;
+} Line;
+
+typedef struct {
+	int used;
+	int line;          /* index into lines */
+	DWORD state;
+	DWORD origin;
+	int peer;          /* call index of the other party on this PBX, -1 for none */
+	int conf;          /* conference call index this call is a member of, -1 */
+	int isConf;        /* this call is the conference bridge of its line */
+	int outside;       /* the other party is outside the PBX */
+	char remote[NUM_LEN]; /* number of the other party */
+	DWORD callId;
+	DWORD appSpecific;
+	time_t since;
+} Call;
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static Line lines[MAX_LINES];
+static int numLines;
+static Call calls[MAX_CALLS];
+static LINEMESSAGE queue[MAX_MSGS];
+static int qHead, qCount;
+static int initialized;
+static DWORD nextRequest = 1, nextCallId = 1000;
+
+#define HLINEAPP 0x00010001u
+#define HLINE(i) (0x00020000u + (DWORD)(i))
+#define HCALL(i) (0x00030000u + (DWORD)(i))
+
+static void configure(void)
+{
+	const char *cfg = getenv("TAPI_STUB_EXTENSIONS");
+	if (cfg == NULL || *cfg == 0)
+		cfg = "101,102,103,104";
+	numLines = 0;
+	memset(lines, 0, sizeof(lines));
+	while (*cfg && numLines < MAX_LINES) {
+		const char *end = strchr(cfg, ',');
+		size_t n = end ? (size_t)(end - cfg) : strlen(cfg);
+		if (n > 0 && n < NUM_LEN) {
+			memcpy(lines[numLines].ext, cfg, n);
+			lines[numLines].ext[n] = 0;
+			numLines++;
+		}
+		cfg += n;
+		if (*cfg == ',')
+			cfg++;
+	}
+	memset(calls, 0, sizeof(calls));
+	qHead = qCount = 0;
+}
+
+static void post(DWORD hDevice, DWORD msg, uintptr_t inst, uintptr_t p1, uintptr_t p2, uintptr_t p3)
+{
+	if (qCount == MAX_MSGS)
+		return;
+	LINEMESSAGE *m = &queue[(qHead + qCount) % MAX_MSGS];
+	m->hDevice = hDevice;
+	m->dwMessageID = msg;
+	m->dwCallbackInstance = inst;
+	m->dwParam1 = p1;
+	m->dwParam2 = p2;
+	m->dwParam3 = p3;
+	qCount++;
+}
+
+static DWORD reply(int line, DWORD result)
+{
+	DWORD req = nextRequest++;
+	if (nextRequest > 0x7FFFFFF0u)
+		nextRequest = 1;
+	post(HLINE(line), LINE_REPLY, lines[line].instance, req, result, 0);
+	return req;
+}
+
+static int lineOf(DWORD hLine)
+{
+	int i = (int)(hLine - HLINE(0));
+	return (hLine >= HLINE(0) && i < numLines && lines[i].open) ? i : -1;
+}
+
+static int callOf(DWORD hCall)
+{
+	int i = (int)(hCall - HCALL(0));
+	return (hCall >= HCALL(0) && i < MAX_CALLS && calls[i].used) ? i : -1;
+}
+
+static int lineByExt(const char *ext)
+{
+	for (int i = 0; ext && i < numLines; i++)
+		if (strcmp(lines[i].ext, ext) == 0)
+			return i;
+	return -1;
+}
+
+static void setState(int c, DWORD state, DWORD mode)
+{
+	Call *k = &calls[c];
+	if (k->state == state)
+		return;
+	k->state = state;
+	k->since = time(NULL);
+	if (lines[k->line].open)
+		post(HCALL(c), LINE_CALLSTATE, lines[k->line].instance, state, mode, 0);
+}
+
+static int newCall(int line, DWORD state, DWORD origin, const char *remote, int announce)
+{
+	for (int c = 0; c < MAX_CALLS; c++) {
+		if (calls[c].used)
+			continue;
+		memset(&calls[c], 0, sizeof(Call));
+		calls[c].used = 1;
+		calls[c].line = line;
+		calls[c].origin = origin;
+		calls[c].peer = -1;
+		calls[c].conf = -1;
+		calls[c].callId = nextCallId++;
+		calls[c].since = time(NULL);
+		if (remote)
+			strncpy(calls[c].remote, remote, NUM_LEN - 1);
+		if (announce && lines[line].open)
+			post(HLINE(line), LINE_NEWCALL, lines[line].instance, 0, HCALL(c), PRIV_OWNER);
+		calls[c].state = 0;
+		setState(c, state, 0);
+		return c;
+	}
+	return -1;
+}
+
+static void writeHandle(void *p, DWORD h)
+{
+	if (p)
+		memcpy(p, &h, sizeof(DWORD));
+}
+
+static void link(int a, int b)
+{
+	calls[a].peer = b;
+	calls[b].peer = a;
+	strncpy(calls[a].remote, lines[calls[b].line].ext, NUM_LEN - 1);
+	strncpy(calls[b].remote, lines[calls[a].line].ext, NUM_LEN - 1);
+}
+
+/* Starts call c (dial tone or new) towards dest: rings an extension, or the outside party answers. */
+static void route(int c, const char *dest)
+{
+	Call *k = &calls[c];
+	strncpy(k->remote, dest, NUM_LEN - 1);
+	k->remote[NUM_LEN - 1] = 0;
+	setState(c, ST_DIALING, 0);
+	int target = lineByExt(dest);
+	if (target < 0) {
+		k->outside = 1;
+		k->origin = ORIGIN_OUTBOUND | ORIGIN_EXTERNAL;
+		setState(c, ST_RINGBACK, 0);
+		setState(c, ST_CONNECTED, 0);
+		return;
+	}
+	k->origin = ORIGIN_OUTBOUND | ORIGIN_INTERNAL;
+	int o = newCall(target, ST_OFFERING, ORIGIN_INTERNAL, lines[k->line].ext, 1);
+	if (o < 0) {
+		setState(c, ST_BUSY, 0);
+		return;
+	}
+	link(c, o);
+	setState(c, ST_RINGBACK, 0);
+}
+
+/* The other party of c left: c is disconnected, unless it is idle already. */
+static void partyGone(int c)
+{
+	if (c < 0 || !calls[c].used)
+		return;
+	calls[c].peer = -1;
+	if (calls[c].state != ST_IDLE)
+		setState(c, ST_DISCONNECTED, 1);
+}
+
+static void callInfoChanged(int c, DWORD what)
+{
+	if (lines[calls[c].line].open)
+		post(HCALL(c), LINE_CALLINFO, lines[calls[c].line].instance, what, 0, 0);
+}
+
+/* ---- utilities for the variable-length structures ---- */
+
+static void putDw(uint8_t *buf, int index, DWORD v)
+{
+	memcpy(buf + 4 * index, &v, 4);
+}
+
+static DWORD getDw(const uint8_t *buf, int index)
+{
+	DWORD v;
+	memcpy(&v, buf + 4 * index, 4);
+	return v;
+}
+
+/* Appends s as UTF-16 (with its terminator) at *used when it fits, and stores size/offset. */
+static void putStr(uint8_t *buf, DWORD total, DWORD *used, DWORD *needed, int sizeIdx, const char *s)
+{
+	size_t n = strlen(s ? s : "");
+	DWORD bytes = (DWORD)(n + 1) * 2;
+	*needed += bytes;
+	if (*used + bytes <= total) {
+		for (size_t i = 0; i <= n; i++) {
+			uint16_t ch = i < n ? (uint8_t)s[i] : 0;
+			memcpy(buf + *used + 2 * i, &ch, 2);
+		}
+		putDw(buf, sizeIdx, bytes);
+		putDw(buf, sizeIdx + 1, *used);
+		*used += bytes;
+	} else {
+		putDw(buf, sizeIdx, 0);
+		putDw(buf, sizeIdx + 1, 0);
+	}
+}
+
+/* Clears the fixed part and checks it fits; returns 0 when it does not. */
+static int begin(uint8_t *buf, DWORD fixed, DWORD *total)
+{
+	if (buf == NULL)
+		return 0;
+	*total = getDw(buf, 0);
+	if (*total < fixed)
+		return 0;
+	memset(buf, 0, fixed);
+	putDw(buf, 0, *total);
+	return 1;
+}
+
+static void finish(uint8_t *buf, DWORD used, DWORD needed)
+{
+	putDw(buf, 1, needed);
+	putDw(buf, 2, used);
+}
+
+/* ---- line API ---- */
+
+DWORD lineInitializeExW(DWORD *hLineApp, void *hInstance, void *callback, const char *appName,
+                        DWORD *numDevs, DWORD *apiVersion, void *params)
+{
+	pthread_mutex_lock(&lock);
+	configure();
+	initialized = 1;
+	if (hLineApp)
+		*hLineApp = HLINEAPP;
+	if (numDevs)
+		*numDevs = (DWORD)numLines;
+	if (apiVersion && (*apiVersion == 0 || *apiVersion > 0x00020002u))
+		*apiVersion = 0x00020002u;
+	pthread_mutex_unlock(&lock);
+	return 0;
+}
+
+DWORD lineShutdown(DWORD hLineApp)
+{
+	pthread_mutex_lock(&lock);
+	initialized = 0;
+	for (int i = 0; i < numLines; i++)
+		lines[i].open = 0;
+	memset(calls, 0, sizeof(calls));
+	qHead = qCount = 0;
+	pthread_mutex_unlock(&lock);
+	return 0;
+}
+
+DWORD lineNegotiateAPIVersion(DWORD hLineApp, int dev, int low, int high, int *version, DWORD *extId)
+{
+	if (dev < 0 || dev >= numLines)
+		return LINEERR_BADDEVICEID;
+	int v = high > 0x00020002 ? 0x00020002 : high;
+	if (v < low)
+		return 0x8000000Cu; /* LINEERR_INCOMPATIBLEAPIVERSION */
+	if (version)
+		*version = v;
+	if (extId)
+		memset(extId, 0, 16);
+	return 0;
+}
+
+DWORD lineNegotiateExtVersion(DWORD hLineApp, int dev, int api, int low, int high, int *ext)
+{
+	if (ext)
+		*ext = 0;
+	return dev >= 0 && dev < numLines ? 0 : LINEERR_BADDEVICEID;
+}
+
+DWORD lineGetDevCapsW(DWORD hLineApp, int dev, int api, int ext, uint8_t *buf)
+{
+	const DWORD fixed = 268;
+	DWORD total, used = fixed, needed = fixed;
+	char name[NUM_LEN + 32];
+	if (dev < 0 || dev >= numLines)
+		return LINEERR_BADDEVICEID;
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	snprintf(name, sizeof(name), "Extension %s Ordinary", lines[dev].ext);
+	putStr(buf, total, &used, &needed, 3, "CALTETIX TSP");
+	putStr(buf, total, &used, &needed, 5, "Plain PBX");
+	putDw(buf, 7, 1000 + (DWORD)dev);
+	putStr(buf, total, &used, &needed, 8, name);
+	putDw(buf, 10, 3);      /* STRINGFORMAT_UNICODE */
+	putDw(buf, 11, 1);      /* LINEADDRESSMODE_ADDRESSID */
+	putDw(buf, 12, 2);      /* the extension and its ANS address */
+	putDw(buf, 13, 1);      /* LINEBEARERMODE_VOICE */
+	putDw(buf, 15, 4);      /* LINEMEDIAMODE_INTERACTIVEVOICE */
+	putDw(buf, 29, 4);      /* max active calls */
+	putDw(buf, 32, 0x01FFFFFF);
+	putDw(buf, 59, 0x8 | 0x2); /* LINEFEATURE_MAKECALL | FORWARD */
+	finish(buf, used, needed);
+	return 0;
+}
+
+DWORD lineGetAddressCapsW(DWORD hLineApp, int dev, int addr, int api, int ext, uint8_t *buf)
+{
+	const DWORD fixed = 228;
+	DWORD total, used = fixed, needed = fixed;
+	if (dev < 0 || dev >= numLines)
+		return LINEERR_BADDEVICEID;
+	if (addr < 0 || addr > 1)
+		return LINEERR_INVALADDRESSID;
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	putDw(buf, 3, (DWORD)dev);
+	putStr(buf, total, &used, &needed, 4, addr == 0 ? lines[dev].ext : "ANS");
+	putDw(buf, 8, 1);        /* LINEADDRESSSHARING_PRIVATE */
+	putDw(buf, 10, 0x00FFFFFF);
+	putDw(buf, 11, PARTYID_ADDRESS | PARTYID_NAME | PARTYID_UNKNOWN);
+	putDw(buf, 12, PARTYID_ADDRESS | PARTYID_NAME | PARTYID_UNKNOWN);
+	putDw(buf, 13, PARTYID_ADDRESS | PARTYID_NAME | PARTYID_UNKNOWN);
+	putDw(buf, 16, 0x7FFF);
+	putDw(buf, 21, 4);
+	putDw(buf, 22, 4);
+	putDw(buf, 23, 1);
+	putDw(buf, 24, 3);
+	putDw(buf, 25, 3);
+	putDw(buf, 30, 0x3);     /* LINETRANSFERMODE_TRANSFER | CONFERENCE */
+	finish(buf, used, needed);
+	return 0;
+}
+
+DWORD lineOpenW(DWORD hLineApp, int dev, DWORD *hLine, int api, int ext, int instance, int privileges,
+                int mediaModes, void *callParams)
+{
+	pthread_mutex_lock(&lock);
+	DWORD err = 0;
+	if (!initialized)
+		err = LINEERR_UNINITIALIZED;
+	else if (dev < 0 || dev >= numLines)
+		err = LINEERR_BADDEVICEID;
+	else {
+		lines[dev].open = 1;
+		lines[dev].instance = (uintptr_t)(DWORD)instance;
+		if (hLine)
+			*hLine = HLINE(dev);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+DWORD lineClose(DWORD hLine)
+{
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine);
+	if (l >= 0)
+		lines[l].open = 0;
+	pthread_mutex_unlock(&lock);
+	return l >= 0 ? 0 : LINEERR_INVALLINEHANDLE;
+}
+
+int lineMakeCallW(DWORD hLine, void *lphCall, const char *dest, int country, void *params)
+{
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine), ret;
+	int c = l >= 0 ? newCall(l, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 0) : -1;
+	if (l < 0)
+		ret = (int)LINEERR_INVALLINEHANDLE;
+	else if (c < 0)
+		ret = (int)LINEERR_RESOURCEUNAVAIL;
+	else {
+		writeHandle(lphCall, HCALL(c));
+		ret = (int)reply(l, 0);
+		if (dest && *dest)
+			route(c, dest);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineDialW(DWORD hCall, const char *dest, int country)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (calls[c].state != ST_DIALTONE || dest == NULL || *dest == 0)
+		ret = (int)LINEERR_INVALCALLSTATE;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		route(c, dest);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineAnswer(DWORD hCall, void *uui, int size)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (calls[c].state != ST_OFFERING)
+		ret = (int)LINEERR_INVALCALLSTATE;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		setState(c, ST_CONNECTED, 0);
+		if (calls[c].peer >= 0) {
+			setState(calls[c].peer, ST_CONNECTED, 0);
+			callInfoChanged(calls[c].peer, INFO_CONNECTEDID);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+static void dropCall(int c)
+{
+	int p = calls[c].peer;
+	if (calls[c].isConf) {
+		/* dropping the bridge drops the line's members of the conference */
+		for (int m = 0; m < MAX_CALLS; m++)
+			if (calls[m].used && calls[m].conf == c) {
+				calls[m].conf = -1;
+				partyGone(calls[m].peer);
+				setState(m, ST_IDLE, 0);
+			}
+	}
+	calls[c].peer = -1;
+	setState(c, ST_IDLE, 0);
+	partyGone(p);
+}
+
+int lineDrop(DWORD hCall, const char *uui, int size)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		dropCall(c);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+DWORD lineDeallocateCall(DWORD hCall)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	DWORD err = 0;
+	if (c < 0)
+		err = LINEERR_INVALCALLHANDLE;
+	else if (calls[c].state != ST_IDLE)
+		err = LINEERR_INVALCALLSTATE;
+	else
+		calls[c].used = 0;
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+static int simpleState(DWORD hCall, DWORD from, DWORD to)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if ((calls[c].state & from) == 0)
+		ret = (int)LINEERR_INVALCALLSTATE;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		setState(c, to, 0);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineHold(DWORD hCall)
+{
+	return simpleState(hCall, ST_CONNECTED, ST_ONHOLD);
+}
+
+int lineUnhold(DWORD hCall)
+{
+	return simpleState(hCall, ST_ONHOLD | ST_ONHOLDPENDTRANSFER | ST_ONHOLDPENDCONF, ST_CONNECTED);
+}
+
+int lineSwapHold(DWORD hActive, DWORD hHeld)
+{
+	pthread_mutex_lock(&lock);
+	int a = callOf(hActive), h = callOf(hHeld), ret;
+	if (a < 0 || h < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else {
+		ret = (int)reply(calls[a].line, 0);
+		setState(a, ST_ONHOLD, 0);
+		setState(h, ST_CONNECTED, 0);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineSetupTransferW(DWORD hCall, void *lphConsult, void *params)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (calls[c].state != ST_CONNECTED)
+		ret = (int)LINEERR_INVALCALLSTATE;
+	else {
+		int n = newCall(calls[c].line, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 0);
+		if (n < 0)
+			ret = (int)LINEERR_RESOURCEUNAVAIL;
+		else {
+			writeHandle(lphConsult, HCALL(n));
+			ret = (int)reply(calls[c].line, 0);
+			setState(c, ST_ONHOLDPENDTRANSFER, 0);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+/* Joins the far ends of a and b (two calls of one line) and takes a and b out of them. */
+static void joinFarEnds(int a, int b)
+{
+	int pa = calls[a].peer, pb = calls[b].peer;
+	calls[a].peer = calls[b].peer = -1;
+	if (pa >= 0 && pb >= 0) {
+		link(pa, pb);
+		if (calls[pb].state == ST_OFFERING)
+			setState(pa, ST_RINGBACK, 0);
+		else if (calls[pa].state == ST_OFFERING)
+			setState(pb, ST_RINGBACK, 0);
+		callInfoChanged(pa, INFO_CONNECTEDID);
+		callInfoChanged(pb, INFO_CONNECTEDID);
+	} else {
+		partyGone(pa);
+		partyGone(pb);
+	}
+	setState(a, ST_IDLE, 0);
+	setState(b, ST_IDLE, 0);
+}
+
+int lineCompleteTransfer(DWORD hCall, DWORD hConsult, void *lphConf, DWORD mode)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), k = callOf(hConsult), ret;
+	if (c < 0 || k < 0 || calls[c].line != calls[k].line)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (mode == 1) {
+		ret = (int)reply(calls[c].line, 0);
+		joinFarEnds(c, k);
+	} else if (mode == 2) {
+		int b = newCall(calls[c].line, ST_CONNECTED, ORIGIN_OUTBOUND, "Conference", 0);
+		if (b < 0)
+			ret = (int)LINEERR_RESOURCEUNAVAIL;
+		else {
+			calls[b].isConf = 1;
+			writeHandle(lphConf, HCALL(b));
+			ret = (int)reply(calls[c].line, 0);
+			calls[c].conf = calls[k].conf = b;
+			setState(c, ST_CONFERENCED, 0);
+			setState(k, ST_CONFERENCED, 0);
+		}
+	} else
+		ret = (int)0x8000003Fu; /* LINEERR_INVALTRANSFERMODE */
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineBlindTransferW(DWORD hCall, const char *dest, int country)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (dest == NULL || *dest == 0)
+		ret = (int)LINEERR_INVALADDRESS;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		int p = calls[c].peer, target = lineByExt(dest);
+		calls[c].peer = -1;
+		if (p >= 0 && target >= 0) {
+			int o = newCall(target, ST_OFFERING, ORIGIN_INTERNAL, lines[calls[p].line].ext, 1);
+			if (o >= 0) {
+				link(p, o);
+				setState(p, ST_RINGBACK, 0);
+			} else
+				partyGone(p);
+		} else if (p >= 0 && target < 0) {
+			/* handed to an outside number, which answers */
+			strncpy(calls[p].remote, dest, NUM_LEN - 1);
+			calls[p].outside = 1;
+			callInfoChanged(p, INFO_CONNECTEDID);
+		}
+		setState(c, ST_IDLE, 0);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineRedirectW(DWORD hCall, const char *dest, int country)
+{
+	int ret;
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	ret = c < 0 ? (int)LINEERR_INVALCALLHANDLE : calls[c].state != ST_OFFERING ? (int)LINEERR_INVALCALLSTATE : 0;
+	pthread_mutex_unlock(&lock);
+	return ret == 0 ? lineBlindTransferW(hCall, dest, country) : ret;
+}
+
+int lineSetupConferenceW(DWORD hCall, DWORD hLine, void *lphConf, void *lphConsult, int parties, void *params)
+{
+	pthread_mutex_lock(&lock);
+	int c = hCall ? callOf(hCall) : -1, l = c >= 0 ? calls[c].line : lineOf(hLine), ret;
+	if (l < 0)
+		ret = (int)LINEERR_INVALLINEHANDLE;
+	else {
+		int b = newCall(l, ST_ONHOLDPENDCONF, ORIGIN_OUTBOUND, "Conference", 0);
+		int n = b >= 0 ? newCall(l, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 0) : -1;
+		if (n < 0)
+			ret = (int)LINEERR_RESOURCEUNAVAIL;
+		else {
+			calls[b].isConf = 1;
+			writeHandle(lphConf, HCALL(b));
+			writeHandle(lphConsult, HCALL(n));
+			ret = (int)reply(l, 0);
+			if (c >= 0) {
+				calls[c].conf = b;
+				setState(c, ST_CONFERENCED, 0);
+			}
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int linePrepareAddToConference(DWORD hConf, void *lphConsult, void *params)
+{
+	pthread_mutex_lock(&lock);
+	int b = callOf(hConf), ret;
+	if (b < 0 || !calls[b].isConf)
+		ret = (int)0x80000020u; /* LINEERR_INVALCONFCALLHANDLE */
+	else {
+		int n = newCall(calls[b].line, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 0);
+		if (n < 0)
+			ret = (int)LINEERR_RESOURCEUNAVAIL;
+		else {
+			writeHandle(lphConsult, HCALL(n));
+			ret = (int)reply(calls[b].line, 0);
+			setState(b, ST_ONHOLDPENDCONF, 0);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineAddToConference(DWORD hConf, DWORD hConsult)
+{
+	pthread_mutex_lock(&lock);
+	int b = callOf(hConf), k = callOf(hConsult), ret;
+	if (b < 0 || !calls[b].isConf)
+		ret = (int)0x80000020u;
+	else if (k < 0)
+		ret = (int)0x80000021u; /* LINEERR_INVALCONSULTCALLHANDLE */
+	else {
+		ret = (int)reply(calls[b].line, 0);
+		calls[k].conf = b;
+		setState(k, ST_CONFERENCED, 0);
+		setState(b, ST_CONNECTED, 0);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineRemoveFromConference(DWORD hCall)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), ret;
+	if (c < 0 || calls[c].conf < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else {
+		ret = (int)reply(calls[c].line, 0);
+		calls[c].conf = -1;
+		int p = calls[c].peer;
+		calls[c].peer = -1;
+		partyGone(p);
+		setState(c, ST_IDLE, 0);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+DWORD lineGetMessage(DWORD hLineApp, LINEMESSAGE *msg, int timeout)
+{
+	DWORD err = LINEERR_OPERATIONFAILED;
+	struct timespec pause = {0, 5 * 1000 * 1000};
+	for (int waited = 0;; waited += 5) {
+		pthread_mutex_lock(&lock);
+		if (!initialized)
+			err = LINEERR_UNINITIALIZED;
+		else if (qCount > 0) {
+			if (msg)
+				*msg = queue[qHead];
+			qHead = (qHead + 1) % MAX_MSGS;
+			qCount--;
+			err = 0;
+		}
+		pthread_mutex_unlock(&lock);
+		if (err != LINEERR_OPERATIONFAILED || waited >= timeout)
+			return err;
+		nanosleep(&pause, NULL);
+	}
+}
+
+DWORD lineGetCallInfoW(DWORD hCall, uint8_t *buf)
+{
+	const DWORD fixed = 324;
+	DWORD total, used = fixed, needed = fixed;
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	DWORD err = 0;
+	if (c < 0)
+		err = LINEERR_INVALCALLHANDLE;
+	else if (!begin(buf, fixed, &total))
+		err = LINEERR_STRUCTURETOOSMALL;
+	else {
+		Call *k = &calls[c];
+		const char *own = lines[k->line].ext;
+		int outbound = (k->origin & ORIGIN_OUTBOUND) != 0;
+		const char *caller = outbound ? own : k->remote;
+		const char *called = outbound ? k->remote : own;
+		DWORD flags = PARTYID_ADDRESS | PARTYID_NAME;
+		putDw(buf, 3, HLINE(k->line));
+		putDw(buf, 4, (DWORD)k->line);
+		putDw(buf, 6, 1);
+		putDw(buf, 8, 4);
+		putDw(buf, 9, k->appSpecific);
+		putDw(buf, 10, k->callId);
+		putDw(buf, 11, k->conf >= 0 ? calls[k->conf].callId : 0);
+		putDw(buf, 13, 0x7FFF);
+		putDw(buf, 20, k->origin);
+		putDw(buf, 21, 1); /* LINECALLREASON_DIRECT */
+		putDw(buf, 23, 1);
+		putDw(buf, 25, 1);
+		putDw(buf, 26, k->outside ? 1 : 0);
+		putDw(buf, 27, *caller ? flags : PARTYID_UNKNOWN);
+		putStr(buf, total, &used, &needed, 28, caller);
+		putStr(buf, total, &used, &needed, 30, caller);
+		putDw(buf, 32, *called ? flags : PARTYID_UNKNOWN);
+		putStr(buf, total, &used, &needed, 33, called);
+		putStr(buf, total, &used, &needed, 35, called);
+		if (k->state == ST_CONNECTED && *k->remote) {
+			putDw(buf, 37, flags);
+			putStr(buf, total, &used, &needed, 38, k->remote);
+			putStr(buf, total, &used, &needed, 40, k->remote);
+		} else
+			putDw(buf, 37, PARTYID_UNKNOWN);
+		finish(buf, used, needed);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+static DWORD featuresOf(DWORD state)
+{
+	switch (state) {
+	case ST_OFFERING: return 0x4 | 0x20 | 0x10000;   /* ANSWER | DROP | REDIRECT */
+	case ST_DIALTONE: return 0x20 | 0x10;            /* DROP | DIAL */
+	case ST_DIALING:
+	case ST_RINGBACK: return 0x20;
+	case ST_CONNECTED: return 0x20 | 0x100 | 0x8 | 0x200000 | 0x100000; /* DROP HOLD BLINDXFER SETUPXFER SETUPCONF */
+	case ST_ONHOLD: return 0x20 | 0x1000000;          /* DROP | UNHOLD */
+	case ST_ONHOLDPENDTRANSFER: return 0x20 | 0x80;   /* DROP | COMPLETETRANSF */
+	case ST_ONHOLDPENDCONF: return 0x20 | 0x2;        /* DROP | ADDTOCONF */
+	default: return 0;
+	}
+}
+
+DWORD lineGetCallStatus(DWORD hCall, uint8_t *buf)
+{
+	const DWORD fixed = 56;
+	DWORD total;
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	DWORD err = 0;
+	if (c < 0)
+		err = LINEERR_INVALCALLHANDLE;
+	else if (!begin(buf, fixed, &total))
+		err = LINEERR_STRUCTURETOOSMALL;
+	else {
+		struct tm t;
+		localtime_r(&calls[c].since, &t);
+		uint16_t st[8] = {(uint16_t)(t.tm_year + 1900), (uint16_t)(t.tm_mon + 1), (uint16_t)t.tm_wday,
+		                  (uint16_t)t.tm_mday, (uint16_t)t.tm_hour, (uint16_t)t.tm_min, (uint16_t)t.tm_sec, 0};
+		putDw(buf, 3, calls[c].state);
+		putDw(buf, 5, PRIV_OWNER);
+		putDw(buf, 6, featuresOf(calls[c].state));
+		memcpy(buf + 40, st, sizeof(st));
+		finish(buf, fixed, fixed);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+DWORD lineGetAddressStatus(DWORD hLine, int addr, uint8_t *buf)
+{
+	const DWORD fixed = 64;
+	DWORD total;
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine);
+	DWORD err = 0;
+	if (l < 0)
+		err = LINEERR_INVALLINEHANDLE;
+	else if (addr < 0 || addr > 1)
+		err = LINEERR_INVALADDRESSID;
+	else if (!begin(buf, fixed, &total))
+		err = LINEERR_STRUCTURETOOSMALL;
+	else {
+		DWORD active = 0, held = 0;
+		for (int c = 0; c < MAX_CALLS; c++) {
+			if (!calls[c].used || calls[c].line != l || calls[c].state == ST_IDLE)
+				continue;
+			if (calls[c].state & (ST_ONHOLD | ST_ONHOLDPENDCONF | ST_ONHOLDPENDTRANSFER))
+				held++;
+			else
+				active++;
+		}
+		putDw(buf, 3, active + held > 0 ? 1 : 0);
+		putDw(buf, 4, active);
+		putDw(buf, 5, held);
+		putDw(buf, 8, (DWORD)lines[l].numRings);
+		finish(buf, fixed, fixed);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+DWORD lineGetLineDevStatus(DWORD hLine, uint8_t *buf)
+{
+	const DWORD fixed = 88;
+	DWORD total;
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine);
+	DWORD err = 0;
+	if (l < 0)
+		err = LINEERR_INVALLINEHANDLE;
+	else if (!begin(buf, fixed, &total))
+		err = LINEERR_STRUCTURETOOSMALL;
+	else {
+		DWORD active = 0;
+		for (int c = 0; c < MAX_CALLS; c++)
+			if (calls[c].used && calls[c].line == l && calls[c].state != ST_IDLE)
+				active++;
+		putDw(buf, 3, 1);
+		putDw(buf, 4, 4);
+		putDw(buf, 5, active);
+		putDw(buf, 8, 0x8);
+		putDw(buf, 14, 0x1 | 0x2); /* LINEDEVSTATUSFLAGS_CONNECTED | INSERVICE */
+		finish(buf, fixed, fixed);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+DWORD lineSetStatusMessages(DWORD hLine, DWORD lineStates, DWORD addrStates)
+{
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	lines[l].statusLines = lineStates;
+	lines[l].statusAddrs = addrStates;
+	return 0;
+}
+
+DWORD lineGetStatusMessages(DWORD hLine, DWORD *lineStates, DWORD *addrStates)
+{
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	if (lineStates)
+		*lineStates = lines[l].statusLines;
+	if (addrStates)
+		*addrStates = lines[l].statusAddrs;
+	return 0;
+}
+
+DWORD lineGetNumRings(DWORD hLine, int addr, int *rings)
+{
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	if (rings)
+		*rings = lines[l].numRings;
+	return 0;
+}
+
+DWORD lineSetNumRings(DWORD hLine, int addr, int rings)
+{
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	lines[l].numRings = rings;
+	return 0;
+}
+
+DWORD lineSetAppSpecific(DWORD hCall, int value)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	if (c >= 0) {
+		calls[c].appSpecific = (DWORD)value;
+		callInfoChanged(c, 0x20); /* LINECALLINFOSTATE_APPSPECIFIC */
+	}
+	pthread_mutex_unlock(&lock);
+	return c >= 0 ? 0 : LINEERR_INVALCALLHANDLE;
+}
+
+DWORD lineSetCallPrivilege(DWORD hCall, int priv)
+{
+	return callOf(hCall) >= 0 ? 0 : LINEERR_INVALCALLHANDLE;
+}
+
+/* VARSTRING holding the line's device ID as one DWORD. */
+DWORD lineGetID(DWORD hLine, DWORD addr, DWORD hCall, int select, uint8_t *buf, const char *devClass)
+{
+	const DWORD fixed = 24;
+	DWORD total;
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	putDw(buf, 3, 4); /* STRINGFORMAT_BINARY */
+	if (total >= fixed + 4) {
+		putDw(buf, 4, 4);
+		putDw(buf, 5, fixed);
+		putDw(buf, 6, (DWORD)l);
+		finish(buf, fixed + 4, fixed + 4);
+	} else
+		finish(buf, fixed, fixed + 4);
+	return 0;
+}
+
+DWORD lineGetAddressIDW(DWORD hLine, int *id, int mode, const char *address, int len)
+{
+	int l = lineOf(hLine);
+	if (l < 0)
+		return LINEERR_INVALLINEHANDLE;
+	if (address && strcmp(address, "ANS") == 0) {
+		*id = 1;
+		return 0;
+	}
+	if (address == NULL || strcmp(address, lines[l].ext) != 0)
+		return LINEERR_INVALADDRESS;
+	*id = 0;
+	return 0;
+}
+
+/* One location: country from TAPI_STUB_COUNTRY (default 1), access codes from TAPI_STUB_LOCAL_ACCESS
+ * and TAPI_STUB_LONG_DISTANCE_ACCESS (default none). */
+DWORD lineGetTranslateCaps(DWORD hLineApp, int api, uint8_t *buf)
+{
+	const DWORD fixed = 44, entry = 68;
+	DWORD total, used = fixed + entry, needed = fixed + entry;
+	const char *country = getenv("TAPI_STUB_COUNTRY");
+	const char *local = getenv("TAPI_STUB_LOCAL_ACCESS");
+	const char *longDist = getenv("TAPI_STUB_LONG_DISTANCE_ACCESS");
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	putDw(buf, 3, 1);
+	putDw(buf, 6, 1);
+	if (total >= fixed + entry) {
+		uint8_t *e = buf + fixed;
+		memset(e, 0, entry);
+		putDw(buf, 4, entry);
+		putDw(buf, 5, fixed);
+		/* entry strings: offsets are from the start of buf, so putStr works on buf with the
+		 * entry's DWORD indices shifted by fixed/4 */
+		int base = (int)(fixed / 4);
+		putDw(buf, base + 0, 1);
+		putStr(buf, total, &used, &needed, base + 1, "Default Location");
+		putDw(buf, base + 3, (DWORD)(country && *country ? atoi(country) : 1));
+		putStr(buf, total, &used, &needed, base + 4, "");
+		putStr(buf, total, &used, &needed, base + 7, local ? local : "");
+		putStr(buf, total, &used, &needed, base + 9, longDist ? longDist : "");
+		putStr(buf, total, &used, &needed, base + 11, "");
+		putDw(buf, base + 13, (DWORD)(country && *country ? atoi(country) : 1));
+		putStr(buf, total, &used, &needed, base + 15, "");
+	} else
+		used = fixed;
+	finish(buf, used, needed);
+	return 0;
+}
+
+/* Dialable form of an address: a canonical "+CC (AREA) NUMBER" becomes the long distance access
+ * code, 1 and the digits in the home country, or the local access code, 011 and the digits
+ * abroad; any other address keeps its dial characters. */
+DWORD lineTranslateAddressW(DWORD hLineApp, int dev, int api, const char *in, DWORD card, DWORD options,
+                            uint8_t *buf)
+{
+	const DWORD fixed = 40;
+	DWORD total, used = fixed, needed = fixed;
+	char out[256] = "", digits[200] = "";
+	const char *country = getenv("TAPI_STUB_COUNTRY");
+	const char *local = getenv("TAPI_STUB_LOCAL_ACCESS");
+	const char *longDist = getenv("TAPI_STUB_LONG_DISTANCE_ACCESS");
+	int home = country && *country ? atoi(country) : 1;
+	if (in == NULL)
+		return LINEERR_INVALADDRESS;
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	size_t n = 0;
+	for (const char *p = in; *p && n < sizeof(digits) - 1; p++)
+		if ((*p >= '0' && *p <= '9') || *p == '*' || *p == '#' || (*p == ',' && in[0] != '+'))
+			digits[n++] = *p;
+	digits[n] = 0;
+	int dest = home;
+	if (in[0] == '+') {
+		dest = atoi(in + 1);
+		char cc[16];
+		snprintf(cc, sizeof(cc), "%d", dest);
+		const char *rest = digits + strlen(cc);
+		if (dest == home)
+			snprintf(out, sizeof(out), "%s%s%s", longDist ? longDist : "", home == 1 ? "1" : "0", rest);
+		else
+			snprintf(out, sizeof(out), "%s011%s", local ? local : "", digits);
+	} else
+		snprintf(out, sizeof(out), "%s", digits);
+	putStr(buf, total, &used, &needed, 3, out);
+	putStr(buf, total, &used, &needed, 5, in);
+	putDw(buf, 7, (DWORD)home);
+	putDw(buf, 8, (DWORD)dest);
+	putDw(buf, 9, in[0] == '+' ? (dest == home ? 0x8 : 0x10) : 0x2); /* INTOLLLIST/INTERNATIONAL/NOTCANONICAL */
+	finish(buf, used, needed);
+	return 0;
+}
+
+DWORD lineGetProviderList(DWORD api, uint8_t *buf)
+{
+	const DWORD fixed = 24, entry = 12;
+	DWORD total, used = fixed + entry, needed = fixed + entry;
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	putDw(buf, 3, 1);
+	if (total >= fixed + entry) {
+		putDw(buf, 4, entry);
+		putDw(buf, 5, fixed);
+		putDw(buf, 6, 1);
+		putStr(buf, total, &used, &needed, 7, "caltetixtsp.tsp");
+	} else
+		used = fixed;
+	finish(buf, used, needed);
+	return 0;
+}
+
+int lineDevSpecific(DWORD hLine, int addr, DWORD hCall, void *params, int size)
+{
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine);
+	int ret = l < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineDevSpecificFeature(DWORD hLine, int feature, void *params, int size)
+{
+	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineForwardW(DWORD hLine, DWORD all, DWORD addr, void *list, DWORD rings, void *lphConsult, void *params)
+{
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine);
+	int ret = l < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)reply(l, 0);
+	writeHandle(lphConsult, 0);
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineParkW(DWORD hCall, int mode, const char *dest, void *nondir)
+{
+	return callOf(hCall) < 0 ? (int)LINEERR_INVALCALLHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineUnpark(DWORD hLine, DWORD addr, void *lphCall, const char *dest)
+{
+	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int linePickupW(DWORD hLine, DWORD addr, void *lphCall, const char *dest, const char *group)
+{
+	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineCompleteCall(DWORD hCall, void *completionId, int mode)
+{
+	return callOf(hCall) < 0 ? (int)LINEERR_INVALCALLHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineUncompleteCall(DWORD hLine, int id)
+{
+	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineSecureCall(DWORD hCall)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	int ret = c < 0 ? (int)LINEERR_INVALCALLHANDLE : (int)reply(calls[c].line, 0);
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+int lineSetCallParams(DWORD hCall, int bearer, int minRate, int maxRate, void *dial)
+{
+	return callOf(hCall) < 0 ? (int)LINEERR_INVALCALLHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+}
+
+int lineRegisterRequestRecipient(DWORD hLineApp, int inst, int mode, int enable)
+{
+	return 0;
+}
+
+DWORD lineConfigDialogW(int dev, void *owner, const char *devClass)
+{
+	return LINEERR_OPERATIONUNAVAIL;
+}
+
+DWORD lineTranslateDialogW(DWORD hLineApp, int dev, int api, void *owner, const char *address)
+{
+	return LINEERR_OPERATIONUNAVAIL;
+}
+
+DWORD lineHandoffW(DWORD hCall, void *file, int mode)
+{
+	return LINEERR_OPERATIONUNAVAIL;
+}
+
+/* ---- phone API: this PBX has no phone devices ---- */
+
+DWORD phoneInitializeExW(DWORD *hPhoneApp, void *hInstance, void *callback, const char *appName,
+                         DWORD *numDevs, DWORD *apiVersion, void *params)
+{
+	if (hPhoneApp)
+		*hPhoneApp = 0x00040001u;
+	if (numDevs)
+		*numDevs = 0;
+	return 0;
+}
+
+DWORD phoneShutdown(DWORD hPhoneApp)
+{
+	return 0;
+}
+
+DWORD phoneGetMessage(DWORD hPhoneApp, void *msg, int timeout)
+{
+	return PHONEERR_OPERATIONFAILED;
+}
+
+DWORD phoneNegotiateAPIVersion(DWORD hPhoneApp, int dev, int low, int high, int *version, void *extId)
+{
+	return 0x90000002u; /* PHONEERR_BADDEVICEID */
+}
+
+DWORD phoneNegotiateExtVersion(DWORD hPhoneApp, int dev, int api, int low, int high, int *ext)
+{
+	return 0x90000002u;
+}
+
+DWORD phoneGetDevCapsW(DWORD hPhoneApp, int dev, int api, int ext, void *caps)
+{
+	return 0x90000002u;
+}
+
+DWORD phoneOpen(DWORD hPhoneApp, int dev, DWORD *hPhone, int api, int ext, int inst, int priv)
+{
+	return 0x90000002u;
+}

@@ -1,0 +1,82 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.IO;
+using System.Xml;
+using Draterio.Windows.Forms.EntryLib.v1;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
+using Xunit;
+
+namespace Controls.Tests
+{
+    public class StyleTests
+    {
+        private static ELButton RedButton()
+        {
+            ELButton button = new ELButton();
+            button.BackgroundStyle.PaintType = PaintTypes.Solid;
+            button.BackgroundStyle.SolidColor = Color.Red;
+            button.BorderStyle.BorderType = BorderTypes.Dash;
+            button.TextStyle.Font = new Font(FontFamily.GenericSansSerif, 11.5f, FontStyle.Bold);
+            return button;
+        }
+
+        [Fact]
+        public void SavedControlStyleLoadsIntoAnotherControl()
+        {
+            StringWriter saved = new StringWriter();
+            RedButton().SaveStyle(saved);
+
+            ELButton other = new ELButton();
+            other.LoadStyle(new StringReader(saved.ToString()));
+            Assert.Equal(PaintTypes.Solid, other.BackgroundStyle.PaintType);
+            Assert.Equal(Color.Red.ToArgb(), other.BackgroundStyle.SolidColor.ToArgb());
+            Assert.Equal(BorderTypes.Dash, other.BorderStyle.BorderType);
+            Assert.Equal(11.5f, other.TextStyle.Font.Size);
+            Assert.True(other.TextStyle.Font.Bold);
+        }
+
+        [Fact]
+        public void StyleManagerAppliesItsStyleToTheControlsThatUseIt()
+        {
+            StringWriter saved = new StringWriter();
+            RedButton().SaveStyle(saved);
+            XmlDocument control = new XmlDocument();
+            control.LoadXml(saved.ToString());
+            string style = "<Style>" + control.DocumentElement.InnerXml + "</Style>";
+
+            ELStyleManager manager = new ELStyleManager();
+            manager.LoadStyle(new StringReader(style));
+            ELButton button = new ELButton();
+            ELLabel label = new ELLabel();
+            Color labelColor = label.BackgroundStyle.SolidColor;
+            button.StyleManager = manager;
+            label.StyleManager = manager;
+            manager.ApplyStyle();
+
+            Assert.Equal(Color.Red.ToArgb(), button.BackgroundStyle.SolidColor.ToArgb());
+            Assert.Equal(labelColor, label.BackgroundStyle.SolidColor);
+        }
+    }
+
+    public class LicenceTests
+    {
+        [Fact]
+        public void DesignTimeUseIsRefusedALicence()
+        {
+            LicenseContext saved = LicenseManager.CurrentContext;
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            try
+            {
+                Assert.Throws<LicenseException>(() => new ELEntryBox());
+                Assert.Throws<LicenseException>(() => new ELStyleManager());
+            }
+            finally
+            {
+                LicenseManager.CurrentContext = saved;
+            }
+            Assert.NotNull(new ELEntryBox());
+        }
+    }
+}

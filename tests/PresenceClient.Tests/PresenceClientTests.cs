@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using PresenceCommon;
+using TorvoTix.Directory;
+using TorvoTix.UdpEvent;
+using Xunit;
+using static PresenceCommon.PresenceSrvrGlu;
+
+// The presence client against a presence server in this process, both on the loopback remoting
+// port; the dialogs are driven through their controls as a user would.
+[Collection("remoting")]
+public class PresenceClientTests
+{
+    static IPresenceGlue glue;
+    static PresenceClient.PresenceClient client;
+    static readonly object sync = new object();
+
+    // One client for the process, connected to the Shared Services host as the phone client
+    // connects; the test reaches the server through the client's own channel.
+    static PresenceClient.PresenceClient Client()
+    {
+        lock (sync)
+        {
+            if (client != null) return client;
+            int port = ServicesHost.Port;
+            // Settings.xml's LocalIP keeps the client's callback channel on this machine.
+            string work = Path.Combine(Path.GetTempPath(), "PresenceClientTests");
+            Directory.CreateDirectory(work);
+            File.WriteAllText(Path.Combine(work, "Settings.xml"), "<CygSettings><LocalIP>127.0.0.1</LocalIP></CygSettings>");
+            LogUtil.WorkingFolder = work;
+            var c = new PresenceClient.PresenceClient("127.0.0.1", port.ToString());
+            Assert.True(Pump(() => c.Ready, 30000));
+            glue = (IPresenceGlue)Activator.GetObject(typeof(IPresenceGlue), "tcp://127.0.0.1:" + port + "/PresenceGlue.binary");
+            client = c;
+            return client;
+        }
+    }
+
+    static string AddUser(string first, string number)
+    {
+        Client();
+        var user = new ContactItem(new FullName(first, "Tester"), number);
+        Assert.True(glue.AddContact(user));
+        Assert.True(Pump(() => Client().PresenceContactItems.ContainsKey(user.UniqueID), 10000));
+        return user.UniqueID;
+    }
+
+    // Runs the windows' messages until the condition holds or the time is up.
+    static bool Pump(Func<bool> done, int ms)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(ms);
+        while (!done())
+        {
+            if (DateTime.Now > end) return false;
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        return true;
+    }
+
+    static T OpenForm<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault();
+
+    static C Find<C>(Form form, string name) where C : Control => (C)form.Controls.Find(name, true).Single();
+
+    // Calls step on the windows thread, while a dialog runs, until it returns true.
+    static System.Windows.Forms.Timer WhileShown(Func<bool> step)
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (s, e) => { if (step()) timer.Stop(); };
+        timer.Start();
+        return timer;
+    }
+
+    static void Choose(ComboBox box, string text)
+    {
+        int i = Enumerable.Range(0, box.Items.Count).First(n => box.Items[n].ToString() == text);
+        box.SelectedIndex = i;
+    }
+
+    [Fact]
+    public void ANewStateSetInTheDialogReachesTheServerAndTheHostLabel()
+    {
+        PresenceClient.PresenceClient c = Client();
+        string id = AddUser("Set", "2101");
+        using (var host = new Form())
+        using (var strip = new StatusStrip())
+        {
+            var label = new ToolStripStatusLabel();
+            strip.Items.Add(label);
+            host.Controls.Add(strip);
+            host.Show();
+            c.UI_Control = label;
+            c.CurrentUserID = id;
+            string meeting = c.PresenceStateString(PresenceStates.InMeeting);
+
+            var timer = WhileShown(() =>
+            {
+                var form = OpenForm<PresenceClient.frmSetPresence>();
+                if (form == null || form.Text.Length == 0) return false;
+                Choose(Find<ComboBox>(form, "cboState"), meeting);
+                Find<ComboBox>(form, "cboLocation").Text = "Room 4";
+                Find<TextBox>(form, "txtSpecial").Text = "back at noon";
+                Find<Button>(form, "btnOK").PerformClick();
+                return true;
+            });
+            Assert.Equal(DialogResult.OK, c.EditUI(id));
+            timer.Dispose();
+
+            PresenceContactItem held = glue.GetContact(id);
+            Assert.Equal(PresenceStates.InMeeting, held.PresenceStatus);
+            Assert.Equal("Room 4", held.CurrentLocation);
+            Assert.Equal("back at noon", held.CurrentNote);
+            // The server's update comes back to the client and shows in its label.
+            Assert.True(Pump(() => label.Text == meeting, 10000));
+            Assert.Equal(PresenceStates.InMeeting, c.CurrentUser.PresenceStatus);
+            c.UI_Control = null;
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading;
+using BELNETIA.Network.Common;
+using BELNETIA.Network.Repartee.FileClient;
+using BELNETIA.Network.Repartee.VMInterface;
+using BELNETIA.Network.Repartee.VMInterface.RMI;
+using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
+using Xunit;
+
+namespace Voicemail.Tests
+{
+    /// <summary>001 BELNETIA.Network against the voicemail server stand-in.</summary>
+    public class BelnetiaNetworkTests
+    {
+        [Fact]
+        public void VmClient_OpensMailbox_ListsFetchesAndDeletesMessage()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient client = new VmClient(IPAddress.Loopback, vm.Port);
+                FileClient files = new FileClient(IPAddress.Loopback, vm.Port);
+                Assert.True(client.OpenSession("100", "1234"));
+                Assert.True(client.SessionIsOpen);
+                Assert.Equal("Day", Assert.Single(client.CurrentGreetings).GreetingName);
+                Assert.Equal(0, client.UsersInfo.SetUserGreeting(2, 0));
+                Assert.Equal(2, client.UsersInfo.GetUserGreeting());
+
+                Message message = client.MessageManager.GetFirstMessage();
+                Assert.Equal("Call back", message.Subject);
+                Assert.Equal("Bob Ray", message.Sender.Name);
+                Assert.Equal((uint)7, message.ID.RecordNumber);
+                Assert.Null(client.MessageManager.GetNextMessage());
+
+                // The audio is fetched the way 053 plays a message: size by seeking to the end, then 4 KB reads.
+                RemoteFile remote = files.GetRemoteFile(message.VoiceFilename);
+                remote.Open(FileMode.Open, FileAccess.Read, true);
+                remote.Seek(0, SeekOrigin.End);
+                Assert.Equal(vm.Audio.Length, remote.Tell());
+                remote.Seek(0, SeekOrigin.Begin);
+                Bytestream audio = new Bytestream();
+                Bytestream chunk;
+                while ((chunk = remote.Read(4096)).Size > 0) audio.Write(chunk.Bytes);
+                remote.Close();
+                Assert.Equal(vm.Audio, audio.Bytes);
+
+                // The server tells the box's sessions of the deletion (RMI_MSG_DELETED).
+                ManualResetEvent deleted = new ManualResetEvent(false);
+                client.OnMessageDeleted += id => { if (id.RecordNumber == 7) deleted.Set(); };
+                message.Delete();
+                Assert.True(deleted.WaitOne(5000));
+                Assert.Null(client.MessageManager.GetFirstMessage());
+                Assert.False(File.Exists(vm.MessageFile));
+                client.CloseSession();
+                Assert.False(client.SessionIsOpen);
+                files.Dispose();
+                client.Dispose();
+            }
+        }
+
+        [Fact]
+        public void VmClient_WrongPasswordOrUnknownMailbox_IsRefused()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient client = new VmClient(IPAddress.Loopback, vm.Port);
+                Assert.ThrowsAny<VmInvalidCredentialsException>(() => client.OpenSession("100", "9999"));
+                Assert.ThrowsAny<VmInvalidCredentialsException>(() => client.OpenSession("555", "1234"));
+                Assert.False(client.SessionIsOpen);
+                Assert.True(client.OpenSession("100", "1234"));
+                client.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RemoteFile_MissingFileAndOtherSessionsLock_AreReported()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient first = new VmClient(IPAddress.Loopback, vm.Port);
+                FileClient files = new FileClient(IPAddress.Loopback, vm.Port);
+                RemoteFile missing = files.GetRemoteFile("100\\messages\\99.vox");
+                Assert.Throws<FileClientException>(() => missing.Open(FileMode.Open, FileAccess.Read, true));
+                Assert.Throws<FileClientException>(() => files.GetRemoteFile("..\\outside.vox").Open(FileMode.Open, FileAccess.Read, true));
+
+                Assert.True(first.OpenSession("100", "1234"));
+                Message message = first.MessageManager.GetFirstMessage();
+                message.Lock();
+                message.Lock();   // a second lock by the same holder is only a warning
+                Assert.True(files.RenameRemoteFile("100\\messages\\7.vox", "100\\messages\\7b.vox"));
+                Assert.False(files.DeleteRemoteFile("100\\messages\\7.vox"));
+                files.Dispose();
+                first.Dispose();
+            }
+        }
+
+        [Fact]
+        public void VmClient_MakeCall_RingsSubscriberThenTransfersToTarget()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient client = new VmClient(IPAddress.Loopback, vm.Port);
+                Assert.True(client.OpenSession("100", "1234"));
+                List<MakeCallStatus> statuses = new List<MakeCallStatus>();
+                ManualResetEvent ended = new ManualResetEvent(false);
+                client.OnMakeCallStatus += status =>
+                {
+                    lock (statuses) statuses.Add(status);
+                    if (status == MakeCallStatus.CompletedSuccessfully || status == MakeCallStatus.Aborted) ended.Set();
+                };
+                Assert.True(client.MakeCall("2200"));
+                Assert.True(ended.WaitOne(10000), string.Join(",", statuses));
+                lock (statuses)
+                    Assert.Equal(new[] { MakeCallStatus.CallingSubscriber, MakeCallStatus.CallingTarget, MakeCallStatus.CompletedSuccessfully }, statuses.ToArray());
+                client.Dispose();
+            }
+        }
+    }
+}
