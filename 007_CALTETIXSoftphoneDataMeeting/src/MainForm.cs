@@ -1270,7 +1270,7 @@ namespace CALTETIX.Softphone.DataMeeting
         private Common.UserStatus.UserSpeekingStatus TranslateUserStatus(int userSpeekingStatus)
         {
             LogDebug("I_TranslateUserStatus(userSpeekingStatus:" + userSpeekingStatus + ")");
-            Common.UserStatus.UserSpeekingStatus convertedUserStatus = Common.UserStatus.UserSpeekingStatus.NotWaiting;
+            Common.UserStatus.UserSpeekingStatus convertedUserStatus = Common.UserStatus.UserSpeekingStatus.SpeekingStatusStop;
 
             // The phone's codes map as 1 to Speaking, 3 to Waiting and 2 to NotWaiting. Any other
             // value also becomes NotWaiting.
@@ -1278,15 +1278,15 @@ namespace CALTETIX.Softphone.DataMeeting
             {
                 // 発話中
                 case 1:
-                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.Speaking;
+                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.SpeekingStatusCall;
                     break;
                 // 発話待ち
                 case 3:
-                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.Waiting;
+                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.SpeekingStatusHold;
                     break;
                 // 発話待ちでない
                 case 2:
-                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.NotWaiting;
+                    convertedUserStatus = Common.UserStatus.UserSpeekingStatus.SpeekingStatusStop;
                     break;
             }
 
@@ -1306,15 +1306,15 @@ namespace CALTETIX.Softphone.DataMeeting
             // 2 (not waiting) is the fallback for any value not matched below.
             int convertedUserStatus = 2;
 
-            if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.Speaking)
+            if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.SpeekingStatusCall)
             {
                 convertedUserStatus = 1;
             }
-            else if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.Waiting)
+            else if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.SpeekingStatusHold)
             {
                 convertedUserStatus = 3;
             }
-            else if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.NotWaiting)
+            else if (userSpeekingStatus == Common.UserStatus.UserSpeekingStatus.SpeekingStatusStop)
             {
                 convertedUserStatus = 2;
             }

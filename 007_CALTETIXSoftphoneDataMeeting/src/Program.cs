@@ -133,7 +133,11 @@ namespace CALTETIX.Softphone.DataMeeting {
 			Configuration config
 				= ConfigurationManager.OpenMappedExeConfiguration(
 				fileMap, ConfigurationUserLevel.PerUserRoamingAndLocal);
-			config.SaveAs(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
+			string userConfigFilePath = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
+			// Mono's SaveAs writes only changed sections unless forced, and does not truncate a
+			// longer old file, so the old file goes first and the save is forced.
+			File.Delete(userConfigFilePath);
+			config.SaveAs(userConfigFilePath, ConfigurationSaveMode.Modified, true);
 
 			// Folder and device settings are then cleared so that imported paths and devices are
 			// not used on this machine.
@@ -145,7 +149,8 @@ namespace CALTETIX.Softphone.DataMeeting {
 			Configuration config
 				= ConfigurationManager.OpenExeConfiguration(
 				ConfigurationUserLevel.PerUserRoamingAndLocal);
-			config.SaveAs(filename);
+			File.Delete(filename);
+			config.SaveAs(filename, ConfigurationSaveMode.Modified, true);
 
 			return NO_ERROR;
 		}

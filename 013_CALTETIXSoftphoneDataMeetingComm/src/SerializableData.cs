@@ -25,8 +25,12 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 		{
 			XmlSerializer serializer = null;
 
-			if(!serializerTable.TryGetValue(this.GetType(), out serializer)) {
-				serializerTable[this.GetType()] = new XmlSerializer(this.GetType());
+			// The table is shared by every thread that builds data objects (the meeting clients
+			// receive on their own threads), so it is read and filled under its lock.
+			lock (serializerTable) {
+				if(!serializerTable.TryGetValue(this.GetType(), out serializer)) {
+					serializerTable[this.GetType()] = new XmlSerializer(this.GetType());
+				}
 			}
 		}
 
@@ -36,7 +40,11 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 
 			// When the type is missing from the table, a fresh serializer is used without being
 			// stored.
-			if(!serializerTable.TryGetValue(this.GetType(), out serializer)) {
+			bool found;
+			lock (serializerTable) {
+				found = serializerTable.TryGetValue(this.GetType(), out serializer);
+			}
+			if(!found) {
 				serializer = new XmlSerializer(this.GetType());
 			}
 
@@ -84,7 +92,11 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 		{
 			XmlSerializer serializer = null;
 
-			if(!serializerTable.TryGetValue(type, out serializer)) {
+			bool found;
+			lock (serializerTable) {
+				found = serializerTable.TryGetValue(type, out serializer);
+			}
+			if(!found) {
 				serializer = new XmlSerializer(type);
 			}
 

@@ -37,12 +37,12 @@ namespace SoftPhoneB {
         /// </summary>
         internal Dictionary<int, PicListButton> m_BlfKeys = new Dictionary<int, PicListButton>();
         /// <summary>
-        /// Holds non-DirectSystemSelect lamps from Device.LocalLamps. tmrDemo_Tick redraws every
+        /// Holds non-LocalKey lamps from Device.LocalLamps. tmrDemo_Tick redraws every
         /// entry that has a key in m_BlfKeys.
         /// </summary>
         internal Dictionary<int, KeyLamp> m_CurLamps = new Dictionary<int, KeyLamp>();
         /// <summary>
-        /// Holds the last DirectSystemSelect lamp per fixed feature button; the timer animates only
+        /// Holds the last LocalKey lamp per fixed feature button; the timer animates only
         /// its blinking patterns.
         /// </summary>
         internal Dictionary<PicListButton, LampChangeArgs> m_FixedLamps = new Dictionary<PicListButton, LampChangeArgs>();
@@ -527,10 +527,10 @@ namespace SoftPhoneB {
                 LogUtil.Log("frmPhoneB.OnLampChange {0}", args);
                 PicListButton btn = null;
                 int i = 0;
-                // Lamps of kind DirectSystemSelect address the fixed feature buttons by number (1
+                // Lamps of kind LocalKey address the fixed feature buttons by number (1
                 // and 6 to 10). Every other kind addresses m_BlfKeys, whose numbers 1 to 100 match
                 // the key tags.
-                if (args.KeyKind != DeviceTypes.DirectSystemSelect) {
+                if (args.KeyKind != DeviceTypes.LocalKey) {
                     if (m_CurLamps.ContainsKey(args.Number)) {
                         var lamp = m_CurLamps[args.Number];
                         lamp.Color = args.Color;
@@ -570,13 +570,13 @@ namespace SoftPhoneB {
                     btn.ImageIndex = i;
                     btn.Refresh();
                     LogUtil.Log("frmPhoneUsa.OnLampChange image index {0} for button {1}", i, args.Number);
-                    if (args.KeyKind == DeviceTypes.DirectSystemSelect) {
+                    if (args.KeyKind == DeviceTypes.LocalKey) {
                         // Only these fixed buttons are animated through m_FixedLamps; each change
                         // replaces the entry, and entries are never removed.
                         m_FixedLamps[btn] = args;
                     }
                 }
-                else if (args.Number == (int)ButtonIds.MessageWaiting) {
+                else if (args.Number == (int)ButtonIds.Msg) {
                     btnMW.Tag = args;
                     if (args.Color == LampColor.Green)
                         btnMW.ImageIndex = 2;
@@ -611,25 +611,25 @@ namespace SoftPhoneB {
                     if (e.Button == MouseButtons.Left) PressKey(remoteKey);
                     else if (e.Button == MouseButtons.Right) {
 
-                        // Only ids from DirectoryKey01 to DssKey100 can be registered, and only
+                        // Only ids from LineKey1 to DSSKey60 can be registered, and only
                         // when the client allows the custom window.
-                        if (m_client.AllowCustomWindow && (ButtonIds.DirectoryKey01 <= remoteKey) && (remoteKey <= ButtonIds.DssKey100)) {
+                        if (m_client.AllowCustomWindow && (ButtonIds.LineKey1 <= remoteKey) && (remoteKey <= ButtonIds.DSSKey60)) {
                             var custom = new CustomFunction();
                             int keyNo = 0;
-                            // Label numbers follow each range: opt1 is LineKey25, so keyNo is 1 +
+                            // Label numbers follow each range: opt1 is OptKey1, so keyNo is 1 +
                             // 24 = 25, shown as "25"; dss7 gives 7, shown as "007". This
                             // arithmetic needs each ButtonIds range to be consecutive.
-                            if (remoteKey < ButtonIds.LineKey25) {
-                                keyNo = remoteKey - ButtonIds.DirectoryKey01 + 1;
+                            if (remoteKey < ButtonIds.OptKey1) {
+                                keyNo = remoteKey - ButtonIds.LineKey1 + 1;
                                 custom.TypeName = string.Format(S.GetString("LKxx"), keyNo.ToString("D2"));
                             }
-                            else if (remoteKey < ButtonIds.DssKey01) {
-                                keyNo = remoteKey - ButtonIds.LineKey25 + 1;
+                            else if (remoteKey < ButtonIds.DSSKey1) {
+                                keyNo = remoteKey - ButtonIds.OptKey1 + 1;
                                 keyNo = keyNo + 24;
                                 custom.TypeName = string.Format(S.GetString("LKxx"), keyNo.ToString("D2"));
                             }
                             else {
-                                keyNo = remoteKey - ButtonIds.DssKey01 + 1;
+                                keyNo = remoteKey - ButtonIds.DSSKey1 + 1;
                                 custom.TypeName = string.Format(S.GetString("DSSxxx"), keyNo.ToString("D3"));
                             }
                             custom.TypeValue = remoteKey;
@@ -697,7 +697,7 @@ namespace SoftPhoneB {
 
         private void btnHook_Click(object sender, EventArgs e) {
             if (m_client.CanControlHook) {
-                PressKey(ButtonIds.Hook);
+                PressKey(ButtonIds.HookSwitch);
                 // The hover bit is kept, and pair 2, 3 is used when off hook, 0, 1 otherwise:
                 // index 1 becomes 3 when IsOffhook is true. IsOffhook is read after the key press.
                 if (m_client.IsOffhook) btnHook.ImageIndex = 2 + btnHook.ImageIndex % 2;
@@ -708,7 +708,7 @@ namespace SoftPhoneB {
         }
 
         private void btnDnd_Click(object sender, EventArgs e) {
-            PressKey(ButtonIds.DoNotDisturb);
+            PressKey(ButtonIds.Feature);
         }
 
         private void btnCall2_Click(object sender, EventArgs e) {
@@ -716,7 +716,7 @@ namespace SoftPhoneB {
         }
 
         private void btnConf_Click(object sender, EventArgs e) {
-            PressKey(ButtonIds.ConfXfer);
+            PressKey(ButtonIds.Transfer);
         }
 
         private void btnMic_Click(object sender, EventArgs e) {
@@ -797,10 +797,10 @@ namespace SoftPhoneB {
 
                 bool found = false;
                 foreach (var lamp in lst) {
-                    if (lamp.KeyType == DeviceTypes.DirectSystemSelect) {
+                    if (lamp.KeyType == DeviceTypes.LocalKey) {
                         // These buttons always receive some form of a LampEvent...off or blinking...at startup.
                         if (lamp.Pattern != LampPattern.Off)
-                            OnLampChange(new LampChangeArgs(DeviceTypes.DirectSystemSelect, lamp.KeyNumber, lamp.Pattern, lamp.Color));
+                            OnLampChange(new LampChangeArgs(DeviceTypes.LocalKey, lamp.KeyNumber, lamp.Pattern, lamp.Color));
                     }
                     else if (!m_CurLamps.ContainsKey(lamp.KeyNumber) && string.Compare(lamp.Code, "00", true) != 0) {
                         m_CurLamps.Add(lamp.KeyNumber, lamp);
@@ -835,7 +835,7 @@ namespace SoftPhoneB {
                                     btn = m_BlfKeys[lamp.KeyNumber];
                                     // so all we are doing here is setting caption and tool tip with 'lamp.Description' which is the destination to monitor.
 
-                                    if (lamp.KeyType == DeviceTypes.LineOrTrunk) //Line Key
+                                    if (lamp.KeyType == DeviceTypes.Trunk) //Line Key
                                     {
                                         found = true;
                                         dialNo = lamp.Description;
@@ -850,8 +850,8 @@ namespace SoftPhoneB {
                                     }
                                     //the metaD can be provided with the dial number or extension number
                                     //modifying the method to return a contact - so that the name needs to be tool tip vs. the number
-                                    else if (lamp.KeyType == DeviceTypes.StationUser || //Extension Key
-                                        lamp.KeyType == DeviceTypes.Intercom) {
+                                    else if (lamp.KeyType == DeviceTypes.Extension || //Extension Key
+                                        lamp.KeyType == DeviceTypes.VirtualExtension) {
                                         found = true;
                                         keyDesc = string.Empty;
                                         dialNo = lamp.Description;
@@ -1021,8 +1021,8 @@ namespace SoftPhoneB {
             if (lampSlice > 7) lampSlice = 0;
             if (btnMW.Tag != null) {
                 var lamp = (LampChangeArgs)btnMW.Tag;
-                // An Off colour ends the message-waiting animation: image 0 and no Tag.
-                if (lamp.Color == LampColor.Off) {
+                // A None colour ends the message-waiting animation: image 0 and no Tag.
+                if (lamp.Color == LampColor.None) {
                     btnMW.ImageIndex = (int)Behavior.leave;
                     btnMW.Tag = null;
                     btnMW.Refresh();
@@ -1094,9 +1094,9 @@ namespace SoftPhoneB {
 
         /// <summary>
         /// Slices run 0 to 7, one per 125 ms tick of tmrDemo, so every pattern repeats each second.
-        /// The lamp is lit for: Off never; OnRapidlyBlinking 0 to 3; SlowlyFlickering 0, 1, 4 and
-        /// 5; BlinkingSlowly the odd slices; SpikedArrival 0 and 2; MostlyOn all but 7;
-        /// ConditionBlinking all but 5 and 7; On and any other pattern always.
+        /// The lamp is lit for: Off never; Flash 0 to 3; BrokenFlutter 0, 1, 4 and
+        /// 5; Flutter the odd slices; DblFlutter 0 and 2; Wink all but 7;
+        /// InterruptedWink all but 5 and 7; On and any other pattern always.
         /// </summary>
         private bool IsLampOn(LampPattern pattern, int slice) {
             var b = true;
@@ -1105,10 +1105,10 @@ namespace SoftPhoneB {
                 case LampPattern.Off:
                     b = false;
                     break;
-                case LampPattern.OnRapidlyBlinking:
+                case LampPattern.Flash:
                     if (slice >= 4) b = false;
                     break;
-                case LampPattern.SlowlyFlickering:
+                case LampPattern.BrokenFlutter:
                     switch (slice) {
                         case 0:
                         case 1:
@@ -1121,16 +1121,16 @@ namespace SoftPhoneB {
                             break;
                     }
                     break;
-                case LampPattern.BlinkingSlowly:
+                case LampPattern.Flutter:
                     b = ((slice & 1) != 0);
                     break;
-                case LampPattern.SpikedArrival:
+                case LampPattern.DblFlutter:
                     b = ((slice == 0) || (slice == 2));
                     break;
-                case LampPattern.MostlyOn:
+                case LampPattern.Wink:
                     b = !(slice == 7);
                     break;
-                case LampPattern.ConditionBlinking:
+                case LampPattern.InterruptedWink:
                     b = !(slice == 5 || slice == 7);
                     break;
                 case LampPattern.On:
@@ -1198,11 +1198,11 @@ namespace SoftPhoneB {
         #region Dial and Flash buttons
 
         private void btnDial_Click(object sender, EventArgs e) {
-            m_client.KeyPress(ButtonIds.Dial);
+            m_client.KeyPress(ButtonIds.Redial);
         }
 
         private void btnFlash_Click(object sender, EventArgs e) {
-            m_client.KeyPress(ButtonIds.Flash);
+            m_client.KeyPress(ButtonIds.HookFlash);
         }
 
         #endregion

@@ -142,7 +142,7 @@ namespace CygnusAddIn
             m_devDesc = null;
             m_devList = null;
             m_suspended = false;
-            m_curMask = TelephonyFeatures.NoFeatures;
+            m_curMask = TelephonyFeatures.None;
             // Create Call list
             m_calls = new CallDescriptorList();
             Settings = new AddinSettings();
@@ -505,28 +505,28 @@ namespace CygnusAddIn
         /// </summary>
         public bool CanDial
         {
-            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.ProvDialingOk) != 0); }
+            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.Dial) != 0); }
         }
         /// <summary>
         /// The current command state for Drop requests.
         /// </summary>
         public bool CanDrop
         {
-            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.ProvDropOk) != 0); }
+            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.Drop) != 0); }
         }
         /// <summary>
         /// The current command state for Transfer requests.  True if a transfer can be initiated on an active call.
         /// </summary>
         public bool CanTransfer
         {
-            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.ProvTransferOk) != 0); }
+            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.Transfer) != 0); }
         }
         /// <summary>
         /// The current command state for Conference requests.  True if a conference can be initiated on an active call.
         /// </summary>
         public bool CanConference
         {
-            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.ProvConferenceOk) != 0); }
+            get { return !DestinationActive && ((m_curMask & TelephonyFeatures.Conference) != 0); }
         }
 
         /// <summary>
@@ -947,7 +947,7 @@ namespace CygnusAddIn
             {
                 if (m_device != null)
                 {
-                    if ((m_curMask & TelephonyFeatures.ProvDialingOk) != 0)
+                    if ((m_curMask & TelephonyFeatures.Dial) != 0)
                     {
                         Log("AddInClient Dialing " + number);
                         m_device.dial(number);
@@ -1002,34 +1002,34 @@ namespace CygnusAddIn
             string license = Constants.Strings.GetString("None");
             if (IsJapan)
             {
-                 if ((m_settings.License & LicenseMode.ValueLicense) != 0)
+                 if ((m_settings.License & LicenseMode.Value) != 0)
                     license = Constants.Strings.GetString("LicenseValue_JP");
-                 else if ((m_settings.License & LicenseMode.BasicLicense) != 0)
+                 else if ((m_settings.License & LicenseMode.Basic) != 0)
                      license = Constants.Strings.GetString("LicenseBasic_JP");
-                 else if ((m_settings.License & LicenseMode.SuperiorLicense) != 0)
+                 else if ((m_settings.License & LicenseMode.Superior) != 0)
                      license = Constants.Strings.GetString("LicenseSuperior_JP");
             }
             else
             {
                 if (IsTypeB)
                 {
-                    if ((m_settings.License & LicenseMode.ValueLicense) != 0)
+                    if ((m_settings.License & LicenseMode.Value) != 0)
                         license = Constants.Strings.GetString("LicenseValue_B");
-                    else if ((m_settings.License & LicenseMode.BasicLicense) != 0)
+                    else if ((m_settings.License & LicenseMode.Basic) != 0)
                         license = Constants.Strings.GetString("LicenseBasic_B");
-                    else if ((m_settings.License & LicenseMode.SuperiorLicense) != 0)
+                    else if ((m_settings.License & LicenseMode.Superior) != 0)
                         license = Constants.Strings.GetString("LicenseSuperior_B");
                 }
                 else
                 {
-                    if ((m_settings.License & LicenseMode.ValueLicense) != 0)
+                    if ((m_settings.License & LicenseMode.Value) != 0)
                         license = Constants.Strings.GetString("LicenseValue_US");
-                    else if ((m_settings.License & LicenseMode.BasicLicense) != 0)
+                    else if ((m_settings.License & LicenseMode.Basic) != 0)
                         license = Constants.Strings.GetString("LicenseBasic_US");
-                    else if ((m_settings.License & LicenseMode.SuperiorLicense) != 0)
+                    else if ((m_settings.License & LicenseMode.Superior) != 0)
                         license = Constants.Strings.GetString("LicenseSuperior_US");
                 }
-                if ((m_settings.License & LicenseMode.ExEnhancedLicense) != 0)
+                if ((m_settings.License & LicenseMode.EnhanceCrm) != 0)
                 {
                     license = license + " " + Constants.Strings.GetString("LicenseEnhanced");
                 }
@@ -1158,7 +1158,7 @@ namespace CygnusAddIn
                         Log("AddInClient Actual License = " + license.ToString());
                         m_acquiredLicense = license;
 
-                        bool sharedAllowed = (Settings.UseSharedServices || m_settings.EnableSvc) && (license & LicenseMode.SupportsCommon) != 0;
+                        bool sharedAllowed = (Settings.UseSharedServices || m_settings.EnableSvc) && (license & LicenseMode.SharedServices) != 0;
                         m_enablePresence = sharedAllowed && m_allowPresence;
 
                         if (m_enablePresence)
@@ -1240,7 +1240,7 @@ namespace CygnusAddIn
             }
             m_device = null;
             m_listener = null;
-            m_curMask = TelephonyFeatures.NoFeatures;
+            m_curMask = TelephonyFeatures.None;
             System.GC.Collect();
             Log("AddInClient Shutdown Exiting");
         } // Shutdown
@@ -1931,12 +1931,12 @@ namespace CygnusAddIn
                 }
                 else
                 {
-                    m_curMask = TelephonyFeatures.NoFeatures;
+                    m_curMask = TelephonyFeatures.None;
                 }
             }
             catch (Exception e)
             {
-                m_curMask = TelephonyFeatures.NoFeatures;
+                m_curMask = TelephonyFeatures.None;
                 LogUtil.Log("Error Contacting Device: " + e.Message);
             }
             if (this.CommandUpdate != null)
@@ -2347,7 +2347,7 @@ namespace CygnusAddIn
                                             updEntry.ContactNumber = number;
                                             if (PopRinging)
                                             {
-                                                if (call1.State == CallStates.Alerting || call1.State == CallStates.Connected)
+                                                if (call1.State == CallStates.Offering || call1.State == CallStates.Connected)
                                                 {
                                                     Log("Show Contact for call " + number);
                                                     this.m_crm.ShowContact(number, updEntry);
@@ -2408,7 +2408,7 @@ namespace CygnusAddIn
                 {
                     TelephonyFeatures mask = m_device.FeatureMask;    // Since server timeout removed, this isn't necessary.
                     LicenseMode license = m_device.AcquiredLicense;
-                    bool sharedAllowed = m_settings.EnableSvc && (license & LicenseMode.SupportsCommon) != 0;
+                    bool sharedAllowed = m_settings.EnableSvc && (license & LicenseMode.SharedServices) != 0;
                     m_enablePresence = sharedAllowed;
                     ILease lease = (m_device as MarshalByRefObject).GetLifetimeService() as ILease;
                     lease.Renew(TimeSpan.FromMinutes(5));
@@ -3128,7 +3128,7 @@ namespace CygnusAddIn
                     {
                         entry.replaceCall(call);
                         idx = m_callEntries.IndexOf(entry);
-                        if (currentRow == null && state != CallStates.LocalHeld && state != CallStates.Alerting)
+                        if (currentRow == null && state != CallStates.OnHold && state != CallStates.Offering)
                         {
                             /* These states are transient and fluctuate during screen pops.  Hence, it
                              * would cause the idle table to be displayed during an inbound call ringing event.
@@ -3164,7 +3164,7 @@ namespace CygnusAddIn
                     {
                         // Change to check for entry existence instead of
                         // an idle check.
-                        if (state == CallStates.Hidden)
+                        if (state == CallStates.HiddenJoined)
                         {
                             return;
                         }
@@ -3196,7 +3196,7 @@ namespace CygnusAddIn
                         }
                         else if (confCall != null && call.Address == confCall.Address && !call.IsConferenceCall && call.State != CallStates.Idle)
                         {
-                            if (call.State == CallStates.Alerting)
+                            if (call.State == CallStates.Offering)
                             {
                                 Log("Incoming call with Conference active");
                             }
@@ -3220,10 +3220,10 @@ namespace CygnusAddIn
                     {
                         switch (state)
                         {
-                            case CallStates.OffHook:
+                            case CallStates.Dialtone:
                             case CallStates.Disconnected:
                             case CallStates.Idle:
-                            case CallStates.Hold:
+                            case CallStates.OnHold:
                                 // Ignore these events at server
                                 break;
                             default:
@@ -3310,7 +3310,7 @@ namespace CygnusAddIn
                     {
                         if (call.Inbound && this.m_crm != null)
                         {
-                            if (state != CallStates.Alerting && entry != null)
+                            if (state != CallStates.Offering && entry != null)
                             {
                                 if (PopAllCalls || (PopExternal && entry.ContactNumber.Length > this.m_dialPlanLength))
                                 {
@@ -3343,8 +3343,8 @@ namespace CygnusAddIn
                     {
                         switch (state)
                         {
-                            case CallStates.LocalHeld:
-                            case CallStates.Autoholding:
+                            case CallStates.OnHold:
+                            case CallStates.OnHoldPendTransfer:
                                 // Unhold was refused by Provider
                                 Log("unheldCall with state: " + unheldCall.State.ToString());
                                 break;
@@ -3353,7 +3353,7 @@ namespace CygnusAddIn
                     }
                     if (restoreCall != null && call.Equals(restoreCall))
                     {
-                        if (state == CallStates.LocalHeld || state == CallStates.Autoholding)
+                        if (state == CallStates.OnHold || state == CallStates.OnHoldPendTransfer)
                         {
                             restoreCall = null;
                             LogUtil.Log("Unhold of call " + call.ToString());
@@ -3366,13 +3366,13 @@ namespace CygnusAddIn
                     }
                     switch(state)
                     {
-                        case CallStates.Alerting:
+                        case CallStates.Offering:
                             if (call.CallerID != null && call.CallerID.Length > 0)
                             {
-                                CallInfoChange(new CallInfoArgs(call, CallInfoStates.CallerChanged));
+                                CallInfoChange(new CallInfoArgs(call, CallInfoStates.CallerId));
                             }
                             break;
-                        case CallStates.RemoteActive:
+                        case CallStates.Connected:
                         case CallStates.Ringback:
 		                    if (call.IsConsultCall)
 		                    {
@@ -3381,14 +3381,14 @@ namespace CygnusAddIn
 	                        		// Clear out the controls if they aren't valid
 	                        		if (this.destState == DestinationStates.Transfer)
 	                        		{
-		                        		if ((this.m_curMask & TelephonyFeatures.ProvSetupTransferOk) != 0)
+		                        		if ((this.m_curMask & TelephonyFeatures.Transfer) != 0)
 		                        		{
 		                            		this.CheckDestination();
 		                        		}
 	                        		}
 	                        		else if (this.destState == DestinationStates.Conference)
 	                        		{
-		                        		if ((this.m_curMask & TelephonyFeatures.ProvSetupConfOk) != 0)
+		                        		if ((this.m_curMask & TelephonyFeatures.Conference) != 0)
 		                        		{
 			                            	this.CheckDestination();
 		                        		}
@@ -3396,7 +3396,7 @@ namespace CygnusAddIn
 		                        }
 		                    }
                             break;
-		                case CallStates.Hold:
+		                case CallStates.OnHold:
 		                    if (call.IsConsultCall)
 		                    {
 		                        if (this.destState == DestinationStates.Transfer)
@@ -3471,8 +3471,8 @@ namespace CygnusAddIn
                         entry.replaceCall(call);
                     }
                     bool processCaller = false;
-                    if ( ((states & CallInfoStates.CallerChanged) != 0) ||
-                        ((states & CallInfoStates.CallerNameChanged) != 0) )
+                    if ( ((states & CallInfoStates.CallerId) != 0) ||
+                        ((states & CallInfoStates.CallerId) != 0) )
                     {
                         processCaller = true;
                     }

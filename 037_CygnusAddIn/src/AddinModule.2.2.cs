@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing;
 
-using AddinExpress.OL;
+
 using Localization;
 using Constants;
 using ElriNia;
@@ -41,7 +41,7 @@ namespace CygnusAddIn {
                 Assembly asm = Assembly.GetExecutingAssembly();
                 string codeBase = asm.CodeBase;
                 if (!string.IsNullOrEmpty(codeBase) && codeBase.StartsWith("file:") && codeBase.Length > 8) {
-                    codeBase = codeBase.Substring(8);
+                    codeBase = new Uri(codeBase).LocalPath;
                 }
 
                 string assemblyVersion = asm.GetName().Version.ToString();
@@ -250,7 +250,7 @@ namespace CygnusAddIn {
 
                 // Applies to PBX types ordered at or after Pbx_SV9100. It switches button images,
                 // hides presence controls and turns off m_allowSS.
-                if (m_curPbx >= ElriNia.PbxType.Pbx_SV9100)
+                if (m_curPbx >= ElriNia.PbxType.SV9100)
                 {
                     m_trial = new clsTrialPeriod(clsTrialPeriod.TrialApps.GenDragon, 90, 999);
                     adxBtnMainDial.Image = 10;
@@ -421,7 +421,7 @@ namespace CygnusAddIn {
 
                     // Completed schedule entries are left untouched even if the appointment
                     // changes.
-                    if (schedule != null && schedule.Status != PresenceStates.Completed)
+                    if (schedule != null && schedule.Status != PresenceStates.Unknown)
                     {
                         // An EntryID that is still empty means the save has not finished. The
                         // update is deferred to AppointmentWait instead of sending an item with no

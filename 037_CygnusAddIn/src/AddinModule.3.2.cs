@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using AddinExpress.MSO;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Office = Microsoft.Office.Interop.Office;
+using Office = Microsoft.Office.Core;
 using TorvoTix.Directory;
 using CygnusAddIn.Properties;
-using CygnusAddIn.Controls;
 using Constants;
 
 namespace CygnusAddIn
@@ -167,8 +166,8 @@ namespace CygnusAddIn
 							{
 								Log("InspectorActivate:  No schedule item for appointment " + this.currentAppt.Subject);
 								// The image is the state value used as an index into ilPresence.
-								btnPresenceState.Image = (int)PresenceCommon.PresenceStates.Default;
-								btnPresenceState.Caption = m_client.GetPresenceStateString(PresenceCommon.PresenceStates.Default);
+								btnPresenceState.Image = (int)PresenceCommon.PresenceStates.InTheOffice;
+								btnPresenceState.Caption = m_client.GetPresenceStateString(PresenceCommon.PresenceStates.InTheOffice);
 
 								//Set new default schedule item
 								curScheduleItem = new PresenceCommon.PresenceScheduleItem();
@@ -185,7 +184,7 @@ namespace CygnusAddIn
 								btnPresenceState.Image = (int)curScheduleItem.Status;
 								btnPresenceState.Caption = m_client.GetPresenceStateString(curScheduleItem.Status);
 
-								if (curScheduleItem.ForwardMode == PresenceCommon.PresenceForwardMode.Follow)
+								if (curScheduleItem.ForwardMode == PresenceCommon.PresenceForwardMode.ForwardImmediate)
 								{
 									if ((curScheduleItem.ContactMethod != null) && (!String.IsNullOrEmpty(curScheduleItem.ContactMethod.Number)))
 									{
@@ -203,7 +202,7 @@ namespace CygnusAddIn
 								}
 								else
 								{
-									if (curScheduleItem.ForwardMode == PresenceCommon.PresenceForwardMode.DND)
+									if (curScheduleItem.ForwardMode == PresenceCommon.PresenceForwardMode.DoNotDisturb)
 									{
 										btnPresenceState.TooltipText = Strings.GetString("DoNotDisturb");
 									}
@@ -231,8 +230,8 @@ namespace CygnusAddIn
 							btnSetPresence.Enabled = false;
 
 							//Defaults
-							btnPresenceState.Image = (int)PresenceCommon.PresenceStates.Default;
-							btnPresenceState.Caption = m_client.GetPresenceStateString(PresenceCommon.PresenceStates.Default);
+							btnPresenceState.Image = (int)PresenceCommon.PresenceStates.InTheOffice;
+							btnPresenceState.Caption = m_client.GetPresenceStateString(PresenceCommon.PresenceStates.InTheOffice);
 							btnPresenceState.TooltipText = string.Empty;
 						}
 
@@ -359,7 +358,7 @@ namespace CygnusAddIn
 					if (currentAppt.EntryID != null)
 					{
 						//This appointment should only exist if we're inspecting it because we selected from list
-						if ((curScheduleItem != null) && (String.IsNullOrEmpty(curScheduleItem.ForeignID)) && (curScheduleItem.Status != PresenceCommon.PresenceStates.Default))
+						if ((curScheduleItem != null) && (String.IsNullOrEmpty(curScheduleItem.ForeignID)) && (curScheduleItem.Status != PresenceCommon.PresenceStates.InTheOffice))
 						{
 							Log(String.Format("InspectorClose Saved Appointment {0}", currentAppt.EntryID));
 							//if we've changed the schedule item, update server

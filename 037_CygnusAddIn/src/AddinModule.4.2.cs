@@ -12,11 +12,10 @@ using System.Threading;
 using AddinExpress.MSO;
 
 using Outlook = Microsoft.Office.Interop.Outlook;
-using ElriNia = CygnusAddIn.TorvoTixAPI;
+using ElriNia;
 
 using PresenceCommon;
 using PresenceClient;
-using CTIClient;
 
 using Localization;
 

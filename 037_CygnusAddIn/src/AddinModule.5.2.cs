@@ -11,14 +11,13 @@ using System.Xml.Serialization;
 
 using AddinExpress.MSO;
 
-using Interop.Outlook;
-using Outlook = Interop.Outlook;
+using Outlook = Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
-using ElriNia = CygnusAddIn.ClientLib.Interop;
+using WinUtils;
+using ElriNia;
 
-using CygnusAddIn.POPClient;
 using PresenceCommon;
-using CygnusAddIn.Localization;
+using Localization;
 using TorvoTix.UdpEvent;
 
 namespace CygnusAddIn
@@ -364,7 +363,7 @@ namespace CygnusAddIn
               // The tooltip shows the contact's display form only when it has a name different
               // from its number, otherwise just the number; DnD gets its own text and other modes
               // none.
-              if (ps.ForwardMode == PresenceForwardMode.Forward)
+              if (ps.ForwardMode == PresenceForwardMode.ForwardImmediate)
               {
                 if ((ps.ContactMethod != null) && !String.IsNullOrEmpty(ps.ContactMethod.Number))
                 {
@@ -378,7 +377,7 @@ namespace CygnusAddIn
                   }
                 }
               }
-              else if (ps.ForwardMode == PresenceForwardMode.DnD)
+              else if (ps.ForwardMode == PresenceForwardMode.DoNotDisturb)
               {
                 btnPresenceState.TooltipText = Constants.Strings.GetString("DoNotDisturb");
               }

@@ -1,4 +1,3 @@
-using ADXOutlookAddInBase;
 using AddinExpress.MSO;
 using ElriNia;
 using System.Diagnostics;
@@ -16,7 +15,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Office = Microsoft.Office.Interop.Office;
+using Office = Microsoft.Office.Core;
 using Constants;
 using Localization;
 
@@ -27,10 +26,6 @@ using TorvoTix.Directory;
 
 namespace CygnusAddIn
 {
-    [
-        ProgId("CygnusAddIn.AddinModule"),
-        GuidAttribute("FEB775F4-D134-4BD0-B170-90FAFFA91367")
-    ]
     public partial class AddinModule : ADXAddinModule
     {
         #region Popup Method
@@ -324,39 +319,6 @@ namespace CygnusAddIn
         }
         #endregion
 
-        #region Local Log
-        /// <summary>
-        /// Output is written only when a debugger is attached. Without one, every Log call is a
-        /// no-op.
-        /// </summary>
-        internal void Log(string msg)
-        {
-            if (Debugger.IsAttached)
-            {
-                // If writing through the trace fails, the module trace is started and the message
-                // is written once more, this time unconditionally. A second failure goes to
-                // LogUtil.
-                try
-                {
-                     Debug.NameSpace = TraceName;
-                     Debug.WriteIf(ADXModuleTrace.Level >= 1, msg);
-                }
-                catch
-                {
-                    ADXModuleTrace.Start();
-                    try
-                    {
-                        Debug.NameSpace = TraceName;
-                        Debug.WriteLine(msg);
-                    }
-                    catch(Exception ex)
-                    { 
-                        LogUtil.Log("Log Error: {0}", ex.Message);
-                    }
-                }
-            }
-        }
-        #endregion
 
         /// <summary>
         /// Hides the anchor form when it loses focus, so an empty form is not left visible after
@@ -624,6 +586,51 @@ namespace CygnusAddIn
             }
         }
         #endregion
+
+        /// <summary>
+        /// Outlook before 2007: puts the Dial, Transfer and Conference popups and the speed dial
+        /// button on Outlook's own context menu, with the numbers LoadCM gave the add-in's
+        /// context menu. Earlier copies are deleted first, so repeated updates leave one set.
+        /// </summary>
+        internal void AddContextMenu(Office.CommandBar bar)
+        {
+            LoadCM(curExpItem);
+            m_popDial = AddPopup(bar.Controls, bar, adxCMDial, "CygnusDial");
+            m_popTransfer = AddPopup(bar.Controls, bar, adxCMTransfer, "CygnusTransfer");
+            m_popConf = AddPopup(bar.Controls, bar, adxCMConf, "CygnusConf");
+            DeleteControl(bar, Office.MsoControlType.msoControlButton, "CygnusSpeed");
+            btnSpeed = (Office.CommandBarButton)bar.Controls.Add(Office.MsoControlType.msoControlButton, missing, missing, missing, true);
+            btnSpeed.Caption = adxBtnSpeed.Caption;
+            btnSpeed.Tag = "CygnusSpeed";
+            btnSpeed.Enabled = adxBtnSpeed.Enabled;
+            btnSpeed.Click += new Office._CommandBarButtonEvents_ClickEventHandler(btnSpeed_Click);
+        }
+
+        private Office.CommandBarPopup AddPopup(Office.CommandBarControls controls, Office.CommandBar bar, ADXCommandBarPopup source, string tag)
+        {
+            if (bar != null)
+                DeleteControl(bar, Office.MsoControlType.msoControlPopup, tag);
+            Office.CommandBarPopup pop = (Office.CommandBarPopup)controls.Add(Office.MsoControlType.msoControlPopup, missing, missing, missing, true);
+            pop.Caption = source.Caption;
+            pop.Tag = tag;
+            pop.Enabled = source.Enabled;
+            for (int i = 0; i < source.Controls.Count; i++)
+            {
+                ADXCommandBarControl ctl = source.Controls[i];
+                if (ctl is ADXCommandBarPopup)
+                {
+                    AddPopup(pop.Controls, null, ctl.AsPopup, ctl.ControlTag);
+                }
+                else if (ctl.Visible && !string.IsNullOrEmpty(ctl.Tag))
+                {
+                    Office.CommandBarButton b = (Office.CommandBarButton)pop.Controls.Add(Office.MsoControlType.msoControlButton, missing, missing, missing, true);
+                    b.Caption = ctl.Caption;
+                    b.Tag = ctl.Tag;
+                    b.Click += new Office._CommandBarButtonEvents_ClickEventHandler(btn_Click);
+                }
+            }
+            return pop;
+        }
 
         #region Addcontrol
         /// <summary>

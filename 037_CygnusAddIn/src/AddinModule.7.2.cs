@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Office = Microsoft.Office.Interop.Office;
+using Office = Microsoft.Office.Core;
 
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting;
@@ -12,10 +12,8 @@ using System.Windows;
 using System.Windows.Forms;
 
 using AddinExpress.MSO;
-using TorvoTix.Remote;
 using TorvoTix;
 
-using TorvoTix.Studio;
 
 using Constants;
 

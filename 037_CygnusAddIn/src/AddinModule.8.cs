@@ -23,11 +23,6 @@ namespace CygnusAddIn
 	public partial class AddinModule : AddinExpress.MSO.ADXAddinModule
 	{
 		#region variables/properties
-		public struct POINT
-		{
-			public int X;
-			public int Y;
-		}
 		internal enum CallAction { Dial, Transfer, Conference }
 		internal class ApptWaitArgs 
 		{

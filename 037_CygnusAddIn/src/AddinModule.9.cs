@@ -12,6 +12,8 @@ using TorvoTix.UdpEvent;
 using ElriNia;
 using Localization;
 using Constants;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Office = Microsoft.Office.Core;
 
 #endregion
 
@@ -147,16 +149,6 @@ namespace CygnusAddIn
         private bool oldProtect = false;
         private bool ignoreClick = false;
         private int ignoreCount = 0;
-        /// <summary>
-        /// Selects which call operation a menu click performs; Dial is the default.
-        /// </summary>
-        private enum CallAction
-        {
-            Dial,
-            Transfer,
-            Conf,
-            TDial
-        }
         private CallAction m_action = CallAction.Dial;
 
         #region Office Command Bars

@@ -2,6 +2,7 @@ using System;
 using AddinExpress.MSO;
 using System.Windows.Forms;
 using TorvoTix.UdpEvent;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 
 namespace CygnusAddIn

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections;
 using System.Windows.Forms;
-using TorvoTix.Common;
 using TorvoTix.UdpEvent;
 using Constants;
 using AddinExpress.MSO;
@@ -15,7 +14,7 @@ namespace CygnusAddIn
 	/// will search the default Contacts folder for a contact, however the default can
 	/// be overridden through the Options dialog.
 	/// </summary>
-	internal class OutlookMapper:ContactCoreMapper.ContactMapper
+	internal class OutlookMapper:ContactMapper
 	{
 		#region private consts
 		private const string BUS_PHONE = "[BusinessTelephoneNumber] = \"";

@@ -15,9 +15,11 @@ namespace CALTETIX.Rtc.RtcFoundationNet
     /// the rest, a 1-byte type and its fields: LOGIN (user, password, server, group and media as
     /// NUL-ended UTF-8 strings, then the 4-byte channel), LOGIN_RESULT (4-byte status), SEND
     /// (2-byte count and names of the receivers, the same for the excepted users, then the data),
-    /// RECEIVE (sender name, then the data), LOGOUT and LOGOUT_RESULT (4-byte status). Results
-    /// come back through the McuCallbackInterface handed in, as the native library did. The
-    /// server side (Listen/Accept/Abort/LogoutAnswer) is the session manager's and answers MCU_NG here.
+    /// RECEIVE (sender name, then the data), LOGOUT and LOGOUT_RESULT (4-byte status). A tool's
+    /// server listens for its meeting and channel with LISTEN (server, group and media names, the
+    /// channel) and LISTEN_RESULT; it is then told of each member's LOGIN_REQUEST (user, key) and
+    /// LOGOUT_NOTIFY (user, status), and receives what members send to its server ID. Results
+    /// come back through the McuCallbackInterface handed in, as the native library did.
     /// </summary>
     public class McuWrapper : IDisposable
     {
@@ -27,6 +29,10 @@ namespace CALTETIX.Rtc.RtcFoundationNet
         internal const byte FRAME_RECEIVE = 4;
         internal const byte FRAME_LOGOUT = 5;
         internal const byte FRAME_LOGOUT_RESULT = 6;
+        internal const byte FRAME_LISTEN = 7;
+        internal const byte FRAME_LISTEN_RESULT = 8;
+        internal const byte FRAME_LOGIN_REQUEST = 9;
+        internal const byte FRAME_LOGOUT_NOTIFY = 10;
 
         private class Connection
         {
@@ -304,10 +310,33 @@ namespace CALTETIX.Rtc.RtcFoundationNet
         public int McuSetChannelBandwidth(int bandwidth, IntPtr channel) { return Find(channel) == null ? RTCTransportAPIDefines.MCU_NG : RTCTransportAPIDefines.MCU_OK; }
         public int McuSetChannelPriority(uint priority, IntPtr channel) { return Find(channel) == null ? RTCTransportAPIDefines.MCU_NG : RTCTransportAPIDefines.MCU_OK; }
 
-        public IntPtr McuListen(string serverID, string groupID, uint channelID, string media, IntPtr connection, uint timeout) { return IntPtr.Zero; }
-        public int McuAccept(string userID, string circuitID, int status, IntPtr channel) { return RTCTransportAPIDefines.MCU_NG; }
-        public int McuAbort(string userID, string circuitID, IntPtr channel) { return RTCTransportAPIDefines.MCU_NG; }
-        public int McuLogoutAnswer(string userID, string circuitID, IntPtr channel) { return RTCTransportAPIDefines.MCU_NG; }
+        /// <summary>
+        /// Serves groupID's channelID as serverID; OnMcuListen tells the answer. Returns the
+        /// channel, which is the connection's handle.
+        /// </summary>
+        public IntPtr McuListen(string serverID, string groupID, uint channelID, string media, IntPtr connection, uint timeout)
+        {
+            Connection c = Find(connection);
+            if (c == null)
+            {
+                return IntPtr.Zero;
+            }
+            MemoryStream ms = new MemoryStream();
+            WriteString(ms, serverID);
+            WriteString(ms, groupID);
+            WriteString(ms, media);
+            WriteUInt(ms, channelID);
+            c.Channel = c.Handle;
+            return WriteFrame(c, FRAME_LISTEN, ms.ToArray()) ? c.Channel : IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// The session manager has checked the member's key before the login request reaches
+        /// the server, so accepting, aborting and answering a logout only need the channel.
+        /// </summary>
+        public int McuAccept(string userID, string circuitID, int status, IntPtr channel) { return Find(channel) == null ? RTCTransportAPIDefines.MCU_NG : RTCTransportAPIDefines.MCU_OK; }
+        public int McuAbort(string userID, string circuitID, IntPtr channel) { return Find(channel) == null ? RTCTransportAPIDefines.MCU_NG : RTCTransportAPIDefines.MCU_OK; }
+        public int McuLogoutAnswer(string userID, string circuitID, IntPtr channel) { return Find(channel) == null ? RTCTransportAPIDefines.MCU_NG : RTCTransportAPIDefines.MCU_OK; }
 
         private Connection Find(IntPtr handle)
         {
@@ -370,6 +399,21 @@ namespace CALTETIX.Rtc.RtcFoundationNet
                             c.LoggedOut = true;
                             callback.OnMcuLogout(c.Channel, (int)ReadUInt(body, ref pos), 0);
                             break;
+                        case FRAME_LISTEN_RESULT:
+                            callback.OnMcuListen(c.Channel, (int)ReadUInt(body, ref pos), 0);
+                            break;
+                        case FRAME_LOGIN_REQUEST:
+                        {
+                            string user = ReadString(body, ref pos);
+                            callback.OnMcuLoginRequest(c.Channel, user, user, ReadString(body, ref pos), 0);
+                            break;
+                        }
+                        case FRAME_LOGOUT_NOTIFY:
+                        {
+                            string user = ReadString(body, ref pos);
+                            callback.OnMcuLogoutNotification(c.Channel, user, user, (int)ReadUInt(body, ref pos), 0);
+                            break;
+                        }
                     }
                 }
             }

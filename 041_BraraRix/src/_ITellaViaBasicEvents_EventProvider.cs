@@ -43,8 +43,8 @@ using System.Runtime.InteropServices;
 		}
 
 		/// <summary>
-		/// Handlers receive callID as a ref string. Add and remove follow the shared-list rules
-		/// described on the fields and steps of this accessor pair.
+		/// Add and remove follow the shared-list rules described on the fields and steps of this accessor
+		/// pair.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateConnectedIdEventHandler OnCallInfoStateConnectedId
 		{
@@ -137,8 +137,8 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive origin as a ref string. This subscription gets its own sink and cookie,
-		/// and adding the same delegate twice means it must be removed twice.
+		/// This subscription gets its own sink and cookie, and adding the same delegate twice means it
+		/// must be removed twice.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateOriginEventHandler OnCallInfoStateOrigin
 		{
@@ -183,8 +183,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive reason as a ref string. Removing a delegate that was never added leaves
-		/// the list and the connection point unchanged.
+		/// Removing a delegate that was never added leaves the list and the connection point unchanged.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateReasonEventHandler OnCallInfoStateReason
 		{
@@ -229,8 +228,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive trunk as a ref string. The remove accessor matches only helpers whose
-		/// trunk delegate field is set.
+		/// The remove accessor matches only helpers whose trunk delegate field is set.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateTrunkEventHandler OnCallInfoStateTrunk
 		{
@@ -321,10 +319,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive result and message as ref strings, the same shape used by the other
-		/// call-action result events below.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnDialResultEventHandler OnDialResult
 		{
 			add
@@ -414,8 +408,8 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Result and message arrive as ref strings. If this is the only subscription left,
-		/// removing it releases the connection point for all events.
+		/// If this is the only subscription left, removing it releases the connection point for all
+		/// events.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnAnswerResultEventHandler OnAnswerResult
 		{
@@ -1282,8 +1276,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive redirectionID as a ref string. Subscriptions share one connection point
-		/// with every other event in this class.
+		/// Subscriptions share one connection point with every other event in this class.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateRedirectionIdEventHandler OnCallInfoStateRedirectionId
 		{
@@ -1374,8 +1367,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive keyID as an int and text as a ref string. One helper is created for
-		/// each add.
+		/// One helper is created for each add.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnPhoneStatusKeyDisplayEventHandler OnPhoneStatusKeyDisplay
 		{
@@ -1419,10 +1411,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive ID as an int and two ref strings, statusbar1 and statusbar2, in that
-		/// order.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnDisplayPageDesilessEventHandler OnDisplayPageDesiless
 		{
 			add
@@ -1510,9 +1498,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive UCID, callerID and trunk as three ref strings, in that order.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnIncomingCallEventHandler OnIncomingCall
 		{
 			add
@@ -1739,7 +1724,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive text as a ref string. Each add advises a separate sink.
+		/// Each add advises a separate sink.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnPhoneShowDisplayEventHandler OnPhoneShowDisplay
 		{
@@ -2056,9 +2041,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive result and message as ref strings, like the other action results.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnMakeCallResultEventHandler OnMakeCallResult
 		{
 			add
@@ -2148,8 +2130,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive UCID as a ref string. All the call-state events below share this
-		/// one-argument shape.
+		/// All the call-state events below share this one-argument shape.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallStateIdleEventHandler OnCallStateIdle
 		{
@@ -2823,9 +2804,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive bearerMode as a ref string.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateBearerModeEventHandler OnCallInfoStateBearerMode
 		{
 			add
@@ -2869,8 +2847,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive callerID as a ref string. This is separate from the callerID argument
-		/// of OnIncomingCall and is subscribed on its own.
+		/// This is separate from the callerID argument of OnIncomingCall and is subscribed on its own.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateCallerIdEventHandler OnCallInfoStateCallerId
 		{
@@ -2914,9 +2891,6 @@ using System.Runtime.InteropServices;
 				}
 			}
 		}
-		/// <summary>
-		/// Handlers receive calledID as a ref string.
-		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateCalledIdEventHandler OnCallInfoStateCalledId
 		{
 			add
@@ -2960,8 +2934,7 @@ using System.Runtime.InteropServices;
 			}
 		}
 		/// <summary>
-		/// Handlers receive redirectingID as a ref string. This is a separate event from
-		/// OnCallInfoStateRedirectionId and is subscribed on its own.
+		/// This is a separate event from OnCallInfoStateRedirectionId and is subscribed on its own.
 		/// </summary>
 		public event _ITellaViaBasicEvents_OnCallInfoStateRedirectingIdEventHandler OnCallInfoStateRedirectingId
 		{

@@ -205,7 +205,11 @@ namespace CrmPlugin
                 var end = checked(Information.UBound(ps));
                 for (var i = 0; i <= end; i++)
                 {
-                    var p = ps[i].ProcessName.ToLower();
+                    string p;
+                    // Mono reads the name only now; a process that has ended since the list was
+                    // taken has none and is not the phone application.
+                    try { p = ps[i].ProcessName.ToLower(); }
+                    catch (InvalidOperationException) { continue; }
                     if (string.Compare(p, "torvotix.assistant", true) == 0)
                     {
                         found = true;

@@ -445,7 +445,7 @@ namespace SoftPhoneUSA
                     int ImgOn = 1, ImgOff = 0, ImgBlink = 2;
 
                     LogUtil.Log("frmPhoneUSA.OnLampChange {0}", args);
-                    if (args.KeyKind != DeviceTypes.BLF)
+                    if (args.KeyKind != DeviceTypes.LocalKey)
                     {
                         if (m_CurLamps.ContainsKey(args.Number) == true)
                         {
@@ -507,9 +507,9 @@ namespace SoftPhoneUSA
                         {
                             index = ImgOff;
                         }
-                        else if (args.State == LampPattern.FastFlash)
+                        else if (args.State == LampPattern.Flash)
                         {
-                            // With fast flash, bottom-bar keys always blink, while other keys with
+                            // With Flash, bottom-bar keys always blink, while other keys with
                             // color 32768 show steady on.
                             if (bottomBar == true)
                             {
@@ -555,7 +555,7 @@ namespace SoftPhoneUSA
 
                         btn.Refresh();
                         LogUtil.Log("frmPhoneUsa.OnLampChange image index {0} for button {1}", index, args.Number);
-                        if (args.KeyKind == DeviceTypes.BLF)
+                        if (args.KeyKind == DeviceTypes.LocalKey)
                         {
                             // Only the fixed soft buttons keep their last event in m_FixedLamps,
                             // keyed by button. A later event replaces the earlier one.

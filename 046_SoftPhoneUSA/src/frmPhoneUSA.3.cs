@@ -26,10 +26,10 @@ namespace SoftPhoneUSA
             Console.WriteLine("Cursor Click Behavior {0}", btnCursor.CurrentCursor);
             int key = 0;
             // The jog key's direction value starts at 1, and the button ids are taken to run in
-            // the same order from Cursor_Up. So a value of 1 sends Cursor_Up and 2 sends the next
+            // the same order from Enter (the centre). So a value of 1 sends Enter and 2 sends the next
             // id.
             key = (int) btnCursor.CurrentCursor - 1;
-            ButtonIds id = (ButtonIds)(key + (int)ButtonIds.Cursor_Up);
+            ButtonIds id = (ButtonIds)(key + (int)ButtonIds.Enter);
             LogUtil.Log("frmPhoneUSA KeyPress {0} via Jog Key (Cursor)", id);
             PressKey(id);
         }
@@ -88,7 +88,7 @@ namespace SoftPhoneUSA
 		{
 			if (m_client.CanControlHook)
 			{
-				PressKey(ButtonIds.Hook);
+				PressKey(ButtonIds.HookSwitch);
 
 				// Toggle the icon's active vs inactive state
 				if (m_client.IsOffhook)
@@ -104,12 +104,12 @@ namespace SoftPhoneUSA
 			}
 			else
 			{
-                PressKey(ButtonIds.Speakerphone);
+                PressKey(ButtonIds.Speaker);
 			}
 		}
 		private void btnRecall_Click(object sender, EventArgs e)
 		{
-            PressKey(ButtonIds.Recall);
+            PressKey(ButtonIds.HookFlash);
 		}
 		private void btnFeature_Click(object sender, EventArgs e)
 		{
@@ -139,7 +139,7 @@ namespace SoftPhoneUSA
 		}
 		private void btnSpeaker_Click(object sender, EventArgs e)
 		{
-			PressKey(ButtonIds.Speakerphone);
+			PressKey(ButtonIds.Speaker);
 		}
 
 		private void PressKey(ButtonIds key)
@@ -225,12 +225,12 @@ namespace SoftPhoneUSA
                 bool bShowLabel = false;
                 foreach (KeyLamp k in lamps)
                 {
-                    if (k.KeyType == DeviceTypes.Display)
+                    if (k.KeyType == DeviceTypes.LocalKey)
                     {
-						// Display lamps are replayed through the normal handler; unlit ones need
+						// Local key lamps are replayed through the normal handler; unlit ones need
 						// nothing.
 						if ( k.Pattern != ElriNia.LampPattern.Off )
-							OnLampChange(new LampChangeArgs(ElriNia.DeviceTypes.Display, k.KeyNumber, k.Pattern, k.Color));
+							OnLampChange(new LampChangeArgs(ElriNia.DeviceTypes.LocalKey, k.KeyNumber, k.Pattern, k.Color));
 						continue;
                     }
 
@@ -281,7 +281,7 @@ namespace SoftPhoneUSA
                             {
                                 string tag = k.Description;
                                 blfButton = m_BlfKeys[k.KeyNumber];
-                                if (k.KeyType == DeviceTypes.Line)
+                                if (k.KeyType == DeviceTypes.Trunk)
                                 {
                                     bShowLabel = true;
                                     tag = k.Description;
@@ -294,7 +294,7 @@ namespace SoftPhoneUSA
                                     desc = Strings.Format(Strings.GetString("KeyLabelFormat"), desc, k.Description);
                                     tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, tag);
                                 }
-                                else if ((k.KeyType == DeviceTypes.CallAppr) || (k.KeyType == DeviceTypes.LineAppr))
+                                else if ((k.KeyType == DeviceTypes.Extension) || (k.KeyType == DeviceTypes.VirtualExtension))
                                 {
                                     bShowLabel = true;
                                     tip = String.Empty;
@@ -517,7 +517,7 @@ namespace SoftPhoneUSA
 						{
                             case ElriNia.LampColor.Red: i = 1; break;
                             case ElriNia.LampColor.Green: i = 2; break;
-                            case ElriNia.LampColor.Yellow: i = 4; break;
+                            case ElriNia.LampColor.Amber: i = 4; break;
                             // Any other colour drops the lamp state, so this lamp is not drawn
                             // again.
                             default:
@@ -556,7 +556,7 @@ namespace SoftPhoneUSA
 						{
                             case ElriNia.LampColor.Red: i += 4; break;
                             case ElriNia.LampColor.Green: i += 2; break;
-                            case ElriNia.LampColor.Yellow: i += 6; break;
+                            case ElriNia.LampColor.Amber: i += 6; break;
                             default: break;
 						}
 					}
@@ -593,7 +593,7 @@ namespace SoftPhoneUSA
 						    {
 							    case ElriNia.LampColor.Red: i += 4; break;
 							    case ElriNia.LampColor.Green: i += 2; break;
-							    case ElriNia.LampColor.Yellow: i += 6; break;
+							    case ElriNia.LampColor.Amber: i += 6; break;
 							    default: break;
 						    }
                         }
@@ -615,9 +615,9 @@ namespace SoftPhoneUSA
 			}
         }
 		/// <summary>
-		/// Maps a pattern and a slice (0 to 7) to lit or unlit. Fast is lit in 0-3, DoubleBlink in
-		/// 0,1,4,5, Flutter in odd slices and Medium in 0 and 2. Winking is unlit only in 7 and
-		/// TripleBlink only in 5 and 7. On and any unlisted pattern are always lit.
+		/// Maps a pattern and a slice (0 to 7) to lit or unlit. Flash is lit in 0-3, BrokenFlutter in
+		/// 0,1,4,5, Flutter in odd slices and DblFlutter in 0 and 2. Wink is unlit only in 7 and
+		/// InterruptedWink only in 5 and 7. On and any unlisted pattern are always lit.
 		/// </summary>
 		private bool IsLampOn(ElriNia.LampPattern pattern, int slice  )
 		{
@@ -625,9 +625,9 @@ namespace SoftPhoneUSA
 			switch ( pattern )
 			{
 				case ElriNia.LampPattern.Off: ret = false; break;
-				case ElriNia.LampPattern.Fast:  // half of total pattern time
+				case ElriNia.LampPattern.Flash:  // half of total pattern time
 					if ( slice >= 4 ) ret = false; break;
-				case ElriNia.LampPattern.DoubleBlink: 
+				case ElriNia.LampPattern.BrokenFlutter: 
 					switch ( slice )
 					{
 						// two blinks per pattern cycle
@@ -643,7 +643,7 @@ namespace SoftPhoneUSA
 				case ElriNia.LampPattern.Flutter:
                     ret = ((slice % 2) != 0);
                     break;
-				case ElriNia.LampPattern.Medium:
+				case ElriNia.LampPattern.DblFlutter:
 					switch ( slice )
 					{
 						case 0:
@@ -651,9 +651,9 @@ namespace SoftPhoneUSA
 						default: ret = false; break;
 					}
 					break;
-				case ElriNia.LampPattern.Winking:  // on at 7/8th time
+				case ElriNia.LampPattern.Wink:  // on at 7/8th time
 					if ( slice == 7 ) ret = false; break;
-				case ElriNia.LampPattern.TripleBlink:  // off at 6/8th and 8/8th time
+				case ElriNia.LampPattern.InterruptedWink:  // off at 6/8th and 8/8th time
 					switch ( slice )
 					{
 						case 5: 

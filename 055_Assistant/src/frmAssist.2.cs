@@ -18,6 +18,7 @@ using TorvoTix.QuickMessage;
 using CtiClientCommon;
 using ElriNia;
 using ShellLib;
+using static TorvoTix.Controls.PopupNotify;
 
 namespace Assistant
 {
@@ -35,7 +36,7 @@ namespace Assistant
 		internal AcdAgentStates m_acdState = AcdAgentStates.DeskSetLogOut;
 		internal Size m_acdSize = new Size(20, 20);
 		private Color ActiveVmColor = Color.LightGreen;
-		internal AppBarEdges m_edge = ShellLib.AppBarEdges.Top;
+		internal AppBarEdges m_edge = AppBarEdges.Top;
 
 		private SortedList monitoredOrbits = new SortedList();
 		private bool bInitial = true;

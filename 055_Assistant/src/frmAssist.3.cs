@@ -5,6 +5,7 @@ namespace Assistant
     using TorvoTix.QuickMessage;
     using ElriNia;
     using ShellLib;
+    using static TorvoTix.Controls.PopupNotify;
     using System;
     using System.ComponentModel;
     using System.Drawing;

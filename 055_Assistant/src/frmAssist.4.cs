@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Xml;
 using Microsoft.Win32;
 using ShellLib;
+using static TorvoTix.Controls.PopupNotify;
 using CtiClientCommon;
 using TorvoTix;
 using TorvoTix.Directory;
@@ -450,8 +451,8 @@ namespace Assistant
 				UnregisterHighlightedDialHotKey();
 				System.Console.WriteLine("frmAssist.Shutdown: UnregisterHighlightedDialHotKey");
 
-				if(toolbar.Edge != AppBarEdges.EDGE_FLOAT)
-					toolbar.Edge = AppBarEdges.EDGE_FLOAT;
+				if(toolbar.Edge != AppBarEdges.Float)
+					toolbar.Edge = AppBarEdges.Float;
 
 				if(QMsg != null)
 				{

@@ -10,22 +10,17 @@ using System.Text;
 using Microsoft.Win32;
 
 using ShellLib;
+using static TorvoTix.Controls.PopupNotify;
 using ElriNia;
 using Constants;
 using CtiClientCommon;
-using Collaboration;
-using Customization;
 using TorvoTix.QuickMessage;
 using TorvoTix.Directory;
-using TorvoTix.Controls.Office2007;
-using ApplicationRestarter;
 using ClientUpdater;
 
 using TorvoTix.Controls;
-using AMC.XmlRpc.Server;
 
 using TorvoTix.UdpEvent;
-using AMC.XmlRpc;
 
 
 

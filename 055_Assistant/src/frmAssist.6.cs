@@ -1,8 +1,10 @@
 using System;
+using Tree = CustomControls.Tree.Tree;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
 using ShellLib;
+using static TorvoTix.Controls.PopupNotify;
 using CtiClientCommon;
 using ElriNia;
 using TorvoTix.Controls;
@@ -10,9 +12,7 @@ using TorvoTix.QuickMessage;
 using TorvoTix.Directory;
 using TorvoTix.UdpEvent;
 using UtilityLibrary;
-using UtilityLibrary.UIElements;
 using UtilityLibrary.Combos;
-using UtilityLibrary.Collections;
 using UpdaterCommon;
 
 namespace Assistant

@@ -1,6 +1,7 @@
 namespace Assistant
 {
 	using System;
+	using Tree = CustomControls.Tree.Tree;
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Data;
@@ -14,6 +15,7 @@ namespace Assistant
 	using TorvoTix.Controls;
 	using TorvoTix.QuickMessage;
 	using ShellLib;
+	using static TorvoTix.Controls.PopupNotify;
 	using ElriNia;
 	using CtiClientCommon;
 	using ClientUpdater;
@@ -423,11 +425,11 @@ namespace Assistant
 				bStarting = true;
 				tmrStart.Enabled = false;
 				m_client.Log("Changing Assistant Layout");
-				if (m_edge != AppBarEdges.ABE_FLOAT)
+				if (m_edge != AppBarEdges.Float)
 				{
 					// When docked at the top or bottom, the bar spans the primary monitor's width;
 					// at the left or right it spans the monitor's height.
-					if (m_edge == AppBarEdges.ABE_BOTTOM || m_edge == AppBarEdges.ABE_TOP)
+					if (m_edge == AppBarEdges.Bottom || m_edge == AppBarEdges.Top)
 					{
 						Width = SystemInformation.PrimaryMonitorSize.Width;
 						Height = toolbar.PreferredHeight;

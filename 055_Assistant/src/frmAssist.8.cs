@@ -11,7 +11,6 @@ using CtiClientCommon;
 using TorvoTix.QuickMessage;
 using TorvoTix.Controls;
 using TorvoTix.Directory;
-using TorvoTix.Calendar;
 using Microsoft.Win32;
 using ElriNia;
 using UtilityLibrary;
@@ -20,6 +19,7 @@ using TorvoTix.UdpEvent;
 using Constants;
 using PresenceCommon;
 using ShellLib;
+using static TorvoTix.Controls.PopupNotify;
 using CustomControls.Tree;
 using Tree = CustomControls.Tree.Tree;
 

@@ -1,5 +1,6 @@
 namespace Assistant {
   using System;
+  using Tree = CustomControls.Tree.Tree;
   using System.ComponentModel;
   using System.Drawing;
   using System.IO;

@@ -16,7 +16,7 @@ using PelraVio.Network.RFW;
 using PelraVio.Network.RFW.ReparteeRPC;
 using PelraVio.Network.RFW.ReparteeVMInterface;
 using PelraVio.ViewCall.RFW.RFWService;
-using PelraVio.Network.RFW.ReparteeVMInterface.Defs.Enums;
+using static PelraVio.Network.RFW.ReparteeVMInterface.Defs.Enums;
 
 namespace CtiClientCommon
 {
@@ -412,6 +412,7 @@ namespace CtiClientCommon
         internal List<BelnetiaDevice.RMIMSG> _messages = new List<BelnetiaDevice.RMIMSG>();
         internal VmMessageArgs _messageArgs;
         private List<string> _greetingNames = new List<string>();
+        private int _activeGreeting = 0;
         private short msgCount = 0;
         /// <summary>
         /// Set by VmPlayMessage and read when playback ends, to mark that message read. Holds -1
@@ -685,6 +686,7 @@ namespace CtiClientCommon
                     _voiceMail.Dispose();
                     _voiceMail = null;
                 }
+                _signedIn = false;
             }
             catch (Exception ex)
             {
@@ -800,7 +802,7 @@ namespace CtiClientCommon
 
                 for (; numMsgs > 0; numMsgs--)
                 {
-                    result = _voiceMail.MsgNext(ref stream);
+                    result = _voiceMail.MsgNext(out stream);
 
                     if (result == 0)    //msg found
                     {
@@ -1267,6 +1269,8 @@ namespace CtiClientCommon
         public event VmVoidEvent OnVmConnectionEnded = null;
         public event VmStringEvent OnVmMessageBegin = null;
         public event VmVoidEvent OnVmMessageEnd = null;
+        public event VmStringEvent OnVmWaiting = null;
+        public event VmStringEvent OnVmDoneWaiting = null;
 
         #endregion
 
@@ -1281,6 +1285,36 @@ namespace CtiClientCommon
         {
             get { return m_vmAvail; }
         }
+
+        bool IVoiceMail.VmIsSignedIn
+        {
+            get { return _signedIn; }
+        }
+
+        /// <summary>
+        /// Greeting 0 is the "do not change" entry; greeting n is entry n-1 of VmGreetingNames.
+        /// The RFW interface offers no call that changes the mailbox's greeting on the server, so
+        /// the choice is kept by this device.
+        /// </summary>
+        int IVoiceMail.VmGetActiveGreeting()
+        {
+            return _activeGreeting;
+        }
+
+        bool IVoiceMail.VmSetActiveGreeting(int greeting)
+        {
+            if (greeting > 0)
+            {
+                if (greeting > _greetingNames.Count)
+                    return false;
+                _activeGreeting = greeting - 1;
+            }
+            return true;
+        }
+
+        bool IVoiceMail.VmGetMessageCounts(bool waitForResponse) { return ((IVoiceMail)this).VmGetMessageCounts(); }
+
+        bool IVoiceMail.VmGetAllMessageInfo(bool waitForResponse) { return ((IVoiceMail)this).VmGetAllMessageInfo(); }
 
         /// <summary>
         /// Connects, opens the session and loads greeting names. Returns true only after a

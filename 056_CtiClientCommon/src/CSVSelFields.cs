@@ -209,7 +209,7 @@ namespace CtiClientCommon
             for (int loop = 0; loop < lvFields.Items.Count; loop++)
             {
                 item = lvFields.Items[loop];
-                fields[loop] = CsvColumns.Skip;
+                fields[loop] = CsvColumns.None;
                 if (item.Checked)
                 {
                     // Index 0 of the header names is never a target. names[k] maps to ColumnList[k
@@ -223,7 +223,7 @@ namespace CtiClientCommon
                         }
                     }
                     // if we didn't find it, they need to select it
-                    if (fields[loop] == CsvColumns.Skip)
+                    if (fields[loop] == CsvColumns.None)
                     {
                         ChangeMapping(item);
                     }
@@ -297,7 +297,7 @@ namespace CtiClientCommon
             for (int loop = 0; loop < lvFields.Items.Count; loop++)
             {
                 item = lvFields.Items[loop];
-                fields[loop] = CsvColumns.Skip;
+                fields[loop] = CsvColumns.None;
                 if (item.Checked)
                 {
                     for (int loop2 = 1; loop2 < names.Length; loop2++)

@@ -376,7 +376,7 @@ namespace   CtiClientCommon
       {
         try
         {
-          ICSharpCode.SharpZipLib.Checksums.Crc32 crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+          ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
           FileStream fis = File.OpenRead(file.FullName);
           byte[] buffer = new byte[fis.Length];
           fis.Read(buffer, 0, buffer.Length);

@@ -11,7 +11,6 @@ using System.Drawing;
 using CtiClientCommon;
 using WaveLib;
 using Constants;
-using Draterio.Windows.Forms.Entry;
 
 namespace CtiClientCommon
 {
@@ -80,7 +79,7 @@ namespace CtiClientCommon
         bool AllowEnhancedXml { get; }
 		bool AllowManualLayout { get; }
         bool AllowDataConference { get; }
-        BelnetiaVmSettings BelnetiaSettings { get; }
+        ElriNia.BelnetiaVmSettings BelnetiaSettings { get; }
         bool EnhancedChat { get; }
         bool EnhancedPark { get; }
         bool EnhancedVM { get; }
@@ -149,7 +148,7 @@ namespace CtiClientCommon
 		int DialPlanLength { get; }
 		string Display { set; get; }
         DoubleClickActions DoubleClickBehavior { get; }
-        ShellLib.AppBarEdges Edge { get; }
+        TorvoTix.Controls.PopupNotify.AppBarEdges Edge { get; }
         bool EnableAutomaticDial { get; set; }
         bool EnableHighlightedDial { get; set; }
         bool EnableQMsg { get; }

@@ -115,23 +115,23 @@ namespace CtiClientCommon
 				
 				// Column order here must match toCSVString: nine columns, with Number before Name
 				// and Note last. Reordering one without the other misaligns every exported row.
-				builder.Append(Constants.Strings.GetString("Direction"));
+				builder.Append(global::Constants.Strings.GetString("Direction"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Date"));
+				builder.Append(global::Constants.Strings.GetString("Date"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("User"));
+				builder.Append(global::Constants.Strings.GetString("User"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Number"));
+				builder.Append(global::Constants.Strings.GetString("Number"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Name"));
+				builder.Append(global::Constants.Strings.GetString("Name"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Duration"));
+				builder.Append(global::Constants.Strings.GetString("Duration"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Line"));
+				builder.Append(global::Constants.Strings.GetString("Line"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("AudioFile"));
+				builder.Append(global::Constants.Strings.GetString("AudioFile"));
 				builder.Append(',');
-				builder.Append(Constants.Strings.GetString("Note"));
+				builder.Append(global::Constants.Strings.GetString("Note"));
 				
 				return builder.ToString();
 			}
@@ -164,9 +164,9 @@ namespace CtiClientCommon
 
 			// Append Direction
 			if (m_outbound)
-				builder.Append(Constants.Strings.GetString("Outbound"));
+				builder.Append(global::Constants.Strings.GetString("Outbound"));
 			else
-				builder.Append(Constants.Strings.GetString("Inbound"));
+				builder.Append(global::Constants.Strings.GetString("Inbound"));
 			// The separator is written even when a field is null, so every row keeps nine columns.
 			builder.Append(',');
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Draterio.Windows.Forms.Common;
 using Constants;
 using TorvoTix.Directory;
 using TorvoTix.UdpEvent;

@@ -62,7 +62,7 @@ namespace CtiClientCommon
         public EnhancedVMSettings EnhancedVMSettings = new EnhancedVMSettings();
 
         public IMSettings InstantMsgSettings = new IMSettings();
-        public BelnetiaVmSettings BelnetiaVmSettings = new BelnetiaVmSettings();
+        public ElriNia.BelnetiaVmSettings BelnetiaVmSettings = new ElriNia.BelnetiaVmSettings();
 
         public AlertSettings AlertSettings = new AlertSettings();
 
@@ -99,4 +99,23 @@ namespace CtiClientCommon
 			}
 		}	
 	}
+
+    [Serializable()]
+    public class EnhancedVMSettings
+    {
+        #region Members
+        public bool EnableAccess;
+        public bool PasswordRequired;
+        public string Password = string.Empty;
+        #endregion
+    }
+
+    /// <summary>
+    /// Settings section of the screen pop on a dialled-in number (UserSettings.DidMapping); no
+    /// value of it is read or written by the code.
+    /// </summary>
+    [Serializable()]
+    public class DidPop
+    {
+    }
 }

@@ -1,6 +1,6 @@
 namespace CtiClientCommon
 {
-    using Constants;
+    using global::Constants;
     using TorvoTix.UdpEvent;
     using System;
     using System.Threading;
@@ -860,11 +860,11 @@ namespace CtiClientCommon
                 }
                 if (oldCountNotZero)
                 {
-                    m_client.ShowAlert(NotifyType.VoiceMail);
+                    m_client.ShowAlert(NotifyType.VOICEMAIL);
                 }
                 else if (oldCountWasZero)
                 {
-                    m_client.RemoveAlert(NotifyType.VoiceMail);
+                    m_client.RemoveAlert(NotifyType.VOICEMAIL);
                 }
             }
             catch (Exception exc) 
@@ -1115,6 +1115,27 @@ namespace CtiClientCommon
                 Log("VoicemailHandler.DoClose: " + exc.Message);
             }
             return (ret);    
+        }
+        #endregion
+
+        #region DoPlay
+        private bool DoPlay(int num)
+        {
+            bool ret = false;
+            try
+            {
+                Log(string.Format("DoPlay({0})", num));
+                ret = _VMDevice.VmPlayMessage(num);
+                if (!ret)
+                {
+                    Log("VmPlayMessage Failed");
+                }
+            }
+            catch (Exception exc)
+            {
+                Log("VoicemailHandler.DoPlay: " + exc.Message);
+            }
+            return (ret);
         }
         #endregion
 

@@ -400,7 +400,7 @@ namespace CtiClientCommon
                     Log("Error: Unable to perform upgrade.");
                 }
             }
-            else if (result == Licensing.RegisterResponses.NoSeatsAvailable)
+            else if (result == Licensing.RegisterResponses.NoSeats)
             {
                 MessageBox.Show(this, global::Constants.Strings.GetString("License_MsgBox15"), global::Constants.Strings.GetString("NoSeats"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }

@@ -1,6 +1,6 @@
 namespace CtiClientCommon
 {
-    using Constants;
+    using global::Constants;
     using TorvoTix.Directory;
     using TorvoTix.UdpEvent;
     using ElriNia;
@@ -329,7 +329,7 @@ namespace CtiClientCommon
                             {
                                 continue;
                             }
-                            if ((descriptor.DeviceType == DeviceTypes.PHONE) && descriptor.HasDisplay)
+                            if ((descriptor.DeviceType == DeviceTypes.Extension) && descriptor.HasDisplay)
                             {
                                 if (!this.m_dests.Contains(descriptor.Number))
                                 {
@@ -565,7 +565,7 @@ namespace CtiClientCommon
                 {
                     // Only PHONE devices are listed, but individual picks are not filtered by
                     // HasDisplay, unlike group members at send time.
-                    if (this.m_devs[i].DeviceType == DeviceTypes.PHONE)
+                    if (this.m_devs[i].DeviceType == DeviceTypes.Extension)
                     {
                         string key = this.m_devs[i].Number;
                         ContactItem ci = m_owner.FindContactByPhone(key);

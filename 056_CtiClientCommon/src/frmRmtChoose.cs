@@ -233,7 +233,7 @@ namespace CtiClientCommon
             {
                 Icon = client.MainForm.Icon;
             }
-            CallDescriptorList calls = ((ITelephonyApplication)client).CallEntries;
+            CallEntryList calls = ((ITelephonyApplication)client).CallEntries;
             String party = null;
             // The colour scheme is applied before the lists are cleared and refilled.
             if (((ITelephonyApplication)m_client).IsTypeB)

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using Constants;
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1;
 
 using ElriNia;
 using TorvoTix.Directory;
@@ -1352,7 +1352,7 @@ namespace CtiClientCommon
                     {
                         if (m_children[i].Tag != null)
                         {
-                            m_client.ShowSharingWindow(m_children[i].HeaderStyle.TextStyle.Text, RtcSessionType.AppShare);
+                            m_client.ShowSharingWindow(m_children[i].HeaderStyle.TextStyle.Text, RtcSessionType.Application);
                         }
                     }
                 }
@@ -1440,7 +1440,7 @@ namespace CtiClientCommon
             this.btnSize = new System.Windows.Forms.ToolStripDropDownButton();
             this.mnuSmall = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuLarge = new System.Windows.Forms.ToolStripMenuItem();
-            this.rpVideo3 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
+            this.rpVideo3 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
             this.cmVideo = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuEndCall = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -1448,9 +1448,9 @@ namespace CtiClientCommon
             this.whiteboardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.applicationSharingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fileTransferToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.rpVideo2 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
-            this.rpVideo1 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
-            this.rpSelf = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
+            this.rpVideo2 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.rpVideo1 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.rpSelf = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
             this.tmrCheck = new System.Windows.Forms.Timer(this.components);
             this.ilButtons = new System.Windows.Forms.ImageList(this.components);
             this.btnExit = new System.Windows.Forms.Button();
@@ -1577,28 +1577,28 @@ namespace CtiClientCommon
             // rpVideo3
             // 
             this.rpVideo3.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
-            this.rpVideo3.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo3.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo3.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.Gray;
-            this.rpVideo3.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.rpVideo3.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo3.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.rpVideo3.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             this.rpVideo3.ContextMenuStrip = this.cmVideo;
             this.rpVideo3.Expanded = true;
             this.rpVideo3.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.rpVideo3.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.rpVideo3.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo3.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo3.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo3.FooterStyle.Visible = false;
             this.rpVideo3.HeaderStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpVideo3.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(((int)(((byte)(22)))), ((int)(((byte)(22)))), ((int)(((byte)(49)))));
             this.rpVideo3.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(88)))));
             this.rpVideo3.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.rpVideo3.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo3.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo3.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo3.HeaderStyle.Height = 24;
             this.rpVideo3.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.rpVideo3.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text");
             this.rpVideo3.HeaderStyle.TextStyle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.rpVideo3.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo3.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             resources.ApplyResources(this.rpVideo3, "rpVideo3");
             this.rpVideo3.Name = "rpVideo3";
             // 
@@ -1653,83 +1653,83 @@ namespace CtiClientCommon
             // rpVideo2
             // 
             this.rpVideo2.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
-            this.rpVideo2.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo2.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo2.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.Gray;
-            this.rpVideo2.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.rpVideo2.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo2.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.rpVideo2.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             this.rpVideo2.ContextMenuStrip = this.cmVideo;
             this.rpVideo2.Expanded = true;
             this.rpVideo2.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.rpVideo2.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.rpVideo2.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo2.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo2.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo2.FooterStyle.Visible = false;
             this.rpVideo2.HeaderStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpVideo2.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(((int)(((byte)(22)))), ((int)(((byte)(22)))), ((int)(((byte)(49)))));
             this.rpVideo2.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(88)))));
             this.rpVideo2.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.rpVideo2.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo2.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo2.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo2.HeaderStyle.Height = 24;
             this.rpVideo2.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.rpVideo2.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text1");
             this.rpVideo2.HeaderStyle.TextStyle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.rpVideo2.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo2.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             resources.ApplyResources(this.rpVideo2, "rpVideo2");
             this.rpVideo2.Name = "rpVideo2";
             // 
             // rpVideo1
             // 
             this.rpVideo1.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
-            this.rpVideo1.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo1.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo1.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.Gray;
-            this.rpVideo1.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.rpVideo1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo1.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.rpVideo1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             this.rpVideo1.ContextMenuStrip = this.cmVideo;
             this.rpVideo1.Expanded = true;
             this.rpVideo1.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.rpVideo1.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.rpVideo1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo1.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo1.FooterStyle.Visible = false;
             this.rpVideo1.HeaderStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpVideo1.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(((int)(((byte)(22)))), ((int)(((byte)(22)))), ((int)(((byte)(49)))));
             this.rpVideo1.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(88)))));
             this.rpVideo1.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.rpVideo1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpVideo1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpVideo1.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpVideo1.HeaderStyle.Height = 24;
             this.rpVideo1.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.rpVideo1.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text2");
             this.rpVideo1.HeaderStyle.TextStyle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.rpVideo1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpVideo1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             resources.ApplyResources(this.rpVideo1, "rpVideo1");
             this.rpVideo1.Name = "rpVideo1";
             // 
             // rpSelf
             // 
             this.rpSelf.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
-            this.rpSelf.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpSelf.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpSelf.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.Gray;
-            this.rpSelf.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.rpSelf.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpSelf.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.rpSelf.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             this.rpSelf.Expanded = true;
             this.rpSelf.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.rpSelf.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.rpSelf.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpSelf.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpSelf.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpSelf.FooterStyle.Visible = false;
             this.rpSelf.HeaderStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpSelf.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(((int)(((byte)(22)))), ((int)(((byte)(22)))), ((int)(((byte)(49)))));
             this.rpSelf.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(88)))));
             this.rpSelf.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.rpSelf.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColorPaintType;
+            this.rpSelf.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpSelf.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.rpSelf.HeaderStyle.Height = 24;
             this.rpSelf.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.rpSelf.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text3");
             this.rpSelf.HeaderStyle.TextStyle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.rpSelf.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Office2k3;
+            this.rpSelf.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Office2003;
             resources.ApplyResources(this.rpSelf, "rpSelf");
             this.rpSelf.Name = "rpSelf";
             // 

@@ -64,7 +64,7 @@ namespace PresenceCommon
     [Serializable]
     public class PresenceForwardSetting
     {
-        public PresenceForwardMode ForwardMode = PresenceForwardMode.DoNotChangeForward;
+        public PresenceForwardMode ForwardMode = PresenceForwardMode.DoNotForward;
         public NameAndNumber ContactMethod = new NameAndNumber();
 
         public PresenceForwardSetting()

@@ -937,7 +937,6 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
                     Color _fontColor = this.GetChatFontColor(
                         outputData[i].IsCast,
                         outputData[i].UserID);
-                    this.outputChatTxt.SelectionFont.Dispose();
                     this.outputChatTxt.SelectionFont = this.fontSpace;
                     this.outputChatTxt.SelectionColor = _fontColor;
                     this.outputChatTxt.SelectedText = " ";
@@ -952,7 +951,6 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
                     #endregion
                     #region Name display
                     // Display the name
-                    this.outputChatTxt.SelectionFont.Dispose();
                     this.outputChatTxt.SelectionFont = this.fontHeader;
                     this.outputChatTxt.SelectionColor = _fontColor;
                     // The header is the sender's name or ID followed by either a line break or a
@@ -971,7 +969,6 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
                     // ChatString still yields one empty fragment and so one blank line.
                     foreach (string _fragmentationMessage in _chatString)
                     {
-                        this.outputChatTxt.SelectionFont.Dispose();
                         this.outputChatTxt.SelectionFont = this.fontMessage;
                         this.outputChatTxt.SelectionColor = _fontColor;
                         this.outputChatTxt.SelectedText =

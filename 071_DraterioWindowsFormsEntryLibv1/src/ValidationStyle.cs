@@ -36,6 +36,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		public ValidationStyle()
 		{
+			this.MyPropertyChangedHandler = new EventHandler(this.PropertyChanged);
 			this.PStringValidationStyle.CharacterCasingChanged += MyPropertyChangedHandler;
 			this.PStringValidationStyle.InvalidCharactersChanged += MyPropertyChangedHandler;
 			this.PDateTimeValidationStyle.DateSeparatorChanged += MyPropertyChangedHandler;
@@ -58,7 +59,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			this.PMaskValidationStyle.AllowPromptChanged += MyPropertyChangedHandler;
 			this.PMaskValidationStyle.MaskChanged += MyPropertyChangedHandler;
 			this.PMaskValidationStyle.PromptCharChanged += MyPropertyChangedHandler;
-			this.MyPropertyChangedHandler = new EventHandler(this.PropertyChanged);
 			// String validation is the starting validator, matching the String default of
 			// PValidationType, so Parse and ToString work before any TextBox is attached.
 			this.MyCurrentValidator = this.PStringValidationStyle;

@@ -83,7 +83,9 @@ namespace OandM
 		/// value, 4.
 		/// </summary>
 		All = 3,
-		Transfer = 4
+		Transfer = 4,
+		// Members the CTI server (053) uses.
+		Auto = 5,
 	}
 
 	//template 8

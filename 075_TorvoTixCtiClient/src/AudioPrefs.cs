@@ -619,7 +619,7 @@ namespace TorvoTix.CtiClient
 
                 if (File.Exists(iniFullPath))
                 {
-                    Localization.IniFile read = new Localization.IniFile(iniFullPath);
+                    WinUtils.IniFile read = new WinUtils.IniFile(iniFullPath);
                     allow = read.ReadBoolean("Features", "CoreAudio", true);
                 }
             }
@@ -646,7 +646,7 @@ namespace TorvoTix.CtiClient
 
                     if (File.Exists(iniFullPath))
                     {
-                        Localization.IniFile read = new Localization.IniFile(iniFullPath);
+                        WinUtils.IniFile read = new WinUtils.IniFile(iniFullPath);
 
                         string pbx = read.ReadString("Connection", "PbxType", "SV8100");
 

@@ -97,7 +97,7 @@ namespace TorvoTix.CtiClient {
             m_allBlfs = new BlfGroupList();
             m_prefName = "BLF_DSS";
 
-            if (mode == ElriNia.GuiMode.Attendant)
+            if (mode == ElriNia.GuiMode.Window)
                 m_attd = true;
             else
             {
@@ -497,7 +497,7 @@ namespace TorvoTix.CtiClient {
                             {
                                 // Added only when the license has the CTI_FEATURE_CALLLOG bit;
                                 // otherwise a checked item is silently dropped.
-                                if ((m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+                                if ((m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
                                 {
                                     blf = new BlfGroup();
                                     blf.Name = Strings.GetString("Call Log");
@@ -507,7 +507,7 @@ namespace TorvoTix.CtiClient {
                             }
                             else if (String.Compare(name, directoryName, true) == 0)
                             {
-                                if ((m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+                                if ((m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
                                 {
                                     blf = new BlfGroup();
                                     blf.Name = Strings.GetString("Directory");
@@ -517,7 +517,7 @@ namespace TorvoTix.CtiClient {
                             }
                             else if (String.Compare(name, voicemailName, true) == 0)
                             {
-                                if ((m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+                                if ((m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
                                 {
                                     blf = new BlfGroup();
                                     blf.Name = Strings.GetString("VoiceMail");
@@ -721,22 +721,22 @@ namespace TorvoTix.CtiClient {
 					{	if(String.Compare(m_allBlfs[i].UniqueID,"All",true)==0)
 							name = Strings.GetString("All");
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Trunks",true)==0)
-						{	if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{	if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = Strings.GetString("Trunks");
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Call Log",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = Strings.GetString("Call Log");
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Directory",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = Strings.GetString("Directory");
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Voice Mail",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = Strings.GetString("VoiceMail");
 						}
@@ -850,28 +850,28 @@ namespace TorvoTix.CtiClient {
 						if(String.Compare(m_curGroups[i].UniqueID,"All",true)==0)
 							name = allName;
 						else if(String.Compare(m_curGroups[i].UniqueID,"Trunks",true)==0)
-						{	if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{	if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = trunksName;
 						}
 						if(String.Compare(m_curGroups[i].UniqueID,"Call Log",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = callLogName;
 						}
 						if(String.Compare(m_curGroups[i].UniqueID,"Directory",true)==0)
-						{	if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{	if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = directoryName;
 						}
 						if(String.Compare(m_curGroups[i].UniqueID,"Voice Mail",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = voicemailName;
 						}
                         if (String.Compare(m_curGroups[i].UniqueID, "Abandoned Calls", true) == 0)
                         {
-                            if (m_owner.CurrentPbx >= PbxTypes.Siemens)
+                            if (m_owner.CurrentPbx >= ElriNia.PbxType.Generic)
                                 continue;
                             name = abandonedCallsName;
                         }
@@ -886,28 +886,28 @@ namespace TorvoTix.CtiClient {
                         if (String.Compare(m_allBlfs[i].UniqueID, "All", true) == 0)
 							name = allName;
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Trunks",true)==0)
-						{	if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{	if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = trunksName;
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Call Log",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = callLogName;
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Directory",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = directoryName;
 						}
 						else if(String.Compare(m_allBlfs[i].UniqueID,"Voice Mail",true)==0)
-						{ if(m_owner.CurrentPbx>=PbxTypes.Siemens)
+						{ if(m_owner.CurrentPbx>=ElriNia.PbxType.Generic)
 								continue;
 							name = voicemailName;
 						}
                         else if (String.Compare(m_allBlfs[i].UniqueID, "Abandoned Calls", true) == 0)
                         {
-                            if (m_owner.CurrentPbx >= PbxTypes.Siemens)
+                            if (m_owner.CurrentPbx >= ElriNia.PbxType.Generic)
                                 continue;
                             name = abandonedCallsName;
                         }
@@ -922,19 +922,19 @@ namespace TorvoTix.CtiClient {
 				if(m_curGroups.Find("SPEED") == null)
 					clbGroups.Items.Add(speedName,false);
 				if(m_curGroups.Find("CALL_LOG") == null
-					&& (m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+					&& (m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
 					clbGroups.Items.Add(callLogName,false);
 				if(m_curGroups.Find("DIRECTORY") == null
-					&& (m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+					&& (m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
 					clbGroups.Items.Add(directoryName,false);
 				if(m_curGroups.Find("VOICE_MAIL") == null
-					&& (m_owner.CurrentLicense & CtiLicenses.CTI_FEATURE_CALLLOG) != 0)
+					&& (m_owner.CurrentLicense & LicenseMode.CallLog) != 0)
 					clbGroups.Items.Add(voicemailName,false);
                 if (m_curGroups.Find("ABANDONED_CALLS") == null
                     && m_owner.AllowAbandonedCallAlerts )
                     clbGroups.Items.Add(abandonedCallsName, false);
 
-				if(m_owner.WindowMode == ElriNia.GuiMode.Attendant)
+				if(m_owner.WindowMode == ElriNia.GuiMode.Window)
 				{	m_attd = true;
 					gbFormat.Visible = true;
 					gbBlfs.Visible = true;
@@ -955,14 +955,14 @@ namespace TorvoTix.CtiClient {
                     // Caller details are forced off and the box hidden when the user may not see
                     // details or the PBX type is Siemens or later.
                     if (!m_owner.CurrentUser.CanSeeBlfDetails
-                        || m_owner.CurrentPbx >= PbxTypes.Siemens )
+                        || m_owner.CurrentPbx >= ElriNia.PbxType.Generic )
                     {
                         ShowCallerID = false;
                         ShowCallDirection = false;
                         gbTreatment.Enabled = false;
                         gbTreatment.Visible = false;
                     }
-                    else if (m_owner.CurrentPbx < PbxTypes.Siemens)
+                    else if (m_owner.CurrentPbx < ElriNia.PbxType.Generic)
                     {
                         gbTreatment.Visible = true;
                         gbTreatment.Enabled = true;
@@ -1050,7 +1050,7 @@ namespace TorvoTix.CtiClient {
 
             rbPbxName.Checked = m_owner.UsePbxNames;
 
-            if ( m_owner.CurrentPbx < PbxTypes.Siemens )
+            if ( m_owner.CurrentPbx < ElriNia.PbxType.Generic )
                 chkAnimate.Checked  = m_owner.AnimatePresence;
             else
             {

@@ -291,7 +291,7 @@ namespace TorvoTix.CtiClient
 			if (picBarge.BackgroundImage != null)
 			{
 				// SL1100 and later models take precedence over the type B image.
-				if (m_owner.CurrentPbx >= PbxModel.Model_SL1100)
+				if (m_owner.CurrentPbx >= ElriNia.PbxType.SL1100)
 				{
 					picBarge.BackgroundImage = CtiClientCommon.Properties.Resources.SL1100_Barge;
 				}

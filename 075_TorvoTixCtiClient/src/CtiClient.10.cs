@@ -46,7 +46,7 @@ namespace TorvoTix.CtiClient
                     string configPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                     if (File.Exists(configPath))
                     {
-                        Localization.IniFile ini = new Localization.IniFile(configPath);
+                        WinUtils.IniFile ini = new WinUtils.IniFile(configPath);
                         resumeDelay = ini.ReadInteger("Connection", "ResumeDelay", 2000);
                     }
                     LogUtil.Log("CtiClient.Resume:  Sleep {0} milliseconds before recovery", resumeDelay);
@@ -334,7 +334,7 @@ namespace TorvoTix.CtiClient
 
                     if (dialStrValid)
                     {
-                        EnableDestination(DestinationStates.HighlightTextOverride, clipText);
+                        EnableDestination(DestinationStates.Dial, clipText);
 
                         if (clearText)
                         {
@@ -425,9 +425,9 @@ namespace TorvoTix.CtiClient
                     }
                     currentSettings.CustomWindowSettings.AddFunction(cf);
                     // z is invoked only after the function has been added to the settings.
-                    if (z != null)
+                    if (UpdateCustomWindow != null)
                     {
-                        z.Invoke();
+                        UpdateCustomWindow.Invoke();
                     }
                     success = true;
                 }
@@ -573,7 +573,7 @@ namespace TorvoTix.CtiClient
             }
         }
 
-        public PresenceClient.PresenceClient PresenceClient
+        public PresenceCommon.IPresenceClient PresenceClient
         {
             get
             {
@@ -581,7 +581,7 @@ namespace TorvoTix.CtiClient
             }
             set
             {
-                this.myPresenceClient = value;
+                this.myPresenceClient = (global::PresenceClient.PresenceClient)value;
             }
         }
         public bool PresenceReady
@@ -920,8 +920,8 @@ namespace TorvoTix.CtiClient
                     m_blfForm.UpdatePresence(myPresenceClient.PresenceContactItems);
 
                 // ad is raised last, after every form has the new contacts.
-                if (ad != null)
-                    ad();
+                if (PresenceReadyEvent != null)
+                    PresenceReadyEvent();
             }
             catch (Exception ex)
             {

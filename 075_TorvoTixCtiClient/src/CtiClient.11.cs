@@ -13,14 +13,9 @@ using Microsoft.Win32;
 using CtiClientCommon;
 using ElriNia;
 using TorvoTix.UdpEvent;
-using TorvoTix.CtiClientPersist;
 using TorvoTix.Directory;
-using TorvoTix.CrmIntegration;
-using RPUtil;
-using TorvoTix.CompactPhone;
 using SoundUtilities;
 using Constants;
-using PT = TorvoTix.CrmIntegration.PropertyNames;
 
 namespace TorvoTix.CtiClient
 {

@@ -22,6 +22,7 @@ using TorvoTix.QuickMessage;
 using TorvoTix.UdpEvent;
 using TorvoTix.Directory;
 using PresenceClient;
+using WinUtils;
 
 namespace TorvoTix.CtiClient
 {

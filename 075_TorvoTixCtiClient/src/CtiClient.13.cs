@@ -11,7 +11,6 @@ using System.ServiceProcess;
 using Microsoft.Win32;
 
 using ElriNia;
-using ElriNia.Authorization;
 using CAServer = TorvoTix.CtiServer;
 using TorvoTix.UdpEvent;
 using TorvoTix.Directory;
@@ -527,7 +526,7 @@ namespace TorvoTix.CtiClient
             }
         }
 
-        void IContactManager.UpdateBlfGroup(BlfGroup group)
+        public void UpdateBlfGroup(BlfGroup group)
         {
             if (m_manager != null)
             {
@@ -539,7 +538,7 @@ namespace TorvoTix.CtiClient
             }
         }
 
-        void IContactManager.AddBlfGroup(BlfGroup group)
+        public void AddBlfGroup(BlfGroup group)
         {
             if (m_manager != null)
             {
@@ -551,7 +550,7 @@ namespace TorvoTix.CtiClient
             }
         }
 
-        void IContactManager.RemoveBlfGroup(BlfGroup group)
+        public void RemoveBlfGroup(BlfGroup group)
         {
             if (m_manager != null)
             {
@@ -688,7 +687,7 @@ namespace TorvoTix.CtiClient
         /// The destination counts as active only while the panel is enabled and the state is not
         /// Inactive.
         /// </summary>
-        public bool DestinationActive { get { return pnlDest.Enabled && !(destState == CtiClientCommon.DestinationStates.Inactive); } }
+        public bool DestinationActive { get { return pnlDest.Enabled && !(destState == CtiClientCommon.DestinationStates.NoDest); } }
 
         public void DisableDestination()
         {
@@ -700,12 +699,12 @@ namespace TorvoTix.CtiClient
                 return;
             }
 
-            if (destState != CtiClientCommon.DestinationStates.Inactive)
+            if (destState != CtiClientCommon.DestinationStates.NoDest)
             {
                 Log("Disable destination dialog state " + destState.ToString());
             }
 
-            destState = CtiClientCommon.DestinationStates.Inactive;
+            destState = CtiClientCommon.DestinationStates.NoDest;
 
             if (fDest.Visible)
                 fDest.Hide();
@@ -774,7 +773,7 @@ namespace TorvoTix.CtiClient
             // as it is.
             ThreadPool.QueueUserWorkItem(new WaitCallback(TransferVMail), dest);
 
-            if (destState != CtiClientCommon.DestinationStates.Inactive)
+            if (destState != CtiClientCommon.DestinationStates.NoDest)
             {
                 DisableDestination();
             }
@@ -878,7 +877,7 @@ namespace TorvoTix.CtiClient
         {
             // The first call opens the unpark panel. Because the state is then Unpark, the same
             // call also processes the location right away.
-            if (destState == CtiClientCommon.DestinationStates.Inactive)
+            if (destState == CtiClientCommon.DestinationStates.NoDest)
             {
                 EnableDestination(CtiClientCommon.DestinationStates.Unpark);
                 unparkPanel.Destination = loc.ToString();

@@ -10,23 +10,13 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 
 using ACD = global::AcdClient;
-using BalloonNET = global::Balloon.NET;
 using ChatData = global::ChatDB;
-using CMP = global::TorvoTix.CtiClient.TreeMenu.CrmMenu;
 using COMMON = global::CtiClientCommon;
 using CRM = global::CrmIntegration;
 using CTI = global::TorvoTix.CtiServer;
 using DIR = global::TorvoTix.Directory;
-using EL = global::Draterio.Windows.Forms.EntryLib.V2;
 using EVENT = global::TorvoTix.UdpEvent;
-using GridClock = global::Draterio.Windows.Forms.GridClock.V1;
-using Greeting = global::TorvoTix.CtiClient.GreetingConfig;
-using MsgWaiting = global::TorvoTix.CtiClient.MsgWaitingConfig;
-using Phoenix.Controls.Office2007;
-using QUEUE = global::TorvoTix.CtiClient.AcdCtrl.QueueConfig;
 using QMSG = global::TorvoTix.QuickMessage;
-using CnsltUI = global::SGCConsultation;
-using VID = global::TorvoTix.Vid;
 namespace TorvoTix.CtiClient
 {
     #region CtiClient class
@@ -287,7 +277,7 @@ namespace TorvoTix.CtiClient
                 // These three extra groups require the AutoAttended license and a PBX that is
                 // ordered before Avaya_CM6 in the enum. The same test appears below when the
                 // matching live groups are added, so the two must stay in step.
-                if (((m_license & CtiLicense.AutoAttended) == CtiLicense.AutoAttended) && CurrentPbx < PbxManufacturer.Avaya_CM6)
+                if (((m_license & ElriNia.LicenseMode.AutoAttended) == ElriNia.LicenseMode.AutoAttended) && CurrentPbx < ElriNia.PbxType.Generic)
                 {
                     currentSettings.BlfSettings.BlfGroups.Add("Call Log");
                     currentSettings.BlfSettings.BlfGroups.Add("Directory");
@@ -337,7 +327,7 @@ namespace TorvoTix.CtiClient
                     m_groups.Add(grp);
                 }
 
-                if (((m_license & CtiLicense.AutoAttended) == CtiLicense.AutoAttended) && CurrentPbx < PbxManufacturer.Avaya_CM6)
+                if (((m_license & ElriNia.LicenseMode.AutoAttended) == ElriNia.LicenseMode.AutoAttended) && CurrentPbx < ElriNia.PbxType.Generic)
                 {
                     grp = m_allBlfs.Find("Call Log");
                     if (grp != null)
@@ -385,7 +375,7 @@ namespace TorvoTix.CtiClient
                 }
 
                 //Re-check size of icons
-                if (m_cygSettings != null && m_cygSettings.WindowMode == ElriNia.GuiMode.Full)
+                if (m_cygSettings != null && m_cygSettings.WindowMode == ElriNia.GuiMode.Window)
                 {
                     currentSettings.ImageSize = 1;
                     m_imgSize = 1;
@@ -404,7 +394,7 @@ namespace TorvoTix.CtiClient
                 currentSettings.Width = (int)(Screen.PrimaryScreen.Bounds.Width * 0.3);
 
                 // On Avaya_CM6 and later PBXs the BLF buttons default to the short display format.
-                if (CurrentPbx >= PbxManufacturer.Avaya_CM6)
+                if (CurrentPbx >= ElriNia.PbxType.Generic)
                 {
                     currentSettings.BlfSettings.BlfView = PresenceClient.ElLabelEx.DisplayFormats.Short;
                     m_BlfView = PresenceClient.ElLabelEx.DisplayFormats.Short;
@@ -516,7 +506,7 @@ namespace TorvoTix.CtiClient
                         }
                         else if (string.Compare(groupName, "CALL_LOG", true) == 0)
                         {
-                            if ((m_license & CtiLicense.AutoAttended) == CtiLicense.AutoAttended)
+                            if ((m_license & ElriNia.LicenseMode.AutoAttended) == ElriNia.LicenseMode.AutoAttended)
                             {
                                 grp = new ElriNia.BlfGroup();
                                 grp.UniqueID = groupName;
@@ -526,7 +516,7 @@ namespace TorvoTix.CtiClient
                         }
                         else if (string.Compare(groupName, "DIRECTORY", true) == 0)
                         {
-                            if ((m_license & CtiLicense.AutoAttended) == CtiLicense.AutoAttended)
+                            if ((m_license & ElriNia.LicenseMode.AutoAttended) == ElriNia.LicenseMode.AutoAttended)
                             {
                                 grp = new ElriNia.BlfGroup();
                                 grp.UniqueID = groupName;
@@ -536,7 +526,7 @@ namespace TorvoTix.CtiClient
                         }
                         else if (string.Compare(groupName, "VOICE_MAIL", true) == 0)
                         {
-                            if ((m_license & CtiLicense.AutoAttended) == CtiLicense.AutoAttended)
+                            if ((m_license & ElriNia.LicenseMode.AutoAttended) == ElriNia.LicenseMode.AutoAttended)
                             {
                                 grp = new ElriNia.BlfGroup();
                                 grp.UniqueID = groupName;
@@ -733,7 +723,7 @@ namespace TorvoTix.CtiClient
                 ElriNia.ICollaboration dev = (ElriNia.ICollaboration)m_device;
                 dev.RtcEventHandler = this;
                 // RTC Screen is tied to the Data Conferencing licence
-                if (IsJapan || (m_license & CtiLicense.DataConferencing) != 0)
+                if (IsJapan || (m_license & ElriNia.LicenseMode.DataConference) != 0)
                 {
                     m_hasCollab = dev.IsRtcAvailable;
                 }
@@ -840,7 +830,7 @@ namespace TorvoTix.CtiClient
             {
                 mainForm.Location = new Point(xPos, yPos);
 
-                if (m_max && m_gui == ElriNia.GuiMode.Full)
+                if (m_max && m_gui == ElriNia.GuiMode.Window)
                 {
                     mainForm.WindowState = FormWindowState.Maximized;
                 }
@@ -895,7 +885,7 @@ namespace TorvoTix.CtiClient
             }
 
             // Start ACD connection
-            if ((m_license & CtiLicense.AcdMonitor) == CtiLicense.AcdMonitor)
+            if ((m_license & ElriNia.LicenseMode.Acd) == ElriNia.LicenseMode.Acd)
             {
                 // The connection object exists whenever the AcdMonitor license is present, but it
                 // is started only when the saved settings enable it.
@@ -913,7 +903,7 @@ namespace TorvoTix.CtiClient
             }
 
             // Reconcile links
-            if (CurrentPbx < PbxManufacturer.Avaya_CM6)
+            if (CurrentPbx < ElriNia.PbxType.Generic)
             {
                 LoadLinks();
             }

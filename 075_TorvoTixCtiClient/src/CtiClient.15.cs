@@ -16,15 +16,12 @@ using System.ServiceProcess;
 using Microsoft.Win32;
 
 using ElriNia;
-using PresenceDB;
 using TorvoTix.UdpEvent;
 using TorvoTix.QuickMessage;
 using TorvoTix.Directory;
-using UcClientObjects;
 using CtiClientCommon;
 using CtiConsole;
 
-using CALTETIX401;
 using WaveLib;
 using VelraLin;
 
@@ -149,7 +146,7 @@ namespace TorvoTix.CtiClient
 			string path = Path.Combine(Application.StartupPath, CONFIG_FILE);
 			if (File.Exists(path))
 			{
-				Localization.IniFile ini = new Localization.IniFile(path);
+				WinUtils.IniFile ini = new WinUtils.IniFile(path);
 				string[] sections = ini.GetSectionNames();
 				string section;
 				// One separator goes between the registry links and the config file links. It is
@@ -336,7 +333,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Connection", "AllowCtiOnly", false);
 				}
 				return allow;
@@ -351,7 +348,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Connection", "AllowRemoteCallControl", false);
 				}
 				return allow;
@@ -369,7 +366,7 @@ namespace TorvoTix.CtiClient
 					string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 					if (File.Exists(iniPath))
 					{
-						Localization.IniFile ini = new Localization.IniFile(iniPath);
+						WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 						allow = ini.ReadBoolean("Features", "EnhancedXml", false);
 					}
 				}
@@ -392,7 +389,7 @@ namespace TorvoTix.CtiClient
 					string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 					if (File.Exists(iniPath))
 					{
-						Localization.IniFile ini = new Localization.IniFile(iniPath);
+						WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 						allow = ini.ReadBoolean("Features", "CustomWindow", false);
 						m_custWinAllowed = allow;
 					}
@@ -409,7 +406,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Connection", "AllowTermType", false);
 				}
 				return allow;
@@ -424,7 +421,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					// The INI default here is true, but when the file is missing the result is
 					// false.
 					allow = ini.ReadBoolean("Features", "UseXmlPro", true);
@@ -441,7 +438,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Features", "AllowManualLayout", false);
 				}
 				return allow;
@@ -456,7 +453,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					// Both the INI switch and the TapiPark license flag are needed.
 					allow = ini.ReadBoolean("Features", "EnhancedPark", false) &&
 						m_license.HasFlag(LicenseMode.TapiPark);
@@ -473,7 +470,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Features", "Chat", false);
 				}
 				return allow;
@@ -492,7 +489,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					// the ini indicates a special voice mail integration
 					// the license will say if there's a special device attached
 					allow = ini.ReadBoolean("Features", VMAIL, false) &&
@@ -515,7 +512,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					// The ini object is unused. Only the file's existence matters, and then
 					// DevVersion must be at least 650.
 					allow = DevVersion >= 650;
@@ -549,7 +546,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = DevVersion >= 650;
 				}
 				return allow;
@@ -564,7 +561,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Features", "AllowTransparency", true);
 				}
 				return allow;
@@ -594,7 +591,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					rate = ini.ReadInteger("Features", "VmPollRate", 60);
 				}
 				return rate;
@@ -611,7 +608,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					val = ini.ReadInteger("Features", "DevVersion", 650);
 				}
 				return val;
@@ -626,7 +623,7 @@ namespace TorvoTix.CtiClient
 				string type = "SV8100";
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					type = ini.ReadString("Connection", "PbxType", "SV8100");
 					// This getter is the only place shown that updates m_currentPbx. Enum.Parse
 					// throws on an unknown name or wrong case, and that exception reaches the
@@ -650,7 +647,7 @@ namespace TorvoTix.CtiClient
 				string iniPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
 				if (File.Exists(iniPath))
 				{
-					Localization.IniFile ini = new Localization.IniFile(iniPath);
+					WinUtils.IniFile ini = new WinUtils.IniFile(iniPath);
 					allow = ini.ReadBoolean("Features", "XLMeeting", false);
 					if (allow)
 					{
@@ -907,9 +904,9 @@ namespace TorvoTix.CtiClient
 
 				m_ctiMode = m_cygSettings.CtiMode;
 				// z is a delegate field. It is invoked only after a successful reopen.
-				if (z != null)
+				if (UpdateCustomWindow != null)
 				{
-					z();
+					UpdateCustomWindow();
 				}
 
 				if (m_prefs != null)

@@ -400,7 +400,7 @@ namespace TorvoTix.CtiClient
 
                     // Feature codes, paging and park options apply only to PBX types ordered
                     // before SIP.
-                    if (telePrefs != null && m_currentPbx < PbxTypes.SIP)
+                    if (telePrefs != null && m_currentPbx < ElriNia.PbxType.SipLineProxy)
                     {
                         m_localMgr.AllFeatureCodes = telePrefs.AllFeatureCodes;
                         // A one-digit page allows 9 internal paging zones; otherwise 64 are
@@ -587,7 +587,7 @@ namespace TorvoTix.CtiClient
                         bool bUpdate = false;
                         // On SIP PBXs the expansion module comes from CurSettings rather than from
                         // the phone page, and the option module is left as is.
-                        if (CurrentPbx >= PbxTypes.SIP)
+                        if (CurrentPbx >= ElriNia.PbxType.SipLineProxy)
                         {
                             if (m_cygSettings.DssModule != CurSettings.ExpansionModule)
                             {
@@ -677,9 +677,9 @@ namespace TorvoTix.CtiClient
                     {
                         currentSettings.CustomWindowSettings = fwPrefs.Settings;
 
-                        if (z != null)
+                        if (UpdateCustomWindow != null)
                         {
-                            z();
+                            UpdateCustomWindow();
                         }
                     }
 

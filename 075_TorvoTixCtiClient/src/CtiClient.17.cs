@@ -18,7 +18,6 @@ namespace TorvoTix.CtiClient
 	{
 		private delegate void AlertEvent(NotifyType _type);
 		internal delegate void DisableDest();
-		private delegate void HighlightedDialToastEvent(bool enabled);
 		internal delegate bool OnAcceptFiles(FileSession session);
 		private delegate void PrefInit();
 		private delegate void ProcessDelegate(string dest, bool start);
@@ -84,7 +83,7 @@ namespace TorvoTix.CtiClient
 			f.Destination = ext;
 			f.CtiApplication = this;
 			pnlDest.Enabled = true;
-			destState = DestinationStates.WaitingForPhoneMessage;
+			destState = DestinationStates.PhMsg;
 			f.Show();
 		}
 
@@ -92,9 +91,9 @@ namespace TorvoTix.CtiClient
 		{
 			// Leaves the waiting state first so the destination panel is disabled even if sending
 			// throws.
-			if(destState == DestinationStates.WaitingForPhoneMessage)
+			if(destState == DestinationStates.PhMsg)
 			{
-				destState = DestinationStates.NotSet;
+				destState = DestinationStates.NoDest;
 				pnlDest.Enabled = false;
 			}
 
@@ -150,7 +149,7 @@ namespace TorvoTix.CtiClient
 			// state reset.
 			f.Dispose();
 			pnlDest.Enabled = false;
-			destState = DestinationStates.NotSet;
+			destState = DestinationStates.NoDest;
 		}
 
 		private void ReleasePhoneMessage(PhoneMsg msg)
@@ -246,7 +245,7 @@ namespace TorvoTix.CtiClient
 			{
 				// The handler runs before the entry leaves the list, so listeners still see it
 				// there.
-				if (d != null) d(entry);
+				if (RemoveCallEntry != null) RemoveCallEntry(entry);
 				m_callEntries.Remove(entry);
 				if (!entry.IsCall && entry.PhoneMessage != null)
 				{
@@ -469,13 +468,13 @@ namespace TorvoTix.CtiClient
 						CallDescriptor cd = myClient.CallEntries[0].FirstCall;
 						if(cd != null)
 						{
-							if(cd.State == CallStates.Ringing)
+							if(cd.State == CallStates.Offering)
 							{
 								myClient.Provider.answer();
 								countdown = m_rand.Next(30,90);
 								return;
 							}
-							if(cd.State == CallStates.Disconnected || cd.State == CallStates.InConference || cd.State == CallStates.Offering)
+							if(cd.State == CallStates.Disconnected || cd.State == CallStates.Conferenced || cd.State == CallStates.Offering)
 							{
 								if((myClient.CurMask & AutoMode.AutoAnswer) != 0)
 								{

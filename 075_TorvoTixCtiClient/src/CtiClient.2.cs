@@ -32,7 +32,6 @@ using Assistant;
 
 using CompactPhone;
 
-using ShellBasics;
 
 namespace TorvoTix.CtiClient
 {
@@ -78,9 +77,9 @@ namespace TorvoTix.CtiClient
 		internal AcceleratorKey[] accelKeys = new AcceleratorKey[0];
 		internal FeatureCode[] PickupCodes = new FeatureCode[0];
 
-		internal ElriNia.LicenseMode m_license = LicenseMode.Attendant;
-		internal ElriNia.GuiMode m_gui = GuiMode.Assistant;
-		internal ElriNia.GuiMode m_prevMode = GuiMode.Assistant;
+		internal ElriNia.LicenseMode m_license = LicenseMode.Superior;
+		internal ElriNia.GuiMode m_gui = GuiMode.Toolbar;
+		internal ElriNia.GuiMode m_prevMode = GuiMode.Toolbar;
 		internal bool BeepRecord = true;
 
 		internal AutoResetEvent m_openEvt = new AutoResetEvent(false);
@@ -209,7 +208,7 @@ namespace TorvoTix.CtiClient
 				SaveSettings();
 
 			Log("CtiClient.SwitchView");
-			if(m_gui == GuiMode.CompactPhone)
+			if(m_gui == GuiMode.Compact)
 			{
 				if (m_notify != null)
 				{
@@ -232,7 +231,7 @@ namespace TorvoTix.CtiClient
 				}
 
 
-				if (m_gui == GuiMode.Assistant)
+				if (m_gui == GuiMode.Toolbar)
 				{					
 					if (m_notify != null)
 					{
@@ -242,7 +241,7 @@ namespace TorvoTix.CtiClient
 					mainForm = new frmAssist();
 					((frmAssist)mainForm).Client = this;
 				}
-				else if(m_gui == GuiMode.Attendant )
+				else if(m_gui == GuiMode.Window )
 				{
 				
 					if (m_notify != null)
@@ -254,7 +253,7 @@ namespace TorvoTix.CtiClient
 					((CtiConsole.Form1)mainForm).MainFormReady += new MainFormReadyEvent(MainFormReady_Handler);
 					((CtiConsole.Form1)mainForm).SetFeatures(!m_standAlone);
 				}
-				else if (m_gui == GuiMode.Enterprise)
+				else if (m_gui == GuiMode.Emulation)
 				{
 					if (this.IsJapan)
 					{
@@ -469,7 +468,7 @@ namespace TorvoTix.CtiClient
 			get { return currentSettings; }
 		}
 
-		public BelnetiaVmSettings BelnetiaSettings
+		public ElriNia.BelnetiaVmSettings BelnetiaSettings
 		{
 			get
 			{
@@ -480,7 +479,7 @@ namespace TorvoTix.CtiClient
 				}
 				// A fresh default settings object is returned when none is stored, so callers
 				// never get null.
-				return new BelnetiaVmSettings();
+				return new ElriNia.BelnetiaVmSettings();
 			}
 		}
 
@@ -494,9 +493,9 @@ namespace TorvoTix.CtiClient
 			{
 				this.m_cygSettings = value;
 				m_ctiMode = m_cygSettings.CtiMode;
-				if (this.z != null)
+				if (this.UpdateCustomWindow != null)
 				{
-					z();
+					UpdateCustomWindow();
 				}
 				m_license = m_cygSettings.License;
 				m_gui = this.m_cygSettings.WindowMode;

@@ -19,19 +19,12 @@ namespace TorvoTix.CtiClient
     using CtiCallLog;
     using CtiClientCommon;
     using CtiConsole;
-    using CtiProxy;
-    using CtiProxy.Commands;
     using ElUtils;
-    using TorvoTix.CtiClient.Controls;
     using TorvoTix.Controls;
     using TorvoTix.Directory;
     using TorvoTix.QuickMessage;
     using TorvoTix.UdpEvent;
     using ElriNia;
-    using ElriNia.CtiPresence;
-    using ElriNiaAcd;
-    using ElriNiaPresence;
-    using SCD.Win.Mobile;
     using WaveLib;
     using VelraLin;
 
@@ -457,7 +450,7 @@ namespace TorvoTix.CtiClient
         /// </summary>
         private void fDest_VisibleChanged(object sender, EventArgs e)
         {
-            if (!this.fDest.Visible && (this.destState != CtiClientCommon.DestinationStates.hidden))
+            if (!this.fDest.Visible && (this.destState != CtiClientCommon.DestinationStates.NoDest))
             {
                 Log("Dest Hidden incorrectly...");
                 this.DisableDestination();
@@ -466,7 +459,7 @@ namespace TorvoTix.CtiClient
 
         private void fDest_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (this.destState != CtiClientCommon.DestinationStates.hidden)
+            if (this.destState != CtiClientCommon.DestinationStates.NoDest)
             {
                 Log("Dest Closed incorrectly...");
                 this.DisableDestination();
@@ -989,7 +982,7 @@ namespace TorvoTix.CtiClient
         /// </summary>
         public LicenseMode AcquireLicenses(bool ctiMode, LicenseMode requested)
         {
-            LicenseMode unknown = LicenseMode.unknown;
+            LicenseMode unknown = LicenseMode.None;
             if (this.m_device != null)
             {
                 if (this.m_remoteCC)
@@ -1030,7 +1023,7 @@ namespace TorvoTix.CtiClient
                 {
                     PbxLicenseClient client = new PbxLicenseClient(this.m_cygSettings.ServerIP, this.m_cygSettings.LicensePort);
                     LicenseMode allocatedLicenses = client.GetAllocatedLicenses();
-                    if ((allocatedLicenses != LicenseMode.unknown) && client.ReleaseLicenses(allocatedLicenses))
+                    if ((allocatedLicenses != LicenseMode.None) && client.ReleaseLicenses(allocatedLicenses))
                     {
                         this.Log(string.Format("Released local licenses {0}", allocatedLicenses));
                     }

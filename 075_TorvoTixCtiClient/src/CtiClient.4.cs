@@ -15,8 +15,6 @@ namespace TorvoTix.CtiClient
 	using Microsoft.Win32;
 	using TorvoTix.Controls;
 	using TorvoTix.UdpEvent;
-	using ShellBasics;
-	using Softgroup.NetExtraLine;
 	using System;
 	using System.ComponentModel;
 	using System.Data;
@@ -454,17 +452,17 @@ namespace TorvoTix.CtiClient
 
 		void m_chatClient_IMUserLoggedOut(QMsgUser user)
 		{
-			if (OnChatUserLoggedOut != null)
+			if (IMUserLoggedOut != null)
 			{
-				OnChatUserLoggedOut(user);
+				IMUserLoggedOut(user);
 			}
 		}
 
 		void m_chatClient_IMUserLoggedIn(QMsgUser user)
 		{
-			if (OnChatUserLoggedIn != null)
+			if (IMUserLoggedIn != null)
 			{
-				OnChatUserLoggedIn(user);
+				IMUserLoggedIn(user);
 			}
 		}
 
@@ -947,7 +945,7 @@ namespace TorvoTix.CtiClient
 			return true;
 		}
 
-		public ElriNia.CallLog CallLog 
+		public CtiClientCommon.CallLog CallLog 
 		{
 			get
 			{

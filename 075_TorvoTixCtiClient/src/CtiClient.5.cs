@@ -75,7 +75,7 @@ namespace TorvoTix.CtiClient
                                 entry.Name = con.Name.ToString();
                         }
                         // A call that never connected and is no longer ringing counts as missed.
-                        if (!theCall.HasBeenConnected && theCall.State != CallStates.OFFERED)
+                        if (!theCall.HasBeenConnected && theCall.State != CallStates.Offering)
                         {
                             //alert user of missed call as this call is a candidate for alert
                             alertCandidate = true;
@@ -190,7 +190,7 @@ namespace TorvoTix.CtiClient
             // The alert is raised outside the try. A call that was flagged as missed still alerts
             // even if writing the history entry threw.
             if (alertCandidate && currentSettings.NotifySettings.AlertMissing && !ignoreMissed)
-                ShowAlert(NotifyType.MissedCall);
+                ShowAlert(NotifyType.MISSED_CALL);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace TorvoTix.CtiClient
                 }
 
                 //if calling thread is the owning thread then call this method synchornously
-                if (_type == NotifyType.MissedCall)
+                if (_type == NotifyType.MISSED_CALL)
                 {
                     // One item per alert type is created once and reused. Later alerts of the same
                     // type re-add that same item.
@@ -266,7 +266,7 @@ namespace TorvoTix.CtiClient
                         m_notify.AddItem(m_mcNotify);
                     }
                 }
-                else if (_type == NotifyType.VMail)
+                else if (_type == NotifyType.VOICEMAIL)
                 {
                     if (m_vmNotify == null)
                     {
@@ -280,7 +280,7 @@ namespace TorvoTix.CtiClient
                         m_notify.AddItem(m_vmNotify);
                     }
                 }
-                else if (_type == NotifyType.AbandonedCall)
+                else if (_type == NotifyType.ABANDONED_CALL)
                 {
                     if (m_abandonedNotify == null)
                     {
@@ -352,17 +352,17 @@ namespace TorvoTix.CtiClient
                 }
                 else
                 {
-                    if (_type == NotifyType.MissedCall && m_mcNotify != null)
+                    if (_type == NotifyType.MISSED_CALL && m_mcNotify != null)
                     {
                         if (m_notify.HasItem(m_mcNotify))
                             m_notify.RemoveItem(m_mcNotify);
                     }
-                    else if (_type == NotifyType.VMail && m_vmNotify != null)
+                    else if (_type == NotifyType.VOICEMAIL && m_vmNotify != null)
                     {
                         if (m_notify.HasItem(m_vmNotify))
                             m_notify.RemoveItem(m_vmNotify);
                     }
-                    else if (_type == NotifyType.AbandonedCall && m_abandonedNotify != null)
+                    else if (_type == NotifyType.ABANDONED_CALL && m_abandonedNotify != null)
                     {
                         if (m_notify.HasItem(m_abandonedNotify))
                             m_notify.RemoveItem(m_abandonedNotify);
@@ -386,13 +386,13 @@ namespace TorvoTix.CtiClient
         {
             // The default is VMail, so a voicemail click or any unmatched tag removes the
             // voicemail alert.
-            NotifyType type = NotifyType.VMail;
+            NotifyType type = NotifyType.VOICEMAIL;
             try
             {
                 if (item.Tag.Equals(MISSED_CALL))
                 {
                     ShowMissedCalls();
-                    type = NotifyType.MissedCall;
+                    type = NotifyType.MISSED_CALL;
                 }
                 else if (item.Tag.Equals(ABANDONED_CALL))
                 {
@@ -400,7 +400,7 @@ namespace TorvoTix.CtiClient
                         ((CtiClientCommon.IConsoleForm)mainForm).ShowAbandonedCallsList();
                     else
                         ShowAbandonedCallsList();
-                    type = NotifyType.AbandonedCall;
+                    type = NotifyType.ABANDONED_CALL;
                 }
                 else if (item.Tag.Equals(VMAIL))
                     m_device.CheckVoiceMail();
@@ -439,8 +439,8 @@ namespace TorvoTix.CtiClient
                         newMatch = m_devList.FindByNumber(prevDevs[i].Number);
                         if (newMatch != null && newMatch.CurrentState != prevDevs[i].CurrentState)
                         {
-                            if (this.i != null)
-                                this.i(newMatch, newMatch.CurrentState, string.Empty);
+                            if (this.BlfChange != null)
+                                this.BlfChange(newMatch, newMatch.CurrentState, string.Empty);
                         }
                     }
                 }
@@ -466,8 +466,8 @@ namespace TorvoTix.CtiClient
                         if (dev.CurrentState != DeviceStates.STATE_UNKNOWN)
                         {
                             dev.CurrentState = DeviceStates.STATE_UNKNOWN;
-                            if (this.i != null)
-                                this.i(dev, dev.CurrentState, string.Empty);
+                            if (this.BlfChange != null)
+                                this.BlfChange(dev, dev.CurrentState, string.Empty);
                         }
                     }
                 }

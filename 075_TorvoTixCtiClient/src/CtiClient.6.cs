@@ -52,7 +52,7 @@ namespace TorvoTix.CtiClient
                 // Use the selected call if applicable
                 if ((entry != null) && (entry.IsCall) &&
                     (entry.FirstCall != null) &&
-                    (entry.FirstCall.State == CallStates.OFFERED) )
+                    (entry.FirstCall.State == CallStates.Offering) )
                 {
                     redirCall = entry.FirstCall;
                 }
@@ -201,7 +201,7 @@ namespace TorvoTix.CtiClient
         {
             // Any open destination panel is closed first, so a pending transfer or redirect cannot
             // act on the call that is about to change.
-            if (destState != DestinationStates.None)
+            if (destState != DestinationStates.NoDest)
             {
                 DisableDestination();
             }
@@ -211,7 +211,7 @@ namespace TorvoTix.CtiClient
                 // Before answering, recording on the connected call is stopped. Its mode is set to
                 // Automatic and the global flag is cleared, and it is detached from curSession so
                 // that later toggles do not touch the old call's session.
-                if ((actCall != null) && (actCall.State == CallStates.CONNECTED))
+                if ((actCall != null) && (actCall.State == CallStates.Connected))
                 {
                     CallTableEntry active = FindEntry(actCall);
                     if (active != null)
@@ -273,11 +273,11 @@ namespace TorvoTix.CtiClient
         /// </summary>
         public void HandleHold()
         {
-            if (destState != DestinationStates.None)
+            if (destState != DestinationStates.NoDest)
             {
                 DisableDestination();
             }
-            if ((actCall != null) && (actCall.State == CallStates.CONNECTED))
+            if ((actCall != null) && (actCall.State == CallStates.Connected))
             {
                 // The hold is queued before recording is switched off. ChangeRecording runs on the
                 // UI thread right away and does not wait for the hold to finish.
@@ -294,7 +294,7 @@ namespace TorvoTix.CtiClient
         /// </summary>
         public void HandleDrop()
         {
-            if (destState != DestinationStates.None)
+            if (destState != DestinationStates.NoDest)
             {
                 DisableDestination();
             }
@@ -337,10 +337,10 @@ namespace TorvoTix.CtiClient
             {
                 // The UI listener is told about the changed rows before any contact pop-up, so the
                 // table is refreshed even when the contact lookup is slow or throws.
-                if (a != null)
+                if (UpdateCallTable != null)
                 {
-                    a.Invoke(startIdx, endIdx);
-                }//if (a != null)
+                    UpdateCallTable.Invoke(startIdx, endIdx);
+                }//if (UpdateCallTable != null)
                 for (int i = startIdx; i <= endIdx; i++)
                 {
                     // endIdx may be past the end of the table when rows were removed, so the loop
@@ -376,8 +376,8 @@ namespace TorvoTix.CtiClient
                                                 currentRow.ContactNumber = tempContact;
                                                 if (m_popRinging)
                                                 {
-                                                    if ((fcall.State == CallStates.OFFERED)
-                                                        || (fcall.State == CallStates.CONNECTED))
+                                                    if ((fcall.State == CallStates.Offering)
+                                                        || (fcall.State == CallStates.Connected))
                                                     {
                                                         Log("Show Contact for call " + tempContact);
                                                         m_crm.ShowContact(tempContact, currentRow);
@@ -388,7 +388,7 @@ namespace TorvoTix.CtiClient
                                                         continue;
                                                     }
                                                 }
-                                                if (m_popAnswer && (fcall.State == CallStates.CONNECTED))
+                                                if (m_popAnswer && (fcall.State == CallStates.Connected))
                                                 {
                                                     Log("Show Contact for call " + tempContact);
                                                     m_crm.ShowContact(tempContact, currentRow);
@@ -577,7 +577,7 @@ namespace TorvoTix.CtiClient
                 // Switching straight from one open destination state to another is refused. The
                 // existing window is only brought forward, and the new state is logged as a
                 // duplicate or an invalid switch. A state must go through None first.
-                if ((destState != DestinationStates.None) && (state != DestinationStates.None))
+                if ((destState != DestinationStates.NoDest) && (state != DestinationStates.NoDest))
                 {
                     if (fDest != null)
                     {
@@ -603,7 +603,7 @@ namespace TorvoTix.CtiClient
                     // Entering any state, including None, forgets the call to restore.
                     restoreCall = null;
 
-                    if (state != DestinationStates.None)
+                    if (state != DestinationStates.NoDest)
                     {
                         if (fDest != null)
                         {
@@ -653,7 +653,7 @@ namespace TorvoTix.CtiClient
                             transferPanel.EnablePanel = true;
                             fDest.Text = GetString("TransferCall");
                             break;
-                        case DestinationStates.Conf:
+                        case DestinationStates.Conference:
                             pnlDest.Controls.Clear();
                             fDest.ClientSize = confPanel.Size;
                             pnlDest.Controls.Add(confPanel);
@@ -685,7 +685,7 @@ namespace TorvoTix.CtiClient
 
                         case DestinationStates.Dial:
                         case DestinationStates.Redirect:
-                        case DestinationStates.LastRedial:
+                        case DestinationStates.Redial:
                             pnlDest.Controls.Clear();
                             fDest.ClientSize = dialPanel.Size;
                             pnlDest.Controls.Add(dialPanel);
@@ -705,7 +705,7 @@ namespace TorvoTix.CtiClient
                                 fDest.Text = GetString("CallRedirect");
                                 dialPanel.SetImage(true);
                             }
-                            else if (state == DestinationStates.LastRedial)
+                            else if (state == DestinationStates.Redial)
                             {
                                 fDest.Text = GetString("LastNumberRedial");
                                 dialPanel.SetImage(false);
@@ -732,7 +732,7 @@ namespace TorvoTix.CtiClient
                             fDest.Text = GetString("CallForward");
                             break;
 
-                        case DestinationStates.DND:
+                        case DestinationStates.Dnd:
                             pnlDest.Controls.Clear();
                             fDest.ClientSize = dndPanel.Size;
                             pnlDest.Controls.Add(dndPanel);
@@ -781,7 +781,7 @@ namespace TorvoTix.CtiClient
                             fDest.Text = GetString("BargeIn");
                             break;
 
-                        case DestinationStates.Message:
+                        case DestinationStates.CustMsg:
                             pnlDest.Controls.Clear();
                             fDest.ClientSize = custPanel.Size;
                             pnlDest.Controls.Add(custPanel);
@@ -802,7 +802,7 @@ namespace TorvoTix.CtiClient
 
                     }//switch state
 
-                    if (state != DestinationStates.None)
+                    if (state != DestinationStates.NoDest)
                     {
                         Log("CtiClient.EnableDestination Show " + state);
 
@@ -951,10 +951,10 @@ namespace TorvoTix.CtiClient
                 return;
             }
 
-            if (h != null)
+            if (EnableButtons != null)
             {
                 LogUtil.Log("Raise EnableButtons " + m_curMask.ToString());
-                h(m_curMask);
+                EnableButtons(m_curMask);
             }
            
 			// m_ringPlaying is set on this thread before the worker is queued, so repeated calls

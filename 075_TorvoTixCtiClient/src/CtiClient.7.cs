@@ -57,7 +57,7 @@ namespace TorvoTix.CtiClient
 				m_width = currentSettings.Width;
 				m_height = currentSettings.Height;
 			}
-			else if (WindowMode == GuiMode.MakeTopOnCall && mainForm.FormBorderStyle != FormBorderStyle.None)
+			else if (WindowMode == GuiMode.Window && mainForm.FormBorderStyle != FormBorderStyle.None)
 			{
 				currentSettings.X = mainForm.Location.X;
 				currentSettings.Y = mainForm.Location.Y;
@@ -395,9 +395,9 @@ namespace TorvoTix.CtiClient
 					m_PlayWindow.Show(MainForm);
 				}
 				retVal = true;
-				if (retVal == true &&  t != null)
+				if (retVal == true &&  OnPlaybackOpened != null)
 				{
-					t(wave);
+					OnPlaybackOpened(wave);
 				}
 			}
 			catch (Exception ex)
@@ -419,17 +419,17 @@ namespace TorvoTix.CtiClient
 			// Cleared so the next PlaybackShow builds a new window rather than reusing a disposed
 			// one.
 			m_PlayWindow = null;
-			if (r != null)
+			if (OnPlaybackClosed != null)
 			{
-				r(wave);
+				OnPlaybackClosed(wave);
 			}
 		}
 
 		private void AudioOnRecordSaved(AudioEventData e)
 		{
-			if (w != null)
+			if (OnRecordingSaved != null)
 			{
-				w(e);
+				OnRecordingSaved(e);
 			}
 		}
 
@@ -451,9 +451,9 @@ namespace TorvoTix.CtiClient
 			{
 				session = m_Recorder.Record(recordFile);
 			}
-			if (session != null && x != null)
+			if (session != null && OnRecordingStart != null)
 			{
-				x(session);
+				OnRecordingStart(session);
 			}
 			return session;
 		}
@@ -469,9 +469,9 @@ namespace TorvoTix.CtiClient
 				m_Recorder.Pause(sess);
 			}
 			// The handler is notified even when no device handled the pause.
-			if (u != null)
+			if (OnRecordingPause != null)
 			{
-				u(sess);
+				OnRecordingPause(sess);
 			}
 		}
 
@@ -485,9 +485,9 @@ namespace TorvoTix.CtiClient
 			{
 				m_Recorder.Resume(sess);
 			}
-			if (v != null)
+			if (OnRecordingResume != null)
 			{
-				v(sess);
+				OnRecordingResume(sess);
 			}
 		}
 
@@ -506,9 +506,9 @@ namespace TorvoTix.CtiClient
 					m_Recorder.Stop(sess);
 				}
 			}
-			if (y != null)
+			if (OnRecordingStop != null)
 			{
-				y(sess);
+				OnRecordingStop(sess);
 			}
 		}
 		#endregion Recorder interface

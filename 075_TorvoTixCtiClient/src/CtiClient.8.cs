@@ -7,7 +7,6 @@ using TorvoTix.CtiClient.Properties;
 using TorvoTix.Directory;
 using TorvoTix.UdpEvent;
 using ElriNia;
-using SIPTalk;
 using System;
 using System.Data;
 using System.Threading;
@@ -22,7 +21,8 @@ using WaveLib;
 using System.Security.Cryptography;
 using System.ServiceProcess;
 using Localization;
-using AcdCommon.Constants;
+using static AcdCommon.Constants;
+using CallStates = ElriNia.CallStates;
 
 
 namespace TorvoTix.CtiClient
@@ -122,7 +122,7 @@ namespace TorvoTix.CtiClient
                         index = m_callEntries.IndexOf(entry);
                         // The first row to reach a state other than Hold or Ringing becomes the
                         // current row, so a ringing call never takes focus by itself.
-                        if (currentRow == null && callState != CallStates.Hold && callState != CallStates.Ringing)
+                        if (currentRow == null && callState != CallStates.OnHold && callState != CallStates.Offering)
 						{
 							currentRow = entry;
                             Display = lastDisplay;
@@ -149,8 +149,8 @@ namespace TorvoTix.CtiClient
                                     // told, and the cross reference is then pointed at the
                                     // conference row, so later lookups for this handle land there.
                                     m_callEntries.Remove(entry);                                    
-                                    if (d != null)
-                                        d(entry);
+                                    if (RemoveCallEntry != null)
+                                        RemoveCallEntry(entry);
 
 									newEntry.addCall(call);
 									m_callXref[call.Handle] = newEntry;
@@ -179,8 +179,8 @@ namespace TorvoTix.CtiClient
                                     newEntry = FindEntry(cd);
                                     Log("CallStateChange: [2] Remove Entry for child call " + cd);
                                     m_callEntries.Remove(newEntry);
-                                    if (d != null)
-                                        d(newEntry);
+                                    if (RemoveCallEntry != null)
+                                        RemoveCallEntry(newEntry);
 
                                     entry.addCall(cd);
                                     m_callXref[cd.Handle] = entry;
@@ -209,7 +209,7 @@ namespace TorvoTix.CtiClient
 						{
                             if (activeEntry != null)
                             {
-                                if (destState != DestinationStates.DestinationConsult)
+                                if (destState != DestinationStates.Transfer)
                                 {
                                     Log("Adding consult call to active entry");
                                     activeEntry.addCall(call);
@@ -225,7 +225,7 @@ namespace TorvoTix.CtiClient
                                 // one's row, and index stays -1.
                                 for (int i = 0; i < m_calls.Count; i++)
                                 {
-                                    if (m_calls[i].State == CallStates.Held)
+                                    if (m_calls[i].State == CallStates.OnHold)
                                     {
                                         if(m_callXref.ContainsKey(m_calls[i].Handle))
                                         {
@@ -267,7 +267,7 @@ namespace TorvoTix.CtiClient
 						    // call still gets a row of its own.
 						    if(confCall != null && call.Address == confCall.Address && !call.IsConferenceCall && call.State != CallStates.CallHidden)
 						    {
-							    if(call.State == CallStates.Ringing)
+							    if(call.State == CallStates.Offering)
 							    {
 								    Log("Incoming call with Conference active");
 							    }
@@ -300,7 +300,7 @@ namespace TorvoTix.CtiClient
                                 // While the destination panel is in consult mode, only ringing
                                 // calls get a row; the first other call is kept as destCall
                                 // instead.
-                                if (destState != DestinationStates.DestinationConsult || callState == CallStates.Ringing)
+                                if (destState != DestinationStates.Transfer || callState == CallStates.Offering)
                                 {
                                     entry = new CallTableEntry(this, call);                                    
 									// force is true because this is the first name for the new
@@ -309,7 +309,7 @@ namespace TorvoTix.CtiClient
 									m_callXref[call.Handle] = entry;
 									m_callEntries.Add(entry);
                                     index = m_callEntries.IndexOf(entry);
-                                    if(callState == CallStates.Ringing ||
+                                    if(callState == CallStates.Offering ||
                                         callState == CallStates.Connected)
                                     {
                                         // The contact lookup runs only on Ringing or Connected,
@@ -332,7 +332,7 @@ namespace TorvoTix.CtiClient
 						            // The new row is drawn before the window is raised, so it is
 						            // already shown when the form comes up.
 						            UpdateActiveTable(index, index);
-                                    if (callState == CallStates.Ringing)
+                                    if (callState == CallStates.Offering)
                                     {
                                         if (m_popup)
                                         {
@@ -353,8 +353,8 @@ namespace TorvoTix.CtiClient
 
                                         // A ringing call closes the dial panel; the pickup panel
                                         // closes too when Hold is not in the current feature mask.
-                                        if (destState == DestinationStates.DestinationDial ||
-                                            (destState == DestinationStates.DestinationPickup && (m_curMask & TelephonyFeatures.Hold) == 0))
+                                        if (destState == DestinationStates.Dial ||
+                                            (destState == DestinationStates.Pickup && (m_curMask & TelephonyFeatures.Hold) == 0))
                                         {
                                             DisableDestination();
                                         }
@@ -487,11 +487,11 @@ namespace TorvoTix.CtiClient
                         }
                     }
 
-					if(destState == DestinationStates.DestinationConference)
+					if(destState == DestinationStates.Conference)
 					{
 						confPanel.CompleteEnabled = true;
 					}
-					else if(destState == DestinationStates.DestinationTransfer)
+					else if(destState == DestinationStates.Transfer)
 					{
 						transferPanel.CompleteEnabled = true;
 						transferPanel.VMailEnabled = false;
@@ -537,11 +537,11 @@ namespace TorvoTix.CtiClient
 					}
                     // Some switches allow completing a transfer or conference before the far end
                     // answers; the feature mask decides this.
-                    if (destState == DestinationStates.DestinationTransfer && (CurrentMask & TelephonyFeatures.PostTransferComplete) != 0)
+                    if (destState == DestinationStates.Transfer && (CurrentMask & TelephonyFeatures.PostTransferComplete) != 0)
                     {
                         transferPanel.CompleteEnabled = true;
                     }
-                    if (destState == DestinationStates.DestinationConference && (CurrentMask & TelephonyFeatures.PostConferenceComplete) != 0)
+                    if (destState == DestinationStates.Conference && (CurrentMask & TelephonyFeatures.PostConferenceComplete) != 0)
                     {
                         confPanel.CompleteEnabled = true;
                     }
@@ -552,9 +552,9 @@ namespace TorvoTix.CtiClient
                         AddToDialedMRU(call.CalledID);
                     }
 				}
-				else if(callState == CallStates.RingBack)
+				else if(callState == CallStates.Ringback)
 				{
-					if(call.IsConsultCall && destState == DestinationStates.DestinationTransfer)
+					if(call.IsConsultCall && destState == DestinationStates.Transfer)
 					{
 						transferPanel.CompleteEnabled = true;
 					}
@@ -569,11 +569,11 @@ namespace TorvoTix.CtiClient
                         if (consult != null && call.Equals(consult))
                         {
                             Log("Disconnect with Consult = " + consult + " and destState = " + destState);
-                            if (destState == DestinationStates.DestinationTransfer)
+                            if (destState == DestinationStates.Transfer)
                             {
                                 transferPanel.CompleteEnabled = false;
                             }
-                            else if (destState == DestinationStates.DestinationConference)
+                            else if (destState == DestinationStates.Conference)
                             {
                                 confPanel.CompleteEnabled = false;
                             }
@@ -591,7 +591,7 @@ namespace TorvoTix.CtiClient
 				{
 					if(call.Equals(unheldCall))
 					{
-						if(callState != CallStates.Hold && callState != CallStates.Held)
+						if(callState != CallStates.OnHold && callState != CallStates.OnHold)
 						{
 							unheldCall = null;
 						}
@@ -607,7 +607,7 @@ namespace TorvoTix.CtiClient
 				// reports a hold state, so this event is not blocked while the lock is held.
 				if(restoreCall != null && call.Equals(restoreCall))
 				{
-						if(callState == CallStates.Hold || callState == CallStates.Held)
+						if(callState == CallStates.OnHold || callState == CallStates.OnHold)
 						{
 							restoreCall = null;
                             if (verbose)
@@ -621,7 +621,7 @@ namespace TorvoTix.CtiClient
                             Log("Restore Call State = " + callState.ToString());
 						}
 				}
-                else if (callState == CallStates.Ringing)
+                else if (callState == CallStates.Offering)
                 {
                     // A ringing call with a caller ID goes through CallInfoChange for its name
                     // lookup; with no caller ID the customer system is told directly.
@@ -955,7 +955,7 @@ namespace TorvoTix.CtiClient
                         && call.State == CallStates.Connected && checkGreeting)
                     {
                         checkGreeting = false;
-                        if (call.PreviousState == CallStates.Ringing || call.PreviousState == CallStates.BusyTone)
+                        if (call.PreviousState == CallStates.Offering || call.PreviousState == CallStates.Busy)
                         {
                             if (!call.HasBeenConnected && call.Trunk > 0)
                             {

@@ -120,7 +120,7 @@ namespace TorvoTix.CtiClient {
                             return;
                         }
 
-                        if (destState == CtiClientCommon.DestinationStates.Disabled)
+                        if (destState == CtiClientCommon.DestinationStates.NoDest)
                         {
                             EnableCommands();
                             if (m_dialing == true)
@@ -183,11 +183,11 @@ namespace TorvoTix.CtiClient {
 
                     // Any reply, whether success or failure, ends a dial in progress.
                     m_dialing = false;
-                    if (destState != CtiClientCommon.DestinationStates.Disabled)
+                    if (destState != CtiClientCommon.DestinationStates.NoDest)
                     {
                         if (reason != 0)
                         {
-                            if (destState == CtiClientCommon.DestinationStates.ParkingCall)
+                            if (destState == CtiClientCommon.DestinationStates.Park)
                             {
                                 MessageBox.Show(mainForm, GetString("CtiClient_MsgBox16"), GetString("Park_Error"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -196,7 +196,7 @@ namespace TorvoTix.CtiClient {
                                 // trip. restoreCall records this, so the next successful park or
                                 // retrieve reply clears it instead of disabling the destination.
                                 if (call.State == CallStates.OnHold
-                                    || call.State == CallStates.OnHoldPark)
+                                    || call.State == CallStates.ParkHold)
                                 {
                                     if (verbose)
                                     {
@@ -207,7 +207,7 @@ namespace TorvoTix.CtiClient {
                                     restoreCall = call;
                                 }
                             }
-                            else if (destState == CtiClientCommon.DestinationStates.RetrievingCall)
+                            else if (destState == CtiClientCommon.DestinationStates.Unpark)
                             {
                                 MessageBox.Show(mainForm, GetString("CtiClient_MsgBox17"), GetString("Unpark_Error"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -230,7 +230,7 @@ namespace TorvoTix.CtiClient {
                                 MessageBox.Show(mainForm, GetString("CtiClient_MsgBox4"), GetString("Dial_Error"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
-                            else if (destState == CtiClientCommon.DestinationStates.PageDest)
+                            else if (destState == CtiClientCommon.DestinationStates.Page)
                             {
                                 DisableDestination();
                                 MessageBox.Show(mainForm, GetString("CtiClient_MsgBox20"), GetString("Page_Error"),
@@ -241,8 +241,8 @@ namespace TorvoTix.CtiClient {
                                 DisableDestination();
                             }
                         }
-                        else if (destState == CtiClientCommon.DestinationStates.ParkingCall ||
-                            destState == CtiClientCommon.DestinationStates.RetrievingCall)
+                        else if (destState == CtiClientCommon.DestinationStates.Park ||
+                            destState == CtiClientCommon.DestinationStates.Unpark)
                         {
                             // A successful park or retrieve normally closes the destination, but
                             // while a failed park is being restored, one reply is consumed just to
@@ -412,14 +412,14 @@ namespace TorvoTix.CtiClient {
                                 Log(string.Format("CtiClient.RemoveCall:  Entry index of {0} is inconsistent with count {1}", index, m_callEntries.Count));
                             }
 
-                            if (freezeEvent != null)
+                            if (RemoveCallEntry != null)
                             {
-                                freezeEvent(rmEntry);
+                                RemoveCallEntry(rmEntry);
                             }
 
                             Log("CtiClient.RemoveCall:  Remove call entry " + rmEntry.DisplayName);
                             m_callEntries.Remove(rmEntry);
-                            if (rmEntry == activeEntry && destState != DestinationStates.Disabled)
+                            if (rmEntry == activeEntry && destState != DestinationStates.NoDest)
                             {
                                 Log(string.Format("CtiClient.RemoveCall:  Entry is active entry for destState = {0} -- Disable Destination", destState));
                                 try
@@ -458,7 +458,7 @@ namespace TorvoTix.CtiClient {
                                 if (entry.Equals((object)activeEntry))
                                 {
                                     Log("Remove call during state = " + destState);
-                                    if (destState != DestinationStates.Disabled)
+                                    if (destState != DestinationStates.NoDest)
                                     {
                                         Log("Disable dest from state = " + destState.ToString());
                                         DisableDestination();
@@ -474,8 +474,8 @@ namespace TorvoTix.CtiClient {
                 }
                 else if (destCall != null && callHandle == destCall.Handle)
                 {
-                    if (destState == DestinationStates.PageDest ||
-                        destState == DestinationStates.ParkingCall)
+                    if (destState == DestinationStates.Page ||
+                        destState == DestinationStates.Park)
                     {
                         DisableDestination();
                     }
@@ -628,11 +628,11 @@ namespace TorvoTix.CtiClient {
             try
             {
                 Log(string.Format("LampChange: {0} = {1}", args.Number, args.State ));
-                if (freezeLampEvent != null)
+                if (OnLampChange != null)
                 {
                     try
                     {
-                        freezeLampEvent(args);
+                        OnLampChange(args);
                     }
                     catch (System.Exception ex)
                     {
@@ -655,9 +655,9 @@ namespace TorvoTix.CtiClient {
                 // The property is assigned, not the field, because the setter is what raises the
                 // display event to the application.
                 Display = display;		// Use property to send display events to app
-                if (freezeDisplayEvent != null)
+                if (OnDisplayChange != null)
                 {
-                    freezeDisplayEvent(display);
+                    OnDisplayChange(display);
                 }
             }
             catch (System.Exception ex)
@@ -859,9 +859,9 @@ namespace TorvoTix.CtiClient {
                                 }
                             }
 
-                            if (freezeDevEvent != null)
+                            if (BlfChange != null)
                             {
-                                freezeDevEvent(devDesc, args.State, args.Description);
+                                BlfChange(devDesc, args.State, args.Description);
                             }
 
                         }
@@ -900,11 +900,11 @@ namespace TorvoTix.CtiClient {
                 {
                     if (args.IsPending)
                     {
-                        ShowAlert(Constants.NotifyType.VoiceMail);
+                        ShowAlert(Constants.NotifyType.VOICEMAIL);
                     }
                     else
                     {
-                        RemoveAlert(Constants.NotifyType.VoiceMail);
+                        RemoveAlert(Constants.NotifyType.VOICEMAIL);
 
                     }
                 }
@@ -933,7 +933,7 @@ namespace TorvoTix.CtiClient {
         void ParkOrbitChanged(ElriNia.ParkChangeArgs args)
         {
             LogUtil.Log("ParkOrbitChanged: {0}", args);
-            if (freezeParkEvent != null)
+            if (OrbitChanged != null)
             {
                 // A name is looked up only for an exactly empty string; a null CallerName is
                 // passed on unchanged.
@@ -945,7 +945,7 @@ namespace TorvoTix.CtiClient {
                         args.CallDetails.CallerName = contact.Name.ToString();
                     }
                 }
-                freezeParkEvent(args);
+                OrbitChanged(args);
             }
         }
         #endregion
@@ -997,9 +997,9 @@ namespace TorvoTix.CtiClient {
             }
 
             currentSettings.CustomWindowSettings.RemoveFunction(entry.UniqueID);
-            if (freezeRefreshEvent != null)
+            if (UpdateCustomWindow != null)
             {
-                freezeRefreshEvent();
+                UpdateCustomWindow();
             }
         }
         #endregion
@@ -1025,9 +1025,9 @@ namespace TorvoTix.CtiClient {
 
             if (currentSettings.CustomWindowSettings.UpdateFunction(entry, m_blfSort))
             {
-                if (freezeRefreshEvent != null)
+                if (UpdateCustomWindow != null)
                 {
-                    freezeRefreshEvent();
+                    UpdateCustomWindow();
                 }
             }
 

@@ -11,7 +11,6 @@ using System.Xml;
 using System.Management;
 using System.Data.Odbc;
 using System.Windows.Forms;
-using CtiClientCommon.Telephony;
 
 using Licensing;
 
@@ -27,13 +26,11 @@ using ElriNia;
 using AcdClient;
 using AcdCommon;
 using CtiClientCommon;
-using ElriNia.Events;
 
-using XPDevice;
-using Commil.Dialogs;
 using Localization;
 
 using Ext = ElriNia.ElriNiaManager;
+using WinUtils;
 
 namespace TorvoTix.CtiClient
 {
@@ -430,12 +427,12 @@ namespace TorvoTix.CtiClient
 
         public bool IsAttendant
         {
-            get { return ((m_license & LicenseMode.Attendant) != 0); }
+            get { return ((m_license & LicenseMode.Superior) != 0); }
         }
 
         public bool IsAssistant
         {
-            get { return ((m_license & LicenseMode.Assistant) != 0); }
+            get { return ((m_license & LicenseMode.Basic) != 0); }
         }
 
         public bool ConnectionLost
@@ -527,9 +524,9 @@ namespace TorvoTix.CtiClient
                     // m_lastNumber is updated only after the MRU add succeeds, so a failed add
                     // lets the same number be retried.
                     this.m_lastNumber = dest;
-                    if (m_AddToDialedMRU != null)
+                    if (DialedNumber != null)
                     {
-                        m_AddToDialedMRU.Invoke(dest);
+                        DialedNumber.Invoke(dest);
                     }
                 }
             }
@@ -542,17 +539,17 @@ namespace TorvoTix.CtiClient
         /// Matching is exact and case-sensitive. Any value other than "Bottom", "Left" or "Right",
         /// including null, gives Top.
         /// </summary>
-        public ShellLib.AppBarEdges Edge
+        public TorvoTix.Controls.PopupNotify.AppBarEdges Edge
         {
             get
             {
                 if (string.Compare(m_edge, "Bottom") == 0)
-                    return ShellLib.AppBarEdges.Bottom;
+                    return TorvoTix.Controls.PopupNotify.AppBarEdges.Bottom;
                 if (string.Compare(m_edge, "Left") == 0)
-                    return ShellLib.AppBarEdges.Left;
+                    return TorvoTix.Controls.PopupNotify.AppBarEdges.Left;
                 if (string.Compare(m_edge, "Right") == 0)
-                    return ShellLib.AppBarEdges.Right;
-                return ShellLib.AppBarEdges.Top;
+                    return TorvoTix.Controls.PopupNotify.AppBarEdges.Right;
+                return TorvoTix.Controls.PopupNotify.AppBarEdges.Top;
             }
         }
 
@@ -904,8 +901,8 @@ namespace TorvoTix.CtiClient
 
         public void ReloadSpeedDialList()
         {
-            if (m_ReloadSpeedDial != null)
-                m_ReloadSpeedDial.Invoke();
+            if (ReloadSpeedDials != null)
+                ReloadSpeedDials.Invoke();
         }
 
         /// <summary>
@@ -918,8 +915,8 @@ namespace TorvoTix.CtiClient
                 try
                 {
                     m_speedList.Add(item.UniqueID);
-                    if (m_SpeedDialDialAdded != null)
-                        m_SpeedDialDialAdded.Invoke(item);
+                    if (SpeedDialAdded != null)
+                        SpeedDialAdded.Invoke(item);
                 }
                 catch (Exception ex)
                 {

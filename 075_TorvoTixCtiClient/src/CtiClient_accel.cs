@@ -8,12 +8,10 @@ using TorvoTix.Controls;
 using TorvoTix.UdpEvent;
 using System.Xml.XPath;
 using WaveLib;
-using TorvoTix.Security;
 using System.Threading;
 
 using ElriNia;
 using CtiClientCommon;
-using Utils;
 using VelraLin;
 
 namespace TorvoTix.CtiClient
@@ -29,7 +27,7 @@ namespace TorvoTix.CtiClient
             keys.Add(temp);
             // These features are offered only for PBX types that sort before ptOpenInterface. The
             // check relies on the declared order of the enum values.
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 // Keys.None registers an action with no shortcut. It can be reached through menus
                 // only.
@@ -52,7 +50,7 @@ namespace TorvoTix.CtiClient
             temp = new AcceleratorKey(Keys.F6, GetString(CONF_MRU_TAG), Accelerators.aAname_aaConference);
             temp.Enabled = true;
             keys.Add(temp);
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 temp = new AcceleratorKey(Keys.F7, GetString("QuickMsg"), Accelerators.aAname_aaQuickMsg);
                 temp.Enabled = true;
@@ -73,7 +71,7 @@ namespace TorvoTix.CtiClient
             temp = new AcceleratorKey(Keys.F11, GetString("UnparkCall"), Accelerators.aAname_bbUnparkCall);
             temp.Enabled = true;
             keys.Add(temp);
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 temp = new AcceleratorKey(Keys.F12, GetString("NightMode"), Accelerators.aAname_bbNightMode);
                 temp.Enabled = true;
@@ -97,7 +95,7 @@ namespace TorvoTix.CtiClient
             temp.Enabled = true;
             keys.Add(temp);
 
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 temp = new AcceleratorKey(Keys.F5 | Keys.Alt, GetString("VoiceOver"), Accelerators.aAname_SKEY_F5_ALT);
                 temp.Enabled = true;
@@ -123,7 +121,7 @@ namespace TorvoTix.CtiClient
             temp.Enabled = true;
             keys.Add(temp);
 
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 temp = new AcceleratorKey(Keys.F2 | Keys.Alt, GetString("CustomMessage"), Accelerators.aAname_SKEY_F2_ALT);
                 temp.Enabled = true;
@@ -150,7 +148,7 @@ namespace TorvoTix.CtiClient
             temp.Enabled = true;
             keys.Add(temp);
 
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 temp = new AcceleratorKey(Keys.F9 | Keys.Control, GetString("AddNote"), Accelerators.aAname_ccAddNote);
                 temp.Enabled = true;
@@ -188,14 +186,14 @@ namespace TorvoTix.CtiClient
             temp.Enabled = true;
             keys.Add(temp);
 
-            if (AllowCustomWindow && (m_currentPbx < PbxTypes.ptOpenInterface))
+            if (AllowCustomWindow && (m_currentPbx < ElriNia.PbxType.Generic))
             {
                 temp = new AcceleratorKey(Keys.None, GetString("ToggleCustomWindow"), Accelerators.aAname_cccToggleCustomWindow);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
-            if (HasXLMeeting && (m_currentPbx < PbxTypes.ptOpenInterface))
+            if (HasXLMeeting && (m_currentPbx < ElriNia.PbxType.Generic))
             {
                 temp = new AcceleratorKey(Keys.None, GetString("XL_Meeting"), Accelerators.aAname_cccStartXl);
                 temp.Enabled = true;
@@ -209,14 +207,14 @@ namespace TorvoTix.CtiClient
             else
                 m_xlLink = null;
 
-            if (AllowDataConference && (m_currentPbx < PbxTypes.ptOpenInterface))
+            if (AllowDataConference && (m_currentPbx < ElriNia.PbxType.Generic))
             {
                 temp = new AcceleratorKey(Keys.None, GetString("DataConference"), Accelerators.aAname_cccShowDataConf);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
-            if (m_currentPbx < PbxTypes.ptOpenInterface)
+            if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 // Instant Messaging
                 temp = new AcceleratorKey(Keys.None, GetString("Instant_Message"), Accelerators.aAname_aaChatS);
@@ -262,7 +260,7 @@ namespace TorvoTix.CtiClient
             for (int i=0; i<m_calls.Count; ++i)
             {
                 call = m_calls[i];
-                if (call.State == CallStates.csOffering)
+                if (call.State == CallStates.Offering)
                 {
                     if (offering == null)
                         offering = call;
@@ -300,18 +298,18 @@ namespace TorvoTix.CtiClient
                         }
                     }
                     state = call.State;
-                    if (state == CallStates.csOffering)
+                    if (state == CallStates.Offering)
                     {
                         // stop recording active call - switch out of record mode
                         CallDescriptor temp;
                         temp = this.actCall;
-                        if (temp != null && temp.State == CallStates.csConnected)
+                        if (temp != null && temp.State == CallStates.Connected)
                         {
                             CallTableEntry tempEntry = FindEntry(temp);
                             ChangeRecording(tempEntry, true);
                         }		
                         // disable TransferState
-                        if (destState != DestinationStates.dsNone)
+                        if (destState != DestinationStates.NoDest)
                             DisableDestination();
                         // Answering runs on a thread-pool thread so the device call does not block
                         // the UI thread. The active connected call's recording is paused and any
@@ -319,7 +317,7 @@ namespace TorvoTix.CtiClient
                         // the old call's session.
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessAnswer), call);
                     }
-                    else if (state == CallStates.csHold || state == CallStates.csHolding)
+                    else if (state == CallStates.OnHold || state == CallStates.OnHold)
                     {
                         // Only one unhold may be pending at a time. While unheldCall is set, a
                         // second click is only logged. UnholdCall applies the same guard again on
@@ -332,7 +330,7 @@ namespace TorvoTix.CtiClient
                             Log("Cannot Unhold with unhold pending of " + unheldCall.ToString());
 
                     }
-                    else if ((state == CallStates.csOnHold || state == CallStates.csQOnHold) && destState == DestinationStates.dsNone)
+                    else if ((state == CallStates.OnHoldPendTransfer || state == CallStates.OnHoldPendConf) && destState == DestinationStates.NoDest)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessUnhold), call);
                     else
                         Log("Left Click with Call State " + state.ToString() + " for call " + call.ToString());
@@ -363,10 +361,10 @@ namespace TorvoTix.CtiClient
 
             // An empty destination is accepted only by pickup, trunk pickup, park and night mode,
             // which can act without a target. Every other mode drops the request here.
-            if (String.IsNullOrEmpty(dest) && (destState != DestinationStates.dsTrunkPickup)
-                && (destState != DestinationStates.dsPickup)
-                && (destState != DestinationStates.dsPark)
-                && (destState != DestinationStates.dsNightMode))
+            if (String.IsNullOrEmpty(dest) && (destState != DestinationStates.GroupPickup)
+                && (destState != DestinationStates.Pickup)
+                && (destState != DestinationStates.Park)
+                && (destState != DestinationStates.Night))
             {
                 Log("Ignore ProcessDestination with Destination " + dest);
                 return;
@@ -374,61 +372,61 @@ namespace TorvoTix.CtiClient
 
             switch (destState)
             {
-                case DestinationStates.dsTransferring:
+                case DestinationStates.Transfer:
                     transferPanel.Destination = dest;
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessTransfer), dest);
                     break;
-                case DestinationStates.dsConferencing:
+                case DestinationStates.Conference:
                     confPanel.Destination = dest;
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessConference), dest);
                     break;
-                case DestinationStates.dsPark:
+                case DestinationStates.Park:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessPark), dest);
                     break;
-                case DestinationStates.dsUnpark:
+                case DestinationStates.Unpark:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessUnpark), unparkPanel.Destination);
                     break;
-                case DestinationStates.dsToDial:
-                case DestinationStates.dsNone:
-                case DestinationStates.dsBlindTransfer:
+                case DestinationStates.Dial:
+                case DestinationStates.NoDest:
+                case DestinationStates.Blind:
                     dialPanel.Destination = dest;
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessDial), dest);
                     break;
-                case DestinationStates.dsPage:
+                case DestinationStates.Page:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessPage), pagePanel.Destination);
                     break;
-                case DestinationStates.dsForward:
+                case DestinationStates.Forward:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessForward), dest);
                     break;
-                case DestinationStates.dsDnd:
+                case DestinationStates.Dnd:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessDnd), dest);
                     break;
-                case DestinationStates.dsPickup:
-                case DestinationStates.dsTrunkPickup:
+                case DestinationStates.Pickup:
+                case DestinationStates.GroupPickup:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessPickup), dest);
                     break;
-                case DestinationStates.dsBargeIn:
+                case DestinationStates.Barge:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessBargeIn), dest);
                     break;
-                case DestinationStates.dsCustomMessage:
+                case DestinationStates.CustMsg:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(HandleCustomMessage), dest);
                     break;
-                case DestinationStates.dsRedirect:
+                case DestinationStates.Redirect:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessRedirect), dest);
                     break;
-                case DestinationStates.dsNightMode:
+                case DestinationStates.Night:
                     if (start)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ProcessNight), dest);
                     break;
@@ -855,7 +853,7 @@ namespace TorvoTix.CtiClient
             {
                 // Group pickup is ignored while a destination mode is active or when no pickup
                 // codes are configured.
-                if ((destState == DestinationStates.dsNone)
+                if ((destState == DestinationStates.NoDest)
                     && (PickupCodes.Length > 0))
                 {
                     // If no code of the requested type is found, the first configured pickup code
@@ -897,11 +895,11 @@ namespace TorvoTix.CtiClient
                     Log("Already unholding call " + unheldCall);
                     return;
                 }
-                if (destState != DestinationStates.dsNone)
+                if (destState != DestinationStates.NoDest)
                     DisableDestination();
                 // A connected active call is held before the other call is resumed, so that only
                 // one call is left connected. ProcessHold also pauses that call's recording.
-                if (actCall != null && actCall.State == CallStates.csConnected)
+                if (actCall != null && actCall.State == CallStates.Connected)
                     ProcessHold(actCall);
                 Log("Provider.unhold called");
                 m_device.unhold(call.Handle);

@@ -12,21 +12,21 @@ namespace TorvoTix.CtiClient
       public const string XML = "xml";
       public const string JDBC = "jdbc";
 
-      public static LogProvider DefaultProvider
+      public static CtiClientCommon.LogProvider DefaultProvider
       {
          get
          {
             // Each read returns a new instance.
-            return new LogProviderXml();
+            return new CtiClientCommon.LogProviderXml();
          }
       }//DefaultProvider
 
-      public static LogProvider getProvider(string clsName)
+      public static CtiClientCommon.LogProvider getProvider(string clsName)
       {
          return null;
       }//getProvider
 
-      public static LogProvider getProviderByType(string type)
+      public static CtiClientCommon.LogProvider getProviderByType(string type)
       {
          // The comparison ignores case. A null type throws. Any other type, including JDBC,
          // returns null.

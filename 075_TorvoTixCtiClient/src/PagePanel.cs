@@ -351,7 +351,7 @@ namespace TorvoTix.CtiClient
 		{
             // Owner must be set before Load. Only the type B icon is made transparent here; the
             // constructor's pass covered the designer icon alone.
-            if (m_owner.CurrentPbx >= BasicTelephonyApplication.PbxType.KX_NS1000)
+            if (m_owner.CurrentPbx >= ElriNia.PbxType.SL1100)
                 picIcon.BackgroundImage = CtiClientCommon.Properties.Resources.SL1100_Page;
             else
                 if (((ITelephonyApplication)m_owner).IsTypeB)

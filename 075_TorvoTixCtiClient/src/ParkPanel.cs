@@ -329,7 +329,7 @@ namespace TorvoTix.CtiClient
 		{
 			// Owner must be set before Load and must implement ICtiClient. PBX types from
 			// KX_NS1000 up take one icon, type B another, and the rest keep the designer icon.
-			if (((ICtiClient)m_owner).CurrentPbx >= BasicTelephonyApplication.PbxType.KX_NS1000)
+			if (((ICtiClient)m_owner).CurrentPbx >= ElriNia.PbxType.SL1100)
 				picIcon.BackgroundImage = CtiClientCommon.Properties.Resources.SL1100_Park;
 			else
 				if (m_owner.IsTypeB) picIcon.BackgroundImage = TorvoTix.CtiClient.Properties.Resources.B_Park48;

@@ -166,7 +166,7 @@ namespace TorvoTix.CtiClient
                 }
             }
             // Hide these if we're in RPM mode (dblClick == voicemail)
-            if (m_owner.CurrentPbx >= PBXHelper.PBXInterfaces.AltigenRpm)
+            if (m_owner.CurrentPbx >= ElriNia.PbxType.Generic)
             {
                 rbVM.Checked = true;
                 panel1.Visible = false;
@@ -234,7 +234,7 @@ namespace TorvoTix.CtiClient
             }
 
             // Hide chat prefs for PBXs that don't have chat
-            if (m_owner.CurrentPbx >= PBXHelper.PBXInterfaces.AltigenRpm)
+            if (m_owner.CurrentPbx >= ElriNia.PbxType.Generic)
             {
                 gbChat.Visible = false;
             }

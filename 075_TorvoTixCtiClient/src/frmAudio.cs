@@ -5,9 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Draterio.Windows.Forms.v1;
-using Draterio.Windows.Forms.v1.Common;
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1;
 
 #endregion
  
@@ -34,7 +33,7 @@ namespace TorvoTix.CtiClient
 			cbAudio.SelectedIndexChanged += new EventHandler(cbAudio_SelectedIndexChanged);
 			rpAudio.MouseMove += new MouseEventHandler(rpAudio_MouseMove);
 			rpAudio.MouseDown += new MouseEventHandler(rpAudio_MouseDown);
-			rpAudio.HeaderButtonClick += new KPanelControlBase.HeaderButtonClickEventHandler(rpAudio_HeaderButtonClick);
+			rpAudio.HeaderButtonClick += new ELPanelControlBase.ELHeaderButtonClickEventHandler(rpAudio_HeaderButtonClick);
 		}
 		#region Methods (5)	
 		// Public Methods (1) 
@@ -81,7 +80,7 @@ namespace TorvoTix.CtiClient
 			{
 				Boolean b_Caption_OnBranch = true;
 
-				foreach (HeaderButton l_TitleButton in ((ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons)
+				foreach (ELHeaderButton l_TitleButton in ((ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons)
 				{
 					if (l_TitleButton.Bounds.Contains(e.X,e.Y))
 					{
@@ -104,7 +103,7 @@ namespace TorvoTix.CtiClient
 			}
 		}
 		
-		private void rpAudio_HeaderButtonClick(object sender, Draterio.Windows.Forms.v1.Common.HeaderButtonClickEventArgs e)
+		private void rpAudio_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.ELHeaderButtonClickEventArgs e)
 		{
 			// Hides rather than closes, so the instance and its chosen device stay usable.
 			this.Hide();
@@ -165,97 +164,97 @@ namespace TorvoTix.CtiClient
 		/// </summary>
 		private void InitializeComponent()
 		{
-			Draterio.Windows.Forms.v1.Common.ContainerStyle titleStyle1 = new Draterio.Windows.Forms.v1.Common.ContainerStyle();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle12 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle7 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.BorderStyle borderStyle5 = new Draterio.Windows.Forms.v1.Common.BorderStyle();
-			Draterio.Windows.Forms.v1.Common.BorderShape borderShape4 = new Draterio.Windows.Forms.v1.Common.BorderShape();
-			Draterio.Windows.Forms.v1.Common.HeaderStyle headerStyle3 = new Draterio.Windows.Forms.v1.Common.HeaderStyle();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle13 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle8 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.HeaderButtonStyle headerButtonStyle3 = new Draterio.Windows.Forms.v1.Common.HeaderButtonStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle9 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle6 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle4 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent4 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.HeaderStyle headerStyle4 = new Draterio.Windows.Forms.v1.Common.HeaderStyle();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle14 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle10 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.HeaderButtonStyle headerButtonStyle4 = new Draterio.Windows.Forms.v1.Common.HeaderButtonStyle();
-			Draterio.Windows.Forms.v1.Common.HeaderButton headerButton3 = new Draterio.Windows.Forms.v1.Common.HeaderButton();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle11 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle7 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyles editorButtonStateStyles3 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyles();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle5 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle6 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle7 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle5 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent5 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle12 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle8 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle6 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent6 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle15 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle13 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.BorderStyle borderStyle6 = new Draterio.Windows.Forms.v1.Common.BorderStyle();
-			Draterio.Windows.Forms.v1.Common.BorderShape borderShape5 = new Draterio.Windows.Forms.v1.Common.BorderShape();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle9 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.ContainerStyle titleStyle1 = new Draterio.Windows.Forms.EntryLib.v1.ContainerStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle12 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape4 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
+			Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle3 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle13 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle3 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle9 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent4 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.HeaderStyle headerStyle4 = new Draterio.Windows.Forms.EntryLib.v1.HeaderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle14 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle headerButtonStyle4 = new Draterio.Windows.Forms.EntryLib.v1.HeaderButtonStyle();
+			Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton headerButton3 = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle11 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles editorButtonStateStyles3 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent5 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle12 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent6 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle15 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle13 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape5 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle9 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmAudio));
-			Draterio.Windows.Forms.v1.Common.StateStyles stateStyles1 = new Draterio.Windows.Forms.v1.Common.StateStyles();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle1 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle2 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle3 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle4 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle1 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent1 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle1 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle1 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.BorderStyle borderStyle1 = new Draterio.Windows.Forms.v1.Common.BorderStyle();
-			Draterio.Windows.Forms.v1.Common.BorderShape borderShape1 = new Draterio.Windows.Forms.v1.Common.BorderShape();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle1 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyles stateStyles2 = new Draterio.Windows.Forms.v1.Common.StateStyles();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle5 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle6 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle7 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle stateStyle8 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle2 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent2 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.EntryLib.ELComboBoxButton elComboBoxButton1 = new Draterio.Windows.Forms.v1.EntryLib.ELComboBoxButton();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle14 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle10 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyles editorButtonStateStyles4 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyles();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle8 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle9 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle editorButtonStateStyle10 = new Draterio.Windows.Forms.v1.Common.EditorButtonStateStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle7 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent7 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.CaptionStyle captionStyle2 = new Draterio.Windows.Forms.v1.Common.CaptionStyle();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle16 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle15 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.BorderStyle borderStyle8 = new Draterio.Windows.Forms.v1.Common.BorderStyle();
-			Draterio.Windows.Forms.v1.Common.BorderShape borderShape7 = new Draterio.Windows.Forms.v1.Common.BorderShape();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle16 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.ForegroundImageStyle foregroundImageStyle11 = new Draterio.Windows.Forms.v1.Common.ForegroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.SignImageStyle signImageStyle2 = new Draterio.Windows.Forms.v1.Common.SignImageStyle();
-			Draterio.Windows.Forms.v1.Common.CaptionStateStyles captionStateStyles2 = new Draterio.Windows.Forms.v1.Common.CaptionStateStyles();
-			Draterio.Windows.Forms.v1.Common.StateStyle captionStateStyle4 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle captionStateStyle5 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.StateStyle captionStateStyle6 = new Draterio.Windows.Forms.v1.Common.StateStyle();
-			Draterio.Windows.Forms.v1.Common.TextStyle textStyle8 = new Draterio.Windows.Forms.v1.Common.TextStyle();
-			Draterio.Windows.Forms.v1.Common.TextIndent textIndent8 = new Draterio.Windows.Forms.v1.Common.TextIndent();
-			Draterio.Windows.Forms.v1.Common.BackgroundImageStyle backgroundImageStyle17 = new Draterio.Windows.Forms.v1.Common.BackgroundImageStyle();
-			Draterio.Windows.Forms.v1.Common.PaintStyle paintStyle17 = new Draterio.Windows.Forms.v1.Common.PaintStyle();
-			Draterio.Windows.Forms.v1.Common.EditBoxStyle editBoxStyle2 = new Draterio.Windows.Forms.v1.Common.EditBoxStyle();
-			Draterio.Windows.Forms.v1.Common.BorderStyle borderStyle10 = new Draterio.Windows.Forms.v1.Common.BorderStyle();
-			Draterio.Windows.Forms.v1.Common.BorderShape borderShape6 = new Draterio.Windows.Forms.v1.Common.BorderShape();
-			Draterio.Windows.Forms.v1.Common.EditBoxStateStyles editBoxStateStyles2 = new Draterio.Windows.Forms.v1.Common.EditBoxStateStyles();
-			Draterio.Windows.Forms.v1.Common.EditBoxStateStyle editBoxStateStyle6 = new Draterio.Windows.Forms.v1.Common.EditBoxStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditBoxStateStyle editBoxStateStyle7 = new Draterio.Windows.Forms.v1.Common.EditBoxStateStyle();
-			Draterio.Windows.Forms.v1.Common.EditBoxStateStyle editBoxStateStyle8 = new Draterio.Windows.Forms.v1.Common.EditBoxStateStyle();
-			this.rpAudio = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
-			this.btnCancel = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-			this.btnOK = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-			this.cbAudio = new Draterio.Windows.Forms.v1.EntryLib.ELComboBox();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyles stateStyles1 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle3 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent1 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape1 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle1 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyles stateStyles2 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle stateStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent2 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.ELComboBoxButton elComboBoxButton1 = new Draterio.Windows.Forms.EntryLib.v1.ELComboBoxButton();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle14 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles editorButtonStateStyles4 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle9 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle editorButtonStateStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditorButtonStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent7 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.Common.CaptionStyle captionStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.CaptionStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle16 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle15 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape7 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle16 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle foregroundImageStyle11 = new Draterio.Windows.Forms.EntryLib.v1.Common.ForegroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.SignImageStyle signImageStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.SignImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.CaptionStateStyles captionStateStyles2 = new Draterio.Windows.Forms.EntryLib.v1.Common.CaptionStateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle captionStateStyle4 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle captionStateStyle5 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle captionStateStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.StateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle textStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent textIndent8 = new Draterio.Windows.Forms.EntryLib.v1.Common.TextIndent();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle backgroundImageStyle17 = new Draterio.Windows.Forms.EntryLib.v1.Common.BackgroundImageStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle paintStyle17 = new Draterio.Windows.Forms.EntryLib.v1.Common.PaintStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStyle editBoxStyle2 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle borderStyle10 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape borderShape6 = new Draterio.Windows.Forms.EntryLib.v1.Common.BorderShape();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyles editBoxStateStyles2 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyles();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle editBoxStateStyle6 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle editBoxStateStyle7 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle();
+			Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle editBoxStateStyle8 = new Draterio.Windows.Forms.EntryLib.v1.Common.EditBoxStateStyle();
+			this.rpAudio = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+			this.btnCancel = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+			this.btnOK = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+			this.cbAudio = new Draterio.Windows.Forms.EntryLib.v1.ELComboBox();
 			((System.ComponentModel.ISupportInitialize)(this.rpAudio)).BeginInit();
 			this.rpAudio.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.btnCancel)).BeginInit();
@@ -269,10 +268,10 @@ namespace TorvoTix.CtiClient
 			titleStyle1.BackgroundImageStyle = backgroundImageStyle12;
 			paintStyle7.GradientAngle = 45F;
 			titleStyle1.BackgroundStyle = paintStyle7;
-			borderShape4.BottomLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.Cut;
-			borderShape4.BottomRight = Draterio.Windows.Forms.v1.Common.BorderShapes.Cut;
-			borderShape4.TopLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.Cut;
-			borderShape4.TopRight = Draterio.Windows.Forms.v1.Common.BorderShapes.Cut;
+			borderShape4.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
+			borderShape4.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
+			borderShape4.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
+			borderShape4.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
 			borderStyle5.BorderShape = borderShape4;
 			titleStyle1.BorderStyle = borderStyle5;
 			this.rpAudio.ContainerStyle = titleStyle1;
@@ -286,7 +285,7 @@ namespace TorvoTix.CtiClient
 			headerStyle3.BackgroundStyle = paintStyle8;
 			headerStyle3.ButtonStyle = headerButtonStyle3;
 			paintStyle9.GradientAngle = 0F;
-			paintStyle9.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			paintStyle9.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			paintStyle9.SolidColor = System.Drawing.Color.FromArgb(((byte)(253)), ((byte)(240)), ((byte)(191)));
 			headerStyle3.FlashStyle = paintStyle9;
 			headerStyle3.ForegroundImageStyle = foregroundImageStyle6;
@@ -310,7 +309,7 @@ namespace TorvoTix.CtiClient
 			headerButton3.TextStyle = textStyle5;
 			headerButtonStyle4.Buttons.Add(headerButton3);
 			headerStyle4.ButtonStyle = headerButtonStyle4;
-			paintStyle12.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			paintStyle12.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			paintStyle12.SolidColor = System.Drawing.Color.FromArgb(((byte)(253)), ((byte)(240)), ((byte)(191)));
 			headerStyle4.FlashStyle = paintStyle12;
 			headerStyle4.ForegroundImageStyle = foregroundImageStyle8;
@@ -382,7 +381,7 @@ namespace TorvoTix.CtiClient
 			borderStyle8.BorderShape = borderShape7;
 			captionStyle2.BorderStyle = borderStyle8;
 			captionStyle2.CaptionSize = 100;
-			paintStyle16.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			paintStyle16.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			paintStyle16.SolidColor = System.Drawing.Color.FromArgb(((byte)(253)), ((byte)(240)), ((byte)(191)));
 			captionStyle2.FlashStyle = paintStyle16;
 			captionStyle2.ForegroundImageStyle = foregroundImageStyle11;
@@ -400,10 +399,10 @@ namespace TorvoTix.CtiClient
 			this.cbAudio.CheckedDisplaySeparator = ',';
 			this.cbAudio.DropDownBackgroundImageStyle = backgroundImageStyle17;
 			paintStyle17.GradientAngle = 45F;
-			paintStyle17.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			paintStyle17.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			paintStyle17.SolidColor = System.Drawing.SystemColors.Window;
 			this.cbAudio.DropDownBackgroundStyle = paintStyle17;
-			this.cbAudio.DropDownStyle = Draterio.Windows.Forms.v1.EntryLib.DropDownStyles.DropDownList;
+			this.cbAudio.DropDownStyle = Draterio.Windows.Forms.EntryLib.v1.DropDownStyles.DropDownList;
 			borderStyle10.BorderShape = borderShape6;
 			editBoxStyle2.BorderStyle = borderStyle10;
 			editBoxStyle2.ForeColor = System.Drawing.SystemColors.WindowText;

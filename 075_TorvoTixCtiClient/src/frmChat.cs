@@ -8,8 +8,8 @@ using System.Windows.Forms;
 using TorvoTix.UdpEvent;
 using TorvoTix.Directory;
 using CtiClientCommon;
-using Draterio.Windows.Forms.v1.Common;
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1;
 using ElriNia;
 
 namespace TorvoTix.CtiClient
@@ -66,9 +66,9 @@ namespace TorvoTix.CtiClient
         Dictionary<RtcSessionState, string> StateStrings = new Dictionary<RtcSessionState, string>();
         Dictionary<RtcMemberState, string> MemberStrings = new Dictionary<RtcMemberState, string>();
         private System.ComponentModel.IContainer components;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel rpChat;
-        private Draterio.Windows.Forms.v1.EntryLib.ELListBox lbStatus;
-        private Draterio.Windows.Forms.v1.EntryLib.ELListBox lbName;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel rpChat;
+        private Draterio.Windows.Forms.EntryLib.v1.ELListBox lbStatus;
+        private Draterio.Windows.Forms.EntryLib.v1.ELListBox lbName;
         private System.Windows.Forms.Panel pnlBottom;
         private System.Windows.Forms.Panel pnlTop;
         private System.Windows.Forms.TextBox txtSend;
@@ -78,8 +78,8 @@ namespace TorvoTix.CtiClient
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.ListBox lbChat;
         private System.Windows.Forms.Timer tmrResize;
-        private Draterio.Windows.Forms.v1.Common.HeaderButton elHeaderButton1;
-        private Draterio.Windows.Forms.v1.Common.HeaderButton elHeaderButton2;
+        private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton elHeaderButton1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton elHeaderButton2;
 
         public frmChat()
         {
@@ -90,7 +90,7 @@ namespace TorvoTix.CtiClient
             this.rpChat.MouseMove += new System.Windows.Forms.MouseEventHandler(this.rpChat_MouseMove);
             this.rpChat.MouseDown += new System.Windows.Forms.MouseEventHandler(this.rpChat_MouseDown);
             this.txtSend.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txtSend_KeyUp);
-            rpChat.HeaderButtonClick += new KPanelControlBase.HeaderButtonClickEventHandler(rpChat_HeaderButtonClick);
+            rpChat.HeaderButtonClick += new ELPanelControlBase.ELHeaderButtonClickEventHandler(rpChat_HeaderButtonClick);
 
 
             StateStrings.Add(RtcSessionState.Idle, Constants.Strings.GetString("RtcIdle"));
@@ -614,7 +614,7 @@ namespace TorvoTix.CtiClient
             }
         }
 
-        void rpChat_HeaderButtonClick(object sender, HeaderButtonClickEventArgs e)
+        void rpChat_HeaderButtonClick(object sender, ELHeaderButtonClickEventArgs e)
         {
             // Does the same as a cancelled close, but without going through FormClosing.
             if (e.HeaderButton.Name.Equals("Close"))
@@ -664,7 +664,7 @@ namespace TorvoTix.CtiClient
             {
                 //We need a check for the buttons at the top...
                 bool drag = true;
-                foreach (HeaderButton b in rpChat.HeaderStyle.ButtonStyle.Buttons)
+                foreach (ELHeaderButton b in rpChat.HeaderStyle.ButtonStyle.Buttons)
                 {
                     if (b.Bounds.Contains(e.X, e.Y))
                     {
@@ -816,17 +816,17 @@ namespace TorvoTix.CtiClient
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmChat));
-            this.elHeaderButton1 = new Draterio.Windows.Forms.v1.Common.HeaderButton();
-            this.elHeaderButton2 = new Draterio.Windows.Forms.v1.Common.HeaderButton();
-            this.rpChat = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
+            this.elHeaderButton1 = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
+            this.elHeaderButton2 = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
+            this.rpChat = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
             this.lbChat = new System.Windows.Forms.ListBox();
             this.pnlBottom = new System.Windows.Forms.Panel();
             this.btnSend = new System.Windows.Forms.Button();
             this.txtSend = new System.Windows.Forms.TextBox();
             this.pnlTop = new System.Windows.Forms.Panel();
             this.btnEnd = new System.Windows.Forms.Button();
-            this.lbStatus = new Draterio.Windows.Forms.v1.EntryLib.ELListBox();
-            this.lbName = new Draterio.Windows.Forms.v1.EntryLib.ELListBox();
+            this.lbStatus = new Draterio.Windows.Forms.EntryLib.v1.ELListBox();
+            this.lbName = new Draterio.Windows.Forms.EntryLib.v1.ELListBox();
             this.ilButtons = new System.Windows.Forms.ImageList(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.tmrResize = new System.Windows.Forms.Timer(this.components);
@@ -859,7 +859,7 @@ namespace TorvoTix.CtiClient
             this.rpChat.ContainerStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpChat.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(22, 22, 49);
             this.rpChat.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(51, 51, 85);
-            this.rpChat.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.None;
+            this.rpChat.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
             this.rpChat.Controls.Add(this.lbChat);
             this.rpChat.Controls.Add(this.pnlBottom);
             this.rpChat.Controls.Add(this.pnlTop);
@@ -867,12 +867,12 @@ namespace TorvoTix.CtiClient
             this.rpChat.Expanded = true;
             this.rpChat.FooterStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpChat.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.rpChat.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.rpChat.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpChat.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.rpChat.FooterStyle.Visible = false;
             this.rpChat.HeaderStyle.ButtonStyle.Buttons.Add(this.elHeaderButton1);
             this.rpChat.HeaderStyle.ButtonStyle.Buttons.Add(this.elHeaderButton2);
-            this.rpChat.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.rpChat.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.rpChat.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.rpChat.HeaderStyle.Height = 24;
             this.rpChat.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text4");
@@ -936,28 +936,28 @@ namespace TorvoTix.CtiClient
             this.lbStatus.ContainerStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbStatus.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(22, 22, 49);
             this.lbStatus.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(51, 51, 85);
-            this.lbStatus.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbStatus.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbStatus.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
             this.lbStatus.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.lbStatus.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.None;
+            this.lbStatus.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
             this.lbStatus.Expanded = true;
             this.lbStatus.FooterStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbStatus.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.lbStatus.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbStatus.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbStatus.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.lbStatus.FooterStyle.TextStyle.Text = resources.GetString("resource.Text");
             this.lbStatus.FooterStyle.Visible = false;
             this.lbStatus.HeaderStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbStatus.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(22, 22, 49);
             this.lbStatus.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(51, 51, 85);
-            this.lbStatus.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbStatus.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbStatus.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.lbStatus.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbStatus.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbStatus.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.lbStatus.HeaderStyle.Height = 24;
             this.lbStatus.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.lbStatus.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text1");
-            this.lbStatus.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.None;
+            this.lbStatus.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
             this.lbStatus.ItemForeColor = System.Drawing.Color.Gainsboro;
             this.lbStatus.ItemSelectionStyle.HotTrackStyle.BorderStyle.EdgeRadius = 4;
             this.lbStatus.ItemSelectionStyle.SelectedStyle.BorderStyle.EdgeRadius = 4;
@@ -967,26 +967,26 @@ namespace TorvoTix.CtiClient
             // lbName
             //
             this.lbName.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
-            this.lbName.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbName.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbName.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
             this.lbName.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.lbName.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.None;
+            this.lbName.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
             this.lbName.Expanded = true;
             this.lbName.FooterStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbName.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.lbName.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbName.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbName.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.lbName.FooterStyle.TextStyle.Text = resources.GetString("resource.Text2");
             this.lbName.FooterStyle.Visible = false;
-            this.lbName.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbName.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbName.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.lbName.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.lbName.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbName.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(253, 240, 191);
             this.lbName.HeaderStyle.Height = 24;
             this.lbName.HeaderStyle.TextStyle.BackColor = System.Drawing.Color.DimGray;
             this.lbName.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.lbName.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text3");
-            this.lbName.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.None;
+            this.lbName.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
             this.lbName.ItemForeColor = System.Drawing.Color.Gainsboro;
             this.lbName.ItemSelectionStyle.HotTrackStyle.BorderStyle.EdgeRadius = 4;
             this.lbName.ItemSelectionStyle.SelectedStyle.BorderStyle.EdgeRadius = 4;

@@ -12,6 +12,7 @@ namespace TorvoTix.CtiClient
     using TorvoTix.CtiServer;
     using TorvoTix.UdpEvent;
     using ElriNia;
+    using WinUtils;
 
     public partial class frmConfig : Form, IConfigForm
     {
@@ -350,14 +351,14 @@ namespace TorvoTix.CtiClient
             // the final else covers rbAssistCti.
             if(rbPhone.Checked)
             {
-                m_settings.License = LicenseMode.Phone;
-                m_settings.WindowMode = GuiMode.Silent;
+                m_settings.License = LicenseMode.Value;
+                m_settings.WindowMode = GuiMode.Toolbar;
                 m_settings.CtiOnly = false;
             }
             else if(rbToolbar.Checked)
             {
-                m_settings.License = LicenseMode.Toolbar;
-                m_settings.WindowMode = GuiMode.Silent;
+                m_settings.License = LicenseMode.Basic;
+                m_settings.WindowMode = GuiMode.Toolbar;
                 // Only AJ phones take CtiOnly from chkNotCtiOnly. Other phones become CTI-only
                 // solely through the two CTI radios.
                 if(phoneAJ)
@@ -371,7 +372,7 @@ namespace TorvoTix.CtiClient
             }
             else if(rbWindow.Checked)
             {
-                m_settings.License = LicenseMode.Window;
+                m_settings.License = LicenseMode.Superior;
                 m_settings.WindowMode = GuiMode.Window;
                 if (phoneAJ)
                 {
@@ -384,14 +385,14 @@ namespace TorvoTix.CtiClient
             }
             else if (rbAttendCti.Checked)
             {
-                m_settings.License = LicenseMode.Window;
+                m_settings.License = LicenseMode.Superior;
                 m_settings.WindowMode = GuiMode.Window;
                 m_settings.CtiOnly = true;
             }
             else
             {
-                m_settings.License = LicenseMode.Toolbar;
-                m_settings.WindowMode = GuiMode.Silent;
+                m_settings.License = LicenseMode.Basic;
+                m_settings.WindowMode = GuiMode.Toolbar;
                 m_settings.CtiOnly = true;
             }
 
@@ -410,12 +411,12 @@ namespace TorvoTix.CtiClient
             // them too.
             if (chkEnhanced.Checked && chkEnhanced.Enabled)
             {
-                m_settings.License |= LicenseMode.RemoteMute;
+                m_settings.License |= LicenseMode.Advanced;
             }
 
             if (chkVMail.Checked && chkVMail.Enabled)
             {
-                m_settings.License |= LicenseMode.VMail;
+                m_settings.License |= LicenseMode.InMail;
                 // VMail turns remote call control off regardless of the rule above.
                 m_settings.UseRemoteCallControl = false;
             }
@@ -875,7 +876,7 @@ namespace TorvoTix.CtiClient
 
                     // Window is tested before Toolbar, so a value with both bits shows as a window
                     // license. CtiOnly on a non-AJ phone maps to the CTI-only radios.
-                    if ((m_settings.License & LicenseMode.Window) != 0)
+                    if ((m_settings.License & LicenseMode.Superior) != 0)
                     {
                         if(m_settings.CtiOnly == true && !phoneAJ)
                         {
@@ -886,7 +887,7 @@ namespace TorvoTix.CtiClient
                             rbWindow.Checked = true;
                         }
                     }
-                    else if ((m_settings.License & LicenseMode.Toolbar) != 0)
+                    else if ((m_settings.License & LicenseMode.Basic) != 0)
                     {
                         // With m_allowTapi, Load hides the toolbar radios, so toolbar licenses
                         // show as their window counterparts.
@@ -930,12 +931,12 @@ namespace TorvoTix.CtiClient
                     // The license radios above raise rbAssistCti_CheckedChanged, which sets
                     // chkEnhanced.Enabled. That is why RemoteMute is restored only after them, and
                     // not at all under a CTI-only radio.
-                    if ((m_settings.License & LicenseMode.RemoteMute) != 0 && chkEnhanced.Enabled)
+                    if ((m_settings.License & LicenseMode.Advanced) != 0 && chkEnhanced.Enabled)
                     {
                         chkEnhanced.Checked = true;
                     }
 
-                    if ((m_settings.License & LicenseMode.VMail) != 0)
+                    if ((m_settings.License & LicenseMode.InMail) != 0)
                     {
                         chkVMail.Checked = true;
                     }

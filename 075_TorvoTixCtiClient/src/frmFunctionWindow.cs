@@ -29,8 +29,8 @@ namespace TorvoTix.CtiClient
         private System.ComponentModel.IContainer components;
 
         #region Private Variables
-        private Draterio.Windows.Forms.v1.Common.KStyleManager elStyleManager1;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel elRichPanel1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELStyleManager elStyleManager1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel elRichPanel1;
         internal Button btnSetup;
         internal ComboBox cboGroup;
         internal ImageList ilBtnSetup;
@@ -42,8 +42,8 @@ namespace TorvoTix.CtiClient
         /// This field hides Form.Close inside the class, so the form closes itself with
         /// base.Close().
         /// </summary>
-        private Draterio.Windows.Forms.v1.Common.HeaderButton Close;
-        private Draterio.Windows.Forms.v1.Common.HeaderButton Minimize;
+        private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton Close;
+        private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton Minimize;
         internal ArrayList blfImages = new ArrayList();
         private BlfLabelModes m_mode = BlfLabelModes.WithNumbers;
         /// <summary>
@@ -79,10 +79,10 @@ namespace TorvoTix.CtiClient
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmFunctionWindow));
-            this.Close = new Draterio.Windows.Forms.v1.Common.HeaderButton();
-            this.elStyleManager1 = new Draterio.Windows.Forms.v1.Common.KStyleManager(this.components);
-            this.Minimize = new Draterio.Windows.Forms.v1.Common.HeaderButton();
-            this.elRichPanel1 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
+            this.Close = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
+            this.elStyleManager1 = new Draterio.Windows.Forms.EntryLib.v1.ELStyleManager(this.components);
+            this.Minimize = new Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton();
+            this.elRichPanel1 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
             this.cboGroup = new System.Windows.Forms.ComboBox();
             this.btnSetup = new System.Windows.Forms.Button();
@@ -124,7 +124,7 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.Silver;
-            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Custom;
+            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Custom;
             this.elRichPanel1.Controls.Add(this.flowLayoutPanel1);
             this.elRichPanel1.Controls.Add(this.cboGroup);
             this.elRichPanel1.Controls.Add(this.btnSetup);
@@ -132,7 +132,7 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.Expanded = true;
             this.elRichPanel1.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.elRichPanel1.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor;
+            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.SolidColor;
             this.elRichPanel1.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.FooterStyle.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.elRichPanel1.FooterStyle.TextStyle.ForeColor = System.Drawing.SystemColors.Window;
@@ -142,20 +142,20 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.HeaderStyle.ButtonStyle.ButtonGap = 6;
             this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons.Add(this.Close);
             this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons.Add(this.Minimize);
-            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.SolidColor;
+            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.SolidColor;
             this.elRichPanel1.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.HeaderStyle.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.elRichPanel1.HeaderStyle.Height = 30;
-            this.elRichPanel1.HeaderStyle.Office2003Scheme = Draterio.Windows.Forms.v1.Common.Office2003Schemes.Black;
+            this.elRichPanel1.HeaderStyle.Office2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes.Black;
             this.elRichPanel1.HeaderStyle.TextStyle.BackColor = System.Drawing.SystemColors.ControlText;
             this.elRichPanel1.HeaderStyle.TextStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.elRichPanel1.HeaderStyle.TextStyle.ForeColor = System.Drawing.SystemColors.Window;
             this.elRichPanel1.HeaderStyle.TextStyle.TextIndent.Left = 20;
-            this.elRichPanel1.HeaderStyle.TextStyle.TextType = Draterio.Windows.Forms.v1.Common.TextTypes.HeaderText;
-            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Custom;
+            this.elRichPanel1.HeaderStyle.TextStyle.TextType = Draterio.Windows.Forms.EntryLib.v1.Common.TextTypes.HeaderText;
+            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Custom;
             this.elRichPanel1.Name = "elRichPanel1";
             this.elRichPanel1.StyleManager = this.elStyleManager1;
-            this.elRichPanel1.HeaderButtonClick += new Draterio.Windows.Forms.v1.Common.KPanelControlBase.HeaderButtonClickEventHandler(this.elRichPanel1_HeaderButtonClick);
+            this.elRichPanel1.HeaderButtonClick += new Draterio.Windows.Forms.EntryLib.v1.Common.ELPanelControlBase.ELHeaderButtonClickEventHandler(this.elRichPanel1_HeaderButtonClick);
             this.elRichPanel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseDown);
             this.elRichPanel1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseMove);
             // 
@@ -250,7 +250,7 @@ namespace TorvoTix.CtiClient
         }
 
         #region Eventhandlers
-        private void elRichPanel1_HeaderButtonClick(object sender, Draterio.Windows.Forms.v1.Common.HeaderButtonClickEventArgs e)
+        private void elRichPanel1_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.ELHeaderButtonClickEventArgs e)
         {
             try
             {
@@ -281,7 +281,7 @@ namespace TorvoTix.CtiClient
                 if ((e.Y < elRichPanel1.HeaderStyle.Height) && (e.Button == MouseButtons.Left))
                 {
                     bool dragEnabled = true;
-                    foreach (Draterio.Windows.Forms.v1.Common.HeaderButton btn in ((Draterio.Windows.Forms.v1.EntryLib.ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons)
+                    foreach (Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton btn in ((Draterio.Windows.Forms.EntryLib.v1.ELRichPanel)sender).HeaderStyle.ButtonStyle.Buttons)
                     {
                         if (btn.Bounds.Contains(e.X, e.Y))
                         {
@@ -404,9 +404,9 @@ namespace TorvoTix.CtiClient
                 {
                     li = (LabelEx)((PictureBox)sender).Parent.Parent;
                 }
-                else if (sender is Draterio.Windows.Forms.v1.EntryLib.ELPanel)
+                else if (sender is Draterio.Windows.Forms.EntryLib.v1.ELPanel)
                 {
-                    li = (LabelEx)((Draterio.Windows.Forms.v1.EntryLib.ELPanel)sender).Parent;
+                    li = (LabelEx)((Draterio.Windows.Forms.EntryLib.v1.ELPanel)sender).Parent;
                 }
                 else if (sender is LabelEx)
                 {
@@ -449,9 +449,9 @@ namespace TorvoTix.CtiClient
                 {
                     li = (LabelEx)((PictureBox)sender).Parent.Parent;
                 }
-                else if (sender is Draterio.Windows.Forms.v1.EntryLib.ELPanel)
+                else if (sender is Draterio.Windows.Forms.EntryLib.v1.ELPanel)
                 {
-                    li = (LabelEx)((Draterio.Windows.Forms.v1.EntryLib.ELPanel)sender).Parent;
+                    li = (LabelEx)((Draterio.Windows.Forms.EntryLib.v1.ELPanel)sender).Parent;
                 }
                 else if (sender is LabelEx)
                 {
@@ -487,9 +487,9 @@ namespace TorvoTix.CtiClient
                 {
                     li = (LabelEx)((PictureBox)sender).Parent.Parent;
                 }
-                else if (sender is Draterio.Windows.Forms.v1.EntryLib.ELPanel)
+                else if (sender is Draterio.Windows.Forms.EntryLib.v1.ELPanel)
                 {
-                    li = (LabelEx)((Draterio.Windows.Forms.v1.EntryLib.ELPanel)sender).Parent;
+                    li = (LabelEx)((Draterio.Windows.Forms.EntryLib.v1.ELPanel)sender).Parent;
                 }
                 else if (sender is LabelEx)
                 {
@@ -533,9 +533,9 @@ namespace TorvoTix.CtiClient
                 {
                     li = (LabelEx)((PictureBox)sender).Parent.Parent;
                 }
-                else if (sender is Draterio.Windows.Forms.v1.EntryLib.ELPanel)
+                else if (sender is Draterio.Windows.Forms.EntryLib.v1.ELPanel)
                 {
-                    li = (LabelEx)((Draterio.Windows.Forms.v1.EntryLib.ELPanel)sender).Parent;
+                    li = (LabelEx)((Draterio.Windows.Forms.EntryLib.v1.ELPanel)sender).Parent;
                 }
                 else if (sender is LabelEx)
                 {

@@ -37,7 +37,7 @@ namespace TorvoTix.CtiClient
 		//
         internal ICtiClient _client = null;
 		private string[] _profileNames = null;
-		private ElriNia.GuiMode _uiMode = ElriNia.GuiMode.Modeless;
+		private ElriNia.GuiMode _uiMode = ElriNia.GuiMode.Window;
 
 		//
 		//property
@@ -385,7 +385,7 @@ namespace TorvoTix.CtiClient
 					//
 					//update gui settings
 					//
-					if(this._client.WindowMode==ElriNia.GuiMode.Modeless)
+					if(this._client.WindowMode==ElriNia.GuiMode.Window)
 					{
 						this._client.CurSettings.X = this._client.MainForm.Location.X;
 						this._client.CurSettings.Y = this._client.MainForm.Location.Y;

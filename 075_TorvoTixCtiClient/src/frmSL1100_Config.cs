@@ -276,7 +276,7 @@ namespace TorvoTix.CtiClient
                     // License is tested as bit flags, Licensed first. With neither flag set, no
                     // mode button is checked here. In the AudioPort case a button is checked only
                     // when remote TAPI is allowed.
-                    if ((((int)m_settings.License) & ((int)LicenseMode.Licensed)) > 0 )
+                    if ((((int)m_settings.License) & ((int)LicenseMode.Superior)) > 0 )
                     {
                         if (m_settings.CtiMode && !allowTermType)
                         {
@@ -287,7 +287,7 @@ namespace TorvoTix.CtiClient
                             rbWindow.Checked = true;
                         }
                     }
-                    else if ((((int)m_settings.License) & ((int)LicenseMode.AudioPort)) > 0 )
+                    else if ((((int)m_settings.License) & ((int)LicenseMode.Basic)) > 0 )
                     {
                         if (m_settings.CtiOnly && !allowTermType)
                         {
@@ -764,20 +764,20 @@ namespace TorvoTix.CtiClient
             // The settings setter reads these back through the License flags.
             if (rbWindow.Checked)
             {
-                m_settings.License = LicenseMode.Licensed;
-                m_settings.WindowMode = GuiMode.ClassicUsa;
+                m_settings.License = LicenseMode.Superior;
+                m_settings.WindowMode = GuiMode.Window;
                 if (!allowTermType) m_settings.CtiOnly = false;
             }
             else if (rbAttendCti.Checked)
             {
-                m_settings.License = LicenseMode.Licensed;
-                m_settings.WindowMode = GuiMode.ClassicUsa;
+                m_settings.License = LicenseMode.Superior;
+                m_settings.WindowMode = GuiMode.Window;
                 m_settings.CtiOnly = true;
             }
             else
             {
-                m_settings.License = LicenseMode.AudioPort;
-                m_settings.WindowMode = GuiMode.AudioPort;
+                m_settings.License = LicenseMode.Basic;
+                m_settings.WindowMode = GuiMode.Toolbar;
                 m_settings.CtiOnly = true;
             }
 

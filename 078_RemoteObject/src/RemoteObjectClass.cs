@@ -10,9 +10,8 @@ namespace RemoteObject
 	public delegate void OnTestAEventDelegate(int value);
 
 	/// <summary>
-	/// Every event delegate in these groups returns int, so the raising side receives a result code
-	/// from the handler. The group prefix in each name matches the component field set further
-	/// down.
+	/// Every event delegate in these groups returns void and takes the arguments of the engine event
+	/// it relays. The group prefix in each name matches the component field set further down.
 	/// </summary>
 	public delegate void DelegateTellaViaBasicOnLoginCompleteBySoftPhone(string extensionNumber);
 	public delegate void DelegateTellaViaBasicOnLoginCompleteByCti(string extensionNumber);
@@ -675,9 +674,8 @@ namespace RemoteObject
 		private OnTestAEventDelegate  onTestAEvent;							// OnTestAマネージド用イベント配列
 
 		/// <summary>
-		/// As with every int-returning delegate field below, invoking a combined delegate returns
-		/// only the last subscriber's return value. The others are discarded, so a result code from
-		/// an earlier handler is lost.
+		/// As with every delegate field below, invoking a combined delegate calls each subscriber in
+		/// turn; a subscriber that throws stops the ones after it.
 		/// </summary>
 		private DelegateTellaViaBasicOnLoginCompleteBySoftPhone    delegateTelBasicOnLoginCompleteBySoftPhone;			// OnLoginCompleteBySoftPhone生イベント配列
 		private DelegateTellaViaBasicOnLoginCompleteByCti          delegateTelBasicOnLoginCompleteByCti;			// OnLoginCompleteByCti生イベント配列
@@ -785,8 +783,8 @@ namespace RemoteObject
 		private DelegateCygUsbDevCtrlOnDeviceEvent				 delegateUsbDevCtrlOnDeviceEvent;			// OnDeviceEvent生イベント配列
 
 		/// <summary>
-		/// The voicemail delegates follow the same rules: null until subscribed, and the last
-		/// subscriber's int is returned.
+		/// The voicemail delegates follow the same rules: null until subscribed, each subscriber
+		/// called in turn.
 		/// </summary>
 		private DelegateTellaViaExpSystemVmOnFinishPlayingVmMessage  delegateTelExpSystemVmOnFinishPlayingVmMessage;			// OnFinishPlayingVmMessage生イベント配列
 		private DelegateTellaViaExpSystemVmOnFinishRecordingVm	   delegateTelExpSystemVmOnFinishRecordingVm;			// OnFinishRecordingVm生イベント配列
@@ -877,8 +875,7 @@ namespace RemoteObject
 
 		/// <summary>
 		/// This lock object is public, so code outside the class can lock on it too. All parties
-		/// must use the same lock order to avoid deadlock. It is not initialised here and stays
-		/// null until assigned, and locking on null throws.
+		/// must use the same lock order to avoid deadlock. The constructor assigns it.
 		/// </summary>
 		public object thisLock;							// スレッドオブジェクト用
 		/// <summary>

@@ -315,7 +315,6 @@ namespace PbxXml
 						int colon = line.IndexOf(':');
 						if (colon > 0) headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
 					}
-					System.IO.File.AppendAllText("/tmp/e1/pbx.log", string.Join(" ", request) + " " + string.Join("; ", headers.Select(h => h.Key + "=" + h.Value)) + "\n");
 					if (request.Length < 3)
 						return;
 					string value;
@@ -342,10 +341,7 @@ namespace PbxXml
 						Respond(s, "401 Unauthorized", challenge, "");
 						return;
 					}
-					System.IO.File.AppendAllText("/tmp/e1/pbx.log", "BODY " + Encoding.UTF8.GetString(body) + "\n");
-					string outp = db.Process(Encoding.UTF8.GetString(body));
-					System.IO.File.AppendAllText("/tmp/e1/pbx.log", "RESP " + outp + "\n");
-					Respond(s, "200 OK", null, outp);
+					Respond(s, "200 OK", null, db.Process(Encoding.UTF8.GetString(body)));
 				}
 				catch (IOException) { }
 				catch (SocketException) { }
@@ -364,7 +360,7 @@ namespace PbxXml
 			var head = new StringBuilder("HTTP/1.1 " + status + "\r\n");
 			if (challenge != null) head.Append("WWW-Authenticate: " + challenge + "\r\n");
 			head.Append("Content-Type: text/xml; charset=utf-8\r\n");
-			head.Append("Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+			head.Append("Content-Length: " + body.Length + "\r\nConnection: close" + "\r\n\r\n");
 			Write(s, head.ToString());
 			s.Write(body, 0, body.Length);
 		}

@@ -17,6 +17,8 @@ namespace System.Data.SQLite
 
         public void Close() { Inner.Close(); }
 
+        public ConnectionState State { get { return Inner.State; } }
+
         public SQLiteCommand CreateCommand() { return new SQLiteCommand { Connection = this }; }
     }
 
@@ -69,6 +71,13 @@ namespace System.Data.SQLite
             return p;
         }
 
+        public SQLiteParameter AddWithValue(string parameterName, object value)
+        {
+            SQLiteParameter p = new SQLiteParameter(m_inner.AddWithValue(parameterName, value));
+            m_items.Add(p);
+            return p;
+        }
+
         public SQLiteParameter this[int index] { get { return m_items[index]; } }
     }
 
@@ -91,5 +100,7 @@ namespace System.Data.SQLite
         public string GetString(int i) { return m_inner.GetString(i); }
 
         public DateTime GetDateTime(int i) { return m_inner.GetDateTime(i); }
+
+        public void Close() { m_inner.Close(); }
     }
 }

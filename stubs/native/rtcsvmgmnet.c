@@ -3,10 +3,16 @@
  * [startPort, endPort]; MeetingStart/MeetingUserAdd register a meeting's participants (from the
  * RtcTable XML) and hand each a one-time key; the tool clients log in with it over TCP (frames of
  * 039 McuWrapper: 4-byte big-endian length, 1-byte type, fields) and every message one of them
- * sends is relayed to the other members of the same meeting and tool channel.
+ * sends is relayed to the other members of the same meeting and tool channel that it names (all
+ * of them when it names none).
+ * A tool's server (started by MeetingStart for the tools that have one: VideoServer.exe beside
+ * this library, with the 27 start arguments of 013 StartArgument) listens for its meeting and
+ * channel (LISTEN); it is told of members' logins and logouts and receives what they send to its
+ * server ID, and what it sends goes to the members it names (all when none).
  * Results go to the SetCallBack function as (command, status, text): 3201 meeting start,
  * 3202 end, 3203 user add, 3204 user del (RtcData XML: ResultTable/Result, GIDTable/GID,
  * CommunicationKeyRegist/USERID+CommunicationKey), 3205 login and 3206 logout ("user,gid"). */
+#define _GNU_SOURCE
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -15,22 +21,31 @@
 #include <arpa/inet.h>
 #include <netinet/in.h>
 #include <sys/socket.h>
+#include <signal.h>
+#include <dlfcn.h>
+#include <libgen.h>
+#include <sys/types.h>
+#include <sys/wait.h>
 
-enum { F_LOGIN = 1, F_LOGIN_RESULT, F_SEND, F_RECEIVE, F_LOGOUT, F_LOGOUT_RESULT };
-enum { LOGIN_OK = 1, LOGIN_REJECT = 3, LOGOUT_ONLOGOUT = 3, LOGOUT_ABORT = 1 };
+enum { F_LOGIN = 1, F_LOGIN_RESULT, F_SEND, F_RECEIVE, F_LOGOUT, F_LOGOUT_RESULT, F_LISTEN, F_LISTEN_RESULT, F_LOGIN_REQUEST, F_LOGOUT_NOTIFY };
+enum { LOGIN_OK = 1, LOGIN_REJECT = 3, LOGOUT_ONLOGOUT = 3, LOGOUT_ABORT = 1, LISTEN_OK = 1, LISTEN_REJECT = 2, NOTIFY_LOGOUT = 1, NOTIFY_DISCONNECT = 2 };
 #define MAXC 256
 #define MAXP 512
 
 typedef void (*callback_t)(int, int, const char *);
-typedef struct { int fd; int in; char user[128], gid[128]; unsigned channel; } client;
+typedef struct { int fd; int in; int server; char user[128], gid[128]; unsigned channel; } client;
 typedef struct { char gid[128], user[128], key[40]; } participant;
 
 static callback_t cb;
 static client clients[MAXC];
 static participant parts[MAXP];
 static int listen_fd = -1;
+static char gm_ip[64], log_folder[1024]; static int gm_port, log_level, log_size, log_count;
+typedef struct { char gid[128]; pid_t pid; } solution;
+static solution solutions[64];
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
+static void stop_solutions(const char *gid);
 static void notify(int cmd, int status, const char *text) { if (cb) cb(cmd, status, text); }
 
 static int write_all(int fd, const void *b, size_t n)
@@ -62,8 +77,28 @@ static const char *next_str(const char **p, const char *end)
 
 static int user_online(const char *gid, const char *user)
 {
-    for (int i = 0; i < MAXC; i++) if (clients[i].in && !strcmp(clients[i].gid, gid) && !strcmp(clients[i].user, user)) return 1;
+    for (int i = 0; i < MAXC; i++) if (clients[i].in && !clients[i].server && !strcmp(clients[i].gid, gid) && !strcmp(clients[i].user, user)) return 1;
     return 0;
+}
+
+static client *server_of(const char *gid, unsigned channel, const char *name)
+{
+    for (int i = 0; i < MAXC; i++)
+        if (clients[i].in && clients[i].server && clients[i].channel == channel && !strcmp(clients[i].gid, gid) && (!name || !strcmp(clients[i].user, name)))
+            return &clients[i];
+    return NULL;
+}
+
+static void tell_servers(client *c, int type, int status, const char *key)
+{
+    for (int i = 0; i < MAXC; i++) {
+        client *sv = &clients[i];
+        if (!sv->in || !sv->server || sv->channel != c->channel || strcmp(sv->gid, c->gid)) continue;
+        char b[512]; int n = snprintf(b, sizeof b, "%s", c->user) + 1;
+        if (type == F_LOGIN_REQUEST) n += snprintf(b + n, sizeof b - n, "%s", key) + 1;
+        else { uint32_t st = htonl((uint32_t)status); memcpy(b + n, &st, 4); n += 4; }
+        frame(sv->fd, type, b, n, NULL, 0);
+    }
 }
 
 static void relay(client *from, const char *p, const char *end)
@@ -74,12 +109,15 @@ static void relay(client *from, const char *p, const char *end)
     int nex = ((unsigned char)p[0] << 8) | (unsigned char)p[1]; p += 2;
     const char *ex[64]; int ei = 0;
     for (int i = 0; i < nex; i++) { const char *s = next_str(&p, end); if (ei < 64) ex[ei++] = s; }
-    /* a receiver that is no member (the tool's server ID) stands for every member */
+    /* no receiver named: every member; a name of the channel's server: that server */
     int all = ti == 0;
-    for (int i = 0; i < ti; i++) if (!user_online(from->gid, to[i])) all = 1;
+    for (int i = 0; i < ti; i++) {
+        client *sv = from->server ? NULL : server_of(from->gid, from->channel, to[i]);
+        if (sv) frame(sv->fd, F_RECEIVE, from->user, strlen(from->user) + 1, p, end - p);
+    }
     for (int i = 0; i < MAXC; i++) {
         client *c = &clients[i];
-        if (!c->in || c == from || c->channel != from->channel || strcmp(c->gid, from->gid)) continue;
+        if (!c->in || c->server || c == from || c->channel != from->channel || strcmp(c->gid, from->gid)) continue;
         int ok = all;
         for (int k = 0; k < ti && !ok; k++) if (!strcmp(to[k], c->user)) ok = 1;
         for (int k = 0; k < ei && ok; k++) if (!strcmp(ex[k], c->user)) ok = 0;
@@ -87,12 +125,20 @@ static void relay(client *from, const char *p, const char *end)
     }
 }
 
-static void logged_out(client *c)
+static void logged_out(client *c, int status)
 {
     char text[300];
     if (!c->in) return;
     c->in = 0;
+    if (c->server) return;
+    tell_servers(c, F_LOGOUT_NOTIFY, status, NULL);
     if (!user_online(c->gid, c->user)) { snprintf(text, sizeof text, "%s,%s", c->user, c->gid); notify(3206, 0, text); }
+}
+
+static int meeting_exists(const char *gid)
+{
+    for (int i = 0; i < MAXP; i++) if (parts[i].gid[0] && !strcmp(parts[i].gid, gid)) return 1;
+    return 0;
 }
 
 static void *serve(void *arg)
@@ -119,19 +165,30 @@ static void *serve(void *arg)
                 snprintf(c->user, sizeof c->user, "%s", user); snprintf(c->gid, sizeof c->gid, "%s", gid);
                 c->channel = ch; c->in = 1;
                 if (first) { snprintf(text, sizeof text, "%s,%s", user, gid); notify(3205, 0, text); }
+                tell_servers(c, F_LOGIN_REQUEST, 0, key);
             }
             frame_status(c->fd, F_LOGIN_RESULT, ok ? LOGIN_OK : LOGIN_REJECT);
+        } else if (b[0] == F_LISTEN && !c->in) {
+            const char *server = next_str(&p, end), *gid = next_str(&p, end);
+            next_str(&p, end);
+            uint32_t ch = 0; if (end - p >= 4) { memcpy(&ch, p, 4); ch = ntohl(ch); }
+            int ok = meeting_exists(gid) && !server_of(gid, ch, NULL);
+            if (ok) {
+                snprintf(c->user, sizeof c->user, "%s", server); snprintf(c->gid, sizeof c->gid, "%s", gid);
+                c->channel = ch; c->server = 1; c->in = 1;
+            }
+            frame_status(c->fd, F_LISTEN_RESULT, ok ? LISTEN_OK : LISTEN_REJECT);
         } else if (b[0] == F_SEND && c->in && end - p >= 4) {
             relay(c, p, end);
         } else if (b[0] == F_LOGOUT && c->in) {
-            logged_out(c);
+            logged_out(c, NOTIFY_LOGOUT);
             frame_status(c->fd, F_LOGOUT_RESULT, LOGOUT_ONLOGOUT);
         }
         pthread_mutex_unlock(&lock);
         free(b);
     }
     pthread_mutex_lock(&lock);
-    logged_out(c);
+    logged_out(c, NOTIFY_DISCONNECT);
     close(c->fd); c->fd = -1;
     pthread_mutex_unlock(&lock);
     return NULL;
@@ -168,7 +225,10 @@ int MGMStart(const char *logFolder, int logLevel, int logSize, int logCount, con
     for (int port = startPort; port <= (endPort < startPort ? startPort : endPort); port++) {
         a.sin_port = htons((unsigned short)port);
         if (bind(fd, (struct sockaddr *)&a, sizeof a) == 0 && listen(fd, 16) == 0) {
-            listen_fd = fd;
+            listen_fd = fd; gm_port = port;
+            snprintf(gm_ip, sizeof gm_ip, "%s", ip);
+            snprintf(log_folder, sizeof log_folder, "%s", logFolder && *logFolder ? logFolder : ".");
+            log_level = logLevel; log_size = logSize; log_count = logCount;
             pthread_t t; pthread_create(&t, NULL, accept_loop, (void *)(long)fd); pthread_detach(t);
             return 0;
         }
@@ -179,6 +239,7 @@ int MGMStart(const char *logFolder, int logLevel, int logSize, int logCount, con
 
 int MGMStop(void)
 {
+    stop_solutions(NULL);
     pthread_mutex_lock(&lock);
     if (listen_fd >= 0) { shutdown(listen_fd, SHUT_RDWR); close(listen_fd); listen_fd = -1; }
     for (int i = 0; i < MAXC; i++) if (clients[i].fd > 0) shutdown(clients[i].fd, SHUT_RDWR);
@@ -232,7 +293,41 @@ static int add_users(const char *xml, int cmd)
     return 0;
 }
 
-int MeetingStart(const char *xml) { return add_users(xml, 3201); }
+/* starts the servers of the meeting's tools that have one (video: SLAPID 30000) */
+static void start_solutions(const char *xml)
+{
+    char gid[128], slap[32], dir[1024], exe[1200], a[6][32];
+    Dl_info info;
+    if (!xml_next(xml, "CommunicationID", gid, sizeof gid) || !dladdr((void *)start_solutions, &info)) return;
+    snprintf(dir, sizeof dir, "%s", info.dli_fname);
+    snprintf(exe, sizeof exe, "%s/VideoServer.exe", dirname(dir));
+    if (access(exe, R_OK) != 0) return;
+    for (const char *p = xml; (p = xml_next(p, "SLAPID", slap, sizeof slap)) != NULL; ) {
+        if (strcmp(slap, "30000")) continue;
+        snprintf(a[0], 32, "%d", gm_port); snprintf(a[1], 32, "%d", log_level); snprintf(a[2], 32, "%d", log_size); snprintf(a[3], 32, "%d", log_count);
+        pid_t pid = fork();
+        if (pid == 0) {
+            execlp("mono", "mono", exe, "-GMIP", gm_ip, "-GMPORT", a[0], "-SLAPID", slap, "-CID", gid, "-IDLING", "0",
+                   "-LOGLEVEL", a[1], "-LOGPATH", log_folder, "-MYIP", gm_ip, "-MINPORT", "0", "-MAXPORT", "0",
+                   "-LOGMODE", "1", "-LOGSIZE", a[2], "-LOGCOUNT", a[3], (char *)NULL);
+            _exit(127);
+        }
+        for (int i = 0; i < 64 && pid > 0; i++) if (!solutions[i].pid) { solutions[i].pid = pid; snprintf(solutions[i].gid, sizeof solutions[i].gid, "%s", gid); break; }
+    }
+}
+
+static void stop_solutions(const char *gid)
+{
+    for (int i = 0; i < 64; i++)
+        if (solutions[i].pid && (!gid || !strcmp(solutions[i].gid, gid))) { kill(solutions[i].pid, SIGTERM); waitpid(solutions[i].pid, NULL, 0); solutions[i].pid = 0; }
+}
+
+int MeetingStart(const char *xml)
+{
+    int r = add_users(xml, 3201);
+    if (r == 0) start_solutions(xml);
+    return r;
+}
 int MeetingUserAdd(const char *xml) { return add_users(xml, 3203); }
 
 static void drop(const char *gid, const char *user)
@@ -265,6 +360,7 @@ int MeetingStop(const char *gid)
     pthread_mutex_lock(&lock);
     drop(gid, NULL);
     pthread_mutex_unlock(&lock);
+    stop_solutions(gid);
     snprintf(out, sizeof out, "<?xml version=\"1.0\"?><RtcData><ResultTable><Result>OK</Result></ResultTable><GIDTable><GID>%s</GID></GIDTable></RtcData>", gid);
     later(3202, out);
     return 0;

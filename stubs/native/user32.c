@@ -1,20 +1,17 @@
 /*
  * Stand-in for user32.dll under Mono on Linux, where no Win32 window manager exists: Mono's
- * Windows Forms keeps its own window handles, so the calls that work on raw window handles
- * cannot act on a real window here. Each function does what Win32 does when it has nothing to
- * act on, and says so in its result.
- *   071 RichLabel/NativeWin32 (AElement hand cursor, text editor scroll position) and
- *   071 Common/DropDownContainer (pop-up placement, focus, menu animation setting).
+ * Windows Forms keeps its own window handles (X11 windows), which these raw Win32 calls cannot
+ * act on. Each function answers as Win32 does for a handle that is no window, and keeps the one
+ * setting that is state of its own (menu animation).
+ * Callers:
+ *   071 RichLabel/NativeWin32 (hand cursor of links; scroll messages of the text editor),
+ *   071 Common/DropDownContainer (drop-down pop-ups: placement, parenting, focus, menu animation).
  * Other helpers add the calls their parts make at the end of this file.
  */
 #include <stdint.h>
-#include <string.h>
 
 #define SPI_GETMENUANIMATION 0x1002
 #define SPI_SETMENUANIMATION 0x1003
-
-/* The menu-animation setting that SystemParametersInfo reads and writes (off by default). */
-static int menu_animation = 0;
 
 /* LoadCursor with hInstance 0 loads a system cursor by its ordinal; the ordinal is the handle. */
 intptr_t LoadCursorA(intptr_t hInstance, int32_t id)
@@ -25,21 +22,22 @@ intptr_t LoadCursorA(intptr_t hInstance, int32_t id)
 }
 intptr_t LoadCursorW(intptr_t hInstance, int32_t id) { return LoadCursorA(hInstance, id); }
 
-/* No Win32 window receives messages here: the message is not handled and the result is 0. */
+/* No Win32 window receives the message: it is not handled, and the result is 0. */
 intptr_t SendMessageA(intptr_t hWnd, int32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
 intptr_t SendMessageW(intptr_t hWnd, int32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
 intptr_t SendMessage(intptr_t hWnd, int32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
 
-/* LockWindowUpdate: there is no Win32 window to lock; unlocking (0) always succeeds. */
+/* Unlocking (0) always succeeds; there is no Win32 window to lock. */
 int32_t LockWindowUpdate(intptr_t hWnd) { return hWnd == 0 ? 1 : 0; }
 
-/* Window placement and parenting of raw handles: no such Win32 window, so the call fails (0). */
+/* Placement, parenting and focus of a handle that is no Win32 window fail (0). */
 int32_t SetWindowPos(intptr_t hWnd, intptr_t after, int32_t x, int32_t y, int32_t cx, int32_t cy, uint32_t flags) { return 0; }
 intptr_t SetParent(intptr_t child, intptr_t parent) { return 0; }
 intptr_t SetFocus(intptr_t hWnd) { return 0; }
 intptr_t GetDesktopWindow(void) { return 0; }
 
-/* SystemParametersInfo: the menu-animation setting is kept; other settings are not known (0). */
+/* SystemParametersInfo: the menu-animation setting is kept here; other settings are not known (0). */
+static int menu_animation = 0;
 int32_t SystemParametersInfoA(uint32_t action, uint32_t uParam, intptr_t pvParam, uint32_t winIni)
 {
 	switch (action) {
@@ -57,4 +55,14 @@ int32_t SystemParametersInfoA(uint32_t action, uint32_t uParam, intptr_t pvParam
 int32_t SystemParametersInfoW(uint32_t action, uint32_t uParam, intptr_t pvParam, uint32_t winIni)
 {
 	return SystemParametersInfoA(action, uParam, pvParam, winIni);
+}
+
+/* FlashWindowEx: called by 032 RecvNoticeDlg to draw attention to a received file. The X
+ * windows here have no taskbar flashing; the return value is whether the window was active
+ * before the call, which this stand-in does not track (FALSE). */
+struct flashwinfo { uint32_t cbSize; intptr_t hwnd; uint32_t dwFlags; uint32_t uCount; uint32_t dwTimeout; };
+int32_t FlashWindowEx(const struct flashwinfo *info)
+{
+	(void)info;
+	return 0;
 }

@@ -350,3 +350,69 @@ int waveInGetErrorText(int err, char *text, int size)
 	snprintf(text, (size_t)size, "%s", msg);
 	return MMSYSERR_NOERROR;
 }
+
+/*
+ * PlaySound, added for 056 SoundUtilities.SoundPlayer (called by 075 for alert and message
+ * sounds). With no speaker, a sound is "played" for its length: the wave is read (a file with
+ * SND_FILENAME, an in-memory RIFF image with SND_MEMORY) and its length taken from the fmt byte
+ * rate and the data size; SND_ASYNC returns at once, otherwise the call waits the sound out.
+ * Returns FALSE for a missing or malformed wave; a NULL sound stops nothing and returns TRUE.
+ */
+#define SND_ASYNC_FLAG 0x0001
+#define SND_MEMORY_FLAG 0x0004
+#define SND_FILENAME_FLAG 0x00020000
+
+static uint32_t le32(const unsigned char *p) { return p[0] | p[1] << 8 | p[2] << 16 | (uint32_t)p[3] << 24; }
+
+static double wave_length(const unsigned char *b, size_t n)
+{
+	size_t pos = 12;
+	uint32_t rate = 0;
+	if (n < 12 || memcmp(b, "RIFF", 4) != 0 || memcmp(b + 8, "WAVE", 4) != 0)
+		return -1;
+	while (pos + 8 <= n) {
+		uint32_t size = le32(b + pos + 4);
+		if (memcmp(b + pos, "fmt ", 4) == 0 && size >= 16 && pos + 16 <= n)
+			rate = le32(b + pos + 8 + 8);
+		else if (memcmp(b + pos, "data", 4) == 0)
+			return rate ? (double)size / rate : -1;
+		pos += 8 + size + (size & 1);
+	}
+	return -1;
+}
+
+int PlaySound(const void *sound, void *hmod, int flags)
+{
+	unsigned char *buf = NULL;
+	size_t n = 0;
+	double secs;
+	(void)hmod;
+	if (sound == NULL)
+		return 1;
+	if (flags & SND_MEMORY_FLAG) {
+		const unsigned char *m = sound;
+		if (memcmp(m, "RIFF", 4) != 0)
+			return 0;
+		n = le32(m + 4) + 8;
+		secs = wave_length(m, n);
+	} else {
+		FILE *f = fopen((const char *)sound, "rb");
+		if (f == NULL)
+			return 0;
+		fseek(f, 0, SEEK_END);
+		n = (size_t)ftell(f);
+		fseek(f, 0, SEEK_SET);
+		buf = malloc(n ? n : 1);
+		n = buf ? fread(buf, 1, n, f) : 0;
+		fclose(f);
+		secs = wave_length(buf, n);
+		free(buf);
+	}
+	if (secs < 0)
+		return 0;
+	if (!(flags & SND_ASYNC_FLAG)) {
+		struct timespec t = { (time_t)secs, (long)((secs - (time_t)secs) * 1e9) };
+		nanosleep(&t, NULL);
+	}
+	return 1;
+}

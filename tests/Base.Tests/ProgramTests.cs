@@ -28,8 +28,9 @@ public class ProgramTests
     {
         string marker = Path.Combine(Path.GetTempPath(), "procdelay-bad-" + Guid.NewGuid().ToString("N"));
         var pd = Paths.StartProgram("ProcDelay.exe", "exe=touch exeargs=" + marker + " pid=abc");
-        pd.StandardInput.Write("x");
-        pd.StandardInput.Close();
+        // Answers its "hit any key" prompt; it may have ended already.
+        try { pd.StandardInput.Write("x"); pd.StandardInput.Close(); }
+        catch (IOException) { }
         string output = pd.StandardOutput.ReadToEnd();
         Assert.True(pd.WaitForExit(30000));
         Assert.Contains("Input error.", output);

@@ -64,6 +64,32 @@ namespace Controls.Tests
         }
 
         [Fact]
+        public void MaskedDateEntryStepsAndTypesSectionBySection()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            ELEntryBox box = new ELEntryBox();
+            box.ValidationStyle.ValidationType = ValidationTypes.DateTime;
+            box.ValidationStyle.DateTimeValidationStyle.FormatType = DateTimeFormatTypes.ShortDate;
+            box.ValidationStyle.DateTimeValidationStyle.EntryType = DateTimeEntryTypes.Masked;
+            box.Value = new DateTime(2024, 1, 31);
+            System.Reflection.MethodInfo key = typeof(ELEntryBox).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Func<Keys, object> press = k => key.Invoke(box, new object[] { new Message(), k });
+            using (new UiHost(box))
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                box.Focus();
+                UiHost.WaitFor(() => box.Focused, 1000);
+                // M/d/yyyy: the month is the first section.
+                press(Keys.Up);
+                Assert.Equal(new DateTime(2024, 2, 29), box.Value);
+                press(Keys.D1);
+                press(Keys.D2);
+                Assert.Equal(new DateTime(2024, 12, 29), box.Value);
+            }
+        }
+
+        [Fact]
         public void EmptyTextFollowsTheNullType()
         {
             ELEntryBox box = new ELEntryBox();

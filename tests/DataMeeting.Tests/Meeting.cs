@@ -70,12 +70,22 @@ namespace DataMeeting.Tests
         /// <summary>Starts meeting gid for users and returns each user's one-time key.</summary>
         public static Dictionary<string, string> Start(string gid, params string[] users)
         {
+            return Start(gid, new string[0], users);
+        }
+
+        /// <summary>Starts meeting gid with the tools (SLAP IDs) booted for it.</summary>
+        public static Dictionary<string, string> Start(string gid, string[] tools, params string[] users)
+        {
             EnsureStarted();
             RtcTable table = new RtcTable();
             List<object> items = new List<object>();
             RtcTableCommunicationInfo info = new RtcTableCommunicationInfo();
             info.CommunicationID = gid;
             items.Add(info);
+            foreach (string tool in tools)
+            {
+                items.Add(new RtcTableCommunicationSLAP { InnerSLAPID = tool, SLAPID = tool, ChannelID = tool, BootFlag = "1" });
+            }
             foreach (string u in users)
             {
                 RtcTableParticipant p = new RtcTableParticipant();

@@ -1,16 +1,27 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using WaveLib;
 using Xunit;
 
 namespace ElriNia.Tests
 {
-	public class AudioTests
+	/// <summary>
+	/// Playing and recording through the winmm/msacm32 stand-ins.
+	/// </summary>
+	public class AudioTests : IDisposable
 	{
-		static string WriteWav(string path, short tag, int rate, int bits, byte[] data)
+		readonly string file = Path.Combine(Path.GetTempPath(), "wave-" + Guid.NewGuid().ToString("N") + ".wav");
+
+		public void Dispose()
 		{
-			using (var w = new BinaryWriter(File.Create(path)))
+			File.Delete(file);
+		}
+
+		void WriteWav(short tag, int rate, int bits, byte[] data)
+		{
+			using (var w = new BinaryWriter(File.Create(file)))
 			{
 				int block = bits / 8;
 				w.Write("RIFF".ToCharArray()); w.Write(36 + data.Length); w.Write("WAVE".ToCharArray());
@@ -18,21 +29,58 @@ namespace ElriNia.Tests
 				w.Write(rate); w.Write(rate * block); w.Write((short)block); w.Write((short)bits);
 				w.Write("data".ToCharArray()); w.Write(data.Length); w.Write(data);
 			}
-			return path;
 		}
 
-		[Fact]
-		public void WavePlayerPlaysPcmFileToItsEnd()
+		/// <summary>
+		/// Plays the file and returns how long it took until PlayComplete.
+		/// </summary>
+		TimeSpan Play()
 		{
-			string file = WriteWav(Path.GetTempFileName(), 1, 8000, 16, new byte[8000]); // 0.5 s
 			var player = new WavePlayer(0);
 			var done = new ManualResetEvent(false);
 			player.PlayComplete += () => done.Set();
 			var start = DateTime.Now;
 			Assert.True(player.Play(file));
-			Assert.True(done.WaitOne(5000));
-			Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(400));
-			File.Delete(file);
+			Assert.True(done.WaitOne(10000));
+			return DateTime.Now - start;
+		}
+
+		[Fact]
+		public void WavePlayerPlaysAPcmFileToItsEnd()
+		{
+			WriteWav(1, 8000, 16, new byte[8000]);   // 0.5 s
+			TimeSpan took = Play();
+			Assert.InRange(took.TotalSeconds, 0.45, 3);
+		}
+
+		[Fact]
+		public void WavePlayerConvertsMuLawAndPlaysAllOfIt()
+		{
+			WriteWav(7, 8000, 8, Enumerable.Repeat((byte)0xFF, 12000).ToArray());   // 1.5 s of G.711 mu-law
+			TimeSpan took = Play();
+			Assert.InRange(took.TotalSeconds, 1.4, 4);
+		}
+
+		[Fact]
+		public void WaveRecorderRecordsAFile()
+		{
+			var recorder = new WaveRecorder(0);
+			RecordingSession session = recorder.Record(file);
+			Assert.NotNull(session);
+			Thread.Sleep(500);
+			recorder.Stop(session);
+			for (int i = 0; i < 50 && session.WaveFile.CanWrite; i++) Thread.Sleep(100);
+			recorder.Close();
+
+			using (var wave = new WaveStream(file))
+			{
+				Assert.Equal(WaveFormats.Pcm, wave.Format.Format);
+				Assert.Equal(8000, wave.Format.Frequency);
+				Assert.InRange(wave.Length, 3600, 8000);   // about half a second at 8000 bytes/s
+				var data = new byte[wave.Length];
+				Assert.Equal(data.Length, wave.Read(data, 0, data.Length));
+				Assert.All(data, b => Assert.Equal(0x80, b));   // the stand-in's silence
+			}
 		}
 	}
 }

@@ -1,16 +1,14 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using PresenceCommon;
 using TorvoTix.Directory;
-using TorvoTix.UdpEvent;
 using Xunit;
 using static PresenceCommon.PresenceSrvrGlu;
 
-// The presence client against a presence server in this process, both on the loopback remoting
-// port; the dialogs are driven through their controls as a user would.
+// The presence client against the presence server of the Shared Services host (an AppDomain of
+// this process) on a loopback port; the dialogs are driven through their controls as a user would.
 [Collection("remoting")]
 public class PresenceClientTests
 {
@@ -26,11 +24,6 @@ public class PresenceClientTests
         {
             if (client != null) return client;
             int port = ServicesHost.Port;
-            // Settings.xml's LocalIP keeps the client's callback channel on this machine.
-            string work = Path.Combine(Path.GetTempPath(), "PresenceClientTests");
-            Directory.CreateDirectory(work);
-            File.WriteAllText(Path.Combine(work, "Settings.xml"), "<CygSettings><LocalIP>127.0.0.1</LocalIP></CygSettings>");
-            LogUtil.WorkingFolder = work;
             var c = new PresenceClient.PresenceClient("127.0.0.1", port.ToString());
             Assert.True(Pump(() => c.Ready, 30000));
             glue = (IPresenceGlue)Activator.GetObject(typeof(IPresenceGlue), "tcp://127.0.0.1:" + port + "/PresenceGlue.binary");
@@ -95,6 +88,10 @@ public class PresenceClientTests
             c.UI_Control = label;
             c.CurrentUserID = id;
             string meeting = c.PresenceStateString(PresenceStates.InMeeting);
+            // A second client in the process, under its own application name as the Outlook
+            // add-in starts one.
+            var other = new PresenceClient.PresenceClient("127.0.0.1", ServicesHost.Port.ToString(), "OtherClient");
+            Assert.True(Pump(() => other.Ready, 30000));
 
             var timer = WhileShown(() =>
             {
@@ -116,7 +113,63 @@ public class PresenceClientTests
             // The server's update comes back to the client and shows in its label.
             Assert.True(Pump(() => label.Text == meeting, 10000));
             Assert.Equal(PresenceStates.InMeeting, c.CurrentUser.PresenceStatus);
+            Assert.True(Pump(() => ((PresenceContactItem)other.PresenceContactItems[id]).CurrentLocation == "Room 4", 10000));
+            other.Shutdown();
             c.UI_Control = null;
         }
+    }
+
+    [Fact]
+    public void AFuturePresenceScheduledInTheFormReachesTheServerAndIsListed()
+    {
+        PresenceClient.PresenceClient c = Client();
+        string id = AddUser("Plan", "2102");
+        string lunch = c.PresenceStateString(PresenceStates.OutToLunch);
+        c.EditFutureUI(id, null);
+        PresenceClient.frmSetFuturePresence form = null;
+        Assert.True(Pump(() => (form = OpenForm<PresenceClient.frmSetFuturePresence>()) != null && form.Visible, 10000));
+        Choose(Find<ComboBox>(form, "cboState"), lunch);
+        Find<TextBox>(form, "txtTitle").Text = "Team lunch";
+        Find<ComboBox>(form, "cboLocation").Text = "Canteen";
+        Find<Button>(form, "btnOK").PerformClick();
+
+        Assert.True(Pump(() => glue.GetContact(id).FutureEvents.Count == 1, 10000));
+        var item = (PresenceScheduleItem)glue.GetContact(id).FutureEvents[0];
+        Assert.Equal(PresenceStates.OutToLunch, item.Status);
+        Assert.Equal("Team lunch", item.Title);
+        Assert.Equal("Canteen", item.Location);
+        Assert.True(item.StartTime > DateTime.Now);
+        Assert.NotEqual(PresenceStates.OutToLunch, glue.GetContact(id).PresenceStatus);
+
+        // The list of scheduled events shows it once the server's update is back.
+        Assert.True(Pump(() => ((PresenceContactItem)c.PresenceContactItems[id]).FutureEvents.Count == 1, 10000));
+        c.ListFutureEvents(id);
+        PresenceClient.frmListPresence list = null;
+        Assert.True(Pump(() => (list = OpenForm<PresenceClient.frmListPresence>()) != null && Find<DataGridView>(list, "dgvEvents").Rows.Count == 1, 10000));
+        DataGridViewRow row = Find<DataGridView>(list, "dgvEvents").Rows[0];
+        Assert.Equal("Team lunch", row.Cells[0].Value);
+        Assert.Equal(lunch, row.Cells[3].Value);
+        list.Close();
+    }
+
+    [Fact]
+    public void AStateRenamedInTheStateListReachesTheServer()
+    {
+        PresenceClient.PresenceClient c = Client();
+        string text = "Gym " + DateTime.Now.Ticks % 10000;
+        var timer = WhileShown(() =>
+        {
+            var form = OpenForm<PresenceClient.frmEditStates>();
+            if (form == null) return false;
+            var grid = Find<DataGridView>(form, "dgvDetails");
+            if (grid.Rows.Count == 0) return false;
+            grid.Rows[(int)PresenceStates.UserDefined1].Cells[1].Value = text;
+            Find<Button>(form, "btnOK").PerformClick();
+            return true;
+        });
+        Assert.Equal(DialogResult.OK, c.EditStates());
+        timer.Dispose();
+        Assert.Equal(text, glue.StateDescriptors[(int)PresenceStates.UserDefined1].Text);
+        Assert.Equal(text, c.PresenceStateString(PresenceStates.UserDefined1));
     }
 }

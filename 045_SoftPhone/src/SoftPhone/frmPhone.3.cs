@@ -23,7 +23,7 @@ namespace SoftPhone {
 				PicListButton b = null;
 				bool bLked = false;
 				LogUtil.Log("frmPhoneUSA.OnLampChange {0}",args);
-				if(args.KeyKind != DeviceTypes.kdFIXED){
+				if(args.KeyKind != DeviceTypes.LocalKey){
 					if(m_CurLamps.ContainsKey(args.Number)){
 						aKey = (KeyLamp)m_CurLamps[args.Number];
 						// Keys above 40 keep their stored colour and pattern. Only keys up to 40
@@ -79,9 +79,9 @@ namespace SoftPhone {
 					}
 				}
 				if(b != null){
-					if(args.State == LampPattern.lpOFF){
+					if(args.State == LampPattern.Off){
 						imgIndex = 0;
-					}else if(args.State == LampPattern.lpCONTIN){
+					}else if(args.State == LampPattern.On){
 						// A continuous lamp on a key above 40 always takes index 2, whatever the
 						// colour.
 						if(bLked){
@@ -106,7 +106,7 @@ namespace SoftPhone {
 					// green layer on a key above 40 adds 2 more. For example, continuous with
 					// green on gives 2*2+2 = 6.
 					imgIndex *= 2;
-					if(bLked && aKey != null && aKey.GreenPattern != LampPattern.lpOFF){
+					if(bLked && aKey != null && aKey.GreenPattern != LampPattern.Off){
 						imgIndex += 2;
 					}
 					// Wraps the index into the image list, so with six images 6 becomes 0. An
@@ -115,7 +115,7 @@ namespace SoftPhone {
 					b.ImageIndex = imgIndex;
 					b.Refresh();
 					LogUtil.Log("frmPhoneUsa.OnLampChange image index {0} for button {1}",imgIndex,args.Number);
-					if(args.KeyKind == DeviceTypes.kdFIXED){
+					if(args.KeyKind == DeviceTypes.LocalKey){
 						//Remember this FIXED (function) key lamp status
 						m_FixedLamps[b] = args;
 					}
@@ -158,22 +158,22 @@ namespace SoftPhone {
 						PressKey(bId);
 					}else if(e.Button == MouseButtons.Right){
 						// Custom Window 
-						if(m_client.AllowCustomWindow && bId >= ButtonIds.buttonLine1 && bId <= ButtonIds.buttonDSS60){
+						if(m_client.AllowCustomWindow && bId >= ButtonIds.LineKey1 && bId <= ButtonIds.DSSKey60){
 							CustomFunction aFunc = new CustomFunction();
 							int iFunc = 0;
-							if(bId < ButtonIds.buttonLine25){
-								iFunc = (int)bId - (int)ButtonIds.buttonLine1 + 1;
+							if(bId < ButtonIds.OptKey1){
+								iFunc = (int)bId - (int)ButtonIds.LineKey1 + 1;
 								aFunc.TypeName = string.Format(Strings.GetString("LKxx"),iFunc.ToString("D2"));
-							}else if(bId < ButtonIds.buttonDSS1){
-								iFunc = (int)bId - (int)ButtonIds.buttonLine25 + 1;
-								// Keys from buttonLine25 continue the line numbering: buttonLine25
+							}else if(bId < ButtonIds.DSSKey1){
+								iFunc = (int)bId - (int)ButtonIds.OptKey1 + 1;
+								// Keys from OptKey1 continue the line numbering: OptKey1
 								// gives 1 + 24 = 25, shown as "25".
 								iFunc += 24;
 								aFunc.TypeName = string.Format(Strings.GetString("LKxx"),iFunc.ToString("D2"));
 							}else{
-								// DSS keys restart at 1 with three digits, so buttonDSS1 gives
+								// DSS keys restart at 1 with three digits, so DSSKey1 gives
 								// "001".
-								iFunc = (int)bId - (int)ButtonIds.buttonDSS1 + 1;
+								iFunc = (int)bId - (int)ButtonIds.DSSKey1 + 1;
 								aFunc.TypeName = string.Format(Strings.GetString("DSSxxx"),iFunc.ToString("D3"));
 							}
 							aFunc.TypeValue = bId;
@@ -193,10 +193,10 @@ namespace SoftPhone {
 		private void btnCursor_Click(object sender, System.EventArgs e) {
 			Console.WriteLine("Cursor Click Behavior {0}",btnCursor.CurrentCursor);
 			int iKey = 0;
-			// CurrentCursor is 1-based: 1 maps to buttonLeft and each later value to the next
+			// CurrentCursor is 1-based: 1 (the centre) maps to Enter and each later value to the next
 			// ButtonIds after it, so both enums must list directions in the same order.
 			iKey = (int)btnCursor.CurrentCursor - 1;
-			ButtonIds bId = (ButtonIds)(iKey + (int)ButtonIds.buttonLeft);
+			ButtonIds bId = (ButtonIds)(iKey + (int)ButtonIds.Enter);
 			LogUtil.Log("frmPhone KeyPress {0} via Jog Key (Cursor)",bId);
 			PressKey(bId);
 		}

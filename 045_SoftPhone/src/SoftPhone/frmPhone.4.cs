@@ -98,10 +98,10 @@ namespace SoftPhone
                 {
                     // Message lamps are not tracked in m_CurLamps. A lit one is replayed through
                     // OnLampChange so its state shows at load.
-                    if (lamp.KeyType == RP.DeviceTypes.Message)
+                    if (lamp.KeyType == RP.DeviceTypes.MessageWaiting)
                     {
-                        if (lamp.Pattern != RP.LampPattern.off)
-                            OnLampChange(new RP.LampChangeArgs(RP.DeviceTypes.Message, lamp.KeyNumber, lamp.Pattern, lamp.Color));
+                        if (lamp.Pattern != RP.LampPattern.Off)
+                            OnLampChange(new RP.LampChangeArgs(RP.DeviceTypes.MessageWaiting, lamp.KeyNumber, lamp.Pattern, lamp.Color));
                     }
                     else if (!m_CurLamps.ContainsKey(lamp.KeyNumber) && string.Compare(lamp.Code, "00", true) != 0)
                     {
@@ -153,7 +153,7 @@ namespace SoftPhone
                                     text = Strings.Format(Strings.GetString("KeyLabelFormat"), text, lamp.Description);
                                     tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, num);
                                 }
-                                else if (lamp.KeyType == RP.DeviceTypes.SA || lamp.KeyType == RP.DeviceTypes.BLA)
+                                else if (lamp.KeyType == RP.DeviceTypes.Extension || lamp.KeyType == RP.DeviceTypes.VirtualExtension)
                                 {
                                     hasFeat = true;
                                     tip = string.Empty;
@@ -316,7 +316,7 @@ namespace SoftPhone
         {
             if (m_client.CanControlHook)
             {
-                PressKey(RP.ButtonIds.Hook);
+                PressKey(RP.ButtonIds.HookSwitch);
                 if (m_client.IsOffhook)
                 {
                     // Hook images come in pairs and the low bit is kept across changes. Off-hook
@@ -331,68 +331,68 @@ namespace SoftPhone
             else
             {
                 // Without hook control, the hook button acts as the speaker key.
-                PressKey(RP.ButtonIds.GnrlOutSpk);
+                PressKey(RP.ButtonIds.Speaker);
             }
         }
 
         private void btnExit_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.EHLP_EXIT);
+            PressKey(RP.ButtonIds.Exit);
         }
 
         private void btnSoftKey1_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.SOFTKEY1);
+            PressKey(RP.ButtonIds.SoftKey1);
         }
 
         private void btnSoftKey2_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.SOFTKEY2);
+            PressKey(RP.ButtonIds.SoftKey2);
         }
 
         private void btnSoftKey3_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.SOFTKEY3);
+            PressKey(RP.ButtonIds.SoftKey3);
         }
 
         private void btnSoftKey4_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.SOFTKEY4);
+            PressKey(RP.ButtonIds.SoftKey4);
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.HELP);
+            PressKey(RP.ButtonIds.Help);
         }
 
         private void btnHook2_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.GnrlMicSpk);
+            PressKey(RP.ButtonIds.HF1);
         }
 
         private void btnTenso_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.Tenso);
+            PressKey(RP.ButtonIds.Transfer);
         }
 
         private void btnTokusyu_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.Tokusyu);
+            PressKey(RP.ButtonIds.Feature);
         }
 
         private void btnSpeaker_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.GnrlOutSpk);
+            PressKey(RP.ButtonIds.Speaker);
         }
 
         private void btnClear_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.EHLP_CLEAR);
+            PressKey(RP.ButtonIds.Clear);
         }
 
         private void btnMenu_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.EHLP_MENU);
+            PressKey(RP.ButtonIds.Menu);
         }
 
         private void btnHold_Click(object sender, EventArgs e)
@@ -402,12 +402,12 @@ namespace SoftPhone
 
         private void btnAnswer_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.Avtivate);
+            PressKey(RP.ButtonIds.Answer);
         }
 
         private void btnHassin_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.HASSIN);
+            PressKey(RP.ButtonIds.Redial);
         }
 
         private void picClose_Click(object sender, EventArgs e)
@@ -456,7 +456,7 @@ namespace SoftPhone
             {
                 evt = (RP.LampChangeArgs)btnMW.Tag;
 
-                if (evt.Color != RP.LampColor.Off)
+                if (evt.Color != RP.LampColor.None)
                 {
                     int k = 0;
                     // The message key shows image 0 in the pattern's on phase and its color image
@@ -475,7 +475,7 @@ namespace SoftPhone
                             case RP.LampColor.Red:
                                 k = 1;
                                 break;
-                            case RP.LampColor.Yellow:
+                            case RP.LampColor.Amber:
                                 k = 4;
                                 break;
                             default:
@@ -504,11 +504,11 @@ namespace SoftPhone
             {
                 evt = m_FixedLamps[btn];
 
-                // Off and offDim fixed lamps keep whatever image they already have.
-                if (evt.State == RP.LampPattern.off || evt.State == RP.LampPattern.offDim)
+                // Off and Disabled fixed lamps keep whatever image they already have.
+                if (evt.State == RP.LampPattern.Off || evt.State == RP.LampPattern.Disabled)
                     continue;
 
-                // Image index is the pair bit plus a color offset: green adds 2, red 4 and yellow
+                // Image index is the pair bit plus a color offset: green adds 2, red 4 and amber
                 // 6. In the off phase only the pair bit remains, so index 5 with red on stays 5
                 // and drops to 1 when off.
                 int j = btn.ImageIndex % 2;
@@ -522,7 +522,7 @@ namespace SoftPhone
                         case RP.LampColor.Red:
                             j += 4;
                             break;
-                        case RP.LampColor.Yellow:
+                        case RP.LampColor.Amber:
                             j += 6;
                             break;
                     }
@@ -546,7 +546,7 @@ namespace SoftPhone
                     {
                         // Keys 1 to 40 use the lamp's color. Keys above 40 use Pattern for red
                         // (+4) and GreenPattern for green (+2), so both lit gives 6, the same
-                        // image as yellow.
+                        // image as amber.
                         if (lamp.KeyNumber <= 40)
                         {
                             switch (lamp.Color)
@@ -557,7 +557,7 @@ namespace SoftPhone
                                 case RP.LampColor.Red:
                                     j += 4;
                                     break;
-                                case RP.LampColor.Yellow:
+                                case RP.LampColor.Amber:
                                     j += 6;
                                     break;
                             }
@@ -577,9 +577,9 @@ namespace SoftPhone
         }
 
         /// <summary>
-        /// Whether a pattern is lit in a slice of the 8-slice cycle. flashingFastSlow is on in 0 to
-        /// 3, flutter in 0, 1, 4 and 5, flashingSlow in odd slices, and wink in 0 and 2. flash is
-        /// off only in 7 and doubleFlash is off in 5 and 7. offDim and unknown patterns count as
+        /// Whether a pattern is lit in a slice of the 8-slice cycle. Flash is on in 0 to
+        /// 3, BrokenFlutter in 0, 1, 4 and 5, Flutter in odd slices, and DblFlutter in 0 and 2. Wink is
+        /// off only in 7 and InterruptedWink is off in 5 and 7. Disabled and unknown patterns count as
         /// on.
         /// </summary>
         private bool IsLampOn(RP.LampPattern pattern, int slice)
@@ -587,17 +587,17 @@ namespace SoftPhone
             bool state = true;
             switch (pattern)
             {
-                case RP.LampPattern.off:
+                case RP.LampPattern.Off:
                     state = false;
                     break;
-                case RP.LampPattern.offDim:
+                case RP.LampPattern.Disabled:
                     break;
-                case RP.LampPattern.flashingFastSlow:
+                case RP.LampPattern.Flash:
                     // Flash off for 4 slices of 8, otherwise on
                     if (slice >= 4)
                         state = false;
                     break;
-                case RP.LampPattern.flashingFlutter:
+                case RP.LampPattern.BrokenFlutter:
                     switch (slice)
                     {
                         case 0:
@@ -611,25 +611,25 @@ namespace SoftPhone
                             break;
                     }
                     break;
-                case RP.LampPattern.flashingSlow:
+                case RP.LampPattern.Flutter:
                     if (slice % 2 == 0)
                         state = false;
                     else
                         state = true;
                     break;
-                case RP.LampPattern.wink:
+                case RP.LampPattern.DblFlutter:
                     if (slice == 0 || slice == 2)
                         state = true;
                     else
                         state = false;
                     break;
-                case RP.LampPattern.flash:
+                case RP.LampPattern.Wink:
                     if (slice == 7)
                         state = false;
                     else
                         state = true;
                     break;
-                case RP.LampPattern.doubleFlash:
+                case RP.LampPattern.InterruptedWink:
                     if (slice == 5 || slice == 7)
                         state = false;
                     else
@@ -644,7 +644,7 @@ namespace SoftPhone
 
         private void btnMic_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.GnrlMicMute);
+            PressKey(RP.ButtonIds.Mic);
         }
 
         /// <summary>

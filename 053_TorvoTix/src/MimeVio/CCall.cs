@@ -856,7 +856,7 @@ namespace MimeVio
 				m_desc.LastStateChangeTime = System.DateTime.Now;
 			}
 
-			if((CallStates)state == CallStates.Transferring || (CallStates)state == CallStates.Dialing)
+			if((CallStates)state == CallStates.OnHoldPendTransfer || (CallStates)state == CallStates.Dialing)
 			{
 				m_desc.IsValid = true;
 			}
@@ -866,7 +866,7 @@ namespace MimeVio
 			{
 				m_desc.Outbound = true;
 			}
-			if((CallStates)state == CallStates.Transferring)
+			if((CallStates)state == CallStates.OnHoldPendTransfer)
 			{
 				m_desc.Outbound = false;
 			}
@@ -1319,7 +1319,7 @@ namespace MimeVio
 			call.Descriptor.IsValid = tf;
 
 			// A call left in Transferring after the swap is not shown as valid.
-			if(this.State == CallStates.Transferring)
+			if(this.State == CallStates.OnHoldPendTransfer)
 			{
 				this.m_desc.IsValid = false;
 			}

@@ -19,8 +19,18 @@ namespace MimeVio
         protected internal T m_s = new T();
         protected internal byte[] m_data = new byte[0];
 
+        static int blockCount = 0;
+        /// <summary>Live wrappers of this structure type, to track leaks as CLineCallInfo does.</summary>
+        public static int InstanceCount { get { return blockCount; } }
+
+        ~CTapiStructure()
+        {
+            blockCount--;
+        }
+
         protected CTapiStructure(IntPtr handle)
         {
+            blockCount++;
             if (handle != IntPtr.Zero)
             {
                 Marshal.PtrToStructure(handle, m_s);
@@ -139,6 +149,8 @@ namespace MimeVio
         public int CallCompletionConds { get { return m_s.dwCallCompletionConds; } }
         public int CallCompletionModes { get { return m_s.dwCallCompletionModes; } }
         public int NumCompletionMessages { get { return m_s.dwNumCompletionMessages; } }
+        public int CompletionMsgTextEntrySize { get { return m_s.dwCompletionMsgTextEntrySize; } }
+        public string CompletionMsgText { get { return GetString(m_s.dwCompletionMsgTextOffset, m_s.dwCompletionMsgTextSize); } }
         public int AddressFeatures { get { return m_s.dwAddressFeatures; } }
         public int CallFeatures2 { get { return m_s.dwCallFeatures2; } }
     }

@@ -79,6 +79,7 @@ namespace MimeVio
         void lineRegisterRequestRecipient(int registrationInstance, int requestMode, int enableReq);
         ILineAddressCaps getAddressCaps(int deviceId, int addr, int APIVersion, int ExtVersion);
         void removeCall(ICall call);
+        string[] GetProviderNames();
     }
 
     public interface ITapiCall : ICall

@@ -268,10 +268,10 @@ namespace MimeVio
         public int ButtonState { get; internal set; }
         public string Text { get; set; }
         public int TextSize { get { return Text == null ? 0 : Text.Length; } }
-        public byte[] DevSpecific { get; internal set; }
+        public string DevSpecific { get; internal set; }
         public int DevSpecificSize { get { return DevSpecific == null ? 0 : DevSpecific.Length; } }
 
-        public CButtonInfo() { Text = string.Empty; DevSpecific = new byte[0]; }
+        public CButtonInfo() { Text = string.Empty; DevSpecific = string.Empty; }
 
         internal CButtonInfo(IntPtr handle) : this()
         {
@@ -285,10 +285,7 @@ namespace MimeVio
             if (bi.dwButtonTextSize > 0 && bi.dwButtonTextOffset + bi.dwButtonTextSize <= data.Length)
                 Text = TapiProvider.GetString(data, bi.dwButtonTextOffset, bi.dwButtonTextSize);
             if (bi.dwDevSpecificSize > 0 && bi.dwDevSpecificOffset + bi.dwDevSpecificSize <= data.Length)
-            {
-                DevSpecific = new byte[bi.dwDevSpecificSize];
-                Array.Copy(data, bi.dwDevSpecificOffset, DevSpecific, 0, bi.dwDevSpecificSize);
-            }
+                DevSpecific = TapiProvider.GetString(data, bi.dwDevSpecificOffset, bi.dwDevSpecificSize);
         }
     }
 

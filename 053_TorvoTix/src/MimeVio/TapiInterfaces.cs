@@ -309,6 +309,8 @@ namespace MimeVio
         int CallCompletionConds { get; }
         int CallCompletionModes { get; }
         int NumCompletionMessages { get; }
+        int CompletionMsgTextEntrySize { get; }
+        string CompletionMsgText { get; }
         int AddressFeatures { get; }
         int CallFeatures2 { get; }
     }
@@ -338,6 +340,6 @@ namespace MimeVio
         int TextSize { get; }
         string Text { get; set; }
         int DevSpecificSize { get; }
-        byte[] DevSpecific { get; }
+        string DevSpecific { get; }
     }
 }

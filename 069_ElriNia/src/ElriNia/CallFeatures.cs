@@ -137,6 +137,8 @@ namespace ElriNia {
     /// <summary>
     /// call data can be set
     /// </summary>
-    SetCallData = 0x80000000
+    SetCallData = 0x80000000,
+    // Members the CTI server (053) uses.
+    REDIRECTION = 2147483649,
   }
 }

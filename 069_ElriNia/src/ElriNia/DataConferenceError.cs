@@ -17,7 +17,11 @@ namespace ElriNia {
     CreateGui = 264282,
     EndGui = 264283,
     DeleteGui = 264284,
-    InviteNoFlash = 264285
+    InviteNoFlash = 264285,
+    // Members the CTI server (053) uses.
+    RequestNotExist = 264286,
+    AlreadyExist = 264287,
+    DetailsAreSet = 264288,
   }
   #endregion
 }

@@ -14,7 +14,11 @@ namespace ElriNia
 		WrapUp		= 3,
 		Busy		= 4,
 		NonAcd		= 5,
-		Emergency	= 6
+		Emergency	= 6,
+		// Members the CTI server (053) uses.
+		ACD_LOGIN_PEND = 7,
+		ACD_LOGOUT_PEND = 8,
+		ACD_EN_ROUTE = 9,
 	}
 
 	public enum AcdEmergencyModes
@@ -24,7 +28,11 @@ namespace ElriNia
 		Idle	= 2,
 		Monitor	= 3,
 		Conference	= 4,
-		Revert	= 5
+		Revert	= 5,
+		// Members the CTI server (053) uses.
+		terminateEmergency = 6,
+		silentMonitor = 7,
+		silentCoach = 8,
 	}
 	
 	/// <summary>
@@ -191,7 +199,13 @@ namespace ElriNia
 		AcdWaiting	= 0x80000110,
 		AcdWrapup	= 0x80000111,
 		AcdOverflow	= 0x80000112,
-		AcdQCheck	= 0x80000113
+		AcdQCheck	= 0x80000113,
+		// Members the CTI server (053) uses.
+		PhoneButtonTrunk = 2147483924,
+		PhoneButtonDndToggle = 2147483925,
+		PhoneButtonCfwdToggle = 2147483926,
+		PhoneButtonExtAppearance = 2147483927,
+		PhoneButtonLine = 2147483928,
 	}
 	#endregion Button Functions
 
@@ -359,6 +373,45 @@ namespace ElriNia
 		HookOff	   = 513,
 		HookOn	   = 514,
 		BigLed     = 515,
+		// Members the CTI server (053) uses.
+		RecentHead = 516,
+		XStart = 517,
+		Zero = 518,
+		Func1 = 519,
+		FwdSkip = 520,
+		RevSkip = 521,
+		Pause = 522,
+		Button17 = 523,
+		Line1B = 524,
+		SOFTKEY1 = 525,
+		CLEAR = 526,
+		EXIT = 527,
+		RECALL = 528,
+		BACK = 529,
+		SOFTKEY4 = 530,
+		TAP_AS_KEY17 = 531,
+		TAP_AS_KEY20 = 532,
+		TAP_AS_KEY24 = 533,
+		K3 = 534,
+		Num0 = 535,
+		Key1 = 536,
+		Directory = 537,
+		OnHook = 538,
+		Key0 = 539,
+		DN1 = 540,
+		Drop = 541,
+		Mute = 542,
+		TrunkAccess = 543,
+		LP20 = 544,
+		LP1 = 545,
+		HF1 = 546,
+		Fixed1 = 547,
+		SaveRepeat = 548,
+		DN25 = 549,
+		HkOffhookOnly = 550,
+		HkOnhook = 551,
+		// Member the client library (056 CustomFunction) uses.
+		BNT_APPEARANCE = 552,
 	}
 	#endregion Button Ids
 
@@ -385,7 +438,9 @@ namespace ElriNia
 		/// <summary>
 		/// DownAndUp is Down | Up, that is 1 | 2.
 		/// </summary>
-		DownAndUp	= 3
+		DownAndUp	= 3,
+		// Members the CTI server (053) uses.
+		Idle = 4,
 	}
 	#endregion Button States
 
@@ -399,7 +454,16 @@ namespace ElriNia
 		CAP				= 0x04,
 		SIE_CAR			= 0x05,
 		TrunkGroup		= 0x06,
-		RouteAdvance	= 0x07
+		RouteAdvance	= 0x07,
+		// Members the CTI server (053) uses.
+		OutsideLine = 8,
+		Speed = 9,
+		CallAppearance = 10,
+		RingAgain = 11,
+		Login = 12,
+		Sienna = 13,
+		DirectDial = 14,
+		Unknown = 15,
 	}
 	#endregion Button Types
 	#endregion Device Events

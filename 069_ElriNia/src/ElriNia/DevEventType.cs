@@ -46,6 +46,26 @@ namespace ElriNia {
     VmConnectionEnded = 35,
     VmMsgRecordBegin = 36,
     VmMsgRecordEnd = 37,
-    UcState = 38
+    UcState = 38,
+    // Members the CTI server (053) uses.
+    CallChange = 39,
+    SwitchChange = 40,
+    NextCall = 41,
+    GetNextNumber = 42,
+    VoiceMailIndex = 43,
+    VoiceMailBoxName = 44,
+    TransferCallError = 45,
+    BlfUpdate = 46,
+    MonitorStarted = 47,
+    CallTransfer = 48,
+    CameraChange = 49,
+    PhoneAction = 50,
+    BlfState = 51,
+    ByBuddyList = 52,
+    Video = 53,
+    VideoIndirectList = 54,
+    VoiceMail = 55,
+    Failure = 56,
+    RequestFailure = 57,
   }
 }

@@ -47,6 +47,12 @@ namespace ElriNia {
     /// <summary>
     /// Phone is ringing simultaneously directed calls
     /// </summary>
-    DualRinging = 0x00000100
+    DualRinging = 0x00000100,
+    // Members the CTI server (053) uses.
+    ForwardOnButBusy = 0x00000200,
+    OnRedLamp = 0x00000400,
+    OnGreenLamp = 0x00000800,
+    Flashing = 0x00001000,
+    CallDropped = 0x00002000,
   }
 }

@@ -7,6 +7,10 @@ namespace ElriNia {
     AllCalls = 1,
     InternalCalls = 2,
     ExternalCalls = 4,
-    ForwardCalls = 8
+    ForwardCalls = 8,
+    // Members the CTI server (053) uses.
+    Personal = 0x00000010,
+    Silent = 0x00000020,
+    All = 0x00000040,
   }
 }

@@ -145,6 +145,9 @@ namespace ElriNia
     /// Session and member states share names but not values, so never cast one to the other:
     /// Connected is 4 here and 6 in RtcMemberState.
     /// </summary>
-    public enum RtcSessionState { Idle, Incoming, Answering, InProgress, Connected, Disconnected }
+    public enum RtcSessionState { Idle, Incoming, Answering, InProgress, Connected, Disconnected,
+    // Members the CTI server (053) uses.
+    Failed = 6,
+}
     public enum RtcMemberState { Idle, Pending, Incoming, Answering, InProgress, Alerting, Connected, Disconnecting, Disconnected }
 }

@@ -6,6 +6,9 @@ namespace ElriNia {
     Never,
     Daily,
     Weekly,
-    Monthly
+    Monthly,
+    // Members the CTI server (053) uses.
+    WeeklyDay = 4,
+    Off = 5,
   }
 }

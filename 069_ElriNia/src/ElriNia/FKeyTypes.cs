@@ -11,6 +11,12 @@ namespace ElriNia {
     JogKey = 3,
     SoftKey = 4,
     OptPKey = 8,  // additional flag value, ORed on type ProgramKey
-    ConsoleKey = 16  // special type for Console+ and APP
+    ConsoleKey = 16, // special type for Console+ and APP
+    // Members the CTI server (053) uses.
+    FKEY_EXT = 17,
+    FKEY_EXTGRN = 18,
+    FKEY_BRANDGREEN = 19,
+    FKEY_EXTRED = 20,
+    FKEY_LINE = 21,
   }
 }

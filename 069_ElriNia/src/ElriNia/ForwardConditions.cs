@@ -8,6 +8,9 @@ namespace ElriNia {
     Busy = 16,
     NoAnswer = 0x100,
     BusyNoAnswer = 0x1000,
-    ImmediateRinging = 1 | 8
+    ImmediateRinging = 1 | 8,
+    // Members the CTI server (053) uses.
+    busyDND = 4097,
+    NaDND = 4098,
   }
 }

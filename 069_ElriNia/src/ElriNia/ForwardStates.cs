@@ -7,6 +7,9 @@ namespace ElriNia {
     Off = 1,
     On = 2,
     Dnd = 4,
-    BothRinging = 8
+    BothRinging = 8,
+    // Members the CTI server (053) uses.
+    ForwardStale = 0x00000010,
+    Ignore = 0x00000020,
   }
 }

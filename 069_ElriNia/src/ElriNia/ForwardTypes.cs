@@ -5,6 +5,10 @@ namespace ElriNia {
   public enum ForwardTypes {
     AllCalls = 2,
     ExternalCalls = 3,
-    InternalCalls = 4
+    InternalCalls = 4,
+    // Members the CTI server (053) uses.
+    TransferAndCoveringStation = 5,
+    TransferAndCoveringPark = 6,
+    OneRingAndCoveringPark = 7,
   }
 }

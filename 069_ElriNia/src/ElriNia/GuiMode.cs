@@ -21,6 +21,8 @@ namespace ElriNia {
     /// <summary>
     /// this is to emulate a desk set (Console+)
     /// </summary>
-    Emulation = 0x00000008
+    Emulation = 0x00000008,
+    // Member the client library (056 frmVideo) uses.
+    SportsBar = 0x00000010
   }
 }

@@ -6,6 +6,9 @@ namespace ElriNia {
     LineKey = 0,
     OneTouchKey = 1,
     FunctionKey = 2,
-    SoftKey = 3
+    SoftKey = 3,
+    // Members the CTI server (053) uses.
+    Program = 4,
+    AnsSfkey = 5,
   }
 }

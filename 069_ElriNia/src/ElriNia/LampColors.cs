@@ -6,7 +6,9 @@ namespace ElriNia {
     None = 0,
     Red = 0xff0000,
     Green = 0x008000,
-    Amber = 0xffa500
+    Amber = 0xffa500,
+    // Members the CTI server (053) uses.
+    COLOR_GREEN = 16753921,
   }
 
   /// <summary>
@@ -28,6 +30,8 @@ namespace ElriNia {
     GreenFlash     = 0x80000010,
     GreenFlutter   = 0x80000020,
     GreenBrokenFlutter = 0x80000040,
-    GreenUnknown = 0x80000080
+    GreenUnknown = 0x80000080,
+    // Members the CTI server (053) uses.
+    OVERRIDE = 2147483777,
   }
 }

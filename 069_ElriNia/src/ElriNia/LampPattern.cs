@@ -7,7 +7,15 @@ namespace ElriNia {
     Flutter = 4,
     BrokenFlutter = 5,
     InterruptedWink = 6,
-    Steady = 7
+    Steady = 7,
+    // Members the CTI server (053) uses.
+    On = 8,
+    Winking = 9,
+    Disabled = 10,
+    Flashing = 11,
+    Pending = 12,
+    DblFlutter = 13,
+    SglFlash = 14,
   }
 
   /// <summary>

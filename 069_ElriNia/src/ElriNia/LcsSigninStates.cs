@@ -9,6 +9,8 @@ namespace ElriNia {
     LogFail = 3,
     Authorized = 4,
     AuthPending = 5,
-    AuthFailed = 6
+    AuthFailed = 6,
+    // Members the CTI server (053) uses.
+    None = 7,
   }
 }

@@ -21,5 +21,26 @@ namespace ElriNia {
     VersionBit2    = 0x02000000,
     VersionBit3    = 0x04000000,
     VersionBit4    = 0x08000000,
+    // Members the CTI server (053) uses.
+    NONE = 0x10000000,
+    ReportingSvcs = 0x20000000,
+    SharedSvcs = 0x40000000,
+    Shared_Recognizer = 1073741825,
+    Demo = 1073741826,
+    Partial = 1073741827,
+    Full = 1073741828,
+    BlueBox = 1073741829,
+    Video = 1073741830,
+    PC = 1073741831,
+    Undefined = 1073741832,
+    PortalPreview = 1073741833,
+    // Feature bits the client (075) tests; only a granted licence sets them.
+    QuickMessage = 0x00000008,
+    DataConference = 0x00000080,
+    WorldPhone = 0x00000200,
+    TapiPark = 0x00000800,
+    SerialPhones = 0x00004000,
+    AutoAttended = 0x00008000,
+    CallLog = 0x00010000,
   }
 }

@@ -31,6 +31,10 @@ namespace ElriNia {
     ConfigChanged = 0x00200000,
     TranslateChanged = 0x00400000,
     CompletionCanceled = 0x00800000,
-    Removed = 0x01000000
+    Removed = 0x01000000,
+    // Members the CTI server (053) uses.
+    UPDATE_TELEPHONE = 0x02000000,
+    Parked = 0x04000000,
+    Invalid = 0x08000000,
   }
 }

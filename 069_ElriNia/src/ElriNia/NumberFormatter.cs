@@ -376,7 +376,9 @@ namespace ElriNia
         public NumberFormatter(int countryCode, int dpLen, string trunkAccess)
         {
             CountryCode = countryCode;
+            DialPlanLength = dpLen;
             LocalTrunkAccess = trunkAccess;
+            localAccess = trunkAccess;
             // curCountry stays null when CountryCodes has no entry for this code. FormatNumber
             // then skips IDD/NDD stripping and logs each pass.
             curCountry = CountryCodes.Find(CountryCode.ToString());
@@ -505,10 +507,10 @@ namespace ElriNia
                     if (mask != null)
                     {
                         StringBuilder sb = new StringBuilder(mask.length());
-                        // Digits beyond the mask's count stay in front, unformatted. Example: 10
-                        // digits with a 7-digit mask give the first 3 digits as they are, then the
-                        // last 7 formatted.
-                        if (digits.Length > mask.digitCount())
+                        // Digits beyond a fixed mask's count stay in front, unformatted. Example:
+                        // 10 digits with a 7-digit mask give the first 3 digits as they are, then
+                        // the last 7 formatted. A variable mask ('?') takes them at its end.
+                        if (digits.Length > mask.digitCount() && !mask.VariableLength)
                         {
                             try
                             {

@@ -6,7 +6,24 @@ namespace ElriNia
 
     public enum PbxType
     {
-        SV8100, SV9100, UX5000, Japan, Europe, Australia, Cisco, SL1100, SL_Europe, SL_Other
+        SV8100, SV9100, UX5000, Japan, Europe, Australia, Cisco, SL1100, SL_Europe, SL_Other,
+        // Members the CTI server (053) uses.
+        Generic = 10,
+        CiscoCallM = 11,
+        CS1K = 12,
+        ACSLinux = 13,
+        Slinux = 14,
+        TMW = 15,
+        CALTETIX_P10 = 16,
+        CiscoTapi = 17,
+        Cygnus = 18,
+        CALTETIX = 19,
+        XmlPro = 20,
+        IpStandard = 21,
+        StarPlus = 22,
+        // Members the client (075) uses: SIP line proxy types sort after all others.
+        SipLineProxy = 23,
+        archtel = 24,
     }
 
     public enum NightServiceModes
@@ -15,10 +32,15 @@ namespace ElriNia
         /// There are two parallel sets of modes: Day2 to Rest2 are Day to Rest plus 4.
         /// </summary>
         Unknown = 0, Day = 1, Night = 2, Mignight = 3, Rest = 4,
-        Day2 = 5, Night2 = 6, Midnight2 = 7, Rest2 = 8
+        Day2 = 5, Night2 = 6, Midnight2 = 7, Rest2 = 8,
+        // Members the CTI server (053) uses.
+        Extn = 9,
     }
 
-    public enum MobilePresenceState { Missing, Active, Inactive }
+    public enum MobilePresenceState { Missing, Active, Inactive,
+    // Members the CTI server (053) uses.
+    Configured = 3,
+}
 
     public enum MoHSource { System, BackgroundMusic, AciPort }
 
@@ -27,7 +49,13 @@ namespace ElriNia
     /// <summary>
     /// Combined is 3, numerically Internal OR External.
     /// </summary>
-    public enum PagingType { Internal = 1, External = 2, Combined = 3 }
+    public enum PagingType { Internal = 1, External = 2, Combined = 3,
+    // Members the CTI server (053) uses.
+    Basic = 4,
+    PaGroup = 5,
+    PaCustom = 6,
+    ExtFlex = 7,
+}
 
     /// <summary>
     /// The values are single bits, but the enum has no Flags attribute, so combined values print as
@@ -59,7 +87,10 @@ namespace ElriNia
         /// <summary>
         /// Unknown is -1, so a default, zeroed field reads as Terminal, not Unknown.
         /// </summary>
-        Terminal = 0, SoftPhone = 1, Wireless = 2, Cti = 3, Gateway = 4, Line = 5, Ums = 6, Unknown = -1
+        Terminal = 0, SoftPhone = 1, Wireless = 2, Cti = 3, Gateway = 4, Line = 5, Ums = 6, Unknown = -1,
+        // Members the CTI server (053) uses.
+        Desktop = 7,
+        Suite = 8,
     }
 
     public enum UcClientStates { Out, Active, Inactive }
@@ -68,7 +99,11 @@ namespace ElriNia
 
     public enum UcForwardState
     {
-        NoForward, ForwardBothRing, ForwardNoAnswer, ForwardAll, ForwardBNA, ForwardBusy
+        NoForward, ForwardBothRing, ForwardNoAnswer, ForwardAll, ForwardBNA, ForwardBusy,
+        // Members the CTI server (053) uses.
+        F_INTERNAL_AND_EXTERNAL = 6,
+        F_INTERNAL_AND_EXTERNAL_BUSY = 7,
+        F_INTERNAL_AND_EXTERNAL_NOANSWER = 8,
     }
 
     public enum UcLicenseLevel { Softphone, Deskset, Both }
@@ -84,7 +119,10 @@ namespace ElriNia
         Unknown = 13, Inactive = 64
     }
 
-    public enum UserMode { Attendant, Assistant, Admin }
+    public enum UserMode { Attendant, Assistant, Admin,
+    // Members the CTI server (053) uses.
+    Standard = 3,
+}
 
     public enum WeekOfMonth { First, Second, Third, Last }
 

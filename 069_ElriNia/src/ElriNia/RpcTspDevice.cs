@@ -62,7 +62,47 @@ namespace ElriNia
         /// The highest bit used is 0x20000000; a member at 0x80000000 would make the int value
         /// negative.
         /// </summary>
-        CompleteConference = 0x20000000
+        CompleteConference = 0x20000000,
+        // Members the CTI server (053) uses.
+        WAIT_DISPLAY = 1073741825,
+        HoldOther = 1073741826,
+        Intercom = 1073741827,
+        VmMonitor = 1073741828,
+        Recording = 1073741829,
+        PageFollow = 1073741830,
+        CallForwardActive = 1073741831,
+        MessageWaiting = 1073741832,
+        LaunchMonitor = 1073741833,
+        AcdLogIn = 1073741834,
+        AcdLogOut = 1073741835,
+        AcdNotReady = 1073741836,
+        Speaker = 1073741837,
+        Directory = 1073741838,
+        HistoryCall = 1073741839,
+        HuntGroupButtons = 1073741840,
+        DigitalSoftKeys = 1073741841,
+        ShowConsultCall = 1073741842,
+        TransferSwitch = 1073741843,
+        VideoConference = 1073741844,
+        MakeVideoCall = 1073741845,
+        DataConference = 1073741846,
+        Unknown = 1073741847,
+        AgentLogin = 1073741848,
+        Mute = 1073741849,
+        Ringing1 = 1073741850,
+        MakeCallWithOffering = 1073741851,
+        Ringing3 = 1073741852,
+        DSSKeys = 1073741853,
+        Whiteboard = 1073741854,
+        ScreenShot = 1073741855,
+        VideoCall = 1073741856,
+        Video = 1073741857,
+        DataReceive = 1073741858,
+        Collaboration = 1073741859,
+        ManageCallLimit = 1073741860,
+        BLF = 1073741861,
+        Extended = 1073741862,
+        NoCallControl = 1073741863,
     }
 
     /// <summary>

@@ -578,6 +578,7 @@ namespace ElriNia
                     }
                 }
             }
+            if (resp != null) resp.Close();
             return returnVal;
         }
 

@@ -2,7 +2,9 @@ namespace WaveLib
 {
     public enum RecordMode
     {
-        AUTO, MANUAL
+        AUTO, MANUAL,
+        // Member the client library (056 CallTableEntry) uses: a call that is not recorded.
+        Off
     }
     public enum RecordState
     {
@@ -16,5 +18,8 @@ namespace WaveLib
         Low,
         Medium,
         High,
+        // Members the CTI server (053) uses.
+        G726_32 = 3,
+        G711 = 4,
     }
 }

@@ -1119,7 +1119,7 @@ namespace TorvoTix.CtiServer
                         break;
                 }
                 // Logout pending is reported as emergency while the emergency key's lamp is On.
-                if (evt == ElriNia.AcdAgentStates.ACD_LOGOUT_PEND && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.Steady)
+                if (evt == ElriNia.AcdAgentStates.ACD_LOGOUT_PEND && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.On)
                 {
                     evt = ElriNia.AcdAgentStates.Emergency;
 				}

@@ -19,13 +19,13 @@ namespace TorvoTix.CtiServer {
     /// the value is cast to LineStates. The lamp is only refreshed when desk phones are monitored.
     /// </summary>
     public virtual void deviceStateChange (ILine line, int state, int detail1, int detail2) {
-      if ( state == (int) IPhone.MESSAGE_WAITING_OFF ) {
+      if ( state == (int) LineStates.MsgWaitOff ) {
         log ("Message Waiting Off", true);
         m_msgWait = false;
         if (CtiManager.monitorPhones) {
           lampPending = ((CPhone) m_Phone).RefreshLamp(BIG_LED);
         }
-      } else if ( state == (int) IPhone.MESSAGE_WAITING_ON ) {
+      } else if ( state == (int) LineStates.MsgWaitOn ) {
         log ("Message Waiting On", true);
         m_msgWait = true;
         if (CtiManager.monitorPhones) {
@@ -71,7 +71,7 @@ namespace TorvoTix.CtiServer {
 
         // The listener sees replyPending before it is reset below, so it can match the reply to
         // the request that caused it.
-        if (onCallReply!=null) onCallReply.Invoke(new CallReplyArgs(replyPending, status));
+        if (m_tspReply!=null) m_tspReply.Invoke(new CallReplyArgs(replyPending, status));
 
       // A command that came in through ProcessTspCommand gets exactly one Reply event. Clearing
       // the flag keeps later replies from being reported a second time. A line reply has no call
@@ -104,7 +104,7 @@ namespace TorvoTix.CtiServer {
 	  public virtual void reply (ICall call, int status) {
       log (string.Format("Call Reply {0} Status={1}",  call, Convert.ToString(status,16)), true);
 
-      if (onCallReply != null) onCallReply.Invoke(new CallReplyArgs(replyPending, status));
+      if (m_tspReply != null) m_tspReply.Invoke(new CallReplyArgs(replyPending, status));
 
         // Park is handled first because it may deallocate the call or push it to MSG_COMPLETED
         // before the generic reply handling below reads call.State.
@@ -339,7 +339,7 @@ namespace TorvoTix.CtiServer {
   internal void SendTspReply (int reqId, int result) {
       try
       {
-        if (onCallReply != null) onCallReply.Invoke(new CallReplyArgs(reqId, result));
+        if (m_tspReply != null) m_tspReply.Invoke(new CallReplyArgs(reqId, result));
 
         if (m_tspReq)
         {
@@ -355,6 +355,10 @@ namespace TorvoTix.CtiServer {
   /// Types not listed keep delivered true but leave ev null, so they are dispatched locally and
   /// never sent to UDP monitors.
   /// </summary>
+  // Listeners of the event kinds that no client interface of this device subscribes to: they
+  // stay empty, so QueueEvent does not deliver those kinds.
+  private DevEventHandler _SwitchStateChanged, _NextCall, _GetNextNumber, _VmBoxIndex, _VmBoxNameHandler;
+
   internal void QueueEvent (DevEventArgs args)
   {
 	  bool delivered = true;
@@ -370,9 +374,9 @@ namespace TorvoTix.CtiServer {
 				  ev = (CtiEventArgs) args.EventData;
                   // The onCallInfoChange and onCallChange hooks run synchronously here, whether or
                   // not anyone subscribed to the queued event.
-                  if (onCallInfoChange != null)
+                  if (m_tspCallInfo != null)
                   {
-                      onCallInfoChange((CallInfoArgs)ev);
+                      m_tspCallInfo((CallInfoArgs)ev);
                   }
                   break;
 			  case DevEventType.CallRemove:
@@ -392,9 +396,9 @@ namespace TorvoTix.CtiServer {
 					  delivered = false;
 				  }
 				  ev = new CallStateArgs ( (CallDescriptor) args.EventData);
-                  if (onCallChange != null)
+                  if (m_tspCallState != null)
                   {
-                      onCallChange((CallDescriptor)args.EventData);
+                      m_tspCallState((CallDescriptor)args.EventData);
                   }
                   break;
 			  case DevEventType.DevChange:
@@ -482,7 +486,7 @@ namespace TorvoTix.CtiServer {
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
 			  case DevEventType.VmBoxCount:
-				  if ( _VmLimitHandler == null) {
+				  if ( w == null) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;

@@ -324,7 +324,7 @@ namespace TorvoTix.CtiServer
             {
 
                 ForwardStates oldFwd = m_fwdState;
-                ForwardModes mode = ForwardModes.Unconditional;
+                ForwardModes mode = ForwardModes.ForwardImmediate;
                 string immediate = null;
                 string voicemail = null;
                 string sim_ring = null;
@@ -425,7 +425,7 @@ namespace TorvoTix.CtiServer
 
                                     mode = (ForwardModes)tapiFwd.ForwardMode;
 
-                                    if (mode == ForwardModes.Unconditional)
+                                    if (mode == ForwardModes.ForwardImmediate)
                                     {
                                         // An immediate forward with no destination means DND and
                                         // ends the scan. Later entries, including the
@@ -448,9 +448,9 @@ namespace TorvoTix.CtiServer
                                     else
                                     {
                                         log(String.Format("Forward Mode = {0} to {1}", mode, desto), true);
-                                        if (mode == ForwardModes.Busy)
+                                        if (mode == ForwardModes.ForwardBusy)
                                             voicemail = desto;
-                                        else if (mode == ForwardModes.NoAnswer)
+                                        else if (mode == ForwardModes.ForwardNoAnswer)
                                             sim_ring = desto;
                                     }
                                 }

@@ -178,7 +178,7 @@ namespace TorvoTix.CtiServer
 
 				// This returns null with nothing dialed, and the finally block still releases the
 				// lock.
-				if (((int)m_FeatureMask & (int)TelephonyFeatures.DialEnabled) == 0)
+				if (((int)m_FeatureMask & (int)TelephonyFeatures.Dial) == 0)
 				{
 					log("CaltetixDevice.Dial:  Dial feature is disabled");
 					return call;
@@ -261,7 +261,7 @@ namespace TorvoTix.CtiServer
 
 						if (lamp != null)
 						{
-							if (lamp.Pattern == LampPattern.Steady)
+							if (lamp.Pattern == LampPattern.On)
 								lampOff = false;
 						}
 						// The key is pressed only when the lamp is off or not found, then the loop
@@ -390,7 +390,7 @@ namespace TorvoTix.CtiServer
 						if (call.State != CallStates.OnHold &&
 							call.State != CallStates.Offering &&
 							call.State != CallStates.Offering &&
-							call.State != CallStates.Transferring &&
+							call.State != CallStates.OnHoldPendTransfer &&
 							call.State != CallStates.Suspended)
 						{
 							log("Dropping call " + call);
@@ -685,7 +685,7 @@ namespace TorvoTix.CtiServer
 						// The TAPI transfer is used only when the original call is transferring
 						// and the target is ringing back or connected. Otherwise the Transfer key
 						// is pressed.
-						if (m_XfrCall.State == CallStates.Transferring &&
+						if (m_XfrCall.State == CallStates.OnHoldPendTransfer &&
 							(target.State == CallStates.Ringback || target.State == CallStates.Connected))
 						{
 							log(String.Format("CaltetixDevice.CompleteTransfer of {0} to {1}", m_XfrCall, target)); 
@@ -748,7 +748,7 @@ namespace TorvoTix.CtiServer
 				{
 					for (int i = 0; i < m_Calls.Count; i++)
 					{
-						if ((m_Calls[i] as MimeVio.ICall).State == CallStates.Transferring)
+						if ((m_Calls[i] as MimeVio.ICall).State == CallStates.OnHoldPendTransfer)
 						{
 							call = (m_Calls[i] as MimeVio.ICall);
 							break;
@@ -1034,7 +1034,7 @@ namespace TorvoTix.CtiServer
 			if (m_CurrentCall != null)
 			{
 				// Only a held or transferring current call is retrieved.
-				if (m_CurrentCall.State == CallStates.OnHold || m_CurrentCall.State == CallStates.Transferring)
+				if (m_CurrentCall.State == CallStates.OnHold || m_CurrentCall.State == CallStates.OnHoldPendTransfer)
 				{
 					unhold(m_CurrentCall);
 				}

@@ -156,7 +156,7 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.ForwardAllRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
-                                    case ForwardModes.NoAnswer:
+                                    case ForwardModes.ForwardNoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
@@ -272,7 +272,7 @@ namespace TorvoTix.CtiServer
                                     // TransferAndCoveringStation.
                                     switch (mode)
                                     {
-                                        case ForwardModes.NoAnswer:
+                                        case ForwardModes.ForwardNoAnswer:
                                         case ForwardModes.BothRing:
                                             fcode += "7";
                                             fcode += dest;
@@ -307,7 +307,7 @@ namespace TorvoTix.CtiServer
                                             fcode += Convert.ToInt32(ForwardTypes.OneRingAndCoveringPark).ToString();
                                             break;
 
-                                        case ForwardModes.Unconditional:
+                                        case ForwardModes.ForwardImmediate:
                                             fcode += "6";
                                             fcode += dest;
                                             fcode += Convert.ToInt32(ForwardTypes.TransferAndCoveringStation).ToString();
@@ -545,7 +545,7 @@ namespace TorvoTix.CtiServer
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
 
-                                    case ForwardModes.NoAnswer:
+                                    case ForwardModes.ForwardNoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);

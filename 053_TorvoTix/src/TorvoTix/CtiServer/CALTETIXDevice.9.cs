@@ -655,7 +655,7 @@ namespace TorvoTix.CtiServer
                                             raw = this.TransferDest;
                                         }
                                         log(String.Format("callInfoChange: push Transferred state {0} to Contact Center", raw), true);
-                                        CtiManager.acdProxy.PushTrunkState(m_trunkNo, AcdCommon.CallStates.Transferring, raw);
+                                        CtiManager.acdProxy.PushTrunkState(m_trunkNo, AcdCommon.CallStates.CallTransferred, raw);
                                     } else {
                                         log("callInfoChange: don't push transferred state with call already connected");
                                     }

@@ -3181,7 +3181,7 @@ namespace TorvoTix.CtiServer
 		public void addressStateChange(ILine line, int addressId, int state, int reason)
 		{
 			// Address State
-			if (state == (int)LineAddrStates.Forward && addressId == 0)
+			if (state == (int)LineAddressState.Forward && addressId == 0)
 			{
 				Log(true, "CiscoDevice.AddressStateChange(Forward) for address " + addressId.ToString());
 				CheckDndForward();
@@ -3200,9 +3200,9 @@ namespace TorvoTix.CtiServer
 			{
 				// Calls arriving without owner privilege are claimed, so this device can answer,
 				// hold and drop them.
-				if (priv != (int)CallPrivileges.Owner)
+				if (priv != (int)LineCallPrivilege.Owner)
 				{
-					status = call.SetCallPrivilege((int)CallPrivileges.Owner);
+					status = call.SetCallPrivilege((int)LineCallPrivilege.Owner);
 					if (status < 0)
 					{
 						this.Log("Unable to own call {0}", call.ToString());

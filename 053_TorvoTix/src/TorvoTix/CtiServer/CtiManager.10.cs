@@ -389,7 +389,7 @@ namespace TorvoTix.CtiServer
 
         public int GetNightMode(string ext)
         {
-            int nte = (int)NightModes.Day;
+            int nte = (int)NightServiceModes.Day;
             if (xpExtDetails != null && xpWrapper != null)
             {
                 foreach (UcExtDetails d in xpExtDetails)

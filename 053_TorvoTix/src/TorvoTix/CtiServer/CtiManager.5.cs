@@ -310,7 +310,7 @@ namespace TorvoTix.CtiServer
                 {
                     System.IO.Stream s = System.IO.File.OpenRead(filePath);
                     System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(ElriNia.PhoneMsgTemplates));
-                    ElriNia.PhoneMsgList list = (ElriNia.PhoneMsgList)xs.Deserialize(s);
+                    object list = xs.Deserialize(s);
                     // A file that does not hold PhoneMsgTemplates leaves definedTemplates
                     // unchanged.
                     if (list != null && list is ElriNia.PhoneMsgTemplates)

@@ -329,7 +329,7 @@ namespace TorvoTix.CtiServer
 
             if (n.IsOpen && (n.Descriptor.DeviceType == DeviceTypes.Extension))
               {
-              n.QueueEvent(new DevEventArgs((IRPCtiDevice)n, DevEventType.ParkState, pArgs));
+              n.QueueEvent(new DevEventArgs((SelteLioDevice)n, DevEventType.ParkState, pArgs));
               }
             }
           }
@@ -619,7 +619,7 @@ namespace TorvoTix.CtiServer
           {
           LogUtil.Log("OnDndResult:  Dnd Mode {0} for {1}", mode, ext);
           // Auto counts as on. This handler only sets do-not-disturb and never clears it.
-          if ((mode == OandM.OMDnDMode.Auto) || (mode == OandM.OMDnDMode.On))
+          if ((mode == OandM.OMDnDMode.Auto) || (mode == OandM.OMDnDMode.All))
             dev.CurrentState = DeviceStates.Dnd;
           }
         }
@@ -643,7 +643,7 @@ namespace TorvoTix.CtiServer
             LogUtil.Log("OnForwardResult:  Forward Mode {0} for {1}", mode, ext);
             // Only an unconditional forward that is switched on marks the device Forwarded.
             // Conditional forwards are logged only.
-            if ((mode == OandM.OMForwardMode.Unconditional) && fwdItems[i].On)
+            if ((mode == OandM.OMForwardMode.Immediate) && fwdItems[i].On)
               dev.CurrentState = DeviceStates.Forward; 
             }
           }
@@ -1064,7 +1064,7 @@ namespace TorvoTix.CtiServer
                   // state. Other phones raise no event.
                   if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                     {
-                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((IRPCtiDevice)devList[0], DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
+                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((SelteLioDevice)devList[0], DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                     }
                   }
                 }
@@ -1083,7 +1083,7 @@ namespace TorvoTix.CtiServer
               // if DND or forwarded now, send an event to clients
               if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                 {
-                ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((IRPCtiDevice)devList[0], 
+                ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((SelteLioDevice)devList[0], 
                                               DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                 }
               }

@@ -580,7 +580,7 @@ namespace TorvoTix.CtiServer
                     return;
 
                 // A call in Unknown state is logged only if it was connected at some point.
-                if (theCall.State == CallState.Unknown)
+                if (theCall.State == ElriNia.CallStates.Unknown)
                 {
                     if (!theCall.HasBeenConnected)
                     {

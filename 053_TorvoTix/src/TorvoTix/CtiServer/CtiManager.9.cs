@@ -251,13 +251,13 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return this.GetFeatureCode(FeatureCodes.qqDoNotDisturb);
+                return GetFeatureCode(FeatureCodes.qqDoNotDisturb);
             }
             set
             {
                 // Only the access code is copied into the existing DND feature code. If none is
                 // defined, the value is dropped and nothing is saved.
-                FeatureCode dndMode = this.GetFeatureCode(FeatureCodes.qqDoNotDisturb);
+                FeatureCode dndMode = GetFeatureCode(FeatureCodes.qqDoNotDisturb);
                 if (dndMode != null)
                 {
                     dndMode.AccessCode = value.AccessCode;
@@ -282,7 +282,7 @@ namespace TorvoTix.CtiServer
                 settings.AllFeatureCodes = value;
 
                 // Merge the new OM codes in the CTI set
-                if (this.MergeFeatures(settings, oldCodes))
+                if (MergeFeatures(settings, oldCodes))
                 {
                     saveSettings();
                     LogUtil.Log("CtiManager.AllFeatureCodes set: Feature Codes changed");
@@ -587,11 +587,11 @@ namespace TorvoTix.CtiServer
                             case LampPattern.Off:
                                 dev.CurrentState = DeviceStates.Busy;
                                 break;
-                            case LampPattern.Wink:
+                            case LampPattern.Winking:
                                 // Prime device lamp assumed to be color 8000 (Red)
                                 dev.CurrentState = DeviceStates.OnRedLamp;
                                 break;
-                            case LampPattern.Steady:
+                            case LampPattern.On:
                                 dev.CurrentState = DeviceStates.Ringing;
                                 break;
                             case LampPattern.Disabled:
@@ -1299,7 +1299,7 @@ namespace TorvoTix.CtiServer
             if (state == LineStates.Connected && delta.TotalSeconds > 30)
             {
                 // See if we need to check licenses (standalone calls to recongizer, etc.)
-                if ((sharedLicenses & SharedLicenses.Shared_Recognizer) == 0)
+                if ((sharedLicenses & LicenseMode.Shared_Recognizer) == 0)
                 {
                     log("CtiManager.OnServiceStateChanged: Refresh Licenses");
                     ThreadPool.QueueUserWorkItem(new WaitCallback(RefreshLicenses), null);

@@ -533,7 +533,7 @@ namespace TorvoTix.CtiServer
             {   // sip calls will indicate phone mode
                 if (m_speakerOffhook || m_offhook)
                     m_desc.CurrentState = DeviceStates.Busy;
-                else if (m_MWLamp.Color == 0xFF0000 && m_MWLamp.Pattern == LampPattern.Wink)
+                else if ((int)m_MWLamp.Color == 0xFF0000 && m_MWLamp.Pattern == LampPattern.Wink)
                     m_desc.CurrentState = DeviceStates.Ringing;
                 else
                     m_desc.CurrentState = DeviceStates.Idle;
@@ -630,8 +630,8 @@ namespace TorvoTix.CtiServer
         {
             try
             {
-                if (callReply != null)
-                    callReply(new CallReplyArgs(reqId, result));
+                if (OnTspReply != null)
+                    OnTspReply(new CallReplyArgs(reqId, result));
             }
             catch { }
         }
@@ -764,6 +764,10 @@ namespace TorvoTix.CtiServer
         }
 
 
+        // Listeners of the event kinds that no client interface of this device subscribes to:
+        // they stay empty, so QueueEvent does not deliver those kinds.
+        private DevEventHandler evCallTransfer, evCameraChange, evPhoneAction, evBtnFeature, evByBuddyList;
+
         internal void QueueEvent(DevEventArgs args)
         {
             bool doEvent = true;
@@ -774,14 +778,14 @@ namespace TorvoTix.CtiServer
                 case DevEventType.CallInfo:
                     // The callInfo delegate is invoked synchronously before queueing, whether or
                     // not anyone subscribes to evCallInfo.
-                    if (evCallInfo == null)
+                    if (av == null)
                         doEvent = false;
                     trace = (CtiEventArgs)args.EventData;
-                    if (callInfo != null)
-                        callInfo((CallInfoArgs)trace);
+                    if (bd != null)
+                        bd((CallInfoArgs)trace);
                     break;
                 case DevEventType.CallRemove:
-                    if (evCallRemoved == null)
+                    if (at == null)
                         doEvent = false;
                     trace = new CallRemoveArgs((int)args.EventData);
                     break;
@@ -791,11 +795,11 @@ namespace TorvoTix.CtiServer
                     trace = (CtiEventArgs)args.EventData;
                     break;
                 case DevEventType.CallState:
-                    if (evCallState == null)
+                    if (au == null)
                         doEvent = false;
                     trace = (CallStateArgs)args.EventData;
                     CallDescriptor call = ((CallStateArgs)trace).Descriptor;
-                    if( tspCallState != null )
+                    if( be != null )
                     {
                         // A newly created pending call in Initiated state is not reported to the
                         // TSP callback; other call states always are while the callback is set.
@@ -804,16 +808,16 @@ namespace TorvoTix.CtiServer
                             Log("CygnusDevice.QueueEvent:  Skip OnTspCallState for pending call {0}", call);
                         }
                         else 
-                            tspCallState(call);
+                            be(call);
                     }
                     break;
                 case DevEventType.DevChange:
-                    if (evDeviceChange == null)
+                    if (ba == null)
                         doEvent = false;
                     trace = (DeviceChangeArgs)args.EventData;
                     break;
                 case DevEventType.Display:
-                    if (evDisplay == null)
+                    if (ax == null)
                         doEvent = false;
                     trace = new DisplayChangeArgs((string)args.EventData);
                     break;

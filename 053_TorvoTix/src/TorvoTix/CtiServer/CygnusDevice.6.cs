@@ -713,7 +713,7 @@ namespace TorvoTix.CtiServer
                     int enable = 1;
                     if (System.IO.File.Exists(iniFile))
                     {
-                        Localization.IniFile ini = new Localization.IniFile(iniFile);
+                        WinUtils.IniFile ini = new WinUtils.IniFile(iniFile);
                         voiceFile = ini.ReadString("RecToneSetting", "Path", String.Empty);
                         // The Path value is resolved relative to the executable folder. Repeat and
                         // Interval are read only if that file exists.

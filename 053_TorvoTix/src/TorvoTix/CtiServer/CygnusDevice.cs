@@ -376,6 +376,159 @@ namespace TorvoTix.CtiServer
         // the cygnuscom stuff, as the base class
         // won't do that for us
 
+        /// <summary>
+        /// Builds the device on the softphone engine that CtiManager created (common): the call
+        /// control (TellaViaBasic), phone emulation (TellaViaExpand), ACD, system voice mail and
+        /// USB handset objects of the engine, with their events routed to this device's handlers.
+        /// callEvents routes the call events, guiEvents the display, lamp and key events. The
+        /// engine's objects are COM objects of the engine's own type library; where the engine is
+        /// not installed (or COM is missing, as under Mono) creating them throws, and so does this
+        /// constructor.
+        /// </summary>
+        public CygnusDevice(CygCmn common, bool callEvents, bool guiEvents)
+        {
+            m_common = common;
+            _EventLock = new object();
+            _CallLock = new object();
+            _StateLock = new object();
+            _DisplayLock = new object();
+            VmLock = new object();
+            m_desc = new DeviceDescriptor();
+            m_calls = new CallDescriptorList();
+            m_confKeys = new List<int>();
+            m_sessions = new List<VideoDescriptor>();
+            m_monthStrings = new StringCollection();
+            m_dayStrings = new StringCollection();
+            m_callEvents = new Queue();
+            m_callSignal = new AutoResetEvent(false);
+            m_qLock = new AutoResetEvent(true);
+
+            m_telBasic = CreateEngineObject<TellaViaBasic>(typeof(BraraRix.TellaViaBasicClass));
+            m_telExpand = CreateEngineObject<TellaViaExpand>(typeof(BraraRix.TellaViaExpandClass));
+            m_cygAcd = CreateEngineObject<TellaViaExpAcd>(typeof(BraraRix.TellaViaExpAcdClass));
+            m_cygVm = CreateEngineObject<TellaViaExpSystemVm>(typeof(BraraRix.TellaViaExpSystemVmClass));
+            m_usb = new CygUsbDevCtrlClass();
+
+            if (callEvents)
+            {
+                m_telBasic.OnLoginCompleteBySoftPhone += OnLoginCompleteBySoftPhone;
+                m_telBasic.OnPhoneShowTalkTime += OnPhoneShowTalkTime;
+                m_telBasic.OnLoginCompleteByCti += OnLoginCompleteByCti;
+                m_telBasic.OnPhoneDateTime += OnPhoneDateTime;
+                m_telBasic.OnPhoneShowDisplay += OnPhoneShowDisplay;
+                m_telBasic.OnPhoneClearDisplay += OnPhoneClearDisplay;
+                m_telBasic.OnPhoneStatusLamp += OnPhoneStatusLamp;
+                m_telBasic.OnPhoneStatusKeyLamp += OnPhoneStatusKeyLampQ;
+                m_telBasic.OnLoginOverride += OnLoginOverride;
+                m_telBasic.OnTimeFormat += OnTimeFormat;
+                m_telBasic.OnLoginErrorBySoftphone += OnLoginErrorBySoftphone;
+                m_telBasic.OnMakeCallResult += OnMakeCallResult;
+                m_telBasic.OnLoginErrorByCti += OnLoginErrorByCti;
+                m_telBasic.OnCallStateIdle += OnCallStateIdle;
+                m_telBasic.OnCallStateDialTone += OnCallStateDialTone;
+                m_telBasic.OnCallStateDialing += OnCallStateDialing;
+                m_telBasic.OnCallStateRingBack += OnCallStateRingBack;
+                m_telBasic.OnCallStateBusy += OnCallStateBusy;
+                m_telBasic.OnCallStateConnected += OnCallStateConnected;
+                m_telBasic.OnCallStateProceeding += OnCallStateProceeding;
+                m_telBasic.OnCallStateOnHold += OnCallStateOnHold;
+                m_telBasic.OnCallStateOnHoldPendingTransfer += OnCallStateOnHoldPendingTransfer;
+                m_telBasic.OnCallStateUnknown += OnCallStateUnknown;
+                m_telBasic.OnCallStateOffering += OnCallStateOffering;
+                m_telBasic.OnCallStateConferenced += OnCallStateConferenced;
+                m_telBasic.OnCallStateOnHoldPendConf += OnCallStateOnHoldPendConf;
+                m_telBasic.OnCallStateDisconnected += OnCallStateDisconnected;
+                m_telBasic.OnCallStateSpecialInfo += OnCallStateSpecialInfo;
+                m_telBasic.OnCallInfoStateBearerMode += OnCallInfoStateBearerMode;
+                m_telBasic.OnCallInfoStateCallerId += OnCallInfoStateCallerId;
+                m_telBasic.OnCallInfoStateCalledId += OnCallInfoStateCalledId;
+                m_telBasic.OnCallInfoStateRedirectingId += OnCallInfoStateRedirectingId;
+                m_telBasic.OnCallInfoStateConnectedId += OnCallInfoStateConnectedId;
+                m_telBasic.OnCallInfoStateOrigin += OnCallInfoStateOrigin;
+                m_telBasic.OnCallInfoStateReason += OnCallInfoStateReason;
+                m_telBasic.OnCallInfoStateTrunk += OnCallInfoStateTrunk;
+                m_telBasic.OnLogout += OnLogout;
+                m_telBasic.OnDialResult += OnDialResult;
+                m_telBasic.OnHoldResult += OnHoldResult;
+                m_telBasic.OnAnswerResult += OnAnswerResult;
+                m_telBasic.OnPrepareAddToConferenceResult += OnPrepareAddToConferenceResult;
+                m_telBasic.OnSetupConferenceResult += OnSetupConferenceResult;
+                m_telBasic.OnForwardResult += OnForwardResult;
+                m_telBasic.OnParkResult += OnParkResult;
+                m_telBasic.OnUnparkResult += OnUnparkResult;
+                m_telBasic.OnPickupResult += OnPickupResult;
+                m_telBasic.OnDropResult += OnDropResult;
+                m_telBasic.OnUnholdResult += OnUnholdResult;
+                m_telBasic.OnSetupTransferResult += OnSetupTransferResult;
+                m_telBasic.OnCompleteTransferResult += OnCompleteTransferResult;
+                m_telBasic.OnBlindTransferResult += OnBlindTransferResult;
+                m_telBasic.OnRedirectResult += OnRedirectResult;
+                m_telBasic.OnAddToConferenceResult += OnAddToConferenceResult;
+                m_telBasic.OnCompleteCallResult += OnCompleteCallResult;
+                m_telBasic.OnBreakInResult += OnBreakInResult;
+                m_telBasic.OnForwardInfo += OnForwardInfo;
+                m_telBasic.OnIncomingCall += OnIncomingCall;
+            }
+            if (guiEvents)
+            {
+                m_telExpand.OnCallingPartyList += OnCallingPartyList;
+                m_telExpand.OnTermInfoList += OnTermInfoList;
+                m_telExpand.OnTermInfo += OnTermInfo;
+                m_telExpand.OnFtpEvent += OnFtpEvent;
+                m_telExpand.OnPhoneStateDisplay += OnPhoneStateDisplay;
+                m_telExpand.OnPhoneStateConnected += OnPhoneStateConnected;
+                m_telExpand.OnPhoneStateDisConnected += OnPhoneStateDisConnected;
+                m_telExpand.OnPhoneButtonInfo += OnPhoneButtonInfo;
+                m_telExpand.OnPhoneButtonState += OnPhoneButtonState;
+                m_telExpand.OnPhoneStateHandsetHookSwitch += OnPhoneStateHandsetHookSwitch;
+                m_telExpand.OnPhoneStateHandsetVolume += OnPhoneStateHandsetVolume;
+                m_telExpand.OnPhoneStateHeadsetHookSwitch += OnPhoneStateHeadsetHookSwitch;
+                m_telExpand.OnPhoneStateHeadsetVolume += OnPhoneStateHeadsetVolume;
+                m_telExpand.OnPhoneStateSpeakerHookSwitch += OnPhoneStateSpeakerHookSwitch;
+                m_telExpand.OnPhoneStateSpeakerVolume += OnPhoneStateSpeakerVolume;
+                m_telExpand.OnPhoneStateLamp += OnPhoneStateLamp;
+                m_telExpand.OnPhoneStateRing += OnPhoneStateRing;
+                m_telExpand.OnMessageWaiting += OnMessageWaiting;
+                m_telExpand.OnPhoneButtonControlResult += OnPhoneButtonControlResult;
+                m_telExpand.OnPhoneSetStatusMessagesResult += OnPhoneSetStatusMessagesResult;
+                m_telExpand.OnRtpEncryptionStatus += OnRtpEncryptionStatus;
+                m_telExpand.OnShortcutIconUpdate += OnShortcutIconUpdate;
+            }
+            m_cygAcd.OnAgentStateLoggedOff += OnAgentStateLoggedOff;
+            m_cygAcd.OnAgentStateBusyAcd += OnAgentStateBusyAcd;
+            m_cygAcd.OnAgentStateReady += OnAgentStateReady;
+            m_cygAcd.OnAgentStateNotReady += OnAgentStateNotReady;
+            m_cygAcd.OnAgentStateUnknown += OnAgentStateUnknown;
+            m_cygAcd.OnAgentStateWorkingAfterCall += OnAgentStateWorkingAfterCall;
+            m_cygAcd.OnAcdEmergencyOffering += OnAcdEmergencyOffering;
+            m_cygVm.OnFinishPlayingVmMessage += OnFinishPlayingVmMessageHandler;
+            m_cygVm.OnFinishRecordingVm += OnFinishRecordingVmHandler;
+            m_cygVm.OnVmMessageInfo += OnVmMessageInfoHandler;
+            m_cygVm.OnVmBoxInfo += OnVmBoxInfoHandler;
+            m_cygVm.OnVmHazard += OnVmHazardHandler;
+            m_cygVm.OnVmBoxCounts += OnVmBoxCountsHandler;
+            m_cygVm.OnVmMessageCounts += OnVmMessageCountsHandler;
+            m_cygVm.OnDeleteVmMessage += OnDeleteVmMessageHandler;
+            m_cygVm.OnDeleteVmMessageAll += OnDeleteVmMessageAllHandler;
+            m_cygVm.OnSaveVmMessage += OnSaveVmMessageHandler;
+            m_cygVm.OnSaveVmMessageAll += OnSaveVmMessageAllHandler;
+            m_cygVm.OnNewVmMessage += OnNewVmMessageHandler;
+            m_cygVm.OnNewVmMessageAll += OnNewVmMessageAllHandler;
+            m_cygVm.OnVmBoxStatusChange += OnVmBoxStatusChange;
+            m_usb.OnDeviceEvent += UsbOnDeviceEvent;
+
+            m_callQThread = new Thread(new ThreadStart(CallEventDispatch));
+            m_callQThread.Name = "Cygnus Call Events";
+            m_callQThread.IsBackground = true;
+            m_callQThread.Start();
+        }
+
+        /// <summary>Creates the engine's COM object of the given class and reaches it through T.</summary>
+        static T CreateEngineObject<T>(Type engineClass) where T : class
+        {
+            return (T)Activator.CreateInstance(Type.GetTypeFromCLSID(engineClass.GUID, true));
+        }
+
         ~CygnusDevice()
         {
             try

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Specialized;
+using CtiClientCommon;
+using ElriNia;
+using TorvoTix.Directory;
+
+namespace TorvoTix.CtiClient
+{
+	/// <summary>
+	/// ICtiClient members that the other pieces of CtiClient do not hold: the busy-lamp list,
+	/// user rights and the newer InUC/SL switches that the views and the start (068) read.
+	/// </summary>
+	public partial class CtiClient
+	{
+		public event ReloadBlfsEvent ReloadBlfs;
+		public event BlfAddedEvent BlfAdded;
+
+		private bool m_inUcMode;
+		private bool m_presenceFirstReady;
+		private bool m_profileImageChanged;
+
+		#region Busy-lamp list
+		/// <summary>
+		/// Directory IDs of the contacts shown on the busy-lamp panel, kept in the user settings
+		/// like the speed-dial list.
+		/// </summary>
+		public StringCollection BlfList
+		{
+			get { return currentSettings != null ? currentSettings.BlfList : new StringCollection(); }
+		}
+
+		public void AddToBlf(string _name)
+		{
+			if (currentSettings == null || currentSettings.BlfList.Contains(_name))
+				return;
+			currentSettings.BlfList.Add(_name);
+			if (BlfAdded != null)
+				BlfAdded();
+		}
+
+		public void RemoveFromBlf(string _name)
+		{
+			if (currentSettings == null || !currentSettings.BlfList.Contains(_name))
+				return;
+			currentSettings.BlfList.Remove(_name);
+			ReloadBlfList();
+		}
+
+		public void ReloadBlfList()
+		{
+			if (ReloadBlfs != null)
+				ReloadBlfs();
+		}
+
+		public ContactList GetBlfContactsList()
+		{
+			ContactList lst = new ContactList();
+			foreach (string id in BlfList)
+			{
+				ContactItem c = FindContactById(id);
+				if (c != null)
+					lst.Add(c);
+			}
+			return lst;
+		}
+		#endregion
+
+		#region User rights
+		public bool AdvancedFeatures
+		{
+			get { return m_curUser != null && m_curUser.AdvancedFeatures; }
+		}
+
+		public bool CanEditPresence
+		{
+			get { return m_curUser != null && m_curUser.CanEditPresence; }
+		}
+
+		public bool CanSeeBlfDetails
+		{
+			get { return m_curUser != null && m_curUser.CanSeeBlfDetails; }
+		}
+
+		/// <summary>This client has no setting that keeps its windows from docking.</summary>
+		public bool CanDockWindows
+		{
+			get { return true; }
+		}
+		#endregion
+
+		#region Session state
+		public bool ForceExit
+		{
+			get { return m_forceExit; }
+			set { m_forceExit = value; }
+		}
+
+		/// <summary>The SL series: every PBX type from SL1100 on (the order CtiClient.15 relies on).</summary>
+		public bool IsSL
+		{
+			get { return m_currentPbx >= ElriNia.PbxType.SL1100; }
+		}
+
+		public bool InUcMode
+		{
+			get { return m_inUcMode; }
+		}
+
+		public void SetInUcMode(bool active)
+		{
+			m_inUcMode = active;
+		}
+
+		public bool PresenceFirstReady
+		{
+			get { return m_presenceFirstReady; }
+			set { m_presenceFirstReady = value; }
+		}
+
+		/// <summary>Recording settings: each recording kept in a file of its own.</summary>
+		public bool SaveIndividualRecordings
+		{
+			get { return currentSettings != null && currentSettings.RecordSettings.SaveIndFiles; }
+		}
+
+		public bool ProfileImageChanged
+		{
+			get { return m_profileImageChanged; }
+			set { m_profileImageChanged = value; }
+		}
+		#endregion
+
+		#region Features of the newer version that this client does not offer
+		/// <summary>Multi-ring groups belong to the InUC version; this client has none.</summary>
+		public bool HasMultiRing
+		{
+			get { return false; }
+		}
+
+		public void UpdateRingMembers()
+		{
+		}
+
+		/// <summary>One call window per view; the tabbed layout is not part of this client.</summary>
+		public bool MultiTab
+		{
+			get { return false; }
+		}
+
+
+		/// <summary>Presence prompts come from the InUC presence window, which this client does not open.</summary>
+		public void PromptPresenceChange(bool leaving)
+		{
+		}
+		#endregion
+	}
+}

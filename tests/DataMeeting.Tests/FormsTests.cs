@@ -1,0 +1,71 @@
+using System;
+using System.Windows.Forms;
+using CALTETIX.Softphone.DataMeeting.Chat;
+using CALTETIX.Softphone.DataMeeting.Common;
+using CALTETIX.Softphone.DataMeeting.FileTransfer;
+using CALTETIX.Softphone.DataMeeting.Video;
+using CALTETIX.Softphone.DataMeeting.Whiteboard;
+using Xunit;
+
+namespace DataMeeting.Tests
+{
+    /// <summary>Each screen of the meeting's tools opens with its resources (run under Xvfb).</summary>
+    public class FormsTests
+    {
+        static void Open(Func<Control> create)
+        {
+            Control c = create();
+            Form host = c as Form;
+            if (host == null)
+            {
+                host = new Form();
+                c.Dock = DockStyle.Fill;
+                host.Controls.Add(c);
+            }
+            host.Show();
+            Application.DoEvents();
+            Assert.True(c.Visible);
+            host.Close();
+            host.Dispose();
+        }
+
+        [Fact]
+        public void ToolScreensOpen()
+        {
+            Open(() => new ChatControl());
+            Open(() => new ChatSettingsControl());
+            Open(() => new FileTransferControl());
+            Open(() => new SaveAskDlg(System.IO.Path.GetTempPath(), "a.txt", new string[0]));
+            Open(() => new SendResultDlg(new[] { "a.txt" }, new SendErrorInfo[0]));
+            Open(() => new RecvNoticeDlg(new Control(), new RecvNoticeDlgParam { TransInfo = new FileTransferInfo { UserID = "bob", FileName = new[] { "a.txt" } }, SenderName = "bob", SuccessFiles = new[] { "a.txt" }, FailureFiles = new string[0], DefSaveFolder = System.IO.Path.GetTempPath() }));
+            Open(() => new RecvSavedDlg(new FileTransferInfo(), new string[0], System.IO.Path.GetTempPath(), new string[0]));
+            Open(() => new WhiteboardControl());
+            Open(() => new WhiteboardSettingsControl());
+            Open(() => new AnimationMessageBox());
+            Open(() => new VideoControl());
+            Open(() => new VideoSettingsControl());
+            Open(() => new CaptureDeviceDialog());
+            Open(() => new ModelessMessageBox());
+            Open(() => new ProcessingDialog());
+        }
+
+        [Fact]
+        public void ToggleButtonShowsTheImageOfItsState()
+        {
+            var normal = new System.Drawing.Bitmap(1, 1);
+            var selected = new System.Drawing.Bitmap(1, 1);
+            var disabled = new System.Drawing.Bitmap(1, 1);
+            var button = new ImageToggleButton { NormalImage = normal, SelectedNormalImage = selected, DisabledImage = disabled, SelectedDisabledImage = disabled };
+            int changes = 0;
+            button.SelectedChanged += (s, e) => changes++;
+            Assert.Same(normal, button.CurrentImage);
+            button.PerformClick();
+            Assert.True(button.Selected);
+            Assert.Same(selected, button.CurrentImage);
+            button.Selected = true;
+            Assert.Equal(1, changes);
+            button.Enabled = false;
+            Assert.Same(disabled, button.CurrentImage);
+        }
+    }
+}

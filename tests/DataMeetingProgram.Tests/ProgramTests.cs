@@ -1,0 +1,142 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Xml;
+using CALTETIX.Softphone.DataMeeting.SoftphoneConnector;
+using Xunit;
+
+namespace DataMeetingProgram.Tests
+{
+    public class ProgramTests
+    {
+        const string Section = "CALTETIX.Softphone.DataMeeting.DataMeetingSettings";
+
+        static string SettingsFile(string dir, string name, int memorySize)
+        {
+            string path = Path.Combine(dir, name);
+            File.WriteAllText(path,
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>" +
+                "<sectionGroup name=\"userSettings\" type=\"System.Configuration.UserSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089\">" +
+                "<section name=\"" + Section + "\" type=\"System.Configuration.ClientSettingsSection, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089\" allowExeDefinition=\"MachineToLocalUser\" requirePermission=\"false\" />" +
+                "</sectionGroup></configSections><userSettings><" + Section + ">" +
+                "<setting name=\"DataMeeting_CheckMemorySize\" serializeAs=\"String\"><value>" + memorySize + "</value></setting>" +
+                "</" + Section + "></userSettings></configuration>");
+            return path;
+        }
+
+        static string MemorySize(string configFile)
+        {
+            var doc = new XmlDocument();
+            doc.Load(configFile);
+            XmlNode n = doc.SelectSingleNode("configuration/userSettings/" + Section + "/setting[@name='DataMeeting_CheckMemorySize']/value");
+            return n == null ? null : n.InnerText;
+        }
+
+        [Fact]
+        public void SettingsCommandsImportExportAndSetTheDefaults()
+        {
+            using (var phone = new Softphone())
+            {
+                // -SetDefault rewrites the program's own .config, so the program runs from a copy
+                string dir = Path.Combine(phone.Home, "app");
+                Directory.CreateDirectory(dir);
+                foreach (string f in Directory.GetFiles(Softphone.Bin))
+                {
+                    string n = Path.GetFileName(f);
+                    if (n.StartsWith("DataMeeting.") || n.EndsWith(".dll")) File.Copy(f, Path.Combine(dir, n));
+                }
+                string exe = Path.Combine(dir, "DataMeeting.exe");
+
+                Assert.Equal(0, phone.Run(exe, "-Setting", SettingsFile(phone.Home, "mine.config", 42)));
+                string exported = Path.Combine(phone.Home, "out.config");
+                Assert.Equal(0, phone.Run(exe, "-GetSettings", exported));
+                Assert.Equal("42", MemorySize(exported));
+
+                // the template becomes the program's default; the user's own value stays
+                Assert.Equal(0, phone.Run(exe, "-SetDefault", SettingsFile(phone.Home, "template.config", 7)));
+                Assert.Equal("7", MemorySize(exe + ".config"));
+                Assert.Equal(0, phone.Run(exe, "-GetSettings", exported));
+                Assert.Equal("42", MemorySize(exported));
+            }
+        }
+
+        [Fact]
+        public void SettingsCommandsRefuseBadArgumentsAndMissingFiles()
+        {
+            using (var phone = new Softphone())
+            {
+                string exe = Path.Combine(Softphone.Bin, "DataMeeting.exe");
+                Assert.Equal(1, phone.Run(exe));
+                Assert.Equal(1, phone.Run(exe, "-Setting"));
+                Assert.Equal(1, phone.Run(exe, "-Unknown", "x"));
+                Assert.Equal(3, phone.Run(exe, "-Setting", Path.Combine(phone.Home, "none.config")));
+                Assert.Equal(3, phone.Run(exe, "-SetDefault", Path.Combine(phone.Home, "none.config")));
+            }
+        }
+
+        [Fact]
+        public void ProgramAnswersTheSoftphoneAndEndsWithIt()
+        {
+            using (var phone = new Softphone())
+            using (Process softphone = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false }))
+            {
+                phone.StartProgram();
+                phone.Send(phone.GuiBegin("1001", softphone.Id, Softphone.FreePort()));
+                GuiCallbackData begun = phone.Receive(SoftphoneConnector.DM_GUI_BEGIN_END);
+                Assert.Equal(0, begun.Result);
+
+                softphone.Kill();
+                Assert.True(phone.Program.WaitForExit(20000));
+            }
+        }
+    
+        [Fact]
+        public void MeetingIsCreatedJoinedAndClosedFromTheSoftphone()
+        {
+            using (var phone = new Softphone())
+            using (Process softphone = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
+            {
+                int port = Softphone.FreePort();
+                phone.StartProgram();
+                phone.Send(phone.GuiBegin("1001", softphone.Id, port));
+                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_GUI_BEGIN_END).Result);
+
+                phone.Send(new SphoneSendData
+                {
+                    MethodType = SoftphoneConnector.DM_MEETING_CREATE_BEGIN,
+                    Gid = "g1",
+                    ToolList = 0x1F,
+                    UserList = new[] { new TelephoneUserInformation { TelephoneNumber = "1001", UserName = "A" }, new TelephoneUserInformation { TelephoneNumber = "1002", UserName = "B" } },
+                });
+                GuiCallbackData created = phone.Receive(SoftphoneConnector.DM_MEETING_CREATE_END);
+                Assert.Equal(0, created.Result);
+                Assert.Equal("g1", created.Gid);
+                Assert.Equal(new[] { "1001", "1002" }, Array.ConvertAll(created.OtpList, o => o.UserId));
+
+                phone.Send(new SphoneSendData
+                {
+                    MethodType = SoftphoneConnector.DM_MEETING_JOIN_BEGIN,
+                    Gid = "g1",
+                    ToolList = 0x1F,
+                    UserOneTimePassword = created.OtpList[0],
+                    IpAddress = "127.0.0.1",
+                    PortNumber = port,
+                });
+                GuiCallbackData joined = phone.Receive(SoftphoneConnector.DM_MEETING_JOIN_BEGIN_END, 30);
+                Assert.Equal(0, joined.Result);
+                Assert.Equal("g1", joined.Gid);
+
+                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_GUI_LEVEL_CHANGE_BEGIN, Gid = "g1", ToolComponentStatusList = new[] { new ToolComponentStatus { ToolComponentId = 0xffffffff, Visible = true } } });
+                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_GUI_LEVEL_CHANGE_END).Result);
+
+                // the host leaves the meeting, then ends it; the program then ends
+                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_EXIT_BEGIN, Gid = "g1" });
+                Assert.Equal("g1", phone.Receive(SoftphoneConnector.DM_MEETING_EXIT_END_INFORM).Gid);
+                Assert.False(phone.Program.HasExited);
+                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_CLOSE_END, Gid = "g1" });
+                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_MEETING_CLOSE_END_END).Result);
+                Assert.True(phone.Program.WaitForExit(20000));
+            }
+        }
+    }
+}
