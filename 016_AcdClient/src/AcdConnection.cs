@@ -18,6 +18,7 @@ using TorvoTix.Directory;
 using CtiClientCommon;
 using Vision.Data;
 using Constants;
+using LogUtil = TorvoTix.UdpEvent.LogUtil;
 
 namespace AcdClient
 {
@@ -65,7 +66,7 @@ namespace AcdClient
     {
       m_settings = settings;
       m_client = owner;
-      m_currentState = AcdAgentStates.AcdOff_hook;
+      m_currentState = AcdAgentStates.Out;
       m_buttons = AcdButtons.None;
       if (m_client.Provider != null)
       {
@@ -74,9 +75,9 @@ namespace AcdClient
       }
       m_enabled = settings.IsEnabled;
       m_hasLogin = m_enabled && ((m_buttons & AcdButtons.Login) == AcdButtons.Login);
-      m_hasRest = m_enabled && ((m_buttons & AcdButtons.SetAgentState) == AcdButtons.SetAgentState);
-      m_hasWrap = m_enabled && ((m_buttons & AcdButtons.Emergency) == AcdButtons.Emergency);
-      m_hasEmg = m_enabled && ((m_buttons & AcdButtons.ToggleGrab) == AcdButtons.ToggleGrab);
+      m_hasRest = m_enabled && ((m_buttons & AcdButtons.OffDuty) == AcdButtons.OffDuty);
+      m_hasWrap = m_enabled && ((m_buttons & AcdButtons.Wrapup) == AcdButtons.Wrapup);
+      m_hasEmg = m_enabled && ((m_buttons & AcdButtons.Emergency) == AcdButtons.Emergency);
     }
     #endregion; // Constructors
 
@@ -85,49 +86,49 @@ namespace AcdClient
     {
       get
       {
-        return m_hasLogin && ((m_currentState == AcdAgentStates.AcdOff_hook) || m_settings.AicEnabled);
+        return m_hasLogin && ((m_currentState == AcdAgentStates.Out) || m_settings.AicEnabled);
       }
     }
     public bool CanLogout
     {
       get
       {
-        return m_hasLogin && (m_currentState != AcdAgentStates.AcdOff_hook);
+        return m_hasLogin && (m_currentState != AcdAgentStates.Out);
       }
     }
     public bool CanReady
     {
       get
       {
-        return m_hasRest && (m_currentState != AcdAgentStates.AcdOff_hook);
+        return m_hasRest && (m_currentState != AcdAgentStates.Out);
       }
     }
     public bool CanRest
     {
       get
       {
-        return m_hasRest && (m_currentState != AcdAgentStates.AcdOff_hook);
+        return m_hasRest && (m_currentState != AcdAgentStates.Out);
       }
     }
     public bool CanWrap
     {
       get
       {
-        return m_hasWrap && (m_currentState != AcdAgentStates.AcdOff_hook);
+        return m_hasWrap && (m_currentState != AcdAgentStates.Out);
       }
     }
     public bool CanEmergency
     {
       get
       {
-        return m_hasEmg && (m_currentState == AcdAgentStates.AcdWrap);
+        return m_hasEmg && (m_currentState == AcdAgentStates.Busy);
       }
     }
     public bool IsLoggedIn
     {
       get
       {
-        return m_settings.IsEnabled && (m_currentState != AcdAgentStates.AcdOff_hook);
+        return m_settings.IsEnabled && (m_currentState != AcdAgentStates.Out);
       }
     }
     public bool IsAicMode
@@ -225,22 +226,22 @@ namespace AcdClient
     }
     public void SetOffDuty()
     {
-      m_client.Provider.AcdSetAgentState(AcdAgentStates.AcdAvailable);
+      m_client.Provider.AcdSetAgentState(AcdAgentStates.OffDuty);
     }
     public void SetWrapUp()
     {
-      m_client.Provider.AcdSetAgentState(AcdAgentStates.AcdBreak);
+      m_client.Provider.AcdSetAgentState(AcdAgentStates.WrapUp);
     }
     public void SetReady()
     {
-      m_client.Provider.AcdSetAgentState(AcdAgentStates.AcdReady);
+      m_client.Provider.AcdSetAgentState(AcdAgentStates.Ready);
     }
     public void PushEmergency()
     {
-      AcdEmergencyModes toggle_mode = AcdEmergencyModes.Outward;
-      if (m_currentState == AcdAgentStates.AcdEmergency)
+      AcdEmergencyModes toggle_mode = AcdEmergencyModes.EmgCall;
+      if (m_currentState == AcdAgentStates.Emergency)
       {
-        toggle_mode = AcdEmergencyModes.End;
+        toggle_mode = AcdEmergencyModes.terminateEmergency;
       }
       m_client.Provider.AcdEmergencyCall(toggle_mode, string.Empty);
     }
@@ -361,9 +362,9 @@ namespace AcdClient
     {
       m_enabled = m_settings.IsEnabled;
       m_hasLogin = m_enabled && ((m_buttons & AcdButtons.Login) == AcdButtons.Login);
-      m_hasRest = m_enabled && ((m_buttons & AcdButtons.SetAgentState) == AcdButtons.SetAgentState);
-      m_hasWrap = m_enabled && ((m_buttons & AcdButtons.Emergency) == AcdButtons.Emergency);
-      m_hasEmg = m_enabled && ((m_buttons & AcdButtons.ToggleGrab) == AcdButtons.ToggleGrab);
+      m_hasRest = m_enabled && ((m_buttons & AcdButtons.OffDuty) == AcdButtons.OffDuty);
+      m_hasWrap = m_enabled && ((m_buttons & AcdButtons.Wrapup) == AcdButtons.Wrapup);
+      m_hasEmg = m_enabled && ((m_buttons & AcdButtons.Emergency) == AcdButtons.Emergency);
       if (m_enabled &&
           (!string.IsNullOrEmpty(m_settings.ServerIp)) &&
           (!string.IsNullOrEmpty(m_settings.ServerPort)))
@@ -493,7 +494,7 @@ namespace AcdClient
       Point ret = preferredLocation;
       try
       {
-        if ((GuiMode.MultiMon == m_client.WindowMode) &&
+        if ((GuiMode.Toolbar == m_client.WindowMode) &&
             (preferredLocation.Y < m_client.MainForm.Bottom))
         {
           ret.Y += m_client.MainForm.Bottom;

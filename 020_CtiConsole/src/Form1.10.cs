@@ -35,7 +35,11 @@ namespace CtiConsole
             DOWN_LEFT   =  0x0030,
             DOWN_RIGHT  =  0x0050,
             UP_LEFT     =  0x00A0,
-            UP_RIGHT    =  0x00C0
+            UP_RIGHT    =  0x00C0,
+
+            // no movement along one axis (bits above the resize directions)
+            NO_DIRECTION_HORIZ = 0x0200,
+            NO_DIRECTION_VERT  = 0x0400
         }
         
         /// <summary>

@@ -5,14 +5,11 @@ using System.Windows.Forms;
 using ClientUpdater;
 using CtiClientCommon;
 using TorvoTix.Controls;
-using WFL.Base;
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1;
 using Microsoft.Win32;
-using TorvoTix.Config;
 using TorvoTix.QuickMessage;
 using TorvoTix.UdpEvent;
 using ElriNia;
-using Constants = TorvoTix.Constants;
 
 namespace CtiConsole
 {
@@ -119,7 +116,7 @@ namespace CtiConsole
                 if (y < elRichPanel1.HeaderStyle.Height && y > gripSize && e.Button == MouseButtons.Left)
                 {
                     CanMove = true;
-                    foreach (Draterio.Windows.Forms.v1.Common.HeaderButton btn in this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons)
+                    foreach (Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton btn in this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons)
                     {
                         Rectangle r = btn.Bounds;
                         if (r.Contains(x, y))
@@ -641,7 +638,7 @@ namespace CtiConsole
                             m_client.SeizeTrunk(desc);
                         }
                     }
-                    else if (desc.DeviceType == DeviceTypes.ConferencePort)
+                    else if (desc.DeviceType == DeviceTypes.ConfPort)
                     {
                         if (m_client.ActiveCall == null && btnDial.Enabled)
                         {
@@ -773,7 +770,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.BargeWaiting);
+                m_client.EnableDestination(DestinationStates.Barge);
             }
             catch (Exception ex)
             {
@@ -810,7 +807,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.Conferencing);
+                m_client.EnableDestination(DestinationStates.Conference);
             }
             catch (Exception ex)
             {
@@ -822,7 +819,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.MessageWaiting);
+                m_client.EnableDestination(DestinationStates.CustMsg);
             }
             catch (Exception ex)
             {
@@ -859,7 +856,7 @@ namespace CtiConsole
             {
                 // The number is not dialled here. This puts the client into dialling destination
                 // entry, as the other EnableDestination buttons do for their own states.
-                m_client.EnableDestination(DestinationStates.Dialing);
+                m_client.EnableDestination(DestinationStates.Dial);
             }
             catch (Exception ex)
             {
@@ -871,7 +868,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.PickupWaiting);
+                m_client.EnableDestination(DestinationStates.Pickup);
             }
             catch (Exception ex)
             {
@@ -883,7 +880,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.DoNotDisturb);
+                m_client.EnableDestination(DestinationStates.Dnd);
             }
             catch (Exception ex)
             {
@@ -919,7 +916,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.Forwarding);
+                m_client.EnableDestination(DestinationStates.Forward);
             }
             catch (Exception ex)
             {

@@ -41,7 +41,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.stateNight);
+                m_client.EnableDestination(DestinationStates.Night);
             }
             catch (Exception ex)
             {
@@ -91,7 +91,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.statePage);
+                m_client.EnableDestination(DestinationStates.Page);
             }
             catch (Exception ex)
             {
@@ -103,7 +103,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.statePark);
+                m_client.EnableDestination(DestinationStates.Park);
             }
             catch (Exception ex)
             {
@@ -179,7 +179,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.ShowSharingWindow(null, RtcSessionType.ApplicationSharing);
+                m_client.ShowSharingWindow(null, RtcSessionType.Application);
             }
             catch (Exception ex)
             {
@@ -247,7 +247,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.stateTransfer);
+                m_client.EnableDestination(DestinationStates.Transfer);
             }
             catch (Exception ex)
             {
@@ -259,7 +259,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.EnableDestination(DestinationStates.stateUnpark);
+                m_client.EnableDestination(DestinationStates.Unpark);
             }
             catch (Exception ex)
             {
@@ -338,7 +338,7 @@ namespace CtiConsole
         {
             try
             {
-                m_client.ShowSharingWindow(null, RtcSessionType.WhiteBoard);
+                m_client.ShowSharingWindow(null, RtcSessionType.Whiteboard);
             }
             catch (Exception ex)
             {
@@ -403,9 +403,9 @@ namespace CtiConsole
                 // Rest is greyed out while busy and Wrap while ready. The item checked below marks
                 // the current state, so in either state the checked item stays usable and the
                 // other is disabled.
-                cmRest.Enabled = (m_acdConn.CanRest && (m_acdConn.CurrentState != AcdAgentStates.LoggedOnBusy));
+                cmRest.Enabled = (m_acdConn.CanRest && (m_acdConn.CurrentState != AcdAgentStates.Busy));
                 cmRest.Tag = m_acdConn.CanRest;
-                cmWrap.Enabled = (m_acdConn.CanWrap && (m_acdConn.CurrentState != AcdAgentStates.LoggedOnReady));
+                cmWrap.Enabled = (m_acdConn.CanWrap && (m_acdConn.CurrentState != AcdAgentStates.Ready));
                 cmWrap.Tag = m_acdConn.CanWrap;
                 cmEmergency.Enabled = m_acdConn.CanEmergency;
                 cmEmergency.Tag = m_acdConn.CanEmergency;
@@ -414,9 +414,9 @@ namespace CtiConsole
                 cmRest.Checked = false;
                 cmEmergency.Checked = false;
 
-                if (m_acdConn.CurrentState == AcdAgentStates.LoggedOnBusy)
+                if (m_acdConn.CurrentState == AcdAgentStates.Busy)
                     cmWrap.Checked = true;
-                else if (m_acdConn.CurrentState == AcdAgentStates.LoggedOnReady)
+                else if (m_acdConn.CurrentState == AcdAgentStates.Ready)
                     cmRest.Checked = true;
                 else if (m_acdConn.CurrentState == AcdAgentStates.Emergency)
                     cmEmergency.Checked = true;
@@ -491,13 +491,13 @@ namespace CtiConsole
 
                 foreach (ToolStripItem tmi in cmAction.Items)
                 {
-                    tmi.Visible = !((dd.DeviceType == DeviceTypes.Operator));
+                    tmi.Visible = !((dd.DeviceType == DeviceTypes.APP));
                 }
 
                 bool mgrActive = (m_client.CTIManager != null);
-                cmPickup.Enabled = (mgrActive && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
-                cmPhoneMsg.Enabled = (m_client.HasPhoneMessage && dd.HasDisplay && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
-                cmQuick.Enabled = (m_client.HasQuickMessage && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
+                cmPickup.Enabled = (mgrActive && (m_client.CurrentPbx < PbxType.Generic));
+                cmPhoneMsg.Enabled = (m_client.HasPhoneMessage && dd.HasDisplay && (m_client.CurrentPbx < PbxType.Generic));
+                cmQuick.Enabled = (m_client.HasQuickMessage && (m_client.CurrentPbx < PbxType.Generic));
                 cmVoiceMail.Enabled = (!m_client.IsJapan);
                 if (m_client != null && m_client.PresenceAllowed && mgrActive == true)
                 {
@@ -546,10 +546,10 @@ namespace CtiConsole
                         // item disabled.
                         TelephonyFeatures mask = m_client.CurrentMask;
 
-                        cmDial.Enabled = (((int)mask & (int)TelephonyFeatures.CanMakeCalls) != 0);
+                        cmDial.Enabled = (((int)mask & (int)TelephonyFeatures.Dial) != 0);
 
-                        cmTransfer.Enabled = (((int)mask & (int)TelephonyFeatures.CanTransferCalls) != 0);
-                        cmConf.Enabled = (((int)mask & (int)TelephonyFeatures.CanConfCalls) != 0);
+                        cmTransfer.Enabled = (((int)mask & (int)TelephonyFeatures.Transfer) != 0);
+                        cmConf.Enabled = (((int)mask & (int)TelephonyFeatures.Conference) != 0);
 
                         // Relies on cmTransfer.Enabled having just been set above. Voicemail is
                         // offered when Drop is disabled or transfer is allowed, and only if
@@ -561,11 +561,11 @@ namespace CtiConsole
                         // one. Each builds on cmDial or cmTransfer computed above, so this order
                         // must be kept.
                         cmVoiceOver.Enabled = cmDial.Enabled && (dd.CurrentState == DeviceStates.Idle)
-                                && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
+                                && (m_client.CurrentPbx < PbxType.Generic);
                         cmCamp.Enabled = cmTransfer.Enabled && (dd.CurrentState == DeviceStates.Idle)
-                                && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
-                        cmRedirect.Enabled = (btnRedirect.Enabled) && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
-                        cmPickup.Enabled = cmDial.Enabled && (dd.CurrentState == DeviceStates.Ringing) && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
+                                && (m_client.CurrentPbx < PbxType.Generic);
+                        cmRedirect.Enabled = (btnRedirect.Enabled) && (m_client.CurrentPbx < PbxType.Generic);
+                        cmPickup.Enabled = cmDial.Enabled && (dd.CurrentState == DeviceStates.Ringing) && (m_client.CurrentPbx < PbxType.Generic);
 
                         cmChat.Enabled = m_client.HasCollaboration;
                         ContactItem ci = m_client.FindContactByPhone(CurrentDevice.Number);
@@ -581,14 +581,14 @@ namespace CtiConsole
                             {
                                 if (m_client.PresenceClient != null)
                                 {
-                                    cmIM.Enabled = m_client.EnhancedChat && m_client.CanChatInvite(dd.Number) && (m_client.GetPresenceState(ci) != PresenceStates.DoNotDisturb);
+                                    cmIM.Enabled = m_client.EnhancedChat && m_client.CanChatInvite(dd.Number) && (m_client.GetPresenceState(ci) != PresenceStates.Unavailable);
                                 }
                             }
                         }
-                        cmWhiteboard.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
-                        cmShare.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
-                        cmFtp.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
-                        cmVideo.Enabled = m_client.HasVideo && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX);
+                        cmWhiteboard.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PbxType.Generic);
+                        cmShare.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PbxType.Generic);
+                        cmFtp.Enabled = m_client.HasCollaboration && (m_client.CurrentPbx < PbxType.Generic);
+                        cmVideo.Enabled = m_client.HasVideo && (m_client.CurrentPbx < PbxType.Generic);
 
                         // Quick message stays off unless the target number is a known QMsg user.
                         // The inner try keeps a failure here from skipping the note, email and
@@ -598,7 +598,7 @@ namespace CtiConsole
                         {
                             if (mgrActive)
                             {
-                                if ((QMsg != null) && (QMsg.QMsgUsers != null) && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX))
+                                if ((QMsg != null) && (QMsg.QMsgUsers != null) && (m_client.CurrentPbx < PbxType.Generic))
                                 {
                                     QMsgUser dev = QMsg.QMsgUsers.Find(dd.Number);
                                     cmQuick.Enabled = (dev != null);
@@ -610,12 +610,12 @@ namespace CtiConsole
                             LogUtil.Log("Action Popup Error for QMsg: " + ex.Message);
                         }
 
-                        cmPhoneMsg.Enabled = (m_client.HasPhoneMessage && dd.HasDisplay && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
+                        cmPhoneMsg.Enabled = (m_client.HasPhoneMessage && dd.HasDisplay && (m_client.CurrentPbx < PbxType.Generic));
 
                         cmEmail.Enabled = false;
 
-                        cmNote.Enabled = (m_client.CurrentUser.CanEditDirectory && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
-                        cmClrNote.Enabled = (m_client.CurrentUser.CanEditDirectory && (m_client.CurrentPbx < PBX_TYPES.PBX_MAX));
+                        cmNote.Enabled = (m_client.CurrentUser.CanEditDirectory && (m_client.CurrentPbx < PbxType.Generic));
+                        cmClrNote.Enabled = (m_client.CurrentUser.CanEditDirectory && (m_client.CurrentPbx < PbxType.Generic));
 
                         // Email is offered only for a known contact with a non-empty address, and
                         // only when email is enabled.

@@ -12,13 +12,11 @@ using System.Threading;
 using System.Windows.Forms;
 
 using CtiClientCommon;
-using CtiClientCommon.errors;
 
 using VelraLin;
 
 using Constants;
 
-using Draterio.Windows.Forms.EntryLib.V2;
 
 using TorvoTix.Controls;
 using TorvoTix.Directory;
@@ -127,7 +125,7 @@ namespace CtiConsole
 					if (number != null && number.Length > 0)
 					{
 						// Analog stations get a flag, so pickup can treat them differently.
-						m_client.InitiatePickup(number, lamp.DeviceType == DeviceTypes.Analog);
+						m_client.InitiatePickup(number, lamp.DeviceType == DeviceTypes.Ordinary);
 					}
 				}
 			}
@@ -253,7 +251,7 @@ namespace CtiConsole
 					string number = lamp.Number;
 					if (number != null && number.Length > 0)
 					{
-						m_client.ShowSharingWindow(number, RtcSessionType.FileShare);
+						m_client.ShowSharingWindow(number, RtcSessionType.FileTransfer);
 					}
 				}
 			}
@@ -541,7 +539,7 @@ namespace CtiConsole
 					mnuPhoneMsg.Visible = mnuPhoneMsg.Enabled;
 					// Links are only populated below ShoreTel8; for Japan the menu stays empty and
 					// so is disabled.
-					if (this.m_client.CurrentPbx < PbxLabel.ShoreTel8)
+					if (this.m_client.CurrentPbx < PbxType.Generic)
 					{
 						if (!m_client.IsJapan)
 						{
@@ -549,7 +547,7 @@ namespace CtiConsole
 						}
 						mnuLinks.Enabled = mnuLinks.DropDownItems.Count > 0;
 					}
-					mnuPhone.Visible = !this.m_client.CtiMode && this.m_client.CurrentPbx < PbxLabel.ShoreTel8;
+					mnuPhone.Visible = !this.m_client.CtiMode && this.m_client.CurrentPbx < PbxType.Generic;
 					this.SetHeadsetText();
 					// The voicemail handler is set up now only when SVC is off or presence is
 					// already ready; otherwise PresenceReadyEvent does it once VmInitPending is
@@ -582,7 +580,7 @@ namespace CtiConsole
         {
           mnuLinks.Visible = !m_client.IsJapan;
         } //add as per 8.1 buttons for the BSSD and UBSD live buttons.
-				else if(m_client.IsTypeB || this.m_client.CurrentPbx >= PbxLabel.ShoreTel8)
+				else if(m_client.IsTypeB || this.m_client.CurrentPbx >= PbxType.Generic)
 				{
 					ApplyButtons();
 				}
@@ -760,11 +758,11 @@ namespace CtiConsole
         // Styles other than Burst and Wipe leave both menu checks as they are.
         switch (m_client.PresenceAnimationStyle)
         {
-            case PresenceAnimationStyles.Burst:
+            case PresenceAnimationStyles.BURST:
                 mnuWipe.Checked = false;
                 mnuBurst.Checked = true;
                 break;
-            case PresenceAnimationStyles.Wipe:
+            case PresenceAnimationStyles.WIPE:
                 mnuWipe.Checked = true;
                 mnuBurst.Checked = false;
                 break;
@@ -871,9 +869,9 @@ namespace CtiConsole
 					_updater = new Updater();
 					_updater.ErrorEvent += new StringDelegate(_updater_ErrorEvent);
 					_updater.LogEvent += new StringDelegate(_updater_LogEvent);
-					_updater.NoUpdateAvailableEvent += new VoidDelegate(_updater_NoUpdateAvailableEvent);
+					_updater.NoUpdateAvailableEvent += new UpdaterCommon.VoidDelegate(_updater_NoUpdateAvailableEvent);
 					_updater.UpdateAvailableEvent += new StringDelegate(_updater_UpdateAvailableEvent);
-					_updater.UpdaterSavedEvent += new VoidDelegate(_updater_UpdaterSavedEvent);
+					_updater.UpdaterSavedEvent += new UpdaterCommon.VoidDelegate(_updater_UpdaterSavedEvent);
 					Assembly calling = Assembly.GetEntryAssembly();
 					_updater.Executable = Path.GetFileName(calling.Location);
 					AssemblyName name = calling.GetName();

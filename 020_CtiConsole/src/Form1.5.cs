@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Draterio.Windows.Forms.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
 using Microsoft.Win32;
 
 using TorvoTix.Directory;
@@ -115,7 +115,7 @@ namespace CtiConsole
                 // step throws, the alert stays and the error is logged.
                 m_client.ShowAbandonedCallsList();
                 m_client.AbandonedCallsForm.BringToFront();
-                m_client.RemoveAlert(NotifyType.AbandonedCalls);
+                m_client.RemoveAlert(NotifyType.ABANDONED_CALL);
             }
             catch (Exception ex)
             {
@@ -309,7 +309,7 @@ namespace CtiConsole
                 // Any mode other than Full returned by HandleProfiles leads to the toolbar switch.
                 // BeginInvoke defers it until this click handler has returned, because the switch
                 // closes this form.
-                if (m_client.HandleProfiles() != GuiMode.Full)
+                if (m_client.HandleProfiles() != GuiMode.Window)
                 {
                     this.BeginInvoke( new EventHandler(mnuToolbar_Click),
                         new Object[] { sender, e });
@@ -403,7 +403,7 @@ namespace CtiConsole
                     CallTableEntry ent = (CallTableEntry)m_curPanel.Tag;
                     // Redirect is offered only while the first call of the entry is still
                     // alerting. The VM variant passes true.
-                    if (ent != null && ent.FirstCall != null && ent.FirstCall.State == ElriNia.CallStates.Alerting)
+                    if (ent != null && ent.FirstCall != null && ent.FirstCall.State == ElriNia.CallStates.Offering)
                         m_client.HandleRedirect(ent);
                 }
             }
@@ -420,7 +420,7 @@ namespace CtiConsole
                 if (m_curPanel != null)
                 {
                     CallTableEntry ent = (CallTableEntry)m_curPanel.Tag;
-                    if (ent != null && ent.FirstCall != null && ent.FirstCall.State == ElriNia.CallStates.Alerting)
+                    if (ent != null && ent.FirstCall != null && ent.FirstCall.State == ElriNia.CallStates.Offering)
                         m_client.HandleRedirect(ent, true);
                 }
             }
@@ -799,9 +799,9 @@ namespace CtiConsole
                 //Auto Prefs 9.5
                 SaveLayouts();
 
-                m_client.BlfSort = BlfSortModes.DnD;
+                m_client.BlfSort = BlfSortModes.Manual;
                 mnuSortExt.Enabled = (
-                m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.NameOnly);
+                m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
                 mnuSortExt.Checked = false;
 
                 mnuSortByName.Enabled = (
@@ -827,18 +827,18 @@ namespace CtiConsole
 
                 // The name sort follows the BLF name display mode. Any mode other than
                 // FirstMiddleLast sorts by last name.
-                if (m_client.CurSettings.BlfSettings.NameMode == NameDisplayModes.FirstMiddleLast)
+                if (m_client.CurSettings.BlfSettings.NameMode == NameDisplayModes.FirstLast)
                 {
-                    m_client.BlfSort = CtiClientCommon.BlfSortModes.FirstMiddleLast;
+                    m_client.BlfSort = CtiClientCommon.BlfSortModes.FirstName;
                 }
                 else    //Other BLF sorting
                 {
-                    m_client.BlfSort = CtiClientCommon.BlfSortModes.LastFirstMiddle;
+                    m_client.BlfSort = CtiClientCommon.BlfSortModes.LastName;
                 }
 
 
                 mnuSortExt.Enabled = (
-                m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.NameOnly);
+                m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
                 mnuSortExt.Checked = false;
                 mnuSortByName.Enabled = true;
                 mnuSortByName.Checked = true;
@@ -866,8 +866,8 @@ namespace CtiConsole
                     this.mnuSpeedLast.Checked = false;
                     this.mnuSpeedFirst.Checked = true;
                     this.mnuSpeedDnD.Checked = false;
-                    m_client.SpeedSort = NameDisplayModes.FirstMiddleLast;
-                    this.m_spdPanel.SortOrder = NameDisplayModes.FirstMiddleLast;
+                    m_client.SpeedSort = NameDisplayModes.FirstLast;
+                    this.m_spdPanel.SortOrder = NameDisplayModes.FirstLast;
                 }
             }
             catch (Exception ex)
@@ -889,13 +889,13 @@ namespace CtiConsole
                     //Sorting by last name
                     if (m_client.IsJapan == true)
                     {
-                        m_client.SpeedSort = NameDisplayModes.LastFirstMiddle_KanjiReading;
-                        this.m_spdPanel.SortOrder = NameDisplayModes.LastFirstMiddle_KanjiReading;
+                        m_client.SpeedSort = NameDisplayModes.LastSpFirst;
+                        this.m_spdPanel.SortOrder = NameDisplayModes.LastSpFirst;
                     }
                     else
                     {
-                        m_client.SpeedSort = NameDisplayModes.LastFirstMiddle;
-                        this.m_spdPanel.SortOrder = NameDisplayModes.LastFirstMiddle;
+                        m_client.SpeedSort = NameDisplayModes.LastFirst;
+                        this.m_spdPanel.SortOrder = NameDisplayModes.LastFirst;
                     }
                 }
             }
@@ -921,19 +921,19 @@ namespace CtiConsole
                     // FirstMiddleLast_DnD.
                     switch (m_client.SpeedSort)
                     {
-                        case NameDisplayModes.LastFirstMiddle:
+                        case NameDisplayModes.LastFirst:
                             {
-                                m_client.SpeedSort = NameDisplayModes.LastFirstMiddle_DnD;
+                                m_client.SpeedSort = NameDisplayModes.ManualLastFirst;
                                 break;
                             }
-                        case NameDisplayModes.LastFirstMiddle_KanjiReading:
+                        case NameDisplayModes.LastSpFirst:
                             {
-                                m_client.SpeedSort = NameDisplayModes.LastFirstMiddle_KanjiReading_DnD;
+                                m_client.SpeedSort = NameDisplayModes.ManualLastSpFirst;
                                 break;
                             }
                         default:
                             {
-                                m_client.SpeedSort = NameDisplayModes.FirstMiddleLast_DnD;
+                                m_client.SpeedSort = NameDisplayModes.ManualFirstLast;
                                 break;
                             }
                     }
@@ -1014,7 +1014,7 @@ namespace CtiConsole
                     this.mnuWipe.Checked = false;
                     if (this.m_client.PresenceClient != null)
                     {
-                        this.m_client.PresenceAnimationStyle = PresenceCommon.PresenceAnimationStyles.Burst;
+                        this.m_client.PresenceAnimationStyle = PresenceCommon.PresenceAnimationStyles.BURST;
                         this.LayoutBlfs();
                         this.UpdatePresence(m_client.PresenceClient.PresenceContactItems);
                     }
@@ -1035,7 +1035,7 @@ namespace CtiConsole
                     this.mnuBurst.Checked = false;
                     if (this.m_client.PresenceClient != null)
                     {
-                        this.m_client.PresenceAnimationStyle = PresenceCommon.PresenceAnimationStyles.Wipe;
+                        this.m_client.PresenceAnimationStyle = PresenceCommon.PresenceAnimationStyles.WIPE;
                         this.LayoutBlfs();
                         this.UpdatePresence(m_client.PresenceClient.PresenceContactItems);
                     }
@@ -1196,7 +1196,7 @@ namespace CtiConsole
                         if (Data.Orbit > 0) // This should always be the case now
                             strOrbit = Data.Orbit.ToString();
                         // Only an orbit in the Parked state is unparked.
-                        if (Data.State == ParkOrbitState.Parked) // we used to also allow you to unpark BLF orbits, but that got to be too hard...
+                        if (Data.State == ParkOrbitState.Used) // we used to also allow you to unpark BLF orbits, but that got to be too hard...
                             m_client.ProcessUnpark(strOrbit);
 					}
 				}

@@ -117,7 +117,7 @@ namespace CtiConsole
 
 				bool redraw = false;
 				CtiClientCommon.OrbitData data = null;
-				if (args.State == ElriNia.ParkOrbitState.Parked)
+				if (args.State == ElriNia.ParkOrbitState.Used)
 				{
 					// Orbits that are already monitored are updated in place. An unmonitored orbit
 					// gets a transient button only when this device parked the call.
@@ -484,7 +484,7 @@ namespace CtiConsole
 							// device before the logout handler runs.
 							foreach (ElriNia.DeviceDescriptor desc in devices)
 							{
-								if (desc.DeviceType == ElriNia.DeviceTypes.Cstation)
+								if (desc.DeviceType == ElriNia.DeviceTypes.Extension)
 								{
 									user.Name = desc.Number;
 									this.m_client_IMUserLoggedOut(user);
@@ -597,11 +597,11 @@ namespace CtiConsole
 
 					if (device != null)
 					{
-						if (device.CurrentState == ElriNia.DeviceStates.DoNotDisturb)
+						if (device.CurrentState == ElriNia.DeviceStates.Dnd)
 						{
 							this.sbpForward.Text = Strings.GetString("DoNotDisturb");
 						}
-						else if (device.CurrentState == ElriNia.DeviceStates.ForwardAll)
+						else if (device.CurrentState == ElriNia.DeviceStates.Forward)
 						{
 							this.sbpForward.Text = Strings.GetString("Forward");
 						}
@@ -617,39 +617,39 @@ namespace CtiConsole
 					if (this.checkNight < 0)
 					{
 						ElriNia.NightServiceModes mode = m_client.CurrentNightMode;
-						if (mode == ElriNia.NightServiceModes.day)
+						if (mode == ElriNia.NightServiceModes.Day)
 						{
 							sbpMode.Text = Strings.GetString("DayMode");
 						}
-						else if (mode == ElriNia.NightServiceModes.day2)
+						else if (mode == ElriNia.NightServiceModes.Day2)
 						{
 							sbpMode.Text = Strings.GetString("Day2Mode");
 						}
-						else if (mode == ElriNia.NightServiceModes.midnight2)
+						else if (mode == ElriNia.NightServiceModes.Midnight2)
 						{
 							sbpMode.Text = Strings.GetString("Midnight2Mode");
 						}
-						else if (mode == ElriNia.NightServiceModes.midnight)
+						else if (mode == ElriNia.NightServiceModes.Mignight)
 						{
 							sbpMode.Text = Strings.GetString("MidnightMode");
 						}
-						else if (mode == ElriNia.NightServiceModes.nite)
+						else if (mode == ElriNia.NightServiceModes.Night)
 						{
 							sbpMode.Text = Strings.GetString("NightMode");
 						}
-						else if (mode == ElriNia.NightServiceModes.nite2)
+						else if (mode == ElriNia.NightServiceModes.Night2)
 						{
 							sbpMode.Text = Strings.GetString("Night2Mode");
 						}
-						else if (mode == ElriNia.NightServiceModes.rest)
+						else if (mode == ElriNia.NightServiceModes.Rest)
 						{
 							sbpMode.Text = Strings.GetString("RestMode");
 						}
-						else if (mode == ElriNia.NightServiceModes.rest2)
+						else if (mode == ElriNia.NightServiceModes.Rest2)
 						{
 							sbpMode.Text = Strings.GetString("Rest2Mode");
 						}
-						else if (mode == ElriNia.NightServiceModes.unknown)
+						else if (mode == ElriNia.NightServiceModes.Unknown)
 						{
 							sbpMode.Text = "";
 						}

@@ -11,19 +11,12 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using System.Media;
 using TorvoTix.QuickMessage;
-using TorvoTix.QuickMessage.Network;
-using TorvoTix.QuickMessage.GCTS;
-using TorvoTix.QuickMessage.NetworkExtensions;
 using TorvoTix.Controls;
 using CtiClientCommon;
 using TorvoTix.UdpEvent;
-using ClientUpdateControls;
 using CtiConsole.Properties;
-using TorvoTix.Presence;
-using TorvoTix.Presence.Common;
-using Draterio.Windows.Forms.v1.Common;
-using Draterio.Windows.Forms.v1.EntryLib;
-using CtiConsole.EventArguments;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1;
 using Microsoft.Win32;
 namespace CtiConsole
 {
@@ -345,195 +338,195 @@ namespace CtiConsole
 								processed = true;
 								switch (keys[i].Function)
 								{
-									case Accelerators.F_ANSWER:
+									case Accelerators.Answer:
 										if (btnAns.Enabled)
 										{ btnAns_Click(btnAns, null); }
 										break;
-									case Accelerators.F_AUTOCB:
-										if ((m_client.CurrentMask & Constants.MENU_CB_ANY) != 0)
+									case Accelerators.AutoCallback:
+										if ((m_client.CurrentMask & ElriNia.TelephonyFeatures.AutoCallback) != 0)
 										{ m_client.HandleAutoCallback(); }
 										break;
 									// Auto redial and manual redial both run the same redial
 									// button handler.
-									case Accelerators.F_AUTOREDIAL:
+									case Accelerators.AutoRedial:
 										if (btnRedial.Enabled)
 										{ btnRedial_Click(btnRedial, null); }
 										break;
-									case Accelerators.F_BACKGROUNDMUSIC:
-										if ((m_client.CurrentMask & Constants.MENU_BKG_MUS_ANY) != 0)
+									case Accelerators.BackgroundMusic:
+										if ((m_client.CurrentMask & ElriNia.TelephonyFeatures.BackgroundMusic) != 0)
 										{ m_client.HandleBackgroundMusic(); }
 										break;
-									case Accelerators.F_BARGE:
+									case Accelerators.Barge:
 										if (btnBarge.Enabled)
 										{ btnBarge_Click(btnBarge, null); }
 										break;
-									case Accelerators.F_CALLBACK:
-										if ((m_client.CurrentMask & Constants.MENU_RQST_CB_ANY) != 0)
+									case Accelerators.CallbackRequest:
+										if ((m_client.CurrentMask & ElriNia.TelephonyFeatures.CallbackRequest) != 0)
 										{ m_client.HandleCallbackRequest(); }
 										break;
-									case Accelerators.F_CONFERENCE:
+									case Accelerators.Conference:
 										if (btnConf.Enabled)
 										{ btnConf_Click(btnConf, null); }
 										break;
-									case Accelerators.F_DAY_NIGHT:
-										if ((m_client.CurrentMask & Constants.MENU_DAY_NIGHT) != 0)
-										{ m_client.EnableDestination(DestinationStates.DND); }
+									case Accelerators.DayNight:
+										if ((m_client.CurrentMask & ElriNia.TelephonyFeatures.NightMode) != 0)
+										{ m_client.EnableDestination(DestinationStates.Dnd); }
 										break;
-									case Accelerators.F_DIAL:
+									case Accelerators.Dial:
 										if (btnDial.Enabled)
 										{ btnDial_Click(btnDial, null); }
 										break;
-									case Accelerators.F_DROP:
+									case Accelerators.Drop:
 										if (btnDrop.Enabled)
 										{ btnDrop_Click(btnDrop, null); }
 										break;
-									case Accelerators.F_FORWARD:
+									case Accelerators.Forward:
 										if (btnFwd.Enabled)
 										{ btnFwd_Click(btnFwd, null); }
 										break;
-									case Accelerators.F_DND:
+									case Accelerators.DND:
 										if (btnDND.Enabled)
 										{ btnDND_Click(btnDND, null); }
 										break;
-									case Accelerators.F_HOLDKEY:
+									case Accelerators.Hold:
 										if (btnHold.Enabled)
 										{ btnHold_Click(btnHold, null); }
 										break;
-									case Accelerators.F_MANUALREDIAL:
+									case Accelerators.LastNumberRedial:
 										if (btnRedial.Enabled)
 										{ btnRedial_Click(btnRedial, null); }
 										break;
-									case Accelerators.F_MESSAGE:
+									case Accelerators.Message:
 										if (btnMsg.Enabled)
 										{ btnMsg_Click(btnMsg, null); }
 										break;
-									case Accelerators.F_NIGHT:
+									case Accelerators.Night:
 										if (btnNight.Enabled)
 										{ btnNight_Click(btnNight, null); }
 										break;
-									case Accelerators.F_PAGE:
+									case Accelerators.Page:
 										if (btnPage.Enabled)
 										{ btnPage_Click(btnPage, null); }
 										break;
-									case Accelerators.F_VOICE_MAIL:
+									case Accelerators.VoiceMail:
 										if (btnVoiceMail.Enabled)
 										{ btnVoiceMail_Click(btnVoiceMail, null); }
 										break;
-									case Accelerators.F_PARK:
+									case Accelerators.Park:
 										if (btnPark.Enabled)
 										{ btnPark_Click(btnPark, null); }
 										break;
-									case Accelerators.F_RECALL:
+									case Accelerators.Unpark:
 										if (btnUnpark.Enabled)
 										{ btnUnpark_Click(btnUnpark, null); }
 										break;
-									case Accelerators.F_PICKUP:
+									case Accelerators.Pickup:
 										if (btnDirPickup.Enabled)
 										{ btnDirPickup_Click(btnDirPickup, null); }
 										break;
-									case Accelerators.F_GROUPPICKUP:
+									case Accelerators.GroupPickup:
 										if (btnGrpPickup.Enabled)
 										{ btnGrpPickup_Click(btnGrpPickup, null); }
 										break;
-									case Accelerators.F_OTHERGROUP:
+									case Accelerators.GroupPickupOther:
 										if (btnOtherGrp.Enabled)
 										{ btnOtherGrp_Click(btnOtherGrp, null); }
 										break;
-									case Accelerators.F_RECORD:
+									case Accelerators.Record:
 										if (btnRecord.Enabled)
 										{ btnRecord_Click(btnRecord, null); }
 										break;
-									case Accelerators.F_TRANSFER:
+									case Accelerators.Transfer:
 										if (btnTransfer.Enabled)
 										{ btnTransfer_Click(btnTransfer, null); }
 										break;
-									case Accelerators.F_VOICEOVER:
+									case Accelerators.VoiceOver:
 										if (btnVoiceOver.Enabled)
 										{
 											btnVoiceOver_Click(btnVoiceOver, null);
 										}
 										break;
-									case Accelerators.ANNOUNCE_CALL:
+									case Accelerators.VoiceAnnounce:
 										if (btnVAnnounce.Enabled)
 										{
 											btnVAnnounce_Click(btnVAnnounce, null);
 										}
 										break;
-									case Accelerators.F_REDIRECT:
+									case Accelerators.Redirect:
 										if (btnRedirect.Enabled)
 										{ btnRedirect_Click(btnRedirect, null); }
 										break;
-									case Accelerators.F_NOTE:
+									case Accelerators.Note:
 										if (btnNote.Enabled)
 										{ btnNote_Click(btnNote, null); }
 										break;
-									case Accelerators.F_PHONEMSG:
+									case Accelerators.PhoneMsg:
 										if (btnPhoneMsg.Enabled)
 										{
 											btnPhoneMsg_Click(btnPhoneMsg, null);
 										}
 										break;
-									case Accelerators.F_SWITCH:
+									case Accelerators.SwitchLogin:
 										if (btnSwitch.Enabled)
 										{
 											btnSwitch_Click(btnSwitch, null);
 										}
 										break;
-									case Accelerators.F_PHONE_IMAGE:
+									case Accelerators.PhoneImage:
 										if (btnPhoneImage.Enabled)
 										{
 											btnPhoneImage_Click(btnPhoneImage, nullArgs);
 										}
 										break;
-									case Accelerators.F_CUSTOMWINDOW:
+									case Accelerators.CustomWindow:
 										if (btnCustomWindow.Enabled)
 										{
 											btnCustomWindow_Click(btnCustomWindow, nullArgs);
 										}
 										break;
-									case Accelerators.F_WORKING:
+									case Accelerators.Chat:
 										if (btnChat.Enabled)
 										{
 											btnChat_Click(btnChat, nullArgs);
 										}
 										break;
-									case Accelerators.F_FILETRANSFER:
+									case Accelerators.FTP:
 										if (btnFTP.Enabled)
 										{
 											btnFTP_Click(btnFTP, nullArgs);
 										}
 										break;
-									case Accelerators.F_HANDSET:
+									case Accelerators.Headset:
 										if (btnHead.Enabled)
 										{
 											btnHead_Click(btnHead, nullArgs);
 										}
 										break;
-									case Accelerators.F_DESKSHARE:
+									case Accelerators.Sharing:
 										if (btnShare.Enabled)
 										{
 											btnShare_Click(btnShare, nullArgs);
 										}
 										break;
-									case Accelerators.F_VIDEO:
+									case Accelerators.Video:
 										if (btnVideo.Enabled)
 										{
 											btnVideo_Click(btnVideo, nullArgs);
 										}
 										break;
-									case Accelerators.F_WHITEBOARD:
+									case Accelerators.Whiteboard:
 										if (btnWhiteboard.Enabled)
 										{
 											btnWhiteboard_Click(btnWhiteboard, nullArgs);
 										}
 										break;
-									case Accelerators.F_DATACONF:
+									case Accelerators.DataConference:
 										if (btnDataConf.Enabled)
 										{
 											btnDataConf_Click(btnDataConf, nullArgs);
 										}
 										break;
-									case Accelerators.F_XLMEETING:
+									case Accelerators.XLMeeting:
 										btnXLMeeting_Click(btnXLMeeting, nullArgs);
 										break;
 								}
@@ -668,22 +661,22 @@ namespace CtiConsole
 					// when the label mode hides the field they sort on.
 					switch (m_client.BlfSort)
 					{
-							case BlfSortModes.sortByExt:
+							case BlfSortModes.Extension:
 								this.mnuSortExt.Enabled = true;
 								this.mnuSortExt.Checked = true;
-								this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LABELS_ONLY);
+								this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
 								this.mnuSortByName.Checked = false;
 								this.mnuSortByDnD.Checked = false;
 							break;
-						case BlfSortModes.sortByDnD:
-							this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.VALUES_ONLY);
+						case BlfSortModes.Manual:
+							this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.ExtOnly);
 							this.mnuSortExt.Checked = false;
-							this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LABELS_ONLY);
+							this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
 							this.mnuSortByName.Checked = false;
 							this.mnuSortByDnD.Checked = true;
 							break;
 						default:
-							this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.VALUES_ONLY);
+							this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.ExtOnly);
 							this.mnuSortExt.Checked = false;
 							this.mnuSortByName.Enabled = true;
 							this.mnuSortByName.Checked = true;
@@ -814,7 +807,7 @@ namespace CtiConsole
 				}
 				// Panel layouts are saved only in drag-and-drop sort mode. Other modes leave the
 				// stored layouts untouched.
-				if (m_client.BlfSort == BlfSortModes.sortByDnD)
+				if (m_client.BlfSort == BlfSortModes.Manual)
 				{
 					if ((m_blfPanels != null) && (m_blfPanels.Count > 0))
 					{
@@ -863,7 +856,7 @@ namespace CtiConsole
                 elRichPanel1.HeaderStyle.BackgroundStyle.GradientAngle = (float)m_client.CurSettings.GradientAngle;
                 // The colors are persisted only for PBX types ordered below CGE. For the others
                 // they are applied for this session only.
-                if (m_client.CurrentPbx < PbxType.CGE)
+                if (m_client.CurrentPbx < ElriNia.PbxType.Generic)
                 {
                     m_client.CurSettings.GradientEnd = cEnd;
                     m_client.CurSettings.GradientStart = cStart;
@@ -921,22 +914,22 @@ namespace CtiConsole
 					{    
 						switch (m_client.BlfSort)
 						{
-								case BlfSortModes.sortByExt:
+								case BlfSortModes.Extension:
 									this.mnuSortExt.Enabled = true;
 									this.mnuSortExt.Checked = true;
-									this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LABELS_ONLY);
+									this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
 									this.mnuSortByName.Checked = false;
 									this.mnuSortByDnD.Checked = false;
 								break;
-							case BlfSortModes.sortByDnD:
-								this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.VALUES_ONLY);
+							case BlfSortModes.Manual:
+								this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.ExtOnly);
 								this.mnuSortExt.Checked = false;
-								this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LABELS_ONLY);
+								this.mnuSortByName.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.LabelOnly);
 								this.mnuSortByName.Checked = false;
 								this.mnuSortByDnD.Checked = true;
 							break;
 							default:
-								this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.VALUES_ONLY);
+								this.mnuSortExt.Enabled = (m_client.CurSettings.BlfSettings.DisplayMode != BlfLabelModes.ExtOnly);
 								this.mnuSortExt.Checked = false;
 								this.mnuSortByName.Enabled = true;
 								this.mnuSortByName.Checked = true;

@@ -78,7 +78,7 @@ namespace CtiConsole
                 {if(((ITelephonyApplication)m_client).IsTypeB)
                         myTitle = Constants.Strings.GetString("WindowTitle_B");
                     else
-                    {if(m_client.CurrentPbx >= CtiPbxType.SL1100)
+                    {if(m_client.CurrentPbx >= PbxType.SL1100)
                         {
                             myTitle = Constants.Strings.GetString("WindowTitle_SL1100");
                             lblTitle.Font = new Font(lblTitle.Font,FontStyle.Bold);
@@ -266,7 +266,7 @@ namespace CtiConsole
                 ITelephonyApplication tapi = (ITelephonyApplication)m_client;
                 CallTableEntry cte, activeCte = m_client.ActiveEntry;
                 CallPanel cp = null;
-                CallImages image = CallImages.Error;
+                CallImages image = CallImages.Idle;
                 Color newBorderColor = Color.White;
                 string s = String.Empty;
                 string addr = null, name = null, other = null;
@@ -323,7 +323,7 @@ namespace CtiConsole
 
                     if(cte.IsCall)
                     {
-                        image = CallImages.Error;
+                        image = CallImages.Idle;
                         show = true;
                         cd = cte.FirstCall;
                         if(cd != null)
@@ -348,13 +348,13 @@ namespace CtiConsole
                                         childcd = tapi.Calls.Find(confd.GetChildHandleAt(child));
                                         if(cd.Equals(childcd))
                                         {
-                                            if(confd.State == CallStates.StateOnHold ||
-                                                confd.State == CallStates.StateQOutOfServ ||
-                                                confd.State == CallStates.StateParked)
-                                                image = CallImages.Hold;
-                                            else if(confd.State == CallStates.StateRemoteHold &&
+                                            if(confd.State == CallStates.OnHold ||
+                                                confd.State == CallStates.Suspended ||
+                                                confd.State == CallStates.Parked)
+                                                image = CallImages.Held;
+                                            else if(confd.State == CallStates.WaitOnHold &&
                                                 cte != activeCte)
-                                                image = CallImages.Hold;
+                                                image = CallImages.Held;
                                             else 
                                                 image = CallImages.Active;
                                         }
@@ -362,35 +362,35 @@ namespace CtiConsole
                                 }
                             }
                             // A call that was redirected while ringing still shows as ringing.
-                            if(cd.State == CallStates.StateRinging || 
-                                (cd.State == CallStates.StateRedirected && 
-                                cd.PreviousState == CallStates.StateRinging))
+                            if(cd.State == CallStates.Offering || 
+                                (cd.State == CallStates.Destination && 
+                                cd.PreviousState == CallStates.Offering))
                                 image = CallImages.Ringing;
-                            else if(cd.State == CallStates.StateBusy)
+                            else if(cd.State == CallStates.Busy)
                                 image = CallImages.Active; //internal busy call - not the cp
-                            else if(cd.State == CallStates.StateDialing ||
-                                    cd.State == CallStates.StateWaitPrecondition ||
-                                    cd.State == CallStates.StateOnHoldPendConf ||
-                                    cd.State == CallStates.StateAccessCallWaiting)
+                            else if(cd.State == CallStates.Dialing ||
+                                    cd.State == CallStates.WaitForDial ||
+                                    cd.State == CallStates.OnHoldPendConf ||
+                                    cd.State == CallStates.Ringback)
                                 image = CallImages.Active;
-                            else if(cd.State == CallStates.StateConnected ||
-                                    cd.State == CallStates.StateConference ||
-                                    cd.State == CallStates.StateInConference)
+                            else if(cd.State == CallStates.Connected ||
+                                    cd.State == CallStates.Conferenced ||
+                                    cd.State == CallStates.HiddenJoined)
                                 image = CallImages.Active;
-                            else if(cd.State == CallStates.StateOnHold)
+                            else if(cd.State == CallStates.OnHold)
                             {if(cte != activeCte || tapi.DestinationActive == false)
-                                    image = CallImages.Hold;
+                                    image = CallImages.Held;
                                 else
                                     image = CallImages.Active;
                             }
-                            else if(cd.State == CallStates.StateParked)
+                            else if(cd.State == CallStates.Parked)
                             {
                                 if(cte != activeCte)
                                     image = CallImages.Parked;
                                 else
                                     image = CallImages.Active;
                             }
-                            else if(cd.State == CallStates.StateQOutOfServ)
+                            else if(cd.State == CallStates.Suspended)
                             {
                                 // The call shows as held unless it is the active entry with the
                                 // destination active. If the entry has a second call that is not
@@ -399,40 +399,40 @@ namespace CtiConsole
                                 if(tapi.DestinationActive == false ||
                                     !cte.Equals(activeCte))
                                 {
-                                    image = CallImages.Hold;
-                                    //CallStates.StateQOutOfServ = held due to queue csvc disconnect,
+                                    image = CallImages.Held;
+                                    //CallStates.Suspended = held due to queue csvc disconnect,
                                     //so we want to show the call on hold to divert it
                                     if(cte.CallCount > 1)
                                     {
                                         cd = cte.getCallAt(1);
-                                        if(cd.State != CallStates.StateQOutOfServ)
+                                        if(cd.State != CallStates.Suspended)
                                             image = CallImages.Active;
                                     }
                                 }
                                 else
                                     image = CallImages.Active;
                             }
-                            else if(cd.State == CallStates.StateRemoteHold)
+                            else if(cd.State == CallStates.WaitOnHold)
                             {
                                 // Unlike plain hold, remote hold needs both conditions, an
                                 // inactive destination and a non-active entry, before it shows the
                                 // hold image.
                                 if(tapi.DestinationActive == false &&
                                     !cte.Equals(activeCte))
-                                    image = CallImages.Hold;
+                                    image = CallImages.Held;
                                 else
                                     image = CallImages.Active;
                             }
-                            else if(cd.State == CallStates.StateOnHoldPendTransfer)
+                            else if(cd.State == CallStates.OnHoldPendTransfer)
                                 image = CallImages.Active;
-                            else if(cd.State == CallStates.StateSetDiversion)
+                            else if(cd.State == CallStates.PendSetup)
                                 image = CallImages.Active;
                             switch(image)
                             {
                                 case CallImages.Active:
                                     newBorderColor = Color.Gray;
                                     s = tapi.GetString("Active");
-                                    if(cd.State == CallStates.StateSetDiversion)
+                                    if(cd.State == CallStates.PendSetup)
                                         s = tapi.GetString("Programming"); 
                                     // An Active entry is drawn in cpActive rather than in its own
                                     // row: the row panel is hidden and cp is switched to cpActive,
@@ -455,7 +455,7 @@ namespace CtiConsole
                                         s += Constants.Strings.GetString("Recording");
                                     }
                                     break;
-                                case CallImages.Hold: 
+                                case CallImages.Held: 
                                     newBorderColor = Color.Yellow;
                                     s = tapi.GetString("On_Hold");
                                     // cp.Tag is this row's entry here. If cpActive was showing the
@@ -491,7 +491,7 @@ namespace CtiConsole
                                     // An idle call's panel is hidden and its entry is removed from
                                     // the client. show is cleared so the check at the end of the
                                     // row does not make the panel visible again.
-                                    if(cd.State == CallStates.StateIdle && cp.Visible == true)
+                                    if(cd.State == CallStates.Idle && cp.Visible == true)
                                     {
                                         cp.Visible = false;
                                         cp.Invalidate();
@@ -619,12 +619,12 @@ namespace CtiConsole
                                 // remote-hold calls when the destination is inactive, count from
                                 // their last state change. Other calls count from connect time,
                                 // falling back to create time.
-                                if(cd.State == CallStates.StateOnHold ||
-                                    cd.State == CallStates.StateParked ||
-                                    cd.State == CallStates.StateRinging ||
+                                if(cd.State == CallStates.OnHold ||
+                                    cd.State == CallStates.Parked ||
+                                    cd.State == CallStates.Offering ||
                                     (tapi.DestinationActive == false &&
-                                    (cd.State == CallStates.StateQOutOfServ ||
-                                    cd.State == CallStates.StateRemoteHold)))
+                                    (cd.State == CallStates.Suspended ||
+                                    cd.State == CallStates.WaitOnHold)))
                                 {
                                     if(cd.LastStateChangeTime.Equals(DateTime.MinValue))
                                     {

@@ -27,7 +27,7 @@ namespace CtiConsole
                 // processed.
                 try
                 {
-                    if ((device.DeviceType == DeviceTypes.SIPPHONE
+                    if ((device.DeviceType == DeviceTypes.Extension
                          && m_client.CanChatInvite(device.Number)))
                     {
                         user.Name = device.Number;

@@ -12,18 +12,18 @@ namespace CtiConsole
         void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
-            this.elRichPanel1 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel();
-            this.pnlBlfs = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.elRichPanel1 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
+            this.pnlBlfs = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.tabBlfs = new System.Windows.Forms.TabControl();
-            this.pnlCalls = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
-            this.pnlAllCalls = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlCalls = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
+            this.pnlAllCalls = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.gbActive = new System.Windows.Forms.GroupBox();
             this.cpActive = new TorvoTix.Controls.CallPanel();
-            this.pnlOrbits = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlOrbits = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.flpOrbits = new System.Windows.Forms.FlowLayoutPanel();
             this.btnValet = new System.Windows.Forms.Button();
             this.ilValet = new System.Windows.Forms.ImageList(this.components);
-            this.pnlStatusStrip = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlStatusStrip = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.sbStatus = new System.Windows.Forms.StatusStrip();
             this.cmRtc = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuRtcEnd = new System.Windows.Forms.ToolStripMenuItem();
@@ -35,8 +35,8 @@ namespace CtiConsole
             this.sbpMode = new System.Windows.Forms.ToolStripStatusLabel();
             this.sbpDate = new System.Windows.Forms.ToolStripStatusLabel();
             this.lblTitle = new System.Windows.Forms.Label();
-            this.pnlAgent = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
-            this.pnlAgentButton = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlAgent = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
+            this.pnlAgentButton = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.tsAgent = new System.Windows.Forms.ToolStrip();
             this.btnAcd = new System.Windows.Forms.ToolStripSplitButton();
             this.cmAcd = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -47,7 +47,7 @@ namespace CtiConsole
             this.cmEmergency = new System.Windows.Forms.ToolStripMenuItem();
             this.lblAgentName = new System.Windows.Forms.Label();
             this.lblAgent = new System.Windows.Forms.Label();
-            this.pnlButtons = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlButtons = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.tsButtons = new System.Windows.Forms.ToolStrip();
             this.btnPhoneImage = new System.Windows.Forms.ToolStripButton();
             this.btnXLMeeting = new System.Windows.Forms.ToolStripButton();
@@ -134,15 +134,15 @@ namespace CtiConsole
             this.btnShare = new System.Windows.Forms.ToolStripButton();
             this.btnChat = new System.Windows.Forms.ToolStripButton();
             this.btnFTP = new System.Windows.Forms.ToolStripButton();
-            this.pnlPresence = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlPresence = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.lblDropdown = new System.Windows.Forms.Label();
             this.picProfile = new System.Windows.Forms.PictureBox();
-            this.pnlPresenceButton = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlPresenceButton = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.tsPresence = new System.Windows.Forms.ToolStrip();
             this.btnPresence = new System.Windows.Forms.ToolStripSplitButton();
             this.lblName = new System.Windows.Forms.Label();
             this.lblPresence = new System.Windows.Forms.Label();
-            this.pnlMenu = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
+            this.pnlMenu = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
@@ -191,12 +191,12 @@ namespace CtiConsole
             this.mnuLogForm = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSuspend = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuResume = new System.Windows.Forms.ToolStripMenuItem();
-            this.pnlHeaderButtons = new Draterio.Windows.Forms.v1.EntryLib.ELPanel();
-            this.btnClose = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-            this.btnMinimize = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-            this.btnMaximize = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-            this.btnResize = new Draterio.Windows.Forms.v1.EntryLib.ELButton();
-            this.kStyleManager1 = new Draterio.Windows.Forms.v1.Common.KStyleManager(this.components);
+            this.pnlHeaderButtons = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
+            this.btnClose = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+            this.btnMinimize = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+            this.btnMaximize = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+            this.btnResize = new Draterio.Windows.Forms.EntryLib.v1.ELButton();
+            this.kStyleManager1 = new Draterio.Windows.Forms.EntryLib.v1.ELStyleManager(this.components);
             this.tmrTrialPeriod = new System.Windows.Forms.Timer(this.components);
             this.tmrClipboard = new System.Windows.Forms.Timer(this.components);
             this.tmrCalls = new System.Windows.Forms.Timer(this.components);
@@ -308,7 +308,7 @@ namespace CtiConsole
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientAngle = 0;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Default;
+            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.elRichPanel1.Controls.Add(this.pnlBlfs);
             this.elRichPanel1.Controls.Add(this.pnlCalls);
             this.elRichPanel1.Controls.Add(this.pnlOrbits);
@@ -323,23 +323,22 @@ namespace CtiConsole
             this.elRichPanel1.Expanded = true;
             this.elRichPanel1.FooterStyle.BackgroundStyle.GradientAngle = 45;
             this.elRichPanel1.FooterStyle.FlashStyle.GradientAngle = 0;
-            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.elRichPanel1.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.FooterStyle.TextStyle.Text = resources.GetString("resource.Text");
             this.elRichPanel1.FooterStyle.Visible = false;
             this.elRichPanel1.HeaderStyle.BackgroundStyle.GradientAngle = 0;
             this.elRichPanel1.HeaderStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.Black;
             this.elRichPanel1.HeaderStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.Black;
-            this.elRichPanel1.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.elRichPanel1.HeaderStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.elRichPanel1.HeaderStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
             this.elRichPanel1.HeaderStyle.ButtonStyle.ButtonGap = 3;
-            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.elRichPanel1.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.HeaderStyle.Height = 66;
-            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Default;
+            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.elRichPanel1.Name = "elRichPanel1";
             this.elRichPanel1.TabStop = false;
-            this.elRichPanel1.TransparentStyle.BackColor = System.Drawing.Color.Transparent;
             this.elRichPanel1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseDoubleClick);
             this.elRichPanel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseDown);
             this.elRichPanel1.MouseLeave += new System.EventHandler(this.elRichPanel1_MouseLeave);
@@ -349,7 +348,7 @@ namespace CtiConsole
             // pnlBlfs
             // 
             this.pnlBlfs.BackgroundStyle.GradientAngle = 45;
-            this.pnlBlfs.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlBlfs.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlBlfs.Controls.Add(this.tabBlfs);
             resources.ApplyResources(this.pnlBlfs, "pnlBlfs");
             this.pnlBlfs.Name = "pnlBlfs";
@@ -360,7 +359,7 @@ namespace CtiConsole
             // pnlCalls
             // 
             this.pnlCalls.BackgroundStyle.GradientAngle = 45;
-            this.pnlCalls.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlCalls.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlCalls.Controls.Add(this.pnlAllCalls);
             this.pnlCalls.Controls.Add(this.gbActive);
             resources.ApplyResources(this.pnlCalls, "pnlCalls");
@@ -370,7 +369,7 @@ namespace CtiConsole
             // 
             resources.ApplyResources(this.pnlAllCalls, "pnlAllCalls");
             this.pnlAllCalls.BackgroundStyle.GradientAngle = 45;
-            this.pnlAllCalls.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlAllCalls.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlAllCalls.Name = "pnlAllCalls";
             this.pnlAllCalls.CursorChanged += new System.EventHandler(this.panel_CursorChanged);
             // 
@@ -401,7 +400,7 @@ namespace CtiConsole
             // pnlOrbits
             // 
             this.pnlOrbits.BackgroundStyle.GradientAngle = 45;
-            this.pnlOrbits.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlOrbits.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlOrbits.BackgroundStyle.SolidColor = System.Drawing.Color.Transparent;
             this.pnlOrbits.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlOrbits.Controls.Add(this.flpOrbits);
@@ -440,7 +439,7 @@ namespace CtiConsole
             // 
             resources.ApplyResources(this.pnlStatusStrip, "pnlStatusStrip");
             this.pnlStatusStrip.BackgroundStyle.GradientAngle = 45;
-            this.pnlStatusStrip.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlStatusStrip.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlStatusStrip.Controls.Add(this.sbStatus);
             this.pnlStatusStrip.Name = "pnlStatusStrip";
             // 
@@ -548,7 +547,7 @@ namespace CtiConsole
             // 
             resources.ApplyResources(this.pnlAgent, "pnlAgent");
             this.pnlAgent.BackgroundStyle.GradientAngle = 45;
-            this.pnlAgent.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlAgent.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlAgent.Controls.Add(this.pnlAgentButton);
             this.pnlAgent.Controls.Add(this.lblAgentName);
             this.pnlAgent.Controls.Add(this.lblAgent);
@@ -559,13 +558,13 @@ namespace CtiConsole
             this.pnlAgentButton.BackgroundStyle.GradientAngle = 45;
             this.pnlAgentButton.BackgroundStyle.GradientEndColor = System.Drawing.Color.LightGray;
             this.pnlAgentButton.BackgroundStyle.GradientStartColor = System.Drawing.Color.LightGray;
-            this.pnlAgentButton.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlAgentButton.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlAgentButton.BackgroundStyle.SolidColor = System.Drawing.Color.LightGray;
             this.pnlAgentButton.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlAgentButton.Controls.Add(this.tsAgent);
             resources.ApplyResources(this.pnlAgentButton, "pnlAgentButton");
             this.pnlAgentButton.Name = "pnlAgentButton";
-            this.pnlAgentButton.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Default;
+            this.pnlAgentButton.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             // 
             // tsAgent
             // 
@@ -657,7 +656,7 @@ namespace CtiConsole
             // 
             resources.ApplyResources(this.pnlButtons, "pnlButtons");
             this.pnlButtons.BackgroundStyle.GradientAngle = 45;
-            this.pnlButtons.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlButtons.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlButtons.Controls.Add(this.tsButtons);
             this.pnlButtons.Name = "pnlButtons";
             this.pnlButtons.CursorChanged += new System.EventHandler(this.panel_CursorChanged);
@@ -1515,7 +1514,7 @@ namespace CtiConsole
             // pnlPresence
             // 
             this.pnlPresence.BackgroundStyle.GradientAngle = 45;
-            this.pnlPresence.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlPresence.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlPresence.Controls.Add(this.lblDropdown);
             this.pnlPresence.Controls.Add(this.picProfile);
             this.pnlPresence.Controls.Add(this.pnlPresenceButton);
@@ -1545,13 +1544,13 @@ namespace CtiConsole
             // pnlPresenceButton
             // 
             this.pnlPresenceButton.BackgroundStyle.GradientAngle = 45;
-            this.pnlPresenceButton.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlPresenceButton.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlPresenceButton.BackgroundStyle.SolidColor = System.Drawing.Color.LightGray;
             this.pnlPresenceButton.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlPresenceButton.Controls.Add(this.tsPresence);
             resources.ApplyResources(this.pnlPresenceButton, "pnlPresenceButton");
             this.pnlPresenceButton.Name = "pnlPresenceButton";
-            this.pnlPresenceButton.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Default;
+            this.pnlPresenceButton.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             // 
             // tsPresence
             // 
@@ -1600,7 +1599,7 @@ namespace CtiConsole
             // pnlMenu
             // 
             this.pnlMenu.BackgroundStyle.GradientAngle = 45;
-            this.pnlMenu.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlMenu.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlMenu.Controls.Add(this.menuStrip1);
             resources.ApplyResources(this.pnlMenu, "pnlMenu");
             this.pnlMenu.Name = "pnlMenu";
@@ -1955,7 +1954,7 @@ namespace CtiConsole
             // 
             resources.ApplyResources(this.pnlHeaderButtons, "pnlHeaderButtons");
             this.pnlHeaderButtons.BackgroundStyle.GradientAngle = 45;
-            this.pnlHeaderButtons.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Gradient;
+            this.pnlHeaderButtons.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.LinearGradient;
             this.pnlHeaderButtons.Controls.Add(this.btnClose);
             this.pnlHeaderButtons.Controls.Add(this.btnMinimize);
             this.pnlHeaderButtons.Controls.Add(this.btnMaximize);
@@ -1970,16 +1969,14 @@ namespace CtiConsole
             // 
             // btnClose
             // 
-            this.btnClose.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.btnClose.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.btnClose.BackgroundStyle.SolidColor = System.Drawing.Color.White;
-            this.btnClose.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnClose.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnClose.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnClose.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnClose.BorderStyle.SolidColor = System.Drawing.Color.White;
+            this.btnClose.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnClose.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnClose.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnClose.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnClose.BorderStyle.BorderColor = System.Drawing.Color.White;
             this.btnClose.Cursor = System.Windows.Forms.Cursors.Default;
-            this.btnClose.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
-            this.btnClose.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.btnClose.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image")));
             this.btnClose.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.btnClose.ForegroundImageStyle.ImageSize = new System.Drawing.Size(16, 16);
@@ -1991,16 +1988,14 @@ namespace CtiConsole
             // 
             // btnMinimize
             // 
-            this.btnMinimize.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.btnMinimize.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.btnMinimize.BackgroundStyle.SolidColor = System.Drawing.Color.White;
-            this.btnMinimize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMinimize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMinimize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMinimize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMinimize.BorderStyle.SolidColor = System.Drawing.Color.White;
+            this.btnMinimize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMinimize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMinimize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMinimize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMinimize.BorderStyle.BorderColor = System.Drawing.Color.White;
             this.btnMinimize.Cursor = System.Windows.Forms.Cursors.Default;
-            this.btnMinimize.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
-            this.btnMinimize.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.btnMinimize.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image1")));
             this.btnMinimize.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.btnMinimize.ForegroundImageStyle.ImageSize = new System.Drawing.Size(16, 16);
@@ -2012,16 +2007,14 @@ namespace CtiConsole
             // 
             // btnMaximize
             // 
-            this.btnMaximize.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.btnMaximize.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.btnMaximize.BackgroundStyle.SolidColor = System.Drawing.Color.White;
-            this.btnMaximize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMaximize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMaximize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMaximize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnMaximize.BorderStyle.SolidColor = System.Drawing.Color.White;
+            this.btnMaximize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMaximize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMaximize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMaximize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnMaximize.BorderStyle.BorderColor = System.Drawing.Color.White;
             this.btnMaximize.Cursor = System.Windows.Forms.Cursors.Default;
-            this.btnMaximize.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
-            this.btnMaximize.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.btnMaximize.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image2")));
             this.btnMaximize.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.btnMaximize.ForegroundImageStyle.ImageSize = new System.Drawing.Size(16, 16);
@@ -2033,15 +2026,13 @@ namespace CtiConsole
             // 
             // btnResize
             // 
-            this.btnResize.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+            this.btnResize.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.btnResize.BackgroundStyle.SolidColor = System.Drawing.Color.White;
-            this.btnResize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnResize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnResize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnResize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.v1.Common.BorderShapes.None;
-            this.btnResize.BorderStyle.SolidColor = System.Drawing.Color.White;
-            this.btnResize.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
-            this.btnResize.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
+            this.btnResize.BorderStyle.BorderShape.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnResize.BorderStyle.BorderShape.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnResize.BorderStyle.BorderShape.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnResize.BorderStyle.BorderShape.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Rectangle;
+            this.btnResize.BorderStyle.BorderColor = System.Drawing.Color.White;
             this.btnResize.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image3")));
             this.btnResize.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.btnResize.ForegroundImageStyle.ImageSize = new System.Drawing.Size(16, 16);

@@ -8,16 +8,14 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TorvoTix.CallLog;
 using CtiClientCommon;
 using TorvoTix.Controls;
 using TorvoTix.Directory;
 using TorvoTix.QuickMessage;
 using VelraLin;
-using Draterio.Windows.Forms.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
 using TCONTROL = System.Windows.Forms.Timer;
 using OS_Info;
-using RPDialog;
 using ClientUpdater;
 using UpdaterCommon;
 
@@ -29,7 +27,7 @@ namespace CtiConsole
         private const string	HELP_FILE = "PCPhone.chm";
         internal int		    checkNight;
         internal IAcdConnection	m_acdConn = null;
-        internal ElriNia.AcdAgentStates m_acdState	= ElriNia.AcdAgentStates.LoggedOut;
+        internal ElriNia.AcdAgentStates m_acdState	= ElriNia.AcdAgentStates.Out;
         internal System.Drawing.Size m_acdSize	= new System.Drawing.Size(32, 32);
         private Cursor	    dragCursor;
         internal DragEventHandler	DragDropHandler;
@@ -72,13 +70,13 @@ namespace CtiConsole
         private int			TmrClipboardPrescaler;
         internal MessageReceivedEvent	MsgReceiveHandler = null;
         internal MessageReplyEvent		MsgReplyHandler = null;
-        private Draterio.Windows.Forms.v1.Common.KStyleManager kStyleManager1;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel elRichPanel1;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlHeaderButtons;
-        private Draterio.Windows.Forms.v1.EntryLib.ELButton btnMinimize;
-        private Draterio.Windows.Forms.v1.EntryLib.ELButton btnClose;
-        private Draterio.Windows.Forms.v1.EntryLib.ELButton btnMaximize;
-        private Draterio.Windows.Forms.v1.EntryLib.ELButton btnResize;
+        private Draterio.Windows.Forms.EntryLib.v1.ELStyleManager kStyleManager1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel elRichPanel1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlHeaderButtons;
+        private Draterio.Windows.Forms.EntryLib.v1.ELButton btnMinimize;
+        private Draterio.Windows.Forms.EntryLib.v1.ELButton btnClose;
+        private Draterio.Windows.Forms.EntryLib.v1.ELButton btnMaximize;
+        private Draterio.Windows.Forms.EntryLib.v1.ELButton btnResize;
         private ContextMenuStrip cmCalls;
         private ToolStripMenuItem mnuCallNote;
         private ToolStripMenuItem mnuCallRemove;
@@ -86,9 +84,9 @@ namespace CtiConsole
         private ToolStripMenuItem mnuCmShow;
         private ContextMenuStrip cmRtc;
         private ToolStripMenuItem mnuRtcEnd;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlMenu;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlMenu;
         private MenuStrip menuStrip1;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlAllCalls;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlAllCalls;
         private ToolStripMenuItem mnuFile;
         private ToolStripMenuItem mnuView;
         private ToolStripMenuItem mnuTools;
@@ -114,15 +112,15 @@ namespace CtiConsole
         private ToolStripMenuItem mnuHlpAbout;
         private ToolStripMenuItem mnuDebug;
         private ToolStripMenuItem mnuDebugHide;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlStatusStrip;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlStatusStrip;
         private StatusStrip sbStatus;
         private ToolStripStatusLabel sbpUser;
         private ToolStripStatusLabel sbpVoicemail;
         private ToolStripStatusLabel sbpForward;
         private ToolStripStatusLabel sbpMode;
         private ToolStripStatusLabel sbpDate;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlPresence;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlPresenceButton;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlPresence;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlPresenceButton;
         private Label lblName;
         private Label lblPresence;
         private ToolStrip tsPresence;
@@ -133,8 +131,8 @@ namespace CtiConsole
         private TCONTROL tmrStatusBar;
         private TCONTROL tmrDelay;
         private TCONTROL tmrImStatus;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlCalls;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlOrbits;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlCalls;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlOrbits;
         private FlowLayoutPanel flpOrbits;
         private ImageList ilPark;
         private Button btnValet;
@@ -146,7 +144,7 @@ namespace CtiConsole
         private ToolStripMenuItem cmStationPark;
         private ToolStripMenuItem mnuVoicemailMessages;
         private ToolStripMenuItem mnuProfiles;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlButtons;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlButtons;
         private ToolStrip tsButtons;
         private ToolStripButton btnPhoneImage;
         private ToolStripButton btnXLMeeting;
@@ -219,15 +217,15 @@ namespace CtiConsole
         private ToolStripMenuItem cmViewPresence;
         private System.Windows.Forms.GroupBox gbActive;
         private CallPanel cpActive;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlBlfs;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlBlfs;
         private TabControl tabBlfs;
         private IContainer components;
         private ToolStripMenuItem cmDialAlt;
         private ToolStripMenuItem mnuXLMeeting;
         private ToolStripMenuItem mnuAgentMon;
         private ToolStripMenuItem cmXfrAlt;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlAgent;
-        private Draterio.Windows.Forms.v1.EntryLib.ELPanel pnlAgentButton;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlAgent;
+        private Draterio.Windows.Forms.EntryLib.v1.ELPanel pnlAgentButton;
         private ToolStrip tsAgent;
         private Label lblAgentName;
         private Label lblAgent;
@@ -475,10 +473,10 @@ namespace CtiConsole
                 {
                     // Without transparency the form's background would show behind rounded
                     // corners, so all four corners are drawn straight instead.
-                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.BottomLeft = BorderShapes.StraightCorner;
-                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.BottomRight = BorderShapes.StraightCorner;
-                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.TopLeft = BorderShapes.StraightCorner;
-                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.TopRight = BorderShapes.StraightCorner;
+                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.BottomLeft = BorderShapes.Rectangle;
+                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.BottomRight = BorderShapes.Rectangle;
+                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.TopLeft = BorderShapes.Rectangle;
+                    elRichPanel1.ContainerStyle.BorderStyle.BorderShape.TopRight = BorderShapes.Rectangle;
                 }
 
                 //DPI

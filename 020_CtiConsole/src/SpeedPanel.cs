@@ -108,14 +108,14 @@ namespace CtiConsole
 			// text mode.
 			switch(m_client.SpeedSort)
 			{
-				case NameDisplayModes.VIP1Name:
-					m_textDispMode = NameDisplayModes.FirstMiddleLast;
+				case NameDisplayModes.ManualFirstLast:
+					m_textDispMode = NameDisplayModes.FirstLast;
 					break;
-				case NameDisplayModes.VIP2Name:
-					m_textDispMode = NameDisplayModes.LastFirstMiddle;
+				case NameDisplayModes.ManualLastFirst:
+					m_textDispMode = NameDisplayModes.LastFirst;
 					break;
-				case NameDisplayModes.VIP3Name:
-					m_textDispMode = NameDisplayModes.LastNameOnly;
+				case NameDisplayModes.ManualLastSpFirst:
+					m_textDispMode = NameDisplayModes.LastSpFirst;
 					break;
 				default:
 					m_textDispMode = m_client.SpeedSort;
@@ -384,14 +384,14 @@ namespace CtiConsole
 					m_dispMode = value;
 					switch(value)
 					{
-						case NameDisplayModes.VIP1Name:
-							m_textDispMode = NameDisplayModes.FirstMiddleLast;
+						case NameDisplayModes.ManualFirstLast:
+							m_textDispMode = NameDisplayModes.FirstLast;
 							break;
-						case NameDisplayModes.VIP2Name:
-							m_textDispMode = NameDisplayModes.LastFirstMiddle;						
+						case NameDisplayModes.ManualLastFirst:
+							m_textDispMode = NameDisplayModes.LastFirst;						
 							break;
-						case NameDisplayModes.VIP3Name:
-							m_textDispMode = NameDisplayModes.LastNameOnly;						
+						case NameDisplayModes.ManualLastSpFirst:
+							m_textDispMode = NameDisplayModes.LastSpFirst;						
 							break;
 						default:
 							m_textDispMode = value;						
@@ -520,7 +520,7 @@ namespace CtiConsole
 				// numeric order while they stay four digits. For example, saved index 3 gives
 				// "1003", and with 5 buttons the first unsaved one gives "2005", so it sorts after
 				// every saved one.
-				if (m_client.SpeedSort > NameDisplayModes.LastNameOnly && m_client.CurSettings.PanelLayouts.Layouts.Count > 0)
+				if (m_client.SpeedSort > NameDisplayModes.LastSpFirst && m_client.CurSettings.PanelLayouts.Layouts.Count > 0)
 				{
 					int top = 1000;
 					int bottom = 2000 + m_buttons.Count;
@@ -646,7 +646,7 @@ namespace CtiConsole
 			{
 				// Reordering by drag is only offered in the custom-layout sort modes. Setting
 				// ignoreClick means the release after a drag is not treated as a click.
-				if (m_client.SpeedSort > NameDisplayModes.LastNameOnly && e.Button == MouseButtons.Left && sender is ElLabelEx)
+				if (m_client.SpeedSort > NameDisplayModes.LastSpFirst && e.Button == MouseButtons.Left && sender is ElLabelEx)
 				{
 					ignoreClick = true;
 					// Each new drag cursor replaces the previous one, and the previous one is
@@ -695,14 +695,14 @@ namespace CtiConsole
 				CurrentElLabelEx.HighLightColor = Color.Orange;
 				CurrentElLabelEx.HighLight = true;
 
-				if ((m_client.CurrentMask & PhoneButtons.DIAL) != 0)
+				if ((m_client.CurrentMask & ElriNia.TelephonyFeatures.Dial) != 0)
 				{
 					mnuDial.Enabled = true;
 				}
 				else
 					mnuDial.Enabled = false;
 
-				mnuXfr.Enabled = !((m_client.CurrentMask & PhoneButtons.XFER) == 0);
+				mnuXfr.Enabled = !((m_client.CurrentMask & ElriNia.TelephonyFeatures.Transfer) == 0);
 
 
 				ContactItem ent = CurrentElLabelEx.Contact;
@@ -870,7 +870,7 @@ namespace CtiConsole
                         // targeted.
                         if (d != null && d.FirstCall != null &&
                             m_client.CurrentCall.Equals(d.FirstCall) &&
-                            d.FirstCall.State == Telephony.ActiveState.CallConnected)
+                            d.FirstCall.State == ElriNia.CallStates.Connected)
 						{
                             m_client.InitiateTransfer(number, m_client.OneTouchTransfer);
 						}
@@ -883,7 +883,7 @@ namespace CtiConsole
                             {
                                 if (d.FirstCall != m_client.CurrentCall)
                                     LogUtil.Log("SpeedDialDragDrop entry.FirstCall != m_client.CurrentCall");
-                                if (d.FirstCall.State != Telephony.ActiveState.CallConnected)
+                                if (d.FirstCall.State != ElriNia.CallStates.Connected)
                                     LogUtil.Log("SpeedDialDragDrop entry.FirstCall.State = {0}", d.FirstCall.State.ToString());
                             }
 					}

@@ -19,49 +19,49 @@ namespace CtiConsole
 		//Required by the Windows Form Designer
 		private System.ComponentModel.IContainer components;
 
-		internal Draterio.Windows.Forms.v1.EntryLib.ELRichPanel ElRichPanel1;
+		internal Draterio.Windows.Forms.EntryLib.v1.ELRichPanel ElRichPanel1;
 		internal System.Windows.Forms.Button btnYellowStart;
 		internal System.Windows.Forms.GroupBox GroupBox2;
 		internal System.Windows.Forms.FlowLayoutPanel flpEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer22;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer22;
 		internal System.Windows.Forms.Button btnAquaEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer23;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer23;
 		internal System.Windows.Forms.Button btnBlueEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer24;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer24;
 		internal System.Windows.Forms.Button btnBrownEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer25;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer25;
 		internal System.Windows.Forms.Button btnFuchsiaEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer26;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer26;
 		internal System.Windows.Forms.Button btnGrayEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer27;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer27;
 		internal System.Windows.Forms.Button btnGreenEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer28;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer28;
 		internal System.Windows.Forms.Button btnLimeEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer29;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer29;
 		internal System.Windows.Forms.Button btnMaroonEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer30;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer30;
 		internal System.Windows.Forms.Button btnNavyEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer31;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer31;
 		internal System.Windows.Forms.Button btnOliveEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer32;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer32;
 		internal System.Windows.Forms.Button btnPurpleEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer33;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer33;
 		internal System.Windows.Forms.Button btnRedEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer34;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer34;
 		internal System.Windows.Forms.Button btnSilverEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer35;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer35;
 		internal System.Windows.Forms.Button btnTealEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer36;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer36;
 		internal System.Windows.Forms.Button btnWhiteEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer37;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer37;
 		internal System.Windows.Forms.Button btnYellowEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer38;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer38;
 		internal System.Windows.Forms.Button btnLightGrayEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer39;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer39;
 		internal System.Windows.Forms.Button btnLightCyanEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer40;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer40;
 		internal System.Windows.Forms.Button btnOrangeEnd;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer41;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer41;
 		internal System.Windows.Forms.Button btnLightGrayStart;
 		internal System.Windows.Forms.Button btnLightCyanStart;
 		internal System.Windows.Forms.Button btnOrangeStart;
@@ -76,38 +76,38 @@ namespace CtiConsole
 		internal System.Windows.Forms.Button btnTealStart;
 		internal System.Windows.Forms.Button btnSilverStart;
 		internal System.Windows.Forms.FlowLayoutPanel flpStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer2;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer2;
 		internal System.Windows.Forms.Button btnAquaStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer3;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer3;
 		internal System.Windows.Forms.Button btnBlueStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer4;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer4;
 		internal System.Windows.Forms.Button btnBrownStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer5;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer5;
 		internal System.Windows.Forms.Button btnFuchsiaStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer6;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer6;
 		internal System.Windows.Forms.Button btnGrayStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer7;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer7;
 		internal System.Windows.Forms.Button btnGreenStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer8;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer8;
 		internal System.Windows.Forms.Button btnLimeStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer9;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer9;
 		internal System.Windows.Forms.Button btnMaroonStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer10;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer10;
 		internal System.Windows.Forms.Button btnNavyStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer11;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer11;
 		internal System.Windows.Forms.Button btnOliveStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer12;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer12;
 		internal System.Windows.Forms.Button btnPurpleStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer13;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer13;
 		internal System.Windows.Forms.Button btnRedStart;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer14;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer15;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer16;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer17;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer18;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer19;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer20;
-		private Draterio.Windows.Forms.v1.EntryLib.ELContainer elContainer21;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer14;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer15;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer16;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer17;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer18;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer19;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer20;
+		private Draterio.Windows.Forms.EntryLib.v1.ELContainer elContainer21;
 		internal System.Windows.Forms.Button btnDefaultStart;
 		internal System.Windows.Forms.GroupBox GroupBox1;
 		internal System.Windows.Forms.Button btnDefaultEnd;
@@ -123,49 +123,49 @@ namespace CtiConsole
 		
 		private void InitializeComponent ()
 		{
-			this.ElRichPanel1 = new Draterio.Windows.Forms.v1.EntryLib.ELRichPanel ();
+			this.ElRichPanel1 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel ();
 			this.btnYellowStart = new System.Windows.Forms.Button ();
 			this.GroupBox2 = new System.Windows.Forms.GroupBox ();
 			this.flpEnd = new System.Windows.Forms.FlowLayoutPanel ();
-			this.elContainer22 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer22 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnAquaEnd = new System.Windows.Forms.Button ();
-			this.elContainer23 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer23 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnBlueEnd = new System.Windows.Forms.Button ();
-			this.elContainer24 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer24 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnBrownEnd = new System.Windows.Forms.Button ();
-			this.elContainer25 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer25 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnFuchsiaEnd = new System.Windows.Forms.Button ();
-			this.elContainer26 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer26 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnGrayEnd = new System.Windows.Forms.Button ();
-			this.elContainer27 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer27 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnGreenEnd = new System.Windows.Forms.Button ();
-			this.elContainer28 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer28 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnLimeEnd = new System.Windows.Forms.Button ();
-			this.elContainer29 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer29 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnMaroonEnd = new System.Windows.Forms.Button ();
-			this.elContainer30 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer30 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnNavyEnd = new System.Windows.Forms.Button ();
-			this.elContainer31 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer31 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnOliveEnd = new System.Windows.Forms.Button ();
-			this.elContainer32 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer32 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnPurpleEnd = new System.Windows.Forms.Button ();
-			this.elContainer33 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer33 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnRedEnd = new System.Windows.Forms.Button ();
-			this.elContainer34 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer34 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnSilverEnd = new System.Windows.Forms.Button ();
-			this.elContainer35 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer35 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnTealEnd = new System.Windows.Forms.Button ();
-			this.elContainer36 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer36 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnWhiteEnd = new System.Windows.Forms.Button ();
-			this.elContainer37 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer37 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnYellowEnd = new System.Windows.Forms.Button ();
-			this.elContainer38 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer38 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnLightGrayEnd = new System.Windows.Forms.Button ();
-			this.elContainer39 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer39 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnLightCyanEnd = new System.Windows.Forms.Button ();
-			this.elContainer40 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer40 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnOrangeEnd = new System.Windows.Forms.Button ();
-			this.elContainer41 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer41 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnDefaultEnd = new System.Windows.Forms.Button ();
 			this.label2 = new System.Windows.Forms.Label ();
 			this.btnLightGrayStart = new System.Windows.Forms.Button ();
@@ -182,38 +182,38 @@ namespace CtiConsole
 			this.btnTealStart = new System.Windows.Forms.Button ();
 			this.btnSilverStart = new System.Windows.Forms.Button ();
 			this.flpStart = new System.Windows.Forms.FlowLayoutPanel ();
-			this.elContainer2 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer2 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnAquaStart = new System.Windows.Forms.Button ();
-			this.elContainer3 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer3 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnBlueStart = new System.Windows.Forms.Button ();
-			this.elContainer4 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer4 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnBrownStart = new System.Windows.Forms.Button ();
-			this.elContainer5 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer5 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnFuchsiaStart = new System.Windows.Forms.Button ();
-			this.elContainer6 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer6 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnGrayStart = new System.Windows.Forms.Button ();
-			this.elContainer7 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer7 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnGreenStart = new System.Windows.Forms.Button ();
-			this.elContainer8 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer8 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnLimeStart = new System.Windows.Forms.Button ();
-			this.elContainer9 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer9 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnMaroonStart = new System.Windows.Forms.Button ();
-			this.elContainer10 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer10 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnNavyStart = new System.Windows.Forms.Button ();
-			this.elContainer11 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer11 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnOliveStart = new System.Windows.Forms.Button ();
-			this.elContainer12 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer12 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnPurpleStart = new System.Windows.Forms.Button ();
-			this.elContainer13 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer13 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnRedStart = new System.Windows.Forms.Button ();
-			this.elContainer14 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer15 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer16 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer17 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer18 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer19 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer20 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
-			this.elContainer21 = new Draterio.Windows.Forms.v1.EntryLib.ELContainer ();
+			this.elContainer14 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer15 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer16 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer17 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer18 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer19 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer20 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
+			this.elContainer21 = new Draterio.Windows.Forms.EntryLib.v1.ELContainer ();
 			this.btnDefaultStart = new System.Windows.Forms.Button ();
 			this.GroupBox1 = new System.Windows.Forms.GroupBox ();
 			this.label1 = new System.Windows.Forms.Label ();
@@ -312,15 +312,15 @@ namespace CtiConsole
 			this.ElRichPanel1.ContainerStyle.BackgroundStyle.GradientAngle = 0.0f;
 			this.ElRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.LightSteelBlue;
 			this.ElRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.SteelBlue;
-			this.ElRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.ElRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			this.ElRichPanel1.Expanded = true;
 			this.ElRichPanel1.FooterStyle.BackgroundStyle.GradientAngle = 45.0f;
 			this.ElRichPanel1.FooterStyle.FlashStyle.GradientAngle = 0.0f;
-			this.ElRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.ElRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.ElRichPanel1.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb (253, 240, 191);
 			this.ElRichPanel1.FooterStyle.TextStyle.Text = "Footer of ElRichPanel1";
 			this.ElRichPanel1.FooterStyle.Visible = false;
-			this.ElRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.ElRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.ElRichPanel1.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb (253, 240, 191);
 			this.ElRichPanel1.HeaderStyle.Height = 24;
 			this.ElRichPanel1.HeaderStyle.TextStyle.Text = "ElRichPanel1";
@@ -384,7 +384,7 @@ namespace CtiConsole
 			this.elContainer22.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer22.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer22.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer22.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer22.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer22.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer22.Controls.Add (this.btnAquaEnd);
 			this.elContainer22.Location = new System.Drawing.Point (6, 6);
@@ -393,7 +393,7 @@ namespace CtiConsole
 			this.elContainer22.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer22.Size = new System.Drawing.Size (33, 33);
 			this.elContainer22.TabIndex = 42;
-			this.elContainer22.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer22.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnAquaEnd
 			//
@@ -410,7 +410,7 @@ namespace CtiConsole
 			this.elContainer23.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer23.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer23.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer23.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer23.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer23.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer23.Controls.Add (this.btnBlueEnd);
 			this.elContainer23.Location = new System.Drawing.Point (51, 6);
@@ -419,7 +419,7 @@ namespace CtiConsole
 			this.elContainer23.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer23.Size = new System.Drawing.Size (33, 33);
 			this.elContainer23.TabIndex = 43;
-			this.elContainer23.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer23.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnBlueEnd
 			//
@@ -436,7 +436,7 @@ namespace CtiConsole
 			this.elContainer24.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer24.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer24.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer24.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer24.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer24.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer24.Controls.Add (this.btnBrownEnd);
 			this.elContainer24.Location = new System.Drawing.Point (96, 6);
@@ -445,7 +445,7 @@ namespace CtiConsole
 			this.elContainer24.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer24.Size = new System.Drawing.Size (33, 33);
 			this.elContainer24.TabIndex = 44;
-			this.elContainer24.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer24.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnBrownEnd
 			//
@@ -462,7 +462,7 @@ namespace CtiConsole
 			this.elContainer25.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer25.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer25.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer25.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer25.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer25.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer25.Controls.Add (this.btnFuchsiaEnd);
 			this.elContainer25.Location = new System.Drawing.Point (141, 6);
@@ -471,7 +471,7 @@ namespace CtiConsole
 			this.elContainer25.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer25.Size = new System.Drawing.Size (33, 33);
 			this.elContainer25.TabIndex = 45;
-			this.elContainer25.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer25.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnFuchsiaEnd
 			//
@@ -488,7 +488,7 @@ namespace CtiConsole
 			this.elContainer26.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer26.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer26.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer26.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer26.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer26.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer26.Controls.Add (this.btnGrayEnd);
 			this.elContainer26.Location = new System.Drawing.Point (6, 51);
@@ -497,7 +497,7 @@ namespace CtiConsole
 			this.elContainer26.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer26.Size = new System.Drawing.Size (33, 33);
 			this.elContainer26.TabIndex = 46;
-			this.elContainer26.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer26.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnGrayEnd
 			//
@@ -514,7 +514,7 @@ namespace CtiConsole
 			this.elContainer27.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer27.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer27.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer27.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer27.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer27.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer27.Controls.Add (this.btnGreenEnd);
 			this.elContainer27.Location = new System.Drawing.Point (51, 51);
@@ -523,7 +523,7 @@ namespace CtiConsole
 			this.elContainer27.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer27.Size = new System.Drawing.Size (33, 33);
 			this.elContainer27.TabIndex = 47;
-			this.elContainer27.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer27.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnGreenEnd
 			//
@@ -540,7 +540,7 @@ namespace CtiConsole
 			this.elContainer28.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer28.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer28.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer28.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer28.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer28.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer28.Controls.Add (this.btnLimeEnd);
 			this.elContainer28.Location = new System.Drawing.Point (96, 51);
@@ -549,7 +549,7 @@ namespace CtiConsole
 			this.elContainer28.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer28.Size = new System.Drawing.Size (33, 33);
 			this.elContainer28.TabIndex = 48;
-			this.elContainer28.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer28.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnLimeEnd
 			//
@@ -566,7 +566,7 @@ namespace CtiConsole
 			this.elContainer29.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer29.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer29.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer29.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer29.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer29.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer29.Controls.Add (this.btnMaroonEnd);
 			this.elContainer29.Location = new System.Drawing.Point (141, 51);
@@ -575,7 +575,7 @@ namespace CtiConsole
 			this.elContainer29.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer29.Size = new System.Drawing.Size (33, 33);
 			this.elContainer29.TabIndex = 49;
-			this.elContainer29.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer29.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnMaroonEnd
 			//
@@ -592,7 +592,7 @@ namespace CtiConsole
 			this.elContainer30.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer30.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer30.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer30.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer30.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer30.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer30.Controls.Add (this.btnNavyEnd);
 			this.elContainer30.Location = new System.Drawing.Point (6, 96);
@@ -601,7 +601,7 @@ namespace CtiConsole
 			this.elContainer30.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer30.Size = new System.Drawing.Size (33, 33);
 			this.elContainer30.TabIndex = 50;
-			this.elContainer30.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer30.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnNavyEnd
 			//
@@ -618,7 +618,7 @@ namespace CtiConsole
 			this.elContainer31.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer31.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer31.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer31.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer31.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer31.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer31.Controls.Add (this.btnOliveEnd);
 			this.elContainer31.Location = new System.Drawing.Point (51, 96);
@@ -627,7 +627,7 @@ namespace CtiConsole
 			this.elContainer31.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer31.Size = new System.Drawing.Size (33, 33);
 			this.elContainer31.TabIndex = 51;
-			this.elContainer31.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer31.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnOliveEnd
 			//
@@ -644,7 +644,7 @@ namespace CtiConsole
 			this.elContainer32.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer32.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer32.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer32.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer32.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer32.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer32.Controls.Add (this.btnPurpleEnd);
 			this.elContainer32.Location = new System.Drawing.Point (96, 96);
@@ -653,7 +653,7 @@ namespace CtiConsole
 			this.elContainer32.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer32.Size = new System.Drawing.Size (33, 33);
 			this.elContainer32.TabIndex = 52;
-			this.elContainer32.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer32.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnPurpleEnd
 			//
@@ -670,7 +670,7 @@ namespace CtiConsole
 			this.elContainer33.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer33.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer33.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer33.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer33.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer33.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer33.Controls.Add (this.btnRedEnd);
 			this.elContainer33.Location = new System.Drawing.Point (141, 96);
@@ -679,7 +679,7 @@ namespace CtiConsole
 			this.elContainer33.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer33.Size = new System.Drawing.Size (33, 33);
 			this.elContainer33.TabIndex = 53;
-			this.elContainer33.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer33.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnRedEnd
 			//
@@ -696,7 +696,7 @@ namespace CtiConsole
 			this.elContainer34.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer34.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer34.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer34.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer34.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer34.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer34.Controls.Add (this.btnSilverEnd);
 			this.elContainer34.Location = new System.Drawing.Point (6, 141);
@@ -705,7 +705,7 @@ namespace CtiConsole
 			this.elContainer34.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer34.Size = new System.Drawing.Size (33, 33);
 			this.elContainer34.TabIndex = 54;
-			this.elContainer34.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer34.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnSilverEnd
 			//
@@ -722,7 +722,7 @@ namespace CtiConsole
 			this.elContainer35.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer35.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer35.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer35.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer35.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer35.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer35.Controls.Add (this.btnTealEnd);
 			this.elContainer35.Location = new System.Drawing.Point (51, 141);
@@ -731,7 +731,7 @@ namespace CtiConsole
 			this.elContainer35.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer35.Size = new System.Drawing.Size (33, 33);
 			this.elContainer35.TabIndex = 55;
-			this.elContainer35.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer35.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnTealEnd
 			//
@@ -748,7 +748,7 @@ namespace CtiConsole
 			this.elContainer36.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer36.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer36.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer36.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer36.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer36.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer36.Controls.Add (this.btnWhiteEnd);
 			this.elContainer36.Location = new System.Drawing.Point (96, 141);
@@ -757,7 +757,7 @@ namespace CtiConsole
 			this.elContainer36.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer36.Size = new System.Drawing.Size (33, 33);
 			this.elContainer36.TabIndex = 56;
-			this.elContainer36.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer36.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnWhiteEnd
 			//
@@ -774,7 +774,7 @@ namespace CtiConsole
 			this.elContainer37.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer37.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer37.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer37.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer37.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer37.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer37.Controls.Add (this.btnYellowEnd);
 			this.elContainer37.Location = new System.Drawing.Point (141, 141);
@@ -783,7 +783,7 @@ namespace CtiConsole
 			this.elContainer37.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer37.Size = new System.Drawing.Size (33, 33);
 			this.elContainer37.TabIndex = 57;
-			this.elContainer37.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer37.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnYellowEnd
 			//
@@ -800,7 +800,7 @@ namespace CtiConsole
 			this.elContainer38.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer38.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer38.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer38.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer38.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer38.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer38.Controls.Add (this.btnLightGrayEnd);
 			this.elContainer38.Location = new System.Drawing.Point (6, 186);
@@ -809,7 +809,7 @@ namespace CtiConsole
 			this.elContainer38.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer38.Size = new System.Drawing.Size (33, 33);
 			this.elContainer38.TabIndex = 58;
-			this.elContainer38.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer38.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnLightGrayEnd
 			//
@@ -826,7 +826,7 @@ namespace CtiConsole
 			this.elContainer39.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer39.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer39.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer39.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer39.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer39.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer39.Controls.Add (this.btnLightCyanEnd);
 			this.elContainer39.Location = new System.Drawing.Point (51, 186);
@@ -835,7 +835,7 @@ namespace CtiConsole
 			this.elContainer39.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer39.Size = new System.Drawing.Size (33, 33);
 			this.elContainer39.TabIndex = 59;
-			this.elContainer39.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer39.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnLightCyanEnd
 			//
@@ -852,7 +852,7 @@ namespace CtiConsole
 			this.elContainer40.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer40.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer40.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer40.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer40.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer40.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer40.Controls.Add (this.btnOrangeEnd);
 			this.elContainer40.Location = new System.Drawing.Point (96, 186);
@@ -861,7 +861,7 @@ namespace CtiConsole
 			this.elContainer40.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer40.Size = new System.Drawing.Size (33, 33);
 			this.elContainer40.TabIndex = 60;
-			this.elContainer40.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer40.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnOrangeEnd
 			//
@@ -878,7 +878,7 @@ namespace CtiConsole
 			this.elContainer41.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer41.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer41.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer41.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer41.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer41.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer41.Controls.Add (this.btnDefaultEnd);
 			this.elContainer41.Location = new System.Drawing.Point (141, 186);
@@ -887,7 +887,7 @@ namespace CtiConsole
 			this.elContainer41.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer41.Size = new System.Drawing.Size (33, 33);
 			this.elContainer41.TabIndex = 61;
-			this.elContainer41.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer41.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnDefaultEnd
 			//
@@ -1086,7 +1086,7 @@ namespace CtiConsole
 			this.elContainer2.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer2.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer2.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer2.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer2.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer2.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer2.Controls.Add (this.btnAquaStart);
 			this.elContainer2.Location = new System.Drawing.Point (6, 6);
@@ -1095,7 +1095,7 @@ namespace CtiConsole
 			this.elContainer2.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer2.Size = new System.Drawing.Size (33, 33);
 			this.elContainer2.TabIndex = 22;
-			this.elContainer2.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer2.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnAquaStart
 			//
@@ -1113,7 +1113,7 @@ namespace CtiConsole
 			this.elContainer3.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer3.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer3.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer3.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer3.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer3.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer3.Controls.Add (this.btnBlueStart);
 			this.elContainer3.Location = new System.Drawing.Point (51, 6);
@@ -1122,7 +1122,7 @@ namespace CtiConsole
 			this.elContainer3.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer3.Size = new System.Drawing.Size (33, 33);
 			this.elContainer3.TabIndex = 23;
-			this.elContainer3.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer3.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnBlueStart
 			//
@@ -1139,7 +1139,7 @@ namespace CtiConsole
 			this.elContainer4.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer4.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer4.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer4.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer4.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer4.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer4.Controls.Add (this.btnBrownStart);
 			this.elContainer4.Location = new System.Drawing.Point (96, 6);
@@ -1148,7 +1148,7 @@ namespace CtiConsole
 			this.elContainer4.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer4.Size = new System.Drawing.Size (33, 33);
 			this.elContainer4.TabIndex = 24;
-			this.elContainer4.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer4.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnBrownStart
 			//
@@ -1165,7 +1165,7 @@ namespace CtiConsole
 			this.elContainer5.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer5.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer5.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer5.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer5.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer5.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer5.Controls.Add (this.btnFuchsiaStart);
 			this.elContainer5.Location = new System.Drawing.Point (141, 6);
@@ -1174,7 +1174,7 @@ namespace CtiConsole
 			this.elContainer5.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer5.Size = new System.Drawing.Size (33, 33);
 			this.elContainer5.TabIndex = 25;
-			this.elContainer5.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer5.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnFuchsiaStart
 			//
@@ -1191,7 +1191,7 @@ namespace CtiConsole
 			this.elContainer6.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer6.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer6.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer6.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer6.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer6.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer6.Controls.Add (this.btnGrayStart);
 			this.elContainer6.Location = new System.Drawing.Point (6, 51);
@@ -1200,7 +1200,7 @@ namespace CtiConsole
 			this.elContainer6.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer6.Size = new System.Drawing.Size (33, 33);
 			this.elContainer6.TabIndex = 26;
-			this.elContainer6.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer6.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnGrayStart
 			//
@@ -1217,7 +1217,7 @@ namespace CtiConsole
 			this.elContainer7.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer7.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer7.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer7.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer7.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer7.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer7.Controls.Add (this.btnGreenStart);
 			this.elContainer7.Location = new System.Drawing.Point (51, 51);
@@ -1226,7 +1226,7 @@ namespace CtiConsole
 			this.elContainer7.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer7.Size = new System.Drawing.Size (33, 33);
 			this.elContainer7.TabIndex = 27;
-			this.elContainer7.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer7.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnGreenStart
 			//
@@ -1243,7 +1243,7 @@ namespace CtiConsole
 			this.elContainer8.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer8.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer8.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer8.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer8.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer8.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer8.Controls.Add (this.btnLimeStart);
 			this.elContainer8.Location = new System.Drawing.Point (96, 51);
@@ -1252,7 +1252,7 @@ namespace CtiConsole
 			this.elContainer8.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer8.Size = new System.Drawing.Size (33, 33);
 			this.elContainer8.TabIndex = 28;
-			this.elContainer8.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer8.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnLimeStart
 			//
@@ -1269,7 +1269,7 @@ namespace CtiConsole
 			this.elContainer9.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer9.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer9.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer9.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer9.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer9.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer9.Controls.Add (this.btnMaroonStart);
 			this.elContainer9.Location = new System.Drawing.Point (141, 51);
@@ -1278,7 +1278,7 @@ namespace CtiConsole
 			this.elContainer9.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer9.Size = new System.Drawing.Size (33, 33);
 			this.elContainer9.TabIndex = 29;
-			this.elContainer9.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer9.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnMaroonStart
 			//
@@ -1295,7 +1295,7 @@ namespace CtiConsole
 			this.elContainer10.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer10.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer10.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer10.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer10.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer10.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer10.Controls.Add (this.btnNavyStart);
 			this.elContainer10.Location = new System.Drawing.Point (6, 96);
@@ -1304,7 +1304,7 @@ namespace CtiConsole
 			this.elContainer10.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer10.Size = new System.Drawing.Size (33, 33);
 			this.elContainer10.TabIndex = 30;
-			this.elContainer10.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer10.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnNavyStart
 			//
@@ -1321,7 +1321,7 @@ namespace CtiConsole
 			this.elContainer11.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer11.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer11.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer11.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer11.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer11.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer11.Controls.Add (this.btnOliveStart);
 			this.elContainer11.Location = new System.Drawing.Point (51, 96);
@@ -1330,7 +1330,7 @@ namespace CtiConsole
 			this.elContainer11.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer11.Size = new System.Drawing.Size (33, 33);
 			this.elContainer11.TabIndex = 31;
-			this.elContainer11.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer11.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnOliveStart
 			//
@@ -1347,7 +1347,7 @@ namespace CtiConsole
 			this.elContainer12.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer12.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer12.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer12.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer12.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer12.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer12.Controls.Add (this.btnPurpleStart);
 			this.elContainer12.Location = new System.Drawing.Point (96, 96);
@@ -1356,7 +1356,7 @@ namespace CtiConsole
 			this.elContainer12.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer12.Size = new System.Drawing.Size (33, 33);
 			this.elContainer12.TabIndex = 32;
-			this.elContainer12.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer12.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnPurpleStart
 			//
@@ -1373,7 +1373,7 @@ namespace CtiConsole
 			this.elContainer13.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer13.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer13.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer13.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer13.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer13.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer13.Controls.Add (this.btnRedStart);
 			this.elContainer13.Location = new System.Drawing.Point (141, 96);
@@ -1382,7 +1382,7 @@ namespace CtiConsole
 			this.elContainer13.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer13.Size = new System.Drawing.Size (33, 33);
 			this.elContainer13.TabIndex = 33;
-			this.elContainer13.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer13.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnRedStart
 			//
@@ -1399,7 +1399,7 @@ namespace CtiConsole
 			this.elContainer14.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer14.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer14.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer14.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer14.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer14.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer14.Controls.Add (this.btnSilverStart);
 			this.elContainer14.Location = new System.Drawing.Point (6, 141);
@@ -1408,14 +1408,14 @@ namespace CtiConsole
 			this.elContainer14.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer14.Size = new System.Drawing.Size (33, 33);
 			this.elContainer14.TabIndex = 34;
-			this.elContainer14.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer14.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer15
 			//
 			this.elContainer15.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer15.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer15.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer15.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer15.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer15.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer15.Controls.Add (this.btnTealStart);
 			this.elContainer15.Location = new System.Drawing.Point (51, 141);
@@ -1424,14 +1424,14 @@ namespace CtiConsole
 			this.elContainer15.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer15.Size = new System.Drawing.Size (33, 33);
 			this.elContainer15.TabIndex = 35;
-			this.elContainer15.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer15.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer16
 			//
 			this.elContainer16.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer16.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer16.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer16.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer16.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer16.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer16.Controls.Add (this.btnWhiteStart);
 			this.elContainer16.Location = new System.Drawing.Point (96, 141);
@@ -1440,14 +1440,14 @@ namespace CtiConsole
 			this.elContainer16.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer16.Size = new System.Drawing.Size (33, 33);
 			this.elContainer16.TabIndex = 36;
-			this.elContainer16.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer16.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer17
 			//
 			this.elContainer17.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer17.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer17.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer17.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer17.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer17.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer17.Controls.Add (this.btnYellowStart);
 			this.elContainer17.Location = new System.Drawing.Point (141, 141);
@@ -1456,14 +1456,14 @@ namespace CtiConsole
 			this.elContainer17.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer17.Size = new System.Drawing.Size (33, 33);
 			this.elContainer17.TabIndex = 37;
-			this.elContainer17.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer17.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer18
 			//
 			this.elContainer18.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer18.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer18.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer18.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer18.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer18.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer18.Controls.Add (this.btnLightGrayStart);
 			this.elContainer18.Location = new System.Drawing.Point (6, 186);
@@ -1472,14 +1472,14 @@ namespace CtiConsole
 			this.elContainer18.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer18.Size = new System.Drawing.Size (33, 33);
 			this.elContainer18.TabIndex = 38;
-			this.elContainer18.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer18.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer19
 			//
 			this.elContainer19.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer19.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer19.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer19.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer19.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer19.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer19.Controls.Add (this.btnLightCyanStart);
 			this.elContainer19.Location = new System.Drawing.Point (51, 186);
@@ -1488,14 +1488,14 @@ namespace CtiConsole
 			this.elContainer19.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer19.Size = new System.Drawing.Size (33, 33);
 			this.elContainer19.TabIndex = 39;
-			this.elContainer19.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer19.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer20
 			//
 			this.elContainer20.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer20.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer20.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer20.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer20.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer20.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer20.Controls.Add (this.btnOrangeStart);
 			this.elContainer20.Location = new System.Drawing.Point (96, 186);
@@ -1504,14 +1504,14 @@ namespace CtiConsole
 			this.elContainer20.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer20.Size = new System.Drawing.Size (33, 33);
 			this.elContainer20.TabIndex = 40;
-			this.elContainer20.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer20.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//elContainer21
 			//
 			this.elContainer21.BackgroundStyle.GradientAngle = 0.0f;
 			this.elContainer21.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
 			this.elContainer21.BackgroundStyle.GradientStartColor = System.Drawing.Color.White;
-			this.elContainer21.BackgroundStyle.PaintType = Draterio.Windows.Forms.v1.Common.PaintTypes.Solid;
+			this.elContainer21.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
 			this.elContainer21.BackgroundStyle.SolidColor = System.Drawing.Color.WhiteSmoke;
 			this.elContainer21.Controls.Add (this.btnDefaultStart);
 			this.elContainer21.Location = new System.Drawing.Point (141, 186);
@@ -1520,7 +1520,7 @@ namespace CtiConsole
 			this.elContainer21.Padding = new System.Windows.Forms.Padding (4, 3, 4, 3);
 			this.elContainer21.Size = new System.Drawing.Size (33, 33);
 			this.elContainer21.TabIndex = 41;
-			this.elContainer21.VisualStyle = Draterio.Windows.Forms.v1.Common.ControlVisualStyles.Style3D;
+			this.elContainer21.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
 			//
 			//btnDefaultStart
 			//

@@ -55,9 +55,9 @@ namespace CtiConsole
 		private void btnStartColor_Click (object sender, System.EventArgs e)
 		{
 			try {
-				((Draterio.Windows.Forms.v1.EntryLib.ELContainer)(btnLastStart.Parent)).BackgroundStyle.SolidColor = Color.WhiteSmoke;
+				((Draterio.Windows.Forms.EntryLib.v1.ELContainer)(btnLastStart.Parent)).BackgroundStyle.SolidColor = Color.WhiteSmoke;
 				btnLastStart = (Button)sender;
-				((Draterio.Windows.Forms.v1.EntryLib.ELContainer)(btnLastStart.Parent)).BackgroundStyle.SolidColor = Color.Yellow;
+				((Draterio.Windows.Forms.EntryLib.v1.ELContainer)(btnLastStart.Parent)).BackgroundStyle.SolidColor = Color.Yellow;
 				ElRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor = btnLastStart.BackColor;
 			} catch (Exception ex) {
 				MessageBox.Show (ex.Message);
@@ -67,9 +67,9 @@ namespace CtiConsole
 		private void btnEndColor_Click (object sender, EventArgs e)
 		{
 			try {
-				((Draterio.Windows.Forms.v1.EntryLib.ELContainer)(btnLastEnd.Parent)).BackgroundStyle.SolidColor = Color.WhiteSmoke;
+				((Draterio.Windows.Forms.EntryLib.v1.ELContainer)(btnLastEnd.Parent)).BackgroundStyle.SolidColor = Color.WhiteSmoke;
 				btnLastEnd = (Button)sender;
-				((Draterio.Windows.Forms.v1.EntryLib.ELContainer)(btnLastEnd.Parent)).BackgroundStyle.SolidColor = Color.Yellow;
+				((Draterio.Windows.Forms.EntryLib.v1.ELContainer)(btnLastEnd.Parent)).BackgroundStyle.SolidColor = Color.Yellow;
 				ElRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor = btnLastEnd.BackColor;
 			} catch (Exception ex) {
 				MessageBox.Show (ex.Message);
@@ -93,8 +93,8 @@ namespace CtiConsole
 		{
 			try {
 				foreach (var ctrl in flpEnd.Controls) {
-					if (ctrl is Draterio.Windows.Forms.v1.EntryLib.ELContainer) {
-						foreach (var item in ((Draterio.Windows.Forms.v1.EntryLib.ELContainer)ctrl).Controls) {
+					if (ctrl is Draterio.Windows.Forms.EntryLib.v1.ELContainer) {
+						foreach (var item in ((Draterio.Windows.Forms.EntryLib.v1.ELContainer)ctrl).Controls) {
 							if (item is Button) {
 								// ToArgb compares colour values, so a named colour matches an
 								// equal unnamed one. PerformClick reuses the click handler to
@@ -108,8 +108,8 @@ namespace CtiConsole
 					}
 				}
 				foreach (var ctrl in flpStart.Controls) {
-					if (ctrl is Draterio.Windows.Forms.v1.EntryLib.ELContainer) {
-						foreach (var item in ((Draterio.Windows.Forms.v1.EntryLib.ELContainer)ctrl).Controls) {
+					if (ctrl is Draterio.Windows.Forms.EntryLib.v1.ELContainer) {
+						foreach (var item in ((Draterio.Windows.Forms.EntryLib.v1.ELContainer)ctrl).Controls) {
 							if (item is Button) {
 								if (((Button)item).BackColor.ToArgb () == _GradientStart.ToArgb ()) {
 									((Button)item).PerformClick ();

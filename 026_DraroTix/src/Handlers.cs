@@ -59,7 +59,7 @@ namespace DraroTix
                 // Extension names are synced for every PBX. The presence and chat sync runs only
                 // when the manager exists and the PBX is TorvoTix.
                 if (Globals.elriniaManager != null &&
-                    Globals.elriniaManager.CurrentPbx == PbxType.TorvoTix)
+                    Globals.elriniaManager.CurrentPbx == PbxType.SV9100)
                 {
                     // Presence
                     Utils.SyncPresenceStates();
@@ -154,7 +154,7 @@ namespace DraroTix
                     SelteLioDevice desiredDevice = null;
                     string ext = e.Extension;
                     string forwardDestination = TextUtil.GetDigits(e.Destination);
-                    DeviceStates currentState = DeviceStates.OnHook;
+                    DeviceStates currentState = DeviceStates.Idle;
                     bool setCurrentEvent = true;
                     if (string.IsNullOrEmpty(ext))
                     {
@@ -168,11 +168,11 @@ namespace DraroTix
                         Utils.Log(string.Format("{0} PresenceForwardHandler: no device found for ext", ext));
                         return;
                     }
-                    // CancelingForward and BothRinging are treated as transitional here. Reading
+                    // CancelingForward and DualRinging are treated as transitional here. Reading
                     // the state mid-change would pick the wrong branch below, so the loop polls
                     // every 100 ms and has no time limit.
                     while (desiredDevice.Descriptor.CurrentState == DeviceStates.CancelingForward ||
-                              desiredDevice.Descriptor.CurrentState == DeviceStates.BothRinging)
+                              desiredDevice.Descriptor.CurrentState == DeviceStates.DualRinging)
                     {
                         // Wait till the device state has change, 
                         //i.e. changed to OnHook, DND, Forwarded, or Offline 
@@ -182,17 +182,17 @@ namespace DraroTix
 
                     Utils.Log(string.Format("{0} PresenceForwardHandler: Desired state {1} and current state {2}", 
                         ext, e.Mode, desiredDevice.ForwardState));
-                    // PresenceNoCoverage does nothing at all. Any DND or forward already on the
+                    // DoNotChangeForward does nothing at all. Any DND or forward already on the
                     // device is left in place.
-                    if (e.Mode != PresenceForwardMode.PresenceNoCoverage)
+                    if (e.Mode != PresenceForwardMode.DoNotChangeForward)
                     {
                         // The device flags and the descriptor state are both checked because
                         // either one may show DND first.
-                        if (desiredDevice.ForwardState == ForwardStates.DoNotDisturb ||
-                            currentState == DeviceStates.DoNotDisturb)
+                        if (desiredDevice.ForwardState == ForwardStates.Dnd ||
+                            currentState == DeviceStates.Dnd)
                         {
                             // Toggle DND
-                            if (e.Mode == PresenceForwardMode.PresenceDoNotDisturb)
+                            if (e.Mode == PresenceForwardMode.DoNotDisturb)
                             {
                                 Utils.Log(string.Format("{0} PresenceForwardHandler: don't change DND", ext));
                                 setCurrentEvent = false; // Don't change DND
@@ -200,14 +200,14 @@ namespace DraroTix
                             else
                             {
                                 Utils.Log(string.Format("{0} PresenceForwardHandler: cancel DND", ext));
-                                desiredDevice.DoNotDisturb(ElriNia.DndTypes.Disable);
+                                desiredDevice.DoNotDisturb(ElriNia.DndTypes.Cancel);
                             }
                         }
-                        else if (desiredDevice.ForwardState == ForwardStates.Unconditional ||
-                            currentState == DeviceStates.Forwarded) 
+                        else if (desiredDevice.ForwardState == ForwardStates.On ||
+                            currentState == DeviceStates.Forward) 
                         {
                             // Update to DND from Fwd
-                            if (e.Mode == PresenceForwardMode.PresenceForwarding &&
+                            if (e.Mode == PresenceForwardMode.ForwardImmediate &&
                                 string.Compare(forwardDestination, TextUtil.GetDigits(desiredDevice.ForwardDestination), true) == 0)
                             {
                                 setCurrentEvent = false; // Don't change Forward
@@ -223,7 +223,7 @@ namespace DraroTix
                         else if (desiredDevice.ForwardState == ForwardStates.BothRinging)
                         {
                             // Update to DND from Both Ring
-                            if (e.Mode == PresenceForwardMode.PresenceNotOnDesk &&
+                            if (e.Mode == PresenceForwardMode.ForwardBothRinging &&
                                 string.Compare(forwardDestination, TextUtil.GetDigits(desiredDevice.ForwardDestination), true) == 0)
                             {
                                 Utils.Log(string.Format("{0} PresenceForwardHandler: don't change BothRinging forward with dest = {1} ", ext, forwardDestination));
@@ -232,7 +232,7 @@ namespace DraroTix
                             else
                             {
                                 Utils.Log(string.Format("{0} PresenceForwardHandler: cancel BothRinging forward to dest {1} ", ext, desiredDevice.ForwardDestination));
-                                desiredDevice.cancelForward(ForwardModes.BothRinging);
+                                desiredDevice.cancelForward(ForwardModes.BothRing);
                             }
                         }
 
@@ -248,20 +248,20 @@ namespace DraroTix
                                 System.Threading.Thread.Sleep(100);
                             }
 
-                            if (e.Mode == PresenceForwardMode.PresenceDoNotDisturb)
+                            if (e.Mode == PresenceForwardMode.DoNotDisturb)
                             {
                                 Utils.Log(string.Format("{0} ForwardHandler: set DND", ext));
-                                desiredDevice.DoNotDisturb(ElriNia.DndTypes.Enable);
+                                desiredDevice.DoNotDisturb(ElriNia.DndTypes.AllCalls);
                             }
-                            else if (e.Mode == PresenceForwardMode.PresenceForwarding && !string.IsNullOrEmpty(forwardDestination))
+                            else if (e.Mode == PresenceForwardMode.ForwardImmediate && !string.IsNullOrEmpty(forwardDestination))
                             {
                                 Utils.Log(string.Format("{0} ForwardHandler: forward to {1}", ext, forwardDestination));
                                 desiredDevice.setForward(forwardDestination, ElriNia.ForwardModes.Unconditional);
                             }
-                            else if (e.Mode == PresenceForwardMode.PresenceNotOnDesk && !string.IsNullOrEmpty(forwardDestination))
+                            else if (e.Mode == PresenceForwardMode.ForwardBothRinging && !string.IsNullOrEmpty(forwardDestination))
                             {
                                 Utils.Log(string.Format("{0} ForwardHandler: forward both ringing to {1}", ext, forwardDestination));
-                                desiredDevice.setForward(forwardDestination, ElriNia.ForwardModes.BothRinging);
+                                desiredDevice.setForward(forwardDestination, ElriNia.ForwardModes.BothRing);
                             }
                         }
                     }
@@ -421,7 +421,7 @@ namespace DraroTix
                 // Marked ready before syncing, so a sync failure leaves the server still flagged
                 // ready.
                 Globals.myPresenceReady = true;
-                if (Utils.CurrentPbx() == (PbxType)PbxType.TorvoTix)
+                if (Utils.CurrentPbx() == PbxType.SV9100)
                 {
                     Utils.SyncPresenceStates();
                     Utils.SyncPresenceSLT();

@@ -242,7 +242,7 @@ namespace DraroTix
                 tapiStatus = true;
                 // retryCount is shared by all retry steps below. For PBX_CALTETIX, a missing TapiSrv is
                 // retried twice (at retryCount 0 and 1) before going on anyway.
-                if (Utils.CurrentPbx() == ElriNia.PbxType.PBX_CALTETIX)
+                if (Utils.CurrentPbx() == ElriNia.PbxType.CALTETIX)
                 {
                     tapiStatus = Utils.GetOtherServiceStatus("TapiSrv");
                     if (!tapiStatus && retryCount < 2)

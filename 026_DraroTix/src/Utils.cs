@@ -382,7 +382,7 @@ namespace DraroTix {
                 try {
                     if (Globals.myProfilesServer == null) {
                         Globals.ProfilesServerShutdownComplete = false;
-                        Globals.myProfilesServer = new ProfilesServer(string.Empty, string.Empty, new Logger("ProfilesServer", LogUtil.WorkingFolder));
+                        Globals.myProfilesServer = new ProfilesServer(string.Empty, string.Empty, new AppLogger.Logger("ProfilesServer", LogUtil.WorkingFolder));
                         Globals.myProfilesServer.ReadyEvent += new ProfilesServer.ReadyEventEventHandler(Handlers.ProfilesServerReadyEvent);
                         Globals.myProfilesServer.ShutdownEvent += new ProfilesServer.ShutdownEventEventHandler(Handlers.ProfilesServerShutdownEvent);
                         Globals.myProfilesServer.LogEvent += new ProfilesServer.LogEventEventHandler(Handlers.ProfilesServerLogEvent);
@@ -407,7 +407,7 @@ namespace DraroTix {
                         try {
                             if (Globals.myVmHandler == null) {
                                 Globals.vmHandlerShutdownComplete = false;
-                                Globals.myVmHandler = new VoicemailHandler(new BelnetiaDevice(Globals.elriniaManager.CurrentSettings.BelnetiaAddress, Globals.elriniaManager.CurrentSettings.BelnetiaPort));
+                                Globals.myVmHandler = new VoicemailHandler(new TorvoTix.CtiServer.BelnetiaDevice(Globals.elriniaManager.CurrentSettings.BelnetiaAddress, Globals.elriniaManager.CurrentSettings.BelnetiaPort));
                                 Globals.myVmHandler.VmConnected += new VmVoidEvent(Handlers.VmHandlerConnectedEvent);
                                 Globals.myVmHandler.VmConnectionEnded += new VmVoidEvent(Handlers.VmHandlerConnectionEndedEvent);
                                 Globals.myVmHandler.VmError += new VoicemailHandler.VmErrorEventHandler(Handlers.VmHandlerErrorEvent);
@@ -518,7 +518,7 @@ namespace DraroTix {
                             if ((item == null)) {
                                 item = new ContactItem();
                                 item.Number = desc.Number;
-                                if ((desc.DeviceType == DeviceTypes.SLTVirtual)) {
+                                if ((desc.DeviceType == DeviceTypes.VirtualExtension)) {
                                     item.IsHidden = true;
                                 }
                                 if ((Strings.Len(desc.BlfLabel) > 0)) {
@@ -819,7 +819,7 @@ namespace DraroTix {
                                 if (Strings.Len(presenceContact.Number) > 0) {
                                     desc = devList.FindByNumber(presenceContact.Number);
                                     if (desc != null) {
-                                        if (desc.DeviceType == DeviceTypes.SLT) {
+                                        if (desc.DeviceType == DeviceTypes.Ordinary) {
                                             if (!(presenceContact.IsSLT)) {
                                                 presenceContact.IsSLT = true;
                                                 changed = true;
@@ -874,7 +874,7 @@ namespace DraroTix {
                                         }
                                         else {
                                             if ((pd.Length > i)) {
-                                                if (string.IsNullOrEmpty(pd[i].Description)) {
+                                                if (string.IsNullOrEmpty(pd[i].Text)) {
                                                     curVal = false;
                                                 }
                                                 else {

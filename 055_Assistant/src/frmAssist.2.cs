@@ -33,7 +33,7 @@ namespace Assistant
 		
 		private string _installerPath = string.Empty;
 		
-		internal AcdAgentStates m_acdState = AcdAgentStates.DeskSetLogOut;
+		internal AcdAgentStates m_acdState = AcdAgentStates.Out;
 		internal Size m_acdSize = new Size(20, 20);
 		private Color ActiveVmColor = Color.LightGreen;
 		internal AppBarEdges m_edge = AppBarEdges.Top;
@@ -112,7 +112,7 @@ namespace Assistant
 			this.ForeColor = Color.Black;
 			lblName.ForeColor = Color.Black;
 			Bitmap b;
-			if (m_client.CurrentPbx >= Constants.Pbx.SL1100)
+			if (m_client.CurrentPbx >= PbxType.SL1100)
 			{
 				b = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Answer);
 				b.MakeTransparent(b.GetPixel(0,0));
@@ -163,7 +163,7 @@ namespace Assistant
             this.bmpSoft = new Bitmap(CtiClientCommon.Properties.Resources.B_Soft_Cti);
             this.bmpSoft.MakeTransparent(System.Drawing.Color.Magenta);
 
-			if (m_client.CurrentPbx >= Constants.Pbx.SL1100)
+			if (m_client.CurrentPbx >= PbxType.SL1100)
 			{
 				this.tbPage.Image = global::CtiClientCommon.Properties.Resources.SL1100_Page;
 				this.tbPark.Image = global::CtiClientCommon.Properties.Resources.SL1100_Park;				
@@ -202,7 +202,7 @@ namespace Assistant
 			menuItem7.Image = global::CtiClientCommon.Properties.Resources.B_Help;
 			mnuExit.Image = CtiClientCommon.Properties.Resources.B_Exit;
 
-			if (m_client.CurrentPbx < Constants.Pbx.SL1100)
+			if (m_client.CurrentPbx < PbxType.SL1100)
 			{
 				this.BackColor = b.GetPixel(10,10);
 				this.BackgroundImage = b;
@@ -261,7 +261,7 @@ namespace Assistant
 					b = new Bitmap(b,new Size(90,27));
 					lblName.Image = b;
 				}
-				else if(m_client.CurrentPbx >= Constants.Pbx.SL1100)
+				else if(m_client.CurrentPbx >= PbxType.SL1100)
 					ApplyButtons();
 				
 				InitOrbits();
@@ -269,7 +269,7 @@ namespace Assistant
 					ServerTimeOffset = System.Convert.ToInt32(DateTime.Now.Subtract(m_client.CTIManager.ServerTime).TotalSeconds);
 
 				tbCalls.MouseHover += new System.EventHandler(this.CallButtons_MouseHover);
-				mnuLinks.Visible = !m_client.IsJapan && (m_client.CurrentPbx < Constants.Pbx.SL1100);
+				mnuLinks.Visible = !m_client.IsJapan && (m_client.CurrentPbx < PbxType.SL1100);
 			
 				Graphics g = CreateGraphics();
 				float dpiX = g.DpiX;
@@ -325,23 +325,23 @@ namespace Assistant
 				string pbx = m_client.CygnusSettings.PhoneType;
 				if(pbx.StartsWith("AJ"))
 				{
-					title = Constants.Strings.GetString("WindowTitle_JP");
-					toobarTitle = Constants.Strings.GetString("ToolbarTitle_JP");
+					title = global::Constants.Strings.GetString("WindowTitle_JP");
+					toobarTitle = global::Constants.Strings.GetString("ToolbarTitle_JP");
 				}
 				else if (pbx.StartsWith("B"))
 				{
-					title = Constants.Strings.GetString("WindowTitle_B");
-					toobarTitle = Constants.Strings.GetString("ToolbarTitle_B");
+					title = global::Constants.Strings.GetString("WindowTitle_B");
+					toobarTitle = global::Constants.Strings.GetString("ToolbarTitle_B");
 				}
-				else if (m_client.CurrentPbx >= Constants.Pbx.SL1100)
+				else if (m_client.CurrentPbx >= PbxType.SL1100)
 				{
-					title = Constants.Strings.GetString("WindowTitle_SL1100");
-					toobarTitle = Constants.Strings.GetString("ToolbarTitle_SL1100");
+					title = global::Constants.Strings.GetString("WindowTitle_SL1100");
+					toobarTitle = global::Constants.Strings.GetString("ToolbarTitle_SL1100");
 				}
 				else
 				{
-					title = Constants.Strings.GetString("WindowTitle_US");
-					toobarTitle = Constants.Strings.GetString("ToolbarTitle_US");
+					title = global::Constants.Strings.GetString("WindowTitle_US");
+					toobarTitle = global::Constants.Strings.GetString("ToolbarTitle_US");
 				}
 
 				this.Text = title;
@@ -384,7 +384,7 @@ namespace Assistant
 						bmp = new Bitmap(bmp, new Size(32,32));
 					this.imgRecStop = bmp;
 
-					if (m_client.CurrentPbx >= Constants.Pbx.SL1100)
+					if (m_client.CurrentPbx >= PbxType.SL1100)
 						bmp = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Dial);
 					else
 						bmp = new Bitmap(CtiClientCommon.Properties.Resources.Dial32);
@@ -393,7 +393,7 @@ namespace Assistant
 					bmp = new Bitmap(bmp, new Size(24,24));
 					this.imgDial = bmp;
 
-					if (m_client.CurrentPbx >= Constants.Pbx.SL1100)
+					if (m_client.CurrentPbx >= PbxType.SL1100)
 						bmp = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Answer);
 					else
 						bmp = new Bitmap(CtiClientCommon.Properties.Resources.Answer_32);
@@ -454,7 +454,7 @@ namespace Assistant
 					sizeF = m.MeasureString(lblName.Text, lblName.Font);
 				}
 				
-				if (m_client.CurrentPbx < Constants.Pbx.SL1100)
+				if (m_client.CurrentPbx < PbxType.SL1100)
 				{
 					if(!m_client.IsJapan)
 						m_client.PopulateLinks(mnuLinks, this.Text);
@@ -463,7 +463,7 @@ namespace Assistant
 
 				m_acdConn = m_client.AcdConnection;
 				btnAcd.Image = new Bitmap(ilAcd.Images[0], m_acdSize);
-				btnAcd.ToolTipText = Constants.Strings.GetString("AcdLoggedOut");
+				btnAcd.ToolTipText = global::Constants.Strings.GetString("AcdLoggedOut");
 				
 				this.Initialize("init");
 

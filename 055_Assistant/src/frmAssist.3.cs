@@ -287,7 +287,7 @@ namespace Assistant
                         // Feature-gated keys stay unbound when the telephony side does not report
                         // the feature. The flag records whether any key was bound, and it drives
                         // visibility after the loop.
-                        if ((sf & ElriNia.TelephonyFeatures.AutoCB) != 0)
+                        if ((sf & ElriNia.TelephonyFeatures.AutoCallback) != 0)
                         {
                             aKeys[i].Action = tbAutoCB;
                             bAutoCB = true;
@@ -300,14 +300,14 @@ namespace Assistant
                             bAutoRedial = true;
                         }
                         break;
-                    case Accelerators.Music:
+                    case Accelerators.BackgroundMusic:
                         aKeys[i].Action = tbMusic;
                         break;
                     case Accelerators.Barge:
                         aKeys[i].Action = tbBarge;
                         break;
                     case Accelerators.CallbackRequest:
-                        if ((sf & ElriNia.TelephonyFeatures.CBRequest) != 0)
+                        if ((sf & ElriNia.TelephonyFeatures.CallbackRequest) != 0)
                         {
                             aKeys[i].Action = tbCBRequest;
                             bCB = true;
@@ -319,7 +319,7 @@ namespace Assistant
                     case Accelerators.CustomMessage:
                         // On a Free license these keys stay unbound, but their buttons' visibility
                         // is not changed here.
-                        if (m_client.CurrentLicense != LicenseMode.Free)
+                        if (m_client.CurrentLicense != LicenseMode.None)
                             aKeys[i].Action = tbCustMsg;
                         break;
                     case Accelerators.Dial:
@@ -346,14 +346,14 @@ namespace Assistant
                     case Accelerators.Night:
                         aKeys[i].Action = btnNight;
                         break;
-                    case Accelerators.PageUser:
+                    case Accelerators.Page:
                         aKeys[i].Action = tbPage;
                         break;
                     case Accelerators.Park:
                         aKeys[i].Action = tbPark;
                         break;
-                    case Accelerators.PickupOwn:
-                        if (m_client.CurrentLicense != LicenseMode.Free)
+                    case Accelerators.Pickup:
+                        if (m_client.CurrentLicense != LicenseMode.None)
                             aKeys[i].Action = tbPickup;
                         break;
                     case Accelerators.Record:
@@ -365,28 +365,28 @@ namespace Assistant
                     case Accelerators.Unpark:
                         aKeys[i].Action = tbUnpark;
                         break;
-                    case Accelerators.VOSplit:
-                        if (m_client.CurrentLicense != LicenseMode.Free)
+                    case Accelerators.VoiceOver:
+                        if (m_client.CurrentLicense != LicenseMode.None)
                             aKeys[i].Action = tbVOSplit;
                         break;
                     case Accelerators.VoiceAnnounce:
                         aKeys[i].Action = btnVAnnounce;
                         break;
-                    case Accelerators.LNR:
+                    case Accelerators.LastNumberRedial:
                         aKeys[i].Action = tbLNR;
                         break;
                     case Accelerators.GroupPickup:
-                        if (m_client.CurrentLicense != LicenseMode.Free)
+                        if (m_client.CurrentLicense != LicenseMode.None)
                             aKeys[i].Action = tbGrpPickup;
                         break;
                     case Accelerators.GroupPickupOther:
-                        if (m_client.CurrentLicense != LicenseMode.Free)
+                        if (m_client.CurrentLicense != LicenseMode.None)
                             aKeys[i].Action = tbOtherGrp;
                         break;
                     case Accelerators.Note:
                         aKeys[i].Action = tbNote;
                         break;
-                    case Accelerators.RedirectExtensions:
+                    case Accelerators.Redirect:
                         aKeys[i].Action = btnRedirect;
                         break;
                     case Accelerators.VoiceMail:
@@ -395,10 +395,10 @@ namespace Assistant
                     case Accelerators.Chat:
                         aKeys[i].Action = tbChat;
                         break;
-                    case Accelerators.File:
+                    case Accelerators.FTP:
                         aKeys[i].Action = tbFtp;
                         break;
-                    case Accelerators.Share:
+                    case Accelerators.Sharing:
                         aKeys[i].Action = tbShare;
                         break;
                     case Accelerators.Video:
@@ -407,26 +407,26 @@ namespace Assistant
                     case Accelerators.Whiteboard:
                         aKeys[i].Action = tbWhiteboard;
                         break;
-                    case Accelerators.IPPhoneControl:
+                    case Accelerators.SwitchLogin:
                         aKeys[i].Action = btnSwitch;
                         break;
-                    case Accelerators.PhoneImageUrl:
+                    case Accelerators.PhoneImage:
                         aKeys[i].Action = tbPhoneImage;
                         break;
-                    case Accelerators.DisplayHeadSet:
+                    case Accelerators.Headset:
                         aKeys[i].Action = tbHead;
                         break;
-                    case Accelerators.DisplayCustomWindow:
+                    case Accelerators.CustomWindow:
                         aKeys[i].Action = tbCustomWindow;
                         break;
-                    case Accelerators.ExchangeMeeting:
+                    case Accelerators.XLMeeting:
                         aKeys[i].Action = tbXLMeeting;
                         // The meeting button carries its link in Tag and is enabled only when a
                         // key is mapped to it.
                         tbXLMeeting.Tag = m_client.XLMeetingLink;
                         tbXLMeeting.Enabled = true;
                         break;
-                    case Accelerators.NetVOIPDataConference:
+                    case Accelerators.DataConference:
                         aKeys[i].Action = tbDataConf;
                         break;
                     default:

@@ -55,16 +55,16 @@ namespace Assistant
 								case CtiClientCommon.Accelerators.AutoCallback:
 									tbAutoCB_Click(tbAutoCB, click);
 									break;
-								case CtiClientCommon.Accelerators.AutoMsgBack:
+								case CtiClientCommon.Accelerators.AutoRedial:
 									tbAutoRedial_Click(tbAutoRedial, click);
 									break;
-								case CtiClientCommon.Accelerators.BargeIn:
+								case CtiClientCommon.Accelerators.BackgroundMusic:
 									tbMusic_Click(tbMusic, click);
 									break;
 								case CtiClientCommon.Accelerators.Barge:
 									tbBarge_Click(tbBarge, click);
 									break;
-								case CtiClientCommon.Accelerators.Callback:
+								case CtiClientCommon.Accelerators.CallbackRequest:
 									tbCBRequest_Click(tbCBRequest, click);
 									break;
 								case CtiClientCommon.Accelerators.Chat:
@@ -91,7 +91,7 @@ namespace Assistant
 								case CtiClientCommon.Accelerators.GroupPickup:
 									tbGrpPickup_Click(tbGrpPickup, click);
 									break;
-								case CtiClientCommon.Accelerators.GroupPickup2:
+								case CtiClientCommon.Accelerators.GroupPickupOther:
 									tbOtherGrp_Click(tbOtherGrp, click);
 									break;
 								case CtiClientCommon.Accelerators.Headset:
@@ -124,7 +124,7 @@ namespace Assistant
 								case CtiClientCommon.Accelerators.Redirect:
 									btnRedirect_Click(btnRedirect, click);
 									break;
-								case CtiClientCommon.Accelerators.Share:
+								case CtiClientCommon.Accelerators.Sharing:
 									tbShare_Click(tbShare, click);
 									break;
 								case CtiClientCommon.Accelerators.Transfer:
@@ -139,13 +139,13 @@ namespace Assistant
 								case CtiClientCommon.Accelerators.VoiceMail:
 									btnVoiceMail_Click(btnVoiceMail, click);
 									break;
-								case CtiClientCommon.Accelerators.VO_Split:
+								case CtiClientCommon.Accelerators.VoiceOver:
 									tbVOSplit_Click(tbVOSplit, click);
 									break;
 								case CtiClientCommon.Accelerators.Whiteboard:
 									tbWhiteboard_Click(tbWhiteboard, click);
 									break;
-								case CtiClientCommon.Accelerators.SwitchToWaiting:
+								case CtiClientCommon.Accelerators.SwitchLogin:
 									btnSwitch_Click(btnSwitch, click);
 									break;
 								case CtiClientCommon.Accelerators.PhoneImage:
@@ -272,7 +272,7 @@ namespace Assistant
 				{
 					ToolStripButton button = (ToolStripButton)keys[x].Action;
 
-					if(m_client.CurrentPbx >= Pbx.Avaya_S8k)
+					if(m_client.CurrentPbx >= ElriNia.PbxType.Generic)
 						button.BackColor = AverageColor(m_client.CurSettings.GradientStart, m_client.CurSettings.GradientEnd);
 
 					// Disabled keys are hidden and are also left out of the strip below.
@@ -356,7 +356,7 @@ namespace Assistant
 		#region Initialize
 		public virtual bool Initialize(object state)
 		{
-			if(m_client.CurrentPbx >= Pbx.Avaya_S8k)
+			if(m_client.CurrentPbx >= ElriNia.PbxType.Generic)
 			{
 				BackColor = AverageColor(m_client.CurSettings.GradientStart, m_client.CurSettings.GradientEnd);
 				tbButtons.BackColor = AverageColor(m_client.CurSettings.GradientStart, m_client.CurSettings.GradientEnd);

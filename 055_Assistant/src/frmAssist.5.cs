@@ -57,8 +57,8 @@ namespace Assistant
 					if(!m_client.DestinationActive)
 					{
 						// Update enabled states of all buttons and menu items.
-						btnDial.Enabled		= (mask & TelephonyFeatures.CanDial)			!= 0;
-						btnMainHold.Enabled = (mask & TelephonyFeatures.CanHold)            != 0;
+						btnDial.Enabled		= (mask & TelephonyFeatures.Dial)			!= 0;
+						btnMainHold.Enabled = (mask & TelephonyFeatures.Hold)            != 0;
 						if (btnMainHold.Enabled)
 						{
 							btnMainHold.BackColor = Color.Red;
@@ -70,7 +70,7 @@ namespace Assistant
 						// The mask can lag behind the ringing state, so the presence of an
 						// offering call is checked against it.
 						CallDescriptor onlyCall = m_client.FindOfferingCall();
-						tbAnswer.Enabled	= (mask & TelephonyFeatures.CanAnswer)			!= 0;
+						tbAnswer.Enabled	= (mask & TelephonyFeatures.Answer)			!= 0;
 						if (!tbAnswer.Enabled)
 						{
 							// this can be caused by ring starting a little late.
@@ -97,38 +97,38 @@ namespace Assistant
 								tbAnswer.Enabled = false;
 							}
 						}
-						tbHold.Enabled		= (mask & TelephonyFeatures.CanHold)			!= 0;
-						tbTransfer.Enabled	= (mask & TelephonyFeatures.CanTransfer)		!= 0;
-						tbDrop.Enabled		= (mask & TelephonyFeatures.CanDrop)			!= 0;
-						tbConf.Enabled		= (mask & TelephonyFeatures.CanConference)		!= 0;
-						tbPage.Enabled		= (mask & TelephonyFeatures.CanPage)			!= 0;
-						tbPark.Enabled		= (mask & TelephonyFeatures.CanPark)			!= 0;
-						tbUnpark.Enabled	= (mask & TelephonyFeatures.CanUnpark)			!= 0;
-						tbFwd.Enabled		= (mask & TelephonyFeatures.CanForward)			!= 0;
-						tbDND.Enabled		= (mask & TelephonyFeatures.CanDND)				!= 0;
-						tbPickup.Enabled	= (mask & TelephonyFeatures.CanPickup)			!= 0;
+						tbHold.Enabled		= (mask & TelephonyFeatures.Hold)			!= 0;
+						tbTransfer.Enabled	= (mask & TelephonyFeatures.Transfer)		!= 0;
+						tbDrop.Enabled		= (mask & TelephonyFeatures.Drop)			!= 0;
+						tbConf.Enabled		= (mask & TelephonyFeatures.Conference)		!= 0;
+						tbPage.Enabled		= (mask & TelephonyFeatures.Page)			!= 0;
+						tbPark.Enabled		= (mask & TelephonyFeatures.Park)			!= 0;
+						tbUnpark.Enabled	= (mask & TelephonyFeatures.Unpark)			!= 0;
+						tbFwd.Enabled		= (mask & TelephonyFeatures.Forward)			!= 0;
+						tbDND.Enabled		= (mask & TelephonyFeatures.DoNotDisturb)				!= 0;
+						tbPickup.Enabled	= (mask & TelephonyFeatures.Pickup)			!= 0;
 						// Both group pickup commands follow the plain pickup feature; they have no
 						// flag of their own.
 						tbGrpPickup.Enabled = tbPickup.Enabled;
 						tbOtherGrp.Enabled	= tbPickup.Enabled;
-						tbBarge.Enabled		= (mask & TelephonyFeatures.CanBarge)			!= 0;
-						tbMusic.Enabled		= (mask & TelephonyFeatures.CanMusicOnHold)		!= 0;
-						tbVOSplit.Enabled	= (mask & TelephonyFeatures.CanVOSplit)			!= 0;
-						btnVAnnounce.Enabled= (mask & TelephonyFeatures.CanVOSplit)			!= 0;
-						tbCustMsg.Enabled	= (mask & TelephonyFeatures.CanQueueMsg)		!= 0;
-						tbAutoCB.Enabled	= (mask & TelephonyFeatures.CanAutoCB)			!= 0;
-						tbAutoRedial.Enabled= (mask & TelephonyFeatures.CanAutoRedial)		!= 0;
-						tbCBRequest.Enabled	= (mask & TelephonyFeatures.CanCBRequest)		!= 0;
-						btnVoiceMail.Enabled= (mask & TelephonyFeatures.CanVoiceMail)		!= 0;
+						tbBarge.Enabled		= (mask & TelephonyFeatures.BargeIn)			!= 0;
+						tbMusic.Enabled		= (mask & TelephonyFeatures.BackgroundMusic)		!= 0;
+						tbVOSplit.Enabled	= (mask & TelephonyFeatures.VoiceOver)			!= 0;
+						btnVAnnounce.Enabled= (mask & TelephonyFeatures.VoiceOver)			!= 0;
+						tbCustMsg.Enabled	= (mask & TelephonyFeatures.CustomMessage)		!= 0;
+						tbAutoCB.Enabled	= (mask & TelephonyFeatures.AutoCallback)			!= 0;
+						tbAutoRedial.Enabled= (mask & TelephonyFeatures.AutoRedial)		!= 0;
+						tbCBRequest.Enabled	= (mask & TelephonyFeatures.CallbackRequest)		!= 0;
+						btnVoiceMail.Enabled= (mask & TelephonyFeatures.VoiceMail)		!= 0;
 						tbIM.Enabled	= m_client.EnhancedChat  && m_client.CanChat;
 						tbRecord.Enabled	= m_client.CanRecord		&& m_client.ActiveEntry != null;
-						btnRedirect.Enabled	= (mask & TelephonyFeatures.CanRedirect)		!= 0;
-						tbFwd.Enabled		= (mask & TelephonyFeatures.CanForward)			!= 0;
+						btnRedirect.Enabled	= (mask & TelephonyFeatures.Redirect)		!= 0;
+						tbFwd.Enabled		= (mask & TelephonyFeatures.Forward)			!= 0;
 						// This reads btnDial before the lines below reuse that button for Hang Up
 						// or Answer. Redial needs dialing allowed and no call to drop.
 						tbLNR.Enabled		= btnDial.Enabled && !tbDrop.Enabled;
 						btnNight.Enabled	= tbLNR.Enabled && !m_client.IsSipOnly  && 
-							m_client.IsAttendant && m_client.CurrentDevice.DeviceType == DeviceTypes.Communications;
+							m_client.IsAttendant && m_client.CurrentDevice.DeviceType == DeviceTypes.Extension;
 						// btnDial serves as Hang Up first, then Answer, then Dial. In the Dial
 						// case it keeps the CanDial state set above.
 						if(tbDrop.Enabled)
@@ -297,9 +297,9 @@ namespace Assistant
 						string acdTooltip = string.Empty;
 						switch (m_acdState)
 						{
-							case AcdAgentStates.LoggedOut: acdImage = 0; acdTooltip = Strings.GetString("AcdLoggedOut"); break;
-							case AcdAgentStates.Break: acdImage = 2; acdTooltip = Strings.GetString("AcdBreak"); break;
-							case AcdAgentStates.Wrap: acdImage = 3; acdTooltip = Strings.GetString("AcdWrap"); break;
+							case AcdAgentStates.Out: acdImage = 0; acdTooltip = Strings.GetString("AcdLoggedOut"); break;
+							case AcdAgentStates.OffDuty: acdImage = 2; acdTooltip = Strings.GetString("AcdBreak"); break;
+							case AcdAgentStates.WrapUp: acdImage = 3; acdTooltip = Strings.GetString("AcdWrap"); break;
 							// Any state other than logged out, break or wrap counts as logged in,
 							// image 1.
 							default: acdImage = 1; acdTooltip = Strings.GetString("AcdLoggedIn"); break;
@@ -315,7 +315,7 @@ namespace Assistant
 					mnuVolume.Enabled = !m_client.CtiMode;
 					// This relies on the PhoneSwitches order: for that switch and those after it,
 					// a disabled volume menu is hidden. Nothing here makes it visible again.
-					if (m_client.CurrentPbx >= PhoneSwitches.Mitel3300Sip &&  !mnuVolume.Enabled)
+					if (m_client.CurrentPbx >= PbxType.Generic &&  !mnuVolume.Enabled)
 						mnuVolume.Visible = false;
 					mnuProfiles.Visible = m_client.CTIManager != null && !m_client.Standalone;
 
@@ -550,15 +550,15 @@ namespace Assistant
 											childCall = m_client.Calls.Find(primaryCall.GetChildHandleAt(k));
 											if(call.Equals(childCall))
 											{
-												if ((primaryCall.State == CallStates.CP_Conference) ||
+												if ((primaryCall.State == CallStates.OnHoldPendConf) ||
 													(primaryCall.State == CallStates.OnHold) ||
-													(primaryCall.State == CallStates.CP_Park))
+													(primaryCall.State == CallStates.Parked))
 												{
-													cImage = CallImages.Hold;
+													cImage = CallImages.Held;
 												}
-												else if(primaryCall.State == CallStates.Held)
+												else if(primaryCall.State == CallStates.PrivateHold)
 												{
-													cImage = CallImages.Hold;
+													cImage = CallImages.Held;
 												}
 												else
 												{
@@ -616,23 +616,23 @@ namespace Assistant
 								else if (call.State == CallStates.Accepted)
 									cImage = CallImages.Active;
 								else if (call.State == CallStates.Dialing ||
-									call.State == CallStates.CallDelivered ||
-									call.State == CallStates.DialTone ||
-									call.State == CallStates.CP_TransferConsult)
+									call.State == CallStates.Ringback ||
+									call.State == CallStates.Dialtone ||
+									call.State == CallStates.OnHoldPendTransfer)
 									cImage = CallImages.Active;
 								else if (call.State == CallStates.Busy ||
-									call.State == CallStates.RemoteCallback ||
-									call.State == CallStates.CP_SpecialInfo)
+									call.State == CallStates.MSG_COMPLETED ||
+									call.State == CallStates.SpecialInfo)
 									cImage = CallImages.Active;
-								else if (call.State == CallStates.CP_Conference)
-									cImage = CallImages.Hold;
-								else if (call.State == CallStates.CP_Park)
-									cImage = CallImages.Park;
+								else if (call.State == CallStates.OnHoldPendConf)
+									cImage = CallImages.Held;
+								else if (call.State == CallStates.Parked)
+									cImage = CallImages.Parked;
 								else if (call.State == CallStates.OnHold)
 								{
 									if (!m_client.DestinationActive)
 									{
-										cImage = CallImages.Hold;
+										cImage = CallImages.Held;
 
 										// A held entry with a second call not on hold shows as
 										// active.
@@ -646,18 +646,18 @@ namespace Assistant
 									else
 										cImage = CallImages.Active;
 								}
-								else if (call.State == CallStates.Held)
+								else if (call.State == CallStates.PrivateHold)
 								{
 									// With a destination active, a held call keeps the image
 									// already chosen above.
 									if (!m_client.DestinationActive)
 										cImage = CallImages.Active;
 								}
-								else if (call.State == CallStates.CP_Conferenced)
+								else if (call.State == CallStates.Conferenced)
 								{
 									cImage = CallImages.Active;
 								}
-								else if (call.State == CallStates.CP_Mute)
+								else if (call.State == CallStates.Suspended)
 								{
 									cImage = CallImages.Active;
 								}
@@ -667,7 +667,7 @@ namespace Assistant
 
 								// Without enhanced park, parked calls use image 1 instead of the
 								// park image.
-								if (cImage == CallImages.Park &&  !m_client.EnhancedPark)
+								if (cImage == CallImages.Parked &&  !m_client.EnhancedPark)
 									item.ImageIndex = 1;
 
 								StringBuilder tbTip = new StringBuilder();
@@ -787,9 +787,9 @@ namespace Assistant
 									else
 										tbTip.Append(Strings.GetString("Ringing"));
 								}
-								else if (cImage == CallImages.Hold)
+								else if (cImage == CallImages.Held)
 									tbTip.Append(Strings.GetString("Hold"));
-								else if (cImage == CallImages.Park)
+								else if (cImage == CallImages.Parked)
 								{
 									if(!m_client.EnhancedPark)
 										tbTip.Append(Strings.GetString("Parked"));
@@ -808,10 +808,10 @@ namespace Assistant
 									// Other calls time from connect, or from creation if they
 									// never connected.
 									DateTime checkTime = DateTime.Now;
-									if	(call.State == CallStates.CP_Conference ||
-										call.State == CallStates.CP_Park ||
+									if	(call.State == CallStates.OnHoldPendConf ||
+										call.State == CallStates.Parked ||
 										call.State == CallStates.Offering ||
-										(!(m_client.DestinationActive) && (call.State == CallStates.OnHold || call.State == CallStates.Held))) 
+										(!(m_client.DestinationActive) && (call.State == CallStates.OnHold || call.State == CallStates.PrivateHold))) 
 										tmpTimeSpan = (checkTime).Subtract(call.LastStateChangeTime);
 									else if (call.ConnectTime.Equals(DateTime.MinValue))
 										tmpTimeSpan = (checkTime).Subtract(call.CreateTime);

@@ -182,7 +182,7 @@ namespace Assistant
 			try
 			{
 				GuiMode mode = m_client.HandleProfiles();
-				if (mode != GuiMode.BBC)
+				if (mode != GuiMode.Toolbar)
 					this.BeginInvoke(new System.EventHandler(this.mnuFull_Click), new object[] {sender, e});
 			}
 			catch (Exception ex)
@@ -324,8 +324,8 @@ namespace Assistant
 					// speed dial removal needs.
 					TorvoTix.Directory.ContactItem contact = (TorvoTix.Directory.ContactItem)tn.Tag;
 					string full_name = contact.Name.ToString();
-					string message = string.Format(Constants.Strings.GetString("Speed_MsgBox1"), full_name.ToString());
-					string caption = Constants.Strings.GetString("RemoveSpeed");
+					string message = string.Format(global::Constants.Strings.GetString("Speed_MsgBox1"), full_name.ToString());
+					string caption = global::Constants.Strings.GetString("RemoveSpeed");
 
 					System.Windows.Forms.DialogResult result;
 
@@ -736,7 +736,7 @@ namespace Assistant
 				
 						// Only an occupied orbit can be unparked, and only while the unpark button
 						// is enabled.
-						if (orbit.State == ElriNia.ParkOrbitState.OCCUPIED)
+						if (orbit.State == ElriNia.ParkOrbitState.Used)
 						{
 							m_client.ProcessUnpark(orbits);
 						}					
@@ -817,9 +817,9 @@ namespace Assistant
 					this.m_callTip.Visible = false;
 
 				// Parse out the data in the tooltip 
-				CallImages ic = CallImages.IDLE;
-				CallImages ia = CallImages.INACTIVE;
-				CallImages ih = CallImages.IDLE_PHONE;
+				CallImages ic = CallImages.Active;
+				CallImages ia = CallImages.Held;
+				CallImages ih = CallImages.Parked;
 				string tip = tbb.ToolTipText;
 				// The tooltip text holds caption, detail, status and duration separated by tabs,
 				// as UpdateBalloon reads it.
@@ -935,8 +935,8 @@ namespace Assistant
 						// formatted as status and duration; tokens after the fourth are ignored.
 						case 0: m_callTip.Caption = tokens[i]; break;
 						case 1: newInfo.Append(tokens[i]); newInfo.Append("\n"); break;
-						case 2: newInfo.Append(Constants.Strings.Format(Constants.Strings.GetString("StatusFmt"), tokens[i])); newInfo.Append("\n"); break;
-						case 3: newInfo.Append(Constants.Strings.Format(Constants.Strings.GetString("DurationFmt"), tokens[i])); break;
+						case 2: newInfo.Append(global::Constants.Strings.Format(global::Constants.Strings.GetString("StatusFmt"), tokens[i])); newInfo.Append("\n"); break;
+						case 3: newInfo.Append(global::Constants.Strings.Format(global::Constants.Strings.GetString("DurationFmt"), tokens[i])); break;
 					}
 				}
 			}

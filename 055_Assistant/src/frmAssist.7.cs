@@ -68,13 +68,13 @@ namespace Assistant
 								if (m_client.VmHandler.InvalidBoxID || m_client.VmHandler.InvalidPassword)
 								{
 									lblVM.ForeColor = Color.Red;
-									lblVM.Text = Constants.Strings.GetString("VM_CREDS_ERROR");
+									lblVM.Text = global::Constants.Strings.GetString("VM_CREDS_ERROR");
 									// The width is the measured text, rounded by Convert.ToInt32,
 									// plus 5 px of padding plus the icon. For example, a 12.4 px
 									// text with a 16 px image gives 12 + 5 + 16 = 33.
 									lblVM.Width = Convert.ToInt32(lblGraphics.MeasureString(lblVM.Text, lblVM.Font).Width) + 5 + lblVM.Image.Width;
 									if (string.IsNullOrEmpty(toolTip1.GetToolTip(lblVM)))
-										toolTip1.SetToolTip(lblVM, Constants.Strings.GetString("VM_CHECK_CREDS"));
+										toolTip1.SetToolTip(lblVM, global::Constants.Strings.GetString("VM_CHECK_CREDS"));
 								}
 								else if (m_client.VmHandler.NewMessagesCount > 0)
 								{
@@ -221,7 +221,7 @@ namespace Assistant
 						{
 							picRtc.Image = null;
 							picRtc.BackgroundImage = bmpWarning;
-							toolTip1.SetToolTip(picRtc, Constants.Strings.GetString("CtiClient_MsgBox23"));
+							toolTip1.SetToolTip(picRtc, global::Constants.Strings.GetString("CtiClient_MsgBox23"));
 						}
 					}
 					else if (picRtc.Visible == true)
@@ -292,7 +292,7 @@ namespace Assistant
 
 		private void mnuUnpark_Click(object sender, System.EventArgs e)
 		{
-			m_client.EnableDestination(DestinationStates.UnPark);
+			m_client.EnableDestination(DestinationStates.Unpark);
 		}
 
 		private void mnuCustomWindow_Click(object sender, System.EventArgs e)
@@ -317,7 +317,7 @@ namespace Assistant
 
 		private void mnuDND_Click(object sender, System.EventArgs e)
 		{
-			m_client.EnableDestination(DestinationStates.DND);
+			m_client.EnableDestination(DestinationStates.Dnd);
 		}
 
 		private void mnuPickup_Click(object sender, System.EventArgs e)
@@ -337,7 +337,7 @@ namespace Assistant
 
 		private void mnuCustMsg_Click(object sender, System.EventArgs e)
 		{
-			m_client.EnableDestination(DestinationStates.CustomMessages);
+			m_client.EnableDestination(DestinationStates.CustMsg);
 		}
 
 		private void mnuAutoCB_Click(object sender, System.EventArgs e)
@@ -534,13 +534,13 @@ namespace Assistant
 		{
             string callControl = string.Empty;
             if (m_client.CygnusSettings.UseRemoteCallControl)
-                callControl += Constants.Strings.GetString("ThirdParty") + "\n";
+                callControl += global::Constants.Strings.GetString("ThirdParty") + "\n";
             else
-                callControl += Constants.Strings.GetString("FirstParty") + "\n";
+                callControl += global::Constants.Strings.GetString("FirstParty") + "\n";
 
 			CtiClientCommon.frmAbout frmH = new CtiClientCommon.frmAbout(this, Application.ProductVersion, callControl);
 			if (m_client.CurrentExtension.Length > 0)
-				frmH.ExtraString = string.Format(Constants.Strings.GetString("CurrentExtension"), m_client.CurrentExtension);
+				frmH.ExtraString = string.Format(global::Constants.Strings.GetString("CurrentExtension"), m_client.CurrentExtension);
 			frmH.Encrypted = m_client.RtpEncrypted;
 			frmH.ShowDialog(this);
 		}
@@ -728,7 +728,7 @@ namespace Assistant
 					DialogResult result = frmL.ShowDialog(this);
 					if (result != DialogResult.OK)
 					{
-						MessageBox.Show(this, Constants.Strings.GetString("Assist_MsgBox4"), Constants.Strings.GetString("TrialExpired"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						MessageBox.Show(this, global::Constants.Strings.GetString("Assist_MsgBox4"), global::Constants.Strings.GetString("TrialExpired"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						m_client.ConfirmExit = false;
 						Close();
 					}

@@ -337,7 +337,7 @@ namespace Assistant
 			// Ignored while the menu item is disabled or another destination is active.
 			// tbGrpPickup goes through here too.
 			if ( mnuGrpPickup.Enabled && !m_client.DestinationActive )
-				m_client.GroupPickup();
+				m_client.GroupPickup(false);
 		}
 
 		private void mnuOtherGrp_Click(object sender, System.EventArgs e)
@@ -688,13 +688,13 @@ namespace Assistant
         private void tbFwd_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-    			m_client.EnableDestination(DestinationStates.DEST_FORWARD);
+    			m_client.EnableDestination(DestinationStates.Forward);
 		}
 
 		private void tbConf_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-                m_client.EnableDestination(DestinationStates.DEST_JOIN);
+                m_client.EnableDestination(DestinationStates.Conference);
 		}
 
 		private void tbDrop_Click(object sender, System.EventArgs e)
@@ -705,7 +705,7 @@ namespace Assistant
 		private void tbTransfer_Click(object sender, System.EventArgs e)
 		{
 			if (!m_client.DestinationActive)
-                m_client.EnableDestination(DestinationStates.DEST_TRANSFER);
+                m_client.EnableDestination(DestinationStates.Transfer);
 		}
 
 		private void tbAnswer_Click(object sender, System.EventArgs e)
@@ -726,7 +726,7 @@ namespace Assistant
 
 		private void tbRecord_Click(object sender, System.EventArgs e)
 		{
-			m_client.ToggleRecording();
+			m_client.ToggleRecording(false);
 		}
 
         private void tbFtp_Click(object sender, System.EventArgs e)
@@ -743,7 +743,7 @@ namespace Assistant
         private void tbShare_Click(object sender, System.EventArgs e)
         {
             if ( m_client.HasCollaboration )
-                m_client.ShowSharingWindow(null, RtcSessionType.AppSharing);
+                m_client.ShowSharingWindow(null, RtcSessionType.Application);
         }
 
         private void tbWhiteboard_Click(object sender, System.EventArgs e)
@@ -803,13 +803,13 @@ namespace Assistant
 		private void tbBarge_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-				m_client.EnableDestination(DestinationStates.DEST_BARGEIN);
+				m_client.EnableDestination(DestinationStates.Barge);
 		}
 
         private void tbCustMsg_Click(object sender, EventArgs e)
         {
             if (!m_client.DestinationActive)
-                m_client.EnableDestination(DestinationStates.DEST_CUSTOMMESG);
+                m_client.EnableDestination(DestinationStates.CustMsg);
         }
 
 		/// <summary>
@@ -817,13 +817,13 @@ namespace Assistant
 		/// </summary>
 		private void tbDND_Click(object sender, System.EventArgs e)
 		{
-			m_client.EnableDestination(DestinationStates.DEST_DND);
+			m_client.EnableDestination(DestinationStates.Dnd);
 		}
 
 		private void tbPickup_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-				m_client.EnableDestination(DestinationStates.DEST_CPICKUP);
+				m_client.EnableDestination(DestinationStates.Pickup);
 		}
 
 		private void tbOtherGrp_Click(object sender, System.EventArgs e)
@@ -839,13 +839,13 @@ namespace Assistant
 		private void tbUnpark_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-				m_client.EnableDestination(DestinationStates.DEST_UNPARK);
+				m_client.EnableDestination(DestinationStates.Unpark);
 		}
 
 		private void tbPark_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-				m_client.EnableDestination(DestinationStates.DEST_PARK);
+				m_client.EnableDestination(DestinationStates.Park);
 		}
 
 		private void tbPhoneImage_Click(object sender, System.EventArgs e)
@@ -861,7 +861,7 @@ namespace Assistant
 		private void tbPage_Click(object sender, System.EventArgs e)
 		{
 			if ( !m_client.DestinationActive )
-				m_client.EnableDestination(DestinationStates.DEST_PAGE);
+				m_client.EnableDestination(DestinationStates.Page);
 		}
 
         private void mnuWhiteboard_Click(object sender, EventArgs e)
@@ -953,7 +953,7 @@ namespace Assistant
                 this.RemoveOwnedForm(ownedForms[i]);
 
             // The mode is set before Close, so whatever handles the close sees the new mode.
-            m_client.WindowMode = GuiMode.Full;
+            m_client.WindowMode = GuiMode.Window;
             Close();
         }
 
@@ -1074,13 +1074,13 @@ namespace Assistant
             // Night and Redirect do not check DestinationActive either, only their own Enabled
             // state.
             if (btnNight.Enabled)
-                m_client.EnableDestination(DestinationStates.DEST_NIGHT);
+                m_client.EnableDestination(DestinationStates.Night);
         }
 
         private void btnRedirect_Click(object sender, System.EventArgs e)
         {
             if (btnRedirect.Enabled)
-                m_client.EnableDestination(DestinationStates.DEST_MARKROOM);
+                m_client.EnableDestination(DestinationStates.Redirect);
         }
 
         private void mnuNight_Click(object sender, System.EventArgs e)

@@ -162,7 +162,7 @@ namespace Assistant
                 cmLogout.Tag = m_acdConn.CanLogout;
 
                 vacd = AcdAgentStates.WrapUp;
-                rest = AcdAgentStates.Unavailable;
+                rest = AcdAgentStates.OffDuty;
                 // Rest is refused during wrap-up and wrap-up is refused while unavailable. To move
                 // between the two, the agent clicks the checked item, which returns to Ready
                 // first.
@@ -397,7 +397,7 @@ namespace Assistant
 				{
 					OrbitData od = null;
 
-					if (args.State == ParkOrbitState.ParkInProgress)
+					if (args.State == ParkOrbitState.Used)
 					{
 						if (monitoredOrbits.ContainsKey(args.Orbit))
 						{
@@ -513,8 +513,8 @@ namespace Assistant
 					tip.Append(args.CallDetails.CallerName);
 				}
 				tip.Append("\t");
-				tip.Append(Constants.Strings.Format(
-					Constants.Strings.GetString("Parked_At"), args.Orbit));
+				tip.Append(global::Constants.Strings.Format(
+					global::Constants.Strings.GetString("Parked_At"), args.Orbit));
 
 				tip.Append("\t");
 				// Elapsed seconds are rounded, then ServerTimeOffset is subtracted. For example,

@@ -172,6 +172,7 @@ namespace Assistant {
     /// RegisterHotKey is pressed. Its wParam carries the id passed at registration.
     /// </summary>
     private const int WM_HOTKEY = 786;
+    private const int WM_COPY = 0x0301;
 
     private ContextMenuStrip cmDirPop;
     private ToolStripMenuItem mnuDirEdit;

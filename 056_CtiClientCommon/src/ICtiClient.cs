@@ -102,7 +102,7 @@ namespace CtiClientCommon
         ElLabelEx.DisplayFormats BlfView { set; get; }
         IPhotoMgr PhotoMgr { get; }
         bool BlfViewChanged { get; }
-        CallLog CallLog { get; }
+        ElriNia.CallLog CallLog { get; }
 		bool CanControlHook { get; }
         bool CanChat { get; }
         bool CanDataConference { get; }

@@ -303,7 +303,9 @@ namespace CtiClientCommon
         XLMeeting,
         DataConference,
         SwitchVoiceSignaling,
-        IM
+        IM,
+        VoiceAnnounce,
+        DayNight
     }
     #endregion  // Structures
 }

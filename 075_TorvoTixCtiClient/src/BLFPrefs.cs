@@ -90,8 +90,8 @@ namespace TorvoTix.CtiClient {
 
             m_usePbxNames = false;
 			m_firstLast = NameDisplayModes.FirstLast;
-			m_dblClickAction = DoubleClickActions.DoNothing;
-			m_dispMode = BlfLabelModes.References;
+			m_dblClickAction = DoubleClickActions.VoiceMail;
+			m_dispMode = BlfLabelModes.ExtOnly;
             m_oneTouch = false;
             m_curGroups = new BlfGroupList();
             m_allBlfs = new BlfGroupList();
@@ -541,9 +541,9 @@ namespace TorvoTix.CtiClient {
 				m_usePbxNames = rbPbxName.Checked;
 
 				if(rbName.Checked)
-				{	if(m_dispMode != BlfLabelModes.Names)
+				{	if(m_dispMode != BlfLabelModes.LabelOnly)
 						updatesMade = true;
-					m_dispMode = BlfLabelModes.Names;
+					m_dispMode = BlfLabelModes.LabelOnly;
 				}
 				else if(rbBoth.Checked)
 				{	if(m_dispMode != BlfLabelModes.Both)
@@ -551,9 +551,9 @@ namespace TorvoTix.CtiClient {
 					m_dispMode = BlfLabelModes.Both;
 				}
 				else
-				{	if(m_dispMode != BlfLabelModes.References)
+				{	if(m_dispMode != BlfLabelModes.ExtOnly)
 						updatesMade = true;
-					m_dispMode = BlfLabelModes.References;
+					m_dispMode = BlfLabelModes.ExtOnly;
 				}
 
 				if(rbFirstLast.Checked)
@@ -568,9 +568,9 @@ namespace TorvoTix.CtiClient {
 					m_firstLast = NameDisplayModes.LastFirst;
 				}
 				else
-				{	if(m_firstLast != NameDisplayModes.LastSpaceFirst)
+				{	if(m_firstLast != NameDisplayModes.LastSpFirst)
 						updatesMade = true;
-					m_firstLast = NameDisplayModes.LastSpaceFirst;
+					m_firstLast = NameDisplayModes.LastSpFirst;
 				}
 
 				m_clid = chkClid.Checked;
@@ -622,9 +622,9 @@ namespace TorvoTix.CtiClient {
 		public BlfLabelModes DisplayMode
 		{	get{return m_dispMode;}
 			set{m_dispMode = value;
-				if(m_dispMode == BlfLabelModes.References)
+				if(m_dispMode == BlfLabelModes.ExtOnly)
 					rbExt.Checked = true;
-				else if(m_dispMode == BlfLabelModes.Names)
+				else if(m_dispMode == BlfLabelModes.LabelOnly)
 					rbName.Checked = true;
 				else
 					rbBoth.Checked = true;
@@ -1000,10 +1000,10 @@ namespace TorvoTix.CtiClient {
 
             switch (m_dispMode)
             {
-                case BlfLabelModes.References:
+                case BlfLabelModes.ExtOnly:
                     rbExt.Checked = true;
                     break;
-                case BlfLabelModes.Names:
+                case BlfLabelModes.LabelOnly:
                     rbName.Checked = true;
                     break;
                 case BlfLabelModes.Both:

@@ -1016,7 +1016,7 @@ namespace TorvoTix.CtiClient
                     TorvoTix.Directory.ContactItem contact = contacts.FindByPhone(user.Name);
                     if (contact != null)
                     {
-                        if (m_CtiClient.GetPresenceState(contact) != PresenceCommon.PresenceStates.DoNotDisturb)
+                        if (m_CtiClient.GetPresenceState(contact) != PresenceCommon.PresenceStates.Unavailable)
                         {
                             list.Add(user);
                         }

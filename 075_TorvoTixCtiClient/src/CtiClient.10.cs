@@ -629,7 +629,7 @@ namespace TorvoTix.CtiClient
                         myPresenceClient.LogEvent += new PresenceClient.PresenceClient.LogEventEventHandler(ClientLogEvent);
                         myPresenceClient.ContactUpdatedEvent += new PresenceClient.PresenceClient.ContactUpdatedEventEventHandler(ClientContactUpdatedEvent);
                         myPresenceClient.IconSize = m_imgSize;
-                        myPresenceClient.ProManager = (IProfilesManager)m_manager;
+                        myPresenceClient.ProManager = (ElriNia.IProfilesManager)m_manager;
                     }
                     else
                     {
@@ -899,7 +899,7 @@ namespace TorvoTix.CtiClient
                     {
                         consoleForm.PresenceMenuItem.Enabled = true;
                         consoleForm.PresenceButton.Enabled = true;
-                        myPresenceClient.UI_Control = (Control)consoleForm.PresenceButton;
+                        myPresenceClient.UI_Control = consoleForm.PresenceButton;
                     }
                     else
                     {
@@ -975,7 +975,7 @@ namespace TorvoTix.CtiClient
         {
             // Offline is returned for unknown contacts, and also when the lookup throws, such as
             // when there is no presence client.
-            PresenceStates state = PresenceStates.Offline;
+            PresenceStates state = PresenceStates.Unknown;
             try
             {
                 if (myPresenceClient.PresenceContactItems.ContainsKey(item.UniqueID))
@@ -1035,7 +1035,7 @@ namespace TorvoTix.CtiClient
 			// Create a session, if one doesn't already exist
 			if (newSession)
 			{
-				m_chat.Invite(dest, RtcSessionType.IM);
+				m_chat.Invite(dest, RtcSessionType.Chat);
 			}
 
             // give focus and make visible

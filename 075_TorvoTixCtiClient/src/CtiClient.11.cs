@@ -141,13 +141,13 @@ namespace TorvoTix.CtiClient
 				key.Close();
 
 				FileSession session = (FileSession)state;
-				session.State = FileSessionStates.CheckAvail;
+				session.State = FileSessionStates.Queued;
 				// FtpLock lets only one send run at a time, because m_fileSvr.Server and
 				// GetRemoteSession hold state for a single remote server. A second queued send
 				// waits here until the first has reported its result.
 				lock (FtpLock)
 				{
-					session.State = FileSessionStates.StartSend;
+					session.State = FileSessionStates.Asking;
 					string tcpName = @"tcp://" + session.Destination + @":" + sPort + @"/FileServer";
 					Log("PutFilesRequest to " + tcpName);
 					IFileServer remoteServer = (IFileServer)Activator.GetObject(typeof(IFileServer), tcpName);
@@ -166,12 +166,12 @@ namespace TorvoTix.CtiClient
 						// SendCount -1 together with SendError means the request never reached the
 						// remote server. Setting SendError also skips the polling loop.
 						session.SendCount = -1;
-						session.State = FileSessionStates.SendError;
+						session.State = FileSessionStates.Canceled;
 					}
 					// Loops until the remote side reports a state other than StartSend, polling
 					// every 2 seconds. A null remote session ends the wait at once, so the state
 					// then stays StartSend and the result below counts as a failure.
-					while (session.State == FileSessionStates.StartSend)
+					while (session.State == FileSessionStates.Asking)
 					{
 						System.Threading.Thread.Sleep(2000);
 						FileSession rmtSession = m_fileSvr.GetRemoteSession();
@@ -187,7 +187,7 @@ namespace TorvoTix.CtiClient
 					}
 					// Only SendComplete counts as success. SendError, a lost remote session, or
 					// any other final state is reported as an error.
-					bool noErrors = session.State == FileSessionStates.SendComplete;
+					bool noErrors = session.State == FileSessionStates.Accepted;
 					m_fileSvr.OnSendFileResponse(noErrors, session);
 				}
 			}
@@ -211,11 +211,11 @@ namespace TorvoTix.CtiClient
 			}
 			else
 			{
-				if (type == RtcSessionType.Sharing)
+				if (type == RtcSessionType.Application)
 				{
 					m_chat.AddShare();
 				}
-				else if (type == RtcSessionType.WhiteBoard)
+				else if (type == RtcSessionType.Whiteboard)
 				{
 					m_chat.AddWhiteboard();
 				}
@@ -253,7 +253,7 @@ namespace TorvoTix.CtiClient
 					}
 				}
 				string strHead = Strings.GetString("RtcAppSharing");
-				if (type == RtcSessionType.WhiteBoard)
+				if (type == RtcSessionType.Whiteboard)
 				{
 					strHead = Strings.GetString("RtcWhiteboard");
 				}
@@ -294,7 +294,7 @@ namespace TorvoTix.CtiClient
 			if (m_device is ICollaboration)
 			{
 				ICollaboration collab = (ICollaboration)m_device;
-				collab.AddShareItem(session, RtcSessionType.WhiteBoard);
+				collab.AddShareItem(session, RtcSessionType.Whiteboard);
 			}
 		}
 		public void SharingAddApp(RtcSession session)
@@ -302,7 +302,7 @@ namespace TorvoTix.CtiClient
 			if (m_device is ICollaboration)
 			{
 				ICollaboration collab = (ICollaboration)m_device;
-				collab.AddShareItem(session, RtcSessionType.Sharing);
+				collab.AddShareItem(session, RtcSessionType.Application);
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace TorvoTix.CtiClient
 				string prompt = string.Empty;
 				if (session.SessionType == RtcSessionType.Chat)
 					prompt = Strings.Format(Strings.GetString("ChatInvite"), remote);
-				else if (session.SessionType == RtcSessionType.Sharing)
+				else if (session.SessionType == RtcSessionType.Application)
 					prompt = Strings.Format(Strings.GetString("SharingInvite"), remote);
 				else
 					prompt = Strings.Format(Strings.GetString("WBInvite"), remote);

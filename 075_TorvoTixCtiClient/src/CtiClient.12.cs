@@ -645,8 +645,8 @@ namespace TorvoTix.CtiClient
             bool ret = false;
             if (term != null)
             {
-                if (term.TerminalKind == ElriNia.TerminalType.TERMINALV2B ||
-                    term.TerminalKind == ElriNia.TerminalType.TERMINALV2V)
+                if (term.TerminalKind == ElriNia.TerminalType.Terminal ||
+                    term.TerminalKind == ElriNia.TerminalType.SoftPhone)
                 {
                     ret = true;
                 }
@@ -791,8 +791,8 @@ namespace TorvoTix.CtiClient
                         TerminalInfo ti = dev.ResolveExtension(num);
                         if (!string.IsNullOrEmpty(ti.IPAddress))
                         {
-                            if (ti.TerminalKind == ElriNia.TerminalType.TERMINALV2V
-                                || ti.TerminalKind == ElriNia.TerminalType.TERMINALV2B)
+                            if (ti.TerminalKind == ElriNia.TerminalType.SoftPhone
+                                || ti.TerminalKind == ElriNia.TerminalType.Terminal)
                             {
                                 if (string.IsNullOrEmpty(pendingVidAnswer.Extension) ||
                                     !num.Equals(pendingVidAnswer.Extension))

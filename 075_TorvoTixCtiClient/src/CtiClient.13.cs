@@ -130,7 +130,7 @@ namespace TorvoTix.CtiClient
             {
                 if (state is ElriNia.VideoPartnerInfo)
                 {
-                    var partner = state as ElriNia.VideoPartnerInfo;
+                    var partner = (ElriNia.VideoPartnerInfo)state;
 
                     // yield
                     var rand = new Random();
@@ -304,7 +304,7 @@ namespace TorvoTix.CtiClient
 			{
                 // Fallback used while no device exists or the device query throws: everything
                 // except BLF and directories.
-                TelephonyFeatures feat = TelephonyFeatures.All & ~(TelephonyFeatures.Blf | TelephonyFeatures.Directories);
+                TelephonyFeatures feat = ~(TelephonyFeatures.BLF | TelephonyFeatures.Directory);
                 try
                 {
                     if (m_device != null)
@@ -926,9 +926,9 @@ namespace TorvoTix.CtiClient
             {
                 // Pickup is skipped when CallPickup is missing from the cached mask. The cache is
                 // only as current as the last CurrentMask read. isTrunk is not used.
-                if (m_device != null && (m_curMask & TelephonyFeatures.CallPickup) != 0)
+                if (m_device != null && (m_curMask & TelephonyFeatures.Pickup) != 0)
                 {
-                    FeatureCodes code = FeatureCodes.udpCallPickup;
+                    FeatureCodes code = FeatureCodes.CallPickup;
 
                     m_device.pickup(code, dest);
                 }
@@ -966,12 +966,12 @@ namespace TorvoTix.CtiClient
             {
                 // Trunk IDs start at 1 and map to consecutive buttons. For example, ID 3 gives
                 // Trunk1 + 2.
-                ButtonIds btnId = (ButtonIds)((int)ButtonIds.Trunk1 + dev.ID - 1);
+                ButtonIds btnId = (ButtonIds)((int)ButtonIds.LineKey1 + dev.ID - 1);
                 m_device.KeyPress(btnId);
             }
             else
             {
-                if (dev.CurrentState == DeviceStates.DeviceInCall)
+                if (dev.CurrentState == DeviceStates.Busy)
                     return;
             }
         }

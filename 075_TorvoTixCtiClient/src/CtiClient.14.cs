@@ -288,9 +288,9 @@ namespace TorvoTix.CtiClient
                 // highlighted dialing, and enables the API and enhanced screen pops.
                 if (IsJapan)
                 {
-                    m_blfName = DIR.NameDisplayModes.VerticalElName;
-                    m_speedSort = DIR.NameDisplayModes.VerticalElName;
-                    DIR.FullName.DisplayMode = DIR.NameDisplayModes.VerticalElName;
+                    m_blfName = DIR.NameDisplayModes.LastFirst;
+                    m_speedSort = DIR.NameDisplayModes.LastFirst;
+                    DIR.FullName.DisplayMode = DIR.NameDisplayModes.LastFirst;
 
                     currentSettings.BlfSettings.NameMode = m_blfName;
                     currentSettings.SpeedListSort = m_speedSort;
@@ -396,8 +396,8 @@ namespace TorvoTix.CtiClient
                 // On Avaya_CM6 and later PBXs the BLF buttons default to the short display format.
                 if (CurrentPbx >= ElriNia.PbxType.Generic)
                 {
-                    currentSettings.BlfSettings.BlfView = PresenceClient.ElLabelEx.DisplayFormats.Short;
-                    m_BlfView = PresenceClient.ElLabelEx.DisplayFormats.Short;
+                    currentSettings.BlfSettings.BlfView = global::PresenceClient.ElLabelEx.DisplayFormats.Short;
+                    m_BlfView = global::PresenceClient.ElLabelEx.DisplayFormats.Short;
                 }
             }
             else
@@ -481,7 +481,7 @@ namespace TorvoTix.CtiClient
                 // falls back to vertical name order.
                 if (m_blfSort == COMMON.BlfSortModes.Manual && AllowManualLayout == false)
                 {
-                    m_blfSort = COMMON.BlfSortModes.VerticalElName;
+                    m_blfSort = COMMON.BlfSortModes.Extension;
                 }
 
                 // Group names saved by an older layout are not found in the live list. For those
@@ -545,7 +545,7 @@ namespace TorvoTix.CtiClient
                 }
 
                 m_BlfView = currentSettings.BlfSettings.BlfView;
-                m_LargeButtons = (currentSettings.BlfSettings.BlfView != PresenceClient.ElLabelEx.DisplayFormats.Short);
+                m_LargeButtons = (currentSettings.BlfSettings.BlfView != global::PresenceClient.ElLabelEx.DisplayFormats.Short);
                 m_AnimatePresence = currentSettings.BlfSettings.AnimatePresence;
                 m_PresenceAnimationStyle = currentSettings.BlfSettings.PresenceAnimationStyle;
                 m_usePbxNames = currentSettings.BlfSettings.UsePbxNames;
@@ -614,7 +614,7 @@ namespace TorvoTix.CtiClient
                 // Vertical speed-list sorts, which are those ordered at or after
                 // VerticalFirstName, need manual layout; otherwise the sort falls back to
                 // FirstLast.
-                if (m_speedSort >= DIR.NameDisplayModes.VerticalFirstName && AllowManualLayout == false)
+                if (m_speedSort >= DIR.NameDisplayModes.Manual && AllowManualLayout == false)
                 {
                     m_speedSort = DIR.NameDisplayModes.FirstLast;
                 }

@@ -916,7 +916,7 @@ namespace TorvoTix.CtiClient
 
 				SetupAudio();
 
-                if (mainForm is TorvoTix.Assistant.frmAssist)
+                if (mainForm is global::Assistant.frmAssist)
                 {
                     CreatePresenceClient();
                 }

@@ -177,37 +177,37 @@ namespace TorvoTix.CtiClient
                     // in other label modes an explicit extension sort is kept.
                     switch (blfPrefs.DisplayMode)
                     {
-                        case BlfLabelModes.Extension:
-                            if (BlfSort != BlfSortModes.MultiLevel)
+                        case BlfLabelModes.ExtOnly:
+                            if (BlfSort != BlfSortModes.Manual)
                             {
-                                BlfSort = BlfSortModes.ExtBtn;
+                                BlfSort = BlfSortModes.Extension;
                             }
                             break;
 
-                        case BlfLabelModes.Name:
-                            if (BlfSort != BlfSortModes.MultiLevel)
+                        case BlfLabelModes.LabelOnly:
+                            if (BlfSort != BlfSortModes.Manual)
                             {
                                 if (blfPrefs.FirstLast == NameDisplayModes.FirstLast)
                                 {
-                                    BlfSort = BlfSortModes.FirstLast;
+                                    BlfSort = BlfSortModes.FirstName;
                                 }
                                 else
                                 {
-                                    BlfSort = BlfSortModes.LastFirst;
+                                    BlfSort = BlfSortModes.LastName;
                                 }
                             }
                             break;
 
                         default:
-                            if (BlfSort != BlfSortModes.ExtBtn && BlfSort != BlfSortModes.MultiLevel)
+                            if (BlfSort != BlfSortModes.Extension && BlfSort != BlfSortModes.Manual)
                             {
                                 if (blfPrefs.FirstLast == NameDisplayModes.FirstLast)
                                 {
-                                    BlfSort = BlfSortModes.FirstLast;
+                                    BlfSort = BlfSortModes.FirstName;
                                 }
                                 else
                                 {
-                                    BlfSort = BlfSortModes.LastFirst;
+                                    BlfSort = BlfSortModes.LastName;
                                 }
                             }
                             break;
@@ -226,7 +226,7 @@ namespace TorvoTix.CtiClient
                     }
                     else
                     {
-                        m_blfName = NameDisplayModes.LastOnly;
+                        m_blfName = NameDisplayModes.LastFirst;
                     }
 
                     // A name-order change alters how every contact name renders, so open directory
@@ -746,7 +746,7 @@ namespace TorvoTix.CtiClient
                             // The queue connection restarts only when ACD is enabled and license
                             // bit 256 is set. Otherwise an open alert window closes once alerts
                             // are turned off.
-                            if (currentSettings.AcdSettings.IsEnabled && (m_license & 256) != 0)
+                            if (currentSettings.AcdSettings.IsEnabled && (m_license & ElriNia.LicenseMode.Acd) != 0)
                             {
                                 if (m_acdConn == null)
                                 {
@@ -811,7 +811,7 @@ namespace TorvoTix.CtiClient
 
                     // An empty string from SaveHiddenProfile means success; any other text is the
                     // failure reason.
-                    string saveResult = m_manager.SaveHiddenProfile(hp, CurrentUser.UniqueID);
+                    string saveResult = ((ElriNia.IProfilesManager)m_manager).SaveHiddenProfile(hp, CurrentUser.UniqueID);
                     if (saveResult != string.Empty)
                     {
                         LogUtil.Log("ShowPreferences: SaveHiddenProfile failed for {0}: {1}", CurrentUser.UniqueID, saveResult);
@@ -849,7 +849,7 @@ namespace TorvoTix.CtiClient
 				foreach (DeviceDescriptor dd in m_devList)
 				{
                     // Virtual devices never get directory entries.
-                    if (dd.DeviceType != DeviceTypes.DeviceTypeVirtual)
+                    if (dd.DeviceType != DeviceTypes.VirtualExtension)
                     {
 						ContactItem ci = m_extensions.FindByPhone(dd.Number);
                         if (ci == null)

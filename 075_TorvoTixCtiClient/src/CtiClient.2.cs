@@ -22,7 +22,6 @@ using TorvoTix.Directory;
 
 using CtiClientCommon;
 
-using CallLog;
 using CrmIntegration;
 
 
@@ -433,7 +432,7 @@ namespace TorvoTix.CtiClient
 			// Any telephony provider other than "Cygnus", compared case-insensitively, sets m_cte.
 			m_cte = !(string.Compare(telProvider, "Cygnus", true) == 0);
 
-			m_startupMode = StartupMode.ADFC;
+			m_startupMode = StartupMode.Attendant;
 			return Initialize(localPort);
 		}
 

@@ -257,7 +257,7 @@ namespace TorvoTix.CtiClient
                 }
                 if (this.m_devDesc != null)
                 {
-                    if (this.m_startupMode == CtiClientCommon.StartupMode.fast)
+                    if (this.m_startupMode == CtiClientCommon.StartupMode.Assistant)
                     {
                         if (this.m_enableQMsg)
                         {
@@ -500,7 +500,7 @@ namespace TorvoTix.CtiClient
                     {
                         ContactItem item;
                         ElriNia.DeviceDescriptor descriptor = this.m_devList[i];
-                        if ((descriptor.DeviceType != ElriNia.DeviceTypes.trunk) && ((item = this.m_extensions.FindByPhone(descriptor.Number)) == null))
+                        if ((descriptor.DeviceType != ElriNia.DeviceTypes.Trunk) && ((item = this.m_extensions.FindByPhone(descriptor.Number)) == null))
                         {
                             item = new ContactItem();
                             item.Number = descriptor.Number;
@@ -886,7 +886,7 @@ namespace TorvoTix.CtiClient
                 ElriNia.DeviceDescriptorList devices = this.GetDevices();
                 foreach (ElriNia.DeviceDescriptor candidate in devices)
                 {
-                    if (candidate.DeviceType == ElriNia.DeviceTypes.trunk)
+                    if (candidate.DeviceType == ElriNia.DeviceTypes.Trunk)
                     {
                         string number = candidate.Number;
                         if (candidate.Number.Length > 3)
@@ -920,11 +920,11 @@ namespace TorvoTix.CtiClient
                 frmWait wait = new frmWait();
                 if (this.m_manager == null)
                 {
-                    wait.Title = Constants.Strings.Format(GetString("ConnectingTo"), this.m_switch);
+                    wait.Title = global::Constants.Strings.Format(GetString("ConnectingTo"), this.m_switch);
                 }
                 else
                 {
-                    wait.Title = Constants.Strings.Format(GetString("ConnectingTo"), this.m_server);
+                    wait.Title = global::Constants.Strings.Format(GetString("ConnectingTo"), this.m_server);
                 }
                 int maxProgress = 30;
                 wait.MaxProgress = maxProgress;

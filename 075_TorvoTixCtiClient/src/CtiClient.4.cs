@@ -112,7 +112,7 @@ namespace TorvoTix.CtiClient
 				  if (m_qmProcCls == null)
 				  {
 					Log("OpenDevice:  Attempt QMsg login");
-					if(m_startupMode == StartupMode.TrayRunning)
+					if(m_startupMode == StartupMode.Assistant)
 					{
 						if(m_enableQMsg)
 							loginQuickMessage(true, true);
@@ -945,7 +945,7 @@ namespace TorvoTix.CtiClient
 			return true;
 		}
 
-		public CtiClientCommon.CallLog CallLog 
+		public ElriNia.CallLog CallLog 
 		{
 			get
 			{

@@ -40,7 +40,7 @@ namespace TorvoTix.CtiClient
                 {
                     // Calls in an unknown state are dropped unless they were connected at some
                     // point.
-                    if (theCall.State == CallStates.UNKNOWN)
+                    if (theCall.State == CallStates.Unknown)
                     {
                         if (!theCall.HasBeenConnected)
                         {
@@ -52,7 +52,7 @@ namespace TorvoTix.CtiClient
                             LogUtil.Log("LogCall:  Don't ignore {0} due to previous connection", theCall);
                         }
                     }
-                    LogEntry entry = m_callLog.newEntry();
+                    ElriNia.LogEntry entry = m_callLog.newEntry();
                     entry.Date = theCall.CreateTime;
                     if (m_user != null)
                         entry.User = m_user;
@@ -302,7 +302,7 @@ namespace TorvoTix.CtiClient
                         // Auto-fade hides the popup after 10000 ms, which is 10 seconds.
                         m_notify.AutoHideDelay = 10000;
                         LogUtil.Log("CtiClient.ShowAlert with AutoFade = {0}", m_notify.AutoHide);
-                        m_notify.Popup(PopupNotify.PopDirection.BottomLeft);
+                        m_notify.Popup(0);
                     }
                     else
                     {
@@ -463,9 +463,9 @@ namespace TorvoTix.CtiClient
                         DeviceDescriptor dev = m_devList[i];
                         // Devices already in the unknown state are neither changed nor announced
                         // again.
-                        if (dev.CurrentState != DeviceStates.STATE_UNKNOWN)
+                        if (dev.CurrentState != DeviceStates.Unknown)
                         {
-                            dev.CurrentState = DeviceStates.STATE_UNKNOWN;
+                            dev.CurrentState = DeviceStates.Unknown;
                             if (this.BlfChange != null)
                                 this.BlfChange(dev, dev.CurrentState, string.Empty);
                         }
@@ -551,13 +551,9 @@ namespace TorvoTix.CtiClient
                         lock (_BlfLock)
                         {
                             DeviceDescriptorList devList = m_manager.ListDevices();
-                            DeviceChangeArgs arg = new DeviceChangeArgs(0, DeviceStates.STATE_IDLE, string.Empty);
                             foreach (DeviceDescriptor d in devList)
                             {
-                                arg.ID = d.ID;
-                                arg.State = d.CurrentState;
-                                arg.CurrentCall = d.CurrentCall;
-                                DeviceChange(arg);
+                                DeviceChange(new DeviceChangeArgs(d, string.Empty));
                             }
                         }
                         try
@@ -585,7 +581,7 @@ namespace TorvoTix.CtiClient
                         {
                             // The feature mask value is not used. Reading it touches the device
                             // object on each tick.
-                            uint mask = m_device.FeatureMask;
+                            TelephonyFeatures mask = m_device.FeatureMask;
                             try
                             {
                                 ILease lease = (ILease)((MarshalByRefObject)m_device).GetLifetimeService();
@@ -596,7 +592,7 @@ namespace TorvoTix.CtiClient
                         }
                         if (m_peerDevice != null)
                         {
-                            uint mask = m_peerDevice.FeatureMask;
+                            TelephonyFeatures mask = m_peerDevice.FeatureMask;
                             try
                             {
                                 ILease lease = (ILease)((MarshalByRefObject)m_peerDevice).GetLifetimeService();
@@ -670,7 +666,7 @@ namespace TorvoTix.CtiClient
                         {
                             // The response count is not used. Reading it touches the quick message
                             // server each tick.
-                            uint resp = m_qmserver.Responses;
+                            System.Collections.Specialized.StringCollection resp = m_qmserver.Responses;
                         }
                         if (m_qmclient != null)
                         {
@@ -791,7 +787,7 @@ namespace TorvoTix.CtiClient
 
             pnDead.AddItem(Constants.Strings.GetString("CtiClient_MsgBox23"), Constants.Strings.GetString("Connection_Loss"), bm, "COMM_ERR");
             pnDead.AutoHide = true;
-            pnDead.Popup(PopupNotify.PopDirection.BottomLeft);
+            pnDead.Popup(0);
 
         }
 

@@ -101,14 +101,14 @@ namespace TorvoTix.CtiClient
 			{
                 if (m_device != null)
                 {
-                    DndTypes type = DndTypes.On;
+                    DndTypes type = DndTypes.Cancel;
                     // Substring(0, 24) throws when lastDisplay is shorter than 24 characters, or
                     // when it is null. The catch below only logs that, so no DND request is sent
                     // and no message box is shown.
                     string indicator = lastDisplay.Substring(0, 24).Trim();
                     if (indicator.Length == 0)
                     {
-                        type = DndTypes.Pages;
+                        type = DndTypes.AllCalls;
                     }
                     bool result = m_device.DoNotDisturb(type);
                     if (result)
@@ -116,7 +116,7 @@ namespace TorvoTix.CtiClient
                         // A successful request with type Pages shows MsgBox7, and one with type On
                         // shows MsgBox8. When DoNotDisturb returns false, MsgBox9 is shown
                         // whatever type was sent.
-                        if (type != DndTypes.On)
+                        if (type != DndTypes.Cancel)
                         {
                             MessageBox.Show(mainForm, GetString("CtiClient_MsgBox7"), GetString("DoNotDisturb"));
                         }
@@ -221,9 +221,9 @@ namespace TorvoTix.CtiClient
                             try
                             {
                                 RecordingSession rs = active.Session;
-                                if (rs.State == WaveLib.RecordState.Recording)
+                                if (rs.State == WaveLib.RecordState.STARTED)
                                 {
-                                    active.RecordingMode = RecordMode.Automatic;
+                                    active.RecordingMode = RecordMode.AUTO;
                                     recording = false;
                                 }
                                 if (rs.Equals(curSession))
@@ -434,7 +434,7 @@ namespace TorvoTix.CtiClient
                         // it alone afterwards.
                         if (!auto)
                         {
-                            currentRow.RecordingMode = RecordMode.Manual;
+                            currentRow.RecordingMode = RecordMode.MANUAL;
                         }
                     }				
                 }
@@ -524,11 +524,11 @@ namespace TorvoTix.CtiClient
                     currentRow.Session = curSession;
                     if (!auto)
                     {
-                        currentRow.RecordingMode = RecordMode.Manual;
+                        currentRow.RecordingMode = RecordMode.MANUAL;
                     }
                     else
                     {
-                        currentRow.RecordingMode = RecordMode.Automatic;
+                        currentRow.RecordingMode = RecordMode.AUTO;
                     }
                 }//if curSession != null
             }//try

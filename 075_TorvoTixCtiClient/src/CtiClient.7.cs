@@ -275,7 +275,7 @@ namespace TorvoTix.CtiClient
 		{
 			if (m_hasCollab)
 			{
-				ShowSharingWindow(null, RtcSessionType.AppSharing);
+				ShowSharingWindow(null, RtcSessionType.Application);
 			}
 		}
 
@@ -588,7 +588,7 @@ namespace TorvoTix.CtiClient
 		#region Call timing
 		internal void CheckNightMode()
 		{
-			m_nightMode = NightServiceModes.Off;
+			m_nightMode = NightServiceModes.Day;
 		}
 
 		internal void AdjustCallTimes(CallDescriptor call)

@@ -464,7 +464,7 @@ namespace TorvoTix.CtiClient
 					checkGreeting = false;
                     // A recording running on another row is paused before the current row moves to
                     // the connected call.
-                    if (currentRow != null && currentRow != entry && currentRow.Session != null && currentRow.Session.State == RecordState.Recording)
+                    if (currentRow != null && currentRow != entry && currentRow.Session != null && currentRow.Session.State == RecordState.STARTED)
                     {
                         PauseRecording(currentRow.Session);
                     }
@@ -512,10 +512,10 @@ namespace TorvoTix.CtiClient
                         }
                         Display = lastDisplay;
                     }
-                    else if (entry.RecordingMode == RecordMode.Automatic)
+                    else if (entry.RecordingMode == RecordMode.AUTO)
                     {
                         RecordingSession session = entry.Session;
-                        if (session.State != RecordState.Recording)
+                        if (session.State != RecordState.STARTED)
                         {
                             currentRow = entry;
                             ToggleRecording(true);
@@ -537,11 +537,11 @@ namespace TorvoTix.CtiClient
 					}
                     // Some switches allow completing a transfer or conference before the far end
                     // answers; the feature mask decides this.
-                    if (destState == DestinationStates.Transfer && (CurrentMask & TelephonyFeatures.PostTransferComplete) != 0)
+                    if (destState == DestinationStates.Transfer && (CurrentMask & TelephonyFeatures.CompleteTransfer) != 0)
                     {
                         transferPanel.CompleteEnabled = true;
                     }
-                    if (destState == DestinationStates.Conference && (CurrentMask & TelephonyFeatures.PostConferenceComplete) != 0)
+                    if (destState == DestinationStates.Conference && (CurrentMask & TelephonyFeatures.CompleteConference) != 0)
                     {
                         confPanel.CompleteEnabled = true;
                     }
@@ -627,7 +627,7 @@ namespace TorvoTix.CtiClient
                     // lookup; with no caller ID the customer system is told directly.
                     if (call.CallerID != null && call.CallerID.Length > 0)
                     {
-                        CallInfoChange(new CallInfoArgs(call, CallInfoStates.CallerName));
+                        CallInfoChange(new CallInfoArgs(call, CallInfoStates.CallerId));
                     }
                     else if (m_crm != null)
                     {
@@ -869,11 +869,11 @@ namespace TorvoTix.CtiClient
                         entry.replaceCall(call);
                     }
                     bool doProcessing = false;
-                    if ((states & CallInfoStates.CallerName) != 0 || (states & CallInfoStates.Locals) != 0)
+                    if ((states & CallInfoStates.CallerId) != 0 || (states & CallInfoStates.ConnectedId) != 0)
                     {
                         // A transfer shown in the reason flags forces a notice, since the caller
                         // on this row has changed.
-                        if ((states & CallInfoStates.Reason) == CallInfoStates.Reason && (call.Reason & CallReason.Transfer) == CallReason.Transfer)
+                        if ((states & CallInfoStates.Reason) == CallInfoStates.Reason && (call.Reason & CallReasons.Transfer) == CallReasons.Transfer)
                         {
                             Log("CtiClient.CallInfoChange:  Force state event due to transfer");
                             doContact = true;
@@ -930,14 +930,14 @@ namespace TorvoTix.CtiClient
                             Log("No entry for Call");
                         }
                     }
-                    else if ((states & CallInfoStates.CalledID) != 0 && entry != null)
+                    else if ((states & CallInfoStates.CalledId) != 0 && entry != null)
                     {
                         // A called-ID change alone renames the row, forcing past the existing
                         // title.
                         SetDisplayName(entry, call, true);
 
                     }
-                    if ((states & CallInfoStates.Locals) != 0)
+                    if ((states & CallInfoStates.ConnectedId) != 0)
                     {
                         if (m_vidWindow != null && m_vidWindow.Visible && m_vidSettings.VoiceSyncStart)
                         {

@@ -706,7 +706,7 @@ namespace TorvoTix.CtiClient {
                                 LogUtil.Log("Device change event for {0} state = {1}", devDesc.Number, args.State);
                                 // During break INCOMING (with MsgWaitOn) is sent as device containing the
                                 // ringing trunk -- Lets look for this condition to unpark
-                                if (devDesc.CurrentState == DeviceStates.Waiting &&
+                                if (devDesc.CurrentState == DeviceStates.Ringing &&
                                     devDesc.DeviceType == DeviceTypes.Extension)
                                 {
                                     // Numbers longer than three digits carry a one-character
@@ -1222,7 +1222,7 @@ namespace TorvoTix.CtiClient {
 
                 // Custom lamp layouts are saved and sorted before the device is closed, while the
                 // form still has live lamp data.
-                if (mainForm is CtiClientCommon.IConsoleForm && BlfSort == BlfSortModes.Custom)
+                if (mainForm is CtiClientCommon.IConsoleForm && BlfSort == BlfSortModes.Manual)
                 {
                     ((CtiClientCommon.IConsoleForm)mainForm).SaveLayouts();
                     ((CtiClientCommon.IConsoleForm)mainForm).SortLamps();

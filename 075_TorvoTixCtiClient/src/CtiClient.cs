@@ -14,7 +14,6 @@ using System.Windows.Forms;
 
 using Licensing;
 
-using CallLog;
 
 using TorvoTix;
 using TorvoTix.Controls;
@@ -753,7 +752,7 @@ namespace TorvoTix.CtiClient
                     {
                         if (klist[idx].KeyNumber == theCall.Address)
                         {
-                            if (klist[idx].KeyType == DeviceTypes.Virtual)
+                            if (klist[idx].KeyType == DeviceTypes.VirtualExtension)
                                 res = true;
                             break;
                         }

@@ -215,8 +215,8 @@ namespace TorvoTix.CtiClient
 		/// Registry subkey path, relative to a hive chosen where it is opened.
 		/// </summary>
 		private const string APP_KEY = @"Software\TorvoTix\CtiPhone";
-		internal CtiClientCommon.CallLog		m_callLog;
-		internal CtiClientCommon.LogProvider		m_logProvider;
+		internal ElriNia.CallLog		m_callLog;
+		internal ElriNia.LogProvider		m_logProvider;
 		protected CtiCallLog.frmCallLog			m_callForm;
 		internal CtiCallLog.frmCallLog			m_missedForm;
 

@@ -22,7 +22,7 @@ namespace TorvoTix.CtiClient
         internal virtual void LoadAccelerators()
         {
             ArrayList keys = new ArrayList();
-            AcceleratorKey temp = new AcceleratorKey(Keys.F5, GetString("Dial"), Accelerators.aAname_aaDial);
+            AcceleratorKey temp = new AcceleratorKey(Keys.F5, GetString("Dial"), Accelerators.Dial);
             temp.Enabled = true;
             keys.Add(temp);
             // These features are offered only for PBX types that sort before ptOpenInterface. The
@@ -31,171 +31,171 @@ namespace TorvoTix.CtiClient
             {
                 // Keys.None registers an action with no shortcut. It can be reached through menus
                 // only.
-                temp = new AcceleratorKey(Keys.None, GetString("TogglePhoneImage"), Accelerators.aAname_eeTogglePhoneImage);
+                temp = new AcceleratorKey(Keys.None, GetString("TogglePhoneImage"), Accelerators.PhoneImage);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
-            temp = new AcceleratorKey(Keys.F1, GetString("Answer"), Accelerators.aAname_aaAnswer);
+            temp = new AcceleratorKey(Keys.F1, GetString("Answer"), Accelerators.Answer);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F2, GetString("Hold"), Accelerators.aAname_aaHold);
+            temp = new AcceleratorKey(Keys.F2, GetString("Hold"), Accelerators.Hold);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F3, GetString(TRANSFER_MRU_TAG), Accelerators.aAname_aaTransfer);
+            temp = new AcceleratorKey(Keys.F3, GetString(TRANSFER_MRU_TAG), Accelerators.Transfer);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F4, GetString("HangUp"), Accelerators.aAname_aaHangUp);
+            temp = new AcceleratorKey(Keys.F4, GetString("HangUp"), Accelerators.Drop);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F6, GetString(CONF_MRU_TAG), Accelerators.aAname_aaConference);
+            temp = new AcceleratorKey(Keys.F6, GetString(CONF_MRU_TAG), Accelerators.Conference);
             temp.Enabled = true;
             keys.Add(temp);
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
-                temp = new AcceleratorKey(Keys.F7, GetString("QuickMsg"), Accelerators.aAname_aaQuickMsg);
+                temp = new AcceleratorKey(Keys.F7, GetString("QuickMsg"), Accelerators.Message);
                 temp.Enabled = true;
                 keys.Add(temp);
-                temp = new AcceleratorKey(Keys.F8, GetString("Record"), Accelerators.aAname_aaRecord);
+                temp = new AcceleratorKey(Keys.F8, GetString("Record"), Accelerators.Record);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
             temp.Enabled = true;
 
-            temp = new AcceleratorKey(Keys.F9, GetString("Page"), Accelerators.aAname_bbPage);
+            temp = new AcceleratorKey(Keys.F9, GetString("Page"), Accelerators.Page);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F10, GetString("ParkCall"), Accelerators.aAname_bbParkCall);
+            temp = new AcceleratorKey(Keys.F10, GetString("ParkCall"), Accelerators.Park);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F11, GetString("UnparkCall"), Accelerators.aAname_bbUnparkCall);
+            temp = new AcceleratorKey(Keys.F11, GetString("UnparkCall"), Accelerators.Unpark);
             temp.Enabled = true;
             keys.Add(temp);
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
-                temp = new AcceleratorKey(Keys.F12, GetString("NightMode"), Accelerators.aAname_bbNightMode);
+                temp = new AcceleratorKey(Keys.F12, GetString("NightMode"), Accelerators.Night);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
             // Modifier shortcuts are built with bitwise OR, so Keys.F3 | Keys.Alt is a separate
             // key from plain F3.
-            temp = new AcceleratorKey(Keys.F3 | Keys.Alt, GetString("BargeIn"), Accelerators.aAname_SKEY_F3_ALT);
+            temp = new AcceleratorKey(Keys.F3 | Keys.Alt, GetString("BargeIn"), Accelerators.Barge);
             temp.Enabled = true;
             keys.Add(temp);
 
-            temp = new AcceleratorKey(Keys.F11 | Keys.Alt, GetString("DirectedCallPickup"), Accelerators.aAname_SKEY_F11_ALT);
+            temp = new AcceleratorKey(Keys.F11 | Keys.Alt, GetString("DirectedCallPickup"), Accelerators.Pickup);
             temp.Enabled = true;
             keys.Add(temp);
-            temp = new AcceleratorKey(Keys.F12 | Keys.Alt, GetString("GroupPickup"), Accelerators.aAname_SKEY_F12_ALT);
+            temp = new AcceleratorKey(Keys.F12 | Keys.Alt, GetString("GroupPickup"), Accelerators.GroupPickup);
             temp.Enabled = true;
             keys.Add(temp);
             
-            temp = new AcceleratorKey(Keys.F8 | Keys.Alt, GetString("LastNumberRedial"), Accelerators.aAname_SKEY_F8_ALT);
+            temp = new AcceleratorKey(Keys.F8 | Keys.Alt, GetString("LastNumberRedial"), Accelerators.LastNumberRedial);
             temp.Enabled = true;
             keys.Add(temp);
 
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
-                temp = new AcceleratorKey(Keys.F5 | Keys.Alt, GetString("VoiceOver"), Accelerators.aAname_SKEY_F5_ALT);
+                temp = new AcceleratorKey(Keys.F5 | Keys.Alt, GetString("VoiceOver"), Accelerators.VoiceOver);
                 temp.Enabled = true;
                 keys.Add(temp);
-                temp = new AcceleratorKey(Keys.None, GetString("SwitchVoiceSignaling"), Accelerators.aAname_cccSwitchVoiceSignaling);
+                temp = new AcceleratorKey(Keys.None, GetString("SwitchVoiceSignaling"), Accelerators.SwitchVoiceSignaling);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
-            temp = new AcceleratorKey(Keys.F9 | Keys.Alt, GetString("CallRedirect"), Accelerators.aAname_bbCallRedirect);
+            temp = new AcceleratorKey(Keys.F9 | Keys.Alt, GetString("CallRedirect"), Accelerators.Redirect);
             temp.Enabled = true;
             keys.Add(temp);
 
-            temp = new AcceleratorKey(Keys.F7 | Keys.Alt, GetString("ForwardCalls"), Accelerators.aAname_SKEY_F7_ALT);
+            temp = new AcceleratorKey(Keys.F7 | Keys.Alt, GetString("ForwardCalls"), Accelerators.Forward);
             temp.Enabled = true;
             keys.Add(temp);
 
-            temp = new AcceleratorKey(Keys.F10 | Keys.Alt, GetString(VMAIL), Accelerators.aAname_SKEY_F10_ALT);
+            temp = new AcceleratorKey(Keys.F10 | Keys.Alt, GetString(VMAIL), Accelerators.VoiceMail);
             temp.Enabled = true;
             keys.Add(temp);
 
-            temp = new AcceleratorKey(Keys.F1 | Keys.Alt, GetString("DoNotDisturb"), Accelerators.aAname_SKEY_F1_ALT);
+            temp = new AcceleratorKey(Keys.F1 | Keys.Alt, GetString("DoNotDisturb"), Accelerators.DND);
             temp.Enabled = true;
             keys.Add(temp);
 
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
-                temp = new AcceleratorKey(Keys.F2 | Keys.Alt, GetString("CustomMessage"), Accelerators.aAname_SKEY_F2_ALT);
+                temp = new AcceleratorKey(Keys.F2 | Keys.Alt, GetString("CustomMessage"), Accelerators.CustomMessage);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.F4 | Keys.Alt, GetString("BackgroundMusic"), Accelerators.aAname_SKEY_F4_ALT);
+                temp = new AcceleratorKey(Keys.F4 | Keys.Alt, GetString("BackgroundMusic"), Accelerators.BackgroundMusic);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.F6 | Keys.Alt, GetString("CallbackRequest"), Accelerators.aAname_cccCallbackRequest);
+                temp = new AcceleratorKey(Keys.F6 | Keys.Alt, GetString("CallbackRequest"), Accelerators.CallbackRequest);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.F7 | Keys.Control, GetString("AutoCallback"), Accelerators.aAname_cccAutoCallback);
+                temp = new AcceleratorKey(Keys.F7 | Keys.Control, GetString("AutoCallback"), Accelerators.AutoCallback);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("AutoRedial"), Accelerators.aAname_cccAutoRedial);
+                temp = new AcceleratorKey(Keys.None, GetString("AutoRedial"), Accelerators.AutoRedial);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
-            temp = new AcceleratorKey(Keys.F8 | Keys.Control, GetString("PickupOtherGroup"), Accelerators.aAname_cccPickupOtherGroup);
+            temp = new AcceleratorKey(Keys.F8 | Keys.Control, GetString("PickupOtherGroup"), Accelerators.GroupPickupOther);
             temp.Enabled = true;
             keys.Add(temp);
 
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
-                temp = new AcceleratorKey(Keys.F9 | Keys.Control, GetString("AddNote"), Accelerators.aAname_ccAddNote);
+                temp = new AcceleratorKey(Keys.F9 | Keys.Control, GetString("AddNote"), Accelerators.Note);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.F6 | Keys.Alt, GetString("PhoneMessage"), Accelerators.aAname_aaPhoneMessage);
+                temp = new AcceleratorKey(Keys.F6 | Keys.Alt, GetString("PhoneMessage"), Accelerators.PhoneMsg);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("Video"), Accelerators.aAname_aaVideo);
+                temp = new AcceleratorKey(Keys.None, GetString("Video"), Accelerators.Video);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("Whiteboard"), Accelerators.aAname_aaWhiteboard);
+                temp = new AcceleratorKey(Keys.None, GetString("Whiteboard"), Accelerators.Whiteboard);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("Share"), Accelerators.aAname_aaDataShare);
+                temp = new AcceleratorKey(Keys.None, GetString("Share"), Accelerators.Sharing);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("Chat"), Accelerators.aAname_aaChat);
+                temp = new AcceleratorKey(Keys.None, GetString("Chat"), Accelerators.Chat);
                 temp.Enabled = true;
                 keys.Add(temp);
 
-                temp = new AcceleratorKey(Keys.None, GetString("FTP"), Accelerators.aAname_aaFTP);
+                temp = new AcceleratorKey(Keys.None, GetString("FTP"), Accelerators.FTP);
                 temp.Enabled = true;
                 keys.Add(temp);
-                temp = new AcceleratorKey(Keys.None, GetString("SwitchLogin"), Accelerators.aAname_cccSwitchLogin);
+                temp = new AcceleratorKey(Keys.None, GetString("SwitchLogin"), Accelerators.SwitchLogin);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
-            temp = new AcceleratorKey(Keys.None, GetString("AutoHeadHand"), Accelerators.aAname_cccAutoHeadHand);
+            temp = new AcceleratorKey(Keys.None, GetString("AutoHeadHand"), Accelerators.Headset);
             temp.Enabled = true;
             keys.Add(temp);
 
             if (AllowCustomWindow && (m_currentPbx < ElriNia.PbxType.Generic))
             {
-                temp = new AcceleratorKey(Keys.None, GetString("ToggleCustomWindow"), Accelerators.aAname_cccToggleCustomWindow);
+                temp = new AcceleratorKey(Keys.None, GetString("ToggleCustomWindow"), Accelerators.CustomWindow);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
 
             if (HasXLMeeting && (m_currentPbx < ElriNia.PbxType.Generic))
             {
-                temp = new AcceleratorKey(Keys.None, GetString("XL_Meeting"), Accelerators.aAname_cccStartXl);
+                temp = new AcceleratorKey(Keys.None, GetString("XL_Meeting"), Accelerators.XLMeeting);
                 temp.Enabled = true;
                 keys.Add(temp);
                 // The meeting link points to a shortcut file in the startup folder. m_xlLink is
@@ -209,7 +209,7 @@ namespace TorvoTix.CtiClient
 
             if (AllowDataConference && (m_currentPbx < ElriNia.PbxType.Generic))
             {
-                temp = new AcceleratorKey(Keys.None, GetString("DataConference"), Accelerators.aAname_cccShowDataConf);
+                temp = new AcceleratorKey(Keys.None, GetString("DataConference"), Accelerators.DataConference);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
@@ -217,7 +217,7 @@ namespace TorvoTix.CtiClient
             if (m_currentPbx < ElriNia.PbxType.Generic)
             {
                 // Instant Messaging
-                temp = new AcceleratorKey(Keys.None, GetString("Instant_Message"), Accelerators.aAname_aaChatS);
+                temp = new AcceleratorKey(Keys.None, GetString("Instant_Message"), Accelerators.IM);
                 temp.Enabled = true;
                 keys.Add(temp);
             }
@@ -445,7 +445,7 @@ namespace TorvoTix.CtiClient
                 DisableDestination(); 
                 // Dialling is refused while any call is offering, or when the current mask does
                 // not allow dialling. The error box appears only when callGen is null.
-                if ((FindOfferingCall() == null) && ((m_curMask & CurrentMask.mAllowDial) != 0))
+                if ((FindOfferingCall() == null) && ((m_curMask & TelephonyFeatures.Dial) != 0))
                 {
                     m_device.dial(text);
                     m_dialing = true;
@@ -491,7 +491,7 @@ namespace TorvoTix.CtiClient
             try
             {
                 string text = state.ToString();
-                NightServiceModes mode = NightServiceModes.nsEndNightService;
+                NightServiceModes mode = NightServiceModes.Day;
                 mode = nightPanel.NightMode;
                 text = text.Trim();
                 // Night service is changed only while no call is offering. The mode comes from the
@@ -578,11 +578,11 @@ namespace TorvoTix.CtiClient
                         session = temp.Session;
                         // The entry's recording mode is reset only while the session is recording.
                         // The session is actually paused only when the pause argument is true.
-                        if (session.State == RecordState.rsRecording)
+                        if (session.State == RecordState.STARTED)
                         {
                             if (pause)
                                 PauseRecording(session);
-                            temp.RecordingMode = RecordMode.rmNormal;
+                            temp.RecordingMode = RecordMode.MANUAL;
                             recording = false;
                         }
                         // curSession is released whenever it is this entry's session, even if that
@@ -673,7 +673,7 @@ namespace TorvoTix.CtiClient
             try
             {
                 string text = state.ToString();   
-                PagingType type = PagingType.ptAllCall;
+                PagingType type = PagingType.Combined;
                 if ((text != null) && (text.Trim().Length > 0))
                 {
                     text = text.Trim();
@@ -743,7 +743,7 @@ namespace TorvoTix.CtiClient
                 if ((text != null) && (text.Trim().Length > 0))
                 {
                     text = text.Trim();
-                    if ((CurrentMask & CurrentMask.mAllowUnpark) != 0 )
+                    if ((CurrentMask & TelephonyFeatures.Unpark) != 0 )
                     {
                         m_device.unpark(text);
                     }
@@ -864,13 +864,13 @@ namespace TorvoTix.CtiClient
                     {
                         if (other)
                         {
-                            if (PickupCodes[i].Feature == FeatureCode.FeatureType.ftPickUpOtherGroup)
+                            if (PickupCodes[i].Feature == FeatureCodes.GroupPickupSpecified)
                             {
                                 code = PickupCodes[i];
                                 break;
                             }
                         }
-                        else if (PickupCodes[i].Feature == FeatureCode.FeatureType.ftPickUpGroup)
+                        else if (PickupCodes[i].Feature == FeatureCodes.OwnGroupPickup)
                         {
                             code = PickupCodes[i];
                             break;

@@ -202,7 +202,7 @@ namespace TorvoTix.CtiClient
 
         private void btnNew_Click(object sender, System.EventArgs e)
         {
-            TorvoTix.CtiClient.frmNewSpecial dlg = new TorvoTix.CtiClient.frmNewSpecial();
+            ServiceConfig.frmNewSpecial dlg = new ServiceConfig.frmNewSpecial();
             DialogResult res = dlg.ShowDialog(this);
             if (res == DialogResult.OK)
             {

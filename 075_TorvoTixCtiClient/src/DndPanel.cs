@@ -251,29 +251,29 @@ namespace TorvoTix.CtiClient
 
 		internal void SetMode()
 		{
-			ElriNia.DndTypes newMode = ElriNia.DndTypes.Always;
+			ElriNia.DndTypes newMode = ElriNia.DndTypes.AllCalls;
 			if (this.rbCancelDND.Checked)
 			{
-				newMode = ElriNia.DndTypes.Disabled;
+				newMode = ElriNia.DndTypes.Cancel;
 			}
 			else
 			{
 				// Set form of DND selected.
 				if (cbAppliesDND.SelectedIndex == 3)
 				{
-					newMode = ElriNia.DndTypes.ConditionalCustom;
+					newMode = ElriNia.DndTypes.ForwardCalls;
 				}
 				else if (cbAppliesDND.SelectedIndex == 2)
 				{
-					newMode = ElriNia.DndTypes.ConditionalBusy;
+					newMode = ElriNia.DndTypes.ExternalCalls;
 				}
 				else if (cbAppliesDND.SelectedIndex == 1)
 				{
-					newMode = ElriNia.DndTypes.ConditionalNoAnswer;
+					newMode = ElriNia.DndTypes.InternalCalls;
 				}
 				else
 				{
-					newMode = ElriNia.DndTypes.Always;
+					newMode = ElriNia.DndTypes.AllCalls;
 				}
 			}
 			m_mode = newMode;

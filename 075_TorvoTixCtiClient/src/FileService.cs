@@ -88,11 +88,11 @@ namespace TorvoTix.CtiClient
 
             if (accept)
             {
-                session.State = FileSessionStates.Transferring;
+                session.State = FileSessionStates.Accepted;
             }
             else
             {
-                session.State = FileSessionStates.CanceledQ;
+                session.State = FileSessionStates.Rejected;
             }
         }//internal void AskFiles(object state)
 
@@ -130,7 +130,7 @@ namespace TorvoTix.CtiClient
         private bool IsAcceptedTarget(string fileName)
         {
             FileSession session = m_curSession;
-            if (session == null || session.State != FileSessionStates.Transferring
+            if (session == null || session.State != FileSessionStates.Accepted
                 || string.IsNullOrEmpty(session.TargetPath) || string.IsNullOrEmpty(fileName))
             {
                 return false;

@@ -293,35 +293,35 @@ namespace TorvoTix.CtiClient
 		/// </summary>
 		internal void SetMode()
 		{
-			ElriNia.ForwardModes val = ElriNia.ForwardModes.FwdNR;
+			ElriNia.ForwardModes val = ElriNia.ForwardModes.NoAnswer;
 			switch(cbForward.SelectedIndex)
 			{
 				case 0 : // ind
 				{
-					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.FwdInt;
-					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.FwdExt;
-					else val = ElriNia.ForwardModes.FwdInd;
+					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.UnconditionalInternal;
+					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.UnconditionalExternal;
+					else val = ElriNia.ForwardModes.Unconditional;
 					break;
 				}
 				case 1 : // nr
 				{
-					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.FwdNRInt;
-					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.FwdNRExt;
-					else val = ElriNia.ForwardModes.FwdNR;
+					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.NoAnswerInternal;
+					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.NoAnswerExternal;
+					else val = ElriNia.ForwardModes.NoAnswer;
 					break;
 				}
 				case 2 : // fwdbusy
 				{
-					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.FwdBusyInt;
-					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.FwdBusyExt;
-					else val = ElriNia.ForwardModes.FwdBusy;
+					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.BusyInternal;
+					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.BusyExternal;
+					else val = ElriNia.ForwardModes.Busy;
 					break;
 				}
 				case 3 : // dnd
 				{
-					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.DndDirectInt;
-					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.DndDirectExt;
-					else val = ElriNia.ForwardModes.DndDirect;
+					if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.BusyNAInternal;
+					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.BusyNAExternal;
+					else val = ElriNia.ForwardModes.BusyNA;
 					break;
 				}
 				// On TypeB owners this entry always yields FwdAll and ignores the applies-for
@@ -329,10 +329,10 @@ namespace TorvoTix.CtiClient
 				// 4.
 				case 4: // all
 				{
-					if (m_owner.IsTypeB) val = ElriNia.ForwardModes.FwdAll;
-					else if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.FwdAllInt;
-					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.FwdAllExt;
-					else val = ElriNia.ForwardModes.FwdAllBoth;
+					if (m_owner.IsTypeB) val = ElriNia.ForwardModes.BothRing;
+					else if (cbAppliesFor.SelectedIndex == 2) val = ElriNia.ForwardModes.BothRingInternal;
+					else if (cbAppliesFor.SelectedIndex == 1) val = ElriNia.ForwardModes.BothRingExternal;
+					else val = ElriNia.ForwardModes.BothRing;
 					break;
 				}
 			}
@@ -367,7 +367,7 @@ namespace TorvoTix.CtiClient
 
                 // Cancelling sends the destination "0" instead of the typed text.
                 if (rbCancel.Checked == true) x = "0";
-                else if (m_owner.IsTypeB == true && m_mode != ElriNia.ForwardModes.FwdAll)
+                else if (m_owner.IsTypeB == true && m_mode != ElriNia.ForwardModes.BothRing)
                 {
                     TorvoTix.Directory.ContactList lst = m_owner.Contacts;
                     TorvoTix.Directory.ContactItem con = null;

@@ -12,21 +12,21 @@ namespace TorvoTix.CtiClient
       public const string XML = "xml";
       public const string JDBC = "jdbc";
 
-      public static CtiClientCommon.LogProvider DefaultProvider
+      public static ElriNia.LogProvider DefaultProvider
       {
          get
          {
             // Each read returns a new instance.
-            return new CtiClientCommon.LogProviderXml();
+            return new ElriNia.LogProviderXml();
          }
       }//DefaultProvider
 
-      public static CtiClientCommon.LogProvider getProvider(string clsName)
+      public static ElriNia.LogProvider getProvider(string clsName)
       {
          return null;
       }//getProvider
 
-      public static CtiClientCommon.LogProvider getProviderByType(string type)
+      public static ElriNia.LogProvider getProviderByType(string type)
       {
          // The comparison ignores case. A null type throws. Any other type, including JDBC,
          // returns null.

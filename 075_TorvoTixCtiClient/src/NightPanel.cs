@@ -224,7 +224,7 @@ namespace TorvoTix.CtiClient
 
 		internal void SetMode()
 		{
-			ElriNia.NightServiceModes mode = ElriNia.NightServiceModes.NoChange;
+			ElriNia.NightServiceModes mode = ElriNia.NightServiceModes.Unknown;
 			if(cbModes.SelectedIndex > 0)
 			{
 				// Index 0 maps to NoChange; any later index i maps to the enum value with number i

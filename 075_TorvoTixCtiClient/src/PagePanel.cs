@@ -306,8 +306,8 @@ namespace TorvoTix.CtiClient
 		internal void SetMode()
 		{
 			ElriNia.PagingType mode = ElriNia.PagingType.Internal;
-			if (rbCombined.Checked) mode = ElriNia.PagingType.CombinedIntExt;
-			else if (rbExternal.Checked) mode = ElriNia.PagingType.ExternalBroadcastMusic;
+			if (rbCombined.Checked) mode = ElriNia.PagingType.Combined;
+			else if (rbExternal.Checked) mode = ElriNia.PagingType.External;
 			m_mode = mode;
 		}
 

@@ -102,15 +102,15 @@ namespace TorvoTix.CtiClient
 			// VMPickUp.
 			if (rbCamp.Checked)
 			{
-				m_dblClickAction = CtiClientCommon.DoubleClickActions.Campaign;
+				m_dblClickAction = CtiClientCommon.DoubleClickActions.CampOn;
 			}
 			else if (rbVO.Checked)
 			{
-				m_dblClickAction = CtiClientCommon.DoubleClickActions.Voicemail;
+				m_dblClickAction = CtiClientCommon.DoubleClickActions.VoiceMail;
 			}
 			else
 			{
-				m_dblClickAction = CtiClientCommon.DoubleClickActions.VMPickUp;
+				m_dblClickAction = CtiClientCommon.DoubleClickActions.VoiceOver;
 			}
 
 			// Only the transfer, chat and double-click fields are copied here. The dial checkboxes
@@ -159,7 +159,7 @@ namespace TorvoTix.CtiClient
             // if so we will make it available to the user
             for (int i = 0; i < AllFeatureCodes.Length; i++)
             {
-                if (AllFeatureCodes[i].Feature == ElriNia.Feature.VoicemailPickup)
+                if (AllFeatureCodes[i].Feature == ElriNia.FeatureCodes.VoiceMailLocal)
                 {
                     rbVM.Visible = true;
                     rbVM.Enabled = true;
@@ -175,17 +175,17 @@ namespace TorvoTix.CtiClient
             {
                 switch (m_dblClickAction)
                 {
-                    case DoubleClickActions.VMPickUp:
+                    case DoubleClickActions.VoiceOver:
                         // With no pickup feature code, a saved VMPickUp setting shows as rbVO.
                         if (rbVM.Visible)
                             rbVM.Checked = true;
                         else
                             rbVO.Checked = true;
                         break;
-                    case DoubleClickActions.Voicemail:
+                    case DoubleClickActions.VoiceMail:
                         rbVO.Checked = true;
                         break;
-                    case DoubleClickActions.Campaign:
+                    case DoubleClickActions.CampOn:
                         rbCamp.Checked = true;
                         break;
                     default:
@@ -268,11 +268,11 @@ namespace TorvoTix.CtiClient
             {
                 m_dblClickAction = value;
                 // Voicemail and any unlisted value select rbVO.
-                if (m_dblClickAction == DoubleClickActions.Campaign)
+                if (m_dblClickAction == DoubleClickActions.CampOn)
                 {
                     rbCamp.Checked = true;
                 }
-                else if (m_dblClickAction == DoubleClickActions.VMPickUp)
+                else if (m_dblClickAction == DoubleClickActions.VoiceOver)
                 {
                     rbVM.Checked = true;
                 }

@@ -268,10 +268,10 @@ namespace TorvoTix.CtiClient
 			titleStyle1.BackgroundImageStyle = backgroundImageStyle12;
 			paintStyle7.GradientAngle = 45F;
 			titleStyle1.BackgroundStyle = paintStyle7;
-			borderShape4.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
-			borderShape4.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
-			borderShape4.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
-			borderShape4.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Cut;
+			borderShape4.BottomLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Chamfer;
+			borderShape4.BottomRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Chamfer;
+			borderShape4.TopLeft = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Chamfer;
+			borderShape4.TopRight = Draterio.Windows.Forms.EntryLib.v1.Common.BorderShapes.Chamfer;
 			borderStyle5.BorderShape = borderShape4;
 			titleStyle1.BorderStyle = borderStyle5;
 			this.rpAudio.ContainerStyle = titleStyle1;

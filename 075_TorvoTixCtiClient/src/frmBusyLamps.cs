@@ -334,7 +334,7 @@ namespace TorvoTix.CtiClient
 			if (this.m_client.ActiveCall == null)
 			{
 				// With no active call, a ringing lamp is picked up and any other lamp is dialled.
-				if (dev.CurrentState == DeviceStates.deviceRinging)
+				if (dev.CurrentState == DeviceStates.Ringing)
 				{
 					this.m_client.InitiatePickup(dev.Number, false);
 				}
@@ -348,7 +348,7 @@ namespace TorvoTix.CtiClient
 			{
 				// With a call active, a target on line is transferred using the OneTouchTransfer
 				// setting. Any other state falls through to the configured DoubleClickBehavior.
-				if (dev.CurrentState == DeviceStates.deviceOnLine)
+				if (dev.CurrentState == DeviceStates.Idle)
 				{
 					this.m_client.InitiateTransfer(dev.Number, this.m_client.OneTouchTransfer);
 				}
@@ -356,14 +356,14 @@ namespace TorvoTix.CtiClient
 				{
 					switch (this.m_client.DoubleClickBehavior)
 					{
-						case DoubleClickActions.TransferAndCloseBlfs:
+						case DoubleClickActions.CampOn:
 							this.m_client.InitiateTransfer(dev.Number, true);
 							break;
-						case DoubleClickActions.Voicemail:
+						case DoubleClickActions.VoiceMail:
 							if (this.m_client.VoiceMailEnabled)
 								this.m_client.VoiceMailTransfer(dev.Number);
 							break;
-						case DoubleClickActions.InitiateVoiceOver:
+						case DoubleClickActions.VoiceOver:
 							this.m_client.InitiateVoiceOver(dev.Number);
 							break;
 						default:
@@ -582,7 +582,7 @@ namespace TorvoTix.CtiClient
 					if (number != null && number.Length > 0)
 					{
 						// The second argument is true only when the lamp is a directory device.
-						this.m_client.InitiatePickup(number, (dev.DeviceType == DeviceTypes.deviceDirectory));
+						this.m_client.InitiatePickup(number, (dev.DeviceType == DeviceTypes.Dn));
 					}
 				}
 			}
@@ -703,19 +703,19 @@ namespace TorvoTix.CtiClient
 			{
 				TelephonyFeatures mask = m_client.CurrentMask;
 
-				this.cmDial.Enabled = ((int)(mask & TelephonyFeatures.IsDial) != 0);
-				this.cmTransfer.Enabled = ((int)(mask & TelephonyFeatures.IsCompleteTransfer) != 0);
-				this.cmConf.Enabled = ((int)(mask & TelephonyFeatures.IsConference) != 0);
+				this.cmDial.Enabled = ((int)(mask & TelephonyFeatures.Dial) != 0);
+				this.cmTransfer.Enabled = ((int)(mask & TelephonyFeatures.CompleteTransfer) != 0);
+				this.cmConf.Enabled = ((int)(mask & TelephonyFeatures.Conference) != 0);
 
 				// Voicemail needs either dial or transfer to be allowed, and voicemail enabled on
 				// the client.
 				this.cmVoiceMail.Enabled = ((this.cmDial.Enabled || this.cmTransfer.Enabled) && m_client.VoiceMailEnabled);
 				// Voice-over and camp-on are offered only for an idle device, and pickup only for
 				// a ringing one; all three also require dial.
-				this.cmVoiceOver.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.deviceIdle);
-				this.cmCamp.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.deviceIdle);
-				this.cmRedirect.Enabled = ((int)(mask & TelephonyFeatures.IsRedirect) != 0);
-				this.cmPickup.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.deviceRinging);
+				this.cmVoiceOver.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.Idle);
+				this.cmCamp.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.Idle);
+				this.cmRedirect.Enabled = ((int)(mask & TelephonyFeatures.Redirect) != 0);
+				this.cmPickup.Enabled = (this.cmDial.Enabled && dev.CurrentState == DeviceStates.Ringing);
 				this.cmEmail.Enabled = false;
 
 				// E-mail is enabled only when the contact has a non-empty address, which is why

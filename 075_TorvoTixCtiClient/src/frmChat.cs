@@ -94,11 +94,11 @@ namespace TorvoTix.CtiClient
 
 
             StateStrings.Add(RtcSessionState.Idle, Constants.Strings.GetString("RtcIdle"));
-            StateStrings.Add(RtcSessionState.Answering, Constants.Strings.GetString("RtcInProgress"));
+            StateStrings.Add(RtcSessionState.InProgress, Constants.Strings.GetString("RtcInProgress"));
             StateStrings.Add(RtcSessionState.Disconnected, Constants.Strings.GetString("RtcDisconnected"));
             StateStrings.Add(RtcSessionState.Incoming, Constants.Strings.GetString("RtcIncoming"));
-            StateStrings.Add(RtcSessionState.InProgress, Constants.Strings.GetString("RtcConnected"));
-            StateStrings.Add(RtcSessionState.Starting, Constants.Strings.GetString("RtcAnswering"));
+            StateStrings.Add(RtcSessionState.Connected, Constants.Strings.GetString("RtcConnected"));
+            StateStrings.Add(RtcSessionState.Answering, Constants.Strings.GetString("RtcAnswering"));
 
             MemberStrings.Add(RtcMemberState.Idle, Constants.Strings.GetString("RtcIdle"));
             MemberStrings.Add(RtcMemberState.Pending, Constants.Strings.GetString("RtcPending"));
@@ -617,7 +617,7 @@ namespace TorvoTix.CtiClient
         void rpChat_HeaderButtonClick(object sender, ELHeaderButtonClickEventArgs e)
         {
             // Does the same as a cancelled close, but without going through FormClosing.
-            if (e.HeaderButton.Name.Equals("Close"))
+            if (e.ELHeaderButton.Key.Equals("Close"))
             {
                 foreach (RtcSession session in m_sessions)
                 {
@@ -632,7 +632,7 @@ namespace TorvoTix.CtiClient
 
                 this.Hide();
             }
-            else if (e.HeaderButton.Name.Equals("Minimize"))
+            else if (e.ELHeaderButton.Key.Equals("Minimize"))
             {
                 WindowState = FormWindowState.Minimized;
             }
@@ -843,14 +843,14 @@ namespace TorvoTix.CtiClient
             this.elHeaderButton1.BackgroundStyle.GradientAngle = 45F;
             this.elHeaderButton1.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image")));
             this.elHeaderButton1.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.elHeaderButton1.Name = "elHeaderButton1";
+            this.elHeaderButton1.Key = "elHeaderButton1";
             //
             // elHeaderButton2
             //
             this.elHeaderButton2.BackgroundStyle.GradientAngle = 45F;
             this.elHeaderButton2.ForegroundImageStyle.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image1")));
             this.elHeaderButton2.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.elHeaderButton2.Name = "elHeaderButton2";
+            this.elHeaderButton2.Key = "elHeaderButton2";
             //
             // rpChat
             //
@@ -859,7 +859,7 @@ namespace TorvoTix.CtiClient
             this.rpChat.ContainerStyle.BackgroundStyle.GradientAngle = 0F;
             this.rpChat.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.FromArgb(22, 22, 49);
             this.rpChat.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(51, 51, 85);
-            this.rpChat.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
+            this.rpChat.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.rpChat.Controls.Add(this.lbChat);
             this.rpChat.Controls.Add(this.pnlBottom);
             this.rpChat.Controls.Add(this.pnlTop);
@@ -938,8 +938,8 @@ namespace TorvoTix.CtiClient
             this.lbStatus.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.FromArgb(51, 51, 85);
             this.lbStatus.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbStatus.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.lbStatus.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.lbStatus.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
+            this.lbStatus.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.lbStatus.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.lbStatus.Expanded = true;
             this.lbStatus.FooterStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbStatus.FooterStyle.FlashStyle.GradientAngle = 0F;
@@ -957,10 +957,8 @@ namespace TorvoTix.CtiClient
             this.lbStatus.HeaderStyle.Height = 24;
             this.lbStatus.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.lbStatus.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text1");
-            this.lbStatus.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
+            this.lbStatus.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.lbStatus.ItemForeColor = System.Drawing.Color.Gainsboro;
-            this.lbStatus.ItemSelectionStyle.HotTrackStyle.BorderStyle.EdgeRadius = 4;
-            this.lbStatus.ItemSelectionStyle.SelectedStyle.BorderStyle.EdgeRadius = 4;
             resources.ApplyResources(this.lbStatus, "lbStatus");
             this.lbStatus.Name = "lbStatus";
             //
@@ -969,8 +967,8 @@ namespace TorvoTix.CtiClient
             this.lbName.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
             this.lbName.ContainerStyle.BackgroundStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.lbName.ContainerStyle.BackgroundStyle.SolidColor = System.Drawing.Color.DimGray;
-            this.lbName.ContainerStyle.BorderStyle.SolidColor = System.Drawing.Color.Gainsboro;
-            this.lbName.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
+            this.lbName.ContainerStyle.BorderStyle.BorderColor = System.Drawing.Color.Gainsboro;
+            this.lbName.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.lbName.Expanded = true;
             this.lbName.FooterStyle.BackgroundStyle.GradientAngle = 0F;
             this.lbName.FooterStyle.FlashStyle.GradientAngle = 0F;
@@ -986,10 +984,8 @@ namespace TorvoTix.CtiClient
             this.lbName.HeaderStyle.TextStyle.BackColor = System.Drawing.Color.DimGray;
             this.lbName.HeaderStyle.TextStyle.ForeColor = System.Drawing.Color.Gainsboro;
             this.lbName.HeaderStyle.TextStyle.Text = resources.GetString("resource.Text3");
-            this.lbName.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.None;
+            this.lbName.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.lbName.ItemForeColor = System.Drawing.Color.Gainsboro;
-            this.lbName.ItemSelectionStyle.HotTrackStyle.BorderStyle.EdgeRadius = 4;
-            this.lbName.ItemSelectionStyle.SelectedStyle.BorderStyle.EdgeRadius = 4;
             resources.ApplyResources(this.lbName, "lbName");
             this.lbName.Name = "lbName";
             //

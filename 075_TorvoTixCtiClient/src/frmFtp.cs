@@ -140,7 +140,7 @@ namespace TorvoTix.CtiClient
 		{
 			// Starts at Initializing, which matches the pending text set below, so the first tick
 			// only changes the label if the session is already in another state.
-			m_state = ElriNia.FileSessionStates.Initializing;
+			m_state = ElriNia.FileSessionStates.Asking;
 			caption = m_session.Caption;
 			// A null or empty caption falls back to the destination.
 			if (string.IsNullOrEmpty(caption))
@@ -172,12 +172,12 @@ namespace TorvoTix.CtiClient
 				string txt = string.Empty; 
 				switch (m_state)
 				{
-					case ElriNia.FileSessionStates.Pending:
-					case ElriNia.FileSessionStates.Initializing:
+					case ElriNia.FileSessionStates.Queued:
+					case ElriNia.FileSessionStates.Asking:
 						txt = Strings.Format(Strings.GetString("FileSendPending"), caption);
 						break;
 
-					case ElriNia.FileSessionStates.Active:
+					case ElriNia.FileSessionStates.Accepted:
 						txt = Strings.GetString("FileSendInProgress");
 						btnCancel.Text = Strings.GetString("Close");
 						break;

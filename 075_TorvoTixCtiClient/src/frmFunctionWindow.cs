@@ -45,7 +45,7 @@ namespace TorvoTix.CtiClient
         private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton Close;
         private Draterio.Windows.Forms.EntryLib.v1.ELHeaderButton Minimize;
         internal ArrayList blfImages = new ArrayList();
-        private BlfLabelModes m_mode = BlfLabelModes.WithNumbers;
+        private BlfLabelModes m_mode = BlfLabelModes.Both;
         /// <summary>
         /// Grab point of a header drag, in panel coordinates; Point.Empty means no drag.
         /// </summary>
@@ -100,7 +100,7 @@ namespace TorvoTix.CtiClient
             this.Close.ForegroundImageStyle.Image = global::TorvoTix.CtiClient.Properties.Resources.CloseSquare;
             this.Close.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Close.ForegroundImageStyle.ImageSize = new System.Drawing.Size(20, 20);
-            this.Close.Name = "Close";
+            this.Close.Key = "Close";
             this.Close.StateStyles.DisabledStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.CloseSquareDisabled;
             this.Close.StateStyles.HoverStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.CloseSquareHighlighted;
             this.Close.StateStyles.PressedStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.CloseSquareDisabled;
@@ -113,7 +113,7 @@ namespace TorvoTix.CtiClient
             this.Minimize.ForegroundImageStyle.Image = global::TorvoTix.CtiClient.Properties.Resources.MinimizeSquare;
             this.Minimize.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Minimize.ForegroundImageStyle.ImageSize = new System.Drawing.Size(20, 20);
-            this.Minimize.Name = "Minimize";
+            this.Minimize.Key = "Minimize";
             this.Minimize.StateStyles.DisabledStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.MinimizeSquareDisabled;
             this.Minimize.StateStyles.HoverStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.MinimizeSquareHighlighted;
             this.Minimize.StateStyles.PressedStyle.ForegroundImage = global::TorvoTix.CtiClient.Properties.Resources.MinimizeSquareDisabled;
@@ -124,7 +124,7 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientAngle = 45F;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor = System.Drawing.Color.White;
             this.elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor = System.Drawing.Color.Silver;
-            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Custom;
+            this.elRichPanel1.ContainerStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.elRichPanel1.Controls.Add(this.flowLayoutPanel1);
             this.elRichPanel1.Controls.Add(this.cboGroup);
             this.elRichPanel1.Controls.Add(this.btnSetup);
@@ -132,7 +132,7 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.Expanded = true;
             this.elRichPanel1.FooterStyle.BackgroundStyle.GradientAngle = 45F;
             this.elRichPanel1.FooterStyle.FlashStyle.GradientAngle = 0F;
-            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.SolidColor;
+            this.elRichPanel1.FooterStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.elRichPanel1.FooterStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.FooterStyle.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.elRichPanel1.FooterStyle.TextStyle.ForeColor = System.Drawing.SystemColors.Window;
@@ -142,20 +142,20 @@ namespace TorvoTix.CtiClient
             this.elRichPanel1.HeaderStyle.ButtonStyle.ButtonGap = 6;
             this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons.Add(this.Close);
             this.elRichPanel1.HeaderStyle.ButtonStyle.Buttons.Add(this.Minimize);
-            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.SolidColor;
+            this.elRichPanel1.HeaderStyle.FlashStyle.PaintType = Draterio.Windows.Forms.EntryLib.v1.Common.PaintTypes.Solid;
             this.elRichPanel1.HeaderStyle.FlashStyle.SolidColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(240)))), ((int)(((byte)(191)))));
             this.elRichPanel1.HeaderStyle.ForegroundImageStyle.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.elRichPanel1.HeaderStyle.Height = 30;
-            this.elRichPanel1.HeaderStyle.Office2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes.Black;
+            this.elRichPanel1.HeaderStyle.Office2003Scheme = Draterio.Windows.Forms.EntryLib.v1.Common.Office2003Schemes.SolidDark;
             this.elRichPanel1.HeaderStyle.TextStyle.BackColor = System.Drawing.SystemColors.ControlText;
             this.elRichPanel1.HeaderStyle.TextStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.elRichPanel1.HeaderStyle.TextStyle.ForeColor = System.Drawing.SystemColors.Window;
             this.elRichPanel1.HeaderStyle.TextStyle.TextIndent.Left = 20;
-            this.elRichPanel1.HeaderStyle.TextStyle.TextType = Draterio.Windows.Forms.EntryLib.v1.Common.TextTypes.HeaderText;
-            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Custom;
+            this.elRichPanel1.HeaderStyle.TextStyle.TextType = Draterio.Windows.Forms.EntryLib.v1.Common.TextTypes.Default;
+            this.elRichPanel1.HeaderStyle.VisualStyle = Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.Standard;
             this.elRichPanel1.Name = "elRichPanel1";
             this.elRichPanel1.StyleManager = this.elStyleManager1;
-            this.elRichPanel1.HeaderButtonClick += new Draterio.Windows.Forms.EntryLib.v1.Common.ELPanelControlBase.ELHeaderButtonClickEventHandler(this.elRichPanel1_HeaderButtonClick);
+            this.elRichPanel1.HeaderButtonClick += new Draterio.Windows.Forms.EntryLib.v1.ELPanelControlBase.ELHeaderButtonClickEventHandler(this.elRichPanel1_HeaderButtonClick);
             this.elRichPanel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseDown);
             this.elRichPanel1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.elRichPanel1_MouseMove);
             // 
@@ -254,7 +254,7 @@ namespace TorvoTix.CtiClient
         {
             try
             {
-                switch (e.HeaderButton.Name)
+                switch (e.ELHeaderButton.Key)
                 {
                     // base.Close is needed because the header button field named Close hides
                     // Form.Close. The case labels must match the Name values set in
@@ -581,7 +581,7 @@ namespace TorvoTix.CtiClient
                     }
                     cf = (CustomFunction)li.Tag;
 
-                    if (m_client.CurrentMode == StartupMode.AgentActive)
+                    if (m_client.CurrentMode == StartupMode.Admin)
                     {
                         return;
                     }
@@ -707,7 +707,7 @@ namespace TorvoTix.CtiClient
                                 CustomFunction cf = (CustomFunction)lblx.Tag;
                                 if (cf.TypeName == DirectoryString)
                                 {
-                                    if (pci.PresenceStatus == PresenceStates.Offline)
+                                    if (pci.PresenceStatus == PresenceStates.Unknown)
                                     {
                                         // Offline gets a blank 16 x 16 bitmap instead of a state
                                         // icon.
@@ -764,7 +764,7 @@ namespace TorvoTix.CtiClient
                     ContactItem ci = null;
                     ci = ContactsItems.FindById(cf.ContactID);
 
-                    if (m_client.CurrentMode == StartupMode.AgentActive || ci == null)
+                    if (m_client.CurrentMode == StartupMode.Admin || ci == null)
                     {
                         return;
                     }
@@ -837,7 +837,7 @@ namespace TorvoTix.CtiClient
                     ContactItem ci = null;
                     ci = DirectoryItems.FindById(cf.ContactID);
 
-                    if (m_client.CurrentMode == StartupMode.AgentActive || ci == null)
+                    if (m_client.CurrentMode == StartupMode.Admin || ci == null)
                     {
                         return;
                     }
@@ -889,7 +889,7 @@ namespace TorvoTix.CtiClient
                 {
                     if (m_client.PresenceClient != null)
                     {
-                        m_client.PresenceClient.ContactUpdatedEvent -= new PresenceClient.PresenceClient.ContactUpdatedEventEventHandler(this.ClientContactUpdatedEvent);
+                        m_client.PresenceClient.ContactUpdatedEvent -= new PresenceCommon.PresenceContactEvent(this.ClientContactUpdatedEvent);
                     }
                 }
                 m_client.OnLampChange -= LampChangeEvent;
@@ -1062,7 +1062,7 @@ namespace TorvoTix.CtiClient
                 {
                     if (m_client.PresenceClient != null)
                     {
-                        m_client.PresenceClient.ContactUpdatedEvent += new PresenceClient.PresenceClient.ContactUpdatedEventEventHandler(this.ClientContactUpdatedEvent);
+                        m_client.PresenceClient.ContactUpdatedEvent += new PresenceCommon.PresenceContactEvent(this.ClientContactUpdatedEvent);
                     }
                 }
 
@@ -1150,7 +1150,7 @@ namespace TorvoTix.CtiClient
                                 // Lamps of an unknown key kind are ignored. The new colour and
                                 // pattern are written into the KeyLamp held by the key's
                                 // CustomFunction, which is what tmrLedFlash_Tick reads.
-                                if (args.KeyKind != DeviceTypes.UnknownDevice)
+                                if (args.KeyKind != DeviceTypes.Unknown)
                                 {
                                     myLamp = cf.ButtonLamp;
                                     myLamp.Color = args.Color;
@@ -1207,7 +1207,7 @@ namespace TorvoTix.CtiClient
                     ContactItem ci = null;
                     ci = PersonalItems.FindById(cf.ContactID);
 
-                    if (m_client.CurrentMode == StartupMode.AgentActive || ci == null)
+                    if (m_client.CurrentMode == StartupMode.Admin || ci == null)
                     {
                         return;
                     }
@@ -1336,7 +1336,7 @@ namespace TorvoTix.CtiClient
                                         switch (cf.ButtonLamp.Pattern)
                                         {
                                             case LampPattern.Flutter:
-                                            case LampPattern.FlashSuperFast:
+                                            case LampPattern.BrokenFlutter:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1346,11 +1346,11 @@ namespace TorvoTix.CtiClient
                                         switch (cf.ButtonLamp.Pattern)
                                         {
                                             case LampPattern.Flutter:
-                                            case LampPattern.FlashSuperFast:
+                                            case LampPattern.BrokenFlutter:
                                                 ledOn = false;
                                                 doUpdate = true;
                                                 break;
-                                            case LampPattern.FlashSlow:
+                                            case LampPattern.Flash:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1360,7 +1360,7 @@ namespace TorvoTix.CtiClient
                                         switch (cf.ButtonLamp.Pattern)
                                         {
                                             case LampPattern.Flutter:
-                                            case LampPattern.FlashSuperFast:
+                                            case LampPattern.BrokenFlutter:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1369,12 +1369,12 @@ namespace TorvoTix.CtiClient
                                 case 4:
                                         switch (cf.ButtonLamp.Pattern)
                                         {
-                                            case LampPattern.FlashFast:
+                                            case LampPattern.Flashing:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
-                                            case LampPattern.FlashSuperFast:
-                                            case LampPattern.FlashSlow:
+                                            case LampPattern.BrokenFlutter:
+                                            case LampPattern.Flash:
                                                 ledOn = false;
                                                 doUpdate = true;
                                                 break;
@@ -1383,8 +1383,8 @@ namespace TorvoTix.CtiClient
                                 case 5:
                                         switch (cf.ButtonLamp.Pattern)
                                         {
-                                            case LampPattern.FlashSuperFast:
-                                            case LampPattern.DoubleWink:
+                                            case LampPattern.BrokenFlutter:
+                                            case LampPattern.InterruptedWink:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1393,12 +1393,12 @@ namespace TorvoTix.CtiClient
                                 case 6:
                                         switch (cf.ButtonLamp.Pattern)
                                         {
-                                            case LampPattern.DoubleWink:
-                                            case LampPattern.FlashSuperFast:
+                                            case LampPattern.InterruptedWink:
+                                            case LampPattern.BrokenFlutter:
                                                 ledOn = false;
                                                 doUpdate = true;
                                                 break;
-                                            case LampPattern.FlashSlow:
+                                            case LampPattern.Flash:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1408,8 +1408,8 @@ namespace TorvoTix.CtiClient
                                         switch (cf.ButtonLamp.Pattern)
                                         {
                                             case LampPattern.Wink:
-                                            case LampPattern.DoubleWink:
-                                            case LampPattern.FlashSuperFast:
+                                            case LampPattern.InterruptedWink:
+                                            case LampPattern.BrokenFlutter:
                                                 ledOn = true;
                                                 doUpdate = true;
                                                 break;
@@ -1424,11 +1424,11 @@ namespace TorvoTix.CtiClient
                                 // Both sets are indexed the same way here: 0 plain, 1 for red, 2
                                 // for green, 3 for a green FlashFast lamp in its plain half.
                                 // LoadImages fixes that order.
-                                if ((cf.TypeValue >= KeyTypes.BusyLamp) && !m_client.IsTypeB)
+                                if ((cf.TypeValue >= ButtonIds.DSSKey1) && !m_client.IsTypeB)
                                 {
                                     if (ledOn)
                                     {
-                                        if ((cf.ButtonLamp.Color == LampColor.Green) && (cf.ButtonLamp.Pattern == LampPattern.FlashFast))
+                                        if ((cf.ButtonLamp.Color == LampColor.Green) && (cf.ButtonLamp.Pattern == LampPattern.Flashing))
                                         {
                                             lblx.llbl.Image = (System.Drawing.Image)dssImages[3];
                                         }
@@ -1457,7 +1457,7 @@ namespace TorvoTix.CtiClient
                                 {
                                     if (ledOn)
                                     {
-                                        if ((cf.ButtonLamp.Color == LampColor.Green) && (cf.ButtonLamp.Pattern == LampPattern.FlashFast))
+                                        if ((cf.ButtonLamp.Color == LampColor.Green) && (cf.ButtonLamp.Pattern == LampPattern.Flashing))
                                         {
                                             lblx.llbl.Image = (System.Drawing.Image)lineKeyImages[3];
                                         }
@@ -2066,7 +2066,7 @@ namespace TorvoTix.CtiClient
                     {
                         switch (m_client.DoubleClickBehavior)
                         {
-                            case DoubleClickActions.Camp: m_client.InitiateCamp(s); break;
+                            case DoubleClickActions.CampOn: m_client.InitiateCamp(s); break;
                             case DoubleClickActions.VoiceMail: if (m_client.VoiceMailEnabled) m_client.VoiceMailTransfer(s); break;
                             case DoubleClickActions.VoiceOver: m_client.InitiateVoiceOver(s); break;
                         }
@@ -2364,7 +2364,7 @@ namespace TorvoTix.CtiClient
                             {
                                 // Every TypeName not matched above is treated as a phone key.
                                 apiLabel = AddButtonFunction(cf);
-                                KeyTypes keyType = cf.TypeValue;
+                                ButtonIds keyType = cf.TypeValue;
                                 // In CTI mode a phone key uses the plain Label (lbl); otherwise it
                                 // uses the LinkLabel (llbl). splitString is put in front of the
                                 // text later so the text starts right of the lamp image drawn at
@@ -2372,7 +2372,7 @@ namespace TorvoTix.CtiClient
                                 // image and six beside a lineKeyImages image.
                                 if (m_client.CtiMode)
                                 {
-                                    if ((keyType >= KeyTypes.BusyLamp) && !m_client.IsTypeB)
+                                    if ((keyType >= ButtonIds.DSSKey1) && !m_client.IsTypeB)
                                     {
                                         apiLabel.lbl.Left -= 4;
                                         apiLabel.lbl.Padding = longPad;
@@ -2388,7 +2388,7 @@ namespace TorvoTix.CtiClient
                                 }
                                 else
                                 {
-                                    if ((keyType >= KeyTypes.BusyLamp) && !m_client.IsTypeB)
+                                    if ((keyType >= ButtonIds.DSSKey1) && !m_client.IsTypeB)
                                     {
                                         apiLabel.llbl.Left -= 4;
                                         apiLabel.llbl.Padding = longPad;
@@ -2505,10 +2505,10 @@ namespace TorvoTix.CtiClient
                                     else
                                     {
                                         apiLabel = AddButtonFunction(cf);
-                                        KeyTypes keyType = cf.TypeValue;
+                                        ButtonIds keyType = cf.TypeValue;
                                         if (m_client.CtiMode)
                                         {
-                                            if ((keyType >= KeyTypes.BusyLamp) && !m_client.IsTypeB)
+                                            if ((keyType >= ButtonIds.DSSKey1) && !m_client.IsTypeB)
                                             {
                                                 apiLabel.lbl.Left -= 4;
                                                 apiLabel.lbl.Padding = longPad;
@@ -2524,7 +2524,7 @@ namespace TorvoTix.CtiClient
                                         }
                                         else
                                         {
-                                            if ((keyType >= KeyTypes.BusyLamp) && !m_client.IsTypeB)
+                                            if ((keyType >= ButtonIds.DSSKey1) && !m_client.IsTypeB)
                                             {
                                                 apiLabel.llbl.Left -= 4;
                                                 apiLabel.llbl.Padding = longPad;
@@ -2589,7 +2589,7 @@ namespace TorvoTix.CtiClient
                     lamps = m_client.Device.LocalLamps;
                     foreach (KeyLamp myLamp in lamps)
                     {
-                        if (myLamp.KeyType != DeviceTypes.UnknownDevice)
+                        if (myLamp.KeyType != DeviceTypes.Unknown)
                         {
                             for (cur_group = 0; cur_group < 4; cur_group++)
                             {
@@ -2780,8 +2780,8 @@ namespace TorvoTix.CtiClient
                     {
                         case DeviceStates.Ringing: intImage = 1; break;
                         case DeviceStates.OnHold: intImage = 2; break;
-                        case DeviceStates.Forwarded: intImage = 3; break;
-                        case DeviceStates.DoNotDisturb: intImage = 4; break;
+                        case DeviceStates.Forward: intImage = 3; break;
+                        case DeviceStates.Dnd: intImage = 4; break;
                         default: intImage = 0; break;
                     }
                     btn.Image = (System.Drawing.Image)blfImages[intImage];

@@ -175,7 +175,7 @@ namespace TorvoTix.CtiClient
 				if(this.lvProfiles.SelectedItems.Count==1)
 				{
 					string _retVal = string.Empty;
-					_retVal = this._client.CTIManager.DeleteProfile(
+					_retVal = ((ElriNia.IProfilesManager)this._client.CTIManager).DeleteProfile(
 						this.lvProfiles.SelectedItems[0].Text);
 					
 					// An empty string means the server deleted it; any other text is shown after
@@ -216,7 +216,7 @@ namespace TorvoTix.CtiClient
 						// The 'as' cast gives null if the server returns another type, which the
 						// null check below treats as a failed profile.
 						SharedProfile _sharedProfile = 
-							this._client.CTIManager.RetrieveProfile(
+							((ElriNia.IProfilesManager)this._client.CTIManager).RetrieveProfile(
 							this.lvProfiles.SelectedItems[0].Text, typeof(SharedProfile)) 
 							as SharedProfile;
 
@@ -435,7 +435,7 @@ namespace TorvoTix.CtiClient
 
 					// An empty string means success; any other text is the reason and is added to
 					// the failure message.
-					_retVal = this._client.CTIManager.SaveProfile(_profile,
+					_retVal = ((ElriNia.IProfilesManager)this._client.CTIManager).SaveProfile(_profile,
 						_ask.ProfileName);
 
 					if(_retVal==string.Empty)
@@ -482,7 +482,7 @@ namespace TorvoTix.CtiClient
 		{
 			try
 			{
-				this._profileNames = this._client.CTIManager.ProfileNames;
+				this._profileNames = ((ElriNia.IProfilesManager)this._client.CTIManager).ProfileNames;
 
 				// Clear removes the columns as well as the items, so the column is added again on
 				// every reload.

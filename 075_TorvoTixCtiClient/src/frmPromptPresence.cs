@@ -50,7 +50,7 @@ namespace TorvoTix.CtiClient
 
             // rbOffice.Text is formatted in place, not from a saved template, so only the first
             // Setup fills its placeholder.
-            rbOffice.Text = Constants.Strings.Format(rbOffice.Text, presClient.PresenceStateString(PresenceCommon.PresenceStates.Available));
+            rbOffice.Text = Constants.Strings.Format(rbOffice.Text, presClient.PresenceStateString(PresenceCommon.PresenceStates.InTheOffice));
             m_client = presClient;
         }
     }

@@ -51,7 +51,7 @@ namespace TorvoTix.CtiClient
 			StateStrings.Add(RtcSessionState.Connected, Constants.Strings.GetString("RtcConnected"));
 			StateStrings.Add(RtcSessionState.Answering, Constants.Strings.GetString("RtcAnswering"));
 
-			TypeStrings.Add(RtcSessionType.AppSharing, Constants.Strings.GetString("RtcAppSharing"));
+			TypeStrings.Add(RtcSessionType.Application, Constants.Strings.GetString("RtcAppSharing"));
 			TypeStrings.Add(RtcSessionType.Chat, Constants.Strings.GetString("RtcChat"));
 			TypeStrings.Add(RtcSessionType.Whiteboard, Constants.Strings.GetString("RtcWhiteboard"));
 
@@ -234,7 +234,7 @@ namespace TorvoTix.CtiClient
 		void rpRtc_HeaderButtonClick(object sender, Draterio.Windows.Forms.EntryLib.v1.ELHeaderButtonClickEventArgs e)
 		{
 			// Close stops every session and empties all three lists together before hiding.
-			if (e.HeaderButton.Name.Equals("Close"))
+			if (e.ELHeaderButton.Key.Equals("Close"))
 			{
 				// Stop all the sessions
 				foreach (RtcSession session in m_sessions)
@@ -249,7 +249,7 @@ namespace TorvoTix.CtiClient
 				// Hide the form
 				Hide();
 			}
-			if (e.HeaderButton.Name.Equals("Minimize"))
+			if (e.ELHeaderButton.Key.Equals("Minimize"))
 				WindowState = FormWindowState.Minimized;
 		}
 
@@ -515,7 +515,7 @@ namespace TorvoTix.CtiClient
 			foregroundImageStyle2.Image = ((System.Drawing.Image)(resources.GetObject("foregroundImageStyle9.Image")));
 			foregroundImageStyle2.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			headerButton1.ForegroundImageStyle = foregroundImageStyle2;
-			headerButton1.Name = "Close";
+			headerButton1.Key = "Close";
 			editorButtonStateStyles1.DisabledStyle = editorButtonStateStyle1;
 			editorButtonStateStyles1.HoverStyle = editorButtonStateStyle2;
 			editorButtonStateStyles1.PressedStyle = editorButtonStateStyle3;
@@ -527,7 +527,7 @@ namespace TorvoTix.CtiClient
 			foregroundImageStyle3.Image = ((System.Drawing.Image)(resources.GetObject("foregroundImageStyle10.Image")));
 			foregroundImageStyle3.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			headerButton2.ForegroundImageStyle = foregroundImageStyle3;
-			headerButton2.Name = "Minimize";
+			headerButton2.Key = "Minimize";
 			editorButtonStateStyles2.DisabledStyle = editorButtonStateStyle4;
 			editorButtonStateStyles2.HoverStyle = editorButtonStateStyle5;
 			editorButtonStateStyles2.PressedStyle = editorButtonStateStyle6;

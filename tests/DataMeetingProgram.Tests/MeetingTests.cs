@@ -29,6 +29,11 @@ namespace DataMeetingProgram.Tests
         static readonly string home = Path.Combine(Path.GetTempPath(), "dmmeeting-" + Guid.NewGuid().ToString("N"));
         readonly List<DataMeetingForm> forms = new List<DataMeetingForm>();
 
+        static MeetingTests()
+        {
+            AppDomain.CurrentDomain.ProcessExit += delegate { try { Directory.Delete(home, true); } catch (Exception) { } };
+        }
+
         static TraceLogInformation Trace()
         {
             return new TraceLogInformation { IsSaveTraceLog = 1, GuiLogLevel = 5, ContainerLogLevel = 5, MaxLengthLogFile = 1000000, TraceLogFolder = home };
@@ -155,6 +160,7 @@ namespace DataMeetingProgram.Tests
             var result = OpenForm<CALTETIX.Softphone.DataMeeting.FileTransfer.RecvSavedDlg>();
             result.Invoke(new MethodInvoker(() => Field<Button>(result, "btnClose").PerformClick()));
             Pump(() => saved != null && sent != null);
+            OpenForm<CALTETIX.Softphone.DataMeeting.FileTransfer.SendResultDlg>().Close();
 
             Assert.Equal(Path.Combine(saveFolder, "report.txt"), saved.FullName);
             Assert.Equal("3001", saved.UserId);

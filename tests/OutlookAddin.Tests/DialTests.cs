@@ -14,7 +14,6 @@ namespace OutlookAddin.Tests
         public void DialButtonPlacesTheCallThroughThePhoneClient()
         {
             TorvoTix.UdpEvent.LogUtil.LogEvent += m => Console.WriteLine("LOG " + m);
-            AppDomain.CurrentDomain.FirstChanceException += (s, e) => { if (e.Exception is ArgumentNullException) Console.WriteLine("FCE " + e.Exception.Message + "\n" + Environment.StackTrace); };
             PhoneSide.Start();
             Directory.CreateDirectory(Util.WorkPath);
             File.WriteAllText(Path.Combine(Util.WorkPath, "AddinSettings.xml"),

@@ -29,6 +29,11 @@ namespace OutlookAddin.Tests
         internal static int Start()
         {
             if (s_port != 0) return s_port;
+            // the phone client sets its working folder before it starts the CTI server
+            string work = Path.Combine(Path.GetTempPath(), "OutlookAddin.Tests.Phone");
+            Directory.CreateDirectory(work);
+            TorvoTix.UdpEvent.LogUtil.WorkingFolder = work;
+            TorvoTix.UdpEvent.LogUtil.Initialize();
             CtiManager.Initialize("TAPI");
             TcpListener l = new TcpListener(IPAddress.Loopback, 0); l.Start();
             s_port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();

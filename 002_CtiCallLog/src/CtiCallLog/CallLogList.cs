@@ -6,11 +6,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Text;
-using MTapi.CtiTapi;
 using TorvoTix.UdpEvent;
 using ElriNia;
 using CtiClientCommon;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Drawing.Printing;
 using System.Collections.Specialized;
@@ -20,6 +19,8 @@ using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Globalization;
 using System.Collections.Generic;
+using LogEntry = ElriNia.LogEntry;
+using CallLog = ElriNia.CallLog;
 
 namespace CtiCallLog
 {
@@ -305,7 +306,7 @@ namespace CtiCallLog
 							}
 		
 							if (m_owner.CurrentPbx
-								< ValidPbx.AMERITEL)
+								< PbxType.Cisco)
 							{
 								mnuPlay.Enabled = false;
 								s = entry.AudioFile;
@@ -2167,7 +2168,7 @@ m_log.removeEntry(entry);
 							}
 				
 							if (m_owner.CurrentPbx
-								< ValidPbx.AMERITEL)
+								< PbxType.Cisco)
 							{
 								mnuPlay.Enabled = false;
 								string s = listitem.AudioFile;
@@ -2366,7 +2367,7 @@ m_log.removeEntry(entry);
 
 			// Zipping recordings is not offered at or above this PBX value, matching the hidden
 			// Play item.
-			if((int)m_owner.CurrentPbx >= (int)ValidPbx.AMERITEL)
+			if((int)m_owner.CurrentPbx >= (int)PbxType.Cisco)
 			{
 				dlg.HasRecordings = false;
 			}
@@ -2442,7 +2443,7 @@ m_log.removeEntry(entry);
 
                 // Here Play is enabled by the file's existence alone, without the size limit used
                 // by the mouse handlers.
-                if (m_owner.CurrentPbx < ValidPbx.AMERITEL)
+                if (m_owner.CurrentPbx < PbxType.Cisco)
                 {
                     mnuPlay.Enabled = false;
                     string s = listitem.AudioFile;
@@ -2483,7 +2484,7 @@ m_log.removeEntry(entry);
 							
 			mnuDel.Enabled = true;
 			// Play is hidden, not just disabled, for PBX values at or above the threshold.
-			if ((int)m_owner.CurrentPbx >= (int)ValidPbx.AMERITEL)
+			if ((int)m_owner.CurrentPbx >= (int)PbxType.Cisco)
 			{
 				mnuPlay.Visible = false;
 			}

@@ -143,7 +143,7 @@ namespace CtiCallLog
       {
         // The pin is offered only for PBX types ordered before NETSTAR and only in Park window
         // mode.
-        this.pinVisible = (m_client.CurrentPbx < CtiClientCommon.PBXTYPE.NETSTAR && m_client.WindowMode == ElriNia.GuiMode.Park);
+        this.pinVisible = (m_client.CurrentPbx < ElriNia.PbxType.Cisco && m_client.WindowMode == ElriNia.GuiMode.Window);
         if (this.pinVisible)
         {
           this.AdjustPin();
@@ -219,8 +219,8 @@ namespace CtiCallLog
       // form failed.
       loaded = true;
 
-      if (m_client != null && m_client.CurrentPbx < CtiClientCommon.PBXTYPE.NETSTAR &&
-          ((int)m_client.CurrentLicense & 0x0800) != 0 && m_client.WindowMode == ElriNia.GuiMode.Park)
+      if (m_client != null && m_client.CurrentPbx < ElriNia.PbxType.Cisco &&
+          ((int)m_client.CurrentLicense & 0x0800) != 0 && m_client.WindowMode == ElriNia.GuiMode.Window)
       {
         // Combined width of the four filter buttons plus 3 pixels of padding.
         this.pinRef = 3 + tsbAll.Width + tsbInbound.Width + tsbMissed.Width + tsbOutbound.Width;

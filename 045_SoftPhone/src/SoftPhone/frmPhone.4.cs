@@ -407,7 +407,7 @@ namespace SoftPhone
 
         private void btnHassin_Click(object sender, EventArgs e)
         {
-            PressKey(RP.ButtonIds.Redial);
+            PressKey(RP.ButtonIds.Call2);
         }
 
         private void picClose_Click(object sender, EventArgs e)

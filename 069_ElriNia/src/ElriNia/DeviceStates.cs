@@ -54,5 +54,7 @@ namespace ElriNia {
     OnGreenLamp = 0x00000800,
     Flashing = 0x00001000,
     CallDropped = 0x00002000,
+    // A forward being cancelled (026 waits while a device is in it).
+    CancelingForward = 0x00004000,
   }
 }

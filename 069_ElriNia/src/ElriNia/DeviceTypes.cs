@@ -41,5 +41,7 @@ namespace ElriNia {
     SpeedDial = 1073741835,
     DSSKey = 1073741836,
     Extended = 1073741837,
+    // An outbound line to a remote party, not a user's phone (026 leaves it out of the directory).
+    RemoteOutbound = 1073741838,
   }
 }

@@ -179,5 +179,8 @@ namespace ElriNia {
     UcStunTurn[] GetStunTurn();
 
     AdminAccount[] GetAccounts();
+
+    // Reloads the PBX feature codes through O&M (CtiManager.LoadOMCodes); the client (075) calls it.
+    bool LoadOMCodes();
   }
 }

@@ -22,7 +22,7 @@ namespace ElriNia
             IgnoreResponse = false;
 		}
 
-		public PhoneMsg(string msg, string[] prompts) : this("", msg, prompts)
+		public PhoneMsg(string msg, params string[] prompts) : this("", msg, prompts)
 		{
 		}
 

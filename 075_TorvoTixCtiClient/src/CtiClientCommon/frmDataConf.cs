@@ -485,7 +485,7 @@ namespace CtiClientCommon
                         string name = term.Nickname;
                         ContactItem contact = m_client.FindContactByPhone(term.Extension);
                         if (contact != null)
-                            name = contact.Name;
+                            name = contact.Name.ToString();
                         if (String.IsNullOrEmpty(name))
                             name = term.Extension;
                         ListViewItem item = lvMembers.Items.Add(name);
@@ -590,8 +590,8 @@ namespace CtiClientCommon
             {
                 // Only Software and Hardware terminals are accepted. A null terminal returns false
                 // without a message.
-                if (term.TerminalKind == TerminalType.Software ||
-                    term.TerminalKind == TerminalType.Hardware)
+                if (term.TerminalKind == TerminalType.SoftPhone ||
+                    term.TerminalKind == TerminalType.Terminal)
                 {
                     valid = true;
                 }

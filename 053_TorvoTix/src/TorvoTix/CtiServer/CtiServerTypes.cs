@@ -78,6 +78,22 @@ namespace TorvoTix.CtiServer
         {
             get { return Environment.Is64BitOperatingSystem ? SoftwareArchitecture.X64 : SoftwareArchitecture.X86; }
         }
+
+        /// <summary>Windows release name (6.0 "Windows Vista", 6.1 "Windows 7"); other systems give their platform. Read by 075 frmConfig.</summary>
+        public static string Name
+        {
+            get
+            {
+                OperatingSystem os = Environment.OSVersion;
+                if (os.Platform != PlatformID.Win32NT)
+                    return os.Platform.ToString();
+                if (os.Version.Major == 6 && os.Version.Minor == 0)
+                    return "Windows Vista";
+                if (os.Version.Major == 6 && os.Version.Minor == 1)
+                    return "Windows 7";
+                return "Windows NT " + os.Version.Major + "." + os.Version.Minor;
+            }
+        }
     }
 
     /// <summary>Registry hives, as in 014's Uninstaller.RegHive.</summary>

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using CtiClientCommon;
+using ElriNia;
+using Moq;
+using TorvoTix.Controls;
+using Xunit;
+
+namespace Views.Tests
+{
+    /// <summary>
+    /// The three phone faceplates (US, Japanese, type B), opened as CtiClient.SwitchView opens them:
+    /// keys reach the device, lamp and display events reach the window, skins resize.
+    /// </summary>
+    public class FaceplateTests
+    {
+        private readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
+        private readonly List<ButtonIds> pressed = new List<ButtonIds>();
+
+        public FaceplateTests()
+        {
+            var device = new Mock<SelteLioDevice>();
+            device.Setup(d => d.LocalLamps).Returns(new List<KeyLamp>());
+            client.Setup(c => c.Device).Returns(device.Object);
+            client.Setup(c => c.CanControlHook).Returns(true);
+            client.Setup(c => c.KeyPress(It.IsAny<ButtonIds>())).Callback<ButtonIds>(pressed.Add);
+        }
+
+        private Form Open(string view)
+        {
+            Form f;
+            switch (view)
+            {
+                case "US": f = new SoftPhoneUSA.frmPhoneUSA { Client = client.Object }; break;
+                case "JP": f = new SoftPhone.frmPhone { Client = client.Object }; break;
+                default: f = new SoftPhoneB.frmPhoneB { Client = client.Object }; break;
+            }
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        private static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        private static void Raise(Control c, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
+        }
+
+        private static void Tick(Form f)
+        {
+            f.GetType().GetMethod("tmrDemo_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+        }
+
+        [Theory]
+        [InlineData("US")]
+        [InlineData("JP")]
+        [InlineData("B")]
+        public void KeysReachTheDeviceAndLampsAndDisplayReachTheWindow(string view)
+        {
+            using (Form f = Open(view))
+            {
+                Raise(Find<Control>(f, "dial5"), "OnClick", EventArgs.Empty);
+                Raise(Find<Control>(f, "btnAnswer"), "OnClick", EventArgs.Empty);
+                Assert.Equal(new[] { ButtonIds.Dialpad5, ButtonIds.Answer }, pressed.ToArray());
+
+                // lamp 7 is the answer key's: a steady green lamp shows the lit green image pair
+                client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.On, LampColor.Green));
+                Assert.Equal(2, Find<PicListButton>(f, "btnAnswer").ImageIndex);
+                client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Off, LampColor.Green));
+                Assert.Equal(0, Find<PicListButton>(f, "btnAnswer").ImageIndex);
+
+                client.Raise(c => c.OnDisplayChange += null, "Line 1\nExt 201\n");
+                Assert.Equal("Line 1", Find<Label>(f, "lblRow1").Text);
+                Assert.Equal("Ext 201", Find<Label>(f, "lblRow2").Text);
+            }
+        }
+
+        [Theory]
+        [InlineData("US", "lk1", ButtonIds.LineKey1)]
+        [InlineData("JP", "opt1", ButtonIds.OptKey1)]
+        [InlineData("B", "dss60", ButtonIds.DSSKey60)]
+        public void BusyLampKeysSendTheirButtonIds(string view, string key, ButtonIds expected)
+        {
+            using (Form f = Open(view))
+            {
+                Raise(Find<Control>(f, key), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Assert.Equal(new[] { expected }, pressed.ToArray());
+            }
+        }
+
+        [Fact]
+        public void JogKeyCentreIsEnterAndItsDirectionsFollow()
+        {
+            using (Form f = Open("US"))
+            {
+                var cursor = Find<PicCursor>(f, "btnCursor");
+                foreach (var at in new[] { new System.Drawing.Point(cursor.Width / 2, cursor.Height / 2), new System.Drawing.Point(cursor.Width / 2, 1) })
+                {
+                    Raise(cursor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+                    Raise(cursor, "OnClick", EventArgs.Empty);
+                }
+                Assert.Equal(new[] { ButtonIds.Enter, ButtonIds.Up }, pressed.ToArray());
+            }
+        }
+
+        [Fact]
+        public void AFlashingLampIsLitHalfTheCycle()
+        {
+            using (Form f = Open("B"))
+            {
+                client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Flash, LampColor.Red));
+                var key = Find<PicListButton>(f, "btnAnswer");
+                var lit = new List<bool>();
+                for (int i = 0; i < 8; i++)
+                {
+                    Tick(f);
+                    lit.Add(key.ImageIndex >= 2);
+                }
+                // the blink clock stands at slice 1 after the first tick: lit in slices 0-3
+                Assert.Equal(new[] { true, true, true, false, false, false, false, true }, lit);
+            }
+        }
+
+        [Theory]
+        [InlineData("US")]
+        [InlineData("JP")]
+        [InlineData("B")]
+        public void SkinsResizeWithTheAddOns(string view)
+        {
+            using (Form f = Open(view))
+            {
+                int large = f.Width;
+                ((IPhoneForm)f).SetAddOns(false, false);
+                Assert.Equal(large * 400 / 800, f.Width);
+                Assert.Equal(400, f.BackgroundImage.Width);
+                ((IPhoneForm)f).SetAddOns(true, true);
+                Assert.Equal(large, f.Width);
+            }
+        }
+    }
+}
