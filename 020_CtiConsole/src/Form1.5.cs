@@ -544,7 +544,7 @@ namespace CtiConsole
 
                         // The handler is copied to a local first, so an unsubscribe between the
                         // null check and the call cannot cause a null invocation.
-                        System.EventHandler handler = ColorChanged;
+                        System.EventHandler handler = ColorSelectionChanged;
                         if (handler != null)
                         {
                             handler(this, EventArgs.Empty);
@@ -1241,5 +1241,169 @@ namespace CtiConsole
 		}
 		#endregion
 		#endregion
-	}
+	
+        internal void ApplyButtons()
+        {
+            try
+            {
+                Bitmap img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Answer);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Answer);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                btnAns.Image = img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Hold);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Hold);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                btnHold.Image = img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Transfer);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Transfer);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                btnTransfer.Image = img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Drop);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Drop);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                btnDrop.Image = img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Dial);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Dial);
+
+                img.MakeTransparent(Color.Magenta);
+                btnDial.Image = img;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Conf);
+                else
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Conf);
+
+                img.MakeTransparent(img.GetPixel(0, 0));
+                btnConf.Image = img;
+
+                img = new Bitmap(CtiClientCommon.Properties.Resources.B_Record);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                imgRecord = img;
+                btnRecord.Image = imgRecord;
+                img = new Bitmap(CtiClientCommon.Properties.Resources.Stop_Record_32);
+                img.MakeTransparent(img.GetPixel(0, 0));
+                imgRecStop = img;
+
+                img = new Bitmap(CtiClientCommon.Properties.Resources.B_Encrypt);
+                img.MakeTransparent(Color.Magenta);
+                imgEncrypt = img;
+
+                // Cti and Soft mode buttons
+                bmpCti = new Bitmap(CtiClientCommon.Properties.Resources.B_Cti_Soft);
+                bmpCti.MakeTransparent(Color.Magenta);
+                bmpSoft = new Bitmap(CtiClientCommon.Properties.Resources.B_Soft_Cti);
+                bmpSoft.MakeTransparent(Color.Magenta);
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                {
+                    btnPage.Image = CtiClientCommon.Properties.Resources.SL1100_Page;
+                    btnPark.Image = CtiClientCommon.Properties.Resources.SL1100_Park;
+                    btnUnpark.Image = CtiClientCommon.Properties.Resources.SL1100_Unpark;
+                }
+                else
+                {
+                    btnPage.Image = CtiClientCommon.Properties.Resources.B_Page;
+                    btnPark.Image = CtiClientCommon.Properties.Resources.B_Park;
+                    btnUnpark.Image = CtiClientCommon.Properties.Resources.B_Unpark;
+                    btnMsg.Image = CtiClientCommon.Properties.Resources.B_QMsg;
+                }
+
+                btnPhoneMsg.Image = CtiClientCommon.Properties.Resources.B_PhMsg;
+                btnVideo.Image = CtiClientCommon.Properties.Resources.B_Video;
+                btnChat.Image = CtiClientCommon.Properties.Resources.B_Chat;
+                btnShare.Image = CtiClientCommon.Properties.Resources.B_Share;
+                btnWhiteboard.Image = CtiClientCommon.Properties.Resources.B_Whiteboard;
+                btnVoiceMail.Image = CtiClientCommon.Properties.Resources.B_VMail;
+                btnVoiceOver.Image = CtiClientCommon.Properties.Resources.B_VoiceOver;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                {
+                    btnRedirect.Image = CtiClientCommon.Properties.Resources.SL1100_Redirect;
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.SL1100_Redial);
+                }
+                else
+                {
+                    btnRedirect.Image = CtiClientCommon.Properties.Resources.B_Redirect;
+                    img = new Bitmap(CtiClientCommon.Properties.Resources.B_Redial);
+                    img.MakeTransparent(Color.Magenta);
+                }
+                btnRedial.Image = img;
+
+                btnOtherGrp.Image = CtiClientCommon.Properties.Resources.B_OtherPU;
+                btnNote.Image = CtiClientCommon.Properties.Resources.B_Note;
+                btnNight.Image = CtiClientCommon.Properties.Resources.B_Night;
+                btnMusic.Image = CtiClientCommon.Properties.Resources.B_Music;
+                btnMore.Image = CtiClientCommon.Properties.Resources.B_More;
+                btnGrpPickup.Image = CtiClientCommon.Properties.Resources.B_Pickup2;
+                btnDirPickup.Image = CtiClientCommon.Properties.Resources.B_Pickup;
+                btnCustMsg.Image = CtiClientCommon.Properties.Resources.B_CustMsg;
+                btnFwd.Image = CtiClientCommon.Properties.Resources.B_Fwd;
+                btnFTP.Image = CtiClientCommon.Properties.Resources.B_Ftp;
+                btnDND.Image = CtiClientCommon.Properties.Resources.B_Dnd;
+                btnCBReq.Image = CtiClientCommon.Properties.Resources.B_CBReq;
+
+                if (m_client.CurrentPbx >= PbxType.SL1100)
+                {
+                    btnBarge.Image = CtiClientCommon.Properties.Resources.SL1100_Barge;
+                }
+                else
+                {
+                    btnBarge.Image = CtiClientCommon.Properties.Resources.B_Barge;
+                    btnAutoCB.Image = CtiClientCommon.Properties.Resources.B_AutoCB;
+                }
+
+                btnAutoRedial.Image = CtiClientCommon.Properties.Resources.B_AutoRedial;
+
+                mnuDir.Image = CtiClientCommon.Properties.Resources.B_Directory;
+                mnuCallLog.Image = CtiClientCommon.Properties.Resources.B_CallLog;
+                mnuPrefs.Image = CtiClientCommon.Properties.Resources.B_Prefs;
+                mnuHlpContents.Image = CtiClientCommon.Properties.Resources.B_Help;
+
+                if (m_client.CurrentPbx < PbxType.SL1100)
+                {
+                    Bitmap bgImage = new Bitmap(CtiClientCommon.Properties.Resources.TypeBWindowBack);
+                    BackColor = bgImage.GetPixel((int)(bgImage.Width/2), (int)(bgImage.Height/2));
+                    BackgroundImage = bgImage;
+                    BackgroundImageLayout = ImageLayout.Stretch;
+                    gbActive.BackColor = BackColor;
+                    foreach (ToolStripItem btn in menuStrip1.Items)
+                    {
+                        if (btn is ToolStripMenuItem)
+                        { FormatMenu((ToolStripMenuItem)(object)btn); }
+                        else
+                        {
+                            btn.BackColor = BackColor;
+                            btn.ForeColor = ForeColor;
+                        }
+                    }
+                }
+
+                int i = 0;
+                for (; i < m_callPanels.Count; i++)
+                {
+                    ((TorvoTix.Controls.CallPanel)m_callPanels[i]).BackColor = pnlAllCalls.BackColor;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log("Form1.ApplyButtons: " + ex.Message);
+            }
+        }
+}
 }

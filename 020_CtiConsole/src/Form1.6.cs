@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using CtiClientCommon;
+using ElriNia;
 using System.IO;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -664,7 +667,7 @@ namespace CtiConsole
 				// of what is left. "parts--" divides first and then decrements. Example: strip
 				// 1000, logo 100, strip height 20, six parts gives (1000 - 120) / 6 = 146, and the
 				// next share is split five ways.
-				if (_WindowState != FormWindowState.Minimized && cursorPos == PanelCursorPos.None)
+				if (_WindowState != FormWindowState.Minimized && cursorPos == CursorPosition.DONT_CARE)
 				{
 					if (this.sbpUser.Text == string.Empty)
 						parts = 5;
@@ -1076,5 +1079,448 @@ namespace CtiConsole
 				this.Refresh();
 			}
 		}
-	}
+	
+		public void LayoutBlfs(bool setPreferredTab)
+		{
+			try
+			{
+				if (this.InvokeRequired)
+				{
+					BoolDelegate d = new BoolDelegate(LayoutBlfs);
+					// Invoke is synchronous, so the calling thread waits until the tabs are
+					// rebuilt on the UI thread.
+					this.Invoke(d, new object[] { setPreferredTab });
+					return;
+				}
+
+				DisposeBlfs(setPreferredTab);
+
+				GenericPanel genericPanel = null;
+				BLFPanel blfPanel = null;
+				EventHandler clickHandler = new EventHandler(blfPanel_Click);
+				ElriNia.DeviceDescriptor dd = null;
+				ElriNia.DeviceDescriptorList devices = m_client.GetDevices();
+				bool speed = false;
+				bool trunks = false;
+				bool callLog = false;
+				bool directory = false;
+				bool voiceMail = false;
+				bool abandonedCall = false;
+				bool blfAll = false;
+				string tabText = string.Empty;
+				TabPage tp = null;
+
+				bool reCreateCallLog = false;
+				bool reCreateDirectory = false;
+				bool reCreateVoiceMail = false;
+				bool reCreateAbandonedCall = false;
+
+				// Remember which embedded forms (call log, directory, voicemail, abandoned calls)
+				// were hosted before the rebuild. Any that are not hosted again below get turned
+				// back into top-level windows at the end.
+				if (m_blfPanels != null)
+				{
+					for (int i = 0; i < m_blfPanels.Count; i++)
+					{
+						if (m_blfPanels[i] is GenericPanel)
+						{
+							if ((string)((GenericPanel)m_blfPanels[i]).Tag == "CALL_LOG") { reCreateCallLog = true; }
+							else if ((string)((GenericPanel)m_blfPanels[i]).Tag == "DIRECTORY") { reCreateDirectory = true; }
+							else if ((string)((GenericPanel)m_blfPanels[i]).Tag == "VOICE_MAIL") { reCreateVoiceMail = true; }
+							else if ((string)((GenericPanel)m_blfPanels[i]).Tag == "ABANDONED_CALLS") { reCreateAbandonedCall = true; }
+						}
+					}
+				}
+
+				// The panel list must stay in the same order as the tab pages. tabBlfs_Selected
+				// looks up a panel by the page index.
+				m_blfPanels = new ArrayList();
+				m_spdPanel = null;
+				mnuSpeedSort.Visible = false;
+
+				tabBlfs.Hide();
+				tabBlfs.TabPages.Clear();
+
+				foreach (BlfGroup bg in m_client.CurrentBlfGroups)
+				{
+					tabText = bg.Name;
+					speed = false;
+					trunks = false;
+					callLog = false;
+					directory = false;
+					voiceMail = false;
+					abandonedCall = false;
+					blfAll = false;
+					if (string.Compare(bg.UniqueID, "ALL", true) == 0)
+					{
+						tabText = Strings.GetString("All");
+						blfAll = true;
+					}
+					else if (string.Compare(bg.UniqueID, "TRUNKS", true) == 0)
+					{
+						// From CHERRY onwards the trunks group is skipped entirely, so it gets no
+						// tab and no panel.
+						if (m_client.CurrentPbx >= ElriNia.PbxType.Generic) continue;
+						tabText = Strings.GetString("Trunks");
+						trunks = true;
+					}
+					else if (string.Compare(bg.UniqueID, "SPEED", true) == 0)
+					{
+						tabText = Strings.GetString("Speed_Dial");
+						speed = true;
+					}
+					else if (string.Compare(bg.UniqueID, "CALL_LOG", true) == 0)
+					{
+						tabText = Strings.GetString("Call Log");
+						callLog = true;
+					}
+					else if (string.Compare(bg.UniqueID, "DIRECTORY", true) == 0)
+					{
+						tabText = Strings.GetString("Directory");
+						directory = true;
+					}
+					else if (string.Compare(bg.UniqueID, "VOICE_MAIL", true) == 0)
+					{
+						tabText = Strings.GetString("VoiceMail");
+						voiceMail = true;
+					}
+					else if (string.Compare(bg.UniqueID, "ABANDONED_CALLS", true) == 0)
+					{
+						tabText = Strings.GetString("ABANDONED_CALLS");
+						abandonedCall = true;
+					}
+
+					// Non-attendants only ever get the speed dial tab. Every other group needs
+					// IsAttendant.
+					if (speed || m_client.IsAttendant)
+					{
+						tp = new TabPage();
+						tp.Name = tabText;
+						tp.Text = tabText;
+						tp.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+						tp.ForeColor = Color.Black;
+
+						// Each branch below adds exactly one panel to m_blfPanels and one page to
+						// tabBlfs. This keeps the two indexes aligned.
+						if (speed)
+						{
+							m_spdPanel = new SpeedPanel(m_client);
+							m_spdPanel.DpiGt100 = dpiGt100;
+							m_spdPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+							m_spdPanel.Click += clickHandler;
+
+							tp.Controls.Add(m_spdPanel);
+							m_spdPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							if (m_client.CurrentPbx >= PbxType.Generic)
+							{
+								m_spdPanel.GradientEnd = Color.FromArgb(this.BlfGradientEndValue);
+								m_spdPanel.GradientStart = Color.FromArgb(this.BlfGradientStartValue);
+							}
+							else
+							{
+								m_spdPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+								m_spdPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							}
+							m_spdPanel.LoadList();
+							m_blfPanels.Add(m_spdPanel);
+							mnuSpeedSort.Visible = true;
+						}
+						else if (callLog)
+						{
+							genericPanel = new GenericPanel(m_client);
+							genericPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.Name = bg.Name;
+							genericPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							genericPanel.Tag = "CALL_LOG";
+							genericPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+
+							// ShowCallLog runs before CallLogForm is read, so the form exists to
+							// be embedded. If it is still null, the tab holds an empty panel.
+							m_client.ShowCallLog();
+
+							if (m_client.CallLogForm != null)
+							{
+								// TopLevel must be false before a form can be added as a child
+								// control.
+								m_client.CallLogForm.TopLevel = false;
+								m_client.CallLogForm.FormBorderStyle = FormBorderStyle.None;
+								m_client.CallLogForm.Visible = true;
+								m_client.CallLogForm.Dock = System.Windows.Forms.DockStyle.Fill;
+								genericPanel.Controls.Add(m_client.CallLogForm);
+							}
+
+							tp.Controls.Add(genericPanel);
+							m_blfPanels.Add(genericPanel);
+							// This group is hosted again, so the form must not be detached
+							// afterwards.
+							reCreateCallLog = false;
+						}
+						else if (directory)
+						{
+							genericPanel = new GenericPanel(m_client);
+							genericPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.Name = bg.Name;
+							genericPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							genericPanel.Tag = "DIRECTORY";
+							genericPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+
+							if (m_client.DirectoryForm != null)
+							{
+								m_client.DirectoryForm.TopLevel = false;
+								m_client.DirectoryForm.FormBorderStyle = FormBorderStyle.None;
+								m_client.DirectoryForm.Visible = true;
+								m_client.DirectoryForm.Dock = System.Windows.Forms.DockStyle.Fill;
+								genericPanel.Controls.Add(m_client.DirectoryForm);
+							}
+
+							tp.Controls.Add(genericPanel);
+							m_blfPanels.Add(genericPanel);
+							reCreateDirectory = false;
+						}
+						else if (voiceMail)
+						{
+							genericPanel = new GenericPanel(m_client);
+							genericPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.Name = bg.Name;
+							genericPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							genericPanel.Tag = "VOICE_MAIL";
+							genericPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+								
+							if (m_client.VmHandler != null)
+							{
+								m_client.VmHandler.ShowForm();
+							
+								if (m_client.VmHandler.MsgForm != null)
+								{
+								
+									m_client.VmHandler.MsgForm.TopLevel = false;
+									m_client.VmHandler.MsgForm.FormBorderStyle = FormBorderStyle.None;
+									m_client.VmHandler.MsgForm.Visible = true;
+									m_client.VmHandler.MsgForm.Dock = System.Windows.Forms.DockStyle.Fill;
+									genericPanel.Controls.Add(m_client.VmHandler.MsgForm);
+								}
+							}
+
+							tp.Controls.Add(genericPanel);
+							m_blfPanels.Add(genericPanel);
+							// Disabled while voicemail sits in a tab, so it cannot also be opened
+							// from the menu.
+							mnuVoicemailMessages.Enabled = false;
+							reCreateVoiceMail = false;
+						}
+						else if (abandonedCall)
+						{
+							genericPanel = new GenericPanel(m_client);
+							genericPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.Name = bg.Name;
+							genericPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							genericPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							genericPanel.Tag = "ABANDONED_CALLS";
+							genericPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+
+							m_client.ShowAbandonedCallsList();
+
+							if (m_client.AbandonedCallsForm != null)
+							{
+								m_client.AbandonedCallsForm.TopLevel = false;
+								m_client.AbandonedCallsForm.FormBorderStyle = FormBorderStyle.None;
+								m_client.AbandonedCallsForm.Visible = true;
+								m_client.AbandonedCallsForm.Dock = System.Windows.Forms.DockStyle.Fill;
+
+								genericPanel.Controls.Add(m_client.AbandonedCallsForm);
+							}
+
+							tp.Controls.Add(genericPanel);
+							m_blfPanels.Add(genericPanel);
+							// Disabled while the abandoned calls list sits in a tab.
+							mnuAbandonedCalls.Enabled = false;
+							reCreateAbandonedCall = false;
+						}
+						else
+						{
+							if (blfAll)
+							{
+								if (m_client.PresenceClient != null && !m_client.PresenceReady)
+								{
+									Log("LayoutBlfs: PresenceClient active, but not ready");
+								}
+								Log("LayoutBlfs: Sort order is " + m_client.BlfSort);
+							}
+
+							blfPanel = new BLFPanel(m_client);
+							blfPanel.DpiGt100 = dpiGt100;
+							blfPanel.BackColor = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+							blfPanel.Name = bg.Name;
+							if (m_client.CurrentPbx >= PbxType.Generic)
+							{
+								blfPanel.GradientEnd = Color.FromArgb(this.BlfGradientEndValue);
+								blfPanel.GradientStart = Color.FromArgb(this.BlfGradientStartValue);
+							}
+							else
+							{
+								blfPanel.GradientEnd = elRichPanel1.ContainerStyle.BackgroundStyle.GradientEndColor;
+								blfPanel.GradientStart = elRichPanel1.ContainerStyle.BackgroundStyle.GradientStartColor;
+							}
+
+							// The trunks panel gets no context menu or click handler. Its "TRUNKS"
+							// tag marks it as display-only.
+							if (!trunks)
+							{
+								blfPanel.ContextMenuStrip = cmAction;
+								blfPanel.Click += clickHandler;
+								blfPanel.Tag = string.Empty;
+							}
+							else
+							{
+								blfPanel.Tag = "TRUNKS";
+							}
+							blfPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+							foreach (string dn in bg.DeviceNames)
+							{
+								// Names not found among the client's devices are skipped. So are
+								// devices without a number (logged) and devices with BLF disabled
+								// (silently).
+								dd = devices.Find(dn);
+								if (dd != null)
+								{
+									if (string.IsNullOrEmpty(dd.Number))
+									{
+										LogUtil.Log("No number for device {0}", dd.Name);
+									}
+									else if (dd.BlfEnabled)
+									{
+										blfPanel.AddLamp(dd);
+									}
+								}
+							}
+
+
+							// Sorting happens once, after all lamps are added, using the client's
+							// current sort order.
+							blfPanel.SortLamps(m_client.BlfSort, false);
+							tp.Controls.Add(blfPanel);
+							m_blfPanels.Add(blfPanel);
+						}
+
+						// The page is only added for groups that passed the speed/attendant check,
+						// so tp is never a stale page from a skipped group.
+						tabBlfs.TabPages.Add(tp);
+					}
+				}
+
+				if (tabBlfs.TabPages.Count > 0)
+				{
+					try
+					{
+						tabBlfs.Deselected += new TabControlEventHandler(tabBlfs_Deselected);
+						tabBlfs.Selected += new TabControlEventHandler(tabBlfs_Selected);
+						tabBlfs.Show();
+
+						// Tab text is matched against the preferred group name. If nothing
+						// matches, the tab control keeps its default selection.
+						if (m_client.CurSettings.BlfSettings.PreferredGroup != null)
+						{
+							foreach (TabPage page in this.tabBlfs.TabPages)
+							{
+								if (page.Text == m_client.CurSettings.BlfSettings.PreferredGroup)
+								{
+									this.tabBlfs.SelectedTab = page;
+									break;
+								}
+							}
+						}
+					}
+					catch (Exception ex)
+					{
+						LogUtil.Log("Form1.LayoutBlfs: {0}", ex.Message);
+						LogUtil.Log(ex.StackTrace);
+					}
+				}
+
+				// Only forms that were embedded before but not re-embedded reach here. They are
+				// restored to normal sizable windows and unparented.
+				if (reCreateCallLog)
+				{
+					// Dock and parent must be cleared before TopLevel is set back to true.
+					m_client.CallLogForm.Dock = System.Windows.Forms.DockStyle.None;
+					m_client.CallLogForm.Visible = false;
+					m_client.CallLogForm.FormBorderStyle = FormBorderStyle.Sizable;
+					m_client.CallLogForm.Parent = null;
+					m_client.CallLogForm.TopLevel = true;
+				}
+				if (reCreateDirectory)
+				{
+					m_client.DirectoryForm.Dock = System.Windows.Forms.DockStyle.None;
+					m_client.DirectoryForm.Visible = false;
+					m_client.DirectoryForm.FormBorderStyle = FormBorderStyle.Sizable;
+					m_client.DirectoryForm.Parent = null;
+					m_client.DirectoryForm.TopLevel = true;
+				}
+				if (reCreateVoiceMail)
+				{
+					m_client.VmHandler.MsgForm.Dock = System.Windows.Forms.DockStyle.None;
+					m_client.VmHandler.MsgForm.Visible = false;
+					m_client.VmHandler.MsgForm.FormBorderStyle = FormBorderStyle.Sizable;
+					m_client.VmHandler.MsgForm.Parent = null;
+					m_client.VmHandler.MsgForm.TopLevel = true;
+					// Voicemail and abandoned calls are closed once detached. Call log and
+					// directory are only hidden.
+					m_client.VmHandler.MsgForm.Close();
+				}
+				if (reCreateAbandonedCall)
+				{
+					m_client.AbandonedCallsForm.Dock = System.Windows.Forms.DockStyle.None;
+					m_client.AbandonedCallsForm.Visible = false;
+					m_client.AbandonedCallsForm.FormBorderStyle = FormBorderStyle.Sizable;
+					m_client.AbandonedCallsForm.Parent = null;
+					m_client.AbandonedCallsForm.TopLevel = true;
+					m_client.AbandonedCallsForm.Close();
+				}
+			}
+			catch (Exception ex)
+			{
+
+				LogUtil.Log("Form1.LayoutBlfs: {0}", ex.Message);
+				LogUtil.Log(ex.StackTrace);
+			}
+
+		}
+
+		private void tabBlfs_Selected(object sender, TabControlEventArgs e)
+		{
+			try
+			{
+				if (e.TabPage != null)
+				{
+					// The tab index doubles as the index into m_blfPanels. This relies on both
+					// being filled in step by LayoutBlfs.
+					int index = e.TabPageIndex;
+
+					// Selecting one of these tabs clears the matching pending alert.
+					if (m_blfPanels[index] is GenericPanel)
+					{
+						if ((string)((GenericPanel)m_blfPanels[index]).Tag == "ABANDONED_CALLS")
+						{
+							m_client.RemoveAlert(Constants.NotifyType.ABANDONED_CALL);
+						}
+						else if ((string)((GenericPanel)m_blfPanels[index]).Tag == "CALL_LOG")
+						{
+							m_client.RemoveAlert(Constants.NotifyType.CallLog);
+						}
+						else if ((string)((GenericPanel)m_blfPanels[index]).Tag == "VOICE_MAIL")
+						{
+							m_client.RemoveAlert(Constants.NotifyType.VOICEMAIL);
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				LogUtil.Log("Form1.tabBlfs_Selected: {0}", ex.Message);
+			}
+		}
+}
 }

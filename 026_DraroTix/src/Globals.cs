@@ -66,7 +66,7 @@ namespace DraroTix
             WorkPath = Path.Combine(AppDataPath, "LorvoNix", "Shared Services");
             BackupPath = Path.Combine(WorkPath, "Backups");
             BackupIniFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Backups.ini");
-            System.IO.Directory.CreateDirectory(WorkPath);
+            System.IO.Directory.CreateDirectory(BackupPath);
             LogUtil.WorkingFolder = WorkPath;
             LogUtil.LogPath = Path.Combine(WorkPath, "logfiles");
 

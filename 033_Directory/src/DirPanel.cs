@@ -1255,10 +1255,10 @@ namespace Directory
             int ret = 0;
             switch (desc.CurrentState)
             {
-                case DeviceStates.ON_HOOK:
+                case DeviceStates.Idle:
                     ret = (int)0;
                     break;
-                case DeviceStates.OFF_HOOK:
+                case DeviceStates.Busy:
                     ret = IMG_BUSY;
                     // Call direction is shown only to users allowed to see BLF details, and only
                     // while the device has a current call. If the image list is too short for the
@@ -1277,32 +1277,24 @@ namespace Directory
                             ret = IMG_BUSY;
                     }
                     break;
-                case DeviceStates.RINGING:
+                case DeviceStates.Ringing:
                     ret = IMG_RING;
                     // Index 6 exists only when the list holds more than 6 images, so only then
                     // does the inbound icon replace ringing.
                     if (m_client.CurrentUser.CanSeeBlfDetails && imgBlf.Images.Count > 6)
                         ret = IMG_INBOUND;
                     break;
-                case DeviceStates.DND:
+                case DeviceStates.Dnd:
                     ret = IMG_DND;
                     break;
-                case DeviceStates.FORWARD:
+                case DeviceStates.Forward:
                     ret = IMG_FWD;
                     break;
-                case DeviceStates.OFFLINE:
+                case DeviceStates.Offline:
                     ret = (int)0;
                     break;
-                case DeviceStates.UNKNWN:
+                case DeviceStates.Unknown:
                     ret = (int)0;
-                    break;
-                case DeviceStates.ORIGINATE:
-                    break;
-                case DeviceStates.PRESSED:
-                    break;
-                case DeviceStates.VMWAITING:
-                    break;
-                case DeviceStates.RINGBACK:
                     break;
             }
             return (ret);
@@ -1743,8 +1735,8 @@ namespace Directory
             string first_name = string.Empty;
             string last_name = string.Empty;
             int pos;
-            bool FirstFirst = (FullName.DisplayMode == NameDisplayModes.FirstNameFirst);
-            bool LastFirst = (FullName.DisplayMode == NameDisplayModes.LastNameFirst);
+            bool FirstFirst = (FullName.DisplayMode == NameDisplayModes.FirstLast);
+            bool LastFirst = (FullName.DisplayMode == NameDisplayModes.LastFirst);
 
             for (pos = 0; pos < grdDir.Columns.Count; pos++)
             {
@@ -2094,7 +2086,7 @@ namespace Directory
             int pos;
 
             // Check format of entry
-            if (FullName.DisplayMode == NameDisplayModes.FirstNameFirst)
+            if (FullName.DisplayMode == NameDisplayModes.FirstLast)
             {
                 // Check for first Space
                 pos = test.IndexOf(' ');
@@ -2114,7 +2106,7 @@ namespace Directory
                 }
 
             }
-            else if (FullName.DisplayMode == NameDisplayModes.LastNameFirst)
+            else if (FullName.DisplayMode == NameDisplayModes.LastFirst)
             {
                 pos = test.IndexOf(',');
                 if (pos < 0)
@@ -2608,7 +2600,7 @@ namespace Directory
                                 pci = (PresenceContactItem)m_PresenceContactItems[entry.UniqueID];
                                 if (pci != null)
                                 {
-                                    if (pci.PresenceStatus != PresenceCommon.PresenceStates.NotFound)
+                                    if (pci.PresenceStatus != PresenceCommon.PresenceStates.Unknown)
                                     {
                                         if(m_client.PresenceClient != null)
                                             m_presenceImages = m_client.PresenceClient.StateImagesSmall;
@@ -2770,7 +2762,7 @@ namespace Directory
                                 pci = (PresenceContactItem)m_PresenceContactItems[entry.UniqueID];
                                 if (pci != null)
                                 {
-                                    if (pci.PresenceStatus != PresenceCommon.PresenceStates.NotFound)
+                                    if (pci.PresenceStatus != PresenceCommon.PresenceStates.Unknown)
                                     {
                                         this.toolTipPresence.Tag = m_client.PresenceClient.StateImagesLarge.Images[(int)pci.PresenceStatus];
                                     }
@@ -2800,7 +2792,7 @@ namespace Directory
                             DateTime dt = desc.CurrentCall.LastStateChangeTime;
                             // For a call in VMWAITING, the duration counts from the connect time
                             // instead of the last state change.
-                            if (desc.CurrentCall.State == DeviceStates.VMWAITING)
+                            if (desc.CurrentCall.State == ElriNia.CallStates.VoiceMail)
                             {
                                 dt = desc.CurrentCall.ConnectTime;
                             }

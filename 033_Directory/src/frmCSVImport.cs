@@ -556,7 +556,7 @@ public class frmCSVImport : System.Windows.Forms.Form
 			bool has = false;
 			for (int i=0; i<mappings.Length; i++)
 			{
-				if (mappings[i] != CsvColumns.NoMatch)
+				if (mappings[i] != CsvColumns.None)
 				{
 					has = true;
 					break;

@@ -285,11 +285,11 @@ namespace Directory
 			this.MinimumSize = new Size(600, 400);
 			
 			// Set the labels
-			lblDir.Text = Constants.Strings.GetString(DIRECTORY_NAME);
+			lblDir.Text = global::Constants.Strings.GetString(DIRECTORY_NAME);
 			lblDir.ToolTipText = lblDir.Text;
-			lblContacts.Text = Constants.Strings.GetString("Contacts");
+			lblContacts.Text = global::Constants.Strings.GetString("Contacts");
 			lblContacts.ToolTipText = lblContacts.Text;
-			lblPersonal.Text = Constants.Strings.GetString("Personal");
+			lblPersonal.Text = global::Constants.Strings.GetString("Personal");
             lblPersonal.ToolTipText = lblPersonal.Text;
 		}
 
@@ -1368,8 +1368,8 @@ namespace Directory
 			this.pnlDir.Invalidate();
 			this.curPanel = this.dpCompany;
 			isInternal = true;
-			mnuNewDept.Text = Constants.Strings.GetString("Departments");
-			cmNewDept.Text = Constants.Strings.GetString("New_Department");
+			mnuNewDept.Text = global::Constants.Strings.GetString("Departments");
+			cmNewDept.Text = global::Constants.Strings.GetString("New_Department");
             // The user is read again on each switch so edit rights reflect the client's current
             // user.
             curUser = this.m_client.CurrentUser;
@@ -1399,7 +1399,7 @@ namespace Directory
 			mnuDivCC.Visible = true;
 			// The dial action reads as dial extension on the company directory and dial main on
 			// the other two.
-			cmDialExt.Text = Constants.Strings.GetString("DialExtension"); 
+			cmDialExt.Text = global::Constants.Strings.GetString("DialExtension"); 
 		}
 
 		private void lblContacts_Click(object sender, System.EventArgs e)
@@ -1414,8 +1414,8 @@ namespace Directory
 			isInternal = false;
 			tbNew.Visible = true;
             lblRefresh.Visible = false;
-            mnuNewDept.Text = Constants.Strings.GetString("Companies");
-			cmNewDept.Text = Constants.Strings.GetString("New_Company");
+            mnuNewDept.Text = global::Constants.Strings.GetString("Companies");
+			cmNewDept.Text = global::Constants.Strings.GetString("New_Company");
             curUser = this.m_client.CurrentUser;
 
             if (this.curUser != null)
@@ -1434,7 +1434,7 @@ namespace Directory
 			mnuImport.Visible = true;
 			mnuExport.Visible = true;
 			mnuDivExport.Visible = true;
-			cmDialExt.Text = Constants.Strings.GetString("DialMain"); 
+			cmDialExt.Text = global::Constants.Strings.GetString("DialMain"); 
 			mnuDivCC.Visible = false;
 		}
 
@@ -1450,8 +1450,8 @@ namespace Directory
 			isInternal = false;
 			tbNew.Visible = true;
             lblRefresh.Visible = false;
-            mnuNewDept.Text = Constants.Strings.GetString("Companies");
-			cmNewDept.Text = Constants.Strings.GetString("New_Company");
+            mnuNewDept.Text = global::Constants.Strings.GetString("Companies");
+			cmNewDept.Text = global::Constants.Strings.GetString("New_Company");
 
             // Personal entries are fully editable by any current user. Unlike the other panels,
             // the user is not read again from the client here.
@@ -1470,7 +1470,7 @@ namespace Directory
 			mnuImport.Visible = true;
 			mnuExport.Visible = true;
 			mnuDivExport.Visible = true;
-			cmDialExt.Text = Constants.Strings.GetString("DialMain"); 
+			cmDialExt.Text = global::Constants.Strings.GetString("DialMain"); 
 			mnuDivCC.Visible = false;
 		}
 		
@@ -1588,7 +1588,7 @@ namespace Directory
 				return;
 
 			CtiClientCommon.frmChkList dlg = new CtiClientCommon.frmChkList();
-			dlg.Text = Constants.Strings.GetString("SelectActions");
+			dlg.Text = global::Constants.Strings.GetString("SelectActions");
 			CheckedListBox chkList = dlg.CheckedList;
 			chkList.Items.Clear();
 			StringCollection sc = curPanel.VisibleActions;
@@ -1654,7 +1654,7 @@ namespace Directory
                     ApplyImages();
                 }
 
-                cmPresenceView.Text = Constants.Strings.GetString("PresenceViewEvents");
+                cmPresenceView.Text = global::Constants.Strings.GetString("PresenceViewEvents");
                 // The name-order submenu is always hidden here. The order is then set only by
                 // LoadSettings, whose checks on the two items are still kept in step.
                 mnuNameDisp.Visible = false;
@@ -1687,7 +1687,7 @@ namespace Directory
 
                 // The pin button is offered only for PBX types ordered before Cisco, when windows
                 // can dock and the client is in CTI window mode.
-                if (m_client != null && m_client.CurrentPbx < PbxTypes.Cisco && m_client.CanDockWindows && m_client.WindowMode == GuiMode.Cti)
+                if (m_client != null && m_client.CurrentPbx < PbxType.Cisco && m_client.CanDockWindows && m_client.WindowMode == GuiMode.Window)
                 {
                     this.pinRef = this.tsDirectories.Right;
                     this.pinVisible = true;
@@ -1786,10 +1786,10 @@ namespace Directory
 					{
                         string msg = string.Empty;
 						if (isInternal)
-						    msg = Constants.Strings.Format(Constants.Strings.GetString("Dir_MsgBox8"), name);
+						    msg = global::Constants.Strings.Format(global::Constants.Strings.GetString("Dir_MsgBox8"), name);
 						else
-						    msg = Constants.Strings.Format(Constants.Strings.GetString("Dir_MsgBox9"), name);
-						MessageBox.Show(this, msg, Constants.Strings.GetString("DuplicateName"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						    msg = global::Constants.Strings.Format(global::Constants.Strings.GetString("Dir_MsgBox9"), name);
+						MessageBox.Show(this, msg, global::Constants.Strings.GetString("DuplicateName"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						return;
 					}
 					else
@@ -2624,18 +2624,18 @@ namespace Directory
 				else
 				{
                     TelephonyFeatures feat = ctiApp.CurrentMask;
-					bool hasLicense = m_client.CurrentLicense == LicenseMode.OneTapCTIClient;
+					bool hasLicense = m_client.CurrentLicense == LicenseMode.Value;
 
 					//
 					// 	Set up the dial off-hook button.
 					//
-					this.cmDialExt.Enabled = ((feat & TelephonyFeatures.CanMakeCalls) == 0) ? false : true;
+					this.cmDialExt.Enabled = ((feat & TelephonyFeatures.Dial) == 0) ? false : true;
                     // Speed-dial membership is keyed by the entry's UniqueID, so the same item
                     // toggles between add and remove.
                     if (m_client.SpeedDialList.IndexOf(item.UniqueID) > -1)
-                        mnuSpeedDial.Text = Constants.Strings.GetString("RemoveSpeed");
+                        mnuSpeedDial.Text = global::Constants.Strings.GetString("RemoveSpeed");
                     else
-                        mnuSpeedDial.Text = Constants.Strings.GetString("AddSpeed");
+                        mnuSpeedDial.Text = global::Constants.Strings.GetString("AddSpeed");
 
                     if (item != null)
                     { 
@@ -2646,9 +2646,9 @@ namespace Directory
                             // The personal BLF list is keyed by device name, not by the entry's
                             // number. Entries with no matching device keep the previous menu text.
                             if(m_client.BlfList.IndexOf(dev.Name) > -1)
-                                mnuPersonalBlf.Text = Constants.Strings.GetString("RemoveBlf");
+                                mnuPersonalBlf.Text = global::Constants.Strings.GetString("RemoveBlf");
                             else
-                                mnuPersonalBlf.Text = Constants.Strings.GetString("AddBlf");
+                                mnuPersonalBlf.Text = global::Constants.Strings.GetString("AddBlf");
                         }
                     }
 
@@ -2704,22 +2704,22 @@ namespace Directory
 						this.cmDialAlt.Enabled = false;
 					}
 
-					this.cmTransfer.Enabled = ((feat & TelephonyFeatures.CanTransfer) == 0) ? false : true;
+					this.cmTransfer.Enabled = ((feat & TelephonyFeatures.Transfer) == 0) ? false : true;
 					// Blind and supervised transfer follow the parent transfer item's state.
 					this.cmXfrBlind.Enabled = this.cmTransfer.Enabled;
 					this.cmXfrSup.Enabled = this.cmTransfer.Enabled;
-					this.cmConf.Enabled = ((feat & TelephonyFeatures.CanConference) == 0) ? false : true;
+					this.cmConf.Enabled = ((feat & TelephonyFeatures.Conference) == 0) ? false : true;
 					if (internalDir)
 					{
 						image = curPanel.CurrentImage;
                         this.cmVoiceMail.Enabled = (cmDialExt.Enabled || cmTransfer.Enabled) && ctiApp.VoiceMailEnabled;
                         // Voice-over and camp need lamp image 1, and pickup needs image 2. All
                         // three also need no one-tap license and a PBX type ordered before Cisco.
-                        this.cmVoiceOver.Enabled = (cmDialExt.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxTypes.Cisco);
-                    	this.cmCamp.Enabled = (cmTransfer.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxTypes.Cisco);
-						this.cmRedirect.Enabled = ((feat & TelephonyFeatures.CanRedirect) == 0) ? false : true && m_client.CurrentPbx < PbxTypes.Cisco;
-						this.cmPickup.Enabled = (cmDialExt.Enabled && image == 2 && !hasLicense && m_client.CurrentPbx < PbxTypes.Cisco);
-						this.cmChat.Enabled = (m_client.HasCollaboration && m_client.CurrentPbx < PbxTypes.Cisco);
+                        this.cmVoiceOver.Enabled = (cmDialExt.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+                    	this.cmCamp.Enabled = (cmTransfer.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+						this.cmRedirect.Enabled = ((feat & TelephonyFeatures.Redirect) == 0) ? false : true && m_client.CurrentPbx < PbxType.Cisco;
+						this.cmPickup.Enabled = (cmDialExt.Enabled && image == 2 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+						this.cmChat.Enabled = (m_client.HasCollaboration && m_client.CurrentPbx < PbxType.Cisco);
                         this.cmIM.Enabled = false;
                         // Instant messaging is never offered for the user's own device. It also
                         // needs a known device, an allowed chat invite and a presence state other
@@ -2730,10 +2730,10 @@ namespace Directory
                             this.cmIM.Enabled = dd != null && m_client.CanChatInvite(dd.Number) 
                                     && ((m_client.GetPresenceState(item)) != PresenceStates.Unknown);
                         }
-						this.cmSharing.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxTypes.Cisco);
-						this.cmWhiteboard.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxTypes.Cisco);
-						this.cmFtp.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxTypes.Cisco);
-						this.mnuVideo.Enabled = (this.m_client.HasVideo && m_client.CurrentPbx < PbxTypes.Cisco);
+						this.cmSharing.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxType.Cisco);
+						this.cmWhiteboard.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxType.Cisco);
+						this.cmFtp.Enabled = (this.m_client.HasCollaboration && m_client.CurrentPbx < PbxType.Cisco);
+						this.mnuVideo.Enabled = (this.m_client.HasVideo && m_client.CurrentPbx < PbxType.Cisco);
 					}
 					else
 					{
@@ -2758,11 +2758,11 @@ namespace Directory
 						//	mode.
 						//
 						bool hasCis = (m_client.CTIManager != null) ? true : false;
-						cmPickup.Visible = (hasCis && m_client.CurrentPbx < PbxTypes.Cisco);
+						cmPickup.Visible = (hasCis && m_client.CurrentPbx < PbxType.Cisco);
 						// Quick and phone messages are offered only to an attendant in CTI mode
 						// with a CTI manager. Quick message needs the number in the quick-message
 						// user list. Phone message needs a primary device with a display.
-						if (m_client.IsAttendant && m_client.WindowMode == GuiMode.Cti && hasCis != false && m_client.CurrentPbx < PbxTypes.Cisco)
+						if (m_client.IsAttendant && m_client.WindowMode == GuiMode.Window && hasCis != false && m_client.CurrentPbx < PbxType.Cisco)
 						{
 							cmQuick.Visible = true;
 							TorvoTix.QuickMessage.QMsgUser u = null;
@@ -2775,7 +2775,7 @@ namespace Directory
                             cmPhMsg.Enabled = false;
                             cmPhMsg.Visible = true;
                             dd = m_client.GetDevices().FindByNumber(item.Number);
-                            if (dd != null && dd.DeviceType == DeviceTypes.Primary && dd.HasDisplay)
+                            if (dd != null && dd.DeviceType == DeviceTypes.Extension && dd.HasDisplay)
                                 cmPhMsg.Enabled = true;
 						}
 						else
@@ -2793,8 +2793,8 @@ namespace Directory
 					}
 
 					mnuSpeedDial.Enabled = true;
-                    cmRegisterFunction.Enabled = m_client.AllowCustomWindow && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmRegisterFunction.Visible = m_client.AllowCustomWindow && m_client.CurrentPbx < PbxTypes.Cisco;
+                    cmRegisterFunction.Enabled = m_client.AllowCustomWindow && m_client.CurrentPbx < PbxType.Cisco;
+                    cmRegisterFunction.Visible = m_client.AllowCustomWindow && m_client.CurrentPbx < PbxType.Cisco;
 
                     // Voice-over, pickup and camp are kept only for attendants and assistants.
                     // Others also lose speed dial outside the CTI window mode.
@@ -2804,27 +2804,27 @@ namespace Directory
                         cmPickup.Enabled = false;
                         cmCamp.Enabled = false;
 
-                        if (m_client.WindowMode != GuiMode.Cti)
+                        if (m_client.WindowMode != GuiMode.Window)
                             mnuSpeedDial.Enabled = false;
                     }
 
-                    mnuVideo.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmSharing.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmChat.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmIM.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmWhiteboard.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
-                    cmFtp.Visible = internalDir && m_client.CurrentPbx < PbxTypes.Cisco;
+                    mnuVideo.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
+                    cmSharing.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
+                    cmChat.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
+                    cmIM.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
+                    cmWhiteboard.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
+                    cmFtp.Visible = internalDir && m_client.CurrentPbx < PbxType.Cisco;
                     mnuDivShare.Visible = internalDir;
                     cmEmail.Enabled = ctiApp.EMailEnabled && (item.EMail != null && item.EMail.Length > 0);
-                    cmNote.Enabled = allowSave && m_client.CurrentPbx < PbxTypes.Cisco;
+                    cmNote.Enabled = allowSave && m_client.CurrentPbx < PbxType.Cisco;
                     cmProps.Enabled = true;
                     cmDelete.Enabled = allowSave;
 				}
 				//
 				//	Select visible actions.
 				//
-                cmPhMsg.Visible = m_client.HasPhoneMessage && m_client.CurrentPbx < PbxTypes.Cisco; 
-                cmQuick.Visible = m_client.HasQuickMessage && m_client.CurrentPbx < PbxTypes.Cisco;
+                cmPhMsg.Visible = m_client.HasPhoneMessage && m_client.CurrentPbx < PbxType.Cisco; 
+                cmQuick.Visible = m_client.HasQuickMessage && m_client.CurrentPbx < PbxType.Cisco;
 				// An action appears only if its Tag is in the panel's VisibleActions. For the call
 				// items a telephony provider must also be present.
 				this.cmDialExt.Visible = (sc.IndexOf(Convert.ToString(cmDialExt.Tag)) < 0) ? false : hasTelFeats;
@@ -2832,20 +2832,20 @@ namespace Directory
 				this.cmVoiceMail.Visible = (sc.IndexOf(Convert.ToString(cmVoiceMail.Tag)) < 0) ? false : hasTelFeats;
 				this.cmTransfer.Visible = (sc.IndexOf(Convert.ToString(cmTransfer.Tag)) < 0) ? false : hasTelFeats;
 				this.cmConf.Visible = (sc.IndexOf(Convert.ToString(cmConf.Tag)) < 0) ? false : hasTelFeats;
-                this.cmVoiceOver.Visible = (sc.IndexOf(Convert.ToString(cmVoiceOver.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxTypes.Cisco;
-                this.cmCamp.Visible = (sc.IndexOf(Convert.ToString(cmCamp.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxTypes.Cisco;
-                this.cmPickup.Visible = (sc.IndexOf(Convert.ToString(cmPickup.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxTypes.Cisco;
+                this.cmVoiceOver.Visible = (sc.IndexOf(Convert.ToString(cmVoiceOver.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxType.Cisco;
+                this.cmCamp.Visible = (sc.IndexOf(Convert.ToString(cmCamp.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxType.Cisco;
+                this.cmPickup.Visible = (sc.IndexOf(Convert.ToString(cmPickup.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxType.Cisco;
                 this.cmEmail.Visible = (sc.IndexOf(Convert.ToString(cmEmail.Tag)) < 0) ? false : hasTelFeats;
-				this.cmQuick.Visible = ((sc.IndexOf(Convert.ToString(cmQuick.Tag)) >= 0) && m_client.HasQuickMessage && m_client.CurrentPbx < PbxTypes.Cisco);
-				this.cmPhMsg.Visible = ((sc.IndexOf(Convert.ToString(cmPhMsg.Tag)) >= 0) && m_client.HasPhoneMessage && m_client.CurrentPbx < PbxTypes.Cisco);
-                this.cmRedirect.Visible = (sc.IndexOf(Convert.ToString(cmRedirect.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxTypes.Cisco;
-                this.cmNote.Visible = (sc.IndexOf(Convert.ToString(cmNote.Tag)) >= 0) && m_client.CurrentPbx < PbxTypes.Cisco;
+				this.cmQuick.Visible = ((sc.IndexOf(Convert.ToString(cmQuick.Tag)) >= 0) && m_client.HasQuickMessage && m_client.CurrentPbx < PbxType.Cisco);
+				this.cmPhMsg.Visible = ((sc.IndexOf(Convert.ToString(cmPhMsg.Tag)) >= 0) && m_client.HasPhoneMessage && m_client.CurrentPbx < PbxType.Cisco);
+                this.cmRedirect.Visible = (sc.IndexOf(Convert.ToString(cmRedirect.Tag)) >= 0) && hasTelFeats != false && m_client.CurrentPbx < PbxType.Cisco;
+                this.cmNote.Visible = (sc.IndexOf(Convert.ToString(cmNote.Tag)) >= 0) && m_client.CurrentPbx < PbxType.Cisco;
 				this.cmProps.Visible = (sc.IndexOf(Convert.ToString(cmProps.Tag)) >= 0);
 				this.cmDelete.Visible = (sc.IndexOf(Convert.ToString(cmDelete.Tag)) >= 0);
 				
 				this.mnuDivCC.Visible = hasTelFeats;
-				this.mnuSpeedDial.Visible = (this.m_client.CurrentMode != StartupMode.UCClient);
-				this.cmRegisterFunction.Visible = this.m_client.AllowCustomWindow && this.m_client.CurrentPbx < PbxTypes.Cisco;
+				this.mnuSpeedDial.Visible = (!this.m_client.InUcMode);
+				this.cmRegisterFunction.Visible = this.m_client.AllowCustomWindow && this.m_client.CurrentPbx < PbxType.Cisco;
 				// Each separator is shown only when at least one item of its group is visible, so
 				// the menu never shows a separator with nothing on one side.
 				this.mnuDivDial.Visible = cmDialExt.Visible || cmDialAlt.Visible || cmVoiceMail.Visible;
@@ -2895,7 +2895,7 @@ namespace Directory
                 // Presence items need the company panel, presence allowed, a PBX type before Cisco
                 // and presence edit rights. Otherwise they are disabled and so hidden by the loop
                 // below.
-                if (internalDir && m_client != null && m_client.PresenceAllowed && m_client.CurrentPbx < PbxTypes.Cisco)
+                if (internalDir && m_client != null && m_client.PresenceAllowed && m_client.CurrentPbx < PbxType.Cisco)
                 {
                     this.cmPresence.Enabled = this.m_client.CanEditPresence;
                     this.cmPresenceView.Enabled = this.m_client.CanEditPresence;
@@ -3054,7 +3054,7 @@ namespace Directory
 			//	The CIS reports line device and external phones as state changes.  Filter these
 			//	device types so we do not process events we are not interested in.
 			//
-			if (dev.DeviceType != DeviceTypes.Primary && dev.DeviceType != DeviceTypes.External)
+			if (dev.DeviceType != DeviceTypes.Extension && dev.DeviceType != DeviceTypes.Ordinary)
 			{
 				return;
 			}
@@ -3098,7 +3098,7 @@ namespace Directory
         private void mnuExport_Click(object sender, EventArgs e)
         {
             frmCSVImport dlg = new frmCSVImport(m_client.CurSettings.UseSemiColonOnCSV);
-            dlg.Text = Constants.Strings.GetString("Export_Contacts");
+            dlg.Text = global::Constants.Strings.GetString("Export_Contacts");
             dlg.Wizard = WizardPage.ExportLocation;
             dlg.CurrentDirectory = this.curPanel.CurrentDirectory;
             dlg.CurrentContacts = this.curPanel.CurrentList;
@@ -3123,7 +3123,7 @@ namespace Directory
             ICtiClient cti = (ICtiClient)ctiApp;
             // In UC client mode a double click opens the entry's properties instead of placing a
             // call.
-            if (cti.CurrentMode == StartupMode.UCClient)
+            if (cti.InUcMode)
             {
                 if (item != null)
                 {
@@ -3255,11 +3255,11 @@ namespace Directory
 				function.ContactID = curPanel.CurrentEntry.UniqueID;
 				// TypeName uses the same localized labels as the directory switch buttons.
 				if (curPanel.Equals(this.dpCompany))
-                    function.TypeName = Constants.Strings.GetString(DIRECTORY_NAME);
+                    function.TypeName = global::Constants.Strings.GetString(DIRECTORY_NAME);
 				else if (curPanel.Equals(this.dpContacts))
-					function.TypeName = Constants.Strings.GetString("Contacts");
+					function.TypeName = global::Constants.Strings.GetString("Contacts");
 				else if (curPanel.Equals(this.dpPersonal))
-                    function.TypeName = Constants.Strings.GetString("Personal");
+                    function.TypeName = global::Constants.Strings.GetString("Personal");
 
                 string key = string.Empty;
 
@@ -3268,7 +3268,7 @@ namespace Directory
                 // a last name and "2001" without one.
                 switch (m_client.BlfSort)
                 {
-                    case BlfSortModes.DeviceID:
+                    case BlfSortModes.Extension:
                         key = curPanel.CurrentEntry.Number + " " + curPanel.CurrentEntry.Name.First;
                         function.KeyText = key.Trim();
                         break;
@@ -3348,7 +3348,7 @@ namespace Directory
             if (curPanel != null)
             {
                 ContactItem item = curPanel.CurrentEntry;
-                this.m_client.ShowSharingWindow(item.Number, RtcSessionType.Full);
+                this.m_client.ShowSharingWindow(item.Number, RtcSessionType.Application);
             }
         }
 
@@ -3357,7 +3357,7 @@ namespace Directory
             if (curPanel != null)
             {
                 ContactItem item = curPanel.CurrentEntry;
-                this.m_client.ShowSharingWindow(item.Number, RtcSessionType.WhiteBoard);
+                this.m_client.ShowSharingWindow(item.Number, RtcSessionType.Whiteboard);
             }
         }
 
@@ -3488,13 +3488,13 @@ namespace Directory
                 // button can be clicked.
                 if (DockStyle.None == Dock)
                 {
-                    this.lblPin.ToolTipText = Constants.Strings.GetString("Pin_to_BLF_Tab");
+                    this.lblPin.ToolTipText = global::Constants.Strings.GetString("Pin_to_BLF_Tab");
                     this.lblPin.Tag = true;
                     this.lblPin.Image = this.iUnpinned;
                 }
                 else
                 {
-                    this.lblPin.ToolTipText = Constants.Strings.GetString("Unpin_from_BLF_Tab");
+                    this.lblPin.ToolTipText = global::Constants.Strings.GetString("Unpin_from_BLF_Tab");
                     this.lblPin.Tag = false;
                     this.lblPin.Image = this.iPinned;
                 }
@@ -3531,7 +3531,7 @@ namespace Directory
             {
                 // The pin rule is checked again on every show or hide, with the same conditions as
                 // Load.
-                this.pinVisible = this.m_client.CurrentPbx < PbxTypes.Cisco && this.m_client.WindowMode == GuiMode.Cti && this.m_client.CanDockWindows;
+                this.pinVisible = this.m_client.CurrentPbx < PbxType.Cisco && this.m_client.WindowMode == GuiMode.Window && this.m_client.CanDockWindows;
                 if (this.pinVisible)
                 {
                     this.AdjustPin();

@@ -323,9 +323,9 @@ namespace ServiceConfig
                         row.Cells[0].Value = this._details[i].IsEnabled;
                         row.Cells[0].ReadOnly = this.ImageOnly;
                         row.Cells[1].Value = this._owner.PresenceStateString(this._details[i].State);
-                        // Text can be edited only for states strictly between Greeting and
-                        // Temp_Bydec, so this depends on the enum's numeric order.
-                        row.Cells[1].ReadOnly = this.ImageOnly || ((this._details[i].State <= PresenceStates.Greeting) || (this._details[i].State >= PresenceStates.Temp_Bydec));
+                        // Text can be edited only for states strictly between Unavailable and
+                        // Unknown (the user-defined ones), so this depends on the enum's numeric order.
+                        row.Cells[1].ReadOnly = this.ImageOnly || ((this._details[i].State <= PresenceStates.Unavailable) || (this._details[i].State >= PresenceStates.Unknown));
                         if (this._details[i].State == PresenceStates.Unknown)
                         {
                             row.Cells[0].ReadOnly = true;

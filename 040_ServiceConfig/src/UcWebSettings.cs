@@ -13,7 +13,7 @@ using Microsoft.Win32;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Reflection;
-using Localization;
+using WinUtils;
 
 using TorvoTix.Directory;
 using TorvoTix.UdpEvent;
@@ -207,7 +207,16 @@ namespace ServiceConfig
             if (WebService == null)
             {
                 ServiceController[] scServices;
-                scServices = ServiceController.GetServices();
+                try
+                {
+                    scServices = ServiceController.GetServices();
+                }
+                catch (Exception ex)
+                {
+                    // Mono has no service manager to list: there is no web service to find.
+                    LogUtil.Log("GetWebService Error: {0}", ex.Message);
+                    scServices = new ServiceController[0];
+                }
                 foreach (ServiceController scTemp in scServices)
                 {
                     if ((String.Compare(scTemp.ServiceName, WEB_SERVICE_NAME, true) == 0) ||

@@ -139,13 +139,13 @@ namespace ServiceConfig
                 ServiceConfig.frmClientConfig frmClientSetUp  = new ServiceConfig.frmClientConfig();
                 // The phone flag is checked before the outside flag. CtiOnly picks the CTI variant
                 // unless _isJapan is set, and Phone is used when neither flag is present.
-                if((settings.License & ElriNia.LicenseType.LIC_ALLOW_PHONE) == ElriNia.LicenseType.LIC_ALLOW_PHONE)
+                if((settings.License & ElriNia.LicenseMode.Superior) == ElriNia.LicenseMode.Superior)
                 {
                     if(settings.CtiOnly && !_isJapan)
                         frmClientSetUp.AttendCti = true;
                     else frmClientSetUp.Window       = true;
                 }
-                else if((settings.License & ElriNia.LicenseType.LIC_ALLOW_OUTSIDE) == ElriNia.LicenseType.LIC_ALLOW_OUTSIDE)
+                else if((settings.License & ElriNia.LicenseMode.Basic) == ElriNia.LicenseMode.Basic)
                 {
                     if(settings.CtiOnly && !isJapan)
                         frmClientSetUp.AssistCti = true;

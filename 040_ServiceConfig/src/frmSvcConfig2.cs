@@ -18,7 +18,7 @@ using TorvoTix.Directory;
 using AcdCommon;
 using PresenceCommon;
 using PresenceClient;
-using Localization;
+using WinUtils;
 using Constants;
 
 namespace ServiceConfig
@@ -692,7 +692,7 @@ namespace ServiceConfig
 
 				tmrStatus.Enabled = true;
 				m_presClient = new PresenceClient.PresenceClient(this.bindTo, this.port);
-				m_presClient.ReadyEvent += new PresenceVoidEvent( PresenceReadyEvent);
+				m_presClient.ReadyEvent += new PresenceClient.PresenceClient.ReadyEventEventHandler( PresenceReadyEvent);
 				_presSettings.PresenceClient = m_presClient;
 
 				if( m_manager.HasAcdAlert )
@@ -1205,11 +1205,11 @@ namespace ServiceConfig
 				tmrStatus.Stop();
 				if( !m_presClient.Ready )
 				{
-					m_presClient.ReadyEvent -= new PresenceVoidEvent( PresenceReadyEvent );
+					m_presClient.ReadyEvent -= new PresenceClient.PresenceClient.ReadyEventEventHandler( PresenceReadyEvent );
 					m_presClient.Shutdown();
 
 					m_presClient = new PresenceClient.PresenceClient(bindTo, port);
-					m_presClient.ReadyEvent += new PresenceVoidEvent( PresenceReadyEvent );
+					m_presClient.ReadyEvent += new PresenceClient.PresenceClient.ReadyEventEventHandler( PresenceReadyEvent );
 					_presSettings.PresenceClient = m_presClient;
 					tmrStatus.Start();
 				}

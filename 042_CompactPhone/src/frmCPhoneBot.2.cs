@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using VolumeControl = TorvoTix.Controls.VolumeControl;
 
-using ELRichPanel = Draterio.Windows.Forms.v1.EntryLib.ELRichPanel;
+using ELRichPanel = Draterio.Windows.Forms.EntryLib.v1.ELRichPanel;
 
 using LogUtil = TorvoTix.UdpEvent.LogUtil;
 
@@ -67,12 +67,12 @@ namespace CompactPhone
                                     q_text = unknown;
                                 }
 
-                                if (callDesc.State == ElriNia.CallStates.CallReceived)
+                                if (callDesc.State == ElriNia.CallStates.Offering)
                                 {
                                     q_img = ilLamps.Images[2];
                                     q_text = Strings.Format(Strings.GetString("CallFrom"), q_text);
                                 }
-                                else if (callDesc.State == ElriNia.CallStates.RemoteHeld || callDesc.State == ElriNia.CallStates.CallHeld)
+                                else if (callDesc.State == ElriNia.CallStates.OnHold)
                                 {
                                     q_img = ilLamps.Images[1];
                                 }
@@ -143,7 +143,7 @@ namespace CompactPhone
                 if ( e.Index >= 0 && e.Index < m_curList.Count )
                 {
                     Brush brush = new SolidBrush( lbTop.ForeColor );
-                    CtiClientCommon.LogEntry entry = m_curList[e.Index];
+                    ElriNia.LogEntry entry = m_curList[e.Index];
                     Image image = null;
                     if ( entry.Outbound )
                     {
@@ -189,7 +189,7 @@ namespace CompactPhone
                 CallListBoxItem cbItem = (CallListBoxItem)lbTop.Items[e.Index];
                 string s = String.Empty;
 
-                if ( topState == TopStates.Call )
+                if ( topState == TopStates.Dial )
                 {
                     if (e.Index < m_client.CallEntries.Count)
                     {
@@ -236,7 +236,7 @@ namespace CompactPhone
                                     // A ringing call always sets the lamp, overriding any earlier
                                     // one. Held and active lamps are set only while no lamp is
                                     // chosen yet.
-                                    if (cd.State == ElriNia.CallStates.CallReceived)
+                                    if (cd.State == ElriNia.CallStates.Offering)
                                     {
                                         pic = ilLamps.Images[2];
                                         // For a recall, the text is the recall label (with the
@@ -280,7 +280,7 @@ namespace CompactPhone
                                                 s = Strings.Format(Strings.GetString("TrunkFmt"), cd.Trunk.ToString("000"));
                                             }
                                         }
-                                        if (cd.State == ElriNia.CallStates.RemoteHeld || cd.State == ElriNia.CallStates.CallHeld)
+                                        if (cd.State == ElriNia.CallStates.OnHold)
                                         {
                                             if (pic == null) // Higher priority always wins
                                             {
@@ -398,7 +398,7 @@ namespace CompactPhone
                 {
                     if (e.Index < m_curList.Count)
                     {
-                        CtiClientCommon.LogEntry le = m_curList[e.Index];
+                        ElriNia.LogEntry le = m_curList[e.Index];
                         if (!String.IsNullOrEmpty(le.Number))
                         {
                             cbItem.Line1 = le.Number;

@@ -7,7 +7,6 @@ using ElriNia;
 using TorvoTix.UdpEvent;
 using TorvoTix.QuickMessage;
 using TorvoTix.Directory;
-using ElriNia.DataConf;
 
 namespace CompactPhone
 {
@@ -576,21 +575,21 @@ namespace CompactPhone
 
                 switch (afks[i].Function)
                 {
-                    case CtiClientCommon.Accelerators.AnswerCall:
+                    case CtiClientCommon.Accelerators.Answer:
                         afks[i].Action = btnAns;
                         break;
-                    case CtiClientCommon.Accelerators.AutoCallBack:
+                    case CtiClientCommon.Accelerators.AutoCallback:
                         // Callback request, auto redial and auto callback are bound only when the
                         // phone reports the feature. Their buttons are shown only if a key was
                         // bound this way.
-                        if ((tf & TelephonyFeatures.AUTO_CALLBACK) != 0)
+                        if ((tf & TelephonyFeatures.AutoCallback) != 0)
                         {
                             afks[i].Action = btnAutoCB;
                             blAutoCB = true;
                         }
                         break;
                     case CtiClientCommon.Accelerators.AutoRedial:
-                        if ((tf & TelephonyFeatures.AUTO_REDIAL) != 0)
+                        if ((tf & TelephonyFeatures.AutoRedial) != 0)
                         {
                             afks[i].Action = btnAutoRedial;
                             blAutoRedial = true;
@@ -603,20 +602,20 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.Barge:
                         afks[i].Action = btnBarge;
                         break;
-                    case CtiClientCommon.Accelerators.CBRequest:
-                        if ((tf & TelephonyFeatures.CB_REQUEST) != 0)
+                    case CtiClientCommon.Accelerators.CallbackRequest:
+                        if ((tf & TelephonyFeatures.CallbackRequest) != 0)
                         {
                             afks[i].Action = btnCBReq;
                             blCBReq = true;
                         }
                         break;
-                    case CtiClientCommon.Accelerators.Conf:
+                    case CtiClientCommon.Accelerators.Conference:
                         afks[i].Action = btnConf;
                         break;
-                    case CtiClientCommon.Accelerators.CustomMsg:
+                    case CtiClientCommon.Accelerators.CustomMessage:
                         afks[i].Action = btnCustMsg;
                         break;
-                    case CtiClientCommon.Accelerators.DialOut:
+                    case CtiClientCommon.Accelerators.Dial:
                         afks[i].Action = btnDial;
                         break;
                     case CtiClientCommon.Accelerators.DND:
@@ -631,7 +630,7 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.Hold:
                         afks[i].Action = btnHold;
                         break;
-                    case CtiClientCommon.Accelerators.LeaveMessage:
+                    case CtiClientCommon.Accelerators.Message:
                         if (btnMsg.Visible == true)
                         {
                             afks[i].Action = btnMsg;
@@ -653,7 +652,7 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.Park:
                         afks[i].Action = btnPark;
                         break;
-                    case CtiClientCommon.Accelerators.PickUp:
+                    case CtiClientCommon.Accelerators.Pickup:
                         afks[i].Action = btnDirPickup;
                         break;
                     case CtiClientCommon.Accelerators.Record:
@@ -662,28 +661,28 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.Transfer:
                         afks[i].Action = btnTransfer;
                         break;
-                    case CtiClientCommon.Accelerators.UnPark:
+                    case CtiClientCommon.Accelerators.Unpark:
                         afks[i].Action = btnUnpark;
                         break;
                     case CtiClientCommon.Accelerators.VoiceOver:
                         afks[i].Action = btnVoiceOver;
                         break;
-                    case CtiClientCommon.Accelerators.Redial:
+                    case CtiClientCommon.Accelerators.LastNumberRedial:
                         afks[i].Action = btnRedial;
                         break;
                     case CtiClientCommon.Accelerators.Redirect:
                         afks[i].Action = btnRedirect;
                         break;
-                    case CtiClientCommon.Accelerators.GroupPickUp:
+                    case CtiClientCommon.Accelerators.GroupPickup:
                         afks[i].Action = btnGrpPickup;
                         break;
-                    case CtiClientCommon.Accelerators.OtherGroup:
+                    case CtiClientCommon.Accelerators.GroupPickupOther:
                         afks[i].Action = btnOtherGrp;
                         break;
-                    case CtiClientCommon.Accelerators.Notes:
+                    case CtiClientCommon.Accelerators.Note:
                         afks[i].Action = btnNote;
                         break;
-                    case CtiClientCommon.Accelerators.PhoneMessage:
+                    case CtiClientCommon.Accelerators.PhoneMsg:
                         if (btnPhoneMsg.Visible == false)
                         {
                             // Action was already cleared above, so skipping leaves this key
@@ -698,7 +697,7 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.Whiteboard:
                         afks[i].Action = btnWhiteboard;
                         break; ;
-                    case CtiClientCommon.Accelerators.Share:
+                    case CtiClientCommon.Accelerators.Sharing:
                         afks[i].Action = btnShare;
                         break; ;
                     case CtiClientCommon.Accelerators.Chat:
@@ -707,10 +706,10 @@ namespace CompactPhone
                     case CtiClientCommon.Accelerators.FTP:
                         afks[i].Action = btnFTP;
                         break; ;
-                    case CtiClientCommon.Accelerators.SwitchHook:
+                    case CtiClientCommon.Accelerators.SwitchVoiceSignaling:
                         afks[i].Action = btnSwitch;
                         break; ;
-                    case CtiClientCommon.Accelerators.Head:
+                    case CtiClientCommon.Accelerators.Headset:
                         afks[i].Action = btnHead;
                         break; ;
                     case CtiClientCommon.Accelerators.CustomWindow:
@@ -721,7 +720,7 @@ namespace CompactPhone
                         // The meeting link is carried on the button's Tag.
                         btnXLMeeting.Tag = m_client.XLMeetingLink;
                         break;
-                    case CtiClientCommon.Accelerators.DataConf:
+                    case CtiClientCommon.Accelerators.DataConference:
                         afks[i].Action = btnDataConf;
                         break;
                     default:

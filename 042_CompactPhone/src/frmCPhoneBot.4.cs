@@ -5,11 +5,8 @@ using System.Windows;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Draterio.Windows.Forms.EntryLib;
-using Draterio.Windows.Forms.Common;
 
 using TorvoTix;
-using TorvoTix.Windows.Forms;
 using Constants;
 using CtiClientCommon;
 
@@ -93,11 +90,5 @@ namespace CompactPhone
         }
         #endregion
 
-        protected override void Dispose(Boolean disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
     }
 }

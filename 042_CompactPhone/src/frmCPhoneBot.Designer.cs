@@ -129,10 +129,10 @@ namespace CompactPhone {
         private System.Windows.Forms.ToolStripDropDownButton btnSize;
         private System.Windows.Forms.ToolStripMenuItem mnuSmall;
         private System.Windows.Forms.ToolStripMenuItem mnuLarge;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel rpVideo3;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel rpVideo2;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel rpVideo1;
-        private Draterio.Windows.Forms.v1.EntryLib.ELRichPanel rpSelf;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel rpVideo3;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel rpVideo2;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel rpVideo1;
+        private Draterio.Windows.Forms.EntryLib.v1.ELRichPanel rpSelf;
         private System.Windows.Forms.Button btnExit;
         private System.Windows.Forms.ContextMenuStrip cmVideo;
         private System.Windows.Forms.ToolStripMenuItem mnuEndCall;
@@ -172,7 +172,7 @@ namespace CompactPhone {
         internal bool m_dialing;
         internal bool m_typeB;
         internal bool loaded;
-        internal System.Collections.Generic.List<CtiClientCommon.LogEntry> m_curList;
+        internal System.Collections.Generic.List<ElriNia.LogEntry> m_curList;
         internal System.Collections.Generic.SortedList<string, TorvoTix.Directory.ContactItem> m_contacts;
         private frmCPhoneBot.LogView m_logView;
         private frmCPhoneBot.DirView m_dirView;

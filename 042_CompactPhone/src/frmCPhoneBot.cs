@@ -7,8 +7,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Win32 = Microsoft.Win32;
-using Draterio.Windows.Forms.v1.Common;
-using Draterio.Windows.Forms.v1.EntryLib;
+using Draterio.Windows.Forms.EntryLib.v1.Common;
+using Draterio.Windows.Forms.EntryLib.v1;
 
 using Constants;
 using TorvoTix.UdpEvent;
@@ -16,8 +16,6 @@ using CtiClientCommon;
 using TorvoTix.Directory;
 using ElriNia;
 
-using ILogger = TorvoTix.UdpEvent.Logging.ILogger;
-using ConsoleLogger = TorvoTix.UdpEvent.Logging.ConsoleLogger;
 using LogUtil = TorvoTix.UdpEvent.LogUtil;
 
 
@@ -25,7 +23,7 @@ using System.Runtime.InteropServices;
 
 namespace CompactPhone {
     public partial class frmCPhoneBot : Form, IVideoWindow {
-        internal ElriNia.GuiMode PreviousMode = ElriNia.GuiMode.Closed;
+        internal ElriNia.GuiMode PreviousMode = 0;
         internal string m_preDial = string.Empty;
         internal string m_lastDisplay = string.Empty;
         internal string m_line2 = string.Empty;
@@ -390,7 +388,7 @@ namespace CompactPhone {
 
                 // The copied number is loaded only in the company view while the bottom area is in
                 // dial mode.
-                if (valid && topState == TopStates.Company && botState == BottomStates.dial) {
+                if (valid && topState == TopStates.Dial && botState == BottomStates.dial) {
                     m_preDial = clipText;
                     buildBotScreen();
 
@@ -720,7 +718,7 @@ namespace CompactPhone {
 
         private void lbTop_DoubleClick(object sender, EventArgs e) {
             try {
-                if (this.topState == TopStates.Company) {
+                if (this.topState == TopStates.Dial) {
                     // List positions must match the order of CallEntries.
                     if (lbTop.SelectedIndex >= 0 && lbTop.SelectedIndex < m_client.CallEntries.Count) {
                         CallTableEntry  ce = (CallTableEntry)m_client.CallEntries[lbTop.SelectedIndex];
@@ -732,7 +730,7 @@ namespace CompactPhone {
                 }
                 else if (this.topState == TopStates.CallLog) {
                     if (lbTop.SelectedIndex >= 0 && lbTop.SelectedIndex < m_curList.Count) {
-                        LogEntry le = m_curList[lbTop.SelectedIndex];
+                        ElriNia.LogEntry le = m_curList[lbTop.SelectedIndex];
 
                         if (!string.IsNullOrEmpty(le.Number) && btnDial.Enabled) {
                             m_client.InitiateDial(le.Number);
@@ -809,5 +807,100 @@ namespace CompactPhone {
             // and are not disposed.
             b.Dispose();
         }
-    }
+    
+		// Carried in from frmCPhoneBot.5.cs, which repeats the handlers above and stays out of the build.
+		// BottomStates enumeration indicates the state of the bottom of the window
+		private enum BottomStates
+		{
+			closed,
+			dial,
+			menu
+		}
+
+		private enum TopStates
+		{
+			Dial,
+			Dir,
+			CallLog,
+			TV
+		}
+
+		private enum DirView
+		{
+			Company,
+			Shared,
+			Personal
+		}
+
+		private enum LogView
+		{
+			All,
+			Missed,
+			Outbound,
+			Inbound
+		}
+
+
+		private delegate void VideoInviteCallback(ElriNia.VideoPartnerInfo partner);
+		
+		#region IVideoWindow Members
+
+		/// <summary>
+		/// The interface's visibility is mapped straight onto the form's own, so hiding the video
+		/// window hides the whole phone.
+		/// </summary>
+		bool CtiClientCommon.IVideoWindow.Visible
+		{
+			get
+			{
+				return this.Visible;
+			}
+			set
+			{
+				this.Visible = value;
+			}
+		}
+
+		#endregion
+
+		#region helper classes
+
+		/// <summary>
+		/// Leaving the border override empty stops the toolstrip from drawing its system border.
+		/// </summary>
+		internal class MyToolStripRenderer: System.Windows.Forms.ToolStripSystemRenderer
+		{
+			protected override void OnRenderToolStripBorder(System.Windows.Forms.ToolStripRenderEventArgs e)
+			{
+			}
+		}
+
+
+		internal class CallListBoxItem
+		{
+			internal Image Picture;
+			internal string Line1;
+			internal string Line2;
+			internal SizeF Size1;
+			internal SizeF Size2;
+			internal Image Button;
+			internal Rectangle ButtonBounds;
+			internal int AlternateIndex;
+
+			internal CallListBoxItem()
+			{
+				this.Picture        = null;
+				this.Line1          = string.Empty;
+				this.Line2          = string.Empty;
+				this.Size1          = new SizeF(200, 20);
+				this.Size2          = new SizeF(200, 20);
+				this.Button         = null;
+				this.ButtonBounds   = new Rectangle(0, 0, 0, 0);
+				// The value -1 marks an item with no alternate index set.
+				this.AlternateIndex = -1;
+			}
+		}
+
+		#endregion
+}
 }

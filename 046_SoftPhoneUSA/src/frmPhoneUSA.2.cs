@@ -69,8 +69,8 @@ namespace SoftPhoneUSA
                 {
                     BackgroundImage = imgLarge;
                     // A stored width of zero or less leaves the form's width unchanged.
-                    if (widthMedLarge > 0)
-                        Width = widthMedLarge;
+                    if (widthLarge > 0)
+                        Width = widthLarge;
                 }
                 else
                 {

@@ -454,7 +454,7 @@ namespace CrmIntegration
 					{
 						chkEnhanced.Enabled = true;
 					}
-					else if ((m_owner.CurrentLicense & LicenseKey.ScreenPop) == 0)
+					else if ((m_owner.CurrentLicense & ElriNia.LicenseMode.EnhanceCrm) == 0)
 					{
 						enableAll = false;
 					}
@@ -717,7 +717,7 @@ namespace CrmIntegration
         private void chkApi_CheckedChanged(object sender, System.EventArgs e)
         {
             // Enhanced mode needs both the API checkbox and the ScreenPop license bit.
-            this.chkEnhanced.Enabled = this.chkApi.Checked && ((m_owner.CurrentLicense & LicenseKey.ScreenPop) != 0);
+            this.chkEnhanced.Enabled = this.chkApi.Checked && ((m_owner.CurrentLicense & ElriNia.LicenseMode.EnhanceCrm) != 0);
             this.btnApiSet.Enabled = this.chkApi.Checked;
 
             // Unchecking here means enhanced mode is never left checked while its box is disabled.

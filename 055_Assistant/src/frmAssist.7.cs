@@ -924,7 +924,7 @@ namespace Assistant
 				dir = m_client.CompanyDirectory;
 
 				if (m_client.InUcMode)
-					new frmInUcMaint(m_client.CompanyDirectory, m_client.Contacts, item, m_client.CurrentUser.CanEditDirectory);
+					new global::Directory.frmInUcMaint(m_client.CompanyDirectory, m_client.Contacts, item, m_client.CurrentUser.CanEditDirectory);
 				else
 				{
 					CtiClientCommon.frmDirMaint frmD = new CtiClientCommon.frmDirMaint(m_client.CompanyDirectory, m_client.Contacts, item, m_client.CurrentUser.CanEditDirectory, true, m_client.InUcMode);

@@ -115,7 +115,7 @@ namespace CtiPhone
         private static bool isAspire = false;
         private static bool remoteCC = false;
 
-        private static ElriNia.PbxType curPbx = ElriNia.PbxType.SL500;
+        private static ElriNia.PbxType curPbx = ElriNia.PbxType.SL1100;
 
         private static ElriNia.UcUserSetting ucUser = null;
         private static bool svcAvailable = false;
@@ -142,25 +142,25 @@ namespace CtiPhone
             try
             {
                 workPath = Path.Combine(workPath, ManufacturerName);
-                if (!Directory.Exists(workPath))
+                if (!System.IO.Directory.Exists(workPath))
                 {
-                    Directory.CreateDirectory(workPath);
+                    System.IO.Directory.CreateDirectory(workPath);
                 }
 
                 workPath = Path.Combine(workPath, ProductName);
-                if (!Directory.Exists(workPath))
+                if (!System.IO.Directory.Exists(workPath))
                 {
                     // Check for old Cygnus Folder
                     string oldDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                         OLD_SUITE_NAME);
                     oldDir = Path.Combine(oldDir, APP_NAME);
-                    if (Directory.Exists(oldDir))
+                    if (System.IO.Directory.Exists(oldDir))
                     {
-                        Directory.Move(oldDir, workPath);
+                        System.IO.Directory.Move(oldDir, workPath);
                     }
                     else
                     {
-                        Directory.CreateDirectory(workPath);
+                        System.IO.Directory.CreateDirectory(workPath);
                     }
                 }
             }
@@ -446,13 +446,13 @@ namespace CtiPhone
                         ElriNia.PbxType currentPbx = default(ElriNia.PbxType);
                         if (File.Exists(cfgPath))
                         {
-                            Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                            WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                             strType = inif.ReadString("Connection", "PbxType", strType);
                             currentPbx = (ElriNia.PbxType)
                                 Enum.Parse(typeof(ElriNia.PbxType), strType);
                         }
 
-                        if (currentPbx >= ElriNia.PbxType.SL500)
+                        if (currentPbx >= ElriNia.PbxType.SL1100)
                         {
                             fwait.Title = Constants.Strings.GetString("WindowTitle_SL1100");
                         }
@@ -831,13 +831,13 @@ namespace CtiPhone
                     string strType = "SV8100";
                     if (File.Exists(cfgPath))
                     {
-                        Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                        WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                         strType = inif.ReadString("Connection", "PbxType", strType);
                         currentPbx = (ElriNia.PbxType)
                             Enum.Parse(typeof(ElriNia.PbxType), strType);
                     }
 
-                    if (currentPbx >= ElriNia.PbxType.SL500)
+                    if (currentPbx >= ElriNia.PbxType.SL1100)
                     {
                         wiz = new frmSL1100_Config(true);
                     }
@@ -1403,33 +1403,33 @@ namespace CtiPhone
             ElriNia.LicenseMode license = settings.License;
             if (settings.EnableSvc)
             {
-                license |= ElriNia.LicenseMode.Shared;
+                license |= ElriNia.LicenseMode.SharedServices;
             }
             if (settings.EnableCrm)
             {
-                license |= ElriNia.LicenseMode.Crm;
+                license |= ElriNia.LicenseMode.EnhanceCrm;
             }
 
             // Check license
             ElriNia.LicenseMode result = ElriNia.LicenseMode.None;
 
-            if (myClient.CurrentDevice.DeviceType == ElriNia.DeviceTypes.SLT)
+            if (myClient.CurrentDevice.DeviceType == ElriNia.DeviceTypes.Ordinary)
             {
-                if ((license & ElriNia.LicenseMode.ACD) != 0)
+                if ((license & ElriNia.LicenseMode.Acd) != 0)
                 {
-                    license &= ~ElriNia.LicenseMode.ACD;
+                    license &= ~ElriNia.LicenseMode.Acd;
                     LogUtil.Log("Startup.Initialize: Turn off ACD Agent license for SLT phone: {0}", license);
                 }
-                if ((license & ElriNia.LicenseMode.VoiceMail) != 0)
+                if ((license & ElriNia.LicenseMode.InMail) != 0)
                 {
-                    license &= ~ElriNia.LicenseMode.VoiceMail;
+                    license &= ~ElriNia.LicenseMode.InMail;
                     LogUtil.Log("Startup.Initialize: Turn off VoiceMail license for SLT phone: {0}", license);
                 }
             }
 
             ((TorvoTix.CtiClient.CtiClient)myClient).CurrentLicense = license;
 
-            if (!settings.TrialMode || myClient.CurrentPbx >= ElriNia.PbxType.SL500)
+            if (!settings.TrialMode || myClient.CurrentPbx >= ElriNia.PbxType.SL1100)
             {
                 LogUtil.Log("CheckLicenses: Request licenses {0}", license);
                 result = myClient.AcquireLicenses(settings.CtiOnly && settings.CtiMode, license);
@@ -1448,12 +1448,12 @@ namespace CtiPhone
             LogUtil.Log("License Acquisition -- Requested {0}; Actual: {1}", license, result);
 
             // See if its sufficient
-            ElriNia.LicenseMode mask = ElriNia.LicenseMode.ACD | ElriNia.LicenseMode.Shared
+            ElriNia.LicenseMode mask = ElriNia.LicenseMode.Acd | ElriNia.LicenseMode.SharedServices
                 | ElriNia.LicenseMode.Value | ElriNia.LicenseMode.Basic | ElriNia.LicenseMode.Superior
-                | ElriNia.LicenseMode.VoiceMail;
+                | ElriNia.LicenseMode.InMail;
             if (curPbx == ElriNia.PbxType.SV9100)
             {
-                mask |= ElriNia.LicenseMode.Crm | ElriNia.LicenseMode.Advanced;
+                mask |= ElriNia.LicenseMode.EnhanceCrm | ElriNia.LicenseMode.Advanced;
             }
             mask &= license;
             mask &= result;
@@ -1574,19 +1574,19 @@ namespace CtiPhone
                     }
 
                     // Test for the add-on licenses.  Only enhanced licenses have these.
-                    if ((required & ElriNia.LicenseMode.ACD) != 0)
+                    if ((required & ElriNia.LicenseMode.Acd) != 0)
                     {
                         lreq += " " + Constants.Strings.GetString("ACD");
-                        if ((license & ElriNia.LicenseMode.ACD) != 0)
+                        if ((license & ElriNia.LicenseMode.Acd) != 0)
                         {
                             lact += " " + Constants.Strings.GetString("ACD");
                         }
                     }
 
-                    if ((required & ElriNia.LicenseMode.Crm) != 0)
+                    if ((required & ElriNia.LicenseMode.EnhanceCrm) != 0)
                     {
                         lreq += " " + Constants.Strings.GetString("LicenseCrm");
-                        if ((license & ElriNia.LicenseMode.Crm) != 0)
+                        if ((license & ElriNia.LicenseMode.EnhanceCrm) != 0)
                         {
                             lact += " " + Constants.Strings.GetString("LicenseCrm");
                         }
@@ -1604,7 +1604,7 @@ namespace CtiPhone
 
                 if (settings.EnableSvc)
                 {
-                    if ((license & ElriNia.LicenseMode.Shared) != 0)
+                    if ((license & ElriNia.LicenseMode.SharedServices) != 0)
                     {
                         lact += " " + Constants.Strings.GetString("LicenseShared");
                     }
@@ -1612,9 +1612,9 @@ namespace CtiPhone
                 }
 
                 // VoiceMail available
-                if ((required & ElriNia.LicenseMode.VoiceMail) != 0)
+                if ((required & ElriNia.LicenseMode.InMail) != 0)
                 {
-                    if ((mask & ElriNia.LicenseMode.VoiceMail) == 0)
+                    if ((mask & ElriNia.LicenseMode.InMail) == 0)
                     {
                         // Not configured on PBX
                         lreq += " " + Constants.Strings.GetString("LicenseVMail");
@@ -1629,7 +1629,7 @@ namespace CtiPhone
                 {
                     // Run in standalone mode
                     LogUtil.Log("Startup: Set standalone with license = {0}", license);
-                    myClient.Standalone = ((license & ElriNia.LicenseMode.Shared) == 0);
+                    myClient.Standalone = ((license & ElriNia.LicenseMode.SharedServices) == 0);
                 }
                 else
                 {
@@ -2570,7 +2570,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     string strType = inif.ReadString("Connection", "PbxType", default(ElriNia.PbxType).ToString());
                     if (!string.IsNullOrEmpty(strType))
                     {
@@ -2591,7 +2591,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     mrk = inif.ReadString("Connection", "Market", "US");
                 }
 
@@ -2608,7 +2608,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     use = inif.ReadBoolean("Connection", "UseCTE", false);
                 }
 
@@ -2625,7 +2625,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     useOnly = inif.ReadBoolean("Connection", "AllowCtiOnly", false);
                 }
 
@@ -2648,7 +2648,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     useUc = inif.ReadBoolean("Features", "InUCMode", false);
 
                     // Once set, this stays on
@@ -2671,7 +2671,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     show = inif.ReadBoolean("Features", "ShowAdvanced", true);
                 }
                 return show;
@@ -2686,7 +2686,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     ucInfo = inif.ReadBoolean("Features", "UcInfoOnly", true);
                 }
                 return ucInfo;
@@ -2701,7 +2701,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     use = inif.ReadBoolean("Features", "UseXmlPro", true);
                 }
 
@@ -2717,7 +2717,7 @@ namespace CtiPhone
                 string name = Startup.SUITE_NAME;
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     name = inif.ReadString("Settings", "Manufacturer", Startup.SUITE_NAME);
                 }
                 return name;
@@ -2732,7 +2732,7 @@ namespace CtiPhone
                 string name = Startup.APP_NAME;
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     name = inif.ReadString("Settings", "Product", Startup.APP_NAME);
                 }
                 return name;
@@ -2748,7 +2748,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     allow = inif.ReadBoolean("Connection", "AllowRemoteCallControl", true);
                 }
 
@@ -2764,7 +2764,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     allow = inif.ReadBoolean("Connection", "AllowTermType", false);
                 }
 
@@ -2783,7 +2783,7 @@ namespace CtiPhone
                 string cfgPath = Path.Combine(Application.StartupPath, CONFIG_FILE);
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     vers = inif.ReadInteger("Features", "DevVersion", 800);
                 }
                 return vers;
@@ -2800,7 +2800,7 @@ namespace CtiPhone
 
                 if (File.Exists(cfgPath))
                 {
-                    Localization.IniFile inif = new Localization.IniFile(cfgPath);
+                    WinUtils.IniFile inif = new WinUtils.IniFile(cfgPath);
                     use = inif.ReadBoolean("Connection", "UseSoap", false);
                 }
 
@@ -2966,7 +2966,7 @@ namespace CtiPhone
 
             settings.CtiMode = user.LoginDeskset;
             settings.EnableSvc = svcAvailable && user.AllowServerConnect;
-            settings.CtiOnly = ((user.LicenseLevel == ElriNia.UcLicenseLevel.LimitedLogin)
+            settings.CtiOnly = ((user.LicenseLevel == ElriNia.UcLicenseLevel.Deskset)
                 || string.IsNullOrEmpty( user.SoftphoneExt))
                 && user.LoginDeskset;
             settings.UseRemoteCallControl = settings.CtiOnly
@@ -2977,7 +2977,7 @@ namespace CtiPhone
             {
                 settings.License = ElriNia.LicenseMode.Basic | ElriNia.LicenseMode.Superior;
             }
-            if (user.LicenseLevel != ElriNia.UcLicenseLevel.Standard)
+            if (user.LicenseLevel != ElriNia.UcLicenseLevel.Softphone)
             {
                 settings.License |= ElriNia.LicenseMode.Basic;
             }
@@ -2999,17 +2999,17 @@ namespace CtiPhone
             }
             if (user.EnableVM)
             {
-                settings.License |= ElriNia.LicenseMode.VoiceMail;
+                settings.License |= ElriNia.LicenseMode.InMail;
             }
             if (settings.EnableSvc)
             {
-                settings.License |= ElriNia.LicenseMode.Shared;
+                settings.License |= ElriNia.LicenseMode.SharedServices;
             }
 
             // Add required licenses here - like ACD, CRM, etc.
             if(user.AgentMode)
             {
-                settings.License |= ElriNia.LicenseMode.ACD;
+                settings.License |= ElriNia.LicenseMode.Acd;
             }
 
             TorvoTix.CtiServer.CtiManager.ClientSettings = settings;

@@ -885,7 +885,7 @@ namespace TorvoTix.CtiClient
                     if (presenceClientReady)
                     {
                         assist.PresenceButton.Enabled = true;
-                        myPresenceClient.UI_Control = (Control)assist.PresenceButton;
+                        myPresenceClient.UI_Control = assist.PresenceButton;
                     }
                     else
                     {

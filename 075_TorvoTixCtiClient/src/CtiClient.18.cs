@@ -106,6 +106,15 @@ namespace TorvoTix.CtiClient
 			get { return m_inUcMode; }
 		}
 
+		/// <summary>The InUC user information is shown without taking over the call control (Config.ini UcInfoOnly).</summary>
+		public bool UcInfoOnly { get; set; }
+
+		/// <summary>The user signed in at start (SV9100 UC login), whose rights the client applies.</summary>
+		public void SetCurrentUser(CtiUser user)
+		{
+			m_curUser = user;
+		}
+
 		public void SetInUcMode(bool active)
 		{
 			m_inUcMode = active;

@@ -681,6 +681,7 @@ namespace TorvoTix.CtiClient
         public LicenseMode CurrentLicense
         {
             get { return m_license; }
+            set { m_license = value; }
         }
 
         /// <summary>

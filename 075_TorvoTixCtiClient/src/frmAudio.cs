@@ -131,9 +131,33 @@ namespace TorvoTix.CtiClient
 			}
 		}
 
+		/// <summary>
+		/// The full audio settings page (devices, special audio), shown in this window in place of
+		/// the plain device list; CtiPhone opens the window this way for its audio settings.
+		/// </summary>
+		public AudioPrefs AudioPreferences
+		{
+			get
+			{
+				if (m_audioPrefs == null)
+				{
+					m_audioPrefs = new AudioPrefs();
+					cbAudio.Visible = false;
+					m_audioPrefs.Location = cbAudio.Location;
+					rpAudio.Controls.Add(m_audioPrefs);
+					int grow = m_audioPrefs.Bottom + 8 - btnOK.Top;
+					btnOK.Top += grow;
+					btnCancel.Top += grow;
+					Size = new Size(Math.Max(Width, m_audioPrefs.Right + 16), Height + grow);
+				}
+				return m_audioPrefs;
+			}
+		}
+
 		#endregion Properties
 
 		#region Fields (2) 
+		private AudioPrefs m_audioPrefs;
 
 		private string dev = string.Empty;
 		private Point MyMousePosition = Point.Empty;

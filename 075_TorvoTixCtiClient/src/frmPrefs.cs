@@ -31,6 +31,7 @@ namespace TorvoTix.CtiClient
 			lbPages.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 			lbPages.SelectedIndexChanged += delegate { ShowPage(lbPages.SelectedIndex); };
 			pnlPage.SetBounds(166, 8, 386, 345);
+			pnlPage.AutoScroll = true;
 			pnlPage.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			btnOK.SetBounds(396, 365, 75, 25);
 			btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
@@ -86,7 +87,11 @@ namespace TorvoTix.CtiClient
 				Control ctl = page as Control;
 				if (ctl != null && page.PreferenceName == (string)lbPages.Items[index])
 				{
-					ctl.Dock = DockStyle.Fill;
+					// The plain pages fill the panel; the designed ones keep their size and scroll.
+					if (ctl is PrefsPage)
+						ctl.Dock = DockStyle.Fill;
+					else
+						ctl.Location = Point.Empty;
 					pnlPage.Controls.Add(ctl);
 					break;
 				}

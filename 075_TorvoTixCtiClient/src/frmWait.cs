@@ -47,6 +47,12 @@ namespace TorvoTix.CtiClient
 			set { pbWait.Maximum = value; }
 		}
 
+		public int CurrentProgress
+		{
+			get { return pbWait.Value; }
+			set { pbWait.Value = Math.Max(pbWait.Minimum, Math.Min(pbWait.Maximum, value)); }
+		}
+
 		public void Start()
 		{
 			pbWait.Value = 0;

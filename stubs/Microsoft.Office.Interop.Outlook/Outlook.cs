@@ -50,6 +50,9 @@ namespace Microsoft.Office.Interop.Outlook
         public NameSpace GetNamespace(string type) { return m_ns; }
     }
 
+    /// <summary>The creatable class of Application (054 OutlookMapper creates it).</summary>
+    public class ApplicationClass : Application { }
+
     public class NameSpace
     {
         private readonly Application m_app;
@@ -74,6 +77,10 @@ namespace Microsoft.Office.Interop.Outlook
 
         /// <summary>Outlook's folder picker; no user is there to pick, so it is cancelled.</summary>
         public MAPIFolder PickFolder() { return null; }
+
+        /// <summary>Opens the session (054 OutlookMapper); the in-memory store needs no profile.</summary>
+        public void Logon(object profile, object password, object showDialog, object newSession) { }
+        public void Logoff() { }
     }
 
     public class Folders : IEnumerable

@@ -23,7 +23,11 @@ namespace PbxXml
 	public class PbxDatabase
 	{
 		// XmlErrors numbers of the PBX (069 RpPhoneCodes.cs)
-		const int Prologue = 100, BadAttribute = 106, BadAxis = 108, BadMethod = 109, InvalidBlock = 112, AxisOutOfRange = 305;
+		const int Prologue = 100, BadAttribute = 106, BadAxis = 108, BadMethod = 109, InvalidBlock = 112, NoPermission = 113, AxisOutOfRange = 305;
+
+		// The PBX's licence state (free mode 9055, demo days 1052) is not this stand-in's to give:
+		// those blocks are never held, and a put to them is refused.
+		static readonly string[] LicenceBlocks = { "9055", "1052" };
 
 		readonly Dictionary<string, SortedDictionary<Tuple<int, int, int>, string>> blocks =
 			new Dictionary<string, SortedDictionary<Tuple<int, int, int>, string>>();
@@ -198,6 +202,8 @@ namespace PbxXml
 				string block = mb.GetAttribute("mb");
 				if (block.Length == 0)
 					throw new PbxError(InvalidBlock, block);
+				if (Array.IndexOf(LicenceBlocks, block) >= 0)
+					throw new PbxError(NoPermission, block);
 				if (!mb.ChildNodes.OfType<XmlElement>().Any(c => Array.IndexOf(Axes, c.Name) >= 0))
 					continue;
 				// An axis whose element is left out is 0; one whose element has no index is wrong.

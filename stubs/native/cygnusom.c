@@ -103,7 +103,7 @@ static OprModeGroupItem night[MAX_OPRGRP];
 static IncACDOprModeItem incoming[MAX_INCOMING][MAX_ACDMODE];
 static uint32_t numIncoming[MAX_INCOMING];
 static const char *serviceCodes[][2] = {
-	{"11-10-01", "*10"}, {"11-11-01", "*11"}, {"11-11-02", "*12"}, {"11-11-03", "*13"}, {"11-12-01", "*14"},
+	{"111001", "*10"}, {"111101", "*11"}, {"111102", "*12"}, {"111103", "*13"}, {"111201", "*14"},
 };
 
 /* ---- result delivery on the library's own thread ---- */

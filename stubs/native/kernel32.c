@@ -161,3 +161,43 @@ int GetPrivateProfileIntA(const char *sec, const char *key, int def, const char 
 		return def;
 	return (int)strtol(val, NULL, 10);
 }
+
+/* GlobalAddAtom/GlobalDeleteAtom: called by 042 frmCPhoneBot to make the id of its dial hot key.
+ * A process-wide string atom table: equal names (case-insensitive) share one atom from 0xC000
+ * up and count their references; deleting the last reference frees the slot. As in Win32,
+ * GlobalAddAtom returns 0 on failure and GlobalDeleteAtom returns 0 on success. */
+#include <strings.h>
+#define ATOM_BASE 0xC000
+#define ATOM_MAX 256
+static char *atom_names[ATOM_MAX];
+static int atom_refs[ATOM_MAX];
+uint16_t GlobalAddAtomA(const char *name)
+{
+	int i, free_slot = -1;
+	if (name == NULL || *name == '\0' || strlen(name) > 255)
+		return 0;
+	for (i = 0; i < ATOM_MAX; i++) {
+		if (atom_names[i] != NULL && strcasecmp(atom_names[i], name) == 0) {
+			atom_refs[i]++;
+			return (uint16_t)(ATOM_BASE + i);
+		}
+		if (atom_names[i] == NULL && free_slot < 0)
+			free_slot = i;
+	}
+	if (free_slot < 0 || (atom_names[free_slot] = strdup(name)) == NULL)
+		return 0;
+	atom_refs[free_slot] = 1;
+	return (uint16_t)(ATOM_BASE + free_slot);
+}
+uint16_t GlobalAddAtom(const char *name) { return GlobalAddAtomA(name); }
+uint16_t GlobalDeleteAtom(uint16_t atom)
+{
+	int i = (int)atom - ATOM_BASE;
+	if (i < 0 || i >= ATOM_MAX || atom_names[i] == NULL)
+		return atom;
+	if (--atom_refs[i] == 0) {
+		free(atom_names[i]);
+		atom_names[i] = NULL;
+	}
+	return 0;
+}

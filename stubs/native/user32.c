@@ -66,3 +66,13 @@ int32_t FlashWindowEx(const struct flashwinfo *info)
 	(void)info;
 	return 0;
 }
+
+/* ReleaseCapture: called by the phone faceplates (029 frmPhoneB, 045 frmPhone, 046 frmPhoneUSA)
+ * and 042 frmCPhoneBot before starting a window drag. No Win32 window holds the capture, so
+ * releasing it succeeds (nonzero). */
+int32_t ReleaseCapture(void) { return 1; }
+
+/* RegisterHotKey/UnregisterHotKey: called by 042 frmCPhoneBot for its global dial hot key.
+ * WM_HOTKEY can only reach a Win32 window, and the handle is none, so both fail (0). */
+int32_t RegisterHotKey(intptr_t hWnd, int32_t id, uint32_t modifiers, uint32_t vk) { return 0; }
+int32_t UnregisterHotKey(intptr_t hWnd, int32_t id) { return 0; }

@@ -37,5 +37,37 @@ namespace CtiServer.Tests
             }
             Assert.Equal(DeviceStates.Dnd, dev.CurrentState);
         }
+
+        [Fact]
+        public void ExtensionNamesAreFetchedFromThePbx()
+        {
+            var tool = new OMLib();
+            var done = new ManualResetEvent(false);
+            tool.OnSetResult += (rc, f) => { if (f == OMLib.OM_SETEXTENSIONNAME || f == OMLib.OM_REGISTCYGNUSDATA) done.Set(); };
+            tool.Register("127.0.0.1", "8010", false, 4, "USER1", "1111");
+            Assert.True(done.WaitOne(5000));
+            done.Reset();
+            tool.SetExtensionName("105", "Lobby");
+            Assert.True(done.WaitOne(5000));
+
+            // Wait for the fetch that carries the new name (a fetch from the start may still be
+            // under way and report first).
+            var fetched = new ManualResetEvent(false);
+            ExtensionNamesEvent handler = list =>
+            {
+                DeviceDescriptor d = list.Cast<DeviceDescriptor>().FirstOrDefault(x => x.Number == "105");
+                if (d != null && d.BlfLabel == "Lobby") fetched.Set();
+            };
+            CtiManager.OnExtensionNamesFetched += handler;
+            try
+            {
+                CtiManager.FetchExtensionNames();
+                Assert.True(fetched.WaitOne(15000), "105 is listed with its new name");
+            }
+            finally
+            {
+                CtiManager.OnExtensionNamesFetched -= handler;
+            }
+        }
     }
 }

@@ -29,11 +29,6 @@ namespace DataMeetingProgram.Tests
         static readonly string home = Path.Combine(Path.GetTempPath(), "dmmeeting-" + Guid.NewGuid().ToString("N"));
         readonly List<DataMeetingForm> forms = new List<DataMeetingForm>();
 
-        static MeetingTests()
-        {
-            AppDomain.CurrentDomain.ProcessExit += delegate { try { Directory.Delete(home, true); } catch (Exception) { } };
-        }
-
         static TraceLogInformation Trace()
         {
             return new TraceLogInformation { IsSaveTraceLog = 1, GuiLogLevel = 5, ContainerLogLevel = 5, MaxLengthLogFile = 1000000, TraceLogFolder = home };

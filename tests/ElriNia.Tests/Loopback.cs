@@ -2,6 +2,10 @@ using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 
+// The parts share process-wide state (remoting channel, registry keys, 051 LogUtil's first start),
+// as one program does: the tests run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ElriNia.Tests
 {
 	/// <summary>

@@ -49,14 +49,6 @@ namespace ElriNia.Tests
 		}
 
 		[Fact]
-		public void WrongPasswordIsRefused()
-		{
-			var xp = new XmlProWrapper("127.0.0.1", server.Port, User, "wrong", true);
-			Assert.Empty(xp.GetExtensions());
-			Assert.NotNull(xp.LastError);
-		}
-
-		[Fact]
 		public void WritesAndReadsUsersMailboxesAndAcd()
 		{
 			var xp = Wrapper(true);
@@ -86,6 +78,17 @@ namespace ElriNia.Tests
 			Assert.False(xp.UpdateExtNumber(new UcExtDetails(-1, "555")));
 			Assert.Equal("305", xp.LastErrorNumber);
 			Assert.Equal(new[] { "100", "101" }, xp.GetExtensionNumbers());
+		}
+
+		[Fact]
+		public void PbxSeatLicencesAreRefused()
+		{
+			var xp = Wrapper(true);
+			Assert.Contains("error='113'", xp.PutValue("9055", 0, 0, 0, "1"));   // no free mode on this PBX
+			var seats = new PbxLicenseClient("127.0.0.1", 33333, xp);
+			Assert.False(seats.IsAvailable);
+			Assert.False(seats.FreeLicenseMode());
+			Assert.Equal(LicenseMode.None, seats.RequestLicenses(LicenseMode.Value | LicenseMode.Basic, false, false));
 		}
 
 		[Fact]

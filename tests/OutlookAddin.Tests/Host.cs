@@ -29,14 +29,13 @@ namespace OutlookAddin.Tests
         internal static int Start()
         {
             if (s_port != 0) return s_port;
-            // the phone client sets its working folder before it starts the CTI server
-            string work = Path.Combine(Path.GetTempPath(), "OutlookAddin.Tests.Phone");
-            Directory.CreateDirectory(work);
-            TorvoTix.UdpEvent.LogUtil.WorkingFolder = work;
+            // the phone client works in its program folder, where the server's Settings.ini lies
+            TorvoTix.UdpEvent.LogUtil.WorkingFolder = AppDomain.CurrentDomain.BaseDirectory;
             TorvoTix.UdpEvent.LogUtil.Initialize();
-            CtiManager.Initialize("TAPI");
             TcpListener l = new TcpListener(IPAddress.Loopback, 0); l.Start();
             s_port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+            CtiManager.EventSender = new TorvoTix.UdpEvent.UdpEventSender(s_port);
+            CtiManager.Initialize("TAPI");
             IDictionary props = new Hashtable();
             props["port"] = s_port;
             props["bindTo"] = "127.0.0.1";
@@ -47,6 +46,7 @@ namespace OutlookAddin.Tests
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(RmtMgr), "RmtMgr", WellKnownObjectMode.Singleton);
             Manager = new CtiManager();
             RemotingServices.Marshal(Manager, "CtiManager");
+            Manager.CygnusSettings = new CygSettings();
             RmtMgr.CurrentManager = Manager;
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
                 k.SetValue("Port", s_port.ToString());
@@ -59,6 +59,16 @@ namespace OutlookAddin.Tests
         internal static object Field(object o, string name)
         {
             return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        internal static void SetField(object o, string name, object value)
+        {
+            o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+        }
+
+        internal static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
         }
 
         internal static object Prop(object o, string name)
@@ -83,6 +93,83 @@ namespace OutlookAddin.Tests
         internal static string WorkPath
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CALTETIX-i", "PC Phone"); }
+        }
+    }
+}
+
+namespace OutlookAddin.Tests
+{
+    using System.Collections.Generic;
+    using AddinExpress.MSO;
+    using CygnusAddIn;
+
+    /// <summary>
+    /// Outlook with one contact, and the add-in loaded into it as the loader does: AddinInitialize,
+    /// Startup, then the explorer on the Contacts folder is activated.
+    /// </summary>
+    internal sealed class OutlookWithAddin : IDisposable
+    {
+        internal readonly Outlook.Application App = new Outlook.Application();
+        internal readonly Outlook.ContactItem Contact;
+        internal readonly Outlook.Explorer Explorer;
+        internal readonly AddinModule Module;
+
+        internal OutlookWithAddin(string settingsXml, string flagsIni)
+        {
+            Directory.CreateDirectory(Util.WorkPath);
+            File.WriteAllText(Path.Combine(Util.WorkPath, "AddinSettings.xml"),
+                "<?xml version=\"1.0\"?><AddinSettings>" + settingsXml + "</AddinSettings>");
+            string flags = Path.Combine(Util.WorkPath, "AddinFlags.ini");
+            if (flagsIni == null) File.Delete(flags); else File.WriteAllText(flags, flagsIni);
+
+            Outlook.MAPIFolder contacts = App.GetNamespace("MAPI").GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            Contact = (Outlook.ContactItem)contacts.Items.Add(Outlook.OlItemType.olContactItem);
+            Contact.FullName = "Ann Smith";
+            Contact.BusinessTelephoneNumber = "102";
+            Contact.Save();
+            Explorer = App.Explorers.Add(contacts, null);
+
+            Module = new AddinModule();
+            ADXHost.Connect(Module, App, "14.0.0.0");
+            ADXHost.Startup(Module);
+            ADXHost.ExplorerActivate(Module, Explorer);
+        }
+
+        internal object Client { get { return Util.Field(Module, "m_client"); } }
+
+        internal string Status { get { return Util.Field(Module, "m_status").ToString(); } }
+
+        internal void Select(object item)
+        {
+            Explorer.Selection.Clear();
+            Explorer.Selection.Add(item);
+            ADXHost.ExplorerSelectionChange(Module, Explorer);
+        }
+
+        /// <summary>
+        /// The CTI server refuses to open a device without a PBX seat licence (none is made). What
+        /// the client holds once an open is granted: the phone client's own device, handed on by
+        /// RmtMgr.GetDevice over remoting (as AddInClient.Resume takes it), and its feature mask.
+        /// </summary>
+        internal SelteLioDevice GrantDevice(string ext)
+        {
+            Assert(Util.Call(Client, "Initialize"));
+            SelteLioDeviceList devs = (SelteLioDeviceList)typeof(TorvoTix.CtiServer.CtiManager)
+                .GetField("devList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            RmtMgr.CurrentDevice = devs.FindByNumber(ext);
+            RmtMgr remote = (RmtMgr)Util.Field(Client, "m_remote");
+            SelteLioDevice dev = remote.GetDevice();
+            Util.SetField(Client, "m_device", dev);
+            Util.SetField(Client, "m_curMask", dev.FeatureMask);
+            return RmtMgr.CurrentDevice;
+        }
+
+        private static void Assert(object ok) { if (!(bool)ok) throw new InvalidOperationException("client did not connect"); }
+
+        public void Dispose()
+        {
+            ADXHost.Quit(Module);
+            RmtMgr.CurrentDevice = null;
         }
     }
 }

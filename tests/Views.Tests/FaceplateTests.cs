@@ -25,6 +25,7 @@ namespace Views.Tests
             device.Setup(d => d.LocalLamps).Returns(new List<KeyLamp>());
             client.Setup(c => c.Device).Returns(device.Object);
             client.Setup(c => c.CanControlHook).Returns(true);
+            client.Setup(c => c.Display).Returns(string.Empty);
             client.Setup(c => c.KeyPress(It.IsAny<ButtonIds>())).Callback<ButtonIds>(pressed.Add);
         }
 
@@ -50,6 +51,11 @@ namespace Views.Tests
         private static void Raise(Control c, string method, EventArgs e)
         {
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
+        }
+
+        private static FieldInfo Field(Form f, string name)
+        {
+            return f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
         private static void Tick(Form f)
@@ -116,14 +122,16 @@ namespace Views.Tests
             {
                 client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Flash, LampColor.Red));
                 var key = Find<PicListButton>(f, "btnAnswer");
+                // the blink clock is driven by hand from slice 0
+                ((Timer)Field(f, "tmrDemo").GetValue(f)).Stop();
+                Field(f, "lampSlice").SetValue(f, 7);
                 var lit = new List<bool>();
                 for (int i = 0; i < 8; i++)
                 {
                     Tick(f);
                     lit.Add(key.ImageIndex >= 2);
                 }
-                // the blink clock stands at slice 1 after the first tick: lit in slices 0-3
-                Assert.Equal(new[] { true, true, true, false, false, false, false, true }, lit);
+                Assert.Equal(new[] { true, true, true, true, false, false, false, false }, lit);
             }
         }
 

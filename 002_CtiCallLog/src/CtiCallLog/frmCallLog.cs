@@ -141,8 +141,8 @@ namespace CtiCallLog
     {
       try
       {
-        // The pin is offered only for PBX types ordered before NETSTAR and only in Park window
-        // mode.
+        // The pin is offered only for PBX types ordered before Cisco and only in the regular
+        // window mode.
         this.pinVisible = (m_client.CurrentPbx < ElriNia.PbxType.Cisco && m_client.WindowMode == ElriNia.GuiMode.Window);
         if (this.pinVisible)
         {

@@ -24,6 +24,8 @@ namespace ElriNia
         // Members the client (075) uses: SIP line proxy types sort after all others.
         SipLineProxy = 23,
         archtel = 24,
+        // Members the service configuration tool (040) uses.
+        AlcatelOmni = 25, ShoreTel = 26,
     }
 
     public enum NightServiceModes

@@ -365,7 +365,8 @@ namespace WaveLib
 
         /// <summary>
         /// Waits for each buffer in ring order, writes it, and requeues it. Once m_Finished is set,
-        /// the waited buffer is not written. Any exception ends the thread silently.
+        /// the waited buffer is neither written nor requeued, so Close finds every buffer returned.
+        /// Any exception ends the thread silently.
         /// </summary>
         private void ThreadProc()
         {
@@ -378,9 +379,8 @@ namespace WaveLib
                     if (!m_Finished)
                     {
                         ProcessBuffer(m_CurrentBuffer.Data, m_CurrentBuffer.BytesRecorded);
+                        m_CurrentBuffer.Record();
                     }
-
-                    m_CurrentBuffer.Record();
                 }
             }
             catch { }

@@ -54,7 +54,11 @@ namespace WinUtils
         public IniFile(string path)
         {
             FileName = path;
-            // A missing file throws here. The loop below repeats Parse line for line.
+            // A missing file reads as empty, and the first write creates it, as the callers that
+            // open a settings file before checking for it expect. The loop below repeats Parse
+            // line for line.
+            if (!File.Exists(path))
+                return;
             StreamReader sr = File.OpenText(path);
             Section sect = null;
             string line = sr.ReadLine();

@@ -269,8 +269,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
                         }
                         else
                         {
-                            // With no entries, a new default Blend is assigned.
-                            MyBrush.Blend = new System.Drawing.Drawing2D.Blend();
+                            // With no entries the brush keeps its own even blend (a one-point Blend is refused by GDI+).
                         }
                         MyGraphics.FillRectangle(MyBrush, MyRectangle);
                         MyBrush.Dispose();

@@ -1,0 +1,13 @@
+using System;
+
+namespace CtiPhone
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Startup.Run();
+        }
+    }
+}

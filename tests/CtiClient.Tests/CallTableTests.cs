@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using CtiClientCommon;
+using ElriNia;
+using TorvoTix.Directory;
+using Xunit;
+using Client = TorvoTix.CtiClient.CtiClient;
+
+namespace CtiClient.Tests
+{
+    /// <summary>
+    /// Rules of the client engine that need no window: the call table follows the device's
+    /// call-state events, and rows are named for display from the numbers and the directory.
+    /// </summary>
+    public class CallTableTests
+    {
+        private static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, Any).SetValue(o, value);
+        }
+
+        private static object Call(object o, string method, params object[] args)
+        {
+            try
+            {
+                return o.GetType().GetMethod(method, Any).Invoke(o, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        /// <summary>A client as the start creates it, at extension 201 with one directory entry, 1234 Bob Smith.</summary>
+        private static Client NewClient(out ContactItem bob)
+        {
+            Client client = new Client(null);
+            DeviceDescriptor dev = new DeviceDescriptor();
+            dev.Number = "201";
+            Set(client, "m_devDesc", dev);
+            Set(client, "m_dialPlanLength", 4);
+            ContactList extensions = new ContactList();
+            bob = new ContactItem(new FullName("Bob", "Smith"), "1234");
+            extensions.Add(bob);
+            Set(client, "m_extensions", extensions);
+            return client;
+        }
+
+        private static CallDescriptor Inbound(string callerId, CallStates state)
+        {
+            CallDescriptor call = new CallDescriptor();
+            call.CallerID = callerId;
+            call.State = state;
+            return call;
+        }
+
+        [Fact]
+        public void RingingCallGetsRowNamedFromDirectory()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            List<int[]> updates = new List<int[]>();
+            client.UpdateCallTable += delegate(int start, int end) { updates.Add(new int[] { start, end }); };
+
+            CallDescriptor call = Inbound("1234", CallStates.Offering);
+            Call(client, "CallStateChange", call);
+
+            Assert.Single(client.CallEntries);
+            Assert.Contains(updates, u => u[0] == 0 && u[1] == 0);
+            Assert.Equal(bob.Name.ToString(), call.CallerName);
+        }
+
+        [Fact]
+        public void StateEventsOfKnownCallUpdateTheSameRow()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            CallDescriptor call = Inbound("1234", CallStates.Offering);
+            Call(client, "CallStateChange", call);
+
+            CallDescriptor answered = Inbound("1234", CallStates.Connected);
+            answered.Handle = call.Handle;
+            int raised = 0;
+            client.UpdateCallTable += delegate(int start, int end) { raised++; };
+            Call(client, "CallStateChange", answered);
+
+            Assert.Single(client.CallEntries);
+            Assert.True(raised > 0);
+            Assert.Same(answered, client.CallEntries[0].FirstCall);
+        }
+
+        [Fact]
+        public void HiddenCallRemovesItsRow()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            CallDescriptor call = Inbound("1234", CallStates.Offering);
+            Call(client, "CallStateChange", call);
+            List<CallTableEntry> removed = new List<CallTableEntry>();
+            client.RemoveCallEntry += delegate(CallTableEntry e) { removed.Add(e); };
+
+            CallDescriptor gone = Inbound("1234", CallStates.Idle);
+            gone.Handle = call.Handle;
+            gone.IsHidden = true;
+            Call(client, "CallStateChange", gone);
+
+            Assert.Empty(client.CallEntries);
+            Assert.Single(removed);
+        }
+
+        [Fact]
+        public void IdleCallNeverSeenGetsNoRow()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            Call(client, "CallStateChange", Inbound("1234", CallStates.Idle));
+            Assert.Empty(client.CallEntries);
+        }
+
+        [Fact]
+        public void InboundRowShowsDialledNumberWithNameOfItsLastDigits()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            CallDescriptor call = Inbound("9998887", CallStates.Offering);
+            call.CalledID = "5551234";
+            CallTableEntry entry = new CallTableEntry(client, call);
+
+            Call(client, "SetDisplayName", entry, call, true);
+
+            Assert.Equal("5551234/" + bob.Name.ToString(), entry.DisplayName);
+        }
+
+        [Fact]
+        public void DisplayNameIsKeptUnlessForced()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            CallDescriptor call = Inbound("9998887", CallStates.Offering);
+            call.CalledID = "5551234";
+            CallTableEntry entry = new CallTableEntry(client, call);
+            entry.DisplayName = "Front desk";
+
+            Call(client, "SetDisplayName", entry, call, false);
+
+            Assert.Equal("Front desk", entry.DisplayName);
+        }
+    }
+}

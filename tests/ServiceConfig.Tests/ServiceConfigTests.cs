@@ -1,0 +1,135 @@
+using System;
+using System.IO;
+using System.Linq;
+using ElriNia;
+using Microsoft.Win32;
+using Xunit;
+
+public class ServiceConfigTests
+{
+    static readonly string SettingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services", "Settings.xml");
+
+    [Fact]
+    public void ConnectsToTheServiceAndTheLeftButtonsSwapThePages()
+    {
+        ConfigSession s = ConfigSession.Open();
+        try
+        {
+            Assert.True(s.IsOpen);
+            Assert.Equal("ServerSettings", s.Page);
+            Assert.Equal(ServiceSide.Port.ToString(), s.Get("txtServerPort"));
+            s.Click("btnDialing");
+            Assert.Equal("DialPrefs", s.Page);
+            Assert.Equal("Dialing Rules", s.Title);
+            // The dialing rules come from the running service.
+            Assert.Equal(ServiceSide.Manager.EmergencyNumber, s.Get("txtEmergency"));
+            s.Click("btnVM");
+            Assert.Equal("VMailPrefs", s.Page);
+            s.Click("btnPhone");
+            Assert.Equal("SystemSettings", s.Page);
+        }
+        finally
+        {
+            s.Close();
+        }
+    }
+
+    [Fact]
+    public void OkSavesTheSettingsFileTheRegistryAndTheServiceAndTheNextRunShowsThem()
+    {
+        ConfigSession s = ConfigSession.Open();
+        s.Click("btnPhone");
+        s.Set("txtSipPort", "5091");
+        s.Set("txtOMUser", "USER7");
+        s.Click("btnDialing");
+        s.Set("txtEmergency", "112");
+        s.Click("btnVM");
+        s.Set("tbPilot", "790");
+        s.Click("btnServer");
+        s.Set("chkMachineName", "True");
+        s.Set("chkTrace", "True");
+        s.Click("btnOK");
+        Assert.False(s.IsOpen);
+
+        CygSettings saved = CygSettings.Load(SettingsFile);
+        Assert.Equal(5091, saved.SipPort);
+        Assert.Equal("USER7", saved.OMUser);
+        Assert.True(saved.VerboseLogging);
+        ICtiManager manager = ServiceSide.Manager;
+        Assert.Equal("112", manager.EmergencyNumber);
+        Assert.Equal("790", manager.VoiceMailPilot);
+        Assert.Equal(5091, manager.CygnusSettings.SipPort);
+        Assert.True(manager.TraceLogging);
+        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\TorvoTix\CtiService"))
+            Assert.Equal(bool.TrueString, key.GetValue("UseMachineName"));
+
+        ConfigSession again = ConfigSession.Open();
+        try
+        {
+            Assert.Equal("True", again.Get("chkMachineName"));
+            again.Click("btnPhone");
+            Assert.Equal("5091", again.Get("txtSipPort"));
+            again.Click("btnDialing");
+            Assert.Equal("112", again.Get("txtEmergency"));
+            again.Click("btnVM");
+            Assert.Equal("790", again.Get("tbPilot"));
+        }
+        finally
+        {
+            again.Close();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\TorvoTix\CtiService"))
+                key.SetValue("UseMachineName", bool.FalseString);
+        }
+    }
+
+    [Fact]
+    public void FeatureCodesAreFetchedFromThePbxThroughOAndMAndSentToTheService()
+    {
+        ConfigSession s = ConfigSession.Open();
+        s.Click("btnPhone");
+        s.Set("txtIP", "127.0.0.1");
+        s.Set("txtOMPort", "8010");
+        s.Set("txtOMUser", "USER1");
+        s.Set("txtOMPass", "1111");
+        s.Click("btnTelSettings");
+        Assert.Equal("TelPrefs", s.Page);
+        s.Click("btnFetch");
+        Assert.NotEqual(Constants.Strings.GetString("Never"), s.Get("txtDate"));
+        s.Click("btnOK");
+
+        FeatureCode[] codes = ServiceSide.Manager.CurrentSettings.AllFeatureCodes;
+        Assert.Equal("*10", codes.First(c => c.Feature == FeatureCodes.NightService).AccessCode);
+        Assert.Equal("*11", codes.First(c => c.Feature == FeatureCodes.CallForwardAll).AccessCode);
+    }
+
+    [Fact]
+    public void ARefusedOAndMLoginFetchesNothing()
+    {
+        Type helper = typeof(ServiceConfig.frmSvcConfig2).Assembly.GetType("ServiceConfig.OMHelper");
+        var fetch = helper.GetMethod("FetchOMInfo", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        Assert.False((bool)fetch.Invoke(null, new object[] { "127.0.0.1", 8010, "USER1", "9999" }));
+    }
+}
+
+public class OmniServiceConfigTests
+{
+    [Fact]
+    public void WithTheOmniSystemThePresencePageShowsTheServersStatesAndRefreshReadsTheService()
+    {
+        ConfigSession s = ConfigSession.Open("AlcatelOmni");
+        try
+        {
+            Assert.True(s.WaitEnabled("btnPresence", 60));
+            s.Click("btnPresence");
+            Assert.Equal("PresenceSettings", s.Page);
+            Assert.Contains("In The Office", s.Column("dgvDetails", 1).Select(t => t.Replace("InTheOffice", "In The Office")));
+            s.Click("btnServer");
+            s.Click("btnRefresh");
+            Assert.Equal(Constants.Strings.GetString("Refresh_Complete"), s.Get("lblStatus"));
+        }
+        finally
+        {
+            s.Close();
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using CtiClientCommon;
+using ElriNia;
+using Moq;
+using TorvoTix.Controls;
+using Xunit;
+
+namespace Views.Tests
+{
+    /// <summary>
+    /// The compact phone as CtiClient.SwitchView opens it for the CompactPhone view.
+    /// </summary>
+    public class CompactPhoneTests
+    {
+        private readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
+        private readonly CallEntryList calls = new CallEntryList();
+        private readonly List<string> dialed = new List<string>();
+        private readonly List<ButtonIds> keys = new List<ButtonIds>();
+
+        public CompactPhoneTests()
+        {
+            client.Setup(c => c.Display).Returns(string.Empty);
+            client.Setup(c => c.CallEntries).Returns(calls);
+            client.Setup(c => c.FunctionKeys).Returns(new[] { new AcceleratorKey(Keys.F4, "Hold", Accelerators.Hold) });
+            client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Dial);
+            client.Setup(c => c.IsJapan).Returns(true);
+            client.Setup(c => c.InitiateDial(It.IsAny<string>())).Callback<string>(dialed.Add);
+            client.Setup(c => c.KeyPress(It.IsAny<ButtonIds>())).Callback<ButtonIds>(keys.Add);
+        }
+
+        private CompactPhone.frmCPhoneBot Open()
+        {
+            var f = new CompactPhone.frmCPhoneBot { Client = client.Object };
+            f.Show();
+            Application.DoEvents();
+            Assert.False(f.IsDisposed);
+            return f;
+        }
+
+        private static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        private static void Click(object target, string handler)
+        {
+            typeof(CompactPhone.frmCPhoneBot).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(target, new object[] { null, EventArgs.Empty });
+        }
+
+        private static void Press(Control key)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(key, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void OneCallThroughTheDialPadAndMainButtons()
+        {
+            using (var f = Open())
+            {
+                // the phone opens closed; a double click opens it at the dial pad
+                Assert.True(Find<Panel>(f, "pnlClosed").Visible);
+                Click(f, "mnuOpen_Click");
+                Assert.True(Find<Panel>(f, "pnlDial").Visible);
+
+                Press(Find<Control>(f, "btn2"));
+                Press(Find<Control>(f, "btn0"));
+                Press(Find<Control>(f, "btn1"));
+                Press(Find<Control>(f, "btnAnswer"));
+                Assert.Equal(new[] { "201" }, dialed.ToArray());
+
+                // the call shows in the list; answer and drop go to the client
+                calls.Add(new CallTableEntry(new CallDescriptor()));
+                client.Setup(c => c.FindOfferingCall()).Returns(new CallDescriptor());
+                Click(f, "tmrStatus_Tick");
+                Assert.Equal(1, Find<ListBox>(f, "lbTop").Items.Count);
+                Press(Find<Control>(f, "btnAnswer"));
+                client.Verify(c => c.HandleAnswer(), Times.Once());
+                Press(Find<Control>(f, "btnDrop"));
+                client.Verify(c => c.HandleDrop(), Times.Once());
+            }
+        }
+
+        [Fact]
+        public void KeysGoToTheCallWhileOneIsUpAndToTheNumberOtherwise()
+        {
+            using (var f = Open())
+            {
+                var press = typeof(CompactPhone.frmCPhoneBot).GetMethod("frmCPhoneBot_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                press.Invoke(f, new object[] { f, new KeyPressEventArgs('*') });
+                Assert.Empty(keys);
+                Assert.Equal("*", Find<Label>(f, "lblTitle").Text);
+
+                client.Setup(c => c.ActiveEntry).Returns(new CallTableEntry(new CallDescriptor()));
+                press.Invoke(f, new object[] { f, new KeyPressEventArgs('#') });
+                press.Invoke(f, new object[] { f, new KeyPressEventArgs('7') });
+                Assert.Equal(new[] { ButtonIds.Pound, ButtonIds.Dialpad7 }, keys.ToArray());
+            }
+        }
+
+        [Fact]
+        public void FeatureButtonsFollowTheCommandMaskAndFunctionKeys()
+        {
+            using (var f = Open())
+            {
+                Click(f, "btnMenu_Click");
+                Assert.True(Find<Panel>(f, "pnlMenu").Visible);
+                var buttons = Find<ToolStrip>(f, "pnlButtons");
+                // only the bound function key's button is laid out
+                Assert.True(buttons.Items["btnHold"].Visible);
+                Assert.False(buttons.Items["btnTransfer"].Visible);
+
+                Assert.False(buttons.Items["btnHold"].Enabled);
+                client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Hold | TelephonyFeatures.Drop);
+                Click(f, "tmrStatus_Tick");
+                Assert.True(buttons.Items["btnHold"].Enabled);
+                Assert.True(Find<Button>(f, "btnDrop").Enabled);
+                buttons.Items["btnHold"].PerformClick();
+                client.Verify(c => c.HandleHold(), Times.Once());
+            }
+        }
+
+        [Fact]
+        public void VideoSizeModesSwitchBetweenTwoAndFourPanes()
+        {
+            using (var f = Open())
+            {
+                var back = Find<Panel>(f, "pnlBack");
+                Click(f, "mnuLarge_Click");
+                int large = back.Width;
+                Click(f, "mnuSmall_Click");
+                Assert.True(back.Width < large);
+                Assert.Equal(420 * large / 800, back.Width);
+            }
+        }
+    }
+}

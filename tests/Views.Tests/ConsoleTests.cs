@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
+using CtiClientCommon;
+using CtiConsole;
+using ElriNia;
+using Moq;
+using Xunit;
+
+namespace Views.Tests
+{
+    /// <summary>
+    /// The attendant console as CtiClient.SwitchView opens it for the Attendant view
+    /// (new CtiConsole.Form1(true, client)), with the client and the PBX side mocked.
+    /// </summary>
+    public class ConsoleTests
+    {
+        private readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
+        private readonly DeviceDescriptorList devices = new DeviceDescriptorList();
+        private readonly BlfGroupList groups = new BlfGroupList();
+
+        public ConsoleTests()
+        {
+            client.Setup(c => c.FunctionKeys).Returns(new[] { new AcceleratorKey(Keys.F4, "Hold", Accelerators.Hold) });
+            client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Dial);
+            client.Setup(c => c.CallEntries).Returns(new CallEntryList());
+            client.Setup(c => c.Calls).Returns(new CallDescriptorList());
+            client.Setup(c => c.GetDevices()).Returns(devices);
+            client.Setup(c => c.CurrentBlfGroups).Returns(groups);
+            client.Setup(c => c.IsAttendant).Returns(true);
+            client.Setup(c => c.CurrentDevice).Returns(Device("200", "Console", DeviceStates.Idle));
+        }
+
+        private static DeviceDescriptor Device(string number, string name, DeviceStates state)
+        {
+            var d = new DeviceDescriptor();
+            d.Number = number;
+            d.Name = name;
+            d.DeviceType = DeviceTypes.Extension;
+            d.BlfEnabled = true;
+            d.CurrentState = state;
+            return d;
+        }
+
+        private Form1 Open()
+        {
+            var f = new Form1(true, client.Object);
+            f.Show();
+            Application.DoEvents();
+            Assert.False(f.IsDisposed);
+            return f;
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        private static void Invoke(object o, string name, params object[] args)
+        {
+            typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
+        }
+
+        [Fact]
+        public void TransferFromABusyLampTab()
+        {
+            devices.Add(Device("201", "Reception", DeviceStates.Idle));
+            devices.Add(Device("202", "Sales", DeviceStates.Busy));
+            var g = new BlfGroup();
+            g.Name = "Front";
+            g.UniqueID = "FRONT";
+            g.DeviceNames.Add("Sales");
+            g.DeviceNames.Add("Reception");
+            groups.Add(g);
+            client.Setup(c => c.ActiveCall).Returns(new CallDescriptor());
+            using (var f = Open())
+            {
+                // the trial timer runs from the start, so an expired trial is caught
+                Assert.True(Field<Timer>(f, "tmrTrialPeriod").Enabled);
+
+                // the client's mask enables transfer; the tab has a lamp per device of the group
+                client.Raise(c => c.EnableButtons += null, TelephonyFeatures.Transfer | TelephonyFeatures.Drop);
+                Assert.True(Field<ToolStripButton>(f, "btnTransfer").Enabled);
+                Assert.False(Field<ToolStripButton>(f, "btnAns").Enabled);
+                var panel = (BLFPanel)Field<ArrayList>(f, "m_blfPanels")[0];
+                Assert.Equal(2, panel.Lamps.Count);
+
+                // a click on the idle lamp transfers the active call to it
+                var idle = ((DeviceDescriptor)panel.Lamps[0].Tag).Number == "201" ? panel.Lamps[0] : panel.Lamps[1];
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(idle.lbl, new object[] { EventArgs.Empty });
+                client.Verify(c => c.InitiateTransfer("201", It.IsAny<bool>()), Times.Once());
+            }
+        }
+
+        [Fact]
+        public void ChoosingADestinationDisablesTheCallButtons()
+        {
+            using (var f = Open())
+            {
+                client.Setup(c => c.DestinationActive).Returns(true);
+                client.Raise(c => c.EnableButtons += null, TelephonyFeatures.Transfer | TelephonyFeatures.Hold | TelephonyFeatures.Dial);
+                Assert.False(Field<ToolStripButton>(f, "btnTransfer").Enabled);
+                Assert.False(Field<ToolStripButton>(f, "btnHold").Enabled);
+                Assert.False(Field<ToolStripButton>(f, "btnRedial").Enabled);
+            }
+        }
+
+        [Fact]
+        public void LampsFollowTheDeviceStateAndTheChosenSort()
+        {
+            var panel = new BLFPanel(client.Object);
+            panel.AddLamp(Device("305", "Zoe Adams", DeviceStates.Idle));
+            panel.AddLamp(Device("301", "Al Young", DeviceStates.Idle));
+            panel.SortLamps(BlfSortModes.Extension);
+            Assert.Equal("301", ((DeviceDescriptor)panel.Lamps[0].Tag).Number);
+            panel.SortLamps(BlfSortModes.LastName);
+            Assert.Equal("305", ((DeviceDescriptor)panel.Lamps[0].Tag).Number);
+            Assert.Equal(new ArrayList { "305", "301" }, panel.SaveLayout().UniqueIDs);
+
+            panel.BlfChange(Device("301", "Al Young", DeviceStates.Ringing), DeviceStates.Ringing, string.Empty);
+            Assert.Equal(BLFPanel.LampColor(DeviceStates.Ringing), panel.Lamps[1].SolidBackColor);
+            Assert.NotEqual(BLFPanel.LampColor(DeviceStates.Idle), BLFPanel.LampColor(DeviceStates.Busy));
+        }
+
+        [Theory]
+        [InlineData(65, "01:05")]
+        [InlineData(3725, "1:02:05")]
+        public void ElapsedTimesOfTheCallPanels(long secs, string shown)
+        {
+            var m = typeof(Form1).GetMethod("convertSecondsToString", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(shown, m.Invoke(null, new object[] { secs }));
+        }
+    }
+}
