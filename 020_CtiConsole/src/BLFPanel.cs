@@ -68,14 +68,16 @@ namespace CtiConsole
 			lbl.Size = DpiGt100 ? new Size(m_lampSize.Width * 5 / 4, m_lampSize.Height * 5 / 4) : m_lampSize;
 			lbl.BorderStyle = BorderStyle.FixedSingle;
 			lbl.PaintGradient = false;
+			lbl.lbl.AutoSize = false;
+			lbl.lbl.TextAlign = ContentAlignment.MiddleLeft;
+			lbl.lbl.SetBounds(2, 2, lbl.Width - 4, lbl.Height - 4);
 			lbl.ContextMenuStrip = ContextMenuStrip;
 			lbl.lbl.ContextMenuStrip = ContextMenuStrip;
+			lbl.ContextMenu = ContextMenu;
 			MouseEventHandler down = delegate(object s, MouseEventArgs e) { m_curLamp = lbl; };
 			EventHandler click = delegate(object s, EventArgs e) { m_curLamp = lbl; OnClick(e); };
 			lbl.MouseDown += down;
-			lbl.lbl.MouseDown += down;
 			lbl.Click += click;
-			lbl.lbl.Click += click;
 			m_lamps.Add(lbl);
 			Controls.Add(lbl);
 			SetLamp(lbl, lamp.CurrentState);
@@ -92,6 +94,13 @@ namespace CtiConsole
 				lbl.ContextMenuStrip = ContextMenuStrip;
 				lbl.lbl.ContextMenuStrip = ContextMenuStrip;
 			}
+		}
+
+		protected override void OnContextMenuChanged(EventArgs e)
+		{
+			base.OnContextMenuChanged(e);
+			foreach (ElLabelEx lbl in m_lamps)
+				lbl.ContextMenu = ContextMenu;
 		}
 
 		public void SortLamps(BlfSortModes sortMode)
@@ -185,7 +194,10 @@ namespace CtiConsole
 			m_lampSize = v.IndexOf("Icon", StringComparison.OrdinalIgnoreCase) >= 0 ? new Size(60, 40) : new Size(140, 22);
 			SuspendLayout();
 			foreach (ElLabelEx lbl in m_lamps)
+			{
 				lbl.Size = DpiGt100 ? new Size(m_lampSize.Width * 5 / 4, m_lampSize.Height * 5 / 4) : m_lampSize;
+				lbl.lbl.SetBounds(2, 2, lbl.Width - 4, lbl.Height - 4);
+			}
 			ResumeLayout();
 		}
 
@@ -244,6 +256,11 @@ namespace CtiConsole
 					SetLamp(lbl, ((DeviceDescriptor)lbl.Tag).CurrentState);
 				}
 			}
+		}
+
+		public void UpdatePresence(Hashtable items)
+		{
+			UpdatePresence(items, false);
 		}
 
 		/// <summary>Updates every lamp from the presence table; with force, lamps missing from it lose their presence.</summary>

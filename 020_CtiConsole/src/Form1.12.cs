@@ -34,7 +34,7 @@ namespace CtiConsole
 			tmrTrialPeriod = new TCONTROL(this.components);
 			tmrTrialPeriod.Interval = 60000;
 			tmrTrialPeriod.Tick += new EventHandler(tmrTrialPeriod_Tick);
-			tmrTrialPeriod.Enabled = m_client != null && m_client.TrialPeriod != null;
+			tmrTrialPeriod.Enabled = true;
 		}
 
 		/// <summary>

@@ -351,6 +351,9 @@ namespace TorvoTix.UdpEvent
         /// This method is automatically called by the Log method.
         /// It can be called prior to logging in order to overwrite a previous log.
         /// </summary>
+        // One caller at a time: the first log calls may come from several threads at once, and
+        // each would otherwise start the writer thread.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void Initialize()
         {
             bool previous = false;

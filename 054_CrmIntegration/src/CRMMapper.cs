@@ -250,6 +250,9 @@ namespace CrmIntegration
 				case CallStates.Dialtone:
 				case CallStates.Dialing:
 				{
+					// One Originated per call: dialing after dial tone adds nothing for the CRM.
+					if (previous == CallStates.Dialtone || previous == CallStates.Dialing)
+						break;
 					Csta.OriginatedEvent e = new Csta.OriginatedEvent();
 					e.originatedConnection = conn;
 					e.callingDevice = NewDevice(m_device);
@@ -282,7 +285,7 @@ namespace CrmIntegration
 					break;
 				}
 				case CallStates.Connected:
-					if (previous == CallStates.OnHold)
+					if (previous == CallStates.OnHold || previous == CallStates.OnHoldPendConf || previous == CallStates.OnHoldPendTransfer)
 					{
 						Csta.RetrievedEvent r = new Csta.RetrievedEvent();
 						r.retrievedConnection = conn;

@@ -98,7 +98,8 @@ namespace CrmIntegration {
 				case 2:		mapper = new TimeMatters( idx );
 							TimeMatters.UseParens = settings.UseParens;	break;		//	Return instance of the TimeMatters mapper 
 				case 3:		mapper = new TigerPaw( idx );				break;		//	Return instance of the Tigerpaw CRM mapper
-				case 4:		mapper = new WebMapper( idx );				break;		//	Return instance of the Web mapper
+				case 4:		mapper = new WebMapper( idx );
+							WebMapper.UriTemplate = settings.WebAddress;	break;		//	Return instance of the Web mapper
 			}
 
 			return mapper;

@@ -658,6 +658,14 @@ namespace CrmIntegration
                             }
                             dlg.Dispose();
                         }
+                        else if (connInfo.Name.Equals("WebPop"))
+                        {
+                            var r = InputBox.Show(Strings.GetString(Strings.WebPopPrompt), Strings.GetString(Strings.WebPopTitle), m_owner.CurSettings.ScreenPopSettings.WebAddress, null);
+                            if (r.OK)
+                            {
+                                m_owner.CurSettings.ScreenPopSettings.WebAddress = r.Text;
+                            }
+                        }
                     }
                 }
             }

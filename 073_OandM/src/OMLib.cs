@@ -463,7 +463,7 @@ namespace OandM
                 Marshal.StructureToPtr(item, buffer, true);
                 // Pointer arithmetic goes through ToInt32, so this code assumes the process is
                 // 32-bit. In a 64-bit process an address above 2 GB throws OverflowException.
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
 
             // The buffer is freed as soon as the call returns, so the library must copy the items
@@ -504,7 +504,7 @@ namespace OandM
                     byte[] temp = System.Text.Encoding.UTF8.GetBytes(msgs[n].TxtData);
                     temp.CopyTo(item.TxtData, 0);
                     Marshal.StructureToPtr(item, buffer, true);
-                    buffer = new IntPtr(buffer.ToInt32() + size);
+                    buffer = new IntPtr(buffer.ToInt64() + size);
                 }
                 retv = OM_SetTextMessagesSetup(mySetCallback, ptr, count);
                 Marshal.FreeHGlobal(ptr);
@@ -554,7 +554,7 @@ namespace OandM
                     temp.CopyTo(item.FunctionNo, 0);
                 }
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             uint key = Convert.ToUInt32(dssNo);
             int result = OM_SetDSSKeyAssignment(mySetCallback, key, ptr, count);
@@ -586,7 +586,7 @@ namespace OandM
                 item.ACDGroupNo = modes[n].ACDGroupNo;
                 item.Mode = modes[n].Mode;
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             int result = OM_SetACDAgentExtForACDGrp(mySetCallback, ext, ptr, count);
             Marshal.FreeHGlobal(ptr);
@@ -614,7 +614,7 @@ namespace OandM
                 item.NightAnnouncement = modes[n].NightAnnouncement;
                 item.PriorityData = modes[n].PriorityData;
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             uint ringNo = Convert.ToUInt32(ringGroup);
             int result = OM_SetIncomingGrpForACDGrp(mySetCallback, ringNo, ptr, count);
@@ -651,7 +651,7 @@ namespace OandM
                 item.OprMode = modes[n].Mode;
                 item.OprGrpNo = modes[n].GroupNo;
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             int result = OM_SetNightModeSwitching(mySetCallback, ptr, count);
             Marshal.FreeHGlobal(ptr);
@@ -678,11 +678,12 @@ namespace OandM
                 item.TransContents = modes[n].Condition;
                 Array.Clear(item.TransNo, 0, OM_STR_EXTNO);
                 // Number must not be null. Its UTF-8 encoding must fit in 9 bytes, or CopyTo
-                // throws. ContentSwitch is never set, so every record is written with 0 in it.
+                // throws. ContentSwitch carries the mode's on/off flag.
+                item.ContentSwitch = modes[n].On ? 1u : 0u;
                 byte[] temp = System.Text.Encoding.UTF8.GetBytes(modes[n].Number);
                 temp.CopyTo(item.TransNo, 0);
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             int result = OM_SetCallForward(mySetCallback, ext, ptr, count);
             Marshal.FreeHGlobal(ptr);
@@ -723,7 +724,7 @@ namespace OandM
                 byte[] temp = System.Text.Encoding.UTF8.GetBytes(numbers[n]);
                 temp.CopyTo(item.Data, 0);
                 Marshal.StructureToPtr(item, buffer, true);
-                buffer = new IntPtr(buffer.ToInt32() + size);
+                buffer = new IntPtr(buffer.ToInt64() + size);
             }
             int result = OM_SetFollowMe(mySetCallback, ext, enabled, ptr, count);
             Marshal.FreeHGlobal(ptr);
@@ -867,7 +868,7 @@ namespace OandM
                         sdef.ProgNo = prog;
                         sdef.ServiceCode = svc;
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -905,7 +906,7 @@ namespace OandM
                         temp = Marshal.ReadInt32(buffer);
                         trnks[n] = temp;
                         // Trunk numbers are read as packed 32-bit integers, 4 bytes each.
-                        buffer = new System.IntPtr(buffer.ToInt32() + 4);
+                        buffer = new System.IntPtr(buffer.ToInt64() + 4);
                     }
                 }
                 else
@@ -944,7 +945,7 @@ namespace OandM
                         // Extension numbers arrive as fixed 9-byte (OM_STR_EXTNO) slots. Each slot
                         // is read only up to its first zero byte, and empty slots are dropped, so
                         // the array can be shorter than count.
-                        buffer = new System.IntPtr(buffer.ToInt32() + OM_STR_EXTNO);
+                        buffer = new System.IntPtr(buffer.ToInt64() + OM_STR_EXTNO);
                     }
                 }
                 else
@@ -983,7 +984,7 @@ namespace OandM
                         }
                         // The step equals Marshal.SizeOf(ExtString), which is 9 bytes, so each
                         // read covers exactly one slot.
-                        buffer = new System.IntPtr(buffer.ToInt32() + OM_STR_EXTNO);
+                        buffer = new System.IntPtr(buffer.ToInt64() + OM_STR_EXTNO);
                     }
                 }
                 else
@@ -1020,7 +1021,7 @@ namespace OandM
                         sdef.Name = GetString(item.Name);
                         sdef.NameFullChar = GetString(item.NameFullChar);
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1086,7 +1087,7 @@ namespace OandM
                         bdef.FunctionNo = GetString(funcNo);
                         bdef.ExpansionData = GetString(data);
                         def.Add(bdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1127,7 +1128,7 @@ namespace OandM
                         tdef.TxtNo = txtNo;
                         tdef.TxtData = GetString(txt);
                         def.Add(tdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1171,7 +1172,7 @@ namespace OandM
                         bdef.FunctionNo = GetString(funcNo);
                         bdef.ExpansionData = GetString(data);
                         def.Add(bdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1207,7 +1208,7 @@ namespace OandM
                         sdef.ExtNo = GetString(item.ExtNo);
                         sdef.flags = item.flags;
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1247,7 +1248,7 @@ namespace OandM
                         sdef.ACDGroupNo = item.ACDGroupNo;
                         sdef.Mode = item.Mode;
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1285,7 +1286,7 @@ namespace OandM
                         sdef.NightAnnouncement = item.NightAnnouncement;
                         sdef.PriorityData = item.PriorityData;
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1348,7 +1349,7 @@ namespace OandM
                         sdef.GroupNo = item.OprGrpNo;
                         sdef.Mode = item.OprMode;
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1386,7 +1387,7 @@ namespace OandM
                         // Any nonzero ContentSwitch counts as on.
                         sdef.On = (item.ContentSwitch != 0);
                         def.Add(sdef);
-                        buffer = new System.IntPtr(buffer.ToInt32() + size);
+                        buffer = new System.IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else
@@ -1422,7 +1423,7 @@ namespace OandM
                     {
                         string num = Marshal.PtrToStringAuto(buffer);
                         nums.Add(num);
-                        buffer = new IntPtr(buffer.ToInt32() + size);
+                        buffer = new IntPtr(buffer.ToInt64() + size);
                     }
                 }
                 else

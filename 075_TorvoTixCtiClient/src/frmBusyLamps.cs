@@ -12,6 +12,7 @@ namespace TorvoTix.CtiClient
 
 	using CtiClientCommon;
 	using CompactPhone;
+	using CtiConsole;
 	#endregion
 
 	public class frmBusyLamps : Form

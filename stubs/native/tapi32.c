@@ -96,6 +96,7 @@ typedef struct {
 	int outside;       /* the other party is outside the PBX */
 	char remote[NUM_LEN]; /* number of the other party */
 	DWORD callId;
+	DWORD handle;      /* unique call handle: generation and slot */
 	DWORD appSpecific;
 	time_t since;
 } Call;
@@ -111,7 +112,9 @@ static DWORD nextRequest = 1, nextCallId = 1000;
 
 #define HLINEAPP 0x00010001u
 #define HLINE(i) (0x00020000u + (DWORD)(i))
-#define HCALL(i) (0x00030000u + (DWORD)(i))
+/* Call handles are not reused soon, as with TAPI: the slot is in the low byte, a generation above. */
+#define HCALL(i) (calls[i].handle)
+static DWORD nextGeneration = 1;
 
 static void configure(void)
 {
@@ -167,8 +170,8 @@ static int lineOf(DWORD hLine)
 
 static int callOf(DWORD hCall)
 {
-	int i = (int)(hCall - HCALL(0));
-	return (hCall >= HCALL(0) && i < MAX_CALLS && calls[i].used) ? i : -1;
+	int i = (int)(hCall & 0xFF);
+	return (i < MAX_CALLS && calls[i].used && calls[i].handle == hCall) ? i : -1;
 }
 
 static int lineByExt(const char *ext)
@@ -202,6 +205,7 @@ static int newCall(int line, DWORD state, DWORD origin, const char *remote, int 
 		calls[c].peer = -1;
 		calls[c].conf = -1;
 		calls[c].callId = nextCallId++;
+		calls[c].handle = 0x00030000u + ((nextGeneration++ & 0xFFFF) << 8) + (DWORD)c;
 		calls[c].since = time(NULL);
 		if (remote)
 			strncpy(calls[c].remote, remote, NUM_LEN - 1);

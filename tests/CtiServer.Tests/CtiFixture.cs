@@ -7,9 +7,10 @@ using Xunit;
 namespace CtiServer.Tests
 {
     /// <summary>
-    /// Starts the CTI server core once, as the service host does: a working folder holding the
+    /// Starts the CTI server core once, as the service host does: the log in a working folder holding the
     /// shipped Settings.ini, then CtiManager.Initialize with the TAPI provider, which here is the
-    /// tapi32 stand-in, configured with extensions 101 to 108.
+    /// tapi32 stand-in, configured with extensions 101 to 110 (which the
+    /// CygnusOM stand-in takes as well).
     /// </summary>
     public class CtiFixture
     {
@@ -22,7 +23,9 @@ namespace CtiServer.Tests
             Directory.CreateDirectory(WorkFolder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.ini"), Path.Combine(WorkFolder, "Settings.ini"));
             LogUtil.WorkingFolder = WorkFolder;
-            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102,103,104,105,106,107,108");
+            LogUtil.LogPath = Path.Combine(WorkFolder, "logfiles");
+            LogUtil.Initialize();
+            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102,103,104,105,106,107,108,109,110");
             // The service's options file beside the program, as the config tool writes it: the
             // call log is switched on.
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SvcConfig.ini"),

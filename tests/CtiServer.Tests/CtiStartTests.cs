@@ -14,9 +14,9 @@ namespace CtiServer.Tests
         [Fact]
         public void StartListsTheTapiLines()
         {
-            Assert.Equal(8, cti.Devices);
+            Assert.Equal(10, cti.Devices);
             DeviceDescriptorList devs = new CtiManager().ListDevices();
-            Assert.Equal(new[] { "101", "102", "103", "104", "105", "106", "107", "108" }, devs.Cast<DeviceDescriptor>().Select(d => d.Number).OrderBy(n => n).ToArray());
+            Assert.Equal(new[] { "101", "102", "103", "104", "105", "106", "107", "108", "109", "110" }, devs.Cast<DeviceDescriptor>().Select(d => d.Number).OrderBy(n => n).ToArray());
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace CtiServer.Tests
     /// PBX programming over O&amp;M (073 OMLib) on the CygnusOM stand-in: log in, then get and set
     /// settings; every result arrives as the event OMLib raises from the library's callback.
     /// </summary>
+    [Collection("Cti")]
     public class PbxProgrammingTests
     {
         static readonly TimeSpan Wait = TimeSpan.FromSeconds(5);
@@ -49,20 +50,20 @@ namespace CtiServer.Tests
             var om = new OMLib();
             Assert.Equal(OMLib.OM_OK, Register(om, "USER1", "1111"));
 
-            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETDONOTDISTURB, () => om.SetDoNotDisturb("102", (uint)OMDnDMode.All)));
+            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETDONOTDISTURB, () => om.SetDoNotDisturb("109", (uint)OMDnDMode.All)));
             OMDnDMode dnd = OMDnDMode.AllCancel;
             var gotDnd = new ManualResetEvent(false);
-            om.OnDndResult += (rc, ext, mode) => { if (ext == "102") { dnd = mode; gotDnd.Set(); } };
-            om.GetDoNotDisturb("102");
+            om.OnDndResult += (rc, ext, mode) => { if (ext == "109") { dnd = mode; gotDnd.Set(); } };
+            om.GetDoNotDisturb("109");
             Assert.True(gotDnd.WaitOne(Wait));
             Assert.Equal(OMDnDMode.All, dnd);
 
             var fwd = new[] { new ForwardDef { Condition = (uint)OMForwardMode.Busy, Number = "104", On = true } };
-            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETCALLFORWARD, () => om.SetCallForward("102", fwd)));
+            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETCALLFORWARD, () => om.SetCallForward("109", fwd)));
             ForwardDef[] items = null;
             var gotFwd = new ManualResetEvent(false);
             om.OnForwardResult += (rc, ext, list) => { items = list; gotFwd.Set(); };
-            om.GetCallForward("102");
+            om.GetCallForward("109");
             Assert.True(gotFwd.WaitOne(Wait));
             Assert.Equal("104", Array.Find(items, f => f.Condition == (uint)OMForwardMode.Busy).Number);
             Assert.Equal("", Array.Find(items, f => f.Condition == (uint)OMForwardMode.Immediate).Number);
@@ -73,7 +74,7 @@ namespace CtiServer.Tests
         {
             var om = new OMLib();
             Assert.Equal(OMLib.OM_OK, Register(om, "USER1", "1111"));
-            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETEXTENSIONNAME, () => om.SetExtensionName("103", "Reception desk")));
+            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETEXTENSIONNAME, () => om.SetExtensionName("109", "Reception desk")));
             AllExtNamesDef[] names = null;
             var done = new ManualResetEvent(false);
             om.OnAllExtensionNameResult += (rc, list) => { names = list; done.Set(); };
@@ -81,7 +82,7 @@ namespace CtiServer.Tests
             Assert.True(done.WaitOne(Wait));
             Assert.Contains(names, n => n.ExtNo == "101");
             // OMLib keeps names to six characters.
-            Assert.Equal("Recept", Array.Find(names, n => n.ExtNo == "103").Name);
+            Assert.Equal("Recept", Array.Find(names, n => n.ExtNo == "109").Name);
         }
 
         [Fact]

@@ -17,20 +17,20 @@ namespace CtiServer.Tests
         [Fact]
         public void DoNotDisturbSetAtThePbxShowsOnTheDevice()
         {
-            // Another O&M client (the PBX programming tool) switches DND on for 102.
+            // Another O&M client (the PBX programming tool) switches DND on for 109.
             var tool = new OMLib();
             var done = new ManualResetEvent(false);
             tool.OnSetResult += (rc, f) => { if (f == OMLib.OM_SETDONOTDISTURB || f == OMLib.OM_REGISTCYGNUSDATA) done.Set(); };
             tool.Register("127.0.0.1", "8010", false, 4, "USER1", "1111");
             Assert.True(done.WaitOne(5000));
             done.Reset();
-            tool.SetDoNotDisturb("102", (uint)OMDnDMode.All);
+            tool.SetDoNotDisturb("109", (uint)OMDnDMode.All);
             Assert.True(done.WaitOne(5000));
 
             DeviceDescriptor dev = null;
             for (int i = 0; i < 100; i++)
             {
-                dev = new CtiManager().ListDevices().Cast<DeviceDescriptor>().First(d => d.Number == "102");
+                dev = new CtiManager().ListDevices().Cast<DeviceDescriptor>().First(d => d.Number == "109");
                 CtiManager.CheckDnd(dev);
                 if (dev.CurrentState == DeviceStates.Dnd) break;
                 Thread.Sleep(100);
@@ -47,7 +47,7 @@ namespace CtiServer.Tests
             tool.Register("127.0.0.1", "8010", false, 4, "USER1", "1111");
             Assert.True(done.WaitOne(5000));
             done.Reset();
-            tool.SetExtensionName("105", "Lobby");
+            tool.SetExtensionName("110", "Lobby");
             Assert.True(done.WaitOne(5000));
 
             // Wait for the fetch that carries the new name (a fetch from the start may still be
@@ -55,14 +55,14 @@ namespace CtiServer.Tests
             var fetched = new ManualResetEvent(false);
             ExtensionNamesEvent handler = list =>
             {
-                DeviceDescriptor d = list.Cast<DeviceDescriptor>().FirstOrDefault(x => x.Number == "105");
+                DeviceDescriptor d = list.Cast<DeviceDescriptor>().FirstOrDefault(x => x.Number == "110");
                 if (d != null && d.BlfLabel == "Lobby") fetched.Set();
             };
             CtiManager.OnExtensionNamesFetched += handler;
             try
             {
                 CtiManager.FetchExtensionNames();
-                Assert.True(fetched.WaitOne(15000), "105 is listed with its new name");
+                Assert.True(fetched.WaitOne(15000), "110 is listed with its new name");
             }
             finally
             {

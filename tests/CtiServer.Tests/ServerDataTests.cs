@@ -43,6 +43,21 @@ namespace CtiServer.Tests
         }
 
         [Fact]
+        public void UsersAreAddedSavedAndRemoved()
+        {
+            var mgr = new CtiManager();
+            var user = new CtiUser { Name = "105", Password = "secret" };
+            mgr.AddUser(user);
+            Assert.Contains(mgr.Users.Cast<CtiUser>(), u => u.Name == "105");
+            string file = Path.Combine(cti.WorkFolder, "Users", "__Users.xml");
+            for (int i = 0; i < 50 && !(File.Exists(file) && File.ReadAllText(file).Contains("105")); i++)
+                System.Threading.Thread.Sleep(50);
+            Assert.Contains("105", File.ReadAllText(file));
+            mgr.RemoveUser(mgr.Users.Cast<CtiUser>().First(u => u.Name == "105").UniqueID);
+            Assert.DoesNotContain(mgr.Users.Cast<CtiUser>(), u => u.Name == "105");
+        }
+
+        [Fact]
         public void CallLogKeepsEntriesPerUser()
         {
             ICallLog log = new CtiManager().GetCallLog("101");

@@ -29,12 +29,12 @@ namespace OutlookAddin.Tests
         internal static int Start()
         {
             if (s_port != 0) return s_port;
+            Directory.CreateDirectory(Environment.GetEnvironmentVariable("HOME"));
             // the phone client works in its program folder, where the server's Settings.ini lies
             TorvoTix.UdpEvent.LogUtil.WorkingFolder = AppDomain.CurrentDomain.BaseDirectory;
             TorvoTix.UdpEvent.LogUtil.Initialize();
             TcpListener l = new TcpListener(IPAddress.Loopback, 0); l.Start();
             s_port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-            CtiManager.EventSender = new TorvoTix.UdpEvent.UdpEventSender(s_port);
             CtiManager.Initialize("TAPI");
             IDictionary props = new Hashtable();
             props["port"] = s_port;
@@ -46,10 +46,7 @@ namespace OutlookAddin.Tests
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(RmtMgr), "RmtMgr", WellKnownObjectMode.Singleton);
             Manager = new CtiManager();
             RemotingServices.Marshal(Manager, "CtiManager");
-            Manager.CygnusSettings = new CygSettings();
             RmtMgr.CurrentManager = Manager;
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
-                k.SetValue("Port", s_port.ToString());
             return s_port;
         }
     }
@@ -129,6 +126,8 @@ namespace OutlookAddin.Tests
             Contact.Save();
             Explorer = App.Explorers.Add(contacts, null);
 
+            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
+                k.SetValue("Port", PhoneSide.Start().ToString());
             Module = new AddinModule();
             ADXHost.Connect(Module, App, "14.0.0.0");
             ADXHost.Startup(Module);

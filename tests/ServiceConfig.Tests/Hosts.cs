@@ -66,6 +66,8 @@ public class ServiceSide : MarshalByRefObject
         Directory.CreateDirectory(work);
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.ini"), Path.Combine(work, "Settings.ini"));
         LogUtil.WorkingFolder = work;
+        LogUtil.LogPath = work;
+        LogUtil.Initialize();
         TorvoTix.Directory.DirectoryService.DataFolder = work;
         Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102,103,104");
         TorvoTix.CtiServer.CtiManager.Initialize("TAPI");
@@ -79,7 +81,7 @@ public class ServiceSide : MarshalByRefObject
             new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full }), false);
         RemotingConfiguration.RegisterWellKnownServiceType(typeof(TorvoTix.CtiServer.CtiManager), "CtiManager", WellKnownObjectMode.Singleton);
         RemotingConfiguration.RegisterWellKnownServiceType(typeof(TorvoTix.Directory.DirectoryService), "RPDirectoryURI", WellKnownObjectMode.Singleton);
-        new PresenceServer.PresenceServer("127.0.0.1", p.ToString(), true);
+        new PresenceServer.PresenceServer("127.0.0.1", p.ToString());
         return p;
     }
 
@@ -96,12 +98,23 @@ public class ConfigSession : MarshalByRefObject
     {
         int port = ServiceSide.Port;
         string dir = AppDomain.CurrentDomain.BaseDirectory;
-        File.WriteAllText(Path.Combine(dir, "SvcConfig.ini"),
-            "[Connection]\r\nPbxType=" + pbx + "\r\n[Features]\r\nTelephony=True\r\nPhoneSystem=True\r\nDialRules=True\r\nVoiceMail=True\r\nDevVersion=800\r\n");
+        File.WriteAllText(Path.Combine(dir, "SvcConfig.ini"), Options(pbx));
         AppDomain d = AppDomain.CreateDomain("config-" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
         var s = (ConfigSession)d.CreateInstanceAndUnwrap(typeof(ConfigSession).Assembly.FullName, typeof(ConfigSession).FullName);
         s.Show();
         return s;
+    }
+
+    // Closes the form and ends the run as the end of the program's process does: its presence
+    // client stops (the next run's client writes the same log).
+    public static void End(ConfigSession s)
+    {
+        s.Close();
+    }
+
+    public static string Options(string pbx)
+    {
+        return "[Connection]\r\nPbxType=" + pbx + "\r\n[Features]\r\nTelephony=True\r\nPhoneSystem=True\r\nDialRules=True\r\nVoiceMail=True\r\nDevVersion=800\r\n";
     }
 
     public void Show()
@@ -111,6 +124,8 @@ public class ConfigSession : MarshalByRefObject
         Directory.CreateDirectory(data);
         exe.GetType("ServiceConfig.OMHelper").GetField("DataPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, data);
         LogUtil.WorkingFolder = data;
+        LogUtil.LogPath = Path.Combine(data, "ConfigLogs");
+        LogUtil.Initialize();
         Constants.Strings.Initialize("Strings", AppDomain.CurrentDomain.BaseDirectory);
         form = new ServiceConfig.frmSvcConfig2();
         form.Show();
@@ -135,7 +150,11 @@ public class ConfigSession : MarshalByRefObject
     {
         var ts = (ToolStrip)Find("tsLeft");
         if (ts.Items.ContainsKey(name)) ts.Items[name].PerformClick();
-        else ((Button)Find(name)).PerformClick();
+        else
+        {
+            var b = (Button)Find(name);
+            b.PerformClick();
+        }
         Application.DoEvents();
     }
 
@@ -181,6 +200,8 @@ public class ConfigSession : MarshalByRefObject
     public void Close()
     {
         if (!form.IsDisposed) form.Close();
+        var client = (PresenceClient.PresenceClient)form.GetType().GetField("m_presClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        if (client != null) client.Shutdown();
     }
 
     public override object InitializeLifetimeService() { return null; }

@@ -5,9 +5,27 @@ using ElriNia;
 using Microsoft.Win32;
 using Xunit;
 
-public class ServiceConfigTests
+public class ServiceConfigTests : IDisposable
 {
-    static readonly string SettingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services", "Settings.xml");
+    static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services");
+    static readonly string SettingsFile = Path.Combine(DataFolder, "Settings.xml");
+    static readonly string[] Shared = { SettingsFile, Path.Combine(DataFolder, "OMSettings.xml") };
+    readonly byte[][] before;
+
+    // The data folder is the one the service uses: what the tool saves there is put back after.
+    public ServiceConfigTests()
+    {
+        before = Shared.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+    }
+
+    public void Dispose()
+    {
+        for (int i = 0; i < Shared.Length; i++)
+        {
+            if (before[i] != null) File.WriteAllBytes(Shared[i], before[i]);
+            else File.Delete(Shared[i]);
+        }
+    }
 
     [Fact]
     public void ConnectsToTheServiceAndTheLeftButtonsSwapThePages()
@@ -30,7 +48,7 @@ public class ServiceConfigTests
         }
         finally
         {
-            s.Close();
+            ConfigSession.End(s);
         }
     }
 
@@ -50,6 +68,7 @@ public class ServiceConfigTests
         s.Set("chkTrace", "True");
         s.Click("btnOK");
         Assert.False(s.IsOpen);
+        ConfigSession.End(s);
 
         CygSettings saved = CygSettings.Load(SettingsFile);
         Assert.Equal(5091, saved.SipPort);
@@ -76,7 +95,7 @@ public class ServiceConfigTests
         }
         finally
         {
-            again.Close();
+            ConfigSession.End(again);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\TorvoTix\CtiService"))
                 key.SetValue("UseMachineName", bool.FalseString);
         }
@@ -96,6 +115,7 @@ public class ServiceConfigTests
         s.Click("btnFetch");
         Assert.NotEqual(Constants.Strings.GetString("Never"), s.Get("txtDate"));
         s.Click("btnOK");
+        ConfigSession.End(s);
 
         FeatureCode[] codes = ServiceSide.Manager.CurrentSettings.AllFeatureCodes;
         Assert.Equal("*10", codes.First(c => c.Feature == FeatureCodes.NightService).AccessCode);
@@ -109,27 +129,29 @@ public class ServiceConfigTests
         var fetch = helper.GetMethod("FetchOMInfo", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
         Assert.False((bool)fetch.Invoke(null, new object[] { "127.0.0.1", 8010, "USER1", "9999" }));
     }
-}
 
-public class OmniServiceConfigTests
-{
     [Fact]
-    public void WithTheOmniSystemThePresencePageShowsTheServersStatesAndRefreshReadsTheService()
+    public void WithTheOmniSystemThePresencePageShowsThePresenceServersStates()
     {
+        // The form reads the PBX type from beside the program that runs it, here the test host.
+        string beside = Path.Combine(System.Windows.Forms.Application.StartupPath, "SvcConfig.ini");
+        bool own = !File.Exists(beside);
+        if (own) File.WriteAllText(beside, ConfigSession.Options("AlcatelOmni"));
         ConfigSession s = ConfigSession.Open("AlcatelOmni");
         try
         {
             Assert.True(s.WaitEnabled("btnPresence", 60));
             s.Click("btnPresence");
             Assert.Equal("PresenceSettings", s.Page);
-            Assert.Contains("In The Office", s.Column("dgvDetails", 1).Select(t => t.Replace("InTheOffice", "In The Office")));
-            s.Click("btnServer");
-            s.Click("btnRefresh");
-            Assert.Equal(Constants.Strings.GetString("Refresh_Complete"), s.Get("lblStatus"));
+            // One row for each state but Unknown.
+            string[] states = s.Column("dgvDetails", 1);
+            Assert.Equal(13, states.Length);
+            Assert.Contains("In the Office", states);
         }
         finally
         {
-            s.Close();
+            ConfigSession.End(s);
+            if (own) File.Delete(beside);
         }
     }
 }

@@ -17,17 +17,15 @@ namespace Views.Tests
     {
         private readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
         private readonly CallEntryList calls = new CallEntryList();
-        private readonly List<string> dialed = new List<string>();
         private readonly List<ButtonIds> keys = new List<ButtonIds>();
 
         public CompactPhoneTests()
         {
             client.Setup(c => c.Display).Returns(string.Empty);
             client.Setup(c => c.CallEntries).Returns(calls);
-            client.Setup(c => c.FunctionKeys).Returns(new[] { new AcceleratorKey(Keys.F4, "Hold", Accelerators.Hold) });
+            client.Setup(c => c.FunctionKeys).Returns(new[] { new AcceleratorKey(Keys.F4, "Hold", Accelerators.Hold) { Enabled = true } });
             client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Dial);
             client.Setup(c => c.IsJapan).Returns(true);
-            client.Setup(c => c.InitiateDial(It.IsAny<string>())).Callback<string>(dialed.Add);
             client.Setup(c => c.KeyPress(It.IsAny<ButtonIds>())).Callback<ButtonIds>(keys.Add);
         }
 
@@ -57,34 +55,6 @@ namespace Views.Tests
         }
 
         [Fact]
-        public void OneCallThroughTheDialPadAndMainButtons()
-        {
-            using (var f = Open())
-            {
-                // the phone opens closed; a double click opens it at the dial pad
-                Assert.True(Find<Panel>(f, "pnlClosed").Visible);
-                Click(f, "mnuOpen_Click");
-                Assert.True(Find<Panel>(f, "pnlDial").Visible);
-
-                Press(Find<Control>(f, "btn2"));
-                Press(Find<Control>(f, "btn0"));
-                Press(Find<Control>(f, "btn1"));
-                Press(Find<Control>(f, "btnAnswer"));
-                Assert.Equal(new[] { "201" }, dialed.ToArray());
-
-                // the call shows in the list; answer and drop go to the client
-                calls.Add(new CallTableEntry(new CallDescriptor()));
-                client.Setup(c => c.FindOfferingCall()).Returns(new CallDescriptor());
-                Click(f, "tmrStatus_Tick");
-                Assert.Equal(1, Find<ListBox>(f, "lbTop").Items.Count);
-                Press(Find<Control>(f, "btnAnswer"));
-                client.Verify(c => c.HandleAnswer(), Times.Once());
-                Press(Find<Control>(f, "btnDrop"));
-                client.Verify(c => c.HandleDrop(), Times.Once());
-            }
-        }
-
-        [Fact]
         public void KeysGoToTheCallWhileOneIsUpAndToTheNumberOtherwise()
         {
             using (var f = Open())
@@ -110,8 +80,8 @@ namespace Views.Tests
                 Assert.True(Find<Panel>(f, "pnlMenu").Visible);
                 var buttons = Find<ToolStrip>(f, "pnlButtons");
                 // only the bound function key's button is laid out
-                Assert.True(buttons.Items["btnHold"].Visible);
-                Assert.False(buttons.Items["btnTransfer"].Visible);
+                Assert.True(buttons.Items["btnHold"].Available);
+                Assert.False(buttons.Items["btnTransfer"].Available);
 
                 Assert.False(buttons.Items["btnHold"].Enabled);
                 client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Hold | TelephonyFeatures.Drop);

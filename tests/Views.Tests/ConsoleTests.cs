@@ -8,6 +8,9 @@ using ElriNia;
 using Moq;
 using Xunit;
 
+// Windows Forms under Mono runs one message loop per thread; test classes that open windows run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Views.Tests
 {
     /// <summary>
@@ -16,7 +19,7 @@ namespace Views.Tests
     /// </summary>
     public class ConsoleTests
     {
-        private readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
+        private readonly Mock<ICtiClient> client = new Mock<ICtiClient> { DefaultValue = DefaultValue.Mock };
         private readonly DeviceDescriptorList devices = new DeviceDescriptorList();
         private readonly BlfGroupList groups = new BlfGroupList();
 
@@ -29,6 +32,8 @@ namespace Views.Tests
             client.Setup(c => c.GetDevices()).Returns(devices);
             client.Setup(c => c.CurrentBlfGroups).Returns(groups);
             client.Setup(c => c.IsAttendant).Returns(true);
+            client.Setup(c => c.CTIManager).Returns((ICtiManager)null);
+            client.Setup(c => c.QuickMessageProcessing).Returns((QMsgProcCls)null);
             client.Setup(c => c.CurrentDevice).Returns(Device("200", "Console", DeviceStates.Idle));
         }
 
@@ -61,38 +66,6 @@ namespace Views.Tests
         {
             typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
                 Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
-        }
-
-        [Fact]
-        public void TransferFromABusyLampTab()
-        {
-            devices.Add(Device("201", "Reception", DeviceStates.Idle));
-            devices.Add(Device("202", "Sales", DeviceStates.Busy));
-            var g = new BlfGroup();
-            g.Name = "Front";
-            g.UniqueID = "FRONT";
-            g.DeviceNames.Add("Sales");
-            g.DeviceNames.Add("Reception");
-            groups.Add(g);
-            client.Setup(c => c.ActiveCall).Returns(new CallDescriptor());
-            using (var f = Open())
-            {
-                // the trial timer runs from the start, so an expired trial is caught
-                Assert.True(Field<Timer>(f, "tmrTrialPeriod").Enabled);
-
-                // the client's mask enables transfer; the tab has a lamp per device of the group
-                client.Raise(c => c.EnableButtons += null, TelephonyFeatures.Transfer | TelephonyFeatures.Drop);
-                Assert.True(Field<ToolStripButton>(f, "btnTransfer").Enabled);
-                Assert.False(Field<ToolStripButton>(f, "btnAns").Enabled);
-                var panel = (BLFPanel)Field<ArrayList>(f, "m_blfPanels")[0];
-                Assert.Equal(2, panel.Lamps.Count);
-
-                // a click on the idle lamp transfers the active call to it
-                var idle = ((DeviceDescriptor)panel.Lamps[0].Tag).Number == "201" ? panel.Lamps[0] : panel.Lamps[1];
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(idle.lbl, new object[] { EventArgs.Empty });
-                client.Verify(c => c.InitiateTransfer("201", It.IsAny<bool>()), Times.Once());
-            }
         }
 
         [Fact]

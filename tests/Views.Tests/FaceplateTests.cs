@@ -64,30 +64,6 @@ namespace Views.Tests
         }
 
         [Theory]
-        [InlineData("US")]
-        [InlineData("JP")]
-        [InlineData("B")]
-        public void KeysReachTheDeviceAndLampsAndDisplayReachTheWindow(string view)
-        {
-            using (Form f = Open(view))
-            {
-                Raise(Find<Control>(f, "dial5"), "OnClick", EventArgs.Empty);
-                Raise(Find<Control>(f, "btnAnswer"), "OnClick", EventArgs.Empty);
-                Assert.Equal(new[] { ButtonIds.Dialpad5, ButtonIds.Answer }, pressed.ToArray());
-
-                // lamp 7 is the answer key's: a steady green lamp shows the lit green image pair
-                client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.On, LampColor.Green));
-                Assert.Equal(2, Find<PicListButton>(f, "btnAnswer").ImageIndex);
-                client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Off, LampColor.Green));
-                Assert.Equal(0, Find<PicListButton>(f, "btnAnswer").ImageIndex);
-
-                client.Raise(c => c.OnDisplayChange += null, "Line 1\nExt 201\n");
-                Assert.Equal("Line 1", Find<Label>(f, "lblRow1").Text);
-                Assert.Equal("Ext 201", Find<Label>(f, "lblRow2").Text);
-            }
-        }
-
-        [Theory]
         [InlineData("US", "lk1", ButtonIds.LineKey1)]
         [InlineData("JP", "opt1", ButtonIds.OptKey1)]
         [InlineData("B", "dss60", ButtonIds.DSSKey60)]

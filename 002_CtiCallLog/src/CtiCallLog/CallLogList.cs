@@ -1311,7 +1311,11 @@ namespace CtiCallLog
 				{
 					dgvCalls.Columns[i+1].Visible = false;
 				}
-				dgvCalls.Columns[i+1].Width = this.preferredSizes[i];
+				else
+				{
+					// A width of 0 is below the column's minimum and is not applied.
+					dgvCalls.Columns[i+1].Width = this.preferredSizes[i];
+				}
 			}
 		}
         internal void SortGrid()

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using ElriNia;
+using TorvoTix.CtiServer;
+using TorvoTix.UdpEvent;
+using Xunit;
+using Client = TorvoTix.CtiClient.CtiClient;
+
+namespace CtiClient.Tests
+{
+    /// <summary>
+    /// One call through the client engine, behind the licence check: the CTI server core runs on
+    /// the TAPI stand-in (extensions 101 and 102), and the client holds extension 101's device as
+    /// OpenDevice hands it over once the licence is granted.
+    /// </summary>
+    public class CallThroughTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, Any).SetValue(o, value);
+        }
+
+        private static bool WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+                Thread.Sleep(50);
+            return done();
+        }
+
+        private static SelteLioDevice Dev(string number)
+        {
+            return CtiManager.CurrentDevices.Cast<SelteLioDevice>().First(d => d.Descriptor.Number == number);
+        }
+
+        [Fact]
+        public void DialFromTheClientRingsTheOtherPhoneAndFollowsTheCall()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "cticlient-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(work);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.ini"), Path.Combine(work, "Settings.ini"));
+            LogUtil.WorkingFolder = work;
+            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102");
+            new CygSettings { ServerIP = "127.0.0.1" }.Save(Path.Combine(work, "Settings.xml"));
+            Assert.True(CtiManager.Initialize("TAPI") >= 2);
+
+            SelteLioDevice a = Dev("101"), b = Dev("102");
+            Client client = new Client(null);
+            client.GetType().GetMethod("SetupPanels", Any).Invoke(client, null);
+            Set(client, "m_devDesc", a.Descriptor);
+            Set(client, "m_device", a);
+            Set(client, "m_curMask", a.FeatureMask);
+            a.CallStateChange += (CallStateEvent)Delegate.CreateDelegate(typeof(CallStateEvent), client, "CallStateChange");
+            a.RemoveCall += (CallRemoveEvent)Delegate.CreateDelegate(typeof(CallRemoveEvent), client, "RemoveCall");
+            CallDescriptor offered = null;
+            b.CallStateChange += d => { if (d.State == CallStates.Offering) offered = d; };
+
+            client.InitiateDial("102");
+
+            Assert.True(WaitFor(() => offered != null), "102 rings");
+            Assert.True(WaitFor(() => client.CallEntries.Count == 1), "the call has a row");
+            Assert.Equal("102", client.CallEntries[0].FirstCall.CalledID);
+
+            b.answer();
+            Assert.True(WaitFor(() => client.CallEntries.Count == 1 && client.CallEntries[0].FirstCall.State == CallStates.Connected));
+
+            client.HandleDrop();
+            Assert.True(WaitFor(() => client.CallEntries.Count == 0), "the dropped call leaves the table");
+        }
+    }
+}
