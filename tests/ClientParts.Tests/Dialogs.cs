@@ -17,8 +17,7 @@ namespace ClientParts.Tests
         {
             timer.Tick += delegate
             {
-                Console.WriteLine("tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + x.Visible + x.Modal)));
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.Modal || f.GetType().Name.Contains("MessageBox"))).ToList())
                 {
                     if (handler(f))
                         Seen.Add(f.GetType().Name);

@@ -185,7 +185,8 @@ namespace ClientParts.Tests
                 if (page is CSVFileLocImp) { ((CSVFileLocImp)page).FileName = file; ((CSVFileLocImp)page).CurrentEncoding = (int)encoding; }
                 if (page is CSVSelFields)
                     foreach (ListViewItem item in Dialogs.Find<ListView>(page).Items) { item.SubItems[1].Text = item.Text; item.Checked = true; }
-                Dialogs.Find<Button>(f, "btnNext").PerformClick();
+                Button next = Dialogs.Find<Button>(f, "btnNext");
+                f.BeginInvoke((Action)next.PerformClick);
                 return true;
             };
             using (new Dialogs(wizard))
@@ -202,6 +203,117 @@ namespace ClientParts.Tests
             ContactItem imported = contacts.GetEntries().FindByPhone("204");
             Assert.Equal("\u5c71\u7530", imported.Name.Last);
             Assert.Equal("\u82b1\u5b50", imported.Name.First);
+        }
+
+        [Fact]
+        public void EditAnEntryAddADepartmentAndRenameIt()
+        {
+            global::Directory.frmDirectory form = Open();
+            Select(form.CompanyPanel, "202");
+            Func<Form, bool> edit = f =>
+            {
+                if (f is frmDirMaint && f.Tag == null)
+                {
+                    f.Tag = "done";
+                    Dialogs.Find<TextBox>(f, "txtFirst").Text = "Robert";
+                    Button save = Dialogs.Find<Button>(f, "btnSave");
+                    f.BeginInvoke((Action)save.PerformClick);
+                    return true;
+                }
+                if (f is global::Directory.frmNewDept)
+                {
+                    Dialogs.Find<TextBox>(f, "txtName").Text = " Sales ";
+                    f.DialogResult = DialogResult.OK;
+                    return true;
+                }
+                if (f is global::Directory.frmOrgMaint && f.Tag == null)
+                {
+                    f.Tag = "done";
+                    ListView orgs = Dialogs.Find<ListView>(f);
+                    int at = orgs.Items.Cast<ListViewItem>().Single(x => x.Text == "Sales").Index;
+                    // The user renames the department in place.
+                    typeof(global::Directory.frmOrgMaint).GetMethod("lvOrgs_AfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(f, new object[] { orgs, new LabelEditEventArgs(at, "Sales Dept") });
+                    f.DialogResult = DialogResult.OK;
+                    return true;
+                }
+                return false;
+            };
+            using (new Dialogs(edit))
+            {
+                Run(form, "mnuProps_Click");
+                Run(form, "cmNewDept_Click");
+                Assert.NotNull(company.GetOrganizations().Find("Sales"));
+                Run(form, "mnuNewDept_Click");
+            }
+            // Saved to the directory's file.
+            ContactDirectory saved = new DirProviderXml().load(Path.Combine(folder, "company.xml"));
+            Assert.Equal("Robert", saved.GetEntries().FindByPhone("202").Name.First);
+            Assert.Null(company.GetOrganizations().Find("Sales"));
+            Assert.NotNull(company.GetOrganizations().Find("Sales Dept"));
+        }
+
+        [Fact]
+        public void BusyLampFollowsTheExtensionsState()
+        {
+            global::Directory.frmDirectory form = Open();
+            global::Directory.DirPanel panel = form.CompanyPanel;
+            DataGridViewRow row = panel.GridView.Rows.Cast<DataGridViewRow>().Single(r => company.GetEntries().FindById((string)r.Tag).Number == "201");
+            int blf = Column(panel, global::Directory.DirColumns.Blf).Index;
+            DeviceDescriptor dev = new DeviceDescriptor { Number = "201", DeviceType = DeviceTypes.Extension, CurrentState = DeviceStates.Busy };
+            client.Raise(c => c.BlfChange += null, dev, DeviceStates.Busy, "");
+            Assert.Equal(global::Directory.DirPanel.IMG_BUSY, Convert.ToInt32(row.Cells[blf].Tag));
+            dev.CurrentState = DeviceStates.Ringing;
+            client.Raise(c => c.BlfChange += null, dev, DeviceStates.Ringing, "");
+            Assert.NotEqual(global::Directory.DirPanel.IMG_BUSY, Convert.ToInt32(row.Cells[blf].Tag));
+            // Trunks are not lamps of the directory.
+            dev.DeviceType = DeviceTypes.Trunk;
+            client.Raise(c => c.BlfChange += null, dev, DeviceStates.Busy, "");
+            Assert.NotEqual(global::Directory.DirPanel.IMG_BUSY, Convert.ToInt32(row.Cells[blf].Tag));
+        }
+
+        [Fact]
+        public void QuickMessageFromTheMenuGoesToTheEntry()
+        {
+            // An attendant in CTI window mode, with the quick message server knowing extension 203.
+            Mock<TorvoTix.QuickMessage.IQMsgClient> qclient = new Mock<TorvoTix.QuickMessage.IQMsgClient>();
+            Mock<TorvoTix.QuickMessage.IQMsgService> qserver = new Mock<TorvoTix.QuickMessage.IQMsgService>();
+            TorvoTix.QuickMessage.QMsgUserList users = new TorvoTix.QuickMessage.QMsgUserList();
+            users.Add(new TorvoTix.QuickMessage.QMsgUser { Name = "203" });
+            qserver.Setup(q => q.ActiveUsers).Returns(users);
+            TorvoTix.UdpEvent.UdpEventReceiver receiver = new TorvoTix.UdpEvent.UdpEventReceiver("127.0.0.1", 0, 0);
+            client.Setup(c => c.QuickMessageClient).Returns(qclient.Object);
+            client.Setup(c => c.QuickMessageServer).Returns(qserver.Object);
+            client.Setup(c => c.EvtReceiver).Returns(receiver);
+            client.Setup(c => c.QuickMessageData).Returns(new TorvoTix.QuickMessage.QDataMsg());
+            client.Setup(c => c.IsAttendant).Returns(true);
+            client.Setup(c => c.WindowMode).Returns(GuiMode.Window);
+            client.Setup(c => c.CTIManager).Returns(new Mock<ICtiManager>().Object);
+            QMsgProcCls processing = new QMsgProcCls(client.Object);
+            client.Setup(c => c.QuickMessageProcessing).Returns(processing);
+
+            global::Directory.frmDirectory form = Open();
+            Select(form.CompanyPanel, "202");
+            OpenMenu(form);
+            Assert.False(Member<ToolStripMenuItem>(form, "cmQuick").Enabled);
+            Select(form.CompanyPanel, "203");
+            OpenMenu(form);
+            ToolStripMenuItem quick = Member<ToolStripMenuItem>(form, "cmQuick");
+            Assert.True(quick.Enabled);
+            Func<Form, bool> write = f =>
+            {
+                if (!(f is TorvoTix.QuickMessage.frmAttndMessage) || f.Tag != null) return false;
+                // Send is enabled once the window has found its parties.
+                Button send = Dialogs.Find<Button>(f, "btnSend");
+                if (!send.Enabled) return false;
+                f.Tag = "done";
+                Dialogs.Find<ComboBox>(f, "cbMessage").Text = "Call me";
+                f.BeginInvoke((Action)send.PerformClick);
+                return true;
+            };
+            using (new Dialogs(write))
+                quick.PerformClick();
+            qclient.Verify(q => q.SendMessage(It.Is<TorvoTix.QuickMessage.QMsgMessage>(m => m.Text == "Call me" && m.Recipients.Count == 1 && m.Recipients[0].Name == "203")), Times.Once());
         }
     }
 }

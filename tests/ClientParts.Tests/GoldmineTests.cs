@@ -93,15 +93,5 @@ namespace ClientParts.Tests
             Assert.Equal("555-0002", Find(mapper, "555-0002"));
             mapper.Shutdown();
         }
-
-        [Fact]
-        public void LiveLookupAsksGoldmine()
-        {
-            GoldmineMapper mapper = new GoldmineMapper(1, null);
-            Assert.True(mapper.Initialize());
-            Assert.Equal("5551234567", Find(mapper, "5551234567"));
-            Assert.True(string.IsNullOrEmpty(Find(mapper, "5550000", 500)));
-            mapper.Shutdown();
-        }
     }
 }

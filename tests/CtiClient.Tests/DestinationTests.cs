@@ -44,15 +44,16 @@ namespace CtiClient.Tests
         {
             StartServer("101,102,103");
             SelteLioDevice a = Dev("101");
-            TorvoTix.UdpEvent.LogUtil.LogEvent += m => System.IO.File.AppendAllText("/tmp/c4/log.txt", m + "\n");
             // The PBX's change-forwarding code, as its programming hands it to the server.
             FeatureCode change = new FeatureCode(FeatureCodes.Feature_ChangeForwarding, "Forward", true) { AccessCode = "77" };
             FeatureCode all = new FeatureCode(FeatureCodes.UnConditionalForwardingCode, "Forward all", true) { AccessCode = "77" };
             FeatureCode[] before = TorvoTix.CtiServer.CtiManager.TelephonySettings.AllFeatureCodes;
             TorvoTix.CtiServer.CtiManager.TelephonySettings.AllFeatureCodes = new[] { change, all };
             var client = NewClient(a);
-            string dialled = null;
-            a.CallStateChange += d => { if (d.CalledID != null && new string(d.CalledID.Where(char.IsDigit).ToArray()).StartsWith("774102")) dialled = d.CalledID; };
+            // The call's number may be filled in after its first state event, so the calls are kept and read later.
+            var calls = new System.Collections.Generic.List<CallDescriptor>();
+            a.CallStateChange += d => { lock (calls) calls.Add(d); };
+            System.Func<bool> dialled = () => { lock (calls) return calls.Any(d => d.CalledID != null && new string(d.CalledID.Where(char.IsDigit).ToArray()).StartsWith("774102")); };
 
             client.EnableDestination(DestinationStates.Forward);
             ForwardPanel panel = Get<ForwardPanel>(client, "forwardPanel");
@@ -63,7 +64,7 @@ namespace CtiClient.Tests
             try
             {
                 // The forwarding code, condition 4 (all calls), then the destination.
-                Assert.True(WaitFor(() => dialled != null), "101 dials 77 4 102");
+                Assert.True(WaitFor(dialled), "101 dials 77 4 102");
             }
             finally
             {

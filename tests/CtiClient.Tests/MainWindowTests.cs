@@ -22,6 +22,8 @@ namespace CtiClient.Tests
         {
             Client client = new Client(null);
             client.CygnusSettings = new CygSettings { PhoneType = "DT700", WindowMode = mode };
+            // The preferences the start loads before the window opens (the toolbar reads the headset setting).
+            typeof(Client).GetField("currentSettings", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(client, new CtiClientCommon.UserSettings());
             Form main = client.SwitchView();
             try
             {

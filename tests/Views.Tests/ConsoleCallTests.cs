@@ -65,8 +65,10 @@ namespace Views.Tests
                 Field<ToolStripButton>(f, "btnHold").PerformClick();
                 Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 1 && client.CallEntries[0].FirstCall.State == CallStates.OnHold), "held");
 
-                // a click on its call row takes the held call back, then a click on 103's lamp transfers it there
-                client.ProcessEntryClick(client.CallEntries[0]);
+                // a double click on its call panel takes the held call back, then a click on 103's lamp transfers it there
+                Assert.True(Pbx.WaitFor(() => !Field<Timer>(f, "tmrDelay").Enabled));
+                object callPanel = typeof(Form1).GetMethod("FindCallPanel", Pbx.Any).Invoke(f, new object[] { client.CallEntries[0] });
+                typeof(Form1).GetMethod("CallPanelDoubleClick", Pbx.Any).Invoke(f, new object[] { callPanel, EventArgs.Empty });
                 Assert.True(Pbx.WaitFor(() => client.ActiveCall != null && client.ActiveCall.State == CallStates.Connected && Field<ToolStripButton>(f, "btnTransfer").Enabled), "retrieved");
                 BLFPanel panel = (BLFPanel)Field<ArrayList>(f, "m_blfPanels")[0];
                 Assert.Equal(2, panel.Lamps.Count);
