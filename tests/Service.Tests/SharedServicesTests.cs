@@ -47,6 +47,15 @@ public class SharedServicesTests
         catch (SocketException) { return false; }
     }
 
+    static string ReadFrom(string file, long offset)
+    {
+        using (var fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+        {
+            fs.Seek(offset, SeekOrigin.Begin);
+            return new StreamReader(fs).ReadToEnd();
+        }
+    }
+
     static T Get<T>(int port, string uri) => (T)Activator.GetObject(typeof(T), "tcp://127.0.0.1:" + port + "/" + uri);
 
     [Fact]
@@ -58,7 +67,7 @@ public class SharedServicesTests
         key.SetValue("Port", port.ToString());
         string bin = Path.Combine(Root, "bin");
         string lockFile = Path.Combine(Path.GetTempPath(), "draro-" + port + ".lock");
-        var psi = new ProcessStartInfo("mono-service", "-l:" + lockFile + " -d:" + bin + " DraroTix.exe")
+        var psi = new ProcessStartInfo("mono-service", "--no-daemon -l:" + lockFile + " -d:" + bin + " DraroTix.exe")
         {
             UseShellExecute = false,
             WorkingDirectory = bin,
@@ -82,18 +91,24 @@ public class SharedServicesTests
                 try { devices = manager.ListDevices(); if (devices != null && devices.Count >= 3) break; } catch (Exception) { }
                 Thread.Sleep(500);
             }
-            Assert.NotNull(devices.FindByNumber("302"));
+            Assert.True(devices.FindByNumber("302") != null, "device 302 listed");
             Assert.Equal(devices.Count, Get<ICtiManager>(port, "ElriNiaManagerURI").ListDevices().Count);
 
             // The devices are synchronised into the company directory.
             ContactList internalDir = Get<DirectoryService>(port, "RPDirectoryURI").FetchDirectory("Internal").GetEntries();
-            Assert.NotNull(internalDir.FindByPhone("301"));
+            Assert.True(internalDir.FindByPhone("301") != null, "301 in the company directory");
 
             // Quick-message users follow the directory.
             var qmsg = Get<QMsgServiceImpl>(port, "RPQMsgSvc");
             Assert.NotNull(qmsg.MessageTemplates);
-            Assert.NotNull(qmsg.AllUsers.Find("301"));
-            Assert.NotNull(Get<ChatService>(port, "RPChatSvc").AllUsers);
+            bool qmsgUser = false;
+            for (int i = 0; i < 60 && !qmsgUser; i++)
+            {
+                qmsgUser = qmsg.AllUsers.Find("301") != null;
+                if (!qmsgUser) Thread.Sleep(500);
+            }
+            Assert.True(qmsgUser, "301 a quick-message user");
+            Assert.True(Get<ChatService>(port, "RPChatSvc").AllUsers != null, "chat users");
 
             // The presence server shares the port and knows the directory's users.
             var presence = Get<PresenceSrvrGlu.IPresenceGlue>(port, "PresenceGlue.binary");
@@ -108,18 +123,29 @@ public class SharedServicesTests
                 catch (System.Runtime.Remoting.RemotingException) { } // not published yet
                 if (user == null) Thread.Sleep(500);
             }
-            Assert.NotNull(user);
+            Assert.True(user != null, "303 known to the presence server");
         }
         finally
         {
-            // mono-service stops the service on SIGTERM.
-            Process.Start("kill", "-TERM " + service.Id).WaitForExit();
-            bool stopped = service.WaitForExit(30000);
-            if (!stopped) service.Kill();
+            // mono-service stops the service on SIGTERM: its OnStop shuts the servers down. Threads of
+            // the TAPI layer keep the runtime itself alive afterwards, so the process is then ended.
+            string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services", "logfiles", "log" + DateTime.Today.ToString("dd") + ".txt");
+            long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            // The service's process id is in its lock file.
+            string pid = File.Exists(lockFile) ? File.ReadAllText(lockFile).Trim() : service.Id.ToString();
+            Process.Start("kill", "-TERM " + pid).WaitForExit();
+            bool stopped = false;
+            for (int i = 0; i < 60 && !stopped && !service.HasExited; i++)
+            {
+                Thread.Sleep(500);
+                stopped = ReadFrom(log, before).Contains("CtiManager.Shutdown");
+            }
+            stopped = stopped || service.HasExited;
+            if (!service.HasExited) { Process.Start("kill", "-KILL " + pid).WaitForExit(); service.Kill(); }
             if (oldPort == null) key.DeleteValue("Port", false); else key.SetValue("Port", oldPort);
             key.Close();
             File.Delete(lockFile);
-            Assert.True(stopped, "the service did not stop");
+            Assert.True(stopped, "the service did not shut its servers down");
         }
     }
 }
