@@ -141,7 +141,7 @@ public class SharedServicesTests
                 stopped = ReadFrom(log, before).Contains("CtiManager.Shutdown");
             }
             stopped = stopped || service.HasExited;
-            if (!service.HasExited) { Process.Start("kill", "-KILL " + pid).WaitForExit(); service.Kill(); }
+            if (!service.HasExited) { Process.Start("kill", "-KILL " + pid).WaitForExit(); service.WaitForExit(5000); }
             if (oldPort == null) key.DeleteValue("Port", false); else key.SetValue("Port", oldPort);
             key.Close();
             File.Delete(lockFile);
