@@ -193,7 +193,14 @@ namespace VoicemailServer
                             reply = Code(3); // invalid parameter: arguments too short or not understood
                         }
                         if (type == RH_CALL) connection.Send(RH_RETURN, id, 0, 0, reply);
-                        foreach (Action action in after) action();
+                        // The line's events follow a moment after the reply, as a line takes time to
+                        // answer, so the client has taken the reply in before they arrive.
+                        if (after.Count > 0)
+                            System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+                            {
+                                System.Threading.Thread.Sleep(100);
+                                foreach (Action action in after) action();
+                            });
                     }
                     // RH_RETURN and RH_IDENTRESP from the client need no answer.
                 }
