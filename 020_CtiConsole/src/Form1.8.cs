@@ -350,7 +350,7 @@ namespace CtiConsole
                                         {
                                             if(confd.State == CallStates.OnHold ||
                                                 confd.State == CallStates.Suspended ||
-                                                confd.State == CallStates.Parked)
+                                                confd.State == CallStates.ParkHold)
                                                 image = CallImages.Held;
                                             else if(confd.State == CallStates.WaitOnHold &&
                                                 cte != activeCte)
@@ -363,7 +363,7 @@ namespace CtiConsole
                             }
                             // A call that was redirected while ringing still shows as ringing.
                             if(cd.State == CallStates.Offering || 
-                                (cd.State == CallStates.Destination && 
+                                (cd.State == CallStates.Ringback && 
                                 cd.PreviousState == CallStates.Offering))
                                 image = CallImages.Ringing;
                             else if(cd.State == CallStates.Busy)
@@ -383,7 +383,7 @@ namespace CtiConsole
                                 else
                                     image = CallImages.Active;
                             }
-                            else if(cd.State == CallStates.Parked)
+                            else if(cd.State == CallStates.ParkHold)
                             {
                                 if(cte != activeCte)
                                     image = CallImages.Parked;
@@ -620,7 +620,7 @@ namespace CtiConsole
                                 // their last state change. Other calls count from connect time,
                                 // falling back to create time.
                                 if(cd.State == CallStates.OnHold ||
-                                    cd.State == CallStates.Parked ||
+                                    cd.State == CallStates.ParkHold ||
                                     cd.State == CallStates.Offering ||
                                     (tapi.DestinationActive == false &&
                                     (cd.State == CallStates.Suspended ||

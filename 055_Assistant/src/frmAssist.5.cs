@@ -552,7 +552,7 @@ namespace Assistant
 											{
 												if ((primaryCall.State == CallStates.OnHoldPendConf) ||
 													(primaryCall.State == CallStates.OnHold) ||
-													(primaryCall.State == CallStates.Parked))
+													(primaryCall.State == CallStates.ParkHold))
 												{
 													cImage = CallImages.Held;
 												}
@@ -621,12 +621,11 @@ namespace Assistant
 									call.State == CallStates.OnHoldPendTransfer)
 									cImage = CallImages.Active;
 								else if (call.State == CallStates.Busy ||
-									call.State == CallStates.MSG_COMPLETED ||
 									call.State == CallStates.SpecialInfo)
 									cImage = CallImages.Active;
 								else if (call.State == CallStates.OnHoldPendConf)
 									cImage = CallImages.Held;
-								else if (call.State == CallStates.Parked)
+								else if (call.State == CallStates.ParkHold)
 									cImage = CallImages.Parked;
 								else if (call.State == CallStates.OnHold)
 								{
@@ -809,7 +808,7 @@ namespace Assistant
 									// never connected.
 									DateTime checkTime = DateTime.Now;
 									if	(call.State == CallStates.OnHoldPendConf ||
-										call.State == CallStates.Parked ||
+										call.State == CallStates.ParkHold ||
 										call.State == CallStates.Offering ||
 										(!(m_client.DestinationActive) && (call.State == CallStates.OnHold || call.State == CallStates.PrivateHold))) 
 										tmpTimeSpan = (checkTime).Subtract(call.LastStateChangeTime);

@@ -260,7 +260,7 @@ namespace TorvoTix.CtiClient
 						((SoftPhone.frmPhone)this.mainForm).Client = this;
 					}
 					else
-						if (this.IsTypeB)
+						if (this.IsUXMode)
 						{
 							this.mainForm = new SoftPhoneB.frmPhoneB();
 							((SoftPhoneB.frmPhoneB)this.mainForm).Client = this;

@@ -40,7 +40,7 @@ namespace TorvoTix.CtiClient
             m_dialing = false;
 			bool showCallControl = false;
             CallDescriptor cd = m_calls.Find(call.Handle);
-			if (call.IsHidden || call.State == CallStates.CallHidden) 
+			if (call.IsHidden || call.State == CallStates.HiddenJoined) 
 			{
                 Log("CallStateChange removing call " + call + " in state " + call.State.ToString());
                 if (cd != null)
@@ -108,7 +108,7 @@ namespace TorvoTix.CtiClient
 					{
 						// Unknown calls that arrive Idle or hidden are never added, and this
 						// return skips EnableCommands and the customer-system notices.
-						if(callState == CallStates.CallHidden || callState == CallStates.Idle)
+						if(callState == CallStates.HiddenJoined || callState == CallStates.Idle)
 						{
 							return;
 						}
@@ -265,7 +265,7 @@ namespace TorvoTix.CtiClient
 						    // A non-conference call on the conference's address joins the
 						    // conference row, except while it is still ringing, so a new incoming
 						    // call still gets a row of its own.
-						    if(confCall != null && call.Address == confCall.Address && !call.IsConferenceCall && call.State != CallStates.CallHidden)
+						    if(confCall != null && call.Address == confCall.Address && !call.IsConferenceCall && call.State != CallStates.HiddenJoined)
 						    {
 							    if(call.State == CallStates.Offering)
 							    {
@@ -291,7 +291,7 @@ namespace TorvoTix.CtiClient
 					// to the current row.
 					if(index < 0)	//new entry
 					{
-						if(callState != CallStates.Idle && callState != CallStates.CallHidden)	//disregard idle calls
+						if(callState != CallStates.Idle && callState != CallStates.HiddenJoined)	//disregard idle calls
 						{
 							if(!call.IsConsultCall &&
 								!call.IsConferenceCall && 
@@ -580,7 +580,7 @@ namespace TorvoTix.CtiClient
                         }
                     }
                 }
-                else if (callState == CallStates.Parked)
+                else if (callState == CallStates.ParkHold)
                 {
                     parkingCall = null;
                 }

@@ -7,8 +7,13 @@
  * extensions (offering there, connected on both sides once answered), or is connected by the
  * outside party when it is not; hold, unhold, transfer (setup/complete and blind), conference
  * (setup, prepare, add, complete to conference) and drop change the states of every call they
- * touch. Every change is queued as the LINE_* message (LINE_REPLY, LINE_CALLSTATE, LINE_NEWCALL,
- * LINE_CALLINFO) that lineGetMessage hands out, and the structures (LINEDEVCAPS, LINEADDRESSCAPS,
+ * touch. lineParkW puts the other party of a call into an orbit (the one named, or the first free
+ * "01", "02", ... for a non-directed park), lineUnpark connects it to the line that takes it out,
+ * and linePickupW takes a call ringing at an extension (any extension when none is named).
+ * An orbit "<n>" is address 255 + n: every open line is told when it is used or free
+ * (LINE_ADDRESSSTATE, DEVSPECIFIC), and lineGetAddressStatus hands out its parker, parked party
+ * and unparker in the device-specific part (ParkGroup, CallInfoFlag, then size/offset pairs).
+ * Every change is queued as the LINE_* message (LINE_REPLY, LINE_CALLSTATE, LINE_NEWCALL, LINE_CALLINFO) that lineGetMessage hands out, and the structures (LINEDEVCAPS, LINEADDRESSCAPS,
  * LINECALLINFO, LINECALLSTATUS, ...) are filled in the TAPI 2.x layout with UTF-16 strings.
  * Strings passed in arrive as UTF-8 (Mono marshals CharSet.Auto as UTF-8 here).
  * There are no phone devices (phoneInitializeEx reports none).
@@ -36,6 +41,7 @@ typedef uint32_t DWORD;
 #define LINEERR_UNINITIALIZED 0x80000050u
 #define PHONEERR_OPERATIONFAILED 0x9000001Cu
 
+#define LINE_ADDRESSSTATE 0
 #define LINE_CALLINFO 1
 #define LINE_CALLSTATE 2
 #define LINE_CLOSE 3
@@ -85,6 +91,15 @@ typedef struct {
 	int numRings;
 } Line;
 
+/* A park orbit: while used, the parked party's call on this PBX (-1 for an outside party) and
+ * its number; who parked and who took the party out last. */
+typedef struct {
+	char name[NUM_LEN];
+	int used;
+	int call;
+	char party[NUM_LEN], parker[NUM_LEN], unparker[NUM_LEN];
+} Orbit;
+
 typedef struct {
 	int used;
 	int line;          /* index into lines */
@@ -105,6 +120,7 @@ static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static Line lines[MAX_LINES];
 static int numLines;
 static Call calls[MAX_CALLS];
+static Orbit orbits[MAX_CALLS];
 static LINEMESSAGE queue[MAX_MSGS];
 static int qHead, qCount;
 static int initialized;
@@ -136,6 +152,7 @@ static void configure(void)
 			cfg++;
 	}
 	memset(calls, 0, sizeof(calls));
+	memset(orbits, 0, sizeof(orbits));
 	qHead = qCount = 0;
 }
 
@@ -257,20 +274,34 @@ static void route(int c, const char *dest)
 	setState(c, ST_RINGBACK, 0);
 }
 
-/* The other party of c left: c is disconnected, unless it is idle already. */
+/* The other party of c left: c is disconnected, unless it is idle already; a call that was
+ * still ringing stops ringing, so it goes idle too. */
 static void partyGone(int c)
 {
 	if (c < 0 || !calls[c].used)
 		return;
 	calls[c].peer = -1;
-	if (calls[c].state != ST_IDLE)
+	DWORD was = calls[c].state;
+	if (was != ST_IDLE)
 		setState(c, ST_DISCONNECTED, 1);
+	if (was == ST_OFFERING)
+		setState(c, ST_IDLE, 0);
 }
 
 static void callInfoChanged(int c, DWORD what)
 {
 	if (lines[calls[c].line].open)
 		post(HCALL(c), LINE_CALLINFO, lines[calls[c].line].instance, what, 0, 0);
+}
+
+/* Orbit o is now used (reason 16) or free (2); an orbit "<n>" is address 255 + n on every line. */
+static void orbitChanged(int o, DWORD reason)
+{
+	int n = atoi(orbits[o].name);
+	orbits[o].used = reason == 16;
+	for (int l = 0; n > 0 && l < numLines; l++)
+		if (lines[l].open)
+			post(HLINE(l), LINE_ADDRESSSTATE, lines[l].instance, 255 + (DWORD)n, 2, reason);
 }
 
 /* ---- utilities for the variable-length structures ---- */
@@ -527,6 +558,11 @@ static void dropCall(int c)
 				setState(m, ST_IDLE, 0);
 			}
 	}
+	for (int o = 0; o < MAX_CALLS; o++)
+		if (orbits[o].used && orbits[o].call == c) { /* the parked party hung up */
+			orbits[o].unparker[0] = 0;
+			orbitChanged(o, 2);
+		}
 	calls[c].peer = -1;
 	setState(c, ST_IDLE, 0);
 	partyGone(p);
@@ -817,19 +853,14 @@ DWORD lineGetMessage(DWORD hLineApp, LINEMESSAGE *msg, int timeout)
 	}
 }
 
-DWORD lineGetCallInfoW(DWORD hCall, uint8_t *buf)
+/* LINECALLINFO of call k into buf; 0 or LINEERR_STRUCTURETOOSMALL. */
+static DWORD callInfo(const Call *k, uint8_t *buf)
 {
 	const DWORD fixed = 324;
 	DWORD total, used = fixed, needed = fixed;
-	pthread_mutex_lock(&lock);
-	int c = callOf(hCall);
-	DWORD err = 0;
-	if (c < 0)
-		err = LINEERR_INVALCALLHANDLE;
-	else if (!begin(buf, fixed, &total))
-		err = LINEERR_STRUCTURETOOSMALL;
-	else {
-		Call *k = &calls[c];
+	if (!begin(buf, fixed, &total))
+		return LINEERR_STRUCTURETOOSMALL;
+	{
 		const char *own = lines[k->line].ext;
 		int outbound = (k->origin & ORIGIN_OUTBOUND) != 0;
 		const char *caller = outbound ? own : k->remote;
@@ -862,6 +893,14 @@ DWORD lineGetCallInfoW(DWORD hCall, uint8_t *buf)
 			putDw(buf, 37, PARTYID_UNKNOWN);
 		finish(buf, used, needed);
 	}
+	return 0;
+}
+
+DWORD lineGetCallInfoW(DWORD hCall, uint8_t *buf)
+{
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall);
+	DWORD err = c < 0 ? LINEERR_INVALCALLHANDLE : callInfo(&calls[c], buf);
 	pthread_mutex_unlock(&lock);
 	return err;
 }
@@ -914,13 +953,47 @@ DWORD lineGetAddressStatus(DWORD hLine, int addr, uint8_t *buf)
 	pthread_mutex_lock(&lock);
 	int l = lineOf(hLine);
 	DWORD err = 0;
+	int o = -1;
+	for (int i = 0; addr > 255 && i < MAX_CALLS; i++)
+		if (orbits[i].name[0] && atoi(orbits[i].name) == addr - 255)
+			o = i;
 	if (l < 0)
 		err = LINEERR_INVALLINEHANDLE;
-	else if (addr < 0 || addr > 1)
+	else if ((addr < 0 || addr > 1) && o < 0)
 		err = LINEERR_INVALADDRESSID;
 	else if (!begin(buf, fixed, &total))
 		err = LINEERR_STRUCTURETOOSMALL;
-	else {
+	else if (o >= 0) {
+		/* park data: ParkGroup, CallInfoFlag, parker, parked and unparker (size, offset), call info */
+		DWORD used = fixed + 40, needed = fixed + 40;
+		if (total >= used) {
+			memset(buf + fixed, 0, 40);
+			putDw(buf, 3, (DWORD)orbits[o].used);
+			putStr(buf, total, &used, &needed, 18, orbits[o].parker);
+			putStr(buf, total, &used, &needed, 20, orbits[o].party);
+			putStr(buf, total, &used, &needed, 22, orbits[o].unparker);
+			/* the parked call's LINECALLINFO; an outside party's as an inbound call at the parker */
+			Call out = {.used = 1, .line = lineByExt(orbits[o].parker), .state = ST_CONNECTED,
+			            .origin = ORIGIN_EXTERNAL, .peer = -1, .conf = -1, .outside = 1};
+			strcpy(out.remote, orbits[o].party);
+			const Call *k = orbits[o].call >= 0 ? &calls[orbits[o].call] : &out;
+			DWORD room = total - used;
+			memcpy(buf + used, &room, 4);
+			if (k->line >= 0 && callInfo(k, buf + used) == 0) {
+				DWORD size = getDw(buf + used, 2);
+				putDw(buf, 17, 1);
+				putDw(buf, 24, size);
+				putDw(buf, 25, used);
+				used += size;
+				needed += size;
+			} else
+				needed += 324;
+			putDw(buf, 14, used - fixed);
+			putDw(buf, 15, fixed);
+		} else
+			used = fixed;
+		finish(buf, used, needed);
+	} else {
 		DWORD active = 0, held = 0;
 		for (int c = 0; c < MAX_CALLS; c++) {
 			if (!calls[c].used || calls[c].line != l || calls[c].state == ST_IDLE)
@@ -1160,6 +1233,10 @@ DWORD lineGetProviderList(DWORD api, uint8_t *buf)
 
 int lineDevSpecific(DWORD hLine, int addr, DWORD hCall, void *params, int size)
 {
+	int acdDevSpecific(DWORD hLine, const char *text, int size); /* ACD block at the end */
+	int acd = acdDevSpecific(hLine, params, size);
+	if (acd)
+		return acd;
 	pthread_mutex_lock(&lock);
 	int l = lineOf(hLine);
 	int ret = l < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
@@ -1182,19 +1259,129 @@ int lineForwardW(DWORD hLine, DWORD all, DWORD addr, void *list, DWORD rings, vo
 	return ret;
 }
 
-int lineParkW(DWORD hCall, int mode, const char *dest, void *nondir)
+static int orbitOf(const char *name)
 {
-	return callOf(hCall) < 0 ? (int)LINEERR_INVALCALLHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+	for (int o = 0; name && *name && o < MAX_CALLS; o++)
+		if (orbits[o].used && strcmp(orbits[o].name, name) == 0)
+			return o;
+	return -1;
 }
 
+/* Mode 1 (directed) parks at dest; mode 2 takes the first free orbit and returns its name in the
+ * VARSTRING nondir. The parking call goes idle; the parked party stays connected to the orbit. */
+int lineParkW(DWORD hCall, int mode, const char *dest, uint8_t *nondir)
+{
+	char name[NUM_LEN] = "";
+	DWORD total;
+	pthread_mutex_lock(&lock);
+	int c = callOf(hCall), o = -1, ret;
+	for (int n = 1; mode == 2 && !*name; n++) {
+		snprintf(name, sizeof(name), "%02d", n);
+		if (orbitOf(name) >= 0 || lineByExt(name) >= 0)
+			name[0] = 0;
+	}
+	if (mode == 1 && dest)
+		snprintf(name, sizeof(name), "%s", dest);
+	for (int i = 0; i < MAX_CALLS; i++) /* the orbit's own record, else a free one */
+		if (!orbits[i].used && (o < 0 || strcmp(orbits[i].name, name) == 0))
+			o = i;
+	if (c < 0)
+		ret = (int)LINEERR_INVALCALLHANDLE;
+	else if (calls[c].state != ST_CONNECTED || calls[c].conf >= 0 || calls[c].isConf)
+		ret = (int)LINEERR_INVALCALLSTATE;
+	else if (!*name || orbitOf(name) >= 0 || lineByExt(name) >= 0)
+		ret = (int)LINEERR_INVALADDRESS;
+	else if (mode == 2 && !begin(nondir, 24, &total))
+		ret = (int)LINEERR_STRUCTURETOOSMALL;
+	else if (o < 0)
+		ret = (int)LINEERR_RESOURCEUNAVAIL;
+	else {
+		int p = calls[c].peer;
+		if (mode == 2) {
+			DWORD used = 24, needed = 24;
+			putDw(nondir, 3, 3); /* STRINGFORMAT_UNICODE */
+			putStr(nondir, total, &used, &needed, 4, name);
+			finish(nondir, used, needed);
+		}
+		strcpy(orbits[o].name, name);
+		orbits[o].call = p;
+		strcpy(orbits[o].party, calls[c].remote);
+		strcpy(orbits[o].parker, lines[calls[c].line].ext);
+		ret = (int)reply(calls[c].line, 0);
+		calls[c].peer = -1;
+		setState(c, ST_IDLE, 0);
+		if (p >= 0) {
+			calls[p].peer = -1;
+			strcpy(calls[p].remote, name);
+			callInfoChanged(p, INFO_CONNECTEDID);
+		}
+		orbitChanged(o, 16);
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
+}
+
+/* Connects a new call on line l with party p (a call here, or -1 for the outside number). */
+static int takeOver(int l, int p, const char *number, void *lphCall)
+{
+	int n = newCall(l, ST_CONNECTED, ORIGIN_INTERNAL, number, 0);
+	if (n < 0)
+		return (int)LINEERR_RESOURCEUNAVAIL;
+	writeHandle(lphCall, HCALL(n));
+	int ret = (int)reply(l, 0);
+	if (p >= 0) {
+		link(p, n);
+		setState(p, ST_CONNECTED, 0);
+		callInfoChanged(p, INFO_CONNECTEDID);
+	} else {
+		calls[n].outside = 1;
+		calls[n].origin = ORIGIN_EXTERNAL;
+	}
+	return ret;
+}
+
+/* Takes the party parked in orbit dest out to a new call on this line. */
 int lineUnpark(DWORD hLine, DWORD addr, void *lphCall, const char *dest)
 {
-	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine), o = orbitOf(dest), ret;
+	if (l < 0)
+		ret = (int)LINEERR_INVALLINEHANDLE;
+	else if (o < 0)
+		ret = (int)LINEERR_INVALADDRESS;
+	else {
+		ret = takeOver(l, orbits[o].call, orbits[o].party, lphCall);
+		if (ret > 0) {
+			strcpy(orbits[o].unparker, lines[l].ext);
+			orbitChanged(o, 2);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
 }
 
+/* Answers on this line a call ringing at extension dest (at any other extension without one). */
 int linePickupW(DWORD hLine, DWORD addr, void *lphCall, const char *dest, const char *group)
 {
-	return lineOf(hLine) < 0 ? (int)LINEERR_INVALLINEHANDLE : (int)LINEERR_OPERATIONUNAVAIL;
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine), at = dest && *dest ? lineByExt(dest) : -1, t = -1, ret;
+	for (int c = 0; l >= 0 && t < 0 && c < MAX_CALLS; c++)
+		if (calls[c].used && calls[c].state == ST_OFFERING && calls[c].line != l && (at < 0 || calls[c].line == at))
+			t = c;
+	if (l < 0)
+		ret = (int)LINEERR_INVALLINEHANDLE;
+	else if (t < 0 || (dest && *dest && at < 0))
+		ret = (int)LINEERR_INVALADDRESS;
+	else {
+		int p = calls[t].peer;
+		ret = takeOver(l, p, calls[t].remote, lphCall);
+		if (ret > 0) {
+			calls[t].peer = -1;
+			setState(t, ST_IDLE, 0);
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return ret;
 }
 
 int lineCompleteCall(DWORD hCall, void *completionId, int mode)
@@ -1281,4 +1468,100 @@ DWORD phoneGetDevCapsW(DWORD hPhoneApp, int dev, int api, int ext, void *caps)
 DWORD phoneOpen(DWORD hPhoneApp, int dev, DWORD *hPhone, int api, int ext, int inst, int priv)
 {
 	return 0x90000002u;
+}
+
+/*
+ * ACD agent commands. 053 CALTETIXDevice (AcdLogin, AcdLogout, AcdSetAgentState,
+ * AcdEmergencyCall), which 016 AcdConnection calls through the client's device, sends them by
+ * MimeVio CLine.SendDevSpecific as ANSI text to lineDevSpecific, which hands them here:
+ * "AL:1=<agent>=<aic>" logs the line's agent in, "AL:0==" logs it out, "AS:<n>" sets the agent
+ * state n (ElriNia.AcdAgentStates: 0 ready, 2 rest, 3 wrap-up), "AE:<mode><info>" is the
+ * emergency call. Only a logged-in agent can do more than log in. A command is answered with
+ * LINE_REPLY, and the agent's new ACD state follows as LINE_DEVSPECIFIC (22, state, group) as
+ * CALTETIXDevice.devSpecific reads it: 2 (logging in) then 1 (idle) on login, 1 on ready, 8
+ * (logging off) on logout. Rest and wrap-up show on phone keys, which this PBX has none of, so
+ * they get the reply only. The PBX keeps the logins by extension and has one ACD group, 1.
+ * The reply and each event are queued a moment apart, the first once the caller holds the
+ * request id.
+ */
+#ifndef LINE_DEVSPECIFIC
+#define LINE_DEVSPECIFIC 4
+#endif
+#define ACD_EVENT 22
+#define ACD_GROUP 1
+
+static char acdLoggedIn[MAX_LINES][NUM_LEN]; /* extensions with an agent logged in */
+
+typedef struct {
+	int line;
+	DWORD req, result, states[2];
+	int count;
+} AcdAnswer;
+
+static void *acdAnswer(void *arg)
+{
+	AcdAnswer *a = arg;
+	struct timespec pause = {0, 100 * 1000 * 1000};
+	for (int i = -1; i < a->count; i++) {
+		nanosleep(&pause, NULL);
+		pthread_mutex_lock(&lock);
+		if (lines[a->line].open) {
+			if (i < 0)
+				post(HLINE(a->line), LINE_REPLY, lines[a->line].instance, a->req, a->result, 0);
+			else
+				post(HLINE(a->line), LINE_DEVSPECIFIC, lines[a->line].instance, ACD_EVENT, a->states[i], ACD_GROUP);
+		}
+		pthread_mutex_unlock(&lock);
+	}
+	free(a);
+	return NULL;
+}
+
+/* The request id of an ACD command on hLine, an error, or 0 when the text is no ACD command. */
+int acdDevSpecific(DWORD hLine, const char *text, int size)
+{
+	char cmd[NUM_LEN];
+	if (!text || size < 3 || (strncmp(text, "AL:", 3) && strncmp(text, "AS:", 3) && strncmp(text, "AE:", 3)))
+		return 0;
+	snprintf(cmd, sizeof(cmd), "%.*s", size, text);
+	pthread_mutex_lock(&lock);
+	int l = lineOf(hLine), in = -1, free_ = -1;
+	if (l < 0) {
+		pthread_mutex_unlock(&lock);
+		return (int)LINEERR_INVALLINEHANDLE;
+	}
+	for (int i = 0; i < MAX_LINES; i++) {
+		if (strcmp(acdLoggedIn[i], lines[l].ext) == 0)
+			in = i;
+		else if (!acdLoggedIn[i][0] && free_ < 0)
+			free_ = i;
+	}
+	AcdAnswer *a = calloc(1, sizeof(AcdAnswer));
+	a->line = l;
+	a->req = nextRequest++;
+	if (nextRequest > 0x7FFFFFF0u)
+		nextRequest = 1;
+	if (strncmp(cmd, "AL:1", 4) == 0) {
+		if (in < 0 && free_ >= 0)
+			strcpy(acdLoggedIn[free_], lines[l].ext);
+		a->states[0] = 2;
+		a->states[1] = 1;
+		a->count = 2;
+	} else if (in < 0)
+		a->result = LINEERR_OPERATIONFAILED;
+	else if (strncmp(cmd, "AL:0", 4) == 0) {
+		acdLoggedIn[in][0] = 0;
+		a->states[0] = 8;
+		a->count = 1;
+	} else if (strcmp(cmd, "AS:0") == 0) {
+		a->states[0] = 1;
+		a->count = 1;
+	} else if (strcmp(cmd, "AS:2") && strcmp(cmd, "AS:3") && strncmp(cmd, "AE:", 3))
+		a->result = LINEERR_OPERATIONFAILED;
+	DWORD req = a->req;
+	pthread_mutex_unlock(&lock);
+	pthread_t t;
+	pthread_create(&t, NULL, acdAnswer, a);
+	pthread_detach(t);
+	return (int)req;
 }

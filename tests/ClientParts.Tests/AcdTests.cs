@@ -1,132 +1,153 @@
 using System;
-using System.Collections;
-using System.Data;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
-using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using AcdClient;
 using CtiClientCommon;
 using Moq;
-using Vision.Data;
 using Xunit;
 
 namespace ClientParts.Tests
 {
     /// <summary>
-    /// The ACD agent monitor (016 AcdConnection) fed by an MIS server: the test serves
-    /// IVisionService on 127.0.0.1 over remoting, as the MIS server does at tcp://ip:port/VisionService.
+    /// The ACD agent and queue monitors (016 AcdConnection) fed by the MIS server stand-in
+    /// (stubs/VisionService), started here on 127.0.0.1 as the README starts it, with the client's
+    /// ACD server address and port pointing at it.
     /// </summary>
     public class AcdTests : IDisposable
     {
-        public class Vision : MarshalByRefObject, IVisionService
-        {
-            public DataTable Agents = Table("Agent State", "Name", "ID", "Login", "State", "Time", "Caller");
-            public DataTable Queues = Table("Queue State", "Name", "ID", "State", "Agents", "Idle", "Busy", "Calls", "Longest");
-            public int CurrentClientCount { get { return 1; } }
-            public DataTable[] GetDataTables(string clientId, string[] tableNames)
-            {
-                return tableNames.Select(n => n == Agents.TableName ? Agents : n == Queues.TableName ? Queues : null).Where(t => t != null).ToArray();
-            }
-            public override object InitializeLifetimeService() { return null; }
-        }
-
-        static DataTable Table(string name, params string[] cols)
-        {
-            DataTable t = new DataTable(name);
-            foreach (string c in cols) t.Columns.Add(c, typeof(string));
-            return t;
-        }
-
         static readonly string layoutDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "PC Phone");
         readonly bool made = !System.IO.Directory.Exists(layoutDir);
-        readonly TcpChannel channel;
-        readonly Vision vision = new Vision();
+        readonly string data = Path.GetTempFileName();
+        readonly Process server;
         readonly int port;
+        AcdConnection started;
 
         public AcdTests()
         {
             System.IO.Directory.CreateDirectory(layoutDir);
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(bin, "CtiSuite.sln"))) bin = Path.GetDirectoryName(bin.TrimEnd('/'));
+            bin = Path.Combine(bin, "bin");
+            File.Copy(Path.Combine(bin, "VisionService.data.xml"), data, true);
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            Hashtable props = new Hashtable { { "port", port }, { "name", "VisionTest" }, { "bindTo", "127.0.0.1" } };
-            channel = new TcpChannel(props, new SoapClientFormatterSinkProvider(), new SoapServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
-            ChannelServices.RegisterChannel(channel, false);
-            RemotingServices.Marshal(vision, "VisionService");
-            vision.Agents.Rows.Add("Ann", "1001", "201", "AgentBusy - 3", "75", "");
-            vision.Agents.Rows.Add("Bob", "1002", "202", "AgentOut", "0", "");
-            vision.Queues.Rows.Add("Sales", "3", "Open", "2", "0", "1", "4", "30");
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --type http --data \"{2}\"", Path.Combine(bin, "VisionService.exe"), port, data))
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            // The server names its URL once it listens.
+            var listening = server.StandardOutput.ReadLineAsync();
+            Assert.True(listening.Wait(20000) && listening.Result.Contains("/VisionService"), "the MIS server listens");
         }
 
         public void Dispose()
         {
-            RemotingServices.Disconnect(vision);
-            ChannelServices.UnregisterChannel(channel);
+            if (started != null) started.Stop();
+            if (!server.HasExited) server.Kill();
+            server.WaitForExit(5000);
             IChannel acd = ChannelServices.GetChannel("AcdClient");
             if (acd != null) ChannelServices.UnregisterChannel(acd);
+            File.Delete(data);
             File.Delete(Path.Combine(layoutDir, "AgentMonitor.xml"));
             File.Delete(Path.Combine(layoutDir, "QueueMonitor.xml"));
-            if (made) System.IO.Directory.Delete(layoutDir, true);
+            if (made && System.IO.Directory.Exists(layoutDir)) System.IO.Directory.Delete(layoutDir, true);
         }
 
-        AcdConnection Connect()
+        AcdConnection NewConnection()
         {
             Mock<ICtiClient> client = new Mock<ICtiClient>();
             client.Setup(c => c.CurSettings).Returns(new UserSettings());
-            AcdSettings settings = new AcdSettings { IsEnabled = true, ServerIp = "127.0.0.1", ServerPort = port.ToString() };
-            AcdConnection acd = new AcdConnection(client.Object, settings);
-            Assert.True(acd.Connect("tcp"));
-            return acd;
+            return new AcdConnection(client.Object, new AcdSettings { IsEnabled = true, ServerIp = "127.0.0.1", ServerPort = port.ToString() });
         }
 
-        static T Field<T>(AcdConnection acd, string name)
+        static T Field<T>(object o, string name)
         {
-            return (T)typeof(AcdConnection).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(acd);
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
-        static DataMessage AgentData(AcdConnection acd)
+        static bool WaitFor(Func<bool> done)
         {
-            return (DataMessage)typeof(AcdConnection).GetMethod("BuildAgentMessage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(acd, null);
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return done();
+        }
+
+        /// <summary>Picks the named row through the monitor's menu and its check list.</summary>
+        static DataGridView Choose(Form monitor, string name)
+        {
+            DataGridView grid = Dialogs.Find<DataGridView>(monitor);
+            using (new Dialogs(f =>
+            {
+                if (!(f is frmChkList)) return false;
+                CheckedListBox list = ((frmChkList)f).CheckedList;
+                for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, list.Items[i].ToString() == name);
+                f.DialogResult = DialogResult.OK;
+                return true;
+            }))
+                grid.ContextMenuStrip.Items[0].PerformClick();
+            return grid;
         }
 
         [Fact]
-        public void AgentMonitorShowsTheChosenAgentsAndKeepsTheChoice()
+        public void AgentMonitorShowsTheChosenAgentRefreshesAndKeepsTheChoice()
         {
-            AcdConnection acd = Connect();
-            Assert.Equal(2, acd.AgentStateTable.Rows.Count);
-            Assert.Equal(1, acd.QueueStateTable.Rows.Count);
-            DisplayMessage agents = Field<DisplayMessage>(acd, "m_agentMsg");
-            // No agent is chosen yet: the monitor is empty.
-            Assert.Empty(AgentData(acd).Rows.Cast<MsgRow>());
-
-            agents.RowKeys.Add(new RowKey { ID = "1001", Name = "Ann" });
-            typeof(AcdConnection).GetMethod("SaveMessages", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(acd, null);
-            DataMessage data = AgentData(acd);
-            MsgRow row = data.Rows.Cast<MsgRow>().Single();
-            // Name, state (busy for group 3, red) and the time in state as mm:ss.
-            Assert.Equal("Ann", row.Cells[0].Text);
-            Assert.EndsWith(" - 3", row.Cells[1].Text);
-            Assert.Equal("Red", row.Cells[1].Color);
-            Assert.Equal("01:15", row.Cells[2].Text);
-
-            // The agent monitor window shows the same row.
+            // The client starts the connection, which reaches the MIS server over http.
+            AcdConnection acd = started = NewConnection();
+            acd.Start();
+            Assert.True(WaitFor(() => Field<bool>(acd, "m_init")), "connected to the MIS server");
+            Assert.Equal(3, acd.AgentStateTable.Rows.Count);
+            Assert.Equal(2, acd.QueueStateTable.Rows.Count);
             acd.ShowAgentMonitor();
             Form monitor = Field<Form>(acd, "m_agentWindow");
-            DataGridView grid = monitor.Controls.OfType<DataGridView>().Single();
-            Assert.Equal("Ann", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
+            DataGridView grid = Dialogs.Find<DataGridView>(monitor);
+            // No agent is chosen yet: the monitor is empty.
+            Assert.Empty(grid.Rows.Cast<DataGridViewRow>());
+
+            grid = Choose(monitor, "Bob");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single();
+            // Name, state (busy for queue 3, red) and the time in state as mm:ss.
+            Assert.Equal("Bob", row.Cells[0].Value);
+            Assert.EndsWith(" - 3", (string)row.Cells[1].Value);
+            Assert.Equal(Color.Red.ToArgb(), row.Cells[1].Style.BackColor.ToArgb());
+            Assert.Matches(@"^\d\d:\d\d$", (string)row.Cells[2].Value);
+
+            // The MIS server's agent becomes available: the open monitor refreshes to it.
+            File.WriteAllText(data, File.ReadAllText(data).Replace("AgentBusy - 3", "AgentAvailable"));
+            Assert.True(WaitFor(() => grid.Rows.Count == 1 && grid.Rows[0].Cells[1].Style.BackColor.ToArgb() == Color.Lime.ToArgb()), "the monitor refreshes");
             acd.CloseMonitors();
 
             // A new connection loads the saved layout with the same agent.
-            AcdConnection again = Connect();
-            Assert.Equal("Ann", AgentData(again).Rows.Cast<MsgRow>().Single().Cells[0].Text);
+            AcdConnection again = NewConnection();
+            Assert.True(again.Connect(), "reconnect");
+            again.ShowAgentMonitor();
+            grid = Dialogs.Find<DataGridView>(Field<Form>(again, "m_agentWindow"));
+            Assert.True(WaitFor(() => grid.Rows.Count == 1), "saved layout " + grid.Rows.Count);
+            Assert.Equal("Bob", grid.Rows[0].Cells[0].Value);
+            again.CloseMonitors();
+        }
+
+        [Fact]
+        public void QueueMonitorShowsTheChosenQueue()
+        {
+            AcdConnection acd = NewConnection();
+            Assert.True(acd.Connect());
+            acd.ShowQueueMonitor();
+            DataGridView grid = Choose(Field<Form>(acd, "m_queueWindow"), "Sales");
+            Assert.True(WaitFor(() => grid.Rows.Count == 1));
+            // Name, calls waiting, agents and the longest wait of the chosen queue.
+            Assert.Equal(new[] { "Sales", "2", "2" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Take(3).Select(c => c.Value));
+            acd.CloseMonitors();
         }
     }
 }

@@ -315,5 +315,55 @@ namespace ClientParts.Tests
                 quick.PerformClick();
             qclient.Verify(q => q.SendMessage(It.Is<TorvoTix.QuickMessage.QMsgMessage>(m => m.Text == "Call me" && m.Recipients.Count == 1 && m.Recipients[0].Name == "203")), Times.Once());
         }
+
+        [Fact]
+        public void PrintTheGridToAFilePrinterAndPreviewIt()
+        {
+            for (int i = 0; i < 100; i++)
+                company.AddEntry(Entry("Name" + i, "Last" + i, (300 + i).ToString()));
+            using (FilePrinter printer = new FilePrinter())
+            {
+                global::Directory.frmDirectory form = Open();
+                int pages = 0;
+                Member<System.Drawing.Printing.PrintDocument>(form, "printDocument1").PrintPage += (s, e) => pages++;
+                // Mono keeps one print dialog window for every showing: it is confirmed once a showing.
+                Func<Func<Form, bool>> print = () =>
+                {
+                    bool done = false;
+                    return f =>
+                    {
+                        if (f.Text != "Print" || done) return false;
+                        f.BeginInvoke((Action)((Button)f.AcceptButton).PerformClick);
+                        return done = true;
+                    };
+                };
+                // The printer found at load leaves the print commands on.
+                Assert.True(Member<ToolStripMenuItem>(form, "mnuPrint").Enabled);
+                using (new Dialogs(print()))
+                    Member<ToolStripMenuItem>(form, "mnuPrintAll").PerformClick();
+                int all = pages;
+                Assert.True(all > 1);
+                Assert.Equal(all, printer.PrintedPages());
+
+                // The selection alone fits on one page.
+                Select(form.CompanyPanel, "203");
+                using (new Dialogs(print()))
+                    Member<ToolStripMenuItem>(form, "mnuPrintSel").PerformClick();
+                Assert.Equal(1, printer.PrintedPages());
+
+                pages = 0;
+                // The preview window closes once it has drawn every page.
+                Func<Form, bool> preview = f =>
+                {
+                    if (!(f is PrintPreviewDialog) || pages < all) return false;
+                    f.DialogResult = DialogResult.Cancel;
+                    return true;
+                };
+                Dialogs shown;
+                using (shown = new Dialogs(preview))
+                    Member<ToolStripMenuItem>(form, "mnuPreview").PerformClick();
+                Assert.Equal(new[] { "PrintPreviewDialog" }, shown.Seen);
+            }
+        }
     }
 }

@@ -119,8 +119,8 @@ public class XmlSubsetTests : IDisposable
         Assert.False(File.Exists(file));
     }
 
-    // Lock and unlock through the <name>.lock file; while the active file is locked no file is
-    // deleted.
+    // Lock and unlock through the <name>.lock file; a second user sees the lock, and while the
+    // active file is locked no file is deleted.
     [Fact]
     public void LockAndUnlock()
     {
@@ -129,6 +129,7 @@ public class XmlSubsetTests : IDisposable
         Assert.Equal(80, xs.IsLockModeXmlFileMethod(file));
         Assert.Equal(S.XMLSUBSET_ETICKETXLIB_STATE_LOCK, xs.LockXmlFileMethod(file));
         Assert.Equal(81, xs.IsLockModeXmlFileMethod(file));
+        Assert.Equal(81, new XmlSubsetClass().IsLockModeXmlFileMethod(file));
         Assert.Equal(90, xs.DeleteXmlFileMethod(other));
         Assert.True(File.Exists(other));
         Assert.Equal(S.XMLSUBSET_ETICKETXLIB_STATE_UNLOCK, xs.UnLockXmlFileMethod(file));

@@ -14,7 +14,7 @@ namespace CtiClient.Tests
     public class BusyLampTests
     {
         [Fact]
-        public void LampOfACalledExtensionTurnsBusy()
+        public void LampOfACalledExtensionShowsItRinging()
         {
             StartServer("101,102");
             SelteLioDevice a = Dev("101"), b = Dev("102");
@@ -38,7 +38,7 @@ namespace CtiClient.Tests
 
                 client.InitiateDial("102");
 
-                Assert.True(WaitFor(() => lamp.SolidBackColor == BLFPanel.LampColor(DeviceStates.Busy)), "102's lamp shows it busy");
+                Assert.True(WaitFor(() => lamp.SolidBackColor == BLFPanel.LampColor(DeviceStates.Ringing)), "102's lamp shows it ringing");
                 client.HandleDrop();
             }
         }

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Windows.Forms;
 using ElriNia;
@@ -76,6 +79,32 @@ namespace CtiClient.Tests
             dev.CallStateChange += (CallStateEvent)Delegate.CreateDelegate(typeof(CallStateEvent), client, "CallStateChange");
             dev.RemoveCall += (CallRemoveEvent)Delegate.CreateDelegate(typeof(CallRemoveEvent), client, "RemoveCall");
             return client;
+        }
+
+        private static TcpChannel clientChannel;
+
+        /// <summary>A remoting channel on 127.0.0.1 on a free port, binary and TypeFilterLevel.Full as the programs' hosts make it.</summary>
+        internal static TcpChannel NewChannel(string name)
+        {
+            System.Collections.Hashtable props = new System.Collections.Hashtable();
+            props["name"] = name;
+            props["port"] = 0;
+            props["bindTo"] = "127.0.0.1";
+            props["machineName"] = "127.0.0.1";
+            BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider();
+            server.TypeFilterLevel = TypeFilterLevel.Full;
+            return new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
+        }
+
+        /// <summary>The client process's channel (the start's InitSvc host), registered once; returns its port.</summary>
+        internal static int ClientChannel()
+        {
+            if (clientChannel == null)
+            {
+                clientChannel = NewChannel("CtiClient");
+                ChannelServices.RegisterChannel(clientChannel, false);
+            }
+            return new Uri(clientChannel.GetUrlsForUri("x")[0]).Port;
         }
 
         /// <summary>Waits, pumping the window messages, until done or about ten seconds.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -137,20 +138,20 @@ namespace CtiPhone.Tests
             Print("extension", Get<CygSettings>("settings").CtiExtension);
         }
 
-        /// <summary>A second copy finds the first running and wakes it through its RmtMgr.</summary>
+        /// <summary>
+        /// This copy is the first (mutex and remoting host); CtiPhone.exe's own Main then starts
+        /// in a second AppDomain on another thread (Mono shares a named mutex between the domains
+        /// of a process, and a thread that holds it may take it again), finds this copy running,
+        /// wakes it through its RmtMgr and returns.
+        /// </summary>
         private static void Handoff()
         {
             Print("firstIsDuplicate", Call<bool>("PrevInstance"));
-            Print("initSvc", Call<bool>("InitSvc"));
-            bool dup = false;
-            Thread second = new Thread(() => dup = Call<bool>("PrevInstance"));
+            Call<bool>("InitSvc");
+            Thread second = new Thread(() => AppDomain.CreateDomain("second").ExecuteAssembly(typeof(Startup).Assembly.Location));
             second.Start();
-            second.Join();
-            Print("secondIsDuplicate", dup);
-            RmtMgr.StartGui = false;
-            RmtMgr.Signal.Reset();
-            RmtMgr.GetRemote().ShowWindow();
-            Print("signalled", RmtMgr.Signal.WaitOne(5000) && RmtMgr.StartGui);
+            Print("signalled", RmtMgr.Signal.WaitOne(30000) && RmtMgr.StartGui);
+            Print("secondReturned", second.Join(10000));
         }
 
         /// <summary>Startup.Initialize in trial mode, after the given number of earlier starts.</summary>
@@ -169,8 +170,9 @@ namespace CtiPhone.Tests
         /// <summary>
         /// Behind the licence check: the client holds extension 101 as OpenDevice hands it over
         /// once the seat licence is granted, and the main window of the Toolbar view is the
-        /// Assistant; a number dialled from its dial box calls extension 102, a call from 102 is
-        /// answered and transferred to 103.
+        /// Assistant; a number dialled from its dial box calls extension 102, so do a speed dial and
+        /// an alternate number from its directory drop-down, a call from 102 is answered and
+        /// transferred to 103.
         /// </summary>
         private static void Call()
         {
@@ -218,12 +220,37 @@ namespace CtiPhone.Tests
             Click(main, "tbDrop_Click");
             Print("dropped", WaitFor(() => client.CallEntries.Count == 0));
 
-            // 102 calls 101: answered from the toolbar, then transferred to 103 from the transfer panel.
+            // A speed dial (a contact as the directory's "add to speed dial" hands it to the client)
+            // is dialled with a double click in the directory drop-down; its mobile number, picked
+            // in the drop-down, with the drop-down's Dial command.
             SelteLioDevice c = CtiManager.CurrentDevices.Cast<SelteLioDevice>().First(d => d.Descriptor.Number == "103");
             CallDescriptor transferred = null;
             c.CallStateChange += d => { if (d.State == CallStates.Offering) transferred = d; };
+            TorvoTix.Directory.ContactItem contact = new TorvoTix.Directory.ContactItem(new TorvoTix.Directory.FullName("Bob", "Ray"), "102");
+            contact.AlternateNumbers.Add(new TorvoTix.Directory.AlternateNumber("Mobile", "103"));
+            client.AddToSpeedDial(contact);
             b.drop();
             WaitFor(() => b.Descriptor.CurrentState == DeviceStates.Idle);
+            offered = null;
+            // the dial button turns from Hang Up back to Dial on the toolbar's refresh
+            WaitFor(() => Field<Button>(main, "btnDial").Image == Field<Image>(main, "imgDial"));
+            Click(main, "TreeDropDown_DoubleClick");
+            Print("speedDial", WaitFor(() => offered != null));
+            Click(main, "tbDrop_Click");
+            WaitFor(() => client.CallEntries.Count == 0 && Field<Button>(main, "btnDial").Image == Field<Image>(main, "imgDial"));
+            TreeView tree = Field<UtilityLibrary.Combos.TreeCombo>(main, "cbtDir").TreeDropDown;
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Tag == contact).Nodes[0];
+            Click(main, "TreeDropDown_Click");
+            Click(main, "mnuDirDial_Click");
+            Print("directory", WaitFor(() => transferred != null));
+            Click(main, "tbDrop_Click");
+            WaitFor(() => client.CallEntries.Count == 0);
+            transferred = null;
+
+            // 102 calls 101: answered from the toolbar, then transferred to 103 from the transfer panel.
+            b.drop();
+            c.drop();
+            WaitFor(() => b.Descriptor.CurrentState == DeviceStates.Idle && c.Descriptor.CurrentState == DeviceStates.Idle);
             b.dial("101");
             Print("incoming", WaitFor(() => client.CallEntries.Count == 1 && client.CallEntries[0].FirstCall.State == CallStates.Offering));
             // the toolbar ignores clicks for 3 s after the call button's click

@@ -70,12 +70,12 @@ namespace CtiPhone.Tests
         }
 
         [Fact]
-        public void ASecondCopyIsToldOneRunsAndWakesItThroughRmtMgr()
+        public void ASecondStartOfTheProgramWakesTheFirstThroughRmtMgrAndEnds()
         {
             Dictionary<string, string> r = Run("handoff");
             Assert.Equal("False", r["firstIsDuplicate"]);
-            Assert.Equal("True", r["secondIsDuplicate"]);
             Assert.Equal("True", r["signalled"]);
+            Assert.Equal("True", r["secondReturned"]);
         }
 
         [Fact]
@@ -83,7 +83,7 @@ namespace CtiPhone.Tests
         {
             Dictionary<string, string> r = Run("call");
             Assert.Equal("Assistant.frmAssist", r["mainForm"]);
-            foreach (string step in new[] { "rings", "callButton", "connected", "held", "retrieved", "dropped", "incoming", "answered", "transferred" })
+            foreach (string step in new[] { "rings", "callButton", "connected", "held", "retrieved", "dropped", "speedDial", "directory", "incoming", "answered", "transferred" })
                 Assert.True(r.ContainsKey(step) && r[step] == "True", step);
         }
 

@@ -137,5 +137,42 @@ namespace CtiServer.Tests
             b.drop();
             d.drop();
         }
+
+        [Fact]
+        public void ParkedCallIsTakenOutOfTheOrbitAtAnotherExtension()
+        {
+            SelteLioDevice a = Dev("109"), b = Dev("110"), c = Dev("101");
+            var wa = new Watch(a); var wb = new Watch(b); var wc = new Watch(c);
+            var orbit = new List<ParkChangeArgs>();
+            ((CALTETIXDevice)c).IsOpen = true; // as OpenDevice leaves it for a licensed client
+            c.ParkOrbitChanged += p => { lock (orbit) orbit.Add(p); };
+            Connect(a, wa, b, wb, "110");
+            Busy(a);
+            a.park("1");
+            Assert.True(wa.WaitRemoved(), "the parking extension is free again");
+            for (int i = 0; i < 100 && orbit.Count == 0; i++) Thread.Sleep(50);
+            Assert.Equal(new object[] { 1, ParkOrbitState.Used, "109", "110" }, new object[] { orbit[0].Orbit, orbit[0].State, orbit[0].Parker, orbit[0].Parked });
+            Assert.Equal(0, c.unpark("1"));
+            Assert.True(wc.WaitFor(CallStates.Connected), "101 takes the call out of orbit 01");
+            for (int i = 0; i < 100 && orbit.Count == 1; i++) Thread.Sleep(50);
+            Assert.Equal(new object[] { ParkOrbitState.Disconnected, "101" }, new object[] { orbit[1].State, orbit[1].Unparker });
+            wc.Clear();
+            b.drop();
+            Assert.True(wc.WaitFor(CallStates.Disconnected), "110 was joined to 101");
+            c.drop();
+            ((CALTETIXDevice)c).IsOpen = false;
+        }
+
+        [Fact]
+        public void CallerGivingUpTakesTheRingingCallAway()
+        {
+            SelteLioDevice a = Dev("102"), b = Dev("103");
+            var wa = new Watch(a); var wb = new Watch(b);
+            a.dial("103");
+            Assert.True(wb.WaitFor(CallStates.Offering));
+            Busy(a);
+            a.drop();
+            Assert.True(wb.WaitRemoved(), "103 keeps no call once 102 hangs up");
+        }
     }
 }

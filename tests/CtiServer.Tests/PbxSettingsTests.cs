@@ -2,12 +2,16 @@ using System.Linq;
 using System.Threading;
 using ElriNia;
 using OandM;
+using PbxXml;
 using TorvoTix.CtiServer;
 using Xunit;
 
 namespace CtiServer.Tests
 {
-    /// <summary>PBX settings the CTI server reads over O&amp;M (CygnusOM stand-in) for an SV8100.</summary>
+    /// <summary>
+    /// PBX settings the CTI server reads over O&amp;M (CygnusOM stand-in) for an SV8100, and over the
+    /// PBX's XML interface (PbxXml stand-in).
+    /// </summary>
     [Collection("Cti")]
     public class PbxSettingsTests
     {
@@ -68,6 +72,44 @@ namespace CtiServer.Tests
             {
                 CtiManager.OnExtensionNamesFetched -= handler;
             }
+        }
+
+        /// <summary>
+        /// The general settings the PBX holds for the CTI server (block 1069), read through the
+        /// XML interface as a client's RetrieveSettings asks for them. The stand-in PBX keeps the
+        /// account that the server's XmlProWrapper logs in with; the server is pointed at it
+        /// through its XML port setting, as the config tool does.
+        /// </summary>
+        static UcGeneralSettings RetrieveSettingsFrom(string pbxPassword)
+        {
+            var db = new PbxDatabase(null);
+            db.Process("<put><mb mb='1069'><i i='0'><k k='0'>1</k><k k='2'>cti-host</k><k k='4'>1</k><k k='5'>0</k><k k='7'>0</k></i></mb>" +
+                "<mb mb='2060'><i i='0'><k k='0'>1</k></i></mb></put>");
+            using (var pbx = new PbxXmlServer(0, "PBX_USER_PLACEHOLDER", pbxPassword, db))
+            {
+                var mgr = new CtiManager();
+                CygSettings cs = mgr.CygnusSettings;
+                int port = cs.XmlPort;
+                cs.XmlPort = pbx.Port;
+                mgr.CygnusSettings = cs;
+                try { return mgr.RetrieveSettings(); }
+                finally { cs.XmlPort = port; mgr.CygnusSettings = cs; }
+            }
+        }
+
+        [Fact]
+        public void GeneralSettingsAreReadOverTheXmlInterface()
+        {
+            UcGeneralSettings s = RetrieveSettingsFrom("PBX_PASSWORD_PLACEHOLDER");
+            Assert.NotNull(s);
+            Assert.True(s.IsAvailable);
+            Assert.Equal("cti-host", s.ServerName);
+        }
+
+        [Fact]
+        public void APbxThatRefusesTheLoginGivesNoSettings()
+        {
+            Assert.Null(RetrieveSettingsFrom("another-password"));
         }
     }
 }

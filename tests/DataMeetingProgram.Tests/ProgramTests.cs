@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 using CALTETIX.Softphone.DataMeeting.SoftphoneConnector;
 using Xunit;
@@ -75,6 +78,13 @@ namespace DataMeetingProgram.Tests
         }
 
         [Fact]
+        public void ASecondStartIsRefusedWhileTheFirstRuns()
+        {
+            using (var phone = new Softphone())
+                Assert.Equal(2, phone.Run(new Uri(typeof(TwoStarts).Assembly.CodeBase).LocalPath, Softphone.Token));
+        }
+
+        [Fact]
         public void ProgramAnswersTheSoftphoneAndEndsWithIt()
         {
             using (var phone = new Softphone())
@@ -137,6 +147,49 @@ namespace DataMeetingProgram.Tests
                 Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_MEETING_CLOSE_END_END).Result);
                 Assert.True(phone.Program.WaitForExit(20000));
             }
+        }
+    }
+
+    /// <summary>
+    /// Run with the start token as its own first argument, which DataMeeting.exe's Main reads from
+    /// the command line: that Main starts in one AppDomain and, once the first start's window loop
+    /// runs, again in a second one on another thread (Mono shares a named mutex between the
+    /// domains of a process, not between processes). Exits with the second start's return code;
+    /// its message box is answered; it ends within 40 s whatever happens.
+    /// </summary>
+    public static class TwoStarts
+    {
+        static System.Windows.Forms.Timer answer;
+
+        [STAThread]
+        public static void Main()
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataMeeting.exe");
+            new Thread(() => { Thread.Sleep(40000); Environment.Exit(98); }) { IsBackground = true }.Start();
+            var running = new ManualResetEvent(false);
+            AppDomain first = AppDomain.CreateDomain("first");
+            first.SetData("running", running);
+            new Thread(() => { first.DoCallBack(SignalWhenRunning); first.ExecuteAssembly(exe); }) { IsBackground = true }.Start();
+            running.WaitOne();
+            AppDomain second = AppDomain.CreateDomain("second");
+            second.DoCallBack(AnswerMessageBoxes);
+            Environment.Exit(second.ExecuteAssembly(exe));
+        }
+
+        static void SignalWhenRunning()
+        {
+            Application.Idle += delegate { ((EventWaitHandle)AppDomain.CurrentDomain.GetData("running")).Set(); };
+        }
+
+        static void AnswerMessageBoxes()
+        {
+            answer = new System.Windows.Forms.Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                    f.Controls.OfType<Button>().First().PerformClick();
+            };
+            answer.Start();
         }
     }
 }

@@ -21,11 +21,11 @@ namespace OutlookAddin.Tests
         [Fact]
         public void ConnectMonitorReachesThePhoneClientAndTheServerRefusesTheUnlicensedOpen()
         {
-            int before = RmtMgr.ClientCount;
+            int before = PhoneSide.Host.Clients;
             using (OutlookWithAddin o = new OutlookWithAddin(CTI, null))
             {
                 Assert.True(Util.PumpUntil(() => o.Status == "NoDevice", 30000), o.Status);
-                Assert.True(RmtMgr.ClientCount > before);
+                Assert.True(PhoneSide.Host.Clients > before);
                 Assert.False((bool)Util.Prop(o.Module, "IsOnline"));
             }
         }

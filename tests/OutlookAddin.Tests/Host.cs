@@ -19,36 +19,61 @@ namespace OutlookAddin.Tests
     /// <summary>
     /// The phone client's side, as 068's Startup sets it up: a TCP channel on 127.0.0.1, RmtMgr as
     /// the well-known "RmtMgr", a CtiManager over the TAPI stand-in as "CtiManager", and the port
-    /// in HKCU\Software\TorvoTix\RemoteManager.
+    /// in HKCU\Software\TorvoTix\RemoteManager. It runs in an AppDomain of its own, as the phone
+    /// client runs in a process of its own: the add-in reaches it only over remoting, and the
+    /// channels of the add-in's domain are not the phone client's.
     /// </summary>
-    internal static class PhoneSide
+    public sealed class PhoneSide : MarshalByRefObject
     {
+        private static PhoneSide s_host;
         private static int s_port;
-        internal static CtiManager Manager;
+
+        internal static PhoneSide Host { get { Start(); return s_host; } }
 
         internal static int Start()
         {
-            if (s_port != 0) return s_port;
+            if (s_host != null) return s_port;
             Directory.CreateDirectory(Environment.GetEnvironmentVariable("HOME"));
+            AppDomain d = AppDomain.CreateDomain("CtiPhone", null, AppDomain.CurrentDomain.SetupInformation);
+            s_host = (PhoneSide)d.CreateInstanceAndUnwrap(typeof(PhoneSide).Assembly.FullName, typeof(PhoneSide).FullName);
+            s_port = s_host.Listen();
+            return s_port;
+        }
+
+        public int Listen()
+        {
             // the phone client works in its program folder, where the server's Settings.ini lies
             TorvoTix.UdpEvent.LogUtil.WorkingFolder = AppDomain.CurrentDomain.BaseDirectory;
             TorvoTix.UdpEvent.LogUtil.Initialize();
             TcpListener l = new TcpListener(IPAddress.Loopback, 0); l.Start();
-            s_port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
             CtiManager.Initialize("TAPI");
             IDictionary props = new Hashtable();
-            props["port"] = s_port;
+            props["port"] = port;
             props["bindTo"] = "127.0.0.1";
             props["name"] = "CtiPhone";
             BinaryServerFormatterSinkProvider srv = new BinaryServerFormatterSinkProvider();
             srv.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
             ChannelServices.RegisterChannel(new TcpChannel(props, new BinaryClientFormatterSinkProvider(), srv), false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(RmtMgr), "RmtMgr", WellKnownObjectMode.Singleton);
-            Manager = new CtiManager();
-            RemotingServices.Marshal(Manager, "CtiManager");
-            RmtMgr.CurrentManager = Manager;
-            return s_port;
+            CtiManager manager = new CtiManager();
+            RemotingServices.Marshal(manager, "CtiManager");
+            RmtMgr.CurrentManager = manager;
+            return port;
         }
+
+        /// <summary>The extension's device, as the phone client holds it once the server grants the open.</summary>
+        public SelteLioDevice Grant(string ext)
+        {
+            SelteLioDeviceList devs = (SelteLioDeviceList)typeof(CtiManager)
+                .GetField("devList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            RmtMgr.CurrentDevice = ext == null ? null : devs.FindByNumber(ext);
+            return RmtMgr.CurrentDevice;
+        }
+
+        public int Clients { get { return RmtMgr.ClientCount; } }
+
+        public override object InitializeLifetimeService() { return null; }
     }
 
     internal static class Util
@@ -153,14 +178,42 @@ namespace OutlookAddin.Tests
         internal SelteLioDevice GrantDevice(string ext)
         {
             Assert(Util.Call(Client, "Initialize"));
-            SelteLioDeviceList devs = (SelteLioDeviceList)typeof(TorvoTix.CtiServer.CtiManager)
-                .GetField("devList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            RmtMgr.CurrentDevice = devs.FindByNumber(ext);
+            SelteLioDevice held = PhoneSide.Host.Grant(ext);
             RmtMgr remote = (RmtMgr)Util.Field(Client, "m_remote");
             SelteLioDevice dev = remote.GetDevice();
             Util.SetField(Client, "m_device", dev);
+            Util.SetField(Client, "m_devDesc", dev.Descriptor);
             Util.SetField(Client, "m_curMask", dev.FeatureMask);
-            return RmtMgr.CurrentDevice;
+            return held;
+        }
+
+        /// <summary>
+        /// Also behind the seat licence: OpenDevice turns presence on when the granted licence holds
+        /// SharedServices, and StartClient then posts MSG_PRESENCE (0x1003), which creates the
+        /// presence client for the Shared Services address of the phone client's settings (here the
+        /// test's presence server on 127.0.0.1). Waits until the client has found the extension's user.
+        /// </summary>
+        internal void GrantPresence(int port)
+        {
+            CygSettings settings = (CygSettings)Util.Field(Client, "m_settings");
+            settings.ServiceIP = "127.0.0.1";
+            settings.ServicePort = port;
+            Util.SetField(Client, "m_enablePresence", true);
+            Module.SendMessage(0x1003, IntPtr.Zero, IntPtr.Zero);
+            if (!Util.PumpUntil(() => (bool)Util.Field(Client, "presenceClientReady"), 30000))
+                throw new InvalidOperationException("no presence user");
+        }
+
+        /// <summary>A saved appointment in the calendar, an hour from now.</summary>
+        internal Outlook.AppointmentItem Appointment(string subject)
+        {
+            Outlook.AppointmentItem a = (Outlook.AppointmentItem)App.GetNamespace("MAPI")
+                .GetDefaultFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items.Add(Outlook.OlItemType.olAppointmentItem);
+            a.Subject = subject;
+            a.Start = DateTime.Now.AddHours(1);
+            a.End = a.Start.AddHours(1);
+            a.Save();
+            return a;
         }
 
         private static void Assert(object ok) { if (!(bool)ok) throw new InvalidOperationException("client did not connect"); }
@@ -168,7 +221,7 @@ namespace OutlookAddin.Tests
         public void Dispose()
         {
             ADXHost.Quit(Module);
-            RmtMgr.CurrentDevice = null;
+            PhoneSide.Host.Grant(null);
         }
     }
 }

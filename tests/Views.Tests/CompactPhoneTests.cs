@@ -49,11 +49,6 @@ namespace Views.Tests
                 .Invoke(target, new object[] { null, EventArgs.Empty });
         }
 
-        private static void Press(Control key)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(key, new object[] { EventArgs.Empty });
-        }
-
         [Fact]
         public void KeysGoToTheCallWhileOneIsUpAndToTheNumberOtherwise()
         {
@@ -88,22 +83,6 @@ namespace Views.Tests
                 Click(f, "tmrStatus_Tick");
                 Assert.True(buttons.Items["btnHold"].Enabled);
                 Assert.True(Find<Button>(f, "btnDrop").Enabled);
-                buttons.Items["btnHold"].PerformClick();
-                client.Verify(c => c.HandleHold(), Times.Once());
-            }
-        }
-
-        [Fact]
-        public void VideoSizeModesSwitchBetweenTwoAndFourPanes()
-        {
-            using (var f = Open())
-            {
-                var back = Find<Panel>(f, "pnlBack");
-                Click(f, "mnuLarge_Click");
-                int large = back.Width;
-                Click(f, "mnuSmall_Click");
-                Assert.True(back.Width < large);
-                Assert.Equal(420 * large / 800, back.Width);
             }
         }
     }

@@ -79,6 +79,91 @@ namespace Views.Tests
                 Assert.Equal("102", offered.CallerID);
                 Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0), "the console is free again");
                 target.drop();
+                caller.drop();
+            }
+        }
+
+        /// <summary>
+        /// The console parks its call in orbit 01 from its Call menu, and 104 takes it out at its
+        /// phone; the busy lamps and the orbit's states come through the server's UDP event
+        /// monitor, as the service's InitService and the client's CompleteStartup join it.
+        /// </summary>
+        [Fact]
+        public void ConsoleParksACallThatAnotherExtensionTakesOutWhileTheLampsFollow()
+        {
+            SelteLioDevice console = Pbx.Dev("101"), caller = Pbx.Dev("102"), picker = Pbx.Dev("104");
+            Client client = Pbx.NewClient(console, LicenseMode.Superior, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
+            Pbx.Set(client, "m_oneTouch", true);
+            BlfGroup front = new BlfGroup { Name = "Front", UniqueID = "FRONT" };
+            DeviceDescriptorList devices = new DeviceDescriptorList();
+            foreach (SelteLioDevice d in new[] { console, caller, picker })
+            {
+                d.Descriptor.BlfEnabled = true;
+                devices.Add(d.Descriptor);
+                if (d != console)
+                    front.DeviceNames.Add(d.Descriptor.Name);
+            }
+            // the client's own copy of the server's list, as remoting hands it over
+            var copier = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (var mem = new System.IO.MemoryStream())
+            {
+                copier.Serialize(mem, devices);
+                mem.Position = 0;
+                Pbx.Set(client, "m_devList", copier.Deserialize(mem));
+            }
+            BlfGroupList groups = new BlfGroupList();
+            groups.Add(front);
+            Pbx.Set(client, "m_groups", groups);
+
+            int port;
+            using (var u = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
+                port = ((System.Net.IPEndPoint)u.Client.LocalEndPoint).Port;
+            TorvoTix.UdpEvent.UdpEventSender sender = new TorvoTix.UdpEvent.UdpEventSender(port), before = TorvoTix.CtiServer.CtiManager.EventSender;
+            TorvoTix.UdpEvent.UdpEventReceiver receiver = new TorvoTix.UdpEvent.UdpEventReceiver("127.0.0.1", port, 0);
+            Assert.True(sender.Initialize() && receiver.Initialize());
+            TorvoTix.CtiServer.CtiManager.EventSender = sender;
+            CtiEventMonitor monitor = new CtiEventMonitor(new TorvoTix.CtiServer.CtiManager(), receiver);
+            var orbit = new System.Collections.Generic.List<ParkChangeArgs>();
+            try
+            {
+                monitor.DeviceChange += (DeviceStateChangeEvent)Delegate.CreateDelegate(typeof(DeviceStateChangeEvent), client, "DeviceChange");
+                monitor.OnParkOrbitState += (ParkStateEvent)Delegate.CreateDelegate(typeof(ParkStateEvent), client, "ParkOrbitChanged");
+                client.OrbitChanged += p => { lock (orbit) orbit.Add(p); };
+                Assert.True(monitor.MonitorAllDevices());
+                Assert.True(monitor.MonitorDevice(console.Descriptor.ID, false));
+                using (Form1 f = (Form1)client.SwitchView())
+                {
+                    f.Show();
+                    Application.DoEvents();
+                    BLFPanel panel = (BLFPanel)Field<ArrayList>(f, "m_blfPanels")[0];
+                    Func<string, bool> busy = n => panel.Lamps.Single(l => ((DeviceDescriptor)l.Tag).Number == n).SolidBackColor == System.Drawing.Color.Red;
+
+                    caller.dial("101");
+                    Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 1 && Field<ToolStripButton>(f, "btnAns").Enabled), "the console rings");
+                    Field<ToolStripButton>(f, "btnAns").PerformClick();
+                    Assert.True(Pbx.WaitFor(() => client.ActiveCall != null && client.ActiveCall.State == CallStates.Connected && busy("102")), "answered; 102's lamp is busy");
+
+                    Field<ToolStripMenuItem>(f, "mnuPark").PerformClick(); // Call menu, Park: the orbit is asked for
+                    object park = typeof(Client).GetField("parkPanel", Pbx.Any).GetValue(client);
+                    ((NumericUpDown)park.GetType().GetField("nudLoc", Pbx.Any).GetValue(park)).Value = 1;
+                    park.GetType().GetMethod("Initiate").Invoke(park, null);
+                    Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0 && orbit.Count > 0), "the console is free and orbit 1 is used");
+                    Assert.Equal(new object[] { 1, ParkOrbitState.Used, "101", "102" }, new object[] { orbit[0].Orbit, orbit[0].State, orbit[0].Parker, orbit[0].Parked });
+
+                    picker.unpark("1");
+                    Assert.True(Pbx.WaitFor(() => busy("104") && orbit.Count > 1), "104 has the call and orbit 1 is free");
+                    Assert.Equal(new object[] { ParkOrbitState.Disconnected, "104" }, new object[] { orbit[1].State, orbit[1].Unparker });
+                    caller.drop();
+                    Assert.True(Pbx.WaitFor(() => !busy("102")), "102 hung up");
+                    picker.drop();
+                }
+            }
+            finally
+            {
+                monitor.Release();
+                receiver.Shutdown();
+                sender.Shutdown();
+                TorvoTix.CtiServer.CtiManager.EventSender = before;
             }
         }
 

@@ -20,7 +20,7 @@ namespace Views.Tests
         [Theory]
         [InlineData("DT700", typeof(SoftPhoneUSA.frmPhoneUSA))]
         [InlineData("AJ-IP", typeof(SoftPhone.frmPhone))]
-        [InlineData("B", typeof(SoftPhoneB.frmPhoneB))]
+        [InlineData("B-24", typeof(SoftPhoneB.frmPhoneB))]
         public void KeyPressReachesTheDeviceAndLampAndDisplayReachTheWindow(string phoneType, Type faceplate)
         {
             Mock<SelteLioDevice> device = new Mock<SelteLioDevice>();
@@ -28,9 +28,7 @@ namespace Views.Tests
             device.Setup(d => d.CanControlHook).Returns(true);
             Client client = Pbx.NewClient(device.Object, LicenseMode.Basic, new CygSettings { PhoneType = phoneType, WindowMode = GuiMode.Emulation });
 
-            // the type B faceplate is chosen by IsTypeB, which the client answers false
-            Form f = faceplate == typeof(SoftPhoneB.frmPhoneB) ? new SoftPhoneB.frmPhoneB { Client = client } : client.SwitchView();
-            using (f)
+            using (Form f = client.SwitchView())
             {
                 Assert.IsType(faceplate, f);
                 f.Show();

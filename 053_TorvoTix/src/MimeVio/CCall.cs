@@ -836,15 +836,15 @@ namespace MimeVio
 
 			bool update = true;
 
-			// Moving between Unhold, Offering and Ringback does not count as a state change, so
+			// Moving between Accepted, Offering and Ringback does not count as a state change, so
 			// the last-change time keeps the earlier value.
-			if(m_desc.PreviousState == CallStates.Unhold 
+			if(m_desc.PreviousState == CallStates.Accepted 
 				|| m_desc.PreviousState == CallStates.Offering   
 				|| m_desc.PreviousState == CallStates.Ringback)
 			{
 				switch((CallStates)state)
 				{
-					case CallStates.Unhold:
+					case CallStates.Accepted:
 					case CallStates.Offering:
 					case CallStates.Ringback:
 						update = false;

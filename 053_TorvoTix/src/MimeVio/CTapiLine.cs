@@ -161,15 +161,15 @@ namespace   MimeVio
 		    						     // of the message queue.
 		    						     try  // Tapi Driver seem to lose their mind when notified of call changes after call has been killed.
 		    						     {
-		    						            // While a call is parked, only Connected or Unparked
+		    						            // While a call is parked, only Connected or ParkIdle
 		    						            // are applied. Idle and every other state are logged
 		    						            // and dropped, so the stored state stays ParkHold
 		    						            // and the handle is kept for a later unpark.
 		    						            if ( tapiCall.State == CallStates.ParkHold && 
 		    							            callState != CallStates.Connected && 
-		    							            callState != CallStates.Unparked )
+		    							            callState != CallStates.ParkIdle )
 		    							        {
-		    							            // Call.State == ParkHold && call.State != Unparked
+		    							            // Call.State == ParkHold && call.State != ParkIdle
 		    								        if (callState == CallStates.Idle)
 		    								        {
 		    								            // This is an internal hangup so don't close the call handle or the call is lost for

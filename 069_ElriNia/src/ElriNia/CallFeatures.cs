@@ -137,8 +137,6 @@ namespace ElriNia {
     /// <summary>
     /// call data can be set
     /// </summary>
-    SetCallData = 0x80000000,
-    // Members the CTI server (053) uses.
-    REDIRECTION = 2147483649,
+    SetCallData = 0x80000000
   }
 }

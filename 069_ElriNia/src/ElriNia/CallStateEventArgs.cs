@@ -2,8 +2,7 @@ namespace ElriNia {
   public delegate void CallStateEvent ( CallDescriptor callDesc );
 
   /// <summary>
-  /// Values are single bits though not marked Flags; Undefined is -1, and 0x10000 and 0x20000 are
-  /// skipped.
+  /// Values are single bits though not marked Flags; Undefined is -1.
   /// </summary>
   public enum CallStates {
     Undefined = -1,
@@ -27,32 +26,19 @@ namespace ElriNia {
     ParkRecall = 2097152,
     ParkIdle = 4194304,
     VoiceOver = 8388608,
-    // Members the CTI server (053) uses.
-    IdleError = 0x02000000,
-    Unhold = 0x04000000,
-    Unparked = 0x08000000,
-    PendSetup = 0x10000000,
-    MSG_COMPLETED = 0x20000000,
-    Suspended = 0x40000000,
-    Parked = 1073741825,
-    Failed = 1073741826,
-    PARKED = 1073741827,
-    WaitOnHold = 1073741828,
-    Abandoned = 1073741829,
-    WaitForDial = 1073741830,
-    Queued = 1073741831,
-    HiddenJoined = 1073741832,
-    InUse = 1073741833,
-    OnHooking = 1073741834,
-    Initiated = 1073741835,
-    PrivateHold = 1073741836,
-    Outbound = 1073741837,
-    VoiceMail = 1073741838,
-    Inbound = 1073741839,
-    Destination = 1073741840,
-    RingHold = 1073741841,
-    Pulling = 1073741842,
-    // Member the client (075 CtiClient.8) uses.
-    CallHidden = 1073741843,
+    // Members the CTI server (053) and its clients use; each takes a bit of its own. The value
+    // travels as an int (CallDescriptor's INI form), so the enum stays 32 bits wide.
+    IdleError = 0x00010000,
+    Suspended = 0x00020000,
+    WaitOnHold = 0x00040000,
+    Abandoned = 0x00080000,
+    WaitForDial = 0x01000000,
+    Queued = 0x02000000,
+    HiddenJoined = 0x04000000,
+    InUse = 0x08000000,
+    PrivateHold = 0x10000000,
+    VoiceMail = 0x20000000,
+    PendSetup = 0x40000000,
+    OnHooking = unchecked((int)0x80000000),
   }
 }

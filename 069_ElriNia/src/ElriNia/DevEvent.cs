@@ -17,8 +17,6 @@ namespace ElriNia
 		Emergency	= 6,
 		// Members the CTI server (053) uses.
 		ACD_LOGIN_PEND = 7,
-		ACD_LOGOUT_PEND = 8,
-		ACD_EN_ROUTE = 9,
 	}
 
 	public enum AcdEmergencyModes

@@ -13,10 +13,10 @@ namespace ElriNia {
     OptPKey = 8,  // additional flag value, ORed on type ProgramKey
     ConsoleKey = 16, // special type for Console+ and APP
     // Members the CTI server (053) uses.
-    FKEY_EXT = 17,
-    FKEY_EXTGRN = 18,
-    FKEY_BRANDGREEN = 19,
-    FKEY_EXTRED = 20,
-    FKEY_LINE = 21,
+    FKEY_EXT = 32,
+    FKEY_EXTGRN = 64,
+    FKEY_BRANDGREEN = 128,
+    FKEY_EXTRED = 256,
+    FKEY_LINE = 512,
   }
 }

@@ -10,7 +10,7 @@ namespace ElriNia {
     BusyNoAnswer = 0x1000,
     ImmediateRinging = 1 | 8,
     // Members the CTI server (053) uses.
-    busyDND = 4097,
-    NaDND = 4098,
+    busyDND = 0x10000,
+    NaDND = 0x100000,
   }
 }

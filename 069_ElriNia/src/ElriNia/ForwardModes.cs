@@ -6,7 +6,7 @@ namespace ElriNia {
   /// 0x10, BusyExternal 0x40.
   /// </summary>
   [Flags]
-  public enum ForwardModes {
+  public enum ForwardModes : long {
     None = 0,
     Unconditional = 0x000001,
     UnconditionalInternal = 0x000002,
@@ -29,30 +29,29 @@ namespace ElriNia {
     BothRingExternal = 0x040000,
     BothRingSpecific = 0x080000,
     OffPremise = unchecked((int)0x100000),
-    // Members the CTI server (053) uses.
+    // Members the CTI server (053) uses; each takes a bit of its own.
     ForwardImmediate = 0x00200000,
-    ForwardBusy = 0x00400000,
-    ForwardNoAnswer = 0x00800000,
-    ForwardAllRoutePointUncond = 0x01000000,
-    ForwardAllRoutePointNoAnswer = 0x02000000,
-    ForwardNoAnswerRoutePointUncond = 0x04000000,
-    ForwardNoAnswerRoutePointNoAnswer = 0x08000000,
-    ForwardImmediateRoutePointUncond = 0x10000000,
-    ForwardImmediateRoutePointNoAnswer = 0x20000000,
-    ForwardOnBusyRoutePointUncond = 0x40000000,
-    ForwardOnBusyRoutePointNoAnswer = 1073741825,
-    ForwardOnBusyNoAnswerRoutePointUncond = 1073741826,
-    ForwardOnBusyNoAnswerRoutePointNoAnswer = 1073741827,
-    BUSY = 1073741828,
-    BUSY_INTERNAL = 1073741829,
-    BUSY_EXTERNAL = 1073741830,
-    ALWAYS = 1073741831,
-    ALWAYS_INTERNAL = 1073741832,
-    ALWAYS_EXTERNAL = 1073741833,
-    DND = 1073741834,
-    AllCallsMask = 1073741835,
-    VoicemailCalls = 1073741836,
-    VoicemailExCalls = 1073741837,
-    ExVoicemail = 1073741838,
+    ForwardAllRoutePointUncond = 0x00400000,
+    ForwardAllRoutePointNoAnswer = 0x00800000,
+    ForwardNoAnswerRoutePointUncond = 0x01000000,
+    ForwardNoAnswerRoutePointNoAnswer = 0x02000000,
+    ForwardImmediateRoutePointUncond = 0x04000000,
+    ForwardImmediateRoutePointNoAnswer = 0x08000000,
+    ForwardOnBusyRoutePointUncond = 0x10000000,
+    ForwardOnBusyRoutePointNoAnswer = 0x20000000,
+    ForwardOnBusyNoAnswerRoutePointUncond = 0x40000000,
+    ForwardOnBusyNoAnswerRoutePointNoAnswer = 0x80000000L,
+    BUSY = 0x100000000L,
+    BUSY_INTERNAL = 0x200000000L,
+    BUSY_EXTERNAL = 0x400000000L,
+    ALWAYS = 0x800000000L,
+    ALWAYS_INTERNAL = 0x1000000000L,
+    ALWAYS_EXTERNAL = 0x2000000000L,
+    DND = 0x4000000000L,
+    VoicemailCalls = 0x8000000000L,
+    VoicemailExCalls = 0x10000000000L,
+    ExVoicemail = 0x20000000000L,
+    // The all-calls modes (every caller, or internal callers only).
+    AllCallsMask = Unconditional | UnconditionalInternal,
   }
 }

@@ -6,9 +6,7 @@ namespace ElriNia {
     None = 0,
     Red = 0xff0000,
     Green = 0x008000,
-    Amber = 0xffa500,
-    // Members the CTI server (053) uses.
-    COLOR_GREEN = 16753921,
+    Amber = 0xffa500
   }
 
   /// <summary>
@@ -32,6 +30,6 @@ namespace ElriNia {
     GreenBrokenFlutter = 0x80000040,
     GreenUnknown = 0x80000080,
     // Members the CTI server (053) uses.
-    OVERRIDE = 2147483777,
+    OVERRIDE = 0x40000000,
   }
 }

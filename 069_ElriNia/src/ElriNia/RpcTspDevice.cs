@@ -13,10 +13,10 @@ namespace ElriNia
     // Enums
 
     [Flags]
-    public enum TelephonyFeatures : int
+    public enum TelephonyFeatures : long
     {
         /// <summary>
-        /// Each feature is one bit of an int, so SupportedFeatures and FeatureMask can each carry
+        /// Each feature is one bit of a long, so SupportedFeatures and FeatureMask can each carry
         /// any set of them combined with OR.
         /// </summary>
         None = 0,
@@ -54,55 +54,43 @@ namespace ElriNia
         ButtonCheck = 0x1000000,
         ProgramSpeedDial = 0x2000000,
         ProgramOneTouch = 0x4000000,
-        /// <summary>
-        /// Bit 0x8000000 is unassigned between ProgramOneTouch and CompleteTransfer.
-        /// </summary>
         CompleteTransfer = 0x10000000,
-        /// <summary>
-        /// The highest bit used is 0x20000000; a member at 0x80000000 would make the int value
-        /// negative.
-        /// </summary>
         CompleteConference = 0x20000000,
-        // Members the CTI server (053) uses.
-        WAIT_DISPLAY = 1073741825,
-        HoldOther = 1073741826,
-        Intercom = 1073741827,
-        VmMonitor = 1073741828,
-        Recording = 1073741829,
-        PageFollow = 1073741830,
-        CallForwardActive = 1073741831,
-        MessageWaiting = 1073741832,
-        LaunchMonitor = 1073741833,
-        AcdLogIn = 1073741834,
-        AcdLogOut = 1073741835,
-        AcdNotReady = 1073741836,
-        Speaker = 1073741837,
-        Directory = 1073741838,
-        HistoryCall = 1073741839,
-        HuntGroupButtons = 1073741840,
-        DigitalSoftKeys = 1073741841,
-        ShowConsultCall = 1073741842,
-        TransferSwitch = 1073741843,
-        VideoConference = 1073741844,
-        MakeVideoCall = 1073741845,
-        DataConference = 1073741846,
-        Unknown = 1073741847,
-        AgentLogin = 1073741848,
-        Mute = 1073741849,
-        Ringing1 = 1073741850,
-        MakeCallWithOffering = 1073741851,
-        Ringing3 = 1073741852,
-        DSSKeys = 1073741853,
-        Whiteboard = 1073741854,
-        ScreenShot = 1073741855,
-        VideoCall = 1073741856,
-        Video = 1073741857,
-        DataReceive = 1073741858,
-        Collaboration = 1073741859,
-        ManageCallLimit = 1073741860,
-        BLF = 1073741861,
-        Extended = 1073741862,
-        NoCallControl = 1073741863,
+        // Members the CTI server (053) uses; each takes a bit of its own.
+        WAIT_DISPLAY = 0x08000000,
+        HoldOther = 0x40000000,
+        Intercom = 0x80000000,
+        VmMonitor = 0x100000000L,
+        Recording = 0x200000000L,
+        PageFollow = 0x400000000L,
+        CallForwardActive = 0x800000000L,
+        MessageWaiting = 0x1000000000L,
+        LaunchMonitor = 0x2000000000L,
+        AcdLogIn = 0x4000000000L,
+        AcdLogOut = 0x8000000000L,
+        AcdNotReady = 0x10000000000L,
+        Speaker = 0x20000000000L,
+        Directory = 0x40000000000L,
+        HistoryCall = 0x80000000000L,
+        HuntGroupButtons = 0x100000000000L,
+        DigitalSoftKeys = 0x200000000000L,
+        VideoConference = 0x400000000000L,
+        DataConference = 0x800000000000L,
+        Mute = 0x1000000000000L,
+        Ringing1 = 0x2000000000000L,
+        MakeCallWithOffering = 0x4000000000000L,
+        Ringing3 = 0x8000000000000L,
+        DSSKeys = 0x10000000000000L,
+        Whiteboard = 0x20000000000000L,
+        ScreenShot = 0x40000000000000L,
+        VideoCall = 0x80000000000000L,
+        Video = 0x100000000000000L,
+        DataReceive = 0x200000000000000L,
+        Collaboration = 0x400000000000000L,
+        ManageCallLimit = 0x800000000000000L,
+        BLF = 0x1000000000000000L,
+        Extended = 0x2000000000000000L,
+        NoCallControl = 0x4000000000000000L,
     }
 
     /// <summary>

@@ -624,7 +624,7 @@ namespace TorvoTix.CtiServer
 								//
 								//  Set appearance redirect capability
 								//
-								if ((cf & ElriNia.CallFeatures.REDIRECTION) != 0)
+								if ((cf & ElriNia.CallFeatures.Redirect) != 0)
 								{
 									// Redirect is allowed only when TAPI reports the REDIRECTION
 									// feature bit.
@@ -1097,7 +1097,7 @@ namespace TorvoTix.CtiServer
 			//
 			if (dspec1 == 22) // ACD event
 			{
-				// dspec2 values not listed below leave the state at ACD_IDLE. dspec3 is the agent
+				// dspec2 values not listed below leave the state at Ready (idle). dspec3 is the agent
 				// group.
 				ElriNia.AcdAgentStates evt = ElriNia.AcdAgentStates.Ready;
                 switch (dspec2)
@@ -1112,14 +1112,14 @@ namespace TorvoTix.CtiServer
 						evt = ElriNia.AcdAgentStates.Busy;
                         break;
                     case 8:
-						evt = ElriNia.AcdAgentStates.ACD_LOGOUT_PEND;
+						evt = ElriNia.AcdAgentStates.Out;
                         break;
                     case 128:
-						evt = ElriNia.AcdAgentStates.ACD_EN_ROUTE;
+						evt = ElriNia.AcdAgentStates.NonAcd;
                         break;
                 }
                 // Logout pending is reported as emergency while the emergency key's lamp is On.
-                if (evt == ElriNia.AcdAgentStates.ACD_LOGOUT_PEND && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.On)
+                if (evt == ElriNia.AcdAgentStates.Out && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.On)
                 {
                     evt = ElriNia.AcdAgentStates.Emergency;
 				}

@@ -106,16 +106,17 @@ namespace TorvoTix.CtiServer {
 
       if (m_tspReply != null) m_tspReply.Invoke(new CallReplyArgs(replyPending, status));
 
-        // Park is handled first because it may deallocate the call or push it to MSG_COMPLETED
+        // Park is handled first because it may deallocate the call or push it to SpecialInfo
         // before the generic reply handling below reads call.State.
         if ( parker == call || call.State == CallStates.ParkHold ) {
         CCall ccall = (CCall) call;
         if ( status != (int) CallErrReturn.NONE ) {
           parker = null;
           log ("CallReply:  Park failed for " + ccall.ToString());
-          // The failed park is reported as a completed call with TRUNK_UNAVAILABLE as the detail,
+          // The failed park is reported as a call that cannot be completed (SpecialInfo) with
+          // TRUNK_UNAVAILABLE as the detail,
           // so clients drop it instead of waiting on the park.
-          ccall.State = CallStates.MSG_COMPLETED;
+          ccall.State = CallStates.SpecialInfo;
 		    ccall.RefreshState();
 		    callStateChange (ccall, ccall.State, 0, (int) CallErrReturn.TRUNK_UNAVAILABLE);
         } else {

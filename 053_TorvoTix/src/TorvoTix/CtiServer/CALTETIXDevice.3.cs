@@ -448,9 +448,9 @@ namespace TorvoTix.CtiServer
                                     else
                                     {
                                         log(String.Format("Forward Mode = {0} to {1}", mode, desto), true);
-                                        if (mode == ForwardModes.ForwardBusy)
+                                        if (mode == ForwardModes.Busy)
                                             voicemail = desto;
-                                        else if (mode == ForwardModes.ForwardNoAnswer)
+                                        else if (mode == ForwardModes.NoAnswer)
                                             sim_ring = desto;
                                     }
                                 }

@@ -165,7 +165,7 @@ namespace TorvoTix.CtiServer {
 									if(destCall == d.m_ActiveCall) {
 										log("CaltetixDevice.Park: CreateParkLinkage");
 										if(d.CreateParkLinkage(this, c)) {
-											resultState = CallStates.Parked;
+											resultState = CallStates.ParkHold;
 										}
 									}
 									else {
@@ -173,10 +173,10 @@ namespace TorvoTix.CtiServer {
 									}
 								}
 
-								if(resultState == CallStates.Parked) {
+								if(resultState == CallStates.ParkHold) {
 									//  Wait up to 2 seconds for call state to become Parked
 									int count = 20;
-									while(c.State != CallStates.Parked && replyPending > 0) {
+									while(c.State != CallStates.ParkHold && replyPending > 0) {
 										Thread.Sleep(100);
 										count --;
 										if(count < 0) break;
@@ -187,15 +187,15 @@ namespace TorvoTix.CtiServer {
 									// If the call never reached Parked, the linkage is removed so
 									// the trunk device does not keep monitoring a call that is not
 									// parked.
-									if(c.State != CallStates.Parked) {
-										resultState = CallStates.Failed;
+									if(c.State != CallStates.ParkHold) {
+										resultState = CallStates.SpecialInfo;
 										if(d != null) {
 											log("CaltetixDevice.Park:  Unable to park call:  Remove park linkage");
 											d.RemoveParkLinkage();
 										}
 									}
 
-									if(resultState == CallStates.Parked) {
+									if(resultState == CallStates.ParkHold) {
 										log("CaltetixDevice.Park:  Created park linkage for " + c.ToString());
 									}
 									else {
@@ -292,7 +292,7 @@ namespace TorvoTix.CtiServer {
 						}
 					}
 					else {
-						call.State = CallStates.Unparked;
+						call.State = CallStates.ParkIdle;
 						// The original handle is kept so a handle change made by the line after
 						// the unpark can be detected and logged.
 						int origHandle = call.CallHandle;

@@ -156,7 +156,7 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.ForwardAllRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
-                                    case ForwardModes.ForwardNoAnswer:
+                                    case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
@@ -272,7 +272,7 @@ namespace TorvoTix.CtiServer
                                     // TransferAndCoveringStation.
                                     switch (mode)
                                     {
-                                        case ForwardModes.ForwardNoAnswer:
+                                        case ForwardModes.NoAnswer:
                                         case ForwardModes.BothRing:
                                             fcode += "7";
                                             fcode += dest;
@@ -545,7 +545,7 @@ namespace TorvoTix.CtiServer
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
                                         break;
 
-                                    case ForwardModes.ForwardNoAnswer:
+                                    case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
                                         fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);

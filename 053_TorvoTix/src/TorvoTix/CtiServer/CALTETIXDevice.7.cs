@@ -827,8 +827,8 @@ namespace TorvoTix.CtiServer
                         log(string.Format("CaltetixDevice.removeCall:  Remove park linkage call {0} for {1}", m_parkOrigCall, m_parkOriginator.Descriptor.Number), true);
                         if (m_parkOrigCall.State != CallStates.Connected)
                         {
-                            m_parkOrigCall.State = CallStates.Unparked;
-                            m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.Unparked, 0, 0);
+                            m_parkOrigCall.State = CallStates.ParkIdle;
+                            m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkIdle, 0, 0);
                         }
                         m_parkOrigCall = null;
                         m_parkOriginator = null;
@@ -1011,7 +1011,7 @@ namespace TorvoTix.CtiServer
                 for (int i = 0; i < m_Calls.Count; i++)
                 {
                     call = (ICall)m_Calls[i];
-                    if (call.State == CallStates.Parked && call.ParkLocation.Equals(orbit))
+                    if (call.State == CallStates.ParkHold && call.ParkLocation.Equals(orbit))
                     {
                         found = call;
                         break;
@@ -1190,7 +1190,7 @@ namespace TorvoTix.CtiServer
                 for (int i = m_Calls.Count - 1; i >= 0; i--)
                 {
                     call = (ICall)m_Calls[i];
-                    if (call.State == CallStates.Parked && call.Trunk > 0)
+                    if (call.State == CallStates.ParkHold && call.Trunk > 0)
                     {
                         CALTETIXDevice trunkDevice = CtiManager.FindDeviceForTrunk(call.Trunk);
                         if (trunkDevice != null)
@@ -1200,13 +1200,13 @@ namespace TorvoTix.CtiServer
                                 break;
                             }
                             log("CheckParkedTrunks:  Remove park linkage for " + call.ToString());
-                            call.State = CallStates.Unparked;
+                            call.State = CallStates.ParkIdle;
                             callStateChange(call, call.State, 0, 4);
                             trunkDevice.RemoveParkLinkage();
                             break;
                         }
                         log("CheckParkedTrunks:  No device - Remove park linkage for " + call.ToString());
-                        call.State = CallStates.Unparked;
+                        call.State = CallStates.ParkIdle;
                         callStateChange(call, call.State, 0, 4);
                         break;
                     }

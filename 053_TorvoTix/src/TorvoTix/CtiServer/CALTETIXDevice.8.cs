@@ -39,7 +39,7 @@ namespace TorvoTix.CtiServer
 			{
 				parkedCall = (ICall)m_Calls[i];
 				// A parked call with trunk 0 never matches.
-				if (parkedCall.State == CallStates.PARKED && parkedCall.Trunk > 0 && call.Trunk == parkedCall.Trunk)
+				if (parkedCall.State == CallStates.ParkHold && parkedCall.Trunk > 0 && call.Trunk == parkedCall.Trunk)
 				{
 					CALTETIXDevice parkDevice = CtiManager.FindDeviceForTrunk(call.Trunk);
 					if (parkDevice != null)

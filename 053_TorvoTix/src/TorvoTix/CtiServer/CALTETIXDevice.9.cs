@@ -44,7 +44,7 @@ namespace TorvoTix.CtiServer
                             // 0, and more strongly when above 1.
                             if (call.Trunk <= 0 && !call.ChildCall && !call.isConferenceCall())
                                 count++;
-                        } else if (call.State == CallStates.Offering || call.State == CallStates.Proceeding) {
+                        } else if (call.State == CallStates.Ringback || call.State == CallStates.Proceeding) {
                             hasSecondaryCall = true;
                             if (m_CurrentCall == null) {
                                 m_CurrentCall = call;
@@ -115,11 +115,11 @@ namespace TorvoTix.CtiServer
                         // OnHoldPendConference is matched here, so the else-if below is reached
                         // only for Conferenced calls.
                         if (currState == CallStates.Busy || currState == CallStates.Dialing || currState == CallStates.Disconnected ||
-                            currState == CallStates.Proceeding || currState == CallStates.Offering || currState == CallStates.VoiceOver ||
+                            currState == CallStates.Proceeding || currState == CallStates.Ringback || currState == CallStates.VoiceOver ||
                             currState == CallStates.OnHoldPendConf)
                         {
                             hasActiveCall = true;
-                            hasSecondaryCall = currState == CallStates.Proceeding || currState == CallStates.Offering;
+                            hasSecondaryCall = currState == CallStates.Proceeding || currState == CallStates.Ringback;
                             hasBusyCall = currState == CallStates.Busy;
                             hasMonitor = currState == CallStates.VoiceOver;
                             if (m_CurrentCall.Trunk > 0)
@@ -180,7 +180,7 @@ namespace TorvoTix.CtiServer
                                         if (canConference) {
                                             m_FeatureMask |= TelephonyFeatures.Conference;
                                             if (m_ConsultCall != null &&
-                                                ((m_ConsultCall.Trunk > 0 && m_ConsultCall.State == CallStates.Offering) ||
+                                                ((m_ConsultCall.Trunk > 0 && m_ConsultCall.State == CallStates.Ringback) ||
                                                 m_ConsultCall.State == CallStates.Connected)) {
                                                 m_FeatureMask |= TelephonyFeatures.HoldOther;
                                             }
@@ -198,7 +198,7 @@ namespace TorvoTix.CtiServer
                                 if (m_ConsultCall != null &&
                                     (m_ConsultCall.State == CallStates.Connected ||
                                     m_ConsultCall.State == CallStates.Proceeding ||
-                                    m_ConsultCall.State == CallStates.Offering ||
+                                    m_ConsultCall.State == CallStates.Ringback ||
                                     m_ConsultCall.State == CallStates.Dialing))
                                 {
                                     // Complete Transfer is withheld while the consult call is
@@ -780,8 +780,8 @@ namespace TorvoTix.CtiServer
                             if (m_localParkCall != null && call.Equals(m_localParkCall)) {
                                 log(string.Format("callInfoChange:  Remove park linkage call {0} for {1}", m_parkOrigCall, this.m_parkOriginator.Descriptor.Number), true);
                                 if (m_parkOrigCall.State != CallStates.Connected) {
-                                    m_parkOrigCall.State = CallStates.Unparked;
-                                    m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.Unparked, 0, 0);
+                                    m_parkOrigCall.State = CallStates.ParkIdle;
+                                    m_parkOriginator.callStateChange(m_parkOrigCall, CallStates.ParkIdle, 0, 0);
                                 }
                                 call.Descriptor.ParkLocation = String.Empty;
                                 m_parkOrigCall = this.m_localParkCall = null;

@@ -406,7 +406,7 @@ namespace TorvoTix.CtiServer
                         // Assume it was deleted and overwritten
                         break;
                     }
-                    if (d.State == CallStates.Parked)
+                    if (d.State == CallStates.ParkHold)
                     {
                         Log("DeleteWait:  Pending call {0} was parked", d);
                         pendingCall = null;

@@ -229,7 +229,7 @@ namespace TorvoTix.CtiServer
                         }
                         else
                         {   // other states don't have end call
-                            if (callState == CallStates.Initiated || callState == CallStates.Proceeding
+                            if (callState == CallStates.Dialtone || callState == CallStates.Proceeding
                                 || callState == CallStates.Dialing)
                             {   // for supplement no button support
                                 hasEndCall = true;
@@ -308,7 +308,7 @@ namespace TorvoTix.CtiServer
                                             if (m_consultCall != null && (m_consultCall.Trunk > 0 &&
                                                 m_consultCall.State == CallStates.Ringback ||
                                                 m_consultCall.State == CallStates.Connected))
-                                                m_FeatureMask |= TelephonyFeatures.ShowConsultCall;
+                                                m_FeatureMask |= TelephonyFeatures.HoldOther;
                                         }
                                     }
                                 }
@@ -325,7 +325,7 @@ namespace TorvoTix.CtiServer
                                         Log("UpdateFeatureMask:  Defer complete transfer while dialing");
                                     }
                                     else
-                                        m_FeatureMask |= TelephonyFeatures.TransferSwitch;
+                                        m_FeatureMask |= TelephonyFeatures.CompleteTransfer;
                                 }
                             }
                             if (holdCount > MaxHold || !makeCallOk)
@@ -333,7 +333,7 @@ namespace TorvoTix.CtiServer
                                 // The AND keeps only the TransferSwitch and ShowConsultCall bits
                                 // from the mask built above, so a transfer in progress can still
                                 // complete; DialPad and Drop are then put back.
-                                m_FeatureMask &= TelephonyFeatures.TransferSwitch | TelephonyFeatures.ShowConsultCall;
+                                m_FeatureMask &= TelephonyFeatures.CompleteTransfer | TelephonyFeatures.HoldOther;
                                 m_FeatureMask |= TelephonyFeatures.Dial | TelephonyFeatures.Drop;
                                 // Reaching here with makeCallOk still true means the hold limit
                                 // alone blocked further calls.
@@ -376,7 +376,7 @@ namespace TorvoTix.CtiServer
                                 // Video calls are only offered when no call is connected and the
                                 // call is not in ConferenceHold.
                                 if (m_actCall == null && !videoSupport) // don't allow camera while in a call
-                                    m_FeatureMask |= TelephonyFeatures.MakeVideoCall;
+                                    m_FeatureMask |= TelephonyFeatures.VideoCall;
                             }
                             else
                             {   // enable DCP
@@ -803,7 +803,7 @@ namespace TorvoTix.CtiServer
                     {
                         // A newly created pending call in Initiated state is not reported to the
                         // TSP callback; other call states always are while the callback is set.
-                        if (call.State == CallStates.Initiated && call == pendingCall)
+                        if (call.State == CallStates.Dialtone && call == pendingCall)
                         {
                             Log("CygnusDevice.QueueEvent:  Skip OnTspCallState for pending call {0}", call);
                         }

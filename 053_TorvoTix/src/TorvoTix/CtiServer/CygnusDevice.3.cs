@@ -184,7 +184,7 @@ namespace TorvoTix.CtiServer
                         foreach (CallDescriptor call in m_calls)
                         {
                             // Look for an Outbound call on this key
-                            if (call.State == CallStates.Outbound)
+                            if (call.State == CallStates.Dialtone)
                             {
                                 Log("OnCallStateDialTone Ignore duplicate on key {0} for call {1}", keyNumber, call);
                                 // There is already an active Outbound which covers this event
@@ -199,7 +199,7 @@ namespace TorvoTix.CtiServer
                     {
                         // The call found on this key may have been inbound, so the Outbound flag
                         // is set again as well as the state.
-                        dialToneCall.State = CallStates.Outbound;
+                        dialToneCall.State = CallStates.Dialtone;
                         dialToneCall.IsRecalling = false;
                         dialToneCall.RedirectingID = string.Empty;
                         dialToneCall.RedirectingName = string.Empty;
@@ -280,7 +280,7 @@ namespace TorvoTix.CtiServer
                             // A disconnected inbound call takes over the pending slot, and the
                             // older pending call is deleted at once.
                             if (pendingCall != null && pendingCall != disconnectedCall
-                                && disconnectedCall.State == CallStates.Inbound)
+                                && disconnectedCall.State == CallStates.Offering)
                             {
                                 Log("OnCallStateDisconnected:  Deleting current pending call {0}", pendingCall);
                                 DeleteCall(pendingCall);
@@ -290,7 +290,7 @@ namespace TorvoTix.CtiServer
                             // the slot is empty.
                             if (pendingCall == null)
                             {
-                                if (disconnectedCall.State == CallStates.Inbound)
+                                if (disconnectedCall.State == CallStates.Offering)
                                 {
                                     bool makePending = true;
                                     if (m_actCall != null)
@@ -432,7 +432,7 @@ namespace TorvoTix.CtiServer
                     if (idleCall != null)
                     {
                         // Ignore pseudo Idle event on a call that is still connected or ringing back
-                        if (idleCall.State == CallStates.Connected || idleCall.State == CallStates.Inbound || idleCall.State == CallStates.Ringback)
+                        if (idleCall.State == CallStates.Connected || idleCall.State == CallStates.Offering || idleCall.State == CallStates.Ringback)
                         {
                             // The out value is compared with CallStates values, so the component's
                             // state codes are taken to share that numbering. The return code is
@@ -673,7 +673,7 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                         }
-                        cd.State = CallStates.Inbound;
+                        cd.State = CallStates.Offering;
                         cd.IsRecalling = false;
                         cd.RedirectingID = string.Empty;
                         cd.RedirectingName = string.Empty;
@@ -818,7 +818,7 @@ namespace TorvoTix.CtiServer
                         else if (!cd.Equals(m_confCall))
                         {
                             // HasChild stops the same handle being added twice.
-                            if (cd.State != CallStates.Outbound && ! m_confCall.HasChild(cd.Handle))
+                            if (cd.State != CallStates.Dialtone && ! m_confCall.HasChild(cd.Handle))
                             {
                                 Log("OnCallStateOnHoldPendConf:  Add call {0} to Conference", cd);
                                 cd.IsChildCall = true;
@@ -1002,7 +1002,7 @@ namespace TorvoTix.CtiServer
                             cd = FindCallByAddress(keyNumber, 1);
                             if (cd != null)
                             {
-                                if (cd.State == CallStates.Outbound
+                                if (cd.State == CallStates.Dialtone
                                     || cd.State == CallStates.Dialing)
                                 {
                                     Log("OnCallStateProceeding:  Using primary call on key {0}", keyNumber);

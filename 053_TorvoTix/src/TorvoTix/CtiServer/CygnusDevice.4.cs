@@ -84,7 +84,7 @@ namespace TorvoTix.CtiServer
                                         else
                                         {
                                             is_busy = (lamp.Pattern == LampPattern.Steady &&
-                                                lamp.Color == LampColor.COLOR_GREEN);
+                                                lamp.Color == LampColor.Green);
                                         }
                                         if (is_busy)
                                         {
@@ -801,7 +801,7 @@ namespace TorvoTix.CtiServer
                         Log("OnPhoneStatusKeyLamp Type: {0} Number: {1} Color: {2} Pattern: {3}",
                                 kindCode, keyNumber, lampColor, lampPattern);
                         if (configKey &&
-                            lampColor == LampColor.COLOR_GREEN)
+                            lampColor == LampColor.Green)
                         {
                             lamp.GreenPattern = lampPattern;
                             QueueEvent(new DevEventArgs(this, DevEventType.LampChange, new LampChangeArgs(lamp.KeyType, lamp.KeyNumber, lampPattern, lampColor)));

@@ -639,7 +639,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (string.Compare("1", btnName[i]) == 0)
                             {
-                                type = DeviceTypes.CallKey;
+                                type = DeviceTypes.CallAppearance;
                             }
                             else if (string.Compare("*03", btnName[i]) == 0)
                             {
@@ -716,7 +716,7 @@ namespace TorvoTix.CtiServer
                                 emgKey = key;
                             }
 
-                            if (type == DeviceTypes.DSSKey || type == DeviceTypes.Extended)
+                            if (type == DeviceTypes.DSS || type == DeviceTypes.Extended)
                             {
                                 Log(string.Format("FetchButtonInfo: Ignore Lamp {0} type {1} desc {2}", kCount[i], btnName[i], btnDesc[i]));
                                 continue;
@@ -772,7 +772,7 @@ namespace TorvoTix.CtiServer
                             {
                                 myLamp.Description = btnDesc[i];
                                 if (myLamp.KeyType == DeviceTypes.Extension ||
-                                    myLamp.KeyType == DeviceTypes.CallKey)
+                                    myLamp.KeyType == DeviceTypes.CallAppearance)
                                 {
                                     if (btnDesc[i].Length == 3 && btnDesc[i][0] == '0')
                                     {
@@ -1068,21 +1068,21 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                TelephonyFeatures ret = TelephonyFeatures.Unknown;
+                TelephonyFeatures ret = TelephonyFeatures.None;
                 // SIP-only devices report no call control. Analog extensions omit DSS keys, video,
                 // collaboration, data conference, BLF, Extended and call-limit features.
                 if (!m_sipOnly)
                 {
                     if (IsAnalog)
                     {
-                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
+                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AcdLogIn | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
                             TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.ProgramSpeedDial |
                             TelephonyFeatures.Transfer | TelephonyFeatures.VoiceMail |
                             TelephonyFeatures.MakeCallWithOffering | (TelephonyFeatures.Ringing3 | TelephonyFeatures.Ringing1);
                     }
                     else
                     {
-                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AgentLogin | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
+                        ret = TelephonyFeatures.Forward | TelephonyFeatures.AcdLogIn | TelephonyFeatures.Conference | TelephonyFeatures.DoNotDisturb |
                             TelephonyFeatures.DSSKeys | TelephonyFeatures.Hold | TelephonyFeatures.Mute | TelephonyFeatures.Speaker | TelephonyFeatures.ProgramSpeedDial |
                             TelephonyFeatures.Transfer | TelephonyFeatures.VoiceMail | TelephonyFeatures.MakeCallWithOffering |
                             TelephonyFeatures.VideoCall | TelephonyFeatures.Video | TelephonyFeatures.Whiteboard | TelephonyFeatures.ScreenShot |

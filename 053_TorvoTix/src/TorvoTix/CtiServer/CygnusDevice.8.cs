@@ -840,7 +840,7 @@ namespace TorvoTix.CtiServer
                     Thread.Sleep(CRM_CODE);
                     wait++;
                     if (m_consultCall != null && (m_consultCall.Trunk > 0 || (int)m_consultCall.State == 512
-						|| m_consultCall.State == CallStates.Destination || m_consultCall.State == CallStates.Busy))
+						|| m_consultCall.State == CallStates.Ringback || m_consultCall.State == CallStates.Busy))
                     {
                         break;
                     }
@@ -942,7 +942,7 @@ namespace TorvoTix.CtiServer
 					// shows raw state 256 or Destination. Otherwise the transfer key is pressed,
 					// then after 100 ms the remaining call is dropped. On that path hr stays 0.
 					if (!CtiManager.keyTransfer && ccd != null
-						&& ( (int)ccd.State == 256 || ccd.State == CallStates.Destination ))
+						&& ( (int)ccd.State == 256 || ccd.State == CallStates.Ringback ))
 					{
 						Log("CompleteTransfer with Consult {0}", ccd);
 						hr = ((ITellaViaBasic)m_telBasic).CompleteTransfer(1, out replyPending);

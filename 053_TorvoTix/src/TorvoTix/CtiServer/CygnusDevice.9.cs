@@ -359,10 +359,9 @@ namespace TorvoTix.CtiServer {
         internal int CountHold() {
             int cnt = 0;
             for( int i = 0; i < m_calls.Count; i++ ) {
-                // Only non-trunk calls (Trunk <= 0) that are not hidden and are in Hold or
-                // RingHold are counted.
-                if( m_calls[i].State == CallStates.OnHold || 
-                    m_calls[i].State == CallStates.RingHold ) {
+                // Only non-trunk calls (Trunk <= 0) that are not hidden and are on hold are
+                // counted.
+                if( m_calls[i].State == CallStates.OnHold ) {
                     if( m_calls[i].Trunk <= 0 && !m_calls[i].IsHidden ) {
                         cnt++;
                     }
@@ -682,7 +681,6 @@ namespace TorvoTix.CtiServer {
                 if( (int)button < (int)ButtonIds.Key0 ) {
                     key = 0x10000 + (int)button;
                     if( m_curCall != null && (
-                            m_curCall.State == CallStates.Pulling ||
                             m_curCall.State == CallStates.Dialing ) ) {
                         if( m_curCall.CalledID == null ) {
                             m_curCall.CalledID = string.Empty;
@@ -730,7 +728,6 @@ namespace TorvoTix.CtiServer {
             } else if( (int)button < (int)ButtonIds.Key0 ) {
                 m_telBasic.PhoneOperateKey( 1, (int)button, 3 );
                 if( m_curCall != null && (
-                        m_curCall.State == CallStates.Pulling ||
                         m_curCall.State == CallStates.Dialing ) ) {
                     if( m_curCall.CalledID == null ) {
                         m_curCall.CalledID = string.Empty;

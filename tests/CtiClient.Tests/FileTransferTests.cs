@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Remoting;
+using System.Threading;
+using System.Windows.Forms;
+using ElriNia;
+using Microsoft.Win32;
+using TorvoTix.CtiClient;
+using Xunit;
+using static CtiClient.Tests.C4Session;
+
+namespace CtiClient.Tests
+{
+    /// <summary>Peer file transfer: a file sent from one client to another's FileServer on 127.0.0.1 arrives where the receiver saves it.</summary>
+    public class FileTransferTests
+    {
+        [Fact]
+        public void SentFileArrivesWhereTheReceiverSavesIt()
+        {
+            // The client's host channel with the FileServer that InitProc registers; peers find it on the port kept in the registry.
+            int port = ClientChannel();
+            if (!RemotingConfiguration.GetRegisteredWellKnownServiceTypes().Any(t => t.ObjectUri == "FileServer"))
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(FileService), "FileServer", WellKnownObjectMode.Singleton);
+            const string appKey = @"Software\TorvoTix\CtiPhone";
+            object oldPort = Registry.CurrentUser.CreateSubKey(appKey).GetValue("Port");
+            string work = StartServer("101,102");
+            var sender = NewClient(Dev("101"));
+            var receiver = NewClient(Dev("102")); // the client started last answers this process's FileServer
+            Form main = new Form();
+            main.Show();
+            receiver.MainForm = main;
+            string source = Path.Combine(work, "notes.txt"), target = Path.Combine(work, "received.txt");
+            File.WriteAllText(source, "minutes of the meeting");
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+            try
+            {
+                // The receiver accepts the invitation and saves under the name it chooses.
+                Answer<frmInvite>(f => f.AcceptButton.PerformClick());
+                // Mono's save dialog: the file name typed in its name box, then Save.
+                t.Tick += delegate
+                {
+                    Form save = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("Dialog"));
+                    if (save == null)
+                        return;
+                    t.Stop();
+                    All(save).OfType<ComboBox>().Single(c => c.Text == "notes.txt").Text = target;
+                    All(save).OfType<Button>().Single(c => c.Text == "Save").PerformClick();
+                };
+                t.Start();
+
+                Registry.CurrentUser.CreateSubKey(appKey).SetValue("Port", port.ToString());
+                FileSession session = new FileSession { Caption = "102", FileNames = new[] { source }, Destination = "127.0.0.1", Source = "101" };
+                ThreadPool.QueueUserWorkItem(s => Call(sender, "SendFiles", s), session);
+                frmFtp ftp = new frmFtp { Client = sender, Session = session };
+                ftp.Show();
+
+                Assert.True(WaitFor(() => File.Exists(target)), "the file arrives at port " + port + ", registry " + Registry.CurrentUser.CreateSubKey(appKey).GetValue("Port"));
+                Assert.Equal("minutes of the meeting", File.ReadAllText(target));
+                // The sender's transfer window follows the session to its end.
+                Label prompt = Get<Label>(ftp, "lblPrompt");
+                Assert.True(WaitFor(() => prompt.Text == Constants.Strings.GetString("FileSendComplete")), prompt.Text);
+                ftp.Close();
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appKey))
+                {
+                    if (oldPort != null)
+                        key.SetValue("Port", oldPort);
+                    else
+                        key.DeleteValue("Port", false);
+                }
+                t.Dispose();
+                main.Dispose();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (Control y in All(x))
+                    yield return y;
+            }
+        }
+    }
+}

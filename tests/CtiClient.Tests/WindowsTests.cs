@@ -1,0 +1,122 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CtiClientCommon;
+using ElriNia;
+using TorvoTix.CtiClient;
+using TorvoTix.CtiServer;
+using TorvoTix.Directory;
+using Xunit;
+using static CtiClient.Tests.C4Session;
+
+namespace CtiClient.Tests
+{
+    /// <summary>The playback, function and video windows, each opened the way the client opens it.</summary>
+    public class WindowsTests
+    {
+        private static TorvoTix.CtiClient.CtiClient ClientWithWindow(SelteLioDevice dev, Form main)
+        {
+            var client = NewClient(dev);
+            main.Show();
+            client.MainForm = main;
+            Set(client, "currentSettings", new UserSettings());
+            return client;
+        }
+
+        [Fact]
+        public void PlaybackWindowPlaysTheRecordingThroughToItsEnd()
+        {
+            string work = StartServer("101,102");
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("101"), main);
+                Set(client, "m_Playback", new WaveLib.WavePlayer(0)); // as LoadPreferences sets it up for the playback device
+                // Half a second of 8 kHz 16-bit mono silence.
+                string wave = Path.Combine(work, "call.wav");
+                using (BinaryWriter w = new BinaryWriter(File.Create(wave)))
+                {
+                    w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + 8000);
+                    w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16);
+                    w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
+                    w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(8000); w.Write(new byte[8000]);
+                }
+
+                Assert.True(client.PlaybackShow(wave, "Call with 102"));
+                Assert.True(client.PlaybackWindow.Visible);
+                Assert.True(client.PlaybackInProgress && client.Playback.Started);
+                Assert.True(WaitFor(() => !client.Playback.Started), "the recording plays to its end");
+                client.PlaybackWindow.Close();
+                Assert.Null(client.PlaybackWindow);
+                Assert.False(client.PlaybackInProgress);
+            }
+        }
+
+        [Fact]
+        public void FunctionWindowKeyDialsItsPersonalContact()
+        {
+            StartServer("101,102");
+            SelteLioDevice b = Dev("102");
+            bool bRings = false;
+            b.CallStateChange += d => { if (d.State == CallStates.Offering) bRings = true; };
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("101"), main);
+                Set(client, "m_manager", new CtiManager());
+                Set(client, "m_devList", client.GetDevices());
+                DirectoryService dirs = new DirectoryService(); // the client's local directories, as InitProc and LoadPreferences fetch them
+                Set(client, "m_companyDir", dirs.FetchDirectory("Internal"));
+                Set(client, "m_contactDir", dirs.FetchDirectory("External"));
+                ContactDirectory personal = dirs.FetchDirectory("c4-" + System.Guid.NewGuid().ToString("N"));
+                Set(client, "m_privateDir", personal);
+                ContactItem bob = new ContactItem(new FullName("Bob", "Lane"), "102");
+                personal.AddEntry(bob);
+                client.CurSettings.CustomWindowSettings.Reset(); // as LoadPreferences starts a user's settings
+                client.CurSettings.CustomWindowSettings.Paged = true;
+                client.CurSettings.CustomWindowSettings.AddFunction(new CustomFunction
+                {
+                    Group = 1, TypeName = Constants.Strings.GetString("Personal"), ContactID = bob.UniqueID, KeyText = "Bob"
+                });
+
+                client.ToggleCustomWindow();
+                frmFunctionWindow win = Get<frmFunctionWindow>(client, "m_CustomWindow");
+                Assert.True(win.Visible);
+                LinkLabel key = All(win).OfType<LinkLabel>().Single(l => l.Text.Contains("Bob"));
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(key, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+
+                Assert.True(WaitFor(() => bRings), "the key dials 102");
+                client.HandleDrop();
+                win.Close();
+            }
+        }
+
+        [Fact]
+        public void VideoWindowOpensAndLeavesNoPanelWithoutAVideoEngine()
+        {
+            StartServer("101,102");
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("101"), main);
+                client.ShowVideoWindow("102", false);
+                frmVideo win = (frmVideo)client.VidWindow;
+                Assert.True(win.Visible);
+                // The TAPI device has no video engine: the invite starts no session and its panel is hidden again.
+                Assert.Equal(0, win.SessionCount);
+                Assert.False(Get<Control>(win, "rpVideo1").Visible);
+                Assert.Equal("102", client.CurSettings.SharedMru[0]);
+                win.ShutdownVideo();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (Control y in All(x))
+                    yield return y;
+            }
+        }
+    }
+}
