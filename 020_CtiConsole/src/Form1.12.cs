@@ -278,7 +278,7 @@ namespace CtiConsole
 			}
 		}
 
-		/// <summary>An empty orbit button: takes dropped calls, shows the parked call as tip.</summary>
+		/// <summary>An empty orbit button: takes dropped calls, shows the parked call as tip; a click parks or unparks.</summary>
 		private Button GetNewOrbitButton(int orbit)
 		{
 			Button b = new Button();
@@ -286,6 +286,7 @@ namespace CtiConsole
 			b.Size = new Size(btnValet.Width > 0 ? btnValet.Width : 40, btnValet.Height > 0 ? btnValet.Height : 23);
 			b.ImageIndex = -1;
 			b.AllowDrop = true;
+			b.Click += new EventHandler(Orbit_Click);
 			b.DragEnter += new DragEventHandler(OrbitDragEnter);
 			b.DragDrop += new DragEventHandler(OrbitDragDrop);
 			b.MouseEnter += new EventHandler(Orbit_MouseEnter);

@@ -554,7 +554,7 @@ namespace SoftPhoneB {
                     // Steady and blinking states get the same first image; tmrDemo_Tick draws the
                     // blink from m_FixedLamps or m_CurLamps.
                     if (args.State == LampPattern.Off) i = 0;
-                    else if (args.State == LampPattern.On) {
+                    else if (args.State == LampPattern.Steady) {
                         if (args.Color == LampColor.Green) i = 1;
                         else i = 2;
                     }
@@ -1048,7 +1048,7 @@ namespace SoftPhoneB {
             foreach (var key in m_FixedLamps.Keys) {
                 var lamp = m_FixedLamps[key];
                 // Off and On are drawn once by OnLampChange and left alone here.
-                if ((lamp.State != LampPattern.Off) && (lamp.State != LampPattern.On)) {
+                if ((lamp.State != LampPattern.Off) && (lamp.State != LampPattern.Steady)) {
                     // Key image lists come in pairs: the even index is normal and the odd one
                     // pressed or hovered. Pair 0 is unlit, pair 1 (2, 3) green, pair 2 (4, 5) red
                     // and pair 3 (6, 7) amber. ImageIndex % 2 carries the mouse state across
@@ -1133,7 +1133,7 @@ namespace SoftPhoneB {
                 case LampPattern.InterruptedWink:
                     b = !(slice == 5 || slice == 7);
                     break;
-                case LampPattern.On:
+                case LampPattern.Steady:
                     break;
                 default:
                     break;

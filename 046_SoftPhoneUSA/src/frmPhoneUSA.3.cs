@@ -546,7 +546,7 @@ namespace SoftPhoneUSA
 				// Only blinking patterns are stepped here; steady On and Off lamps are left as
 				// they are.
 				if ( (l.State != ElriNia.LampPattern.Off) && 
-					(l.State != ElriNia.LampPattern.On ) )
+					(l.State != ElriNia.LampPattern.Steady ) )
 				{
 					int i;
 					i = btn.ImageIndex % 2;		// clear any "active" (1 for top row key lamp) approximation
@@ -661,7 +661,7 @@ namespace SoftPhoneUSA
 						default: ret = true; break;
 					}
 					break;
-				case ElriNia.LampPattern.On:  // always on
+				case ElriNia.LampPattern.Steady:  // always on
 					default: ret = true; break;
 			}
 			return ret;

@@ -1320,7 +1320,7 @@ namespace TorvoTix.CtiClient
                                             case LampPattern.Off:
                                                 ledOn = true;
                                                 break;
-                                            case LampPattern.On:
+                                            case LampPattern.Steady:
                                                 ledOn = false;
                                                 break;
                                             default:

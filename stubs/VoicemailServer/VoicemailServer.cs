@@ -198,7 +198,7 @@ namespace VoicemailServer
                         if (after.Count > 0)
                             System.Threading.ThreadPool.QueueUserWorkItem(_ =>
                             {
-                                System.Threading.Thread.Sleep(100);
+                                System.Threading.Thread.Sleep(500);
                                 foreach (Action action in after) action();
                             });
                     }

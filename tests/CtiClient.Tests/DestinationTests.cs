@@ -45,8 +45,8 @@ namespace CtiClient.Tests
             StartServer("101,102,103");
             SelteLioDevice a = Dev("101");
             // The PBX's change-forwarding code, as its programming hands it to the server.
-            FeatureCode change = new FeatureCode(FeatureCodes.Feature_ChangeForwarding, "Forward", true) { AccessCode = "77" };
-            FeatureCode all = new FeatureCode(FeatureCodes.UnConditionalForwardingCode, "Forward all", true) { AccessCode = "77" };
+            FeatureCode change = new FeatureCode(FeatureCodes.CallForward, "Forward", true) { AccessCode = "77" };
+            FeatureCode all = new FeatureCode(FeatureCodes.CallForwardAll, "Forward all", true) { AccessCode = "77" };
             FeatureCode[] before = TorvoTix.CtiServer.CtiManager.TelephonySettings.AllFeatureCodes;
             TorvoTix.CtiServer.CtiManager.TelephonySettings.AllFeatureCodes = new[] { change, all };
             var client = NewClient(a);

@@ -104,6 +104,8 @@ namespace CtiServer.Tests
             Assert.NotNull(s);
             Assert.True(s.IsAvailable);
             Assert.Equal("cti-host", s.ServerName);
+            // The PBX asks for no automatic restart, so the server's restart schedule stays off.
+            Assert.Equal(EventInterval.Never, new CtiManager().RestartSchedule.Interval);
         }
 
         [Fact]

@@ -84,15 +84,13 @@ namespace Views.Tests
         }
 
         /// <summary>
-        /// The console parks its call in orbit 01 from its Call menu, and 104 takes it out at its
-        /// phone; the busy lamps and the orbit's states come through the server's UDP event
-        /// monitor, as the service's InitService and the client's CompleteStartup join it.
+        /// The console on 101 with 102 calling it, its busy-lamp tab holding 102 and 104; the busy
+        /// lamps and the orbits' states come through the server's UDP event monitor, as the
+        /// service's InitService and the client's CompleteStartup join it. The call is answered.
         /// </summary>
-        [Fact]
-        public void ConsoleParksACallThatAnotherExtensionTakesOutWhileTheLampsFollow()
+        private static void Parking(Client client, Action<Form1, Func<string, bool>, System.Collections.Generic.List<ParkChangeArgs>> body)
         {
             SelteLioDevice console = Pbx.Dev("101"), caller = Pbx.Dev("102"), picker = Pbx.Dev("104");
-            Client client = Pbx.NewClient(console, LicenseMode.Superior, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
             Pbx.Set(client, "m_oneTouch", true);
             BlfGroup front = new BlfGroup { Name = "Front", UniqueID = "FRONT" };
             DeviceDescriptorList devices = new DeviceDescriptorList();
@@ -142,20 +140,15 @@ namespace Views.Tests
                     Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 1 && Field<ToolStripButton>(f, "btnAns").Enabled), "the console rings");
                     Field<ToolStripButton>(f, "btnAns").PerformClick();
                     Assert.True(Pbx.WaitFor(() => client.ActiveCall != null && client.ActiveCall.State == CallStates.Connected && busy("102")), "answered; 102's lamp is busy");
-
-                    Field<ToolStripMenuItem>(f, "mnuPark").PerformClick(); // Call menu, Park: the orbit is asked for
-                    object park = typeof(Client).GetField("parkPanel", Pbx.Any).GetValue(client);
-                    ((NumericUpDown)park.GetType().GetField("nudLoc", Pbx.Any).GetValue(park)).Value = 1;
-                    park.GetType().GetMethod("Initiate").Invoke(park, null);
-                    Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0 && orbit.Count > 0), "the console is free and orbit 1 is used");
-                    Assert.Equal(new object[] { 1, ParkOrbitState.Used, "101", "102" }, new object[] { orbit[0].Orbit, orbit[0].State, orbit[0].Parker, orbit[0].Parked });
-
-                    picker.unpark("1");
-                    Assert.True(Pbx.WaitFor(() => busy("104") && orbit.Count > 1), "104 has the call and orbit 1 is free");
-                    Assert.Equal(new object[] { ParkOrbitState.Disconnected, "104" }, new object[] { orbit[1].State, orbit[1].Unparker });
-                    caller.drop();
-                    Assert.True(Pbx.WaitFor(() => !busy("102")), "102 hung up");
-                    picker.drop();
+                    try
+                    {
+                        body(f, busy, orbit);
+                    }
+                    finally
+                    {
+                        foreach (SelteLioDevice d in new[] { caller, console, picker })
+                            d.drop();
+                    }
                 }
             }
             finally
@@ -164,6 +157,68 @@ namespace Views.Tests
                 receiver.Shutdown();
                 sender.Shutdown();
                 TorvoTix.CtiServer.CtiManager.EventSender = before;
+            }
+        }
+
+        /// <summary>The console parks its call in orbit 01 from its Call menu, and 104 takes it out at its phone.</summary>
+        [Fact]
+        public void ConsoleParksACallThatAnotherExtensionTakesOutWhileTheLampsFollow()
+        {
+            Client client = Pbx.NewClient(Pbx.Dev("101"), LicenseMode.Superior, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
+            Parking(client, (f, busy, orbit) =>
+            {
+                Field<ToolStripMenuItem>(f, "mnuPark").PerformClick(); // Call menu, Park: the orbit is asked for
+                object park = typeof(Client).GetField("parkPanel", Pbx.Any).GetValue(client);
+                ((NumericUpDown)park.GetType().GetField("nudLoc", Pbx.Any).GetValue(park)).Value = 1;
+                park.GetType().GetMethod("Initiate").Invoke(park, null);
+                Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0 && orbit.Count > 0), "the console is free and orbit 1 is used");
+                Assert.Equal(new object[] { 1, ParkOrbitState.Used, "101", "102" }, new object[] { orbit[0].Orbit, orbit[0].State, orbit[0].Parker, orbit[0].Parked });
+
+                Pbx.Dev("104").unpark("1");
+                Assert.True(Pbx.WaitFor(() => busy("104") && orbit.Count > 1), "104 has the call and orbit 1 is free");
+                Assert.Equal(new object[] { ParkOrbitState.Disconnected, "104" }, new object[] { orbit[1].State, orbit[1].Unparker });
+                Pbx.Dev("102").drop();
+                Assert.True(Pbx.WaitFor(() => !busy("102")), "102 hung up");
+            });
+        }
+
+        /// <summary>
+        /// With enhanced park (the Config.ini switch beside the program and the TapiPark licence)
+        /// the console shows its monitored orbit 01: a click on it parks the connected call there,
+        /// and a second click takes the call back to the console.
+        /// </summary>
+        [Fact]
+        public void ConsoleParksInItsOrbitStripAndTakesTheCallBack()
+        {
+            string ini = System.IO.Path.Combine(Application.StartupPath, "Config.ini");
+            Assert.False(System.IO.File.Exists(ini));
+            System.IO.File.WriteAllText(ini, "[Features]\nEnhancedPark=True\n");
+            try
+            {
+                Client client = Pbx.NewClient(Pbx.Dev("101"), LicenseMode.Superior | LicenseMode.TapiPark, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
+                CtiClientCommon.UserSettings settings = new CtiClientCommon.UserSettings();
+                settings.EnhancedParkSettings.DisplayParkMonitoring = true;
+                settings.EnhancedParkSettings.MonitoredOrbits.Add(1);
+                Pbx.Set(client, "currentSettings", settings);
+                Pbx.Set(client, "m_licMask", Pbx.Dev("101").SupportedFeatures); // an attendant's, as OpenDevice sets it
+                Parking(client, (f, busy, orbit) =>
+                {
+                    Button orbit1 = ((CtiClientCommon.OrbitData)Field<SortedList>(f, "monitoredOrbits")[1]).Button;
+                    Assert.True(Field<Panel>(f, "pnlOrbits").Visible && Pbx.WaitFor(() => Field<ToolStripButton>(f, "btnPark").Enabled), "the strip shows; a connected call can be parked");
+                    orbit1.PerformClick();
+                    Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0 && orbit1.Tag != null), "the console is free and its orbit 1 shows the parked call");
+                    Assert.Equal(new object[] { 1, ParkOrbitState.Used, "101", "102" }, new object[] { orbit[0].Orbit, orbit[0].State, orbit[0].Parker, orbit[0].Parked });
+
+                    Assert.True(Pbx.WaitFor(() => Field<ToolStripButton>(f, "btnUnpark").Enabled && (client.CurrentMask & TelephonyFeatures.Unpark) != 0), "an idle console can take a call out");
+                    orbit1.PerformClick();
+                    Assert.True(Pbx.WaitFor(() => client.ActiveCall != null && client.ActiveCall.State == CallStates.Connected && orbit1.Tag == null), "the console has the call again and orbit 1 is free");
+                    Assert.Equal(new object[] { ParkOrbitState.Disconnected, "101" }, new object[] { orbit[1].State, orbit[1].Unparker });
+                    Assert.True(busy("102"));
+                });
+            }
+            finally
+            {
+                System.IO.File.Delete(ini);
             }
         }
 

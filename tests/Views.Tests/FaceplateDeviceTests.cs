@@ -38,7 +38,7 @@ namespace Views.Tests
                 device.Verify(d => d.KeyPress(ButtonIds.Dialpad5), Times.Once());
 
                 PicListButton answer = (PicListButton)f.Controls.Find("btnAnswer", true)[0];
-                device.Raise(d => d.LampChanged += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.On, LampColor.Green));
+                device.Raise(d => d.LampChanged += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Steady, LampColor.Green));
                 Assert.Equal(2, answer.ImageIndex);
                 device.Raise(d => d.LampChanged += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Off, LampColor.Green));
                 Assert.Equal(0, answer.ImageIndex);

@@ -81,7 +81,7 @@ namespace SoftPhone {
 				if(b != null){
 					if(args.State == LampPattern.Off){
 						imgIndex = 0;
-					}else if(args.State == LampPattern.On){
+					}else if(args.State == LampPattern.Steady){
 						// A continuous lamp on a key above 40 always takes index 2, whatever the
 						// colour.
 						if(bLked){

@@ -38,8 +38,6 @@ namespace ElriNia {
     DialParams = 67108864,
     MonitorModes = 134217728,
     // Members the CTI server (053) uses.
-    Calling = 0x10000000,
-    OtherParty = 0x20000000,
     ButtonsEnabled = 0x40000000,
   }
 }

@@ -14,9 +14,7 @@ namespace ElriNia
 		WrapUp		= 3,
 		Busy		= 4,
 		NonAcd		= 5,
-		Emergency	= 6,
-		// Members the CTI server (053) uses.
-		ACD_LOGIN_PEND = 7,
+		Emergency	= 6
 	}
 
 	public enum AcdEmergencyModes
@@ -200,9 +198,7 @@ namespace ElriNia
 		AcdQCheck	= 0x80000113,
 		// Members the CTI server (053) uses.
 		PhoneButtonTrunk = 2147483924,
-		PhoneButtonDndToggle = 2147483925,
 		PhoneButtonCfwdToggle = 2147483926,
-		PhoneButtonExtAppearance = 2147483927,
 		PhoneButtonLine = 2147483928,
 	}
 	#endregion Button Functions
@@ -372,29 +368,15 @@ namespace ElriNia
 		HookOn	   = 514,
 		BigLed     = 515,
 		// Members the CTI server (053) uses.
-		RecentHead = 516,
 		XStart = 517,
-		Zero = 518,
-		Func1 = 519,
 		FwdSkip = 520,
 		RevSkip = 521,
 		Pause = 522,
-		Button17 = 523,
-		Line1B = 524,
-		SOFTKEY1 = 525,
-		CLEAR = 526,
-		EXIT = 527,
 		RECALL = 528,
 		BACK = 529,
-		SOFTKEY4 = 530,
-		TAP_AS_KEY17 = 531,
-		TAP_AS_KEY20 = 532,
-		TAP_AS_KEY24 = 533,
 		K3 = 534,
-		Num0 = 535,
 		Key1 = 536,
 		Directory = 537,
-		OnHook = 538,
 		Key0 = 539,
 		DN1 = 540,
 		Drop = 541,
@@ -406,8 +388,6 @@ namespace ElriNia
 		Fixed1 = 547,
 		SaveRepeat = 548,
 		DN25 = 549,
-		HkOffhookOnly = 550,
-		HkOnhook = 551,
 		// Member the client library (056 CustomFunction) uses.
 		BNT_APPEARANCE = 552,
 	}
@@ -454,14 +434,10 @@ namespace ElriNia
 		TrunkGroup		= 0x06,
 		RouteAdvance	= 0x07,
 		// Members the CTI server (053) uses.
-		OutsideLine = 8,
 		Speed = 9,
-		CallAppearance = 10,
 		RingAgain = 11,
 		Login = 12,
-		Sienna = 13,
 		DirectDial = 14,
-		Unknown = 15,
 	}
 	#endregion Button Types
 	#endregion Device Events

@@ -6,9 +6,6 @@ namespace ElriNia {
     Never,
     Daily,
     Weekly,
-    Monthly,
-    // Members the CTI server (053) uses.
-    WeeklyDay = 4,
-    Off = 5,
+    Monthly
   }
 }

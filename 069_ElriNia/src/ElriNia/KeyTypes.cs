@@ -6,9 +6,6 @@ namespace ElriNia {
     LineKey = 0,
     OneTouchKey = 1,
     FunctionKey = 2,
-    SoftKey = 3,
-    // Members the CTI server (053) uses.
-    Program = 4,
-    AnsSfkey = 5,
+    SoftKey = 3
   }
 }

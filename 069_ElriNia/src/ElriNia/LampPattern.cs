@@ -9,7 +9,6 @@ namespace ElriNia {
     InterruptedWink = 6,
     Steady = 7,
     // Members the CTI server (053) uses.
-    On = 8,
     Winking = 9,
     Disabled = 10,
     Flashing = 11,

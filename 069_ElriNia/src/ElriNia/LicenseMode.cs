@@ -21,10 +21,6 @@ namespace ElriNia {
     VersionBit2    = 0x02000000,
     VersionBit3    = 0x04000000,
     VersionBit4    = 0x08000000,
-    // Members the CTI server (053) uses.
-    NONE = 0x10000000,
-    ReportingSvcs = 0x20000000,
-    SharedSvcs = 0x40000000,
     // Licence levels and engine grants of the softphone engine path; each takes a bit of its own, so
     // none of them holds a feature bit. Demo (nothing granted) < Partial < Full < BlueBox.
     Demo = 0x00000000,

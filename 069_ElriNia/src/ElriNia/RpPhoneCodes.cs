@@ -53,7 +53,6 @@ namespace ElriNia
     /// </summary>
     public enum PagingType { Internal = 1, External = 2, Combined = 3,
     // Members the CTI server (053) uses.
-    Basic = 4,
     PaGroup = 5,
     PaCustom = 6,
     ExtFlex = 7,

@@ -948,13 +948,14 @@ namespace TorvoTix.CtiServer
 				// convert from Button IDs to DS keyset key numbers
 				log(string.Format("KeyPress of {0}", button), true);
 				// Buttons up to Speaker pass through unchanged. Appearance and function buttons
-				// shift down by 5. Newer functions are offset by FUNCTION_SPEAKER. Buttons from
+				// shift down by 5. Keys from LineKey1 are offset by FUNCTION_SPEAKER, so LineKey1
+				// gives FIRST_LINEKEY and OptKey1 to OptKey16 give FIRST_DSS to LAST_DSS. Buttons from
 				// XStart map to LAST_LINE_KEY upward: XStart gives LAST_LINE_KEY, XStart + 2 gives
 				// LAST_LINE_KEY + 2.
 				int kn = (int)button;
                 if (button > ElriNia.ButtonIds.Speaker)
 				{
-					if (button < ElriNia.ButtonIds.RecentHead) // appr+func
+					if (button < ElriNia.ButtonIds.LineKey1) // appr+func
 					{
 						kn = (int)button - 5; // appr button come first + speaker button gap in sequence
 					}
@@ -1106,7 +1107,7 @@ namespace TorvoTix.CtiServer
 						evt = ElriNia.AcdAgentStates.Ready;
                         break;
                     case 2:
-						evt = ElriNia.AcdAgentStates.ACD_LOGIN_PEND;
+						evt = ElriNia.AcdAgentStates.Ready;
                         break;
                     case 4:
 						evt = ElriNia.AcdAgentStates.Busy;
@@ -1119,7 +1120,7 @@ namespace TorvoTix.CtiServer
                         break;
                 }
                 // Logout pending is reported as emergency while the emergency key's lamp is On.
-                if (evt == ElriNia.AcdAgentStates.Out && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.On)
+                if (evt == ElriNia.AcdAgentStates.Out && emgKey > 0 && m_localLamps[emgKey].Pattern == ElriNia.LampPattern.Steady)
                 {
                     evt = ElriNia.AcdAgentStates.Emergency;
 				}

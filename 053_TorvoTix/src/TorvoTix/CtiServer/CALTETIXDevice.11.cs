@@ -130,7 +130,7 @@ namespace TorvoTix.CtiServer {
             }
           }
   	      log ("CallReply:  Deallocate call handle for parked call " + ccall.ToString());
-          // After a successful park the call handle is released here. The CallChange below then
+          // After a successful park the call handle is released here. The CallState event below then
           // tells clients the call left this phone.
           ccall.deallocate();
 		  parker = null;
@@ -392,7 +392,7 @@ namespace TorvoTix.CtiServer {
 				  }
 				  ev = (CtiEventArgs) args.EventData;		
 				  break;
-			  case DevEventType.CallChange:
+			  case DevEventType.CallState:
 				  if ( _CallStateChange == null ) {
 					  delivered = false;
 				  }

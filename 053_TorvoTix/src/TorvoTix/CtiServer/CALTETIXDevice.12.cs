@@ -189,12 +189,12 @@ namespace TorvoTix.CtiServer
                 }
                 if (buttons.Count > 0)
                 {
-                    // Order matters: first the login key, then Zero, then the digits. Each press
+                    // Order matters: first the login key, then Dialpad0, then the digits. Each press
                     // waits for confirmation before the next one.
                     keyPress(loginKey);
                     if (waitForKeyPress())
                     {
-                        KeyPress(ButtonIds.Zero);
+                        KeyPress(ButtonIds.Dialpad0);
                         if (waitForKeyPress())
                         {
                             foreach (ButtonIds button in buttons)
@@ -288,9 +288,9 @@ namespace TorvoTix.CtiServer
             log("AcdEmergencyCall: " + mode.ToString());
             if (emgKey > 0)
             {
-                // Pressed as a function key offset from Func1. For example, emgKey 30 presses
-                // Func1 + 2.
-                KeyPress(ButtonIds.Func1 + (int)(emgKey-28));
+                // Pressed as the line key offset from LineKey1 (key 28). For example, emgKey 30 presses
+                // LineKey1 + 2.
+                KeyPress(ButtonIds.LineKey1 + (int)(emgKey-28));
                 result = waitForKeyPress();
             }
             else

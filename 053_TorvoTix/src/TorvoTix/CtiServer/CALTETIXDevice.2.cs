@@ -29,7 +29,7 @@ namespace TorvoTix.CtiServer
         {
             // Nothing is sent to the license client unless at least one requested license is
             // currently held.
-            if ((m_acquiredLicenses & licenses) != LicenseMode.NONE)
+            if ((m_acquiredLicenses & licenses) != LicenseMode.None)
             {
                 PbxLicenseClient theClient = CtiManager.LicenseClient;
                 LicenseMode returned = theClient.ReleaseLicenses(m_desc.Number, licenses);
@@ -101,7 +101,7 @@ namespace TorvoTix.CtiServer
                         }
                         if (!isAps)
                         {
-                            ButtonDef bd = new ElriNia.ButtonDef(KeyTypes.Program, i);
+                            ButtonDef bd = new ElriNia.ButtonDef(KeyTypes.LineKey, i);
                             // funcKeyNum has already been incremented, so headsetKey is matched
                             // against the 1-based position among keyed addresses, not against the
                             // address index.
@@ -116,7 +116,7 @@ namespace TorvoTix.CtiServer
                                 {
                                     bd.CurrentDefinition = applicationName + ":"; // NECV008 says PBX requires the ':'
                                 }
-                                bd.ButtonType = ButtonTypes.OutsideLine;
+                                bd.ButtonType = ButtonTypes.CO;
                             }
                             else if (applicationName.StartsWith("SPD"))
                             {
@@ -124,7 +124,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (applicationName.StartsWith("CAP"))
                             {
-                                bd.ButtonType = ButtonTypes.CallAppearance;
+                                bd.ButtonType = ButtonTypes.CAP;
                             }
                             else if (applicationName.StartsWith("RA"))
                             {
@@ -136,7 +136,7 @@ namespace TorvoTix.CtiServer
                             }
                             else if (applicationName.StartsWith("SIE"))
                             {
-                                bd.ButtonType = ButtonTypes.Sienna;
+                                bd.ButtonType = ButtonTypes.SIE_CAR;
                             }
                             else if (char.IsDigit(applicationName[0]))
                             {
@@ -144,7 +144,7 @@ namespace TorvoTix.CtiServer
                             }
                             else
                             {
-                                bd.ButtonType = ButtonTypes.Unknown;
+                                bd.ButtonType = ButtonTypes.Other;
                             }
                             m_btnDefs.Add(bd);
                             bd.ActualDefinition = bd.CurrentDefinition;
@@ -155,7 +155,7 @@ namespace TorvoTix.CtiServer
                             // Answer soft keys are numbered from the ANS address, so the first
                             // address after ANS gets index 1. Program keys keep their raw address
                             // index i.
-                            theDef = new ButtonDef(KeyTypes.AnsSfkey, i - answerAddress);
+                            theDef = new ButtonDef(KeyTypes.SoftKey, i - answerAddress);
                             theDef.CurrentDefinition = applicationName;
                             if (applicationName.StartsWith("SPD"))
                             {
@@ -167,7 +167,7 @@ namespace TorvoTix.CtiServer
                             }
                             else
                             {
-                                theDef.ButtonType = ButtonTypes.Unknown;
+                                theDef.ButtonType = ButtonTypes.Other;
                             }
                             m_btnDefs.Add(theDef);
                             theDef.ActualDefinition = theDef.CurrentDefinition;

@@ -52,10 +52,10 @@ namespace TorvoTix.CtiServer
 
                         extLamp.Description = buttonText;
 
-                        // Key index 28 maps to Button17, index 29 to Button18, and so on. Indices
-                        // below 28 give values before Button17 and are used only in log text.
-                        button = (ButtonIds)(ButtonIds.Button17 + (i - 28));
-                        if (func == ButtonFunctions.PhoneButtonExtAppearance)
+                        // Key index 28 maps to LineKey1, index 29 to LineKey2, and so on. Indices
+                        // below 28 give values before LineKey1 and are used only in log text.
+                        button = (ButtonIds)(ButtonIds.LineKey1 + (i - 28));
+                        if (func == ButtonFunctions.VirtExt)
                         {
                             if (bi.DevSpecificSize > 0)
                                 extLamp.Description = bi.DevSpecific;
@@ -118,7 +118,7 @@ namespace TorvoTix.CtiServer
                         // above. A DND toggle function wins over any text. Text matches ignore
                         // case and take the first branch that fits. If two keys carry the same
                         // text, the later key's index is the one kept.
-                        if (func == ButtonFunctions.PhoneButtonDndToggle)
+                        if (func == ButtonFunctions.DndKey)
                         {
                                dndKey = i;
                         }

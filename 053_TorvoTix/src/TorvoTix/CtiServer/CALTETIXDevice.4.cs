@@ -47,11 +47,11 @@ namespace TorvoTix.CtiServer
 					
 					log("Answering call " + call + " on Address " + call.getAddress());
                     // Line addresses map to key numbers as key = address + 27, and key 28 is
-                    // Line1B. With emgKey 30 the emergency key matches address 3 and presses
-                    // Line1B + 2. An emgKey of zero or less disables this path.
+                    // LineKey1. With emgKey 30 the emergency key matches address 3 and presses
+                    // LineKey1 + 2. An emgKey of zero or less disables this path.
                     if (call.Address == (emgKey - 28 + 1) && emgKey > 0)
                     {
-                        ButtonIds keyId = (ButtonIds)(ButtonIds.Line1B + (emgKey - 28));
+                        ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (emgKey - 28));
                         log(String.Format("Answer via Emergency Key button press: {0}", keyId));
                         KeyPress(keyId);
                         if (autoHeadset && headsetKey > 0)
@@ -73,7 +73,7 @@ namespace TorvoTix.CtiServer
                             {
                                 if (lamp.KeyType == ElriNia.DeviceTypes.Extension)
                                 { // Virtual extension on line key (handset lift, conferenced call)
-                                    ButtonIds keyId = (ButtonIds)(ButtonIds.Line1B + (lamp.KeyNumber - 28));
+                                    ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (lamp.KeyNumber - 28));
                                     log(String.Format("Answer using virtual extension key press {0}/{1}", keyId, lamp.Description));
                                     KeyPress(keyId);
                                     doTerminalAnswer = false;
@@ -115,7 +115,7 @@ namespace TorvoTix.CtiServer
 							log("answer:  Press headset key");
 							keyPress(headsetKey);
 						}
-						FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.PickupDirected);
+						FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.DirectedCallPickup);
 
                         if (fc != null)
 						{
@@ -261,7 +261,7 @@ namespace TorvoTix.CtiServer
 
 						if (lamp != null)
 						{
-							if (lamp.Pattern == LampPattern.On)
+							if (lamp.Pattern == LampPattern.Steady)
 								lampOff = false;
 						}
 						// The key is pressed only when the lamp is off or not found, then the loop
@@ -760,10 +760,10 @@ namespace TorvoTix.CtiServer
 					if (call.Address > 0 && call.Address < 250)
 					{ // Real Call via line key
 						log("StopTransfer via key press of line key " + call.Address.ToString());
-						// Address N maps to Line1B + (N - 1), the same key that answer() derives
+						// Address N maps to LineKey1 + (N - 1), the same key that answer() derives
 						// from key number N + 27. Addresses 1 to 249 are treated as line keys and
 						// anything else as a phantom call.
-						ButtonIds keyId = (ButtonIds)(ButtonIds.Line1B + (call.Address - 1));
+						ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (call.Address - 1));
 						KeyPress(keyId);
 					}
 					else

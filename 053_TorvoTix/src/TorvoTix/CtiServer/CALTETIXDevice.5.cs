@@ -57,7 +57,7 @@ namespace TorvoTix.CtiServer {
 							m_ActiveCall.Descriptor.RedirectingID = dest;
 							if(err < 0) {
 								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, MAX_FUNC_LEDS)));
-								QueueEvent(new DevEventArgs(this, DevEventType.TransferCallError, new CallReplyArgs(saveDesc.Handle, err)));
+								QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(saveDesc.Handle, err)));
 							}
 						}
 						else {
@@ -89,7 +89,7 @@ namespace TorvoTix.CtiServer {
 							}
 							else {
 								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, MAX_FUNC_LEDS)));
-								QueueEvent(new DevEventArgs(this, DevEventType.TransferCallError, new CallReplyArgs(saveDesc.Handle, err)));
+								QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(saveDesc.Handle, err)));
 							}
 						}
 					}
@@ -230,15 +230,15 @@ namespace TorvoTix.CtiServer {
 
 		//  Page a place
 		public virtual CallDescriptor page(string dest) {
-			return page(PagingType.Basic, dest);
+			return page(PagingType.Internal, dest);
 		}
 
 		//  Page a place
 		public virtual CallDescriptor page(PagingType pageType, string dest) {
 			try {
-				// Only basic paging pads a one-digit zone, and only when more than 9 internal
+				// Only internal (basic) paging pads a one-digit zone, and only when more than 9 internal
 				// zones exist; for example, "5" becomes "05".
-				if(dest.Length < 2 && CtiManager.InternalZones > 9 && pageType == PagingType.Basic) {
+				if(dest.Length < 2 && CtiManager.InternalZones > 9 && pageType == PagingType.Internal) {
 					dest = "0" + dest;
 				}
 				FeatureCode fc = null;
@@ -249,7 +249,7 @@ namespace TorvoTix.CtiServer {
 					fc = CtiManager.GetFeatureCode(FeatureCodes.CustomPage);
 				}
 				else {	//  Basic paging
-					fc = CtiManager.GetFeatureCode(FeatureCodes.CommonPage);
+					fc = CtiManager.GetFeatureCode(FeatureCodes.PagingInternal);
 				}
 				if(fc != null && fc.AccessCode.Length > 0) {
 					// The access code is a prefix; zone "05" with code "*7" dials "*705".
@@ -359,13 +359,13 @@ namespace TorvoTix.CtiServer {
 						string dialStr = pickupCode.AccessCode;
 						// Only directed and group pickup append the destination. Other pickup
 						// codes are dialed alone.
-						if(code == FeatureCodes.DirectedPickup || code == FeatureCodes.GroupPickup) {
+						if(code == FeatureCodes.DirectedCallPickup || code == FeatureCodes.GroupPickupSpecified) {
 							dialStr += dest;
 						}
 						log("Pickup code " + code + " for " + dest);
 						ICall call = dial(dialStr, false);
 						if(call != null) {
-							if(code == FeatureCodes.DirectedPickup || code == FeatureCodes.GroupPickup) {
+							if(code == FeatureCodes.DirectedCallPickup || code == FeatureCodes.GroupPickupSpecified) {
 								//  Directed pickup to ringing device must be made with passing destination ID
 								((CCall) call).forceID(dest);
 							}
@@ -401,13 +401,13 @@ namespace TorvoTix.CtiServer {
 						}
 					}
 					else {
-						FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Breakin);
+						FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.BargeIn);
 						if(fc == null || string.IsNullOrEmpty(fc.AccessCode)) {
 							fc = CtiManager.GetFeatureCode(FeatureCodes.TrunkBargeIn);
 						}
 						if(fc != null && !string.IsNullOrEmpty(fc.AccessCode)) {
 							string brCode = fc.AccessCode + dest;
-							// A Breakin code goes before the destination, while the TrunkBargeIn
+							// A BargeIn code goes before the destination, while the TrunkBargeIn
 							// fallback code goes after it.
 							if(fc.Feature == FeatureCodes.TrunkBargeIn) {
 								brCode = dest + fc.AccessCode;
@@ -435,7 +435,7 @@ namespace TorvoTix.CtiServer {
 		public virtual bool SwitchVoiceSignaling(int callHandle) {
 			bool ret = false;
 			try {
-				FeatureCode b = CtiManager.GetFeatureCode(FeatureCodes.VoiceSignal);
+				FeatureCode b = CtiManager.GetFeatureCode(FeatureCodes.SwitchVoiceSignaling);
 				ICall call = findCallByHandle(callHandle);
 				if(b != null && call != null && !string.IsNullOrEmpty(b.AccessCode)) {
 					int r = call.dial(b.AccessCode, 0);
@@ -458,10 +458,10 @@ namespace TorvoTix.CtiServer {
 				if(call != null) {
 					voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOver);
 				}
-				// This overload prefers VoiceOver and falls back to VoiceOver_x. The string
+				// This overload prefers VoiceOver and falls back to VoiceOverOneDigit. The string
 				// overload below uses the opposite order.
 				if(voFE == null || string.IsNullOrEmpty(voFE.AccessCode)) {
-					voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOver_x);
+					voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOverOneDigit);
 				}
 				if(call != null && voFE != null && !string.IsNullOrEmpty(voFE.AccessCode)) {
 					log("Voice Over for call " + call);
@@ -488,7 +488,7 @@ namespace TorvoTix.CtiServer {
 			ICall vo = null;
 			try {
 				//  Accept voice over code from device level first - may be device specific
-				FeatureCode voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOver_x);
+				FeatureCode voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOverOneDigit);
 				if(voFE == null || string.IsNullOrEmpty(voFE.AccessCode)) {
 					voFE = CtiManager.GetFeatureCode(FeatureCodes.VoiceOver);
 				}
@@ -532,7 +532,7 @@ namespace TorvoTix.CtiServer {
 			try {
 				ICall call = findCallByHandle(callHandle);
 				if(call != null) {
-					FeatureCode cb = CtiManager.GetFeatureCode(FeatureCodes.BusyCallback);
+					FeatureCode cb = CtiManager.GetFeatureCode(FeatureCodes.CampOnOneDigit);
 					// Busy callback is preferred; no-answer callback is used only when no busy
 					// code is defined.
 					if(cb == null || string.IsNullOrEmpty(cb.AccessCode)) {
@@ -568,7 +568,7 @@ namespace TorvoTix.CtiServer {
 		//  Camp on a busy extension
 		public virtual void CampOn(string dest) {
 			try {
-				FeatureCode cp = CtiManager.GetFeatureCode(FeatureCodes.BusyCallback);
+				FeatureCode cp = CtiManager.GetFeatureCode(FeatureCodes.CampOnOneDigit);
 				if(cp != null && cp.AccessCode.Length > 0) {
 					log("Camp On " + dest);
 					// The camp-on code is a suffix after the busy extension.
@@ -588,7 +588,7 @@ namespace TorvoTix.CtiServer {
 			try {
 				ICall call = findCallByHandle(callHandle);
 				if(call != null) {
-					FeatureCode cp = CtiManager.GetFeatureCode(FeatureCodes.BusyCallback);
+					FeatureCode cp = CtiManager.GetFeatureCode(FeatureCodes.CampOnOneDigit);
 					if(cp != null) {
 						log("Camp On " + call);
 						call.dial(cp.AccessCode, 0);
@@ -649,7 +649,7 @@ namespace TorvoTix.CtiServer {
 			lock(this) {
 				try {
 					log("CheckVoiceMail");
-					FeatureCode vmf = CtiManager.GetFeatureCode(FeatureCodes.MyMailbox);
+					FeatureCode vmf = CtiManager.GetFeatureCode(FeatureCodes.VoiceMailLocal);
 					if(vmf != null && vmf.AccessCode.Length > 0) {
 						dial(vmf.AccessCode, false);
 					}
@@ -716,8 +716,8 @@ namespace TorvoTix.CtiServer {
 					}
 					else {
 						string dialStr = CtiManager.vMailDialTerm;
-						FeatureCode q = CtiManager.GetFeatureCode(FeatureCodes.SendVoiceMailToMbox);
-						// A defined SendVoiceMailToMbox feature replaces vMailDialTerm even when
+						FeatureCode q = CtiManager.GetFeatureCode(FeatureCodes.VoiceMailTransfer);
+						// A defined VoiceMailTransfer feature replaces vMailDialTerm even when
 						// its access code is empty.
 						if(q != null) {
 							dialStr = q.AccessCode;
@@ -818,7 +818,7 @@ namespace TorvoTix.CtiServer {
 			int result = -1;
 			try {
 				string vmDial = CtiManager.vMailDialTerm;
-				FeatureCode vf = CtiManager.GetFeatureCode(FeatureCodes.SendVoiceMailToMbox);
+				FeatureCode vf = CtiManager.GetFeatureCode(FeatureCodes.VoiceMailTransfer);
 				if(vf != null) {
 					vmDial = vf.AccessCode;
 				}
@@ -843,7 +843,7 @@ namespace TorvoTix.CtiServer {
 					}
 					else if(m_CurrentCall != null) {
 						//  If we have called out to the pilot, send the mailbox to the app level
-						if(m_CurrentCall.State == CallStates.Offering || m_CurrentCall.State == CallStates.Ringback ||
+						if(m_CurrentCall.State == CallStates.Proceeding || m_CurrentCall.State == CallStates.Ringback ||
 							m_CurrentCall.State == CallStates.Dialing) {
 							m_CurrentCall.dial(vmDial, 0);
 							result = 0;
@@ -867,7 +867,7 @@ namespace TorvoTix.CtiServer {
 					CheckVoiceMail();
 				}
 				else {
-					FeatureCode vm = CtiManager.GetFeatureCode(FeatureCodes.SendVoiceMailToMbox);
+					FeatureCode vm = CtiManager.GetFeatureCode(FeatureCodes.VoiceMailTransfer);
 					if(vm != null && vm.AccessCode.Length > 0) {
 						// The mailbox number comes first and the mail code is appended as a
 						// suffix.

@@ -154,27 +154,27 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.Unconditional:
                                     case ForwardModes.ForwardAllRoutePointUncond:
                                     case ForwardModes.ForwardAllRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardAll);
                                         break;
                                     case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardNoAns);
                                         break;
                                     case ForwardModes.ForwardImmediate:
                                     case ForwardModes.ForwardImmediateRoutePointUncond:
                                     case ForwardModes.ForwardImmediateRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.ForwardImmediateCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.ForwardImmediate);
                                         break;
                                     case ForwardModes.Busy:
                                     case ForwardModes.ForwardOnBusyRoutePointUncond:
                                     case ForwardModes.ForwardOnBusyRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.BusyForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardBusy);
                                         break;
                                     case ForwardModes.BothRing:
                                     case ForwardModes.ForwardOnBusyNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardOnBusyNoAnswerRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.BothRingForwarding);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardRing);
                                         break;
                                     default:    // one of the special cases like Off Premise - no feature code
                                         break;
@@ -243,7 +243,7 @@ namespace TorvoTix.CtiServer
                                 bool onPrem = false;
                                 if (mode == ForwardModes.OffPremise)
                                 {
-                                    fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_OffPremise);
+                                    fc = CtiManager.GetFeatureCode(FeatureCodes.FwdOffPremise);
                                     // From here on, onPrem makes the dial sequence press Hold and
                                     // marks off-premise forwarding active. cancelForward reads
                                     // m_offPremActive to pick the off-premise cancel code.
@@ -251,14 +251,14 @@ namespace TorvoTix.CtiServer
                                 }
                                 else if (mode == ForwardModes.Unconditional && dest.Length > CtiManager.dialPlanLen)
                                 {
-                                    fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_OffPremise);
+                                    fc = CtiManager.GetFeatureCode(FeatureCodes.FwdOffPremise);
                                     mode = ForwardModes.OffPremise;
                                     log("CaltetixDevice.SetForward:  switch from Unconditional to Off Premise", true);
                                     onPrem = true;
                                 }
                                 else
                                 {
-                                    fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_ChangeForwarding);
+                                    fc = CtiManager.GetFeatureCode(FeatureCodes.CallForward);
                                 }
 
                                 if (fc != null)
@@ -542,35 +542,35 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.Unconditional:
                                     case ForwardModes.ForwardAllRoutePointUncond:
                                     case ForwardModes.ForwardAllRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.UnConditionalForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardAll);
                                         break;
 
                                     case ForwardModes.NoAnswer:
                                     case ForwardModes.ForwardNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardNoAnswerRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.NoAnswerForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardNoAns);
                                         break;
 
                                     case ForwardModes.ForwardImmediate:
                                     case ForwardModes.ForwardImmediateRoutePointUncond:
                                     case ForwardModes.ForwardImmediateRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.ForwardImmediateCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.ForwardImmediate);
                                         break;
 
                                     case ForwardModes.Busy:
                                     case ForwardModes.ForwardOnBusyRoutePointUncond:
                                     case ForwardModes.ForwardOnBusyRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.BusyForwardingCode);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardBusy);
                                         break;
 
                                     case ForwardModes.BothRing:
                                     case ForwardModes.ForwardOnBusyNoAnswerRoutePointUncond:
                                     case ForwardModes.ForwardOnBusyNoAnswerRoutePointNoAnswer:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.BothRingForwarding);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.CallForwardRing);
                                         break;
 
                                     case ForwardModes.OffPremise:
-                                        fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_OffPremise);
+                                        fc = CtiManager.GetFeatureCode(FeatureCodes.FwdOffPremise);
                                         onPrem = true;
                                         break;
                                 }
@@ -597,12 +597,12 @@ namespace TorvoTix.CtiServer
                                 if (mode == ForwardModes.OffPremise ||
                                     (mode == ForwardModes.Unconditional && m_offPremActive))
                                 {
-                                    fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_OffPremise);
+                                    fc = CtiManager.GetFeatureCode(FeatureCodes.FwdOffPremise);
                                     onPrem = true;
                                 }
                                 else
                                 {
-                                    fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_ChangeForwarding);
+                                    fc = CtiManager.GetFeatureCode(FeatureCodes.CallForward);
                                 }
 
                                 if (fc != null)
@@ -793,7 +793,7 @@ namespace TorvoTix.CtiServer
                 {
                     // Personal, Silent and All, or any mode when no extension status is known, go
                     // through the DND feature code.
-                    FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_DoNotDisturb);
+                    FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.DoNotDisturb);
                     if (fc != null)
                     {
                         string cd = fc.AccessCode;
@@ -900,7 +900,7 @@ namespace TorvoTix.CtiServer
         {
             try
             {
-                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_CustomMessage);
+                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.CustomMessage);
 
                 if (fc != null && fc.AccessCode.Length > 0)
                 {
@@ -961,7 +961,7 @@ namespace TorvoTix.CtiServer
         {
             try
             {
-                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_CustomMessage);
+                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.CustomMessage);
 
                 if (fc != null && fc.AccessCode.Length > 0)
                 {
@@ -992,7 +992,7 @@ namespace TorvoTix.CtiServer
 
             try
             {
-                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_BackgroundMusic);
+                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.BackgroundMusic);
 
                 if (fc != null && fc.AccessCode.Length > 0)
                 {
@@ -1075,7 +1075,7 @@ namespace TorvoTix.CtiServer
             {
                 // Used as the access code when no night-service feature code is configured.
                 string fs = "818";               //mnem
-                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.Feature_NightService);
+                FeatureCode fc = CtiManager.GetFeatureCode(FeatureCodes.NightService);
                 if (fc != null)
                 {
                     fs = fc.AccessCode;

@@ -690,7 +690,7 @@ namespace TorvoTix.CtiServer
                             {
                                 log(string.Format("QueuedRemoveCall: Delete conference with only child {0}", child));
                                 child.Descriptor.IsChildCall = false;
-                                QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(child.Descriptor)));
+                                QueueEvent(new DevEventArgs(this, DevEventType.CallState, child.Descriptor));
                             }
                             else
                             {

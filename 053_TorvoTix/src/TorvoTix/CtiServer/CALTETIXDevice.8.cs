@@ -524,15 +524,15 @@ namespace TorvoTix.CtiServer
 				{
 					if (buttonMode == PhoneButtonModes.Display)
 					{
-						// Display-mode IDs are shifted so that LAST_LINE_KEY becomes SOFTKEY1 and
-						// the next ID becomes SOFTKEY2.
-						button = (ButtonIds)((int)button - LAST_LINE_KEY + (int)ButtonIds.SOFTKEY1);
+						// Display-mode IDs are shifted so that LAST_LINE_KEY becomes SoftKey1 and
+						// the next ID becomes SoftKey2.
+						button = (ButtonIds)((int)button - LAST_LINE_KEY + (int)ButtonIds.SoftKey1);
 					}
 					else if (buttonMode == PhoneButtonModes.Feature)
 					{
-						if (button == ButtonIds.CLEAR)
+						if (button == ButtonIds.Clear)
 						{
-							button = ButtonIds.EXIT;
+							button = ButtonIds.Exit;
 						}
 						else if (button == ButtonIds.RECALL)
 						{
@@ -542,13 +542,13 @@ namespace TorvoTix.CtiServer
 					log("Phone Button " + button.ToString() + " Mode=" + buttonMode.ToString() + " State=" + buttonState.ToString(), true);
 					bool release = false;
 					PhoneMsgShimArgs shimArgs = null;
-					if (button >= ButtonIds.SOFTKEY1 && button <= ButtonIds.SOFTKEY4)
+					if (button >= ButtonIds.SoftKey1 && button <= ButtonIds.SoftKey4)
 					{
 						bool answered = false;
 						release = true;
 						if (m_displayReq != null)
 						{
-							int promptIndex = (int)button - (int)ButtonIds.SOFTKEY1;
+							int promptIndex = (int)button - (int)ButtonIds.SoftKey1;
 							// A key with no matching prompt falls through to a plain key event.
 							if (promptIndex < m_displayReq.Prompts.Count)
 							{
@@ -584,7 +584,7 @@ namespace TorvoTix.CtiServer
 							}
 						}
 					}
-					else if (button == ButtonIds.EXIT)
+					else if (button == ButtonIds.Exit)
 					{
 						release = true;
 						keyArgs = new PhoneKeyEventArgs(m_desc.Number, button);
@@ -598,7 +598,7 @@ namespace TorvoTix.CtiServer
 							m_skMonitor.QueueEvent(keyArgs);
 						}
 					}
-					// Only soft keys and EXIT end the message. Other buttons, including BACK, send
+					// Only soft keys and Exit end the message. Other buttons, including BACK, send
 					// nothing and keep the display reserved.
 					if (release)
 					{

@@ -84,7 +84,7 @@ namespace TorvoTix.CtiServer
                             TelephonyFeatures.MessageWaiting |
                             TelephonyFeatures.DoNotDisturb |
                             TelephonyFeatures.Pickup |
-                            TelephonyFeatures.Pickup |
+                            TelephonyFeatures.Unpark |
                             TelephonyFeatures.AcdLogIn |
                             TelephonyFeatures.AcdLogOut |
                             TelephonyFeatures.AcdNotReady;
@@ -231,7 +231,7 @@ namespace TorvoTix.CtiServer
                             m_FeatureMask |= TelephonyFeatures.Drop;
                             if (!hasMonitor) {
                                 if (hasRelease) {
-                                    m_FeatureMask |= TelephonyFeatures.Hold;
+                                    m_FeatureMask |= TelephonyFeatures.Park;
                                 }
                             }
 
@@ -294,7 +294,7 @@ namespace TorvoTix.CtiServer
                                     TelephonyFeatures.Forward |
                                     TelephonyFeatures.CallForwardActive |
                                     TelephonyFeatures.MessageWaiting |
-                                    TelephonyFeatures.Pickup |
+                                    TelephonyFeatures.Unpark |
                                     TelephonyFeatures.LaunchMonitor |
                                     TelephonyFeatures.Pickup |
                                     TelephonyFeatures.DoNotDisturb;
@@ -675,7 +675,7 @@ namespace TorvoTix.CtiServer
                                     log("Unhiding call " + call.ToString() + " due to transfer");
                                     ((CCall)call).setHidden(false);
                                 }
-                                // The pending call is marked invalid and its CallChange is queued
+                                // The pending call is marked invalid and its CallState event is queued
                                 // before removeCall, so listeners see it disappear.
                                 if (call == this.pendingCall) {
                                     log(String.Format("callInfoState Reason = Transfer hiding pending call {0}", pendingCall.Descriptor));
@@ -739,7 +739,7 @@ namespace TorvoTix.CtiServer
                             stateChange = true;
 
                         }
-                        if ((state & (int)CallInfoStates.Calling) != 0) {
+                        if ((state & (int)CallInfoStates.CalledId) != 0) {
                             raw = info.CalledID;
                             raw = info.CalledID;
                             if (!String.IsNullOrEmpty(raw)) {
@@ -816,7 +816,7 @@ namespace TorvoTix.CtiServer
                                 }
                             }
                         }
-                        if ((state & (int)CallInfoStates.OtherParty) != 0 && info.DevSpecificSize > 0) {
+                        if ((state & (int)CallInfoStates.DevSpecific) != 0 && info.DevSpecificSize > 0) {
                             try {
                                 raw = info.DevSpecific;
                                 log(String.Format("CallInfoChange DevSpecific {0}", raw));

@@ -475,14 +475,14 @@ namespace TorvoTix.CtiServer
                         availableLicenses.AddRange(lics);
                         foreach (ElriNia.LicenseCount lc in availableLicenses)
                         {
-                            if (lc.License == ElriNia.LicenseMode.ReportingSvcs)
+                            if (lc.License == ElriNia.LicenseMode.SysReports)
                             {
                                 reportLimit = lc.Count;
                             }
-                            else if (lc.License == ElriNia.LicenseMode.SharedSvcs)
+                            else if (lc.License == ElriNia.LicenseMode.SharedServices)
                             {
                                 // sharedLicenses holds the license mode, not a count; it stays
-                                // None until the server reports SharedSvcs.
+                                // None until the server reports SharedServices.
                                 sharedLicenses = lc.License;
                             }
                             log(String.Format("CheckLicenses: {0}", lc));

@@ -863,17 +863,17 @@ namespace TorvoTix.CtiServer
                 {
                 if (code == 111605)
                   {
-                  newKey = Convert.ToInt32(FeatureCodes.SpeedDialProgram).ToString();
+                  newKey = Convert.ToInt32(FeatureCodes.DoNotDisturb).ToString();
                   fcTemp = (FeatureCodes)111605;
                   }
                 else if (code == 111602)
                   {
-                  newKey = Convert.ToInt32(FeatureCodes.VisualVoicemail).ToString();
+                  newKey = Convert.ToInt32(FeatureCodes.CallForward).ToString();
                   fcTemp = (FeatureCodes)111602;
                   }
                 else if (code == 111608)
                   {
-                  newKey = Convert.ToInt32(FeatureCodes.AutoAnswer).ToString();
+                  newKey = Convert.ToInt32(FeatureCodes.CustomMessage).ToString();
                   fcTemp = (FeatureCodes)111608;
                   }
 

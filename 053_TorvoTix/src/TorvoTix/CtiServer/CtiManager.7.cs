@@ -272,22 +272,22 @@ namespace TorvoTix.CtiServer
                                     n = 0;
                                     fc2 = null;
                                     key = null;
-                                    useFc = FeatureCodes.NoAnswer;
+                                    useFc = FeatureCodes.UnknownFeature;
                                     if (int.TryParse(serviceCodes[i].ProgNo, out n))
                                     {
                                         if (n == 111605)
                                         {
-                                            key = Convert.ToInt32(FeatureCodes.HuntMemberBusy).ToString();
+                                            key = Convert.ToInt32(FeatureCodes.DoNotDisturb).ToString();
                                             useFc = FeatureCodes.ChangeBusyCpNumber;
                                         }
                                         else if (n == 111602)
                                         {
-                                            key = Convert.ToInt32(FeatureCodes.HuntMemberNa).ToString();
+                                            key = Convert.ToInt32(FeatureCodes.CallForward).ToString();
                                             useFc = FeatureCodes.ChangeNaCpNumber;
                                         }
                                         else if (n == 111608)
                                         {
-                                            key = Convert.ToInt32(FeatureCodes.RpHuntMemberBusy).ToString();
+                                            key = Convert.ToInt32(FeatureCodes.CustomMessage).ToString();
                                             useFc = FeatureCodes.RpChangeBusyCpNumber;
                                         }
                                         if (!string.IsNullOrEmpty(key) && dictCodes.ContainsKey(key))
@@ -724,7 +724,7 @@ namespace TorvoTix.CtiServer
             {
                 if (settings.RestartFrequency == Frequency.Weekly)
                 {
-                    sched.Interval = EventInterval.WeeklyDay;
+                    sched.Interval = EventInterval.Weekly;
                 }
                 else
                 {
@@ -733,7 +733,7 @@ namespace TorvoTix.CtiServer
             }
             else
             {
-                sched.Interval = EventInterval.Off;
+                sched.Interval = EventInterval.Never;
             }
             sched.MonthlyDay = settings.MonthlyDay;
             sched.WeeklyDay = settings.RestartDayOfWeek;

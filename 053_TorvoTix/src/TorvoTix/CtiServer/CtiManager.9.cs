@@ -81,7 +81,7 @@ namespace TorvoTix.CtiServer
 		{
 			get
 			{
-				return settings.GetCode(FeatureCodes.qqVoiceMailForPaging);
+				return settings.GetCode(FeatureCodes.VoiceOverOneDigit);
 			}
 		}
 
@@ -251,13 +251,13 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                return GetFeatureCode(FeatureCodes.qqDoNotDisturb);
+                return GetFeatureCode(FeatureCodes.DoNotDisturb);
             }
             set
             {
                 // Only the access code is copied into the existing DND feature code. If none is
                 // defined, the value is dropped and nothing is saved.
-                FeatureCode dndMode = GetFeatureCode(FeatureCodes.qqDoNotDisturb);
+                FeatureCode dndMode = GetFeatureCode(FeatureCodes.DoNotDisturb);
                 if (dndMode != null)
                 {
                     dndMode.AccessCode = value.AccessCode;
@@ -457,9 +457,9 @@ namespace TorvoTix.CtiServer
                 // The hide event is queued whether BLF was enabled or disabled, and only for CALTETIX
                 // and Cisco devices. Other device types get no event.
                 if (dev is CALTETIXDevice)
-                    ((CALTETIXDevice)dev).QueueEvent(new DevEventArgs(dev, DevEventType.BlfUpdate, new DeviceChangeArgs(deviceInfo, CtiManager.BLF_HIDE)));
+                    ((CALTETIXDevice)dev).QueueEvent(new DevEventArgs(dev, DevEventType.DevChange, new DeviceChangeArgs(deviceInfo, CtiManager.BLF_HIDE)));
                 else if (dev is CiscoDevice)
-                    ((CiscoDevice)dev).QueueEvent(new DevEventArgs(dev, DevEventType.BlfUpdate, new DeviceChangeArgs(deviceInfo, CtiManager.BLF_HIDE)));
+                    ((CiscoDevice)dev).QueueEvent(new DevEventArgs(dev, DevEventType.DevChange, new DeviceChangeArgs(deviceInfo, CtiManager.BLF_HIDE)));
             }
             // Settings are saved even when the device name is unknown.
             saveSettings();
@@ -591,7 +591,7 @@ namespace TorvoTix.CtiServer
                                 // Prime device lamp assumed to be color 8000 (Red)
                                 dev.CurrentState = DeviceStates.OnRedLamp;
                                 break;
-                            case LampPattern.On:
+                            case LampPattern.Steady:
                                 dev.CurrentState = DeviceStates.Ringing;
                                 break;
                             case LampPattern.Disabled:

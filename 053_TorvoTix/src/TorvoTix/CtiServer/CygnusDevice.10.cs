@@ -35,7 +35,7 @@ namespace TorvoTix.CtiServer
                     if (m_actCall != null)
                     {
                         string code = CtiManager.vMailDialTerm;
-                        FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VirtualMailQuickTransfer);
+                        FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VoiceMailTransfer);
                         if (fc != null)
                         {
                             code = fc.AccessCode;
@@ -116,7 +116,7 @@ namespace TorvoTix.CtiServer
                                 else
                                 {
                                     Log("Complete VoiceMail Transfer via key press");
-                                    KeyPress(ButtonIds.TAP_AS_KEY17);
+                                    KeyPress(ButtonIds.Transfer);
                                     drop();
                                 }
                             }
@@ -160,7 +160,7 @@ namespace TorvoTix.CtiServer
                     else
                     {
                         string code = CtiManager.vMailDialTerm;
-                        FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VirtualMailQuickTransfer);
+                        FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VoiceMailTransfer);
                         if (fc != null)
                         {
                             code = fc.AccessCode;
@@ -223,8 +223,8 @@ namespace TorvoTix.CtiServer
                 try
                 {
                     Log("CheckVoiceMail");
-                    FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VoiceMailPilot);
-                    // Uses the VoiceMailPilot feature code, not settings.VoiceMailPilot as the
+                    FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VoiceMailLocal);
+                    // Uses the VoiceMailLocal feature code, not settings.VoiceMailPilot as the
                     // transfer paths do.
                     if (fc != null && fc.AccessCode.Length > 0)
                     { dial(fc.AccessCode, false); }
@@ -289,7 +289,7 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VirtualMailQuickTransfer);
+                        ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.VoiceMailTransfer);
                         if (fc != null && fc.AccessCode.Length > 0)
                         {
                             Log(string.Format("VoiceMailDial {0}", mailBox));
@@ -532,17 +532,17 @@ namespace TorvoTix.CtiServer
                                     case ForwardModes.Unconditional:
                                     case ForwardModes.UnconditionalInternal:
                                     case ForwardModes.UnconditionalExternal:
-                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.AlwaysForward);
+                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.CallForwardAll);
                                         break;
                                     case ForwardModes.Busy:
                                     case ForwardModes.BusyInternal:
                                     case ForwardModes.BusyExternal:
-                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.ForwardOnBusy);
+                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.CallForwardBusy);
                                         break;
                                     case ForwardModes.NoAnswer:
                                     case ForwardModes.NoAnswerInternal:
                                     case ForwardModes.NoAnswerExternal:
-                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.ForwardOnNoAnswer);
+                                        fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.CallForwardNoAns);
                                         break;
                                     case ForwardModes.BUSY:
                                     case ForwardModes.BUSY_INTERNAL:
@@ -586,7 +586,7 @@ namespace TorvoTix.CtiServer
                                     catch { }
                                     if (useCode)
                                     {
-                                        KeyPress(ButtonIds.TAP_AS_KEY20);
+                                        KeyPress(ButtonIds.Hold);
                                     }
                                     drop();
                                     result = true;
@@ -669,7 +669,7 @@ namespace TorvoTix.CtiServer
                             System.Threading.Thread.Sleep(1000);
                         }
                         catch { }
-                        KeyPress(ButtonIds.TAP_AS_KEY20);
+                        KeyPress(ButtonIds.Hold);
                         drop();
                         result = true;
                     }
@@ -732,7 +732,7 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.ToggleDND);
+                        ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.DoNotDisturb);
                         if (fc != null)
                         {
                             Log(string.Format("DoNotDisturb Mode {0}", mode.ToString()));
@@ -806,13 +806,13 @@ namespace TorvoTix.CtiServer
             {
                 try
                 {
-                    ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.CustomizeMessage);
+                    ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.CustomMessage);
                     if (fc != null && fc.AccessCode.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
                         // Key 24 is pressed before and after the digits, so the whole sequence is
                         // entered between these two presses.
-                        KeyPress(ButtonIds.TAP_AS_KEY24);
+                        KeyPress(ButtonIds.Speaker);
                         sb.Append(fc.AccessCode);
                         int ix = 0;
                         // When num is 0 or less, only the access code is keyed; CancelMessage
@@ -850,7 +850,7 @@ namespace TorvoTix.CtiServer
                                 KeyPress((ButtonIds)ix);
                             }
                         }
-                        KeyPress(ButtonIds.TAP_AS_KEY24);
+                        KeyPress(ButtonIds.Speaker);
                     }
                     else
                     {
@@ -898,7 +898,7 @@ namespace TorvoTix.CtiServer
             try
             {
                 Log("ToggleBackgroundMusic");
-                ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.MusicOnHold);
+                ElriNia.FeatureCode fc = CtiManager.GetFeatureCode(ElriNia.FeatureCodes.BackgroundMusic);
                 if (fc != null && fc.AccessCode.Length > 0)
                 {
                     dial(fc.AccessCode, false);

@@ -19,7 +19,7 @@ namespace TorvoTix.CtiServer
         // this can be called multiple times from different monitors
         public void AddBlfMonitor(MonitorPacket mon)
         {
-            // Duplicate adds are ignored, so each monitor gets exactly one MonitorStarted event.
+            // Duplicate adds are ignored, so each monitor gets exactly one initial DevChange event.
             if (!m_blfMonitors.Contains(mon))
             {
                 m_blfMonitors.Add(mon);
@@ -32,7 +32,7 @@ namespace TorvoTix.CtiServer
                     b = m_curCall.ToString();
                 }
                 QueueEvent(
-                    new DevEventArgs(this, DevEventType.MonitorStarted,
+                    new DevEventArgs(this, DevEventType.DevChange,
                         new DeviceChangeArgs(m_desc, b)
                         )
                     );

@@ -309,7 +309,7 @@ namespace TorvoTix.CtiServer
                 if (m_vidEvent != null)
                     m_vidEvent.OnVideoError(ve);
                 else
-                    QueueEvent(new DevEventArgs(this, DevEventType.Video, new VideoArgs(DevEventType.Video, ve)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.VideoError, new VideoArgs(DevEventType.VideoError, ve)));
             }
             catch (Exception ex)
             {
@@ -383,7 +383,7 @@ namespace TorvoTix.CtiServer
             if (m_vidEvent != null)
                 m_vidEvent.OnIndirectMemberListChange(vi);
             else
-                QueueEvent(new DevEventArgs(this, DevEventType.VideoIndirectList, new VideoPartnerArgs(DevEventType.VideoIndirectList, vi)));
+                QueueEvent(new DevEventArgs(this, DevEventType.VideoMember, new VideoPartnerArgs(DevEventType.VideoMember, vi)));
 
         }
         private void OnVideoLicenseDeActivateEvent(int result)

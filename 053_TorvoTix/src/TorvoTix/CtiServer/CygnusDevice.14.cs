@@ -1084,7 +1084,7 @@ namespace TorvoTix.CtiServer
                     // being consecutive in the enum.
                     ButtonIds func = (ButtonIds)((int)ButtonIds.K3 + (loginKey - 1));
                     KeyPress(func);
-                    KeyPress(ButtonIds.Num0);
+                    KeyPress(ButtonIds.Dialpad0);
                     foreach(ButtonIds id1 in keyList)
                     {
                         KeyPress(id1);

@@ -691,7 +691,7 @@ namespace TorvoTix.CtiServer
 				if (m_msgWait != msgWait)
 				{
 					m_msgWait = msgWait;
-					QueueEvent( new DevEventArgs( this, DevEventType.VoiceMail, new MsgWaitingArgs( true, msgWait )));
+					QueueEvent( new DevEventArgs( this, DevEventType.MsgWaiting, new MsgWaitingArgs( true, msgWait )));
 				}
 			}
 		}

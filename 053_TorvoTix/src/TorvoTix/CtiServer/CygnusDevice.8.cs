@@ -480,7 +480,7 @@ namespace TorvoTix.CtiServer
                 if (hr != 0)
                 {
                     Log("MakeCall Failed " + Convert.ToString(hr, 16));
-                    QueueEvent(new DevEventArgs(this, DevEventType.Failure, new CallReplyArgs(0, hr)));
+                    QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(0, hr)));
                 }
 			}
 			catch (Exception e)
@@ -568,7 +568,7 @@ namespace TorvoTix.CtiServer
                     if (hr != 0)
                     {
                         Log("MakeCall/Dial Failed " + Convert.ToString(hr, 16));
-                        QueueEvent(new DevEventArgs(this, DevEventType.Failure, new CallReplyArgs(0, hr)));
+                        QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(0, hr)));
                     }
 				}
                 catch (Exception e)
@@ -628,7 +628,7 @@ namespace TorvoTix.CtiServer
                 // is off hook, then speaker when the speaker is off hook.
                 if (m_canHook && m_offhook)
                 {
-                    KeyPress(ButtonIds.OnHook);
+                    KeyPress(ButtonIds.HookOn);
                 }
                 if (m_speakerOffhook)
                 {
@@ -1359,7 +1359,7 @@ namespace TorvoTix.CtiServer
                                 Log("Unhold Failed: {0}", Convert.ToString(hr, 16));
                                 // Failure is reported as a Failure event carrying the requested
                                 // handle.
-                                QueueEvent(new DevEventArgs(this, DevEventType.Failure, new CallReplyArgs(handle, hr)));
+                                QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(handle, hr)));
                             }
                             else
                             {

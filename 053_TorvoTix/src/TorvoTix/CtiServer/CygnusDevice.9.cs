@@ -55,7 +55,7 @@ namespace TorvoTix.CtiServer {
                             call.RedirectingID = dest;
                             if( result != 0 ) {
                                 Log( "BlindTransfer failed: {0}", Convert.ToString( result, 16 ) );
-                                QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure, new CallReplyArgs( call.Handle, result ) ) );
+                                QueueEvent( new DevEventArgs( this, DevEventType.CallReply, new CallReplyArgs( call.Handle, result ) ) );
                             }
                         } else {
                             // Use Consult to facilitate number translation
@@ -159,11 +159,11 @@ namespace TorvoTix.CtiServer {
                     }
                     fc = null;
                     if( pageType == PagingType.External ) {
-                        fc = CtiManager.GetFeatureCode( FeatureCodes.ExternalPaging );
+                        fc = CtiManager.GetFeatureCode( FeatureCodes.PagingExternal );
                     } else if( pageType == PagingType.ExtFlex ) {
                         fc = CtiManager.GetFeatureCode( FeatureCodes.ExternalFlexPaging );
                     } else {
-                        fc = CtiManager.GetFeatureCode( FeatureCodes.InternalPaging );
+                        fc = CtiManager.GetFeatureCode( FeatureCodes.PagingInternal );
                     }
                     if( fc != null && fc.AccessCode.Length > 0 ) {
                         dest = fc.AccessCode + dest;
@@ -199,7 +199,7 @@ namespace TorvoTix.CtiServer {
                         result = m_telBasic.Unpark( int.Parse( dest ), out replyPending );
                         if( result != 0 ) {
                             Log( "Unpark Failed: {0}", Convert.ToString( result, 16 ) );
-                            QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure, new CallReplyArgs( 0, result ) ) );
+                            QueueEvent( new DevEventArgs( this, DevEventType.CallReply, new CallReplyArgs( 0, result ) ) );
                         }
                     } else {
                         Log( string.Format( "Unpark:  Unavailable with current call {0}", m_curCall.ToString() ) );
@@ -229,11 +229,11 @@ namespace TorvoTix.CtiServer {
                         // in different argument positions. A nonzero result or an exception falls
                         // back to dialing the feature code. Every other code goes straight to the
                         // feature code.
-                        if( code == FeatureCodes.PickupExtended ) {
+                        if( code == FeatureCodes.GroupPickupSpecified ) {
                             Log( "TellaViaBasic.Pickup({0}, string.Empty, out req", dest );
                             result = m_telBasic.Pickup( dest, string.Empty, out replyPending );
                             useCode = (result != 0);
-                        } else if( code == FeatureCodes.PickupDirected ) {
+                        } else if( code == FeatureCodes.DirectedCallPickup ) {
                             Log( "TellaViaBasic.Pickup(string.Empty, {0}, out req", dest );
                             result = m_telBasic.Pickup( string.Empty, dest, out replyPending );
                             useCode = (result != 0);
@@ -249,7 +249,7 @@ namespace TorvoTix.CtiServer {
                             accessCode = fc.AccessCode;
                             // The destination is appended to the access code only for extended and
                             // directed pickup.
-                            if( code == FeatureCodes.PickupExtended || code == FeatureCodes.PickupDirected ) {
+                            if( code == FeatureCodes.GroupPickupSpecified || code == FeatureCodes.DirectedCallPickup ) {
                                 accessCode += dest;
                             }
                             dial( accessCode, false );
@@ -303,7 +303,7 @@ namespace TorvoTix.CtiServer {
             bool result = false;
 
             try {
-                FeatureCode fc = CtiManager.GetFeatureCode( FeatureCodes.AudioMediaSwitch );
+                FeatureCode fc = CtiManager.GetFeatureCode( FeatureCodes.SwitchVoiceSignaling );
                 CallDescriptor call = FindCallByHandle( callHandle );
                 if( fc != null && call != null && !string.IsNullOrEmpty( fc.AccessCode ) ) {
                     Log( "SwitchVoiceSignaling for call {0}", call );
@@ -331,9 +331,9 @@ namespace TorvoTix.CtiServer {
                     call = FindCallByHandle( callHandle );
                     if( call != null ) {
                         // Clear hold and make external call for announcement
-                        fc = CtiManager.GetFeatureCode( FeatureCodes.VoxPathVoiceMessage );
+                        fc = CtiManager.GetFeatureCode( FeatureCodes.VoiceOver );
                         if( fc == null ) {
-                            fc = CtiManager.GetFeatureCode( FeatureCodes.VoicePath );
+                            fc = CtiManager.GetFeatureCode( FeatureCodes.VoiceOverOneDigit );
                         }
                         if( fc != null && !string.IsNullOrEmpty( fc.AccessCode ) ) {
                             Log( string.Format( "Voice Over for call {0}", call.ToString() ) );
@@ -394,7 +394,7 @@ namespace TorvoTix.CtiServer {
                                 cnt--;
                             }
                         } else {
-                            QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure,
+                            QueueEvent( new DevEventArgs( this, DevEventType.CallReply,
                                 new CallReplyArgs( m_actCall.Handle, 262668 ) ) );
                             return false;
                         }
@@ -425,12 +425,12 @@ namespace TorvoTix.CtiServer {
                             result = true;
                         } else {
                             Log( "VoiceOver Failed: {0}", Convert.ToString( devResult, 16 ) );
-                            QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure,
+                            QueueEvent( new DevEventArgs( this, DevEventType.CallReply,
                                 new CallReplyArgs( 0, devResult ) ) );
                         }
                     } else {
                         Log( "VoiceOver Failed: {0}", Convert.ToString( devResult, 16 ) );
-                        QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure,
+                        QueueEvent( new DevEventArgs( this, DevEventType.CallReply,
                             new CallReplyArgs( 0, devResult ) ) );
                     }
                 }
@@ -446,7 +446,7 @@ namespace TorvoTix.CtiServer {
         /// <param name="callHandle">Call Handle for CCR campoon</param>
         public void AutoCallback( int callHandle ) {
             // The work runs on the thread pool so the caller is not blocked. Failures come back
-            // only as RequestFailure events.
+            // only as CallReply events.
             ThreadPool.QueueUserWorkItem( new WaitCallback( CallbackProc ), callHandle );
         }
 
@@ -474,14 +474,14 @@ namespace TorvoTix.CtiServer {
                                         out cbIdHandle, out replyPending );
                     if( devResult != 0 ) {
                         Log( "AutoCallback Failed: {0}", Convert.ToString( devResult, 16 ) );
-                        QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure,
+                        QueueEvent( new DevEventArgs( this, DevEventType.CallReply,
                             new CallReplyArgs( 0, devResult ) ) );
                     } else {
                         // Wait for operation complete and remove the original call
                         waitForReply();
                         cbHandle = (int)handle;
                         // The original call is dropped only after the switch accepts the callback
-                        // request. On failure it stays up and a RequestFailure event is queued.
+                        // request. On failure it stays up and a CallReply event is queued.
                         drop( cbHandle );
                     }
                 }
@@ -522,7 +522,7 @@ namespace TorvoTix.CtiServer {
                                             out cbIdHandle, out replyPending );
                     if( devResult != 0 ) {
                         Log( "CallbackRequest Failed: {0}", Convert.ToString( devResult, 16 ) );
-                        QueueEvent( new DevEventArgs( this, DevEventType.RequestFailure,
+                        QueueEvent( new DevEventArgs( this, DevEventType.CallReply,
                             new CallReplyArgs( 0, devResult ) ) );
                     } else {
                         waitForReply();
@@ -580,7 +580,7 @@ namespace TorvoTix.CtiServer {
                 if( errCode != 0 ) {
                     Log( "CampOn Failed: {0}", Convert.ToString( errCode, 16 ) );
                     QueueEvent( new DevEventArgs( this,
-                        DevEventType.RequestFailure,
+                        DevEventType.CallReply,
                         new CallReplyArgs( 0, errCode ) ) );
                 } else {
                     // campCall keeps the completion id so that CallbackProc and CBRequestProc can
@@ -611,7 +611,7 @@ namespace TorvoTix.CtiServer {
                         devResult = m_telBasic.CompleteCall( (int)CompleteCallTypes.Camp, out req, out replyPending );
                         if( devResult != 0 ) {
                             QueueEvent( new DevEventArgs( this,
-                                DevEventType.RequestFailure,
+                                DevEventType.CallReply,
                                 new CallReplyArgs( callHandle, devResult ) ) );
                         }
                     }
@@ -632,7 +632,7 @@ namespace TorvoTix.CtiServer {
                     if( cd != null ) {
                         Log( "Redirect call " + cd + " to " + dest );
                         // A failed redirect is only logged. Unlike blindTransfer, no
-                        // RequestFailure event is queued.
+                        // CallReply event is queued.
                         result = m_telBasic.Redirect( dest, cd.Address, out replyPending );
                         if( result != 0 ) {
                             Log( "Redirect failed {0}", Convert.ToString( result, 16 ) );
@@ -772,9 +772,9 @@ namespace TorvoTix.CtiServer {
                     }
                     m_telBasic.PhoneOperateKey( 4, key, 3 );
                 } else if( m_canHook ) {
-                    if( button == ButtonIds.HkOffhookOnly ) {
+                    if( button == ButtonIds.HookOff ) {
                         key = 1;
-                    } else if( button == ButtonIds.HkOnhook ) {
+                    } else if( button == ButtonIds.HookOn ) {
                         // Going on-hook sets m_ignoreDrop before the hook change is sent.
                         m_ignoreDrop = true;
                         key = 0;
