@@ -16,7 +16,8 @@
  * Every change is queued as the LINE_* message (LINE_REPLY, LINE_CALLSTATE, LINE_NEWCALL, LINE_CALLINFO) that lineGetMessage hands out, and the structures (LINEDEVCAPS, LINEADDRESSCAPS,
  * LINECALLINFO, LINECALLSTATUS, ...) are filled in the TAPI 2.x layout with UTF-16 strings.
  * Strings passed in arrive as UTF-8 (Mono marshals CharSet.Auto as UTF-8 here).
- * There are no phone devices (phoneInitializeEx reports none).
+ * Phone devices, one per extension, only with TAPI_STUB_PHONES=1 (the phone block before the ACD
+ * block); without it phoneInitializeEx reports none.
  */
 #include <pthread.h>
 #include <stdio.h>
@@ -125,6 +126,10 @@ static LINEMESSAGE queue[MAX_MSGS];
 static int qHead, qCount;
 static int initialized;
 static DWORD nextRequest = 1, nextCallId = 1000;
+static void phoneRefresh(int l); /* phone block */
+static const char *deviceName(int dev, char *name, size_t size);
+static int phonesServed(void);
+static int acdAgentState(const char *ext); /* ACD block */
 
 #define HLINEAPP 0x00010001u
 #define HLINE(i) (0x00020000u + (DWORD)(i))
@@ -135,6 +140,7 @@ static DWORD nextGeneration = 1;
 static void configure(void)
 {
 	const char *cfg = getenv("TAPI_STUB_EXTENSIONS");
+	phonesServed();
 	if (cfg == NULL || *cfg == 0)
 		cfg = "101,102,103,104";
 	numLines = 0;
@@ -208,6 +214,7 @@ static void setState(int c, DWORD state, DWORD mode)
 	k->since = time(NULL);
 	if (lines[k->line].open)
 		post(HCALL(c), LINE_CALLSTATE, lines[k->line].instance, state, mode, 0);
+	phoneRefresh(k->line);
 }
 
 static int newCall(int line, DWORD state, DWORD origin, const char *remote, int announce)
@@ -417,11 +424,10 @@ DWORD lineGetDevCapsW(DWORD hLineApp, int dev, int api, int ext, uint8_t *buf)
 		return LINEERR_BADDEVICEID;
 	if (!begin(buf, fixed, &total))
 		return LINEERR_STRUCTURETOOSMALL;
-	snprintf(name, sizeof(name), "Extension %s Ordinary", lines[dev].ext);
 	putStr(buf, total, &used, &needed, 3, "CALTETIX TSP");
 	putStr(buf, total, &used, &needed, 5, "Plain PBX");
 	putDw(buf, 7, 1000 + (DWORD)dev);
-	putStr(buf, total, &used, &needed, 8, name);
+	putStr(buf, total, &used, &needed, 8, deviceName(dev, name, sizeof(name)));
 	putDw(buf, 10, 3);      /* STRINGFORMAT_UNICODE */
 	putDw(buf, 11, 1);      /* LINEADDRESSMODE_ADDRESSID */
 	putDw(buf, 12, 2);      /* the extension and its ANS address */
@@ -1428,46 +1434,577 @@ DWORD lineHandoffW(DWORD hCall, void *file, int mode)
 	return LINEERR_OPERATIONUNAVAIL;
 }
 
-/* ---- phone API: this PBX has no phone devices ---- */
+/* ---- phone devices ----
+ * With TAPI_STUB_PHONES=1 the PBX has one phone per extension, phone device n beside line device
+ * n, named as its line ("CALTETIX Extension <n>", the name both lines and phones then carry, by
+ * which 053 CtiManager pairs them: an extension with a display phone, not an ordinary line);
+ * without it there are no phone devices. A phone has PHONE_KEYS keys, each with a lamp: 0-11 the dial pad (0-9, *, #), 17-24 the feature keys
+ * (Transfer, Redial, Conf, Hold, Flash, Feature, Answer, Speaker), 28 the line key of its
+ * extension, 29-32 the ACD keys (ACDLOGIN/OUT, ACDOFFDUTY, ACDWRAPUP, ACDEMERGENCYCALL),
+ * 76-79 the soft keys, and lamp 80 the big LED. Keys are pressed by the TSP's text command
+ * "KEY <n>" through phoneDevSpecific: a digit takes the line off hook (a dial-tone call) and
+ * dials once the digits name an extension (or at "#"), Speaker answers a ringing call, hangs up
+ * the line's call or goes off hook, Answer answers, Hold holds, the line key answers or takes
+ * back a held call; every press is reported as PHONE_BUTTON. The display (2 rows of 24) shows the extension and
+ * the state of its line's call (or the digits being dialled); the line key's lamp follows the
+ * call (flash ringing, steady in use, wink held) and the big LED flashes while it rings; the ACD
+ * keys' lamps follow the agent's state (steady while logged in, resting, wrapping up). Changes go
+ * out as PHONE_STATE (DISPLAY, LAMP, SPEAKERHOOKSWITCH) for the states phoneSetStatusMessages
+ * asked for, and each request is answered with PHONE_REPLY. phoneSetDisplay and phoneSetLamp
+ * write the display and lamps; "DISPLAY START <rows>" keeps the display for the application
+ * until "DISPLAY END"; the TSP's other text commands are accepted.
+ */
+#define PHONE_BUTTON 14
+#define PHONE_REPLY 17
+#define PHONE_STATE 18
+#define PHONEERR_BADDEVICEID 0x90000002u
+#define PHONEERR_INVALBUTTONLAMPID 0x90000009u
+#define PHONEERR_INVALPHONEHANDLE 0x90000013u
+#define PHONEERR_STRUCTURETOOSMALL 0x90000021u
+#define PHONEERR_UNINITIALIZED 0x90000022u
+#define PST_DISPLAY 0x20
+#define PST_LAMP 0x40
+#define PST_SPEAKERHOOK 0x1000
+#define LAMP_OFF 0x2
+#define LAMP_STEADY 0x4
+#define LAMP_WINK 0x8
+#define LAMP_FLASH 0x10
+#define PHONE_KEYS 81
+#define KEY_SPEAKER 24
+#define KEY_LINE 28
+#define KEY_ACD 29         /* login, rest, wrap-up, emergency */
+#define BIG_LED 80
+#define DISPLAY_COLS 24
+#define HPHONEAPP 0x00040001u
+#define HPHONE(i) (0x00050000u + (DWORD)(i))
+
+typedef struct {
+	int open;
+	uintptr_t instance;
+	DWORD states, buttonModes, buttonStates; /* phoneSetStatusMessages */
+	DWORD lamps[PHONE_KEYS];
+	DWORD bigLed;              /* the big LED as phoneSetLamp left it */
+	char display[2 * DISPLAY_COLS + 1];
+	int reserved;              /* "DISPLAY START": the application holds the display */
+	char digits[NUM_LEN];
+} Phone;
+
+static Phone phones[MAX_LINES];
+static int phonesInit, phonesOn;
+static LINEMESSAGE pqueue[MAX_MSGS];
+static int pqHead, pqCount;
+
+static const char *const keyText[PHONE_KEYS] = {
+	"0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "*", "#",
+	[17] = "TRANSFER", "REDIAL", "CONF", "HOLD", "FLASH", "FEATURE", "ANSWER", "SPEAKER",
+	[29] = "ACDLOGIN/OUT", "ACDOFFDUTY", "ACDWRAPUP", "ACDEMERGENCYCALL",
+	[76] = "SOFT1", "SOFT2", "SOFT3", "SOFT4"};
+
+/* Whether phones are served is taken from the environment when the line or phone layer starts. */
+static int phonesServed(void)
+{
+	const char *on = getenv("TAPI_STUB_PHONES");
+	phonesOn = on && strcmp(on, "1") == 0;
+	return phonesOn;
+}
+
+static const char *deviceName(int dev, char *name, size_t size)
+{
+	snprintf(name, size, phonesOn ? "CALTETIX Extension %s" : "Extension %s Ordinary", lines[dev].ext);
+	return name;
+}
+
+/* PHONEBUTTONMODE_ of key k: keypad, call (line key), display (soft keys), feature or dummy. */
+static DWORD keyMode(int k)
+{
+	if (k < 12)
+		return 0x8;
+	if (k == KEY_LINE)
+		return 0x2;
+	if (k >= 76 && k < BIG_LED)
+		return 0x20;
+	return keyText[k] ? 0x4 : 0x1;
+}
+
+static int phoneOf(DWORD hPhone)
+{
+	int i = (int)(hPhone - HPHONE(0));
+	return (hPhone >= HPHONE(0) && i < numLines && phones[i].open) ? i : -1;
+}
+
+static void postPhone(int p, DWORD msg, uintptr_t p1, uintptr_t p2, uintptr_t p3)
+{
+	if (!phones[p].open || pqCount == MAX_MSGS)
+		return;
+	LINEMESSAGE *m = &pqueue[(pqHead + pqCount) % MAX_MSGS];
+	m->hDevice = HPHONE(p);
+	m->dwMessageID = msg;
+	m->dwCallbackInstance = phones[p].instance;
+	m->dwParam1 = p1;
+	m->dwParam2 = p2;
+	m->dwParam3 = p3;
+	pqCount++;
+}
+
+static void phoneState(int p, DWORD state, DWORD detail)
+{
+	if (phones[p].states & state)
+		postPhone(p, PHONE_STATE, state, detail, 0);
+}
+
+static int phoneReply(int p, DWORD result)
+{
+	DWORD req = nextRequest++;
+	if (nextRequest > 0x7FFFFFF0u)
+		nextRequest = 1;
+	postPhone(p, PHONE_REPLY, req, result, 0);
+	return (int)req;
+}
+
+static void setLamp(int p, int k, DWORD mode)
+{
+	if (phones[p].lamps[k] == mode)
+		return;
+	phones[p].lamps[k] = mode;
+	phoneState(p, PST_LAMP, (DWORD)k);
+}
+
+/* The display as the phone hands it out: each row without trailing blanks, ended by "\n". */
+static const char *displayText(int p, char *out)
+{
+	char d[2 * DISPLAY_COLS + 1];
+	snprintf(d, sizeof(d), "%-*s", 2 * DISPLAY_COLS, phones[p].display);
+	for (int r = 0, n = 0; r < 2; r++) {
+		int len = DISPLAY_COLS;
+		while (len > 0 && d[r * DISPLAY_COLS + len - 1] == ' ')
+			len--;
+		n += sprintf(out + n, "%.*s\n", len, d + r * DISPLAY_COLS);
+	}
+	return out;
+}
+
+static void setDisplay(int p, const char *text)
+{
+	if (strcmp(phones[p].display, text) == 0)
+		return;
+	snprintf(phones[p].display, sizeof(phones[p].display), "%s", text);
+	phoneState(p, PST_DISPLAY, 0);
+}
+
+/* The first call of line l in one of the given states, or -1. */
+static int callIn(int l, DWORD states)
+{
+	for (int c = 0; c < MAX_CALLS; c++)
+		if (calls[c].used && calls[c].line == l && !calls[c].isConf && (calls[c].state & states))
+			return c;
+	return -1;
+}
+
+#define ST_INUSE (ST_DIALTONE | ST_DIALING | ST_RINGBACK | ST_BUSY | ST_CONNECTED | ST_CONFERENCED)
+
+/* Phone l shows the state of its line: display, line key lamp, big LED and hook switch. */
+static void phoneRefresh(int l)
+{
+	static const struct { DWORD state; const char *word; } words[] = {
+		{ST_OFFERING, "RINGING"}, {ST_DIALTONE, "DIAL"}, {ST_DIALING, "CALLING"},
+		{ST_RINGBACK, "CALLING"}, {ST_BUSY, "BUSY"}, {ST_CONNECTED, "TALK"},
+		{ST_CONFERENCED, "CONF"}, {ST_ONHOLD, "HOLD"}, {ST_DISCONNECTED, "DISCONNECTED"}};
+	char text[2 * DISPLAY_COLS + 1], row[DISPLAY_COLS + 1] = "";
+	if (!phonesInit || l < 0 || l >= numLines || !phones[l].open)
+		return;
+	Phone *ph = &phones[l];
+	int ringing = callIn(l, ST_OFFERING), busy = callIn(l, ST_INUSE), held = callIn(l, ST_ONHOLD);
+	int shown = ringing >= 0 ? ringing : busy >= 0 ? busy : held >= 0 ? held : callIn(l, ST_DISCONNECTED);
+	if (busy < 0 && ringing < 0)
+		ph->digits[0] = 0;
+	if (shown >= 0 && calls[shown].state == ST_DIALTONE)
+		snprintf(row, sizeof(row), "DIAL %s", ph->digits);
+	else if (shown >= 0)
+		for (size_t w = 0; w < sizeof(words) / sizeof(words[0]); w++)
+			if (words[w].state == calls[shown].state)
+				snprintf(row, sizeof(row), "%s %s", words[w].word, calls[shown].remote);
+	/* row 1 the extension, row 2 the call */
+	snprintf(text, sizeof(text), "EXT %-*.*s%s", DISPLAY_COLS - 4, DISPLAY_COLS - 4, lines[l].ext, row);
+	if (!ph->reserved)
+		setDisplay(l, text);
+	int agent = acdAgentState(lines[l].ext); /* ACD keys: logged in, resting, wrapping up */
+	setLamp(l, KEY_ACD, agent >= 0 ? LAMP_STEADY : LAMP_OFF);
+	setLamp(l, KEY_ACD + 1, agent == 2 ? LAMP_STEADY : LAMP_OFF);
+	setLamp(l, KEY_ACD + 2, agent == 3 ? LAMP_STEADY : LAMP_OFF);
+	setLamp(l, KEY_LINE, ringing >= 0 ? LAMP_FLASH : busy >= 0 ? LAMP_STEADY : held >= 0 ? LAMP_WINK : LAMP_OFF);
+	setLamp(l, BIG_LED, ringing >= 0 ? LAMP_FLASH : ph->bigLed);
+	DWORD hook = ph->lamps[KEY_SPEAKER];
+	setLamp(l, KEY_SPEAKER, busy >= 0 ? LAMP_STEADY : LAMP_OFF);
+	if (hook != ph->lamps[KEY_SPEAKER])
+		phoneState(l, PST_SPEAKERHOOK, busy >= 0 ? 0x8 : 0x1);
+}
+
+static void answerCall(int c)
+{
+	setState(c, ST_CONNECTED, 0);
+	if (calls[c].peer >= 0) {
+		setState(calls[c].peer, ST_CONNECTED, 0);
+		callInfoChanged(calls[c].peer, INFO_CONNECTEDID);
+	}
+}
+
+/* Off hook: answer the ringing call, or take a dial tone. */
+static void offHook(int l)
+{
+	int c = callIn(l, ST_OFFERING);
+	if (c >= 0)
+		answerCall(c);
+	else if (callIn(l, ST_INUSE) < 0)
+		newCall(l, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 1);
+}
+
+/* On hook: the line's call in use (or left disconnected) is dropped. */
+static void onHook(int l)
+{
+	int c = callIn(l, ST_INUSE | ST_DISCONNECTED);
+	if (c >= 0)
+		dropCall(c);
+}
+
+static void pressKey(int l, int k)
+{
+	Phone *ph = &phones[l];
+	int c;
+	if (k < 12) {
+		if (callIn(l, (ST_INUSE & ~ST_DIALTONE) | ST_OFFERING) >= 0)
+			return;
+		if ((c = callIn(l, ST_DIALTONE)) < 0)
+			c = newCall(l, ST_DIALTONE, ORIGIN_OUTBOUND, NULL, 1);
+		size_t n = strlen(ph->digits);
+		if (c < 0)
+			return;
+		if (k == 11 && n > 0)
+			route(c, ph->digits);
+		else if (k != 11 && n + 1 < NUM_LEN) {
+			ph->digits[n] = keyText[k][0];
+			ph->digits[n + 1] = 0;
+			if (lineByExt(ph->digits) >= 0 && lineByExt(ph->digits) != l)
+				route(c, ph->digits);
+		}
+	} else if (k == KEY_SPEAKER) {
+		if (callIn(l, ST_OFFERING) < 0 && callIn(l, ST_INUSE | ST_DISCONNECTED) >= 0)
+			onHook(l);
+		else
+			offHook(l);
+	} else if (k == 23 && (c = callIn(l, ST_OFFERING)) >= 0)
+		answerCall(c);
+	else if (k == 20 && (c = callIn(l, ST_CONNECTED)) >= 0)
+		setState(c, ST_ONHOLD, 0);
+	else if (k == KEY_LINE) {
+		if ((c = callIn(l, ST_ONHOLD)) >= 0 && callIn(l, ST_INUSE) < 0)
+			setState(c, ST_CONNECTED, 0);
+		else
+			offHook(l);
+	}
+	phoneRefresh(l);
+}
 
 DWORD phoneInitializeExW(DWORD *hPhoneApp, void *hInstance, void *callback, const char *appName,
                          DWORD *numDevs, DWORD *apiVersion, void *params)
 {
+	pthread_mutex_lock(&lock);
+	if (!initialized && numLines == 0)
+		configure();
+	memset(phones, 0, sizeof(phones));
+	pqHead = pqCount = 0;
+	phonesInit = 1;
 	if (hPhoneApp)
-		*hPhoneApp = 0x00040001u;
+		*hPhoneApp = HPHONEAPP;
 	if (numDevs)
-		*numDevs = 0;
+		*numDevs = phonesServed() ? (DWORD)numLines : 0;
+	if (apiVersion && (*apiVersion == 0 || *apiVersion > 0x00020002u))
+		*apiVersion = 0x00020002u;
+	pthread_mutex_unlock(&lock);
 	return 0;
 }
 
 DWORD phoneShutdown(DWORD hPhoneApp)
 {
+	pthread_mutex_lock(&lock);
+	phonesInit = 0;
+	memset(phones, 0, sizeof(phones));
+	pthread_mutex_unlock(&lock);
 	return 0;
 }
 
-DWORD phoneGetMessage(DWORD hPhoneApp, void *msg, int timeout)
+DWORD phoneGetMessage(DWORD hPhoneApp, LINEMESSAGE *msg, int timeout)
 {
-	return PHONEERR_OPERATIONFAILED;
+	DWORD err = PHONEERR_OPERATIONFAILED;
+	pthread_mutex_lock(&lock);
+	if (!phonesInit)
+		err = PHONEERR_UNINITIALIZED;
+	else if (pqCount > 0) {
+		if (msg)
+			*msg = pqueue[pqHead];
+		pqHead = (pqHead + 1) % MAX_MSGS;
+		pqCount--;
+		err = 0;
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+static int phoneDev(int dev)
+{
+	return phonesOn && dev >= 0 && dev < numLines;
 }
 
 DWORD phoneNegotiateAPIVersion(DWORD hPhoneApp, int dev, int low, int high, int *version, void *extId)
 {
-	return 0x90000002u; /* PHONEERR_BADDEVICEID */
+	if (!phoneDev(dev))
+		return PHONEERR_BADDEVICEID;
+	if (extId)
+		memset(extId, 0, 16);
+	if (version)
+		*version = high > 0x00020002 ? 0x00020002 : high;
+	return 0;
 }
 
 DWORD phoneNegotiateExtVersion(DWORD hPhoneApp, int dev, int api, int low, int high, int *ext)
 {
-	return 0x90000002u;
+	if (!phoneDev(dev))
+		return PHONEERR_BADDEVICEID;
+	if (ext)
+		*ext = 0;
+	return 0;
 }
 
-DWORD phoneGetDevCapsW(DWORD hPhoneApp, int dev, int api, int ext, void *caps)
+/* Appends count DWORDs at *used when they fit, and stores size/offset. */
+static void putArr(uint8_t *buf, DWORD total, DWORD *used, DWORD *needed, int sizeIdx, const DWORD *v, int count)
 {
-	return 0x90000002u;
+	DWORD bytes = (DWORD)count * 4;
+	*needed += bytes;
+	if (*used + bytes > total)
+		return;
+	memcpy(buf + *used, v, bytes);
+	putDw(buf, sizeIdx, bytes);
+	putDw(buf, sizeIdx + 1, *used);
+	*used += bytes;
+}
+
+DWORD phoneGetDevCapsW(DWORD hPhoneApp, int dev, int api, int ext, uint8_t *buf)
+{
+	const DWORD fixed = 196;
+	DWORD total, used = fixed, needed = fixed, modes[PHONE_KEYS], funcs[PHONE_KEYS], lamps[PHONE_KEYS];
+	char name[NUM_LEN + 32];
+	if (!phoneDev(dev))
+		return PHONEERR_BADDEVICEID;
+	if (!begin(buf, fixed, &total))
+		return PHONEERR_STRUCTURETOOSMALL;
+	for (int k = 0; k < PHONE_KEYS; k++) {
+		modes[k] = keyMode(k);
+		funcs[k] = k == KEY_LINE ? 0x80000118u : 0;
+		lamps[k] = 0x7E; /* off, steady, wink, flash, flutter, broken flutter */
+	}
+	putStr(buf, total, &used, &needed, 3, "CALTETIX TSP");
+	putStr(buf, total, &used, &needed, 5, "Plain PBX");
+	putDw(buf, 7, 2000 + (DWORD)dev);
+	putStr(buf, total, &used, &needed, 8, deviceName(dev, name, sizeof(name)));
+	putDw(buf, 10, 3);          /* STRINGFORMAT_UNICODE */
+	putDw(buf, 11, PST_DISPLAY | PST_LAMP | PST_SPEAKERHOOK | 0x1 | 0x80);
+	putDw(buf, 12, 0x2);        /* PHONEHOOKSWITCHDEV_SPEAKER */
+	putDw(buf, 14, 0x1 | 0x8);  /* on hook, mic and speaker */
+	putDw(buf, 18, 2);
+	putDw(buf, 19, DISPLAY_COLS);
+	putDw(buf, 20, 1);
+	putDw(buf, 21, PHONE_KEYS);
+	putArr(buf, total, &used, &needed, 22, modes, PHONE_KEYS);
+	putArr(buf, total, &used, &needed, 24, funcs, PHONE_KEYS);
+	putArr(buf, total, &used, &needed, 26, lamps, PHONE_KEYS);
+	putDw(buf, 40, 0x1 | 0x8);
+	putDw(buf, 43, 0x1 | 0x8);
+	finish(buf, used, needed);
+	return 0;
 }
 
 DWORD phoneOpen(DWORD hPhoneApp, int dev, DWORD *hPhone, int api, int ext, int inst, int priv)
 {
-	return 0x90000002u;
+	pthread_mutex_lock(&lock);
+	DWORD err = 0;
+	if (!phonesInit)
+		err = PHONEERR_UNINITIALIZED;
+	else if (!phoneDev(dev))
+		err = PHONEERR_BADDEVICEID;
+	else {
+		phones[dev].open = 1;
+		phones[dev].instance = (uintptr_t)(DWORD)inst;
+		if (hPhone)
+			*hPhone = HPHONE(dev);
+		phoneRefresh(dev);
+	}
+	pthread_mutex_unlock(&lock);
+	return err;
+}
+
+DWORD phoneClose(DWORD hPhone)
+{
+	pthread_mutex_lock(&lock);
+	int p = phoneOf(hPhone);
+	if (p >= 0) {
+		phones[p].open = 0;
+		phones[p].states = phones[p].buttonModes = phones[p].buttonStates = 0;
+		phones[p].reserved = 0;
+	}
+	pthread_mutex_unlock(&lock);
+	return p >= 0 ? 0 : PHONEERR_INVALPHONEHANDLE;
+}
+
+/* Runs body with p the open phone hPhone, under the lock; the handle's error otherwise. */
+#define WITH_PHONE(hPhone, p, body) \
+	do { \
+		pthread_mutex_lock(&lock); \
+		int p = phoneOf(hPhone); \
+		if (p < 0) { \
+			pthread_mutex_unlock(&lock); \
+			return PHONEERR_INVALPHONEHANDLE; \
+		} \
+		body; \
+		pthread_mutex_unlock(&lock); \
+	} while (0)
+
+DWORD phoneGetDisplay(DWORD hPhone, uint8_t *buf)
+{
+	DWORD total, used = 24, needed = 24;
+	char text[2 * DISPLAY_COLS + 3];
+	WITH_PHONE(hPhone, p, {
+		if (!begin(buf, 24, &total)) {
+			pthread_mutex_unlock(&lock);
+			return PHONEERR_STRUCTURETOOSMALL;
+		}
+		putDw(buf, 3, 3);
+		putStr(buf, total, &used, &needed, 4, displayText(p, text));
+		finish(buf, used, needed);
+	});
+	return 0;
+}
+
+int phoneSetDisplay(DWORD hPhone, int row, int col, const uint8_t *text, int size)
+{
+	int req;
+	WITH_PHONE(hPhone, p, {
+		char d[sizeof(phones[p].display)];
+		snprintf(d, sizeof(d), "%-*s", 2 * DISPLAY_COLS, phones[p].display);
+		/* the text arrives as UTF-16 */
+		for (int i = 0, at = row * DISPLAY_COLS + col; text && i + 1 < size && at >= 0 && at < 2 * DISPLAY_COLS; i += 2, at++)
+			d[at] = (char)(text[i] ? text[i] : ' ');
+		setDisplay(p, d);
+		req = phoneReply(p, 0);
+	});
+	return req;
+}
+
+DWORD phoneGetLamp(DWORD hPhone, int lamp, DWORD *mode)
+{
+	WITH_PHONE(hPhone, p, {
+		if (lamp < 0 || lamp >= PHONE_KEYS) {
+			pthread_mutex_unlock(&lock);
+			return PHONEERR_INVALBUTTONLAMPID;
+		}
+		if (mode)
+			*mode = phones[p].lamps[lamp] ? phones[p].lamps[lamp] : LAMP_OFF;
+	});
+	return 0;
+}
+
+int phoneSetLamp(DWORD hPhone, int lamp, DWORD mode)
+{
+	int req;
+	WITH_PHONE(hPhone, p, {
+		if (lamp < 0 || lamp >= PHONE_KEYS) {
+			pthread_mutex_unlock(&lock);
+			return (int)PHONEERR_INVALBUTTONLAMPID;
+		}
+		if (lamp == BIG_LED)
+			phones[p].bigLed = mode & 0x7F;
+		setLamp(p, lamp, mode & 0x7F);
+		req = phoneReply(p, 0);
+	});
+	return req;
+}
+
+DWORD phoneGetButtonInfoW(DWORD hPhone, int key, uint8_t *buf)
+{
+	const DWORD fixed = 40;
+	DWORD total, used = fixed, needed = fixed;
+	WITH_PHONE(hPhone, p, {
+		if (key < 0 || key >= PHONE_KEYS || !begin(buf, fixed, &total)) {
+			pthread_mutex_unlock(&lock);
+			return key < 0 || key >= PHONE_KEYS ? PHONEERR_INVALBUTTONLAMPID : PHONEERR_STRUCTURETOOSMALL;
+		}
+		putDw(buf, 3, keyMode(key));
+		putDw(buf, 4, key == KEY_LINE ? 0x80000118u : 0);
+		putStr(buf, total, &used, &needed, 5, key == KEY_LINE ? lines[p].ext : keyText[key]);
+		if (key == KEY_LINE)
+			putStr(buf, total, &used, &needed, 7, lines[p].ext);
+		putDw(buf, 9, 0x1); /* PHONEBUTTONSTATE_UP */
+		finish(buf, used, needed);
+	});
+	return 0;
+}
+
+int phoneSetStatusMessages(DWORD hPhone, DWORD states, DWORD buttonModes, DWORD buttonStates)
+{
+	WITH_PHONE(hPhone, p, {
+		phones[p].states = states;
+		phones[p].buttonModes = buttonModes;
+		phones[p].buttonStates = buttonStates;
+	});
+	return 0;
+}
+
+DWORD phoneGetStatusW(DWORD hPhone, uint8_t *buf)
+{
+	const DWORD fixed = 104;
+	DWORD total, used = fixed, needed = fixed, lamps[PHONE_KEYS];
+	char text[2 * DISPLAY_COLS + 3];
+	WITH_PHONE(hPhone, p, {
+		if (!begin(buf, fixed, &total)) {
+			pthread_mutex_unlock(&lock);
+			return PHONEERR_STRUCTURETOOSMALL;
+		}
+		for (int k = 0; k < PHONE_KEYS; k++)
+			lamps[k] = phones[p].lamps[k] ? phones[p].lamps[k] : LAMP_OFF;
+		putDw(buf, 3, 0x1); /* PHONESTATUSFLAGS_CONNECTED */
+		putDw(buf, 4, 1);
+		putDw(buf, 11, callIn(p, ST_INUSE) >= 0 ? 0x8 : 0x1);
+		putStr(buf, total, &used, &needed, 17, displayText(p, text));
+		putArr(buf, total, &used, &needed, 19, lamps, PHONE_KEYS);
+		finish(buf, used, needed);
+	});
+	return 0;
+}
+
+/* The TSP's text commands (ANSI): "KEY <n>" presses key n, "LAMP <n>" sends lamp n's state
+ * again, "DISPLAY START <rows>"/"DISPLAY END" take and give back the display; others are accepted. */
+int phoneDevSpecific(DWORD hPhone, const char *text, int size)
+{
+	char cmd[NUM_LEN];
+	int req, n;
+	snprintf(cmd, sizeof(cmd), "%.*s", text ? size : 0, text ? text : "");
+	WITH_PHONE(hPhone, p, {
+		Phone *ph = &phones[p];
+		req = phoneReply(p, 0);
+		if (sscanf(cmd, "KEY %d", &n) == 1 && n >= 0 && n < PHONE_KEYS) {
+			if (ph->buttonModes & keyMode(n))
+				for (DWORD s = 2; s >= 1; s--) /* down, then up */
+					if (ph->buttonStates & s)
+						postPhone(p, PHONE_BUTTON, (DWORD)n, keyMode(n), s);
+			pressKey(p, n);
+		} else if (sscanf(cmd, "LAMP %d", &n) == 1 && n >= 0 && n < PHONE_KEYS)
+			postPhone(p, PHONE_STATE, PST_LAMP, (DWORD)n, 0);
+		else if (strncmp(cmd, "DISPLAY START", 13) == 0)
+			ph->reserved = 1;
+		else if (strcmp(cmd, "DISPLAY END") == 0) {
+			ph->reserved = 0;
+			phoneRefresh(p);
+		}
+	});
+	return req;
 }
 
 /*
@@ -1479,8 +2016,8 @@ DWORD phoneOpen(DWORD hPhoneApp, int dev, DWORD *hPhone, int api, int ext, int i
  * emergency call. Only a logged-in agent can do more than log in. A command is answered with
  * LINE_REPLY, and the agent's new ACD state follows as LINE_DEVSPECIFIC (22, state, group) as
  * CALTETIXDevice.devSpecific reads it: 2 (logging in) then 1 (idle) on login, 1 on ready, 8
- * (logging off) on logout. Rest and wrap-up show on phone keys, which this PBX has none of, so
- * they get the reply only. The PBX keeps the logins by extension and has one ACD group, 1.
+ * (logging off) on logout. Rest and wrap-up get the reply only: the PBX keeps the agent's state,
+ * which the lamps of the phone's ACD keys show (phone block). The PBX keeps the logins by extension and has one ACD group, 1.
  * The reply and each event are queued a moment apart, the first once the caller holds the
  * request id.
  */
@@ -1491,6 +2028,16 @@ DWORD phoneOpen(DWORD hPhoneApp, int dev, DWORD *hPhone, int api, int ext, int i
 #define ACD_GROUP 1
 
 static char acdLoggedIn[MAX_LINES][NUM_LEN]; /* extensions with an agent logged in */
+static int acdAgent[MAX_LINES];                /* and the agent's state: 0 ready, 2 rest, 3 wrap-up */
+
+/* The state of the agent logged in at ext, -1 for none (the phone's ACD keys show it). */
+static int acdAgentState(const char *ext)
+{
+	for (int i = 0; i < MAX_LINES; i++)
+		if (acdLoggedIn[i][0] && strcmp(acdLoggedIn[i], ext) == 0)
+			return acdAgent[i];
+	return -1;
+}
 
 typedef struct {
 	int line;
@@ -1543,7 +2090,9 @@ int acdDevSpecific(DWORD hLine, const char *text, int size)
 		nextRequest = 1;
 	if (strncmp(cmd, "AL:1", 4) == 0) {
 		if (in < 0 && free_ >= 0)
-			strcpy(acdLoggedIn[free_], lines[l].ext);
+			strcpy(acdLoggedIn[in = free_], lines[l].ext);
+		if (in >= 0)
+			acdAgent[in] = 0;
 		a->states[0] = 2;
 		a->states[1] = 1;
 		a->count = 2;
@@ -1558,6 +2107,9 @@ int acdDevSpecific(DWORD hLine, const char *text, int size)
 		a->count = 1;
 	} else if (strcmp(cmd, "AS:2") && strcmp(cmd, "AS:3") && strncmp(cmd, "AE:", 3))
 		a->result = LINEERR_OPERATIONFAILED;
+	if (a->result == 0 && in >= 0 && strncmp(cmd, "AS:", 3) == 0)
+		acdAgent[in] = cmd[3] - '0';
+	phoneRefresh(l);
 	DWORD req = a->req;
 	pthread_mutex_unlock(&lock);
 	pthread_t t;

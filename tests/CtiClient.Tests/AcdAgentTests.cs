@@ -51,5 +51,36 @@ namespace CtiClient.Tests
             Assert.False(dev.AcdSetAgentState(AcdAgentStates.Ready));
             Assert.Equal(4, reported.Count);
         }
+
+        [Fact]
+        public void RestAndWrapUpComeBackFromThePhonesAcdKeysWhenTheProgramStartsAgain()
+        {
+            // The PC Phone's provider, whose devices each get their phone (TAPI_STUB_PHONES).
+            Environment.SetEnvironmentVariable("TAPI_STUB_PHONES", "1");
+            try
+            {
+                C4Session.StartServer("101,102", "CALTETIX");
+                SelteLioDevice dev = C4Session.Dev("101");
+                dev.AcdLogin("1001", null);
+                Assert.True(C4Session.WaitFor(() => dev.AcdState == AcdAgentStates.Ready), "logged in");
+                Assert.True(dev.AcdSetAgentState(AcdAgentStates.OffDuty));
+
+                // A new start reads the agent's state from the phone's key lamps.
+                C4Session.StartServer("101,102", "CALTETIX");
+                dev = C4Session.Dev("101");
+                AcdConnection acd = new AcdConnection(C4Session.NewClient(dev), new AcdSettings { IsEnabled = true });
+                Assert.Equal(AcdAgentStates.OffDuty, acd.CurrentState);
+                Assert.True(acd.CanRest && acd.CanWrap);
+
+                acd.SetWrapUp();
+                C4Session.StartServer("101,102", "CALTETIX");
+                Assert.Equal(AcdAgentStates.WrapUp, C4Session.Dev("101").AcdState);
+                C4Session.Dev("101").AcdLogout();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TAPI_STUB_PHONES", null);
+            }
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace CtiClient.Tests
     {
         internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        internal static string StartServer(string extensions)
+        internal static string StartServer(string extensions, string provider = "TAPI")
         {
             // A fresh server core for each test, as each start of the program has one.
             if (CtiManager.CurrentDevices != null && CtiManager.CurrentDevices.Count > 0)
@@ -34,7 +34,7 @@ namespace CtiClient.Tests
             LogUtil.WorkingFolder = work;
             Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", extensions);
             new CygSettings { ServerIP = "127.0.0.1" }.Save(Path.Combine(work, "Settings.xml"));
-            if (CtiManager.Initialize("TAPI") < 2)
+            if (CtiManager.Initialize(provider) < 2)
                 throw new InvalidOperationException("the CTI server core did not start");
             return work;
         }

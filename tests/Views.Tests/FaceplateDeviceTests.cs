@@ -13,7 +13,8 @@ namespace Views.Tests
     /// <summary>
     /// The phone faceplates on the client engine, as SwitchView picks them for the Enterprise
     /// (emulation) view: a key press reaches the device, and the device's lamp and display changes
-    /// reach the window. The desk phone behind them is a test double, as the TAPI stand-in has no phone devices.
+    /// reach the window. The device behind them is a test double, which raises the lamp events that
+    /// CALTETIXDevice does not (FaceplatePhoneTests runs a faceplate on the stand-in's phone).
     /// </summary>
     public class FaceplateDeviceTests
     {

@@ -11,7 +11,7 @@ using Client = TorvoTix.CtiClient.CtiClient;
 namespace Views.Tests
 {
     /// <summary>
-    /// The PBX behind the views: the CTI server core on the TAPI stand-in (extensions 101-109),
+    /// The PBX behind the views: the CTI server core on the TAPI stand-in (extensions 101-111 with their phones),
     /// started once, and the client engine holding one extension's device as OpenDevice hands it
     /// over once the licence check has granted.
     /// </summary>
@@ -26,9 +26,11 @@ namespace Views.Tests
             System.IO.Directory.CreateDirectory(work);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.ini"), Path.Combine(work, "Settings.ini"));
             LogUtil.WorkingFolder = work;
-            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102,103,104,105,106,107,108,109");
+            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102,103,104,105,106,107,108,109,110,111");
+            // each extension with its phone, paired under the PC Phone's provider name
+            Environment.SetEnvironmentVariable("TAPI_STUB_PHONES", "1");
             new CygSettings { ServerIP = "127.0.0.1" }.Save(Path.Combine(work, "Settings.xml"));
-            return CtiManager.Initialize("TAPI") >= 9;
+            return CtiManager.Initialize("CALTETIX") >= 11;
         }
 
         internal static SelteLioDevice Dev(string number)
