@@ -122,8 +122,12 @@ static Line lines[MAX_LINES];
 static int numLines;
 static Call calls[MAX_CALLS];
 static Orbit orbits[MAX_CALLS];
-static LINEMESSAGE queue[MAX_MSGS];
-static int qHead, qCount;
+/* A queue of messages for lineGetMessage or phoneGetMessage; a full queue drops new ones. */
+typedef struct {
+	LINEMESSAGE m[MAX_MSGS];
+	int head, count;
+} MsgQueue;
+static MsgQueue lineQueue;
 static int initialized;
 static DWORD nextRequest = 1, nextCallId = 1000;
 static void phoneRefresh(int l); /* phone block */
@@ -159,28 +163,52 @@ static void configure(void)
 	}
 	memset(calls, 0, sizeof(calls));
 	memset(orbits, 0, sizeof(orbits));
-	qHead = qCount = 0;
+	lineQueue.head = lineQueue.count = 0;
 }
 
-static void post(DWORD hDevice, DWORD msg, uintptr_t inst, uintptr_t p1, uintptr_t p2, uintptr_t p3)
+static void push(MsgQueue *q, DWORD hDevice, DWORD msg, uintptr_t inst, uintptr_t p1, uintptr_t p2, uintptr_t p3)
 {
-	if (qCount == MAX_MSGS)
+	if (q->count == MAX_MSGS)
 		return;
-	LINEMESSAGE *m = &queue[(qHead + qCount) % MAX_MSGS];
+	LINEMESSAGE *m = &q->m[(q->head + q->count) % MAX_MSGS];
 	m->hDevice = hDevice;
 	m->dwMessageID = msg;
 	m->dwCallbackInstance = inst;
 	m->dwParam1 = p1;
 	m->dwParam2 = p2;
 	m->dwParam3 = p3;
-	qCount++;
+	q->count++;
 }
 
-static DWORD reply(int line, DWORD result)
+/* Takes the oldest message into *msg (when given); 0 when the queue is empty. */
+static int pop(MsgQueue *q, LINEMESSAGE *msg)
+{
+	if (q->count == 0)
+		return 0;
+	if (msg)
+		*msg = q->m[q->head];
+	q->head = (q->head + 1) % MAX_MSGS;
+	q->count--;
+	return 1;
+}
+
+static void post(DWORD hDevice, DWORD msg, uintptr_t inst, uintptr_t p1, uintptr_t p2, uintptr_t p3)
+{
+	push(&lineQueue, hDevice, msg, inst, p1, p2, p3);
+}
+
+/* The id of a new asynchronous request, answered later by a LINE_REPLY or PHONE_REPLY. */
+static DWORD newRequest(void)
 {
 	DWORD req = nextRequest++;
 	if (nextRequest > 0x7FFFFFF0u)
 		nextRequest = 1;
+	return req;
+}
+
+static DWORD reply(int line, DWORD result)
+{
+	DWORD req = newRequest();
 	post(HLINE(line), LINE_REPLY, lines[line].instance, req, result, 0);
 	return req;
 }
@@ -389,7 +417,7 @@ DWORD lineShutdown(DWORD hLineApp)
 	for (int i = 0; i < numLines; i++)
 		lines[i].open = 0;
 	memset(calls, 0, sizeof(calls));
-	qHead = qCount = 0;
+	lineQueue.head = lineQueue.count = 0;
 	pthread_mutex_unlock(&lock);
 	return 0;
 }
@@ -845,13 +873,8 @@ DWORD lineGetMessage(DWORD hLineApp, LINEMESSAGE *msg, int timeout)
 		pthread_mutex_lock(&lock);
 		if (!initialized)
 			err = LINEERR_UNINITIALIZED;
-		else if (qCount > 0) {
-			if (msg)
-				*msg = queue[qHead];
-			qHead = (qHead + 1) % MAX_MSGS;
-			qCount--;
+		else if (pop(&lineQueue, msg))
 			err = 0;
-		}
 		pthread_mutex_unlock(&lock);
 		if (err != LINEERR_OPERATIONFAILED || waited >= timeout)
 			return err;
@@ -1491,8 +1514,7 @@ typedef struct {
 
 static Phone phones[MAX_LINES];
 static int phonesInit, phonesOn;
-static LINEMESSAGE pqueue[MAX_MSGS];
-static int pqHead, pqCount;
+static MsgQueue phoneQueue;
 
 static const char *const keyText[PHONE_KEYS] = {
 	"0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "*", "#",
@@ -1534,16 +1556,8 @@ static int phoneOf(DWORD hPhone)
 
 static void postPhone(int p, DWORD msg, uintptr_t p1, uintptr_t p2, uintptr_t p3)
 {
-	if (!phones[p].open || pqCount == MAX_MSGS)
-		return;
-	LINEMESSAGE *m = &pqueue[(pqHead + pqCount) % MAX_MSGS];
-	m->hDevice = HPHONE(p);
-	m->dwMessageID = msg;
-	m->dwCallbackInstance = phones[p].instance;
-	m->dwParam1 = p1;
-	m->dwParam2 = p2;
-	m->dwParam3 = p3;
-	pqCount++;
+	if (phones[p].open)
+		push(&phoneQueue, HPHONE(p), msg, phones[p].instance, p1, p2, p3);
 }
 
 static void phoneState(int p, DWORD state, DWORD detail)
@@ -1554,9 +1568,7 @@ static void phoneState(int p, DWORD state, DWORD detail)
 
 static int phoneReply(int p, DWORD result)
 {
-	DWORD req = nextRequest++;
-	if (nextRequest > 0x7FFFFFF0u)
-		nextRequest = 1;
+	DWORD req = newRequest();
 	postPhone(p, PHONE_REPLY, req, result, 0);
 	return (int)req;
 }
@@ -1711,7 +1723,7 @@ DWORD phoneInitializeExW(DWORD *hPhoneApp, void *hInstance, void *callback, cons
 	if (!initialized && numLines == 0)
 		configure();
 	memset(phones, 0, sizeof(phones));
-	pqHead = pqCount = 0;
+	phoneQueue.head = phoneQueue.count = 0;
 	phonesInit = 1;
 	if (hPhoneApp)
 		*hPhoneApp = HPHONEAPP;
@@ -1738,13 +1750,8 @@ DWORD phoneGetMessage(DWORD hPhoneApp, LINEMESSAGE *msg, int timeout)
 	pthread_mutex_lock(&lock);
 	if (!phonesInit)
 		err = PHONEERR_UNINITIALIZED;
-	else if (pqCount > 0) {
-		if (msg)
-			*msg = pqueue[pqHead];
-		pqHead = (pqHead + 1) % MAX_MSGS;
-		pqCount--;
+	else if (pop(&phoneQueue, msg))
 		err = 0;
-	}
 	pthread_mutex_unlock(&lock);
 	return err;
 }
@@ -2085,9 +2092,7 @@ int acdDevSpecific(DWORD hLine, const char *text, int size)
 	}
 	AcdAnswer *a = calloc(1, sizeof(AcdAnswer));
 	a->line = l;
-	a->req = nextRequest++;
-	if (nextRequest > 0x7FFFFFF0u)
-		nextRequest = 1;
+	a->req = newRequest();
 	if (strncmp(cmd, "AL:1", 4) == 0) {
 		if (in < 0 && free_ >= 0)
 			strcpy(acdLoggedIn[in = free_], lines[l].ext);

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -37,10 +35,7 @@ namespace ClientParts.Tests
             while (!File.Exists(Path.Combine(bin, "CtiSuite.sln"))) bin = Path.GetDirectoryName(bin.TrimEnd('/'));
             bin = Path.Combine(bin, "bin");
             File.Copy(Path.Combine(bin, "VisionService.data.xml"), data, true);
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            port = OpenApiTests.FreePort();
             server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --type http --data \"{2}\"", Path.Combine(bin, "VisionService.exe"), port, data))
                 { UseShellExecute = false, RedirectStandardOutput = true });
             // The server names its URL once it listens.

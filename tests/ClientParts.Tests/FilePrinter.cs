@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -26,10 +25,7 @@ namespace ClientParts.Tests
         {
             foreach (string d in new[] { "ppd", "spool", "tmp", "cache", "state" })
                 System.IO.Directory.CreateDirectory(Path.Combine(folder, d));
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = OpenApiTests.FreePort();
             File.WriteAllText(Path.Combine(folder, "cupsd.conf"), "Listen 127.0.0.1:" + port + "\nBrowsing No\n");
             File.WriteAllText(Path.Combine(folder, "cups-files.conf"), string.Format(
                 "FileDevice Yes\nRequestRoot {0}/spool\nTempDir {0}/tmp\nCacheDir {0}/cache\nStateDir {0}/state\nErrorLog {0}/error_log\n", folder));

@@ -52,7 +52,7 @@ namespace ClientParts.Tests
                 System.IO.Directory.Delete(dir, true);
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

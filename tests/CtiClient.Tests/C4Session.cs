@@ -50,6 +50,17 @@ namespace CtiClient.Tests
             o.GetType().GetField(field, Any).SetValue(o, value);
         }
 
+        /// <summary>Every control under c, depth first.</summary>
+        internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control c)
+        {
+            foreach (System.Windows.Forms.Control x in c.Controls)
+            {
+                yield return x;
+                foreach (System.Windows.Forms.Control y in All(x))
+                    yield return y;
+            }
+        }
+
         internal static T Get<T>(object o, string field)
         {
             return (T)o.GetType().GetField(field, Any).GetValue(o);

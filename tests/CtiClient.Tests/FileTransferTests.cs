@@ -75,15 +75,5 @@ namespace CtiClient.Tests
                 main.Dispose();
             }
         }
-
-        private static System.Collections.Generic.IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                yield return x;
-                foreach (Control y in All(x))
-                    yield return y;
-            }
-        }
     }
 }

@@ -15,11 +15,6 @@ namespace Views.Tests
     /// </summary>
     public class CompactPhoneCallTests
     {
-        private static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true)[0];
-        }
-
         private static void Press(Control key)
         {
             typeof(Control).GetMethod("OnClick", Pbx.Any).Invoke(key, new object[] { EventArgs.Empty });
@@ -44,19 +39,19 @@ namespace Views.Tests
                 f.Show();
                 Application.DoEvents();
                 typeof(frmCPhoneBot).GetMethod("mnuOpen_Click", Pbx.Any).Invoke(f, new object[] { null, EventArgs.Empty });
-                ListBox list = Find<ListBox>(f, "lbTop");
+                ListBox list = Pbx.Find<ListBox>(f, "lbTop");
 
                 foreach (string key in new[] { "btn1", "btn0", "btn5", "btnAnswer" })
-                    Press(Find<Control>(f, key));
+                    Press(Pbx.Find<Control>(f, key));
                 Assert.True(Pbx.WaitFor(() => offered != null), "105 rings");
                 Assert.Equal("104", offered.CallerID);
 
                 other.answer();
-                Assert.True(Pbx.WaitFor(() => list.Items.Count == 1 && state(CallStates.Connected) && Find<Button>(f, "btnDrop").Enabled), "the call is up and listed");
+                Assert.True(Pbx.WaitFor(() => list.Items.Count == 1 && state(CallStates.Connected) && Pbx.Find<Button>(f, "btnDrop").Enabled), "the call is up and listed");
 
                 // the feature buttons sit behind the menu key
-                Press(Find<Control>(f, "btnMenu"));
-                ToolStripItemCollection buttons = Find<ToolStrip>(f, "pnlButtons").Items;
+                Press(Pbx.Find<Control>(f, "btnMenu"));
+                ToolStripItemCollection buttons = Pbx.Find<ToolStrip>(f, "pnlButtons").Items;
                 Assert.True(Pbx.WaitFor(() => buttons["btnHold"].Enabled));
                 buttons["btnHold"].PerformClick();
                 Assert.True(Pbx.WaitFor(() => state(CallStates.OnHold)), "held");
@@ -66,14 +61,14 @@ namespace Views.Tests
                 typeof(frmCPhoneBot).GetMethod("lbTop_DoubleClick", Pbx.Any).Invoke(f, new object[] { list, EventArgs.Empty });
                 Assert.True(Pbx.WaitFor(() => state(CallStates.Connected)), "retrieved");
 
-                Press(Find<Button>(f, "btnDrop"));
+                Press(Pbx.Find<Button>(f, "btnDrop"));
                 Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 0 && list.Items.Count == 0), "dropped");
 
                 // 109 calls; the Answer button takes the ringing call, Transfer sends it on to 105
                 offered = null;
                 Pbx.Dev("109").dial("104");
                 Assert.True(Pbx.WaitFor(() => client.CallEntries.Count == 1 && client.FindOfferingCall() != null), "104 rings");
-                Press(Find<Control>(f, "btnAnswer"));
+                Press(Pbx.Find<Control>(f, "btnAnswer"));
                 Assert.True(Pbx.WaitFor(() => state(CallStates.Connected) && buttons["btnTransfer"].Enabled), "answered");
 
                 buttons["btnTransfer"].PerformClick();

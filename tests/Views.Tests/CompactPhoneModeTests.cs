@@ -20,11 +20,6 @@ namespace Views.Tests
             typeof(frmCPhoneBot).GetMethod(handler, Pbx.Any).Invoke(f, new object[] { sender, EventArgs.Empty });
         }
 
-        private static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true)[0];
-        }
-
         private static ContactDirectoryImpl Directory(params string[] numbers)
         {
             ContactDirectoryImpl dir = new ContactDirectoryImpl(null);
@@ -49,17 +44,17 @@ namespace Views.Tests
             {
                 f.Show();
                 Application.DoEvents();
-                ListBox list = Find<ListBox>(f, "lbTop");
+                ListBox list = Pbx.Find<ListBox>(f, "lbTop");
                 Func<int> shown = () => { Application.DoEvents(); return list.Items.Count; };
 
                 // closed, open at the dial pad, the feature buttons, closed again
                 System.Drawing.Size closed = f.ClientSize;
-                Assert.True(Find<Panel>(f, "pnlClosed").Visible);
+                Assert.True(Pbx.Find<Panel>(f, "pnlClosed").Visible);
                 Click(f, "mnuOpen_Click");
-                Assert.True(Find<Panel>(f, "pnlDial").Visible);
+                Assert.True(Pbx.Find<Panel>(f, "pnlDial").Visible);
                 Assert.True(f.ClientSize.Height > closed.Height);
                 Click(f, "btnMenu_Click");
-                Assert.True(Find<Panel>(f, "pnlMenu").Visible && !Find<Panel>(f, "pnlDial").Visible);
+                Assert.True(Pbx.Find<Panel>(f, "pnlMenu").Visible && !Pbx.Find<Panel>(f, "pnlDial").Visible);
                 Click(f, "mnuClose_Click");
                 Assert.Equal(closed, f.ClientSize);
 
@@ -67,19 +62,19 @@ namespace Views.Tests
                 Click(f, "mnuOpen_Click");
                 Click(f, "btnCallLog_Click");
                 Assert.Equal(3, shown());
-                Click(f, "tbLog_Click", Find<ToolStrip>(f, "tsTop").Items["tbMissed"]);
+                Click(f, "tbLog_Click", Pbx.Find<ToolStrip>(f, "tsTop").Items["tbMissed"]);
                 Assert.Equal(1, shown());
-                Click(f, "tbLog_Click", Find<ToolStrip>(f, "tsTop").Items["tbOutbound"]);
+                Click(f, "tbLog_Click", Pbx.Find<ToolStrip>(f, "tsTop").Items["tbOutbound"]);
                 Assert.Equal(1, shown());
                 Click(f, "btnDir_Click");
                 Assert.Equal(2, shown());
-                Click(f, "tbDir_Click", Find<ToolStrip>(f, "tsTop").Items["tbPersonal"]);
+                Click(f, "tbDir_Click", Pbx.Find<ToolStrip>(f, "tsTop").Items["tbPersonal"]);
                 Assert.Equal(1, shown());
                 Click(f, "btnDir_Click");
                 Assert.Equal(0, shown());
 
                 // the video skins: four panes, then two
-                Panel back = Find<Panel>(f, "pnlBack");
+                Panel back = Pbx.Find<Panel>(f, "pnlBack");
                 Click(f, "mnuLarge_Click");
                 int large = back.Width;
                 Click(f, "mnuSmall_Click");

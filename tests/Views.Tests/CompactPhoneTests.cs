@@ -38,11 +38,6 @@ namespace Views.Tests
             return f;
         }
 
-        private static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true)[0];
-        }
-
         private static void Click(object target, string handler)
         {
             typeof(CompactPhone.frmCPhoneBot).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -57,7 +52,7 @@ namespace Views.Tests
                 var press = typeof(CompactPhone.frmCPhoneBot).GetMethod("frmCPhoneBot_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
                 press.Invoke(f, new object[] { f, new KeyPressEventArgs('*') });
                 Assert.Empty(keys);
-                Assert.Equal("*", Find<Label>(f, "lblTitle").Text);
+                Assert.Equal("*", Pbx.Find<Label>(f, "lblTitle").Text);
 
                 client.Setup(c => c.ActiveEntry).Returns(new CallTableEntry(new CallDescriptor()));
                 press.Invoke(f, new object[] { f, new KeyPressEventArgs('#') });
@@ -72,8 +67,8 @@ namespace Views.Tests
             using (var f = Open())
             {
                 Click(f, "btnMenu_Click");
-                Assert.True(Find<Panel>(f, "pnlMenu").Visible);
-                var buttons = Find<ToolStrip>(f, "pnlButtons");
+                Assert.True(Pbx.Find<Panel>(f, "pnlMenu").Visible);
+                var buttons = Pbx.Find<ToolStrip>(f, "pnlButtons");
                 // only the bound function key's button is laid out
                 Assert.True(buttons.Items["btnHold"].Available);
                 Assert.False(buttons.Items["btnTransfer"].Available);
@@ -82,7 +77,7 @@ namespace Views.Tests
                 client.Setup(c => c.CommandMask).Returns(TelephonyFeatures.Hold | TelephonyFeatures.Drop);
                 Click(f, "tmrStatus_Tick");
                 Assert.True(buttons.Items["btnHold"].Enabled);
-                Assert.True(Find<Button>(f, "btnDrop").Enabled);
+                Assert.True(Pbx.Find<Button>(f, "btnDrop").Enabled);
             }
         }
     }

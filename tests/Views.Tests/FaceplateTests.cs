@@ -43,11 +43,6 @@ namespace Views.Tests
             return f;
         }
 
-        private static T Find<T>(Form f, string name) where T : Control
-        {
-            return (T)f.Controls.Find(name, true)[0];
-        }
-
         private static void Raise(Control c, string method, EventArgs e)
         {
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
@@ -71,7 +66,7 @@ namespace Views.Tests
         {
             using (Form f = Open(view))
             {
-                Raise(Find<Control>(f, key), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Raise(Pbx.Find<Control>(f, key), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
                 Assert.Equal(new[] { expected }, pressed.ToArray());
             }
         }
@@ -81,7 +76,7 @@ namespace Views.Tests
         {
             using (Form f = Open("US"))
             {
-                var cursor = Find<PicCursor>(f, "btnCursor");
+                var cursor = Pbx.Find<PicCursor>(f, "btnCursor");
                 foreach (var at in new[] { new System.Drawing.Point(cursor.Width / 2, cursor.Height / 2), new System.Drawing.Point(cursor.Width / 2, 1) })
                 {
                     Raise(cursor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
@@ -97,7 +92,7 @@ namespace Views.Tests
             using (Form f = Open("B"))
             {
                 client.Raise(c => c.OnLampChange += null, new LampChangeArgs(DeviceTypes.LocalKey, 7, LampPattern.Flash, LampColor.Red));
-                var key = Find<PicListButton>(f, "btnAnswer");
+                var key = Pbx.Find<PicListButton>(f, "btnAnswer");
                 // the blink clock is driven by hand from slice 0
                 ((Timer)Field(f, "tmrDemo").GetValue(f)).Stop();
                 Field(f, "lampSlice").SetValue(f, 7);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using ElriNia;
 using TorvoTix.CtiServer;
 using TorvoTix.UdpEvent;
@@ -63,6 +64,12 @@ namespace Views.Tests
         }
 
         /// <summary>Waits (bounded) while pumping the window's messages.</summary>
+        /// <summary>The control of that name anywhere on the form.</summary>
+        internal static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
         internal static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 200 && !done(); i++)
