@@ -199,7 +199,10 @@ namespace VoicemailServer
                             System.Threading.ThreadPool.QueueUserWorkItem(_ =>
                             {
                                 System.Threading.Thread.Sleep(500);
-                                foreach (Action action in after) action();
+                                // By then the client may have gone, as in Serve below.
+                                try { foreach (Action action in after) action(); }
+                                catch (IOException) { }
+                                catch (ObjectDisposedException) { }
                             });
                     }
                     // RH_RETURN and RH_IDENTRESP from the client need no answer.
