@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Diagnostics;
 using System.Xml;
+using System.Reflection;
 using CALTETIX.Softphone.DataMeeting.Chat;
 using CALTETIX.Softphone.DataMeeting.Whiteboard;
 using CALTETIX.Softphone.DataMeeting.Video;
@@ -29,6 +30,14 @@ namespace CALTETIX.Softphone.DataMeeting {
 				// before anything else reads it.
 				Configuration config 
 					= ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+				// Mono's settings classes keep a per-user file of their own, apart from this one that
+				// the settings commands read and write; they are pointed at this one.
+				Type settingsFiles = typeof(LocalFileSettingsProvider).Assembly.GetType("System.Configuration.CustomizableFileSettingsProvider");
+				if (settingsFiles != null) {
+					settingsFiles.GetField("userLocalPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.GetDirectoryName(config.FilePath));
+					settingsFiles.GetField("userRoamingPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoaming).FilePath));
+					settingsFiles.GetField("userDefine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+				}
 			}
 			catch (System.Configuration.ConfigurationErrorsException e) {
 				// The unreadable file is deleted so that the settings fall back to their defaults
@@ -191,6 +200,13 @@ namespace CALTETIX.Softphone.DataMeeting {
 			XmlNode xmlNode2 = xmlDoc2.DocumentElement;
 			XmlNode oldElementNode = xmlDoc2.SelectSingleNode("configuration/userSettings");
 			XmlNode newElementNode = xmlDoc2.ImportNode(userSettingElementNode, true);
+			// A section that the program's .config does not declare (the tools' settings, declared in
+			// the user's file) would leave it unreadable; those stay in the user's own file.
+			for (int i = newElementNode.ChildNodes.Count - 1; i >= 0; i--) {
+				if (xmlDoc2.SelectSingleNode("configuration/configSections/sectionGroup[@name='userSettings']/section[@name='" + newElementNode.ChildNodes[i].Name + "']") == null) {
+					newElementNode.RemoveChild(newElementNode.ChildNodes[i]);
+				}
+			}
 			// If either document has no userSettings element, this throws and the caller returns
 			// -1. In that case the backup .tmp file is left in place and the user's settings are
 			// not restored.
@@ -213,23 +229,38 @@ namespace CALTETIX.Softphone.DataMeeting {
 			return result;
 		}
 
+		/// <summary>
+		/// Mono's settings provider saves a setting that still holds its default as an empty value,
+		/// which reads back empty (a colour as Color.Empty); each value is set once so that the save
+		/// writes it.
+		/// </summary>
+		private static void KeepValues(ApplicationSettingsBase settings) {
+			foreach (SettingsProperty property in settings.Properties) {
+				settings[property.Name] = settings[property.Name];
+			}
+		}
+
 		private static void SetPrivateSettings() {
 			ChatControlSettings chatCtrlSettings = new ChatControlSettings();
+			KeepValues(chatCtrlSettings);
 			chatCtrlSettings.AutoSaveFolder = string.Empty;
 			chatCtrlSettings.DefaultSaveFolder = string.Empty;
 			chatCtrlSettings.Save();
 
 			WhiteboardControlSettings whiteboardCtrlSettings = new WhiteboardControlSettings();
+			KeepValues(whiteboardCtrlSettings);
 			whiteboardCtrlSettings.AutoSaveFolder = string.Empty;
 			whiteboardCtrlSettings.DefaultSaveFolder = string.Empty;
 			whiteboardCtrlSettings.Save();
 
 			VideoControlSettings videoCtrlSettings = new VideoControlSettings();
+			KeepValues(videoCtrlSettings);
 			videoCtrlSettings.CaptureDeviceGuid = new Guid("00000000000000000000000000000000");
 			videoCtrlSettings.CaptureDeviceName = string.Empty;
 			videoCtrlSettings.Save();
 
 			FileTransferControlSettings fileTransferCtrlSettings = new FileTransferControlSettings();
+			KeepValues(fileTransferCtrlSettings);
 			fileTransferCtrlSettings.DefaultSavePath = string.Empty;
 			fileTransferCtrlSettings.StoreFolderPath = string.Empty;
 			fileTransferCtrlSettings.Save();

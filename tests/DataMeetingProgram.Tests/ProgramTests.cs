@@ -148,6 +148,50 @@ namespace DataMeetingProgram.Tests
                 Assert.True(phone.Program.WaitForExit(20000));
             }
         }
+
+        [Fact]
+        public void ImportedSettingsReachTheMeetingAndAreExportedWithTheFoldersCleared()
+        {
+            const string chat = "CALTETIX.Softphone.DataMeeting.Chat.ChatControlSettings";
+            using (var phone = new Softphone())
+            using (Process softphone = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
+            {
+                string exe = Path.Combine(Softphone.Bin, "DataMeeting.exe");
+                string mine = Path.Combine(phone.Home, "mine.config");
+                File.WriteAllText(mine, File.ReadAllText(SettingsFile(phone.Home, "mine.config", 42)).Replace(Section, chat)
+                    .Replace("<setting name=\"DataMeeting_CheckMemorySize\" serializeAs=\"String\"><value>42</value></setting>",
+                        "<setting name=\"ChatBackColor\" serializeAs=\"String\"><value>Yellow</value></setting><setting name=\"AutoSaveFolder\" serializeAs=\"String\"><value>/elsewhere</value></setting>"));
+                Assert.Equal(0, phone.Run(exe, "-Setting", mine));
+
+                // the meeting's chat shows the imported colour
+                int port = Softphone.FreePort();
+                phone.StartProgram();
+                phone.Send(phone.GuiBegin("1001", softphone.Id, port));
+                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_GUI_BEGIN_END).Result);
+                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_CREATE_BEGIN, Gid = "g1", ToolList = 0x1F, UserList = new[] { new TelephoneUserInformation { TelephoneNumber = "1001", UserName = "A" } } });
+                GuiCallbackData created = phone.Receive(SoftphoneConnector.DM_MEETING_CREATE_END);
+                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_JOIN_BEGIN, Gid = "g1", ToolList = 0x1F, UserOneTimePassword = created.OtpList[0], IpAddress = "127.0.0.1", PortNumber = port });
+                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_MEETING_JOIN_BEGIN_END, 30).Result);
+                Assert.Contains(Directory.GetFiles(Path.Combine(phone.Home, "log"), "*", SearchOption.AllDirectories),
+                    f => ReadShared(f).Contains("ChatBackColor:Color [Yellow]"));
+
+                // and comes back in the export, the folders cleared and the other values kept
+                string exported = Path.Combine(phone.Home, "out.config");
+                Assert.Equal(0, phone.Run(exe, "-GetSettings", exported));
+                var doc = new XmlDocument();
+                doc.Load(exported);
+                Func<string, string> value = name => doc.SelectSingleNode("configuration/userSettings/" + chat + "/setting[@name='" + name + "']/value").InnerText.Trim();
+                Assert.Equal("Yellow", value("ChatBackColor"));
+                Assert.Equal("", value("AutoSaveFolder"));
+                Assert.Equal("Black", value("MyFontColor"));
+            }
+        }
+
+        static string ReadShared(string path)
+        {
+            using (var r = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return r.ReadToEnd();
+        }
     }
 
     /// <summary>
