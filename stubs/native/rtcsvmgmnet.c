@@ -11,7 +11,9 @@
  * server ID, and what it sends goes to the members it names (all when none).
  * Results go to the SetCallBack function as (command, status, text): 3201 meeting start,
  * 3202 end, 3203 user add, 3204 user del (RtcData XML: ResultTable/Result, GIDTable/GID,
- * CommunicationKeyRegist/USERID+CommunicationKey), 3205 login and 3206 logout ("user,gid"). */
+ * CommunicationKeyRegist/USERID+CommunicationKey), 3205 login and 3206 logout ("user,gid").
+ * A meeting that its last logged-in member has left, and that nobody joins again within
+ * IDLE_SECONDS, ends as MeetingStop ends it (its servers stopped, 3202). */
 #define _GNU_SOURCE
 #include <stdio.h>
 #include <stdlib.h>
@@ -125,6 +127,28 @@ static void relay(client *from, const char *p, const char *end)
     }
 }
 
+#define IDLE_SECONDS 5
+int MeetingStop(const char *gid);
+static int meeting_exists(const char *gid);
+
+static int anyone_online(const char *gid)
+{
+    for (int i = 0; i < MAXC; i++) if (clients[i].in && !clients[i].server && !strcmp(clients[i].gid, gid)) return 1;
+    return 0;
+}
+
+static void *end_when_idle(void *arg)
+{
+    char *gid = arg;
+    sleep(IDLE_SECONDS);
+    pthread_mutex_lock(&lock);
+    int idle = meeting_exists(gid) && !anyone_online(gid);
+    pthread_mutex_unlock(&lock);
+    if (idle) MeetingStop(gid);
+    free(gid);
+    return NULL;
+}
+
 static void logged_out(client *c, int status)
 {
     char text[300];
@@ -133,6 +157,7 @@ static void logged_out(client *c, int status)
     if (c->server) return;
     tell_servers(c, F_LOGOUT_NOTIFY, status, NULL);
     if (!user_online(c->gid, c->user)) { snprintf(text, sizeof text, "%s,%s", c->user, c->gid); notify(3206, 0, text); }
+    if (!anyone_online(c->gid)) { pthread_t t; pthread_create(&t, NULL, end_when_idle, strdup(c->gid)); pthread_detach(t); }
 }
 
 static int meeting_exists(const char *gid)

@@ -164,14 +164,7 @@ namespace DataMeetingProgram.Tests
                 Assert.Equal(0, phone.Run(exe, "-Setting", mine));
 
                 // the meeting's chat shows the imported colour
-                int port = Softphone.FreePort();
-                phone.StartProgram();
-                phone.Send(phone.GuiBegin("1001", softphone.Id, port));
-                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_GUI_BEGIN_END).Result);
-                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_CREATE_BEGIN, Gid = "g1", ToolList = 0x1F, UserList = new[] { new TelephoneUserInformation { TelephoneNumber = "1001", UserName = "A" } } });
-                GuiCallbackData created = phone.Receive(SoftphoneConnector.DM_MEETING_CREATE_END);
-                phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_JOIN_BEGIN, Gid = "g1", ToolList = 0x1F, UserOneTimePassword = created.OtpList[0], IpAddress = "127.0.0.1", PortNumber = port });
-                Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_MEETING_JOIN_BEGIN_END, 30).Result);
+                HostMeeting(phone, softphone.Id);
                 Assert.Contains(Directory.GetFiles(Path.Combine(phone.Home, "log"), "*", SearchOption.AllDirectories),
                     f => ReadShared(f).Contains("ChatBackColor:Color [Yellow]"));
 
@@ -185,6 +178,36 @@ namespace DataMeetingProgram.Tests
                 Assert.Equal("", value("AutoSaveFolder"));
                 Assert.Equal("Black", value("MyFontColor"));
             }
+        }
+
+        [Fact]
+        public void ProgramAndVideoServerEndWithTheSoftphoneWhileTheHostHasAMeetingOpen()
+        {
+            using (var phone = new Softphone())
+            using (Process softphone = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
+            {
+                HostMeeting(phone, softphone.Id);
+                // the session manager started the meeting's video server, a child of the program
+                Process pgrep = Process.Start(new ProcessStartInfo("pgrep", "-P " + phone.Program.Id + " -f VideoServer.exe") { UseShellExecute = false, RedirectStandardOutput = true });
+                Process videoServer = Process.GetProcessById(int.Parse(pgrep.StandardOutput.ReadLine()));
+
+                softphone.Kill();
+                Assert.True(phone.Program.WaitForExit(20000));
+                Assert.True(videoServer.WaitForExit(10000));
+            }
+        }
+
+        /// <summary>Starts the program for the softphone, which creates a meeting of all tools and joins it as its host.</summary>
+        static void HostMeeting(Softphone phone, int softphonePid)
+        {
+            int port = Softphone.FreePort();
+            phone.StartProgram();
+            phone.Send(phone.GuiBegin("1001", softphonePid, port));
+            Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_GUI_BEGIN_END).Result);
+            phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_CREATE_BEGIN, Gid = "g1", ToolList = 0x1F, UserList = new[] { new TelephoneUserInformation { TelephoneNumber = "1001", UserName = "A" } } });
+            GuiCallbackData created = phone.Receive(SoftphoneConnector.DM_MEETING_CREATE_END);
+            phone.Send(new SphoneSendData { MethodType = SoftphoneConnector.DM_MEETING_JOIN_BEGIN, Gid = "g1", ToolList = 0x1F, UserOneTimePassword = created.OtpList[0], IpAddress = "127.0.0.1", PortNumber = port });
+            Assert.Equal(0, phone.Receive(SoftphoneConnector.DM_MEETING_JOIN_BEGIN_END, 30).Result);
         }
 
         static string ReadShared(string path)
