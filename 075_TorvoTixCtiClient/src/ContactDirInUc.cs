@@ -604,7 +604,7 @@ namespace TorvoTix.CtiClient
                 }
                 else
                 {
-                    QueueEvent( new DirEventArgs(Identifier,DirEventType.Changed, entry) );
+                    QueueEvent( new DirEventArgs(Identifier,DirEventType.Update, entry) );
                     // Notify all local listeners
                     if (EntryChanged != null)
                     {
@@ -653,7 +653,7 @@ namespace TorvoTix.CtiClient
                 // original entry, and the local EntryChanged go out either way.
                 xp.UpdateUserInfo( user );
                 // Queue an update event to all the surrogates
-                QueueEvent( new DirEventArgs(Identifier,DirEventType.Delete, entry) );
+                QueueEvent( new DirEventArgs(Identifier,DirEventType.Remove, entry) );
                 // Notify all local listeners (just this one)
                 if (EntryChanged != null)
                 {

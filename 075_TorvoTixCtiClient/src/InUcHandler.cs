@@ -585,7 +585,7 @@ namespace TorvoTix.CtiClient
                 desc = new DeviceDescriptor();
                 desc.Number = number;
                 desc.Name = user.UserID;
-                desc.DeviceType = DeviceTypes.Internal;
+                desc.DeviceType = DeviceTypes.Extension;
                 desc.ID = user.Index;
                 desc.CurrentState = DeviceStates.Idle;
 
@@ -595,7 +595,7 @@ namespace TorvoTix.CtiClient
                 {
                     if (m_extHash[number].IsAnalog)
                     {
-                        desc.DeviceType = DeviceTypes.Analog;
+                        desc.DeviceType = DeviceTypes.Ordinary;
                     }
                 }
 
@@ -619,7 +619,7 @@ namespace TorvoTix.CtiClient
                 desc = new DeviceDescriptor();
                 desc.Number = number;
                 desc.Name = user.UserID;
-                desc.DeviceType = DeviceTypes.Internal;
+                desc.DeviceType = DeviceTypes.Extension;
                 desc.ID = user.Index;
                 desc.CurrentState = DeviceStates.Idle;
 
@@ -627,7 +627,7 @@ namespace TorvoTix.CtiClient
                 {
                     if (m_extHash[number].IsAnalog)
                     {
-                        desc.DeviceType = DeviceTypes.Analog;
+                        desc.DeviceType = DeviceTypes.Ordinary;
                     }
                 }
             
@@ -780,7 +780,7 @@ namespace TorvoTix.CtiClient
                     DeviceDescriptor dev = Devices.FindByNumber(group.PilotNumber);
                     if (dev != null)
                     {
-                        dev.DeviceType = DeviceTypes.ConferenceGroup;
+                        dev.DeviceType = DeviceTypes.ConfPort;
                         dev.BlfLabel = group.Name;
                     }
                 }
@@ -826,7 +826,7 @@ namespace TorvoTix.CtiClient
                 isCurrent = true;
             }
 
-            if (details.ForwardMode != PresenceForwardMode.NoChange)
+            if (details.ForwardMode != PresenceForwardMode.DoNotChangeForward)
             {
                 if (isCurrent)
                 {
@@ -839,21 +839,21 @@ namespace TorvoTix.CtiClient
                     //
                     if (details.ForwardMode == PresenceForwardMode.DoNotDisturb)
                     {
-                        if (m_device.ForwardState != ForwardStates.DoNotDisturb)
+                        if (m_device.ForwardState != ForwardStates.Dnd)
                         {
-                            m_device.DoNotDisturb(DndTypes.On);
+                            m_device.DoNotDisturb(DndTypes.AllCalls);
                         }
                     }
                     else
                     {
                         // Do not disturb is switched off before any forward is applied, so a
                         // scheduled forward replaces do not disturb.
-                        if (m_device.ForwardState == ForwardStates.DoNotDisturb)
+                        if (m_device.ForwardState == ForwardStates.Dnd)
                         {
-                            m_device.DoNotDisturb(DndTypes.Off);
+                            m_device.DoNotDisturb(DndTypes.Cancel);
                         }
 
-                        UcForwardState forwardState = UcForwardState.Disabled;
+                        UcForwardState forwardState = UcForwardState.NoForward;
                         string toExt = null;
                         bool changed = false;
                         string dest = details.ContactMethod.Number;
@@ -864,27 +864,27 @@ namespace TorvoTix.CtiClient
                         {
                             toExt = fwSetting.ExternalDestination;
                             forwardState = fwSetting.ForwardType;
-                            if (details.ForwardMode == PresenceForwardMode.Disabled)
+                            if (details.ForwardMode == PresenceForwardMode.DoNotForward)
                             {
-                                if (forwardState != UcForwardState.Disabled)
+                                if (forwardState != UcForwardState.NoForward)
                                 {
                                     changed = true;
-                                    fwSetting.ForwardType = UcForwardState.Disabled;
+                                    fwSetting.ForwardType = UcForwardState.NoForward;
                                     fwSetting.ExternalDestination = string.Empty;
                                     fwSetting.InternalDestination = string.Empty;
                                     fwSetting.ExternalBusyDest = string.Empty;
                                     fwSetting.InternalBusyDest = string.Empty;
                                 }
                             }
-                            else if (details.ForwardMode == PresenceForwardMode.ForwardAll)
+                            else if (details.ForwardMode == PresenceForwardMode.ForwardImmediate)
                             {
                                 // The setting is written only when the type or destination differs
                                 // (case-insensitively) from the server's, so repeated schedule
                                 // checks cause no updates.
-                                if (forwardState != UcForwardState.Unconditional || string.Compare(dest, toExt, true) != 0)
+                                if (forwardState != UcForwardState.ForwardAll || string.Compare(dest, toExt, true) != 0)
                                 {
                                     changed = true;
-                                    fwSetting.ForwardType = UcForwardState.Unconditional;
+                                    fwSetting.ForwardType = UcForwardState.ForwardAll;
                                     // All four destination fields get the same number.
                                     fwSetting.ExternalBusyDest = dest;
                                     fwSetting.ExternalDestination = dest;
@@ -892,14 +892,14 @@ namespace TorvoTix.CtiClient
                                     fwSetting.InternalDestination = dest;
                                 }
                             }
-                            else if (details.ForwardMode == PresenceForwardMode.ForwardIfBusy)
+                            else if (details.ForwardMode == PresenceForwardMode.ForwardBothRinging)
                             {
                                 // ForwardIfBusy is stored as BothRing, with the same destination
                                 // in every field.
-                                if (forwardState != UcForwardState.BothRing || string.Compare(dest,toExt,true) != 0)
+                                if (forwardState != UcForwardState.ForwardBothRing || string.Compare(dest,toExt,true) != 0)
                                 {
                                     changed = true;
-                                    fwSetting.ForwardType = UcForwardState.BothRing;
+                                    fwSetting.ForwardType = UcForwardState.ForwardBothRing;
                                     fwSetting.ExternalBusyDest = dest;
                                     fwSetting.ExternalDestination = dest;
                                     fwSetting.InternalBusyDest = dest;
@@ -923,27 +923,27 @@ namespace TorvoTix.CtiClient
                         {
                             // When XML Pro returns no setting, the forward is applied through the
                             // device's CTI calls instead.
-                            if (details.ForwardMode == PresenceForwardMode.Disabled)
+                            if (details.ForwardMode == PresenceForwardMode.DoNotForward)
                             {
-                                if (m_device.ForwardState == ForwardStates.External)
+                                if (m_device.ForwardState == ForwardStates.On)
                                 {
                                     // The forward is cancelled only if one is set, in line with
                                     // the rule above.
-                                    m_device.cancelForward(ForwardModes.External);
+                                    m_device.cancelForward(ForwardModes.Unconditional);
                                 }
                             }
-                            else if (details.ForwardMode == PresenceForwardMode.ForwardIfBusy)
+                            else if (details.ForwardMode == PresenceForwardMode.ForwardBothRinging)
                             {
-                                m_device.setForward(dest, ForwardModes.ReplyToLastAll);
+                                m_device.setForward(dest, ForwardModes.BothRing);
                             }
-                            else if (details.ForwardMode == PresenceForwardMode.ForwardAll)
+                            else if (details.ForwardMode == PresenceForwardMode.ForwardImmediate)
                             {
-                                m_device.setForward(dest, ForwardModes.External);
+                                m_device.setForward(dest, ForwardModes.Unconditional);
                             }
                         }
                     }
                 }
-                else if (details.ForwardMode != PresenceForwardMode.NoChange)
+                else if (details.ForwardMode != PresenceForwardMode.DoNotChangeForward)
                 {
                     // Update forwarding for another extension
                     //
@@ -953,7 +953,7 @@ namespace TorvoTix.CtiClient
                         string dest = string.Empty;
                         // Only forwarding modes use a destination. It is translated by the device
                         // when one exists and then reduced to digits and dial characters.
-                        if (details.ForwardMode == PresenceForwardMode.ForwardIfBusy || details.ForwardMode == PresenceForwardMode.ForwardAll)
+                        if (details.ForwardMode == PresenceForwardMode.ForwardBothRinging || details.ForwardMode == PresenceForwardMode.ForwardImmediate)
                         {
                             dest = details.ContactMethod.Number;
                             if (!string.IsNullOrEmpty(dest))
@@ -968,11 +968,11 @@ namespace TorvoTix.CtiClient
 
                         // For another extension, only the normal destinations are set and the busy
                         // destinations are left unchanged.
-                        if (details.ForwardMode == PresenceForwardMode.ForwardAll)
+                        if (details.ForwardMode == PresenceForwardMode.ForwardImmediate)
                         {
-                            if (fwSetting.ForwardType != UcForwardState.Unconditional || string.Compare(dest, fwSetting.ExternalDestination, true) != 0)
+                            if (fwSetting.ForwardType != UcForwardState.ForwardAll || string.Compare(dest, fwSetting.ExternalDestination, true) != 0)
                             {
-                                fwSetting.ForwardType = UcForwardState.Unconditional;
+                                fwSetting.ForwardType = UcForwardState.ForwardAll;
                                 fwSetting.InternalDestination = dest;
                                 fwSetting.ExternalDestination = dest;
 
@@ -986,22 +986,22 @@ namespace TorvoTix.CtiClient
                                 }
                             }
                         }
-                        else if (details.ForwardMode == PresenceForwardMode.Disabled)
+                        else if (details.ForwardMode == PresenceForwardMode.DoNotForward)
                         {
                             // Disabled acts only on an unconditional forward. If a busy
                             // destination is stored, the extension drops back to BusyRna with
                             // those destinations instead of being fully disabled.
-                            if (fwSetting.ForwardType == UcForwardState.Unconditional)
+                            if (fwSetting.ForwardType == UcForwardState.ForwardAll)
                             {
                                 if (string.IsNullOrEmpty(fwSetting.InternalBusyDest))
                                 {
-                                    fwSetting.ForwardType = UcForwardState.Disabled;
+                                    fwSetting.ForwardType = UcForwardState.NoForward;
                                     fwSetting.InternalDestination = string.Empty;
                                     fwSetting.ExternalDestination = string.Empty;
                                 }
                                 else
                                 {
-                                    fwSetting.ForwardType = UcForwardState.BusyRna;
+                                    fwSetting.ForwardType = UcForwardState.ForwardBNA;
                                     fwSetting.InternalDestination = fwSetting.InternalBusyDest;
                                     fwSetting.ExternalDestination = fwSetting.ExternalBusyDest;
                                 }
@@ -1016,13 +1016,13 @@ namespace TorvoTix.CtiClient
 
                             }
                         }
-                        else if (details.ForwardMode == PresenceForwardMode.ForwardIfBusy)
+                        else if (details.ForwardMode == PresenceForwardMode.ForwardBothRinging)
                         {
                             // The check uses InternalDestination here, while ForwardAll compares
                             // ExternalDestination.
-                            if (fwSetting.ForwardType != UcForwardState.BothRing || string.Compare(dest, fwSetting.InternalDestination, true) != 0)
+                            if (fwSetting.ForwardType != UcForwardState.ForwardBothRing || string.Compare(dest, fwSetting.InternalDestination, true) != 0)
                             {
-                                fwSetting.ForwardType = UcForwardState.BothRing;
+                                fwSetting.ForwardType = UcForwardState.ForwardBothRing;
                                 fwSetting.InternalDestination = dest;
                                 fwSetting.ExternalDestination = dest;
 
@@ -1207,36 +1207,36 @@ namespace TorvoTix.CtiClient
                         // full (conference groups only), busy, do not disturb, forwarding, and
                         // otherwise idle. A value with both the busy and do-not-disturb bits shows
                         // InUse.
-                        if (desc.DeviceType == DeviceTypes.ConferenceGroup && ((tel & TelStatus.ConferenceMax) != 0))
+                        if (desc.DeviceType == DeviceTypes.ConfPort && ((tel & TelStatus.ConferenceMax) != 0))
                         {
                             Log("InUcHandler.HandleBuddy: Set conf max as DND for {0}", desc.Number);
-                            desc.CurrentState = DeviceStates.DoNotDisturb;
+                            desc.CurrentState = DeviceStates.Dnd;
                             stateChanged = true;
                         }
                         else if ((tel & TelStatus.Busy) != 0)
                         {
                             // Phone is in use
                             //
-                            if (desc.CurrentState != DeviceStates.InUse)
+                            if (desc.CurrentState != DeviceStates.Busy)
                             {
                                 stateChanged = true;
-                                desc.CurrentState = DeviceStates.InUse;
+                                desc.CurrentState = DeviceStates.Busy;
                             }
                         }
                         else if ((tel & TelStatus.DoNotDisturb) != 0)
                         {
-                            if (desc.CurrentState != DeviceStates.DoNotDisturb)
+                            if (desc.CurrentState != DeviceStates.Dnd)
                             {
                                 stateChanged = true;
-                                desc.CurrentState = DeviceStates.DoNotDisturb;
+                                desc.CurrentState = DeviceStates.Dnd;
                             }
                         }
                         else if ((tel & TelStatus.CallForward) != 0)
                         {
-                            if (desc.CurrentState != DeviceStates.CallForward)
+                            if (desc.CurrentState != DeviceStates.Forward)
                             {
                                 stateChanged = true;
-                                desc.CurrentState = DeviceStates.CallForward;
+                                desc.CurrentState = DeviceStates.Forward;
                             }
                         }
                         else if (desc.CurrentState != DeviceStates.Idle)
@@ -1247,11 +1247,11 @@ namespace TorvoTix.CtiClient
 
                         // UcState follows LinePresence: zero moves the device to UiOut, and any
                         // positive value moves it out of UiOut to UiActive.
-                        if (desc.UcState == UcClientStates.UiOut)
+                        if (desc.UcState == UcClientStates.Out)
                         {
                             if (buddy.LinePresence > 0)
                             {
-                                desc.UcState = UcClientStates.UiActive;
+                                desc.UcState = UcClientStates.Active;
                                 desc.LastUIActivity = DateTime.Now;
                                 Log("InUcHandler.HandleBuddy: Set self {0} UcState to Active", desc.Number);
                                 stateChanged = true;
@@ -1261,7 +1261,7 @@ namespace TorvoTix.CtiClient
                         {
                             if (buddy.LinePresence == 0)
                             {
-                                desc.UcState = UcClientStates.UiOut;
+                                desc.UcState = UcClientStates.Out;
                                 desc.LastUIActivity = DateTime.Now;
                                 Log("InUcHandler.HandleBuddy: Set self {0} UcState to Out", desc.Number);
                                 stateChanged = true;
@@ -1302,8 +1302,8 @@ namespace TorvoTix.CtiClient
                                     Log("UnUcHandler.HandleBuddy({0}): Buddy is inactive with login status: {1}", buddy.UserID, buddy.LinePresence);
                                 }
 
-                                PresenceStates state = PresenceStates.Invisible;
-                                ElriNia.UcPresenceStates rpState = ElriNia.UcPresenceStates.Invisible;
+                                PresenceStates state = PresenceStates.Unknown;
+                                ElriNia.UcPresenceStates rpState = ElriNia.UcPresenceStates.Unknown;
                                 if (appState > 0)
                                 {
                                     // The remaining value is the presence state plus one, and 0
@@ -1314,15 +1314,15 @@ namespace TorvoTix.CtiClient
                                 }
                                 // Only the Available state with a known device drives the UI
                                 // client state. Every other state only updates the contact item.
-                                if (rpState == ElriNia.UcPresenceStates.Available && desc != null)
+                                if (rpState == ElriNia.UcPresenceStates.InTheOffice && desc != null)
                                 {
-                                    ElriNia.UcClientStates clientState = UcClientStates.UiOut;
+                                    ElriNia.UcClientStates clientState = UcClientStates.Out;
                                     if (isActive)
                                     {
-                                        clientState = UcClientStates.UiIdle;
-                                        if (isSelf && desc.UcState == UcClientStates.UiActive)
+                                        clientState = UcClientStates.Inactive;
+                                        if (isSelf && desc.UcState == UcClientStates.Active)
                                         {
-                                            clientState = UcClientStates.UiActive;
+                                            clientState = UcClientStates.Active;
                                             // The server reports self as inactive while this
                                             // device is active, so the active state is pushed back
                                             // to the server.
@@ -1337,7 +1337,7 @@ namespace TorvoTix.CtiClient
                                         // therefore treated as UiActive.
                                         if (oldBuddy.LinePresence > 0)
                                         {
-                                            clientState = UcClientStates.UiActive;
+                                            clientState = UcClientStates.Active;
                                         }
                                     }
 
@@ -1365,7 +1365,7 @@ namespace TorvoTix.CtiClient
                                                 else
                                                 {
                                                     desc.LastUIActivity = DateTime.Now;
-                                                    if (clientState == UcClientStates.UiIdle)
+                                                    if (clientState == UcClientStates.Inactive)
                                                     {
                                                         // If the time cannot be parsed and the user is idle,
                                                         // the last activity is taken as 15 minutes ago.
@@ -1804,7 +1804,7 @@ namespace TorvoTix.CtiClient
                     }
 
                     byte appState = self.AppPresence;
-                    ElriNia.UcPresenceStates state = UcPresenceStates.Invisible;
+                    ElriNia.UcPresenceStates state = UcPresenceStates.Unknown;
 
                     // The inactive flag is read first and then masked off. For example, 0x43 gives
                     // isInactive true and a presence state of enum value 2.
@@ -1815,17 +1815,17 @@ namespace TorvoTix.CtiClient
                         state = (UcPresenceStates)(appState - 1);
                     }
 
-                    ElriNia.UcClientStates clientState = UcClientStates.UiOut;
+                    ElriNia.UcClientStates clientState = UcClientStates.Out;
                     // UI activity is mapped to presence only while the user is Available; other
                     // states are left as they are.
-                    if (state == UcPresenceStates.Available)
+                    if (state == UcPresenceStates.InTheOffice)
                     {
                         if (self.LinePresence > 0)
                         {
-                            clientState = UcClientStates.UiActive;
+                            clientState = UcClientStates.Active;
                             if (isInactive)
                             {
-                                clientState = UcClientStates.UiIdle;
+                                clientState = UcClientStates.Inactive;
                             }
                         }
                         else
@@ -1837,7 +1837,7 @@ namespace TorvoTix.CtiClient
                         if (desc.UcState != clientState)
                         {
                             string stringValue = self.ShortText;
-                            if (desc.UcState == UcClientStates.UiActive)
+                            if (desc.UcState == UcClientStates.Active)
                             {
                                 // Becoming active sends the state without the flag and restores
                                 // the note saved when the user went inactive.
@@ -2221,7 +2221,7 @@ namespace TorvoTix.CtiClient
                                 appState -= Convert.ToByte(UcPresenceStates.Inactive);
                             }
                             appState--;
-                            PresenceStates newState = PresenceStates.Invisible;
+                            PresenceStates newState = PresenceStates.Unknown;
                             if (appState >= 0)
                             {
                                 newState = (PresenceStates)appState;

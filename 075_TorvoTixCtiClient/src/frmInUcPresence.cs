@@ -145,7 +145,7 @@ namespace TorvoTix.CtiClient
             get
             {
                 // By default, return none
-                PresenceCommon.PresenceForwardMode fm = PresenceCommon.PresenceForwardMode.fwdNone;
+                PresenceCommon.PresenceForwardMode fm = PresenceCommon.PresenceForwardMode.DoNotForward;
 
                 // Adjust for non-user specific state
                 if (OtherUser && cbFwdSetting.SelectedIndex > 1)

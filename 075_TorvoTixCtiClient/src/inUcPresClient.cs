@@ -519,7 +519,7 @@ namespace TorvoTix.CtiClient
                             item.ForwardMode = frm.ForwardMode;
                             // A destination is kept only for modes that forward; other modes leave
                             // ContactMethod unset.
-                            if(item.ForwardMode == PresenceForwardMode.Unconditional || item.ForwardMode == PresenceForwardMode.Busy) {
+                            if(item.ForwardMode == PresenceForwardMode.ForwardImmediate || item.ForwardMode == PresenceForwardMode.ForwardBothRinging) {
                                 item.ContactMethod = frm.ForwardDestination;
                             }
                             // The local contact is updated before the server, so it reflects the
@@ -570,7 +570,7 @@ namespace TorvoTix.CtiClient
             // Tooltip lines are joined with CRLF in this order: state, then forwarding or Do Not
             // Disturb, then the note. Example: "Sick\r\nBack Monday".
             string tipText = PresenceStateString( contact.PresenceStatus );
-            if ( (contact.CurrentForwardMode == PresenceForwardMode.Busy || contact.CurrentForwardMode == PresenceForwardMode.Unconditional)) {
+            if ( (contact.CurrentForwardMode == PresenceForwardMode.ForwardBothRinging || contact.CurrentForwardMode == PresenceForwardMode.ForwardImmediate)) {
                 // Forwarding without a destination adds no line.
                 if ( !string.IsNullOrEmpty( contact.CurrentForwardDestination ) ) {
                     tipText += "\r\n";
