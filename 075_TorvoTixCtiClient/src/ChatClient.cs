@@ -154,6 +154,28 @@ namespace TorvoTix.CtiClient
                 m_QMsgClient.Ping();
             }
 
+            OpenHistory();
+        }
+
+        /// <summary>
+        /// Chat over the InUC handler's peer-to-peer IM: the handler is the message client, its
+        /// signed-in buddies are the online users, and its events stand for the chat service's.
+        /// </summary>
+        public ChatClient(CtiClient client, InUcHandler handler)
+        {
+            m_CtiClient = client;
+            m_user = handler.ChatUser;
+            m_QMsgClient = handler;
+            users = handler.ActiveUsers;
+            handler.MsgReceived += OnMessageReceived;
+            handler.ReplyReceived += OnReplyReceived;
+            handler.ImUserLoggedIn += UserLoggedIn;
+            handler.ImUserLoggedOut += UserLoggedOut;
+            OpenHistory();
+        }
+
+        private void OpenHistory()
+        {
             // open/create history database
             try
             {

@@ -862,7 +862,9 @@ namespace TorvoTix.CtiClient
             entry.PostalCode = user.ZipCode;
             AlternateNumber alt;
             string number;
-            int idx = 0;
+            // In info-only mode the label list starts at Telephone2 (see loadDefaultTypes), so
+            // positions are two lower and Telephone1 is not listed.
+            int idx = m_infoOnly ? -2 : 0;
             // We now export Telephone1 as alt number so we can set to anything.  During
             // sync we leave the primary number alone and use the softphone number in
             // this case.  Originally, we always overwrote the primary with softphone #.
@@ -886,7 +888,7 @@ namespace TorvoTix.CtiClient
               
             // Telephone1 is listed only when it differs from the primary number, ignoring case.
             // When Number came from Telephone1 it is not repeated, and two nulls compare equal.
-            if (String.Compare(entry.Number, user.Telephone1, true) != 0)
+            if (idx >= 0 && String.Compare(entry.Number, user.Telephone1, true) != 0)
             {
                 number = user.Telephone1;
                 if (!String.IsNullOrEmpty(user.Telephone1))

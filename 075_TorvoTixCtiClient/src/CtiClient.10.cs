@@ -581,7 +581,7 @@ namespace TorvoTix.CtiClient
             }
             set
             {
-                this.myPresenceClient = (global::PresenceClient.PresenceClient)value;
+                this.myPresenceClient = value;
             }
         }
         public bool PresenceReady
@@ -614,7 +614,20 @@ namespace TorvoTix.CtiClient
         {
             try
             {
-                if (this.PresenceAllowed)
+                if (m_inUcHandler != null)
+                {
+                    // InUC mode: the handler's presence client, ready once the handler signed in.
+                    if (this.myPresenceClient != m_inUcHandler.PresenceClient)
+                    {
+                        this.myPresenceClient = m_inUcHandler.PresenceClient;
+                        myPresenceClient.LogEvent += ClientLogEvent;
+                        myPresenceClient.ContactUpdatedEvent += ClientContactUpdatedEvent;
+                        myPresenceClient.IconSize = m_imgSize;
+                    }
+                    presenceClientReady = false;
+                    ClientReadyEvent();
+                }
+                else if (this.PresenceAllowed)
                 {
                     // Handlers are attached when the client is created; ClientShutdownEvent later
                     // detaches them and sets the field to null, so the next call here creates a
@@ -624,12 +637,12 @@ namespace TorvoTix.CtiClient
                         ClientShutdownComplete = false;
                         this.myPresenceClient = new PresenceClient.PresenceClient(m_cygSettings.ServiceIP,
                                                                                   m_cygSettings.ServicePort.ToString());
-                        myPresenceClient.ReadyEvent += new PresenceClient.PresenceClient.ReadyEventEventHandler(ClientReadyEvent);
-                        myPresenceClient.ShutdownEvent += new PresenceClient.PresenceClient.ShutdownEventEventHandler(ClientShutdownEvent);
-                        myPresenceClient.LogEvent += new PresenceClient.PresenceClient.LogEventEventHandler(ClientLogEvent);
-                        myPresenceClient.ContactUpdatedEvent += new PresenceClient.PresenceClient.ContactUpdatedEventEventHandler(ClientContactUpdatedEvent);
+                        myPresenceClient.ReadyEvent += ClientReadyEvent;
+                        myPresenceClient.ShutdownEvent += ClientShutdownEvent;
+                        myPresenceClient.LogEvent += ClientLogEvent;
+                        myPresenceClient.ContactUpdatedEvent += ClientContactUpdatedEvent;
                         myPresenceClient.IconSize = m_imgSize;
-                        myPresenceClient.ProManager = (ElriNia.IProfilesManager)m_manager;
+                        ((PresenceClient.PresenceClient)myPresenceClient).ProManager = (ElriNia.IProfilesManager)m_manager;
                     }
                     else
                     {
@@ -954,10 +967,10 @@ namespace TorvoTix.CtiClient
                 }
                 // Handlers are detached before the reference is dropped so the old client no
                 // longer calls back into this object.
-                myPresenceClient.ReadyEvent -= new PresenceClient.PresenceClient.ReadyEventEventHandler(ClientReadyEvent);
-                myPresenceClient.ShutdownEvent -= new PresenceClient.PresenceClient.ShutdownEventEventHandler(ClientShutdownEvent);
-                myPresenceClient.LogEvent -= new PresenceClient.PresenceClient.LogEventEventHandler(ClientLogEvent);
-                myPresenceClient.ContactUpdatedEvent -= new PresenceClient.PresenceClient.ContactUpdatedEventEventHandler(ClientContactUpdatedEvent);
+                myPresenceClient.ReadyEvent -= ClientReadyEvent;
+                myPresenceClient.ShutdownEvent -= ClientShutdownEvent;
+                myPresenceClient.LogEvent -= ClientLogEvent;
+                myPresenceClient.ContactUpdatedEvent -= ClientContactUpdatedEvent;
                 myPresenceClient = null;
             }
             catch (Exception ex)

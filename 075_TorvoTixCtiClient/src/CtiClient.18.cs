@@ -33,6 +33,8 @@ namespace TorvoTix.CtiClient
 		{
 			if (currentSettings == null || currentSettings.BlfList.Contains(_name))
 				return;
+			if (m_inUcHandler != null && m_inUcHandler.Devices.Find(_name) != null)
+				m_inUcHandler.AddBuddyDevice(m_inUcHandler.Devices.Find(_name));
 			currentSettings.BlfList.Add(_name);
 			if (BlfAdded != null)
 				BlfAdded();
@@ -42,6 +44,8 @@ namespace TorvoTix.CtiClient
 		{
 			if (currentSettings == null || !currentSettings.BlfList.Contains(_name))
 				return;
+			if (m_inUcHandler != null && m_inUcHandler.Devices.Find(_name) != null)
+				m_inUcHandler.RemoveBuddyDevice(m_inUcHandler.Devices.Find(_name));
 			currentSettings.BlfList.Remove(_name);
 			ReloadBlfList();
 		}
@@ -154,12 +158,6 @@ namespace TorvoTix.CtiClient
 		public bool MultiTab
 		{
 			get { return false; }
-		}
-
-
-		/// <summary>Presence prompts come from the InUC presence window, which this client does not open.</summary>
-		public void PromptPresenceChange(bool leaving)
-		{
 		}
 		#endregion
 	}

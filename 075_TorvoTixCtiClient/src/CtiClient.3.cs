@@ -493,7 +493,13 @@ namespace TorvoTix.CtiClient
                 // Only stand-alone or local setups create directory entries: every non-trunk
                 // device without a matching phone entry gets one, named after its button label
                 // when present.
-                if (this.m_standAlone || (this.m_dirProvider == null))
+                if (m_inUcHandler != null)
+                {
+                    // InUC mode: the company directory is the PBX's user directory.
+                    this.m_companyDir = m_inUcHandler.Directory;
+                    this.m_extensions = this.m_companyDir.GetEntries();
+                }
+                else if (this.m_standAlone || (this.m_dirProvider == null))
                 {
                     this.m_extensions = this.m_companyDir.GetEntries();
                     for (int i = 0; i < this.m_devList.Count; i++)
@@ -751,7 +757,11 @@ namespace TorvoTix.CtiClient
         /// </summary>
         private void FetchDevices()
         {
-            if (this.m_manager != null)
+            if (m_inUcHandler != null)
+            {
+                this.m_devList = m_inUcHandler.Devices;
+            }
+            else if (this.m_manager != null)
             {
                 this.m_devList = ((ElriNiaManager) this.m_manager).ListDevices();
             }

@@ -216,6 +216,11 @@ namespace TorvoTix.CtiClient
 						break;
 					}
 				}
+
+				if (m_inUcMode)
+				{
+					StartInUc();
+				}
 			}
 			else
 			{
@@ -771,6 +776,7 @@ namespace TorvoTix.CtiClient
 					// released rather than suspended.
 					loginQuickMessage(false, true);
 					loginChat(false, true);
+					StopInUc();
 
 					//Release Licensed Component before CloseDevice so that when the Server Processes the request
 					//Resource is available. CloseDevice Sends the closedevicerequest message to the server and on

@@ -505,7 +505,7 @@ namespace TorvoTix.CtiClient
 		#endregion
 
 		#region Presence Members and Props
-		private PresenceClient.PresenceClient myPresenceClient;
+		private PresenceCommon.IPresenceClient myPresenceClient;
 		private bool presenceClientReady;
 		#endregion
 

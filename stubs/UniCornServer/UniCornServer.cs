@@ -4,7 +4,7 @@
 // id(1) size(4) content, all numbers big-endian; short texts are Shift-JIS bytes, kept as sent.
 // It handles registration (checked against a user table), unregistration, the buddy list
 // (get, add, delete), presence changes (answered, then notified to every logged-in user who has
-// the changer as a buddy) and sends keep-alive requests at the interval the client asks for.
+// the changer as a buddy), call history (empty) and sends keep-alive requests at the interval the client asks for.
 // Start: UniCornServer <port> <users file>; each line of the users file is "userID password".
 // The listening port is printed on the first line of output (port 0 picks a free one).
 using System;
@@ -96,6 +96,9 @@ namespace UniCornServer
                 case 0x05: SendBuddyList(s, m); break;
                 case 0x04: UpdateBuddyList(s, m); break;
                 case 0x06: ChangePresence(s, m); break;
+                case 0x08:  // call history: this server sees no calls, so the lists are empty
+                    s.Send(new Message(0x88, m.Sequence, s.Registration).Add(0x09, (byte)(s.LoggedIn ? 1 : 0)));
+                    break;
                 case 0x89: break;   // keep-alive answer
                 default:
                     Console.WriteLine("UniCornServer: message type 0x{0:X2} not handled", m.Type);
