@@ -45,7 +45,9 @@ namespace TorvoTix.CtiClient
 			m_logProvider = handler.CallLogProvider;
 			m_devList = null;
 			handler.DeviceChange += DeviceChange;
-			handler.GetBuddyDevices();
+			// The user's own entry is among its buddies, so that its presence set here reaches the server.
+			if (handler.GetBuddyDevices().Find(m_cygSettings.UserName) == null && handler.Devices.Find(m_cygSettings.UserName) != null)
+				handler.AddBuddyDevice(handler.Devices.Find(m_cygSettings.UserName));
 			if (handler.CanChat)
 			{
 				m_chatClient = new ChatClient(this, handler);

@@ -170,7 +170,7 @@ namespace UniCornServer
                 }
                 b.Add(o.SystemID);
                 b.AddRange(o.Extension);
-                b.AddRange(new byte[] { o.TelPresence, o.AppPresence, 0 });
+                b.AddRange(new byte[] { o.TelPresence, o.AppPresence, 1 });  // line presence 1: signed in
                 b.AddRange(o.Address);
                 b.Add(o.ApplicationType);
                 b.AddRange(o.ImPort);
@@ -247,7 +247,7 @@ namespace UniCornServer
             b.AddRange(Fixed(s.User));
             b.Add(s.SystemID);
             b.AddRange(s.Extension);
-            b.AddRange(new byte[] { s.TelPresence, s.AppPresence, 0, (byte)s.ShortText.Length });
+            b.AddRange(new byte[] { s.TelPresence, s.AppPresence, 1, (byte)s.ShortText.Length });
             b.AddRange(s.ShortText);
             b.AddRange(s.Address);
             b.AddRange(s.ImPort);

@@ -73,7 +73,7 @@ namespace CtiClient.Tests
                 // directory, which hands the device's name (the UC user) on.
                 alice.CreatePresenceClient();
                 bob.CreatePresenceClient();
-                Assert.True(alice.PresenceReady && bob.PresenceReady, "ext=" + alice.CurrentExtension + " items=" + string.Join(",", alice.PresenceClient.PresenceContactItems.Values.Cast<PresenceContactItem>().Select(p => p.UniqueID + ":" + p.Number)) + " cur=" + alice.PresenceClient.CurrentUserID);
+                Assert.True(alice.PresenceReady && bob.PresenceReady);
                 alice.AddToBlf(alice.GetDevices().FindByNumber("102").Name);
                 bob.AddToBlf(bob.GetDevices().FindByNumber("101").Name);
 
@@ -89,7 +89,7 @@ namespace CtiClient.Tests
                 Assert.True(WaitFor(() => Contact(alice, "102").PresenceStatus == PresenceStates.InMeeting), "bob's presence reaches alice");
                 Assert.Equal("Back at three", Contact(alice, "102").CurrentNote);
 
-                // Alice starts an IM with Bob, who accepts; her line arrives in his window.
+                // Alice's directory (LoadPreferences reads it) is the PBX's; she starts an IM with Bob, who accepts; her line arrives in his window.
                 string[] listed = null;
                 Answer<frmImChoose>(f =>
                 {
@@ -98,6 +98,9 @@ namespace CtiClient.Tests
                     users.Items[0].Selected = true;
                     Get<Button>(f, "btnOk").PerformClick();
                 });
+                Set(alice, "m_localDir", new TorvoTix.Directory.DirectoryService()); // as Initialize makes it
+                Call(alice, "InitDirectory");
+                Assert.IsType<ContactDirInUc>(alice.CompanyDirectory);
                 alice.ShowChatWindow();
                 Assert.Equal(new[] { "102" }, listed);
                 ChatClient chatA = Get<ChatClient>(alice, "m_chatClient"), chatB = Get<ChatClient>(bob, "m_chatClient");
