@@ -139,17 +139,30 @@ namespace TorvoTix.CtiClient
 		}
 		#endregion
 
-		#region Features of the newer version that this client does not offer
-		/// <summary>Multi-ring groups belong to the InUC version; this client has none.</summary>
+		#region Multi-ring group
+		/// <summary>The CTI manager holds multi-ring settings (the PBX's group) for this client's extension.</summary>
 		public bool HasMultiRing
 		{
-			get { return false; }
+			get { return ActiveManager != null && ActiveManager.GetMultipleRingSettings(CurrentExtension) != null; }
 		}
 
+		/// <summary>
+		/// Opens the ring-members window on the extension's group; after OK the numbers typed there
+		/// are kept in the user settings.
+		/// </summary>
 		public void UpdateRingMembers()
 		{
+			ICtiManager mgr = ActiveManager;
+			using (frmRingMembers frm = new frmRingMembers())
+			{
+				frm.Setup(mgr, mgr.GetMultipleRingSettings(CurrentExtension), (string[])currentSettings.RingParties.Clone());
+				if (frm.ShowDialog(mainForm) == System.Windows.Forms.DialogResult.OK)
+					currentSettings.RingParties = frm.CurrentParties;
+			}
 		}
+		#endregion
 
+		#region Features of the newer version that this client does not offer
 		/// <summary>One call window per view; the tabbed layout is not part of this client.</summary>
 		public bool MultiTab
 		{

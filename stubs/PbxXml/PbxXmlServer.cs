@@ -23,7 +23,7 @@ namespace PbxXml
 	public class PbxDatabase
 	{
 		// XmlErrors numbers of the PBX (069 RpPhoneCodes.cs)
-		const int Prologue = 100, BadAttribute = 106, BadAxis = 108, BadMethod = 109, InvalidBlock = 112, NoPermission = 113, AxisOutOfRange = 305;
+		const int Prologue = 100, BadAttribute = 106, BadAxis = 108, BadMethod = 109, InvalidBlock = 112, NoPermission = 113, InvalidValue = 301, AxisOutOfRange = 305;
 
 		// The PBX's licence state (free mode 9055, demo days 1052) is not this stand-in's to give:
 		// those blocks are never held, and a put to them is refused.
@@ -47,7 +47,8 @@ namespace PbxXml
 		{
 			public readonly int Code;
 			public readonly string Block;
-			public PbxError(int code, string block) { Code = code; Block = block; }
+			public readonly Tuple<int, int, int> Cell;
+			public PbxError(int code, string block, Tuple<int, int, int> cell = null) { Code = code; Block = block; Cell = cell; }
 		}
 
 		/// <summary>
@@ -73,7 +74,8 @@ namespace PbxXml
 				}
 				catch (PbxError e)
 				{
-					string mb = e.Block == null ? "" : string.Format("<mb mb='{0}'/>", SecurityElement.Escape(e.Block));
+					string mb = e.Block == null ? "" : e.Cell == null ? string.Format("<mb mb='{0}'/>", SecurityElement.Escape(e.Block))
+						: string.Format("<mb mb='{0}'><i i='{1}'><j j='{2}'><k k='{3}'/></j></i></mb>", SecurityElement.Escape(e.Block), e.Cell.Item1, e.Cell.Item2, e.Cell.Item3);
 					return string.Format("<put><error error='{0}'>{1}</error></put>", e.Code, mb);
 				}
 			}
@@ -214,6 +216,15 @@ namespace PbxXml
 					values.Add(Tuple.Create(block, Tuple.Create(leaf.I.Value, leaf.J.Value, leaf.K.Value), leaf.Value ?? ""));
 				}
 			}
+			// A multi-ring group (2063: the pilot in k 0, its members in k 1 to 7) holds extension
+			// numbers (1102) only.
+			var extensions = new HashSet<string>(values.Where(v => v.Item1 == "1102").Select(v => v.Item3));
+			SortedDictionary<Tuple<int, int, int>, string> known;
+			if (blocks.TryGetValue("1102", out known))
+				extensions.UnionWith(known.Values);
+			var wrong = values.FirstOrDefault(v => v.Item1 == "2063" && v.Item3.Length > 0 && !extensions.Contains(v.Item3));
+			if (wrong != null)
+				throw new PbxError(InvalidValue, wrong.Item1, wrong.Item2);
 			var sb = new StringBuilder("<put>");
 			foreach (var v in values)
 			{
