@@ -47,12 +47,15 @@ namespace Views.Tests
                 mgr.CygnusSettings = settings;
                 var client = Pbx.NewClient(Pbx.Dev("101"), LicenseMode.Basic, settings);
                 client.LocalManager = mgr;
+                client.Standalone = true; // no shared services address, as Initialize sets it
                 var user = new UserSettings();
                 Pbx.Set(client, "currentSettings", user);
                 var f = (frmAssist)client.SwitchView();
                 try
                 {
                     f.Show();
+                    // the toolbar lays itself out once started
+                    Assert.True(Pbx.WaitFor(() => (bool)typeof(frmAssist).GetField("bStarting", Pbx.Any).GetValue(f)));
                     var menu = (ToolStripMenuItem)typeof(frmAssist).GetField("mnuMultiRing", Pbx.Any).GetValue(f);
                     Assert.True(menu.Enabled);
 
