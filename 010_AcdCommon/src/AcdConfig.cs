@@ -263,7 +263,7 @@ namespace AcdCommon
 			}
 
 			// read option selections
-			if (!reader.Read())
+			if (reader.IsEmptyElement || !reader.Read())
 				return;
 			// The loop ends at the matching end tag or when depth drops back to the starting
 			// level, so an empty element never overruns into the next section.

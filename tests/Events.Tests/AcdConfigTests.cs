@@ -143,4 +143,24 @@ public class AcdConfigTests
         Assert.Null(c.Terminals.Find("201"));
         Assert.Equal("-1", c.Trunks.Find(5).TrunkRoute);
     }
+
+    [Fact]
+    public void GroupsAfterAnEmptyAutoAttendantLoad()
+    {
+        AcdConfig c = new AcdConfig();
+        AcdGroup g = c.Factory.CreateGroup();
+        g.ID = "1";
+        g.Name = "Sales";
+        g.NightDestination = "300";
+        c.Groups.Add(g);
+        string file = Path.GetTempFileName();
+        c.Save(file);
+
+        Assert.Contains("<AutoAttendant DirectDial=\"False\" />", File.ReadAllText(file));
+        AcdConfig r = new AcdConfig();
+        r.Load(file);
+        File.Delete(file);
+
+        Assert.Equal("Sales", r.Groups.Find("1").Name);
+    }
 }
