@@ -13,13 +13,8 @@
 #define SPI_GETMENUANIMATION 0x1002
 #define SPI_SETMENUANIMATION 0x1003
 
-/* LoadCursor with hInstance 0 loads a system cursor by its ordinal; the ordinal is the handle. */
-intptr_t LoadCursorA(intptr_t hInstance, int32_t id)
-{
-	if (hInstance != 0 || id <= 0 || id > 0xFFFF)
-		return 0;
-	return (intptr_t)id;
-}
+/* No Win32 cursor exists here (Mono's cursors are X11 ones): LoadCursor fails with NULL. */
+intptr_t LoadCursorA(intptr_t hInstance, int32_t id) { return 0; }
 intptr_t LoadCursorW(intptr_t hInstance, int32_t id) { return LoadCursorA(hInstance, id); }
 
 /* No Win32 window receives the message: it is not handled, and the result is 0. */
