@@ -3,13 +3,14 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using AssistantCrmPort;
 using CrmPlugin;
 using Xunit;
 
 namespace CrmPlugins.Tests
 {
-    /// <summary>The phone application's end of the CRM link: a loopback listener that the plug-in
-    /// connects to, reading what the plug-in sends and writing the phone's messages.</summary>
+    /// <summary>The plug-in against the phone application's CRM port (the AssistantCrmPort stand-in), and
+    /// its framing and reconnection against a loopback listener that writes the messages as given.</summary>
     public class AssistantPluginTests : IDisposable
     {
         readonly TcpListener phone = new TcpListener(IPAddress.Loopback, 0);
@@ -62,28 +63,26 @@ namespace CrmPlugins.Tests
         }
 
         [Fact]
-        public void DialAndHangupReachThePhone_AndItsMessagesRaiseTelephonyEvent()
+        public void DialAndHangupGiveTheirCallEventsBackFromThePhone()
         {
-            Assert.Equal(0, plugin.Connect());
-            using (TcpClient c = Accept())
+            using (CrmPort phone = new CrmPort(0, "201"))
             {
+                plugin.AssistantPort = phone.Port;
+                Assert.Equal(0, plugin.Connect());
                 plugin.Dial("5550100");
-                Assert.Equal("<CRMMessageToKTS><DIALOUT>5550100</DIALOUT></CRMMessageToKTS>", Read(c, "</CRMMessageToKTS>"));
-                plugin.Hangup();
-                Assert.Equal("<CRMMessageToKTS><HANGUP /></CRMMessageToKTS>", Read(c, "</CRMMessageToKTS>"));
-
-                string msg = "<KTSToCRMMessage><extension_number>201</extension_number><TrunkNumber>3</TrunkNumber>"
-                    + "<CallerID>5550100</CallerID><CallerName>Jane Smith</CallerName><Status>OFFERING</Status>"
-                    + "<ChangeTime>10:00</ChangeTime><Misc>7</Misc></KTSToCRMMessage>";
-                Write(c, msg);
                 CallEventArgs e = NextEvent();
-                Assert.Equal(msg, e.Xml);
-                Assert.Equal(new[] { "201", "3", "5550100", "Jane Smith", "OFFERING", "10:00", "7" },
-                    new[] { e.CalledID, e.TrunkNumber, e.CallerID, e.CallerName, e.Status, e.ChangeTime, e.CallHandle });
-                Assert.False(e.IsOutbound);
+                Assert.Equal(new[] { "201", "5550100", "OFFERING" }, new[] { e.CalledID, e.CallerID, e.Status });
+                Assert.True(e.IsOutbound);
                 string d;
                 Assert.True(raw.TryTake(out d, 1000));
-                Assert.Equal(msg, d);
+                Assert.Equal(e.Xml, d);
+
+                plugin.Dial("5550101");         // a call is up: the second dial fails
+                CallEventArgs f = NextEvent();
+                Assert.Equal(new[] { "5550101", "FAIL" }, new[] { f.CallerID, f.Status });
+                plugin.Hangup();
+                CallEventArgs h = NextEvent();
+                Assert.Equal(new[] { "5550100", "DISCONNECTED", e.CallHandle }, new[] { h.CallerID, h.Status, h.CallHandle });
             }
         }
 
