@@ -136,7 +136,7 @@ namespace OutlookAddin.Tests
         internal readonly Outlook.Explorer Explorer;
         internal readonly AddinModule Module;
 
-        internal OutlookWithAddin(string settingsXml, string flagsIni)
+        internal OutlookWithAddin(string settingsXml, string flagsIni, bool phoneSide = true)
         {
             Directory.CreateDirectory(Util.WorkPath);
             File.WriteAllText(Path.Combine(Util.WorkPath, "AddinSettings.xml"),
@@ -151,8 +151,9 @@ namespace OutlookAddin.Tests
             Contact.Save();
             Explorer = App.Explorers.Add(contacts, null);
 
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
-                k.SetValue("Port", PhoneSide.Start().ToString());
+            if (phoneSide)
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
+                    k.SetValue("Port", PhoneSide.Start().ToString());
             Module = new AddinModule();
             ADXHost.Connect(Module, App, "14.0.0.0");
             ADXHost.Startup(Module);
