@@ -55,8 +55,7 @@ namespace TorvoTix.CtiClient
 		public void AddPreference(IPreferences page)
 		{
 			m_pages.Add(page);
-			if (!page.Hidden)
-				lbPages.Items.Add(page.PreferenceName);
+			lbPages.Items.Add(page.PreferenceName);
 		}
 
 		/// <summary>Lets every page load the current settings again.</summary>
@@ -92,6 +91,8 @@ namespace TorvoTix.CtiClient
 						ctl.Dock = DockStyle.Fill;
 					else
 						ctl.Location = Point.Empty;
+					// Hidden is the pages' switch to show themselves (some load their settings then).
+					page.Hidden = true;
 					pnlPage.Controls.Add(ctl);
 					break;
 				}

@@ -36,5 +36,37 @@ namespace CtiClient.Tests
             Assert.Contains("<PopupOnCall>true</PopupOnCall>", saved);
             client.MainForm.Dispose();
         }
+
+        [Fact]
+        public void EveryPageIsListedAndShown()
+        {
+            StartServer("101,102");
+            var client = NewClient(Dev("101"));
+            Set(client, "m_appPath", Path.GetTempPath());
+            Set(client, "currentSettings", new UserSettings());
+            Set(client, "m_curUser", new CtiUser());
+            client.LocalManager = new TorvoTix.CtiServer.CtiManager();
+            client.InitializeForms();
+            frmPrefs prefs = Get<frmPrefs>(client, "m_prefs");
+            var pages = Get<System.Collections.Generic.List<IPreferences>>(prefs, "m_pages");
+            ListBox list = prefs.Controls.OfType<ListBox>().Single();
+            Panel panel = prefs.Controls.OfType<Panel>().Single();
+            // The busy-lamp, dialing, phone and voicemail pages among them.
+            Assert.Contains(pages, p => p is BLFPrefs);
+            Assert.Contains(pages, p => p is DialPrefs);
+            Assert.Contains(pages, p => p is PhonePrefs);
+            Assert.Contains(pages, p => p is VMailPrefs);
+            Assert.Equal(pages.Select(p => p.PreferenceName), list.Items.Cast<string>());
+
+            prefs.Show();
+            foreach (IPreferences page in pages)
+            {
+                prefs.SelectedPref = page.PreferenceName;
+                Assert.Same(page, panel.Controls.Cast<Control>().Single());
+                Assert.True(((Control)page).Visible, page.PreferenceName);
+            }
+            prefs.Close();
+            client.MainForm.Dispose();
+        }
     }
 }
