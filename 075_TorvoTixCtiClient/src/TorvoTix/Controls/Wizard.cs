@@ -96,7 +96,15 @@ namespace TorvoTix.Controls
 			m_buttons.Resize += delegate { LayoutButtons(); };
 			btnBack.Click += delegate { SwitchTo(m_index - 1); };
 			btnNext.Click += delegate { Next(); };
-			btnFinish.Click += delegate { if (Finish != null) Finish(this, EventArgs.Empty); };
+			btnFinish.Click += delegate
+			{
+				// Finish leaves the page as Next does: the page's check may keep the wizard on it.
+				BeforeSwitchPagesEventArgs before = new BeforeSwitchPagesEventArgs(m_index, m_index + 1);
+				if (BeforeSwitchPages != null)
+					BeforeSwitchPages(this, before);
+				if (!before.Cancel && Finish != null)
+					Finish(this, EventArgs.Empty);
+			};
 			btnCancel.Click += delegate
 			{
 				if (Cancel != null)
