@@ -133,5 +133,40 @@ namespace ClientParts.Tests
                 Assert.True(grid.Columns[5].Visible);
             }
         }
+            [Fact]
+        public void ArchiveFromTheMenuZipsTheRecordings()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "archive-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string recording = Path.Combine(folder, "call201.wav");
+            File.WriteAllBytes(recording, new byte[] { 1, 2, 3, 4 });
+            LogEntry entry = Entry("201");
+            entry.AudioFile = recording;
+            try
+            {
+                using (frmCallLog form = Open(Client(false), null, entry))
+                using (new Dialogs(f =>
+                {
+                    frmArchiveLog archive = f as frmArchiveLog;
+                    if (archive == null)
+                        return false;
+                    archive.FileName = Path.Combine(folder, "calls.csv");
+                    Dialogs.Find<CheckBox>(archive, "chkRecordings").Checked = true;
+                    Dialogs.Find<Button>(archive, "btnOK").PerformClick();
+                    return true;
+                }))
+                {
+                    ToolStripMenuItem item = (ToolStripMenuItem)typeof(CallLogList).GetField("mnuArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(List(form));
+                    item.PerformClick();
+                }
+                Assert.Contains("call201.wav", File.ReadAllText(Path.Combine(folder, "calls.csv")));
+                using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Path.Combine(folder, "calls.zip")))
+                    Assert.NotNull(zip.GetEntry("call201.wav"));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -132,7 +132,8 @@ namespace CtiCallLog
 
 		public bool ZipRecordings
 		{
-			get { return chkRecordings.Visible && chkRecordings.Checked; }
+			// HasRecordings(false) clears the choice; Visible is false once the dialog has closed.
+			get { return chkRecordings.Checked; }
 			set { chkRecordings.Checked = value; }
 		}
 
