@@ -165,9 +165,10 @@ namespace CtiClientCommon
         {
             OnUi(delegate
             {
-                lblCounts.Text = string.Format("{0}: {1}   {2}: {3}   {4}: {5}   {6}: {7}",
-                    Strings.GetString("VM_New"), m_newCount, Strings.GetString("VM_Urgent"), m_urgentCount,
-                    Strings.GetString("VM_Open"), m_openCount, Strings.GetString("VM_Archived"), m_archiveCount);
+                // The VM_* texts are format strings ("New: {0}").
+                lblCounts.Text = string.Join("   ", Strings.Format(Strings.GetString("VM_New"), m_newCount),
+                    Strings.Format(Strings.GetString("VM_Urgent"), m_urgentCount), Strings.Format(Strings.GetString("VM_Open"), m_openCount),
+                    Strings.Format(Strings.GetString("VM_Archived"), m_archiveCount));
             });
         }
 
