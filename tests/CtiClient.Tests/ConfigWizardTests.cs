@@ -82,7 +82,7 @@ namespace CtiClient.Tests
                 Timer ack = new Timer { Interval = 100 };
                 ack.Tick += delegate
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != wizard && f.Visible).ToList())
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
                     {
                         warnings++;
                         f.DialogResult = DialogResult.OK;
