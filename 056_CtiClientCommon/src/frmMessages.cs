@@ -200,7 +200,9 @@ namespace CtiClientCommon
         }
 
         /// <summary>
-        /// Entry 0 leaves the greeting as it is; entry n is the device's greeting n.
+        /// Entry 0 leaves the greeting as it is; entry n is the device's greeting n. The client's
+        /// devices list that entry first ("Do Not Change"); one that lists only the mailbox's
+        /// greetings gets an empty entry 0 here.
         /// </summary>
         private void LoadGreetings()
         {
@@ -208,7 +210,8 @@ namespace CtiClientCommon
             IVoiceMail device = m_handler != null ? m_handler.VMDevice : null;
             if (device == null || device.VmGreetingNames == null || device.VmGreetingNames.Count == 0)
                 return;
-            cbGreeting.Items.Add(string.Empty);
+            if (device.VmGreetingNames[0] != Strings.GetString("DO_NOT_CHANGE"))
+                cbGreeting.Items.Add(string.Empty);
             cbGreeting.Items.AddRange(device.VmGreetingNames.ToArray());
             int active = device.VmIsSignedIn ? device.VmGetActiveGreeting() + 1 : 0;
             cbGreeting.SelectedIndex = active < cbGreeting.Items.Count ? active : 0;

@@ -84,6 +84,13 @@ namespace CtiClientCommon
                 if (m_client != null && !string.IsNullOrEmpty(m_wave))
                 {
                     playing = m_client.PlaybackRecording(m_wave);
+                    // The client's wave player tells when the recording has played out; the
+                    // client's PlaybackInProgress (which the voicemail device waits on) follows it.
+                    if (playing && m_client.Playback != null)
+                    {
+                        m_client.Playback.PlayComplete -= Played;
+                        m_client.Playback.PlayComplete += Played;
+                    }
                 }
             }
             catch (Exception ex)
@@ -91,6 +98,11 @@ namespace CtiClientCommon
                 TorvoTix.UdpEvent.LogUtil.Log("frmPlayback.Start: " + ex.Message);
             }
             return playing;
+        }
+
+        private void Played()
+        {
+            m_client.PlaybackInProgress = false;
         }
 
         public void Stop()

@@ -582,7 +582,9 @@ namespace VoicemailServer
             StoredMessage m = _store.FindMessage(s.Box, MessageNumberIn(record));
             if (m == null) return Code(NOTFOUND);
             if (LockedByOther(s, m.Number)) return Code(MSGLOCKED);
-            m.Fields["attributes"] = BitConverter.ToUInt32(record, AttributesOffset).ToString();
+            // A message the client has opened (MSGATTOPEN 0x80) is no longer new (MSGATTNEW 1).
+            uint attributes = BitConverter.ToUInt32(record, AttributesOffset);
+            m.Fields["attributes"] = ((attributes & 0x80) != 0 ? attributes & ~1u : attributes).ToString();
             m.Fields["subject"] = new Request(record.Skip(SubjectOffset).Take(128).ToArray()).Fixed(128);
             _store.SaveMessage(s.Box, m);
             return new Reply().Short(OK).Bytes(MessageRecord(s, m)).ToArray();
