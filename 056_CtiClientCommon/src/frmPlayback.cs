@@ -134,6 +134,8 @@ namespace CtiClientCommon
         private void frmPlayback_FormClosing(object sender, FormClosingEventArgs e)
         {
             Stop();
+            if (m_client != null && m_client.Playback != null)
+                m_client.Playback.PlayComplete -= Played;
         }
     }
 }
