@@ -334,6 +334,9 @@ namespace TorvoTix.CtiClient
 						            UpdateActiveTable(index, index);
                                     if (callState == CallStates.Offering)
                                     {
+                                        // The window is raised on its own thread: this event runs under the device's call lock.
+                                        if (m_popup || m_makeTop)
+                                        mainForm.BeginInvoke((MethodInvoker)delegate {
                                         if (m_popup)
                                         {
                                             if (mainForm.WindowState == FormWindowState.Minimized)
@@ -350,6 +353,7 @@ namespace TorvoTix.CtiClient
                                             Log("CtiClient.CallStateChange mainForm.TopMost = false");
                                             mainForm.Activate();
                                         }
+                                        });
 
                                         // A ringing call closes the dial panel; the pickup panel
                                         // closes too when Hold is not in the current feature mask.

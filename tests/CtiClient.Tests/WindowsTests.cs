@@ -108,5 +108,23 @@ namespace CtiClient.Tests
                 win.ShutdownVideo();
             }
         }
+
+        [Fact]
+        public void PopupOnCallRaisesTheMainWindowAndTheCallIsAnswered()
+        {
+            StartServer("201,202");
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("201"), main);
+                client.PopupOnCall = true; // the General page's "Popup on call"
+                main.WindowState = FormWindowState.Minimized;
+                main.Hide();
+                Dev("202").dial("201");
+                Assert.True(WaitFor(() => main.Visible && main.WindowState == FormWindowState.Normal), "the ringing call raises the window");
+                client.HandleAnswer();
+                Assert.True(WaitFor(() => client.CallEntries.Count == 1 && client.CallEntries[0].FirstCall.State == CallStates.Connected), "the call is answered");
+                client.HandleDrop();
+            }
+        }
     }
 }
