@@ -695,9 +695,7 @@ namespace CultureGen
                                         {
                                             TargetFilePath = Path.Combine(alternateBaseTarget.FullName, satelliteAssembly);
                                             satelliteAssembly = Path.Combine(dirTarget.FullName, satelliteAssembly);
-                                            // GenSatellite returns the file name whether or not it
-                                            // saved, so the copy first checks that the file
-                                            // exists.
+                                            // the copy first checks that the file exists.
                                             if (File.Exists(satelliteAssembly))
                                             {
                                                 File.Copy(satelliteAssembly, TargetFilePath, true);
@@ -851,7 +849,7 @@ namespace CultureGen
         /// Builds &lt;Name&gt;.resources.dll for the culture from baseAsm's embedded .resources.
         /// Only string entries that have a translation in currentPairs are written. Untranslated
         /// entries are left out, so at run time they fall back to the main assembly. Returns the
-        /// file name even when nothing was saved.
+        /// file name once saved, else null.
         /// </summary>
         private static string GenSatellite(Assembly baseAsm, CultureInfo culture)
         {
@@ -895,7 +893,8 @@ namespace CultureGen
                             ManifestResourceInfo rInfo = baseAsm.GetManifestResourceInfo(r);
 
                             Stream manifestResourceStream = baseAsm.GetManifestResourceStream(r);
-                            ResourceReader source = new ResourceReader(manifestResourceStream);
+                            // the suite's .resources are preserialized; this reader takes that format and the plain one
+                            System.Resources.Extensions.DeserializingResourceReader source = new System.Resources.Extensions.DeserializingResourceReader(manifestResourceStream);
 
                             // e.g. "App.frmMain.resources" gives s = "App.frmMain" and a satellite
                             // resource named "App.frmMain.fr-FR.resources", the name a
@@ -971,6 +970,7 @@ namespace CultureGen
                 if (resourcesAdded)
                 {
                     ab.Save(satelliteDLL + ".dll");
+                    return (satelliteDLL + ".dll");
                 }
 
 
@@ -979,7 +979,7 @@ namespace CultureGen
             {
                 Log(string.Format("Unable to create satellite assembly {0}.  Error {1}", satelliteDLL, xe.Message));
             }
-            return (satelliteDLL + ".dll");
+            return null;
         }
 
         /// <summary>
