@@ -65,12 +65,12 @@ public class SharedServicesTests
         RegistryKey key = Registry.LocalMachine.CreateSubKey(ServiceKey);
         object oldPort = key.GetValue("Port");
         key.SetValue("Port", port.ToString());
-        string bin = Path.Combine(Root, "bin");
+        string bin = Path.Combine(Root, "bin"), folder = Path.Combine(bin, "SharedServices");
         string lockFile = Path.Combine(Path.GetTempPath(), "draro-" + port + ".lock");
-        var psi = new ProcessStartInfo("mono-service", "--no-daemon -l:" + lockFile + " -d:" + bin + " DraroTix.exe")
+        var psi = new ProcessStartInfo("mono-service", "--no-daemon -l:" + lockFile + " -d:" + folder + " DraroTix.exe")
         {
             UseShellExecute = false,
-            WorkingDirectory = bin,
+            WorkingDirectory = folder,
         };
         psi.EnvironmentVariables["MONO_IOMAP"] = "all";
         psi.EnvironmentVariables["LD_LIBRARY_PATH"] = bin;
@@ -146,6 +146,90 @@ public class SharedServicesTests
             key.Close();
             File.Delete(lockFile);
             Assert.True(stopped, "the service did not shut its servers down");
+        }
+    }
+    // The service's own start and stop (as above), from its install folder.
+    static Process StartService(string folder, int port, string lockFile)
+    {
+        var psi = new ProcessStartInfo("mono-service", "--no-daemon -l:" + lockFile + " -d:" + folder + " DraroTix.exe") { UseShellExecute = false, WorkingDirectory = folder };
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        psi.EnvironmentVariables["LD_LIBRARY_PATH"] = Path.Combine(Root, "bin");
+        psi.EnvironmentVariables["TAPI_STUB_EXTENSIONS"] = "101,102,103";
+        Process service = Process.Start(psi);
+        for (int i = 0; i < 240 && !Listening(port); i++) Thread.Sleep(500);
+        // ready once the CTI manager lists the devices
+        DeviceDescriptorList devices = null;
+        for (int i = 0; i < 60 && (devices == null || devices.Count < 3); i++)
+        {
+            try { devices = Get<ICtiManager>(port, "CtiManager").ListDevices(); } catch (Exception) { }
+            Thread.Sleep(500);
+        }
+        return service;
+    }
+
+    static void StopService(Process service, string lockFile)
+    {
+        string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services", "logfiles", "log" + DateTime.Today.ToString("dd") + ".txt");
+        long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+        string pid = File.Exists(lockFile) ? File.ReadAllText(lockFile).Trim() : service.Id.ToString();
+        Process.Start("kill", "-TERM " + pid).WaitForExit();
+        for (int i = 0; i < 60 && !service.HasExited && !ReadFrom(log, before).Contains("CtiManager.Shutdown"); i++) Thread.Sleep(500);
+        if (!service.HasExited) { Process.Start("kill", "-KILL " + pid).WaitForExit(); service.WaitForExit(5000); }
+        File.Delete(lockFile);
+    }
+
+    // Installed, the service's folder holds SvcConfig.ini and not the PC Phone's Config.ini. The
+    // PBX address and XML port that ServiceConfig's OK saves and sends are what the next start
+    // uses: the service reaches the PBX's XML interface (the stand-in with its data file) and its
+    // chat service lists the PBX's users.
+    [Fact]
+    public void TheXmlPortSentByServiceConfigSurvivesARestart_ChatListsThePbxUsers()
+    {
+        string install = Path.Combine(Path.GetTempPath(), "draro-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(install);
+        foreach (string f in Directory.GetFiles(Path.Combine(Root, "bin", "SharedServices")))
+            File.Copy(f, Path.Combine(install, Path.GetFileName(f)));
+        var db = new PbxXml.PbxDatabase(null);
+        db.Process(File.ReadAllText(Path.Combine(Root, "bin", "PbxXml.data.xml")));
+        string settingsXml = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services", "Settings.xml");
+        string oldSettings = File.Exists(settingsXml) ? File.ReadAllText(settingsXml) : null;
+        int port = FreePort();
+        string lockFile = Path.Combine(Path.GetTempPath(), "draro-" + port + ".lock");
+        RegistryKey key = Registry.LocalMachine.CreateSubKey(ServiceKey);
+        object oldPort = key.GetValue("Port");
+        key.SetValue("Port", port.ToString());
+        if (ChannelServices.GetChannel("service-tests") == null)
+            ChannelServices.RegisterChannel(new TcpChannel(new Hashtable { { "port", 0 }, { "name", "service-tests" }, { "bindTo", "127.0.0.1" } }, null, null), false);
+        Process service = null;
+        using (var pbx = new PbxXml.PbxXmlServer(0, "PBX_USER_PLACEHOLDER", "PBX_PASSWORD_PLACEHOLDER", db))
+        try
+        {
+            service = StartService(install, port, lockFile);
+            CygSettings settings = Get<ICtiManager>(port, "CtiManager").CygnusSettings;
+            settings.ServerIP = "127.0.0.1";
+            settings.XmlPort = pbx.Port;
+            settings.Save(settingsXml);
+            Get<ICtiManager>(port, "CtiManager").CygnusSettings = settings;
+            StopService(service, lockFile);
+
+            service = StartService(install, port, lockFile);
+            Assert.Equal(pbx.Port, Get<ICtiManager>(port, "CtiManager").CygnusSettings.XmlPort);
+            var chat = Get<ChatService>(port, "RPChatSvc");
+            bool listed = false;
+            for (int i = 0; i < 60 && !listed; i++)
+            {
+                listed = chat.AllUsers.Find("101") != null && chat.AllUsers.Find("103") != null;
+                if (!listed) Thread.Sleep(500);
+            }
+            Assert.True(listed, "the PBX's users 101 and 103 are chat users");
+        }
+        finally
+        {
+            if (service != null) StopService(service, lockFile);
+            if (oldPort == null) key.DeleteValue("Port", false); else key.SetValue("Port", oldPort);
+            key.Close();
+            if (oldSettings == null) File.Delete(settingsXml); else File.WriteAllText(settingsXml, oldSettings);
+            Directory.Delete(install, true);
         }
     }
 }
