@@ -91,7 +91,6 @@ typedef struct {
 } Ext;
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
-static pthread_cond_t wake = PTHREAD_COND_INITIALIZER;
 static int loaded, loggedIn;
 static Ext exts[MAX_EXT];
 static int numExts;
@@ -141,9 +140,14 @@ static void *run(void *arg)
 {
 	for (;;) {
 		pthread_mutex_lock(&lock);
-		while (head == NULL)
-			pthread_cond_wait(&wake, &lock);
 		Job *j = head;
+		if (j == NULL) {
+			/* Nothing left: the thread ends, as a runtime that took it on for the callbacks
+			   (Mono does) waits for it at the program's exit. The next request starts another. */
+			workerStarted = 0;
+			pthread_mutex_unlock(&lock);
+			return NULL;
+		}
 		head = j->next;
 		if (head == NULL)
 			tail = NULL;
@@ -185,7 +189,6 @@ static Job *queue(enum Kind kind, void *cb, int32_t rc)
 		pthread_create(&worker, NULL, run, NULL);
 		pthread_detach(worker);
 	}
-	pthread_cond_signal(&wake);
 	return j;
 }
 

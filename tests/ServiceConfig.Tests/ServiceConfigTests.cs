@@ -154,4 +154,27 @@ public class ServiceConfigTests : IDisposable
             if (own) File.Delete(beside);
         }
     }
+
+    // The program's own start in a process of its own (Program.cs): once the feature codes were
+    // fetched over O&M and OK has closed the window, the process ends.
+    [Fact]
+    public void AfterAFetchAndOkTheProgramsProcessEnds()
+    {
+        int port = ServiceSide.Port;
+        File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SvcConfig.ini"), ConfigSession.Options("SV8100"));
+        DateTime start = DateTime.Now.AddSeconds(-1);
+        var info = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(ServiceConfigTests).Assembly.Location + "\"")
+        {
+            UseShellExecute = false,
+            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+        };
+        using (var p = System.Diagnostics.Process.Start(info))
+        {
+            bool ended = p.WaitForExit(90000);
+            if (!ended) p.Kill();
+            Assert.True(ended, "the process did not end");
+        }
+        Assert.True(File.GetLastWriteTime(Shared[1]) > start, "the feature codes were fetched");
+        Assert.True(File.GetLastWriteTime(SettingsFile) > start, "OK saved the settings");
+    }
 }
