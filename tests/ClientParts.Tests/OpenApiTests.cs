@@ -21,7 +21,9 @@ namespace ClientParts.Tests
     public class OpenApiTests : IDisposable
     {
         static readonly string dir = Path.GetDirectoryName(CRMMapper.SettingsFile);
+        static readonly string recordings = Path.Combine(dir, "recordings");
         readonly bool made = !System.IO.Directory.Exists(dir);
+        readonly bool madeRecordings = !System.IO.Directory.Exists(recordings);
         readonly Mock<ICtiClient> client = new Mock<ICtiClient>();
         readonly Mock<SelteLioDevice> phone = new Mock<SelteLioDevice>();
         readonly DSApi api = new DSApi();
@@ -32,7 +34,8 @@ namespace ClientParts.Tests
 
         public OpenApiTests()
         {
-            System.IO.Directory.CreateDirectory(dir);
+            // DSApi.Start lists the recordings folder beside OpenAPI.ini.
+            System.IO.Directory.CreateDirectory(recordings);
             client.Setup(c => c.CurrentExtension).Returns("201");
             client.Setup(c => c.Provider).Returns(phone.Object);
             client.Setup(c => c.InitiateDial(It.IsAny<string>())).Callback<string>(n => requests.Add("dial " + n));
@@ -50,6 +53,8 @@ namespace ClientParts.Tests
             File.Delete(CRMMapper.SettingsFile);
             if (made)
                 System.IO.Directory.Delete(dir, true);
+            else if (madeRecordings)
+                System.IO.Directory.Delete(recordings, true);
         }
 
         internal static int FreePort()

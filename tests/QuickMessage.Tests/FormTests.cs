@@ -49,7 +49,7 @@ namespace QuickMessage.Tests
         public void MessageWindowSendsTypedReplyThenNoResponseOnCloseAndHidesWhenDone()
         {
             RecordingClient client = new RecordingClient();
-            frmMessage frm = new frmMessage(client);
+            using frmMessage frm = new frmMessage(client);
             QMsgMessage first = new QMsgMessage("Line 1 is for you");
             first.Sender = User("201", "Alice");
             first.Prompts.Add("OK");
@@ -75,7 +75,6 @@ namespace QuickMessage.Tests
             Assert.Equal(new[] { "Take a message", Constants.Strings.GetString("NoResponse") }, client.Replies);
             Assert.False(frm.IsDisposed);
             Assert.False(frm.Visible);
-            frm.Dispose();
         }
 
         private static frmAttndMessage NewDialog()
@@ -104,7 +103,7 @@ namespace QuickMessage.Tests
         [Fact]
         public void SendDialogAddsRecipientsFromTheCheckListAndSendsTheTemplatePrompts()
         {
-            frmAttndMessage dlg = NewDialog();
+            using frmAttndMessage dlg = NewDialog();
             ListBox parties = (ListBox)Find(dlg, "lbParties");
             Assert.Equal(new object[] { "Bob - 202" }, parties.Items.Cast<object>().ToArray());
             ComboBox cb = (ComboBox)Find(dlg, "cbMessage");
@@ -112,7 +111,7 @@ namespace QuickMessage.Tests
             Assert.Equal("Later", Find(dlg, "tbResponse2").Text);
 
             // The "To..." button opens the check list; tick Alice and press OK.
-            Timer timer = new Timer();
+            using Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
@@ -139,7 +138,7 @@ namespace QuickMessage.Tests
         [Fact]
         public void SendDialogWithoutResponseSendsOnlyOk()
         {
-            frmAttndMessage dlg = NewDialog();
+            using frmAttndMessage dlg = NewDialog();
             ((ComboBox)Find(dlg, "cbMessage")).SelectedIndex = 0;
             ((RadioButton)Find(dlg, "rbNoResp")).Checked = true;
             ((Button)Find(dlg, "btnSend")).PerformClick();

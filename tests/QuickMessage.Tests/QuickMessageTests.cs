@@ -95,7 +95,7 @@ namespace QuickMessage.Tests
             Assert.Equal(msg.Text, received.Text);
 
             // Bob's message window shows it; its first prompt button sends that prompt back.
-            frmMessage frm = new frmMessage(bob.Client);
+            using frmMessage frm = new frmMessage(bob.Client);
             frm.messages.Add(received);
             frm.Show();
             Assert.Contains("201", frm.Text);
@@ -109,7 +109,6 @@ namespace QuickMessage.Tests
             Assert.Equal(msg.Prompts[0], reply);
             Assert.Equal("202", replier.Name);
             Assert.Equal(0, frm.messages.Count);
-            frm.Dispose();
         }
 
         [Fact]
