@@ -9,40 +9,7 @@ namespace CompactPhone
 {
 	public partial class frmCPhoneBot : System.Windows.Forms.Form, CtiClientCommon.IVideoWindow
 	{
-		// BottomStates enumeration indicates the state of the bottom of the window
-		private enum BottomStates
-		{
-			closed,
-			dial,
-			menu
-		}
-
-		private enum TopStates
-		{
-			Dial,
-			Dir,
-			CallLog,
-			TV
-		}
-
-		private enum DirView
-		{
-			Company,
-			Shared,
-			Personal
-		}
-
-		private enum LogView
-		{
-			All,
-			Missed,
-			Outbound,
-			Inbound
-		}
-
 		private delegate void ClipboardUpdateEvent(string clipText);
-
-		private delegate void VideoInviteCallback(ElriNia.VideoPartnerInfo partner);
 		
 		private void pnlBack_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
@@ -199,65 +166,5 @@ namespace CompactPhone
 		{
 			
 		}
-
-		#region IVideoWindow Members
-
-		/// <summary>
-		/// The interface's visibility is mapped straight onto the form's own, so hiding the video
-		/// window hides the whole phone.
-		/// </summary>
-		bool CtiClientCommon.IVideoWindow.Visible
-		{
-			get
-			{
-				return this.Visible;
-			}
-			set
-			{
-				this.Visible = value;
-			}
-		}
-
-		#endregion
-
-		#region helper classes
-
-		/// <summary>
-		/// Leaving the border override empty stops the toolstrip from drawing its system border.
-		/// </summary>
-		internal class MyToolStripRenderer: System.Windows.Forms.ToolStripSystemRenderer
-		{
-			protected override void OnRenderToolStripBorder(System.Windows.Forms.ToolStripRenderEventArgs e)
-			{
-			}
-		}
-
-
-		internal class CallListBoxItem
-		{
-			internal Image Picture;
-			internal string Line1;
-			internal string Line2;
-			internal SizeF Size1;
-			internal SizeF Size2;
-			internal Image Button;
-			internal Rectangle ButtonBounds;
-			internal int AlternateIndex;
-
-			internal CallListBoxItem()
-			{
-				this.Picture        = null;
-				this.Line1          = string.Empty;
-				this.Line2          = string.Empty;
-				this.Size1          = new SizeF(200, 20);
-				this.Size2          = new SizeF(200, 20);
-				this.Button         = null;
-				this.ButtonBounds   = new Rectangle(0, 0, 0, 0);
-				// The value -1 marks an item with no alternate index set.
-				this.AlternateIndex = -1;
-			}
-		}
-
-		#endregion
 	}
 }

@@ -808,7 +808,7 @@ namespace CompactPhone {
             b.Dispose();
         }
     
-		// Carried in from frmCPhoneBot.5.cs, which repeats the handlers above and stays out of the build.
+		// Moved here from frmCPhoneBot.5.cs, which repeats the handlers above and stays out of the build.
 		// BottomStates enumeration indicates the state of the bottom of the window
 		private enum BottomStates
 		{
