@@ -43,9 +43,9 @@ namespace TorvoTix.Controls
 		private static Regex UrlCheck = new Regex(@"http(s)?://([\w-]+\.)+[\w-]+(/[\w-./?%&=]*)?");
 		private const float	 _borderWidth = 3.0f;
 		private const int radius = 16;
-		private Draterio.Windows.Forms.v1.EntryLib.ELEntryBox	eb = null;
+		private Draterio.Windows.Forms.EntryLib.v1.ELEntryBox	eb = null;
 		private ContextMenu cm = null;
-		private Draterio.Windows.Forms.v1.EntryLib.ELEntryBox ebTest = null;
+		private Draterio.Windows.Forms.EntryLib.v1.ELEntryBox ebTest = null;
 		private Graphics _graphics = null;
 		private MenuItem mnuCopy = null;
 		private int MinimumMessageHeight = 0;
@@ -75,7 +75,7 @@ namespace TorvoTix.Controls
             UpdateStyles();
 			
 			BorderStyle = BorderStyle.None;
-			eb = new Draterio.Windows.Forms.v1.EntryLib.ELEntryBox();
+			eb = new Draterio.Windows.Forms.EntryLib.v1.ELEntryBox();
 			eb.Font = new Font(eb.Font.FontFamily, DEFAULT_FONT_SIZE);
 			Font = (Font) eb.Font.Clone();
 			Controls.Add(eb);
@@ -204,7 +204,7 @@ namespace TorvoTix.Controls
 					Size = new Size(txt.Width+16, txt.Height+16+10);
 
 				} else {
-					ebTest = new Draterio.Windows.Forms.v1.EntryLib.ELEntryBox();
+					ebTest = new Draterio.Windows.Forms.EntryLib.v1.ELEntryBox();
 					ebTest.Font = new Font(ebTest.Font.FontFamily, fontSize);
 					_graphics = ebTest.CreateGraphics();
 					testSize = _graphics.MeasureString("I", ebTest.Font);
@@ -335,29 +335,29 @@ namespace TorvoTix.Controls
 		/// </summary>
 		/// <param name="tail"></param>
 		/// <returns></returns>
-		private Draterio.Windows.Forms.v1.EntryLib.ELEntryBox GetNewBox(Callout.TAILS tail)
+		private Draterio.Windows.Forms.EntryLib.v1.ELEntryBox GetNewBox(Callout.TAILS tail)
 		{
-			Draterio.Windows.Forms.v1.EntryLib.ELEntryBox eb = new Draterio.Windows.Forms.v1.EntryLib.ELEntryBox();
+			Draterio.Windows.Forms.EntryLib.v1.ELEntryBox eb = new Draterio.Windows.Forms.EntryLib.v1.ELEntryBox();
 			try {
 				// It cannot have any margins
 				eb.Margin = new Padding(0);
 				eb.AutoSize		= false;
 				eb.CaptionStyle.Visible			= false;
-				eb.EditBoxStyle.BorderStyle.BorderType = Draterio.Windows.Forms.v1.Common.BorderTypes.OneSide;
+				eb.EditBoxStyle.BorderStyle.BorderType = Draterio.Windows.Forms.EntryLib.v1.Common.BorderTypes.OneSide;
 				if (tail == Callout.TAILS.None || tail == Callout.TAILS.Left)
 				{
 					eb.EditBoxStyle.BackColor	= Color.Gainsboro;
-					eb.EditBoxStyle.BorderStyle.SolidColor = Color.DimGray;
+					eb.EditBoxStyle.BorderStyle.BorderColor = Color.DimGray;
 				} else {
 					eb.EditBoxStyle.BackColor	= Color.LightSkyBlue;
-					eb.EditBoxStyle.BorderStyle.SolidColor = Color.CornflowerBlue;
+					eb.EditBoxStyle.BorderStyle.BorderColor = Color.CornflowerBlue;
 				}
 				
 				eb.EditBoxStyle.TextAlign	= HorizontalAlignment.Left;
 				eb. ValidationStyle.Multiline	= true;
 				eb.ValidationStyle.ReadOnly	= true;
 				eb.ValidationStyle.WordWrap	= true;
-				eb.VisualStyle				= Draterio.Windows.Forms.v1.Common.ControlVisualStyles.VS2005Plus;
+				eb.VisualStyle				= Draterio.Windows.Forms.EntryLib.v1.ControlVisualStyles.VS2005Plus;
 			} 
 			catch (Exception ex)
 			{					

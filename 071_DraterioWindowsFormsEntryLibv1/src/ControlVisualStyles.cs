@@ -7,5 +7,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 	{
 		Standard,
 		Office2003,
+		// Asked for by 043 Callout; painted as Standard.
+		VS2005Plus,
 	}
 }

@@ -14,6 +14,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 		Outer3D, 
 		DoubleOuter3D,
 		Dot,
-		Dash
+		Dash,
+		// Asked for by 043 Callout; no painter of this library draws it.
+		OneSide
 	}  
 }
