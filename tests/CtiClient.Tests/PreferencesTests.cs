@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using CtiClientCommon;
 using ElriNia;
@@ -23,12 +22,17 @@ namespace CtiClient.Tests
             client.InitializeForms();
             Assert.False(client.PopupOnCall);
 
-            Answer<frmPrefs>(f =>
+            // The user works in the client's own dialog once its modal loop runs: no other frmPrefs
+            // of the process and no polling timer can answer it, and OK is its accept button.
+            frmPrefs prefs = Get<frmPrefs>(client, "m_prefs");
+            prefs.Shown += delegate
             {
-                GeneralPrefs page = Get<GeneralPrefs>(client, "genPrefs");
-                Get<CheckBox>(page, "chkPopup").Checked = true;
-                f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-            });
+                prefs.BeginInvoke((MethodInvoker)delegate
+                {
+                    Get<CheckBox>(Get<GeneralPrefs>(client, "genPrefs"), "chkPopup").Checked = true;
+                    ((Button)prefs.AcceptButton).PerformClick();
+                });
+            };
             Assert.True(client.ShowPreferences("General"));
 
             Assert.True(client.PopupOnCall, "the client applies the change");
