@@ -41,10 +41,12 @@ namespace CtiClient.Tests
                 t.Tick += delegate
                 {
                     Form save = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("Dialog"));
-                    if (save == null)
+                    // The dialog fills its name box after it shows; until then the next tick looks again.
+                    ComboBox name = save == null ? null : All(save).OfType<ComboBox>().SingleOrDefault(c => c.Text == "notes.txt");
+                    if (name == null)
                         return;
                     t.Stop();
-                    All(save).OfType<ComboBox>().Single(c => c.Text == "notes.txt").Text = target;
+                    name.Text = target;
                     All(save).OfType<Button>().Single(c => c.Text == "Save").PerformClick();
                 };
                 t.Start();
