@@ -335,7 +335,8 @@ namespace TorvoTix.CtiClient
                                     if (callState == CallStates.Offering)
                                     {
                                         // The window is raised on its own thread: this event runs under the device's call lock.
-                                        if (m_popup || m_makeTop)
+                                        // Before the window has a handle (during the start) it is not raised.
+                                        if ((m_popup || m_makeTop) && mainForm.IsHandleCreated)
                                         mainForm.BeginInvoke((MethodInvoker)delegate {
                                         if (m_popup)
                                         {
