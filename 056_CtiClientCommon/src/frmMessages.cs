@@ -178,9 +178,10 @@ namespace CtiClientCommon
             lvMessages.Items.Clear();
             foreach (VmMessageInfo m in m_messages)
             {
-                string status = m.IsUrgent ? Strings.GetString("VM_Urgent")
+                // The status is the count's label ("New: {0}" without its count).
+                string status = Strings.Format(m.IsUrgent ? Strings.GetString("VM_Urgent")
                     : m.IsUnread ? Strings.GetString("VM_New")
-                    : m.IsArchived ? Strings.GetString("VM_Archived") : Strings.GetString("VM_Open");
+                    : m.IsArchived ? Strings.GetString("VM_Archived") : Strings.GetString("VM_Open"), string.Empty).TrimEnd(':', ' ');
                 ListViewItem item = new ListViewItem(new string[] { status, m.CallerName, m.CallerID,
                     m.MessageTime.ToString("g"), TimeSpan.FromSeconds(m.Length).ToString() });
                 item.Tag = m.MessageNo;

@@ -75,6 +75,7 @@ namespace ClientCommon.Tests
             var list = (ListView)form.Controls.Find("lvMessages", true)[0];
             Assert.True(OnDialog.WaitFor(() => list.Items.Count == 2));
             Assert.Equal("Bob Ray", list.Items[0].SubItems[1].Text);
+            Assert.Equal("New", list.Items[0].Text);
             Assert.Equal("5559876", list.Items[1].SubItems[2].Text);
             var counts = (Label)form.Controls.Find("lblCounts", true)[0];
             Assert.True(OnDialog.WaitFor(() => counts.Text.StartsWith("New: 2   Urgent: ")), counts.Text);
