@@ -33,8 +33,9 @@ namespace TorvoTix.CtiClient
 		{
 			if (currentSettings == null || currentSettings.BlfList.Contains(_name))
 				return;
-			if (m_inUcHandler != null && m_inUcHandler.Devices.Find(_name) != null)
-				m_inUcHandler.AddBuddyDevice(m_inUcHandler.Devices.Find(_name));
+			DeviceDescriptor buddy = m_inUcHandler != null ? m_inUcHandler.Devices.Find(_name) : null;
+			if (buddy != null)
+				m_inUcHandler.AddBuddyDevice(buddy);
 			currentSettings.BlfList.Add(_name);
 			if (BlfAdded != null)
 				BlfAdded();
@@ -44,8 +45,9 @@ namespace TorvoTix.CtiClient
 		{
 			if (currentSettings == null || !currentSettings.BlfList.Contains(_name))
 				return;
-			if (m_inUcHandler != null && m_inUcHandler.Devices.Find(_name) != null)
-				m_inUcHandler.RemoveBuddyDevice(m_inUcHandler.Devices.Find(_name));
+			DeviceDescriptor buddy = m_inUcHandler != null ? m_inUcHandler.Devices.Find(_name) : null;
+			if (buddy != null)
+				m_inUcHandler.RemoveBuddyDevice(buddy);
 			currentSettings.BlfList.Remove(_name);
 			ReloadBlfList();
 		}

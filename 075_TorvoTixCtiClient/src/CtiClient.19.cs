@@ -46,8 +46,9 @@ namespace TorvoTix.CtiClient
 			m_devList = null;
 			handler.DeviceChange += DeviceChange;
 			// The user's own entry is among its buddies, so that its presence set here reaches the server.
-			if (handler.GetBuddyDevices().Find(m_cygSettings.UserName) == null && handler.Devices.Find(m_cygSettings.UserName) != null)
-				handler.AddBuddyDevice(handler.Devices.Find(m_cygSettings.UserName));
+			DeviceDescriptor self = handler.Devices.Find(m_cygSettings.UserName);
+			if (self != null && handler.GetBuddyDevices().Find(m_cygSettings.UserName) == null)
+				handler.AddBuddyDevice(self);
 			if (handler.CanChat)
 			{
 				m_chatClient = new ChatClient(this, handler);
