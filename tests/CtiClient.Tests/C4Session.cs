@@ -110,7 +110,8 @@ namespace CtiClient.Tests
         /// <summary>The client process's channel (the start's InitSvc host), registered once; returns its port.</summary>
         internal static int ClientChannel()
         {
-            if (clientChannel == null)
+            // A presence client takes over the first 127.0.0.1 channel and unregisters it when it shuts down.
+            if (clientChannel == null || ChannelServices.GetChannel("CtiClient") == null)
             {
                 clientChannel = NewChannel("CtiClient");
                 ChannelServices.RegisterChannel(clientChannel, false);
