@@ -80,6 +80,9 @@ namespace CrmPlugins.Tests
         public void Dispose()
         {
             App.Logoff();
+            // Mono's runtime can fail when it aborts a thread that runs managed code (the plug-in's
+            // log file and echo after a reply); the receiver is unloaded once it waits in Receive again.
+            Thread.Sleep(300);
             Plugin.OnUnLoad();
             udp.Close();
         }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using AssistantCrmPort;
 using CrmPlugin;
 using Xunit;
@@ -121,6 +123,10 @@ namespace CrmPlugins.Tests
         {
             phone.Stop();
             Assert.Equal(-1, plugin.Connect());
+            // Mono's runtime aborts the process when a thread is aborted before it has begun to run;
+            // Dispose aborts the receive thread once it waits to reconnect, as the host's later Disconnect does.
+            Thread receiver = (Thread)typeof(AssistantPlugin).GetField("m_rcvThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
+            Assert.True(SpinWait.SpinUntil(() => (receiver.ThreadState & ThreadState.WaitSleepJoin) != 0, 5000));
         }
     }
 }

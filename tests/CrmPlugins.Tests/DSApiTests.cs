@@ -10,7 +10,7 @@ using static BranoTia.XmlApiCommon;
 
 namespace CrmPlugins.Tests
 {
-    /// <summary>The phone client's side of the Open API (054 CRMMapper, not built yet) played on an
+    /// <summary>The phone client's side of the Open API (054 CRMMapper) played on an
     /// 083 XmlApiServer: device 201 is monitored, and each call-control request is answered with the
     /// CSTA event the PBX reports for it. Its OpenAPI.ini is written by the test's own setup.</summary>
     public class DSApiTests : IDisposable
