@@ -110,13 +110,28 @@ namespace CtiClient.Tests
         /// <summary>The client process's channel (the start's InitSvc host), registered once; returns its port.</summary>
         internal static int ClientChannel()
         {
-            // A presence client takes over the first 127.0.0.1 channel and unregisters it when it shuts down.
-            if (clientChannel == null || ChannelServices.GetChannel("CtiClient") == null)
+            // A presence client takes over the first 127.0.0.1 channel and stops it when it shuts down.
+            if (clientChannel == null || ChannelServices.GetChannel("CtiClient") == null || !Accepts(clientChannel))
             {
+                if (clientChannel != null && ChannelServices.GetChannel("CtiClient") != null)
+                    ChannelServices.UnregisterChannel(clientChannel);
                 clientChannel = NewChannel("CtiClient");
                 ChannelServices.RegisterChannel(clientChannel, false);
             }
             return new Uri(clientChannel.GetUrlsForUri("x")[0]).Port;
+        }
+
+        private static bool Accepts(TcpChannel channel)
+        {
+            try
+            {
+                using (new System.Net.Sockets.TcpClient("127.0.0.1", new Uri(channel.GetUrlsForUri("x")[0]).Port))
+                    return true;
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return false;
+            }
         }
 
         /// <summary>Waits, pumping the window messages, until done or about ten seconds.</summary>
