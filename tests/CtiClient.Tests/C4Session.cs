@@ -107,13 +107,13 @@ namespace CtiClient.Tests
             return new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
         }
 
-        /// <summary>The client process's channel (the start's InitSvc host), registered once; returns its port.</summary>
+        /// <summary>The client process's channel (the start's InitSvc host), registered again whenever it no longer listens; returns its port.</summary>
         internal static int ClientChannel()
         {
-            // A presence client takes over the first 127.0.0.1 channel and stops it when it shuts down.
-            if (clientChannel == null || ChannelServices.GetChannel("CtiClient") == null || !Accepts(clientChannel))
+            // A presence client takes over the first 127.0.0.1 channel, and stops or removes it when it shuts down.
+            if (clientChannel == null || !Accepts(clientChannel))
             {
-                if (clientChannel != null && ChannelServices.GetChannel("CtiClient") != null)
+                if (ChannelServices.GetChannel("CtiClient") != null)
                     ChannelServices.UnregisterChannel(clientChannel);
                 clientChannel = NewChannel("CtiClient");
                 ChannelServices.RegisterChannel(clientChannel, false);
