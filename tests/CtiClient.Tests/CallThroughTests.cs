@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using ElriNia;
@@ -32,23 +30,12 @@ namespace CtiClient.Tests
             return done();
         }
 
-        private static SelteLioDevice Dev(string number)
-        {
-            return CtiManager.CurrentDevices.Cast<SelteLioDevice>().First(d => d.Descriptor.Number == number);
-        }
-
         [Fact]
         public void DialFromTheClientRingsTheOtherPhoneAndFollowsTheCall()
         {
-            string work = Path.Combine(Path.GetTempPath(), "cticlient-" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(work);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.ini"), Path.Combine(work, "Settings.ini"));
-            LogUtil.WorkingFolder = work;
-            Environment.SetEnvironmentVariable("TAPI_STUB_EXTENSIONS", "101,102");
-            new CygSettings { ServerIP = "127.0.0.1" }.Save(Path.Combine(work, "Settings.xml"));
-            Assert.True(CtiManager.Initialize("TAPI") >= 2);
+            C4Session.StartServer("101,102"); // a fresh core: another test's core may hold other extensions
 
-            SelteLioDevice a = Dev("101"), b = Dev("102");
+            SelteLioDevice a = C4Session.Dev("101"), b = C4Session.Dev("102");
             Client client = new Client(null);
             client.GetType().GetMethod("SetupPanels", Any).Invoke(client, null);
             Set(client, "m_devDesc", a.Descriptor);

@@ -156,6 +156,8 @@ namespace CtiClient.Tests
                 Set(a, "m_qmData", new QDataMsg());
                 a.QuickMessageData.SetupDefaults();
                 QMsgMessage template = a.QuickMessageData.MessageTemplates[0];
+                // The dialog lists only the users 201 knows to be logged in: 202's login reaches it as a service event.
+                Assert.True(WaitFor(() => a.QuickMessageProcessing.QMsgUsers.Find("202") != null), "202's login reaches 201");
                 System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
                 t.Tick += delegate
                 {
