@@ -1,10 +1,10 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using ElriNia;
 using TorvoTix.CtiServer;
 using TorvoTix.UdpEvent;
 using Xunit;
+using static CtiClient.Tests.C4Session;
 using Client = TorvoTix.CtiClient.CtiClient;
 
 namespace CtiClient.Tests
@@ -16,13 +16,7 @@ namespace CtiClient.Tests
     /// </summary>
     public class CallThroughTests
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static void Set(object o, string field, object value)
-        {
-            o.GetType().GetField(field, Any).SetValue(o, value);
-        }
-
+        /// <summary>Waits about ten seconds at most, without pumping window messages: this client shows no window.</summary>
         private static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 200 && !done(); i++)
@@ -33,11 +27,11 @@ namespace CtiClient.Tests
         [Fact]
         public void DialFromTheClientRingsTheOtherPhoneAndFollowsTheCall()
         {
-            C4Session.StartServer("101,102"); // a fresh core: another test's core may hold other extensions
+            StartServer("101,102"); // a fresh core: another test's core may hold other extensions
 
-            SelteLioDevice a = C4Session.Dev("101"), b = C4Session.Dev("102");
+            SelteLioDevice a = Dev("101"), b = Dev("102");
             Client client = new Client(null);
-            client.GetType().GetMethod("SetupPanels", Any).Invoke(client, null);
+            Call(client, "SetupPanels");
             Set(client, "m_devDesc", a.Descriptor);
             Set(client, "m_device", a);
             Set(client, "m_curMask", a.FeatureMask);
