@@ -794,9 +794,9 @@ namespace TorvoTix.CtiClient
                 SaveSettings();
 
                 // The hidden voicemail profile is pushed to the server only when the voicemail
-                // page reports a change. The code calls m_manager here without a null check. A
+                // page reports a change and Shared Services are in use (m_manager is set). A
                 // non-empty result string means the save failed; it is only logged.
-                if (profileChanged_VM)
+                if (profileChanged_VM && m_manager != null)
                 {
                     // profile change is OK to push from root.
                     HiddenProfile hp = new HiddenProfile();

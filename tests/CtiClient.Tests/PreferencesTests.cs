@@ -20,6 +20,7 @@ namespace CtiClient.Tests
             Set(client, "m_appPath", work);
             Set(client, "currentSettings", new UserSettings());
             Set(client, "m_curUser", new CtiUser());
+            client.LocalManager = new TorvoTix.CtiServer.CtiManager();
             client.InitializeForms();
             Assert.False(client.PopupOnCall);
 
@@ -31,6 +32,8 @@ namespace CtiClient.Tests
                 prefs.BeginInvoke((MethodInvoker)delegate
                 {
                     Get<CheckBox>(Get<GeneralPrefs>(client, "genPrefs"), "chkPopup").Checked = true;
+                    // The voicemail server address too, with no Shared Services (no server manager).
+                    Get<TextBox>(Get<VMailPrefs>(client, "vmPrefs"), "txtSvrIp").Text = "127.0.0.1";
                     ((Button)prefs.AcceptButton).PerformClick();
                 });
             };
@@ -39,6 +42,7 @@ namespace CtiClient.Tests
             Assert.True(client.PopupOnCall, "the client applies the change");
             string saved = File.ReadAllText(Path.Combine(work, "UserSettings.xml"));
             Assert.Contains("<PopupOnCall>true</PopupOnCall>", saved);
+            Assert.Contains("<BelnetiaAddress>127.0.0.1</BelnetiaAddress>", saved);
             client.MainForm.Dispose();
         }
 
