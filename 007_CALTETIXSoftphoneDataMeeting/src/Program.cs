@@ -160,6 +160,22 @@ namespace CALTETIX.Softphone.DataMeeting {
 				ConfigurationUserLevel.PerUserRoamingAndLocal);
 			File.Delete(filename);
 			config.SaveAs(filename, ConfigurationSaveMode.Modified, true);
+			// Mono saves the user's level without the declarations that the program's .config holds
+			// (DataMeetingSettings); they are copied in, so that -Setting can read the file.
+			XmlDocument exported = new XmlDocument();
+			exported.Load(filename);
+			XmlDocument own = new XmlDocument();
+			own.Load(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath);
+			XmlNode group = exported.SelectSingleNode("configuration/configSections/sectionGroup[@name='userSettings']");
+			if (group == null) {
+				exported.DocumentElement.PrependChild(exported.ImportNode(own.SelectSingleNode("configuration/configSections"), true));
+			}
+			else {
+				foreach (XmlNode section in own.SelectNodes("configuration/configSections/sectionGroup[@name='userSettings']/section")) {
+					group.AppendChild(exported.ImportNode(section, true));
+				}
+			}
+			exported.Save(filename);
 
 			return NO_ERROR;
 		}

@@ -64,6 +64,22 @@ namespace DataMeetingProgram.Tests
         }
 
         [Fact]
+        public void ExportedSettingsImportForAnotherUser()
+        {
+            using (var phone = new Softphone())
+            using (var other = new Softphone())
+            {
+                string exe = Path.Combine(Softphone.Bin, "DataMeeting.exe");
+                string exported = Path.Combine(phone.Home, "out.config"), back = Path.Combine(other.Home, "back.config");
+                Assert.Equal(0, phone.Run(exe, "-Setting", SettingsFile(phone.Home, "mine.config", 42)));
+                Assert.Equal(0, phone.Run(exe, "-GetSettings", exported));
+                Assert.Equal(0, other.Run(exe, "-Setting", exported));
+                Assert.Equal(0, other.Run(exe, "-GetSettings", back));
+                Assert.Equal("42", MemorySize(back));
+            }
+        }
+
+        [Fact]
         public void SettingsCommandsRefuseBadArgumentsAndMissingFiles()
         {
             using (var phone = new Softphone())
