@@ -38,6 +38,8 @@ namespace CtiClientCommon
             InitializeComponent();
             LoadGreetings();
             ShowCounts();
+            m_handler.OnVmDoneWaiting += new VmStringEvent(this.handler_OnVmDoneWaiting);
+            this.Disposed += delegate { m_handler.OnVmDoneWaiting -= new VmStringEvent(this.handler_OnVmDoneWaiting); };
         }
 
         private void InitializeComponent()
@@ -159,6 +161,16 @@ namespace CtiClientCommon
                 BeginInvoke(work);
             else
                 work();
+        }
+
+        /// <summary>
+        /// The handler hands on an empty text when the mailbox did what was asked, else the reason
+        /// it did not (a refused password, an unreachable server), which the user is shown.
+        /// </summary>
+        private void handler_OnVmDoneWaiting(string reason)
+        {
+            if (!string.IsNullOrEmpty(reason))
+                OnUi(delegate { MessageBox.Show(this, reason, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); });
         }
 
         private void ShowCounts()

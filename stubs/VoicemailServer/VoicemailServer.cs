@@ -572,7 +572,7 @@ namespace VoicemailServer
             }
         }
 
-        /// <summary>Stores the attributes and subject of the record sent back and returns the stored message.</summary>
+        /// <summary>Stores the attributes and subject of the record sent back, tells the box's notified sessions (RMI_MSG_MODIFIED) and returns the stored message.</summary>
         private byte[] PutMessage(Request r)
         {
             Session s = SessionOf(r);
@@ -587,10 +587,11 @@ namespace VoicemailServer
             m.Fields["attributes"] = ((attributes & 0x80) != 0 ? attributes & ~1u : attributes).ToString();
             m.Fields["subject"] = new Request(record.Skip(SubjectOffset).Take(128).ToArray()).Fixed(128);
             _store.SaveMessage(s.Box, m);
+            NotifyBox(s, 5, m.Number);
             return new Reply().Short(OK).Bytes(MessageRecord(s, m)).ToArray();
         }
 
-        /// <summary>Deletes the message and tells the box's other notified sessions (RMI_MSG_DELETED).</summary>
+        /// <summary>Deletes the message and tells the box's notified sessions (RMI_MSG_DELETED).</summary>
         private byte[] DeleteMessage(Request r)
         {
             Session s = SessionOf(r);
@@ -598,22 +599,25 @@ namespace VoicemailServer
             uint number = MessageNumberIn(r.Bytes(6));
             if (LockedByOther(s, number)) return Code(MSGLOCKED);
             if (!_store.DeleteMessage(s.Box, number)) return Code(NOTFOUND);
+            lock (_lock) _messageLocks.Remove(s.Box.Id + "/" + number);
+            NotifyBox(s, 1, number);
+            return Code(OK);
+        }
+
+        /// <summary>Tells the RMI sessions of s's box that asked for notifications of a message event (WM_USER + messageEvent).</summary>
+        private void NotifyBox(Session s, ushort messageEvent, uint number)
+        {
             List<Session> notified;
-            lock (_lock)
-            {
-                _messageLocks.Remove(s.Box.Id + "/" + number);
-                notified = _sessions.Values.Where(o => o.Rmi && o.NotifyId != 0 && o.Box.Id == s.Box.Id).ToList();
-            }
+            lock (_lock) notified = _sessions.Values.Where(o => o.Rmi && o.NotifyId != 0 && o.Box.Id == s.Box.Id).ToList();
             foreach (Session o in notified)
             {
                 try
                 {
                     o.Connection.CallClient(FN_PostMessage,
-                        new Reply().UShort(o.NotifyId).UShort(1).UShort(TYPE_MESSAGE).Int((int)number).ToArray());
+                        new Reply().UShort(o.NotifyId).UShort(messageEvent).UShort(TYPE_MESSAGE).Int((int)number).ToArray());
                 }
                 catch (Exception) { }
             }
-            return Code(OK);
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace CtiClient.Tests
     public class VoicemailTests
     {
         [Fact]
-        public void PlayedMessageIsMarkedReadAndTheGreetingIsTheMailboxs()
+        public void WrongPasswordIsToldPlayedMessageShowsReadAndTheGreetingIsTheMailboxs()
         {
             if (Environment.GetEnvironmentVariable("ALSA_CONFIG_PATH") == null)
                 Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "asound.conf"));
@@ -45,7 +45,29 @@ namespace CtiClient.Tests
                 Call(client, "CreateWavePlayer", 0);
                 VoicemailHandler handler = new VoicemailHandler(new TorvoTix.CtiServer.BelnetiaDevice(client), 60, client);
                 handler.Enabled = true;
-                handler.Startup("100", "1234");
+
+                // A wrong password is refused, and the open window tells the reason the handler hands on.
+                handler.ShowForm();
+                string told = null;
+                Timer watch = new Timer { Interval = 100 };
+                watch.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box == null)
+                        return;
+                    watch.Stop();
+                    told = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+                    box.Close();
+                };
+                watch.Start();
+                handler.Startup("100", "9999");
+                Assert.True(WaitFor(() => told != null));
+                Assert.Equal(Constants.Strings.GetString("VM_InvalidCredentials"), told);
+                handler.CloseForm();
+
+                // The right password as the preferences apply it.
+                handler.Password = "1234";
+                handler.Enabled = true;
                 Assert.True(WaitFor(() => handler.NewMessagesCount == 1));
 
                 // The greeting choice is the device's list, "Do Not Change" first, on the mailbox's greeting (server 2 = entry 3).
@@ -55,13 +77,15 @@ namespace CtiClient.Tests
                 Assert.Equal(handler.VMDevice.VmGreetingNames, greeting.Items.Cast<string>());
                 Assert.Equal(3, greeting.SelectedIndex);
 
-                // Played out in the client's player window (left open): the device marks the message opened, so no longer new.
+                // Played out in the client's player window (left open): the device marks the message opened, and the window shows it no longer new.
                 ListView list = (ListView)form.Controls.Find("lvMessages", true)[0];
                 Assert.True(WaitFor(() => list.Items.Count == 1));
                 list.Items[0].Selected = true;
                 ((Button)form.Controls.Find("btnPlay", true)[0]).PerformClick();
                 Assert.True(WaitFor(() => File.ReadAllLines(seven).Contains("attributes=128")));
                 Assert.NotNull(client.PlaybackWindow);
+                Label counts = (Label)form.Controls.Find("lblCounts", true)[0];
+                Assert.True(WaitFor(() => list.Items.Count == 1 && list.Items[0].Text == "Open" && counts.Text.StartsWith("New: 0")), counts.Text);
 
                 greeting.SelectedIndex = 1;
                 ((Button)form.Controls.Find("btnGreeting", true)[0]).PerformClick();
