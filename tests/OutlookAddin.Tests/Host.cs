@@ -152,8 +152,13 @@ namespace OutlookAddin.Tests
             Explorer = App.Explorers.Add(contacts, null);
 
             if (phoneSide)
+            {
+                // the phone side has no program: a real phone's path (RunningPhoneTests, or a run cut short) would
+                // have the add-in, finding no process of its name, start that phone and wait for it for minutes
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\TorvoTix\CtiPhone", false);
                 using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
                     k.SetValue("Port", PhoneSide.Start().ToString());
+            }
             Module = new AddinModule();
             ADXHost.Connect(Module, App, "14.0.0.0");
             ADXHost.Startup(Module);

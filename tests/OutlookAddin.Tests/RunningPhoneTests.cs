@@ -15,10 +15,10 @@ namespace OutlookAddin.Tests
     {
         private const string CTI = "<CtiEnabled>true</CtiEnabled><AutoStart>true</AutoStart><PopExternal>false</PopExternal><UseSharedServices>false</UseSharedServices>";
 
-        private static string PhonePort()
+        private static string PhoneValue(string key, string name)
         {
-            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\TorvoTix\RemoteManager"))
-                return k == null ? null : k.GetValue("Port") as string;
+            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\TorvoTix\" + key))
+                return k == null ? null : k.GetValue(name) as string;
         }
 
         [Fact]
@@ -33,21 +33,25 @@ namespace OutlookAddin.Tests
             Directory.CreateDirectory(dir);
             string runner = Path.Combine(dir, "CtiPhone");
             Process.Start("sh", "-c \"ln /usr/bin/mono-sgen '" + runner + "' 2>/dev/null || cp /usr/bin/mono-sgen '" + runner + "'\"").WaitForExit();
+            // what an earlier phone published goes first: its port, and its program path, from which the add-in
+            // takes the process name it looks for
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\TorvoTix\RemoteManager"))
                 k.DeleteValue("Port", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\TorvoTix\CtiPhone", false);
             Process phone = Process.Start(new ProcessStartInfo(runner, "\"" + Path.Combine(bin, "CtiPhone.exe") + "\"") { UseShellExecute = false });
             try
             {
-                // the phone publishes its remoting port before its first-start wizard waits for the user
-                Assert.True(Util.PumpUntil(() => PhonePort() != null, 60000));
-                string port = PhonePort();
+                // the phone publishes its remoting port, then its program path, before its first-start wizard waits
+                // for the user; an add-in that comes between the two looks for a process of another name
+                Assert.True(Util.PumpUntil(() => !string.IsNullOrEmpty(PhoneValue("RemoteManager", "Port")) && PhoneValue("CtiPhone", "Exe") != null, 60000));
+                string port = PhoneValue("RemoteManager", "Port");
                 using (OutlookWithAddin o = new OutlookWithAddin(CTI, "[Flags]\nConnectEnabled=false\n", false))
                 {
                     Assert.True((bool)Util.Call(o.Client, "ApplicationActive"));
                     // The phone hands out its CtiManager only behind the seat licence, which is refused,
                     // so Initialize reports no connection; it registered with the phone's RmtMgr.
                     Assert.False((bool)Util.Call(o.Client, "Initialize"));
-                    Assert.Equal(port, PhonePort());      // not blanked for another copy to start
+                    Assert.Equal(port, PhoneValue("RemoteManager", "Port"));      // not blanked for another copy to start
                     RmtMgr remote = (RmtMgr)Util.Field(o.Client, "m_remote");
                     Assert.Equal(1, remote.KeepAlive((string)Util.Field(o.Client, "m_guid")));
                 }
@@ -56,7 +60,7 @@ namespace OutlookAddin.Tests
             {
                 phone.Kill();
                 phone.WaitForExit(5000);
-                // the phone's program path, which would have the other tests' add-in start the phone
+                // the phone's program path (and port), left for no other run
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\TorvoTix\CtiPhone", false);
                 Directory.Delete(dir, true);
                 if (made && Directory.Exists(work))
