@@ -66,6 +66,24 @@ namespace CtiClient.Tests
             return (T)o.GetType().GetField(field, Any).GetValue(o);
         }
 
+        /// <summary>Closes the first message box shown (with the given title, if one is given); the result gives its text, null until then.</summary>
+        internal static Func<string> CatchMessageBox(string title = null)
+        {
+            string told = null;
+            System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
+            watch.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm" && (title == null || f.Text == title));
+                if (box == null)
+                    return;
+                watch.Stop();
+                told = Get<string>(box, "msgbox_text");
+                box.Close();
+            };
+            watch.Start();
+            return () => told;
+        }
+
         internal static object Call(object o, string method, params object[] args)
         {
             try

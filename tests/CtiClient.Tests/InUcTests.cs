@@ -116,21 +116,10 @@ namespace CtiClient.Tests
                 winB.Close();
 
                 // A wrong password is refused, and the user is told so.
-                string title = Constants.Strings.GetString("WindowTitle_US"), told = null;
-                Timer watch = new Timer { Interval = 100 };
-                watch.Tick += delegate
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == title);
-                    if (box == null)
-                        return;
-                    watch.Stop();
-                    told = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
-                    box.Close();
-                };
-                watch.Start();
+                Func<string> told = CatchMessageBox(Constants.Strings.GetString("WindowTitle_US"));
                 Client mallory = InUcClient("102", "bob", "guess", pbx.Port, undo, out signedIn);
                 Assert.False(signedIn);
-                Assert.Equal(Constants.Strings.GetString("LoginError"), told);
+                Assert.Equal(Constants.Strings.GetString("LoginError"), told());
                 Assert.Null(mallory.QuickMessageClient);
             }
             finally

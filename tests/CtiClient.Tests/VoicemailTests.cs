@@ -48,21 +48,10 @@ namespace CtiClient.Tests
 
                 // A wrong password is refused, and the open window tells the reason the handler hands on.
                 handler.ShowForm();
-                string told = null;
-                Timer watch = new Timer { Interval = 100 };
-                watch.Tick += delegate
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    if (box == null)
-                        return;
-                    watch.Stop();
-                    told = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
-                    box.Close();
-                };
-                watch.Start();
+                Func<string> told = CatchMessageBox();
                 handler.Startup("100", "9999");
-                Assert.True(WaitFor(() => told != null));
-                Assert.Equal(Constants.Strings.GetString("VM_InvalidCredentials"), told);
+                Assert.True(WaitFor(() => told() != null));
+                Assert.Equal(Constants.Strings.GetString("VM_InvalidCredentials"), told());
                 handler.CloseForm();
 
                 // The right password as the preferences apply it.

@@ -60,7 +60,7 @@ namespace OutlookAddin.Tests
             {
                 phone.Kill();
                 phone.WaitForExit(5000);
-                // the phone's program path (and port), left for no other run
+                // the phone's program path, left for no other run
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\TorvoTix\CtiPhone", false);
                 Directory.Delete(dir, true);
                 if (made && Directory.Exists(work))
