@@ -94,9 +94,15 @@ public class SharedServicesTests
             Assert.True(devices.FindByNumber("302") != null, "device 302 listed");
             Assert.Equal(devices.Count, Get<ICtiManager>(port, "ElriNiaManagerURI").ListDevices().Count);
 
-            // The devices are synchronised into the company directory.
-            ContactList internalDir = Get<DirectoryService>(port, "RPDirectoryURI").FetchDirectory("Internal").GetEntries();
-            Assert.True(internalDir.FindByPhone("301") != null, "301 in the company directory");
+            // The devices are synchronised into the company directory (by the service's own thread, after they are listed).
+            var directory = Get<DirectoryService>(port, "RPDirectoryURI");
+            bool inDirectory = false;
+            for (int i = 0; i < 60 && !inDirectory; i++)
+            {
+                inDirectory = directory.FetchDirectory("Internal").GetEntries().FindByPhone("301") != null;
+                if (!inDirectory) Thread.Sleep(500);
+            }
+            Assert.True(inDirectory, "301 in the company directory");
 
             // Quick-message users follow the directory.
             var qmsg = Get<QMsgServiceImpl>(port, "RPQMsgSvc");
