@@ -409,10 +409,9 @@ namespace BELNETIA.Network.Common
 
             bool bReadSuccessful = false;
             // The field width comes from the marshalled size of T: 4 for int and uint, 2 for short
-            // and ushort. The marshalled size of bool is 4 and of char is 1, while BitConverter
-            // wrote 1 and 2 bytes, so those reads consume a different width than the matching
-            // Write.
-            byte[] bytes = new byte[Marshal.SizeOf((object)t)];
+            // and ushort. bool and char instead use the 1 and 2 bytes that BitConverter wrote, as
+            // their marshalled sizes differ from those widths.
+            byte[] bytes = new byte[(t is bool) ? sizeof(bool) : (t is char) ? sizeof(char) : Marshal.SizeOf((object)t)];
     
             int bytesRead = Read(ref bytes);
             // On a short read t keeps its default value, but the stream position has still moved
