@@ -206,10 +206,13 @@ namespace BELNETIA.Network.Repartee.FileClient
                 {
                     if (mode == FileMode.Create ||
                         mode == FileMode.CreateNew ||
-                        mode == FileMode.Open ||
                         mode == FileMode.OpenOrCreate)
                     {
                         access2 += "w";
+                    }
+                    else if (mode == FileMode.Open)
+                    {
+                        access2 += "r+";
                     }
                     else if (mode == FileMode.Append)
                     {
@@ -384,9 +387,13 @@ namespace BELNETIA.Network.Repartee.FileClient
 
             if (dataToWrite.Size > 0)
             {
+                // The size is sent as a short, so payloads above 32767 bytes cannot be expressed
+                // in the length field sent to the server.
+                if (dataToWrite.Size > short.MaxValue)
+                {
+                    throw new FileClientException("Write buffer too large for file " + Filename);
+                }
                 RpcBytestream args = CreateArgsStream();
-                // The size is cast to short, so payloads above 32767 bytes overflow the length
-                // field sent to the server.
                 args.Write((short)dataToWrite.Size);
                 args.Write(dataToWrite.Bytes);
 
@@ -464,9 +471,9 @@ namespace BELNETIA.Network.Repartee.FileClient
                 int returnValue;
                 returnStream.Read(out returnValue);
 
-                // The result is true whenever any reply arrives; the int the server returns is
-                // read but not checked.
-                retVal = true;
+                // The result is true only when a reply arrives and the int the server returns
+                // is 0.
+                retVal = (returnValue == 0);
             }
             //------------------
 
