@@ -260,11 +260,14 @@ namespace BELNETIA.Network.Repartee.RPC
 
             EndFunctionThread();
 
-            _host.OnException -= new CommsException.OnExceptionDelegate(OnHostException);
+            if (_host != null)
+            {
+                _host.OnException -= new CommsException.OnExceptionDelegate(OnHostException);
 
-            _host.Stop();
+                _host.Stop();
 
-            _host = null;
+                _host = null;
+            }
 
             if (_log.IsDebugEnabled) { _log.Debug("Exit method : Rpc.~Rpc"); }
         }
@@ -914,9 +917,12 @@ namespace BELNETIA.Network.Repartee.RPC
 
             // Each packet is framed by its size, sent first in the local machine's byte order,
             // followed by the packet bytes. Both sends use the same mode.
-            connection.Send(BitConverter.GetBytes(packet.SizeInBytes), mode);
+            lock (connection)
+            {
+                connection.Send(BitConverter.GetBytes(packet.SizeInBytes), mode);
 
-            connection.Send(packet.Bytes, mode);
+                connection.Send(packet.Bytes, mode);
+            }
 
             if (_log.IsDebugEnabled) { _log.Debug("Exit method : Rpc.SendPacket"); }
         }
@@ -1084,7 +1090,17 @@ namespace BELNETIA.Network.Repartee.RPC
 
                     if (data.Connection.IsConnected)
                     {
-                        FunctionCallFromServer(data.Packet, data.Connection, data.SendReturn);
+                        try
+                        {
+                            FunctionCallFromServer(data.Packet, data.Connection, data.SendReturn);
+                        }
+                        catch (Exception ex)
+                        {
+                            if (_log.IsErrorEnabled)
+                            {
+                                _log.Error("Error handling function call from server : " + ex.Message + " : " + MethodInfo.GetCurrentMethod().Name);
+                            }
+                        }
                     }
                 }
                 else
