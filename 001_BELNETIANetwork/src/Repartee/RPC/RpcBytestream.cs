@@ -106,6 +106,7 @@ namespace BELNETIA.Network.Repartee.RPC
                         Read(out c);
                         readCount++;
                         ushort n2 = Convert.ToUInt16(c);
+                        c = 239;
 
                         // When the count is below 4, no value byte follows and the repeated value
                         // is 239 itself. For example, 239 2 writes 239 239.
