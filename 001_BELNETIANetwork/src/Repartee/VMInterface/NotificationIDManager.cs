@@ -18,7 +18,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 		#region Methods
 		/// <summary>
 		/// Returns the current counter value and advances it past any value listed in _inUseIDs.
-		/// The returned id is not itself added to that list, and the loop runs under the same lock
+		/// The returned id is itself added to that list, and the loop runs under the same lock
 		/// that ReleaseID uses.
 		/// </summary>
 		internal static UInt16 GetID()
@@ -33,6 +33,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			lock (_inUseIDs)
 			{
 				newID = _nextID;
+				_inUseIDs.Add(newID);
 				do
 				{
 					try
