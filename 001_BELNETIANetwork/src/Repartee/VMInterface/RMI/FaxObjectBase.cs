@@ -65,8 +65,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		}
 
 		/// <summary>
-		/// Only parentSize is used; the tag and version arguments are ignored in favour of the
-		/// fixed values passed here.
+		/// Builds the type-info header from the given tag, version and parentSize.
 		/// </summary>
 		protected void InitTypeInfo(uint tag, uint version, uint parentSize)
 		{
@@ -75,7 +74,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 				_log.Debug("Entry method : FaxObjectBase.InitTypeInfo");
 			}
 			
-			_typeInfo = new FaxTypeInfo(925206796u, 1u, parentSize);
+			_typeInfo = new FaxTypeInfo(tag, version, parentSize);
 
 			if (_log.IsDebugEnabled)
 			{
