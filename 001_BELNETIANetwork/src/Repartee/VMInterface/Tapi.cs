@@ -198,15 +198,26 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				_log.Debug("Entry method : Tapi.Free");
 			}
 
-            if (_line != null)
+            try
             {
-                DropCall();
-                CloseLine();
+                if (_line != null)
+                {
+                    try
+                    {
+                        DropCall();
+                    }
+                    finally
+                    {
+                        CloseLine();
+                    }
+                }
             }
+            finally
+            {
+                _vmRpcConnection = null;
 
-			_vmRpcConnection = null;
-
-			base.Free(disposedByUser);
+                base.Free(disposedByUser);
+            }
 
 			if (_log.IsDebugEnabled)
 			{
@@ -270,10 +281,12 @@ namespace BELNETIA.Network.Repartee.VMInterface
 
             bool bCouldMakeCall = false;
 
+            bool bLineWasOpen = (_line != null);
+
             try
             {
-                // A second call on an open line goes to the catch block. That block then drops and
-                // closes the existing line, so the call already in progress is torn down as well.
+                // A second call on an open line goes to the catch block, which leaves the existing
+                // line and the call already in progress untouched.
                 if (_line == null)
                 {
                     if ((_line = OpenLine(originPhoneNumber)) == null)
@@ -304,9 +317,9 @@ namespace BELNETIA.Network.Repartee.VMInterface
 						" : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
 				}
 				
-				// Clean up only when the line was actually opened; OpenLine failures leave _line
-				// null and have already fired Aborted.
-				if (_line != null)
+				// Clean up only when the line was actually opened by this request; OpenLine failures
+				// leave _line null and have already fired Aborted.
+				if ((_line != null) && !bLineWasOpen)
                 {
                     DropCall();
                     CloseLine();
@@ -520,7 +533,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				// exists. The reply has no result code, so any reply is taken as a channel handle.
 				Channel channelForCurrentCall = null;
 
-                if (_line.CurrentCall != null)
+                if ((_line != null) && (_line.CurrentCall != null))
                 {
                     RpcBytestream channelForCallByteStream = new RpcBytestream();
 
@@ -599,7 +612,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
             // dwAddress (not currently used; must be 0)
             // dwDevice (device ID, not currently used; must be 0)
 
-            lineInitializeByteStream.Write(_DefaultDeviceID);
+            lineInitializeByteStream.Write((uint)_DefaultDeviceID);
             lineInitializeByteStream.Write(0u);
             lineInitializeByteStream.Write(4u);
             lineInitializeByteStream.Write(1u);
