@@ -136,7 +136,10 @@ namespace BELNETIA.Network.TCPIP
             // it.
             if (!Disposed)
             {
-                _connections.Add(connection);
+                lock (_connections)
+                {
+                    _connections.Add(connection);
+                }
             }
 
             if (_log.IsDebugEnabled)
@@ -159,7 +162,10 @@ namespace BELNETIA.Network.TCPIP
 
             if (!Disposed)
             {
-                _connections.Remove(connection);
+                lock (_connections)
+                {
+                    _connections.Remove(connection);
+                }
             }
 
             if (_log.IsDebugEnabled)
@@ -541,6 +547,18 @@ namespace BELNETIA.Network.TCPIP
                         HandleException(new CommsException("Error during asynchronous Send", ex));
                     }
                 }
+                catch (Exception)
+                {
+                    try
+                    {
+                        // A connection closed while the send was pending can throw ObjectDisposed or NullReference here.
+                        tcpIpConnection.Disconnect(CommsTypes.SynchMode.Synchronous);
+                    }
+                    catch (Exception ex)
+                    {
+                        HandleException(new CommsException("Error during asynchronous Send", ex));
+                    }
+                }
             }
 
             if (_log.IsDebugEnabled)
@@ -639,8 +657,8 @@ namespace BELNETIA.Network.TCPIP
 
             if (!Disposed && _connections != null)
             {
-                // Relies on Disconnect removing the connection from the list; one that is already
-                // inactive is never removed, so this loop would never finish. Exceptions are
+                // Each connection is removed after its Disconnect, even one that is already
+                // inactive or whose Disconnect failed. Exceptions are
                 // swallowed so one failure does not stop the rest.
                 while (_connections.Count > 0)
                 {
@@ -653,6 +671,7 @@ namespace BELNETIA.Network.TCPIP
                     catch
                     {
                     }
+                    RemoveConnection(connection);
                 }
             }
 
