@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using System.Net;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Globalization;
 using NLog;
 using static BELNETIA.Network.Common.CommsTypes;
 
@@ -516,16 +517,23 @@ namespace BELNETIA.Network.XDPP
                                     {
                                         string name = reader.Name;
                                         string type = reader.GetAttribute("type");
-                                        // An empty element stores nothing, so the key keeps its
-                                        // constructor default or stays absent.
-                                        if (!reader.IsEmptyElement)
+                                        // An empty element of string type stores an empty string;
+                                        // other empty elements store nothing.
+                                        if (reader.IsEmptyElement)
+                                        {
+                                            if (Type.GetType(type) == typeof(string))
+                                            {
+                                                result._dictionary[name] = string.Empty;
+                                            }
+                                        }
+                                        else
                                         {
                                             reader.Read();
                                             object value = reader.ReadContentAsObject();
                                             // Type.GetType uses the name written by Serialize; an
                                             // unknown name makes this throw, which is wrapped
                                             // below.
-                                            result._dictionary[name] = Convert.ChangeType(value, Type.GetType(type));
+                                            result._dictionary[name] = Convert.ChangeType(value, Type.GetType(type), CultureInfo.InvariantCulture);
                                         }
                                     }
                                 }
