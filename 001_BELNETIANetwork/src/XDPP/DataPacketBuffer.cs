@@ -153,9 +153,9 @@ namespace BELNETIA.Network.XDPP
 						// To protect against bad data, check that j isn't past the end of the buffer
 						if (j >= length)
 						{
-							// An incomplete packet moves the search to the next STX, so a later
-							// complete packet can be returned ahead of it.
-							continue;
+							// An incomplete packet stops the search until more data arrives, so
+							// bytes inside it are not taken for a later packet.
+							break;
 						}
 	
 						//check if j indeed is a byte of value ETX
