@@ -110,7 +110,10 @@ namespace BELNETIA.Network.XDPP
             {
                 List<string> clients = new List<string>();
                 // A snapshot copy, so callers can enumerate it while clients are added or removed.
-                clients.AddRange(_clients.Keys);
+                lock (_callsLock)
+                {
+                    clients.AddRange(_clients.Keys);
+                }
                 return clients.ToArray();
             }
         }
@@ -144,11 +147,14 @@ namespace BELNETIA.Network.XDPP
             // Gives null for an unknown endpoint instead of throwing.
             get
             {
-                if (_clients.ContainsKey(clientEndPoint))
+                lock (_callsLock)
                 {
-                    return _clients[clientEndPoint];
+                    if (_clients.ContainsKey(clientEndPoint))
+                    {
+                        return _clients[clientEndPoint];
+                    }
+                    return null;
                 }
-                return null;
             }
         }
 
@@ -213,7 +219,10 @@ namespace BELNETIA.Network.XDPP
         /// </summary>
         public bool ContainsClient(string clientEndPoint)
         {
-            return _clients.ContainsKey(clientEndPoint);
+            lock (_callsLock)
+            {
+                return _clients.ContainsKey(clientEndPoint);
+            }
         }
 
 
@@ -261,7 +270,7 @@ namespace BELNETIA.Network.XDPP
                 else
                 {
                     // Ensure the key infrastructure is present
-                    if (!_clientKeys[key].ContainsKey(clientEndPoint))
+                    if (!_clientKeys.ContainsKey(key) || !_clientKeys[key].ContainsKey(clientEndPoint))
                     {
                         // Only takes effect if the endpoint is a registered client; otherwise the
                         // next line throws.
@@ -333,20 +342,27 @@ namespace BELNETIA.Network.XDPP
             
             // A reconnect from the same endpoint replaces the old connection, and ConnectionClosed
             // is raised for the old one first.
-            if (_clients.ContainsKey(clientEndPoint))
+            lock (_callsLock)
             {
-                // The existing connection is still present, so remove it
-                RemoveClient(clientEndPoint);
+                if (_clients.ContainsKey(clientEndPoint))
+                {
+                    // The existing connection is still present, so remove it
+                    RemoveClient(clientEndPoint);
+                }
+               
+                _clients[clientEndPoint] = client;
             }
-           
-            _clients[clientEndPoint] = client;
             
            
-            if (NewConnection != null)
+            XDPPConnectionChangedEventHandler newConnection = NewConnection;
+            if (newConnection != null)
             {
-                // Invoked asynchronously so the handler cannot block the accept path; BeginInvoke
-                // needs exactly one subscriber.
-                NewConnection.BeginInvoke(client, null, null); 
+                // Invoked asynchronously so the handler cannot block the accept path; each
+                // subscriber is invoked separately because BeginInvoke needs a single target.
+                foreach (XDPPConnectionChangedEventHandler handler in newConnection.GetInvocationList())
+                {
+                    handler.BeginInvoke(client, null, null);
+                }
             }
          
             if (_log.IsTraceEnabled)
@@ -397,18 +413,21 @@ namespace BELNETIA.Network.XDPP
                 _log.Trace("Clear enter");
             }
 
-            // Clear the component Dictionary while removing events
-            while (_clients.Keys.Count > 0)
+            lock (_callsLock)
             {
-                // A new enumerator is taken each pass because RemoveClient changes the collection,
-                // which would invalidate a held enumerator.
-                System.Collections.IEnumerator keys = _clients.Keys.GetEnumerator();
-                keys.MoveNext();
-                this.RemoveClient((string)keys.Current);
+                // Clear the component Dictionary while removing events
+                while (_clients.Keys.Count > 0)
+                {
+                    // A new enumerator is taken each pass because RemoveClient changes the collection,
+                    // which would invalidate a held enumerator.
+                    System.Collections.IEnumerator keys = _clients.Keys.GetEnumerator();
+                    keys.MoveNext();
+                    this.RemoveClient((string)keys.Current);
+                }
+                // The loop has already emptied _clients, and key registrations are dropped wholesale.
+                _clients.Clear();
+                _clientKeys.Clear();
             }
-            // The loop has already emptied _clients, and key registrations are dropped wholesale.
-            _clients.Clear();
-            _clientKeys.Clear();
 
             if (_log.IsTraceEnabled)
             {
@@ -429,23 +448,26 @@ namespace BELNETIA.Network.XDPP
 
             // Captured before removal so ConnectionClosed receives the connection that was
             // removed.
-            XDPPConnection conn = _clients[clientEndPoint];
-
-            //  Disconnect the connection if still connected
-            if (_clients[clientEndPoint].Connected)
+            XDPPConnection conn;
+            lock (_callsLock)
             {
-                _clients[clientEndPoint].Disconnect();
-            }
-            
-            //  Remove the client keys
-            if (_clientKeys.ContainsKey(clientEndPoint))
-            {
-                _clientKeys[clientEndPoint].Clear();
-                _clientKeys.Remove(clientEndPoint);
-            }
+                conn = _clients[clientEndPoint];
 
-            //  Remove the client
-            _clients.Remove(clientEndPoint);
+                //  Disconnect the connection if still connected
+                if (_clients[clientEndPoint].Connected)
+                {
+                    _clients[clientEndPoint].Disconnect();
+                }
+                
+                //  Remove the client keys
+                foreach (string clientKey in new List<string>(_clientKeys.Keys))
+                {
+                    RemoveClientKey(clientEndPoint, clientKey);
+                }
+
+                //  Remove the client
+                _clients.Remove(clientEndPoint);
+            }
 
 
             // Signal the client disconnect
