@@ -546,7 +546,7 @@ namespace CtiCallLog
 				// before the control is shown do not overwrite the loaded sizes.
 				if(this.Visible == true)
 				{
-					preferredSizes[e.Column.Index] = e.Column.Width;
+					preferredSizes[e.Column.Index - 1] = e.Column.Width;
 				}
 			}
 			catch(Exception ex)
@@ -1629,6 +1629,7 @@ namespace CtiCallLog
 			{
 				if(entry.Equals(dgvCalls.Rows[i].Tag))
 				{
+					m_rows.Remove(entry);
 					dgvCalls.Rows.RemoveAt(i);
 					break;
 				}
@@ -1850,8 +1851,9 @@ namespace CtiCallLog
 				}
 				catch(Exception ex)
 				{
-					// Any failure is rethrown as an IOException with the original message. In that
-					// case Archiving is not reset by this method.
+					// Any failure is rethrown as an IOException with the original message, after
+					// Archiving is reset.
+					m_log.Archiving = false;
 					throw new System.IO.IOException("Archive Call Log: " + ex.Message);				
 				}
 				if(progress != null)
@@ -2243,7 +2245,7 @@ m_log.removeEntry(entry);
 						}
 					} // double click
 
-					else if(e.Clicks == 1)  // Process destination buttons
+					else if(e.Clicks == 1 && dgvCalls.HitTest(e.X, e.Y).Type != DataGridViewHitTestType.Cell)  // Process destination buttons
 					{
 						if (m_owner.DestinationActive == true)
 						{
@@ -2317,9 +2319,8 @@ m_log.removeEntry(entry);
 		{
 			try
 			{
-				// The check requires Ctrl to be held and the key code to contain all the bits of
-				// the A key.
-				if (e.Control && ((e.KeyCode & Keys.A) == Keys.A))
+				// The check requires Ctrl to be held and the key code to be the A key.
+				if (e.Control && e.KeyCode == Keys.A)
 				{
 					e.Handled = true;
 					// select all rows on Ctrl+A
@@ -2385,7 +2386,18 @@ m_log.removeEntry(entry);
 				DateTime end		= dlg.EndDate;
 				bool zipRecordings	= dlg.ZipRecordings;
 
-				int count = Archive(file, start, end, zipRecordings, null);
+				int count = 0;
+				try
+				{
+					count = Archive(file, start, end, zipRecordings, null);
+				}
+				catch(IOException ex)
+				{
+					LogUtil.Log("CallLogList.Archive Error: " + ex.Message);
+					MessageBox.Show(this.ParentForm, ex.Message, this.DisplayName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					LoadList();
+					return;
+				}
 				MessageBox.Show(
 						this.ParentForm, 
 						Constants.Strings.Format(Constants.Strings.GetString("ArchiveFmt"), count), 
@@ -2548,15 +2560,15 @@ m_log.removeEntry(entry);
 			builder.Append(',');
 			
 			if(entry.User != null)
-				builder.Append(entry.User);
+				builder.Append(QuoteCsv(entry.User));
 			builder.Append(',');
 			
 			if(entry.Number != null)
-				builder.Append(entry.Number);
+				builder.Append(QuoteCsv(entry.Number));
 			builder.Append(',');
 			
 			if(entry.Name != null)
-				builder.Append(entry.Name);
+				builder.Append(QuoteCsv(entry.Name));
 			builder.Append(',');
 			
 			// This shows the duration as h:mm:ss with any fraction and a zero hour removed. For
@@ -2574,7 +2586,7 @@ m_log.removeEntry(entry);
 			builder.Append(',');
 			
 			if(entry.Line != null)
-				builder.Append(entry. Line);
+				builder.Append(QuoteCsv(entry. Line));
 			builder.Append(',');
 			
 			if(entry.AudioFile != null)
@@ -2583,7 +2595,7 @@ m_log.removeEntry(entry);
 				{
 					// Only the file name is written, matching the entry name used inside the zip.
 					FileInfo audioFile = new FileInfo(entry. AudioFile);
-					builder.Append(audioFile.Name);
+					builder.Append(QuoteCsv(audioFile.Name));
 				}
 			}
 			builder.Append(',');
@@ -2592,11 +2604,18 @@ m_log.removeEntry(entry);
 			{
 				// Notes are quoted so that commas inside them do not split the CSV field.
 				builder.Append('\"');
-				builder.Append(entry.Notes);
+				builder.Append(entry.Notes.Replace("\"", "\"\""));
 				builder.Append('\"');
 			}
 			
 			return builder.ToString();
+		}
+
+		private static string QuoteCsv(string value)
+		{
+			if(value.IndexOfAny(new char[] { ',', '\"', '\r', '\n' }) < 0)
+				return value;
+			return "\"" + value.Replace("\"", "\"\"") + "\"";
 		}
     }
 }
