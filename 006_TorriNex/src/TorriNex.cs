@@ -29,7 +29,7 @@ namespace TorriNex
                 // Create Channel
                 System.Runtime.Remoting.Channels.SoapClientFormatterSinkProvider ClientProv = new SoapClientFormatterSinkProvider();
                 System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider ServerProv = new SoapServerFormatterSinkProvider();
-                ServerProv.TypeFilterLevel = TypeFilterLevel.Full;
+                ServerProv.TypeFilterLevel = TypeFilterLevel.Low;
 
                 IDictionary p1 = new Hashtable();
                 p1["port"] = "8002";
