@@ -61,6 +61,10 @@ namespace AcdCommon
             {
                 return m_clearTime.Ticks;
             }
+            set
+            {
+                m_clearTime = new TimeSpan(value);
+            }
         }
 
         private TimeSpan m_minWait;
@@ -82,6 +86,10 @@ namespace AcdCommon
             get
             {
                 return m_minWait.Ticks;
+            }
+            set
+            {
+                m_minWait = new TimeSpan(value);
             }
         }
         #endregion
