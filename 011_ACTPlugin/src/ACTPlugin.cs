@@ -129,6 +129,10 @@ namespace ACTPlugin
         private void ACTAPP_AfterLogon(object Sender, EventArgs e)
         {
             Log("AfterLogon Start");
+            if (m_receiver != null)
+            {
+                m_receiver.Join();
+            }
             m_active = true;
             m_masks = new ArrayList();
             // A new receiver thread and an empty mask cache are created on every logon, so masks
@@ -181,6 +185,10 @@ namespace ACTPlugin
         {
             Log("BeforeLogoff");
             m_active = false;
+            if (mySock != null)
+            {
+                mySock.Close();
+            }
             Interaction.SaveSetting(DtermPlugin.APP_NAME, DtermPlugin.SECT_NAME, DtermPlugin.PORT_NAME, string.Empty);
         }
 
@@ -408,8 +416,8 @@ namespace ACTPlugin
             // as KEY_NAME. Logoff and unload overwrite it with an empty string so the sender stops
             // targeting a port that is no longer served.
             Interaction.SaveSetting(DtermPlugin.APP_NAME, DtermPlugin.SECT_NAME, DtermPlugin.PORT_NAME, StringType.FromInteger(port));
-            // m_active is only checked between packets. After logoff, the thread stays blocked in
-            // Receive until one more packet arrives or the thread is aborted in OnUnLoad.
+            // m_active is only checked between packets. At logoff the socket is closed, which ends
+            // the blocked Receive so the loop can exit.
             while (m_active) {
                 try {
                     // Receive overwrites remoteEP with the sender's address. The replies here and
