@@ -19,8 +19,6 @@ namespace LorveTroLibrary.Common
         /// </summary>
         public static readonly LogOperator Uc600Log = new LogOperator(Caller.UC600);
 
-        private TcpClient client;
-
         /// <summary>
         /// 服务端IP
         /// </summary>
@@ -63,7 +61,7 @@ namespace LorveTroLibrary.Common
                 var TimeoutObject = new ManualResetEvent(false);
                 Exception socketexception = null;
 
-                client = new TcpClient();
+                TcpClient client = new TcpClient();
                 client.SendTimeout = 30000;
                 client.ReceiveTimeout = 20000;
 
@@ -80,7 +78,7 @@ namespace LorveTroLibrary.Common
                             return;
                         }
 
-                        Task.Factory.StartNew(() => ReceiverEventReached());
+                        Task.Factory.StartNew(() => ReceiverEventReached(t));
                         NetworkStream stream = t.GetStream();
                         StreamWriter writer = new StreamWriter(stream);
                         writer.WriteLine(IMUtils.encode(message));
@@ -138,7 +136,8 @@ namespace LorveTroLibrary.Common
         /// <summary>
         /// 消息到达监听方法
         /// </summary>
-        private void ReceiverEventReached()
+        /// <param name="client">连接</param>
+        private void ReceiverEventReached(TcpClient client)
         {
             Uc600Log.Info("IMClient-ReceiverEventReached Begin");
             string msgid = string.Empty;
