@@ -2738,6 +2738,10 @@ namespace LorveTroLibrary
                                     throw new Exception("It is failed to poll failed.");
                                 }
                             }
+                            else
+                            {
+                                break;
+                            }
                         }
                     }
                     catch (System.Exception ex)
@@ -3408,7 +3412,7 @@ namespace LorveTroLibrary
                 return 0;
             }
 
-            return Environment.TickCount - plii.dwTime;
+            return unchecked((UInt32)Environment.TickCount - plii.dwTime);
         }
 
         public void StartKeepAliveTimer()
