@@ -112,6 +112,18 @@ namespace CALTETIX.Softphone.DataMeeting.Common
         [DllImport("user32.dll")]
         public static extern IntPtr SetWindowLong(IntPtr hWnd, int nIndex, IntPtr dwNewLong);
 
+        [DllImport("user32.dll")]
+        private static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, IntPtr dwNewLong);
+
+        private static IntPtr SetDlgProc(IntPtr hWnd, IntPtr newProc)
+        {
+            if (IntPtr.Size == 8)
+            {
+                return SetWindowLongPtr(hWnd, GWL_WNDPROC, newProc);
+            }
+            return SetWindowLong(hWnd, GWL_WNDPROC, newProc);
+        }
+
         /// <summary>
         /// from WinUser.h
         /// </summary>
@@ -344,12 +356,12 @@ namespace CALTETIX.Softphone.DataMeeting.Common
         {
             // The previous procedure is kept so that FolderDlgProc can forward every message to it
             // and WM_DESTROY can restore it.
-            oldDlgProcPtr = SetWindowLong(hWnd, GWL_WNDPROC, folderDlgProcPtr);
+            oldDlgProcPtr = SetDlgProc(hWnd, folderDlgProcPtr);
         }
 
         private void UnsubclassDlg(IntPtr hWnd)
         {
-            SetWindowLong(hWnd, GWL_WNDPROC, oldDlgProcPtr);
+            SetDlgProc(hWnd, oldDlgProcPtr);
         }
 
         /// <summary>
