@@ -85,14 +85,8 @@ namespace  CALTETIX.Softphone.DataMeeting.Common
                     }
                 case WM_USER_CLOSEDLG:
                     {
-                        // EndDialog is sent to the parent of the hooked window, not to the hooked
-                        // window itself. With no parent, nothing is closed.
-                        IntPtr dlgParent = GetParent(hWnd);
-
-                        if (dlgParent != IntPtr.Zero)
-                        {
-                            EndDialog(dlgParent, IntPtr.Zero);
-                        }
+                        // EndDialog is sent to the hooked window, which is the font dialog itself.
+                        EndDialog(hWnd, IntPtr.Zero);
                         break;
                     }
             }
