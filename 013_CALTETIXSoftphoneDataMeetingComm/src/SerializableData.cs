@@ -17,6 +17,24 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 		/// </summary>
 		private static Dictionary<Type, XmlSerializer> serializerTable = new Dictionary<Type, XmlSerializer>();
 
+		private static Dictionary<string, XmlSerializer> extraSerializerTable = new Dictionary<string, XmlSerializer>();
+
+		private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+		{
+			StringBuilder key = new StringBuilder(type.AssemblyQualifiedName);
+			foreach(Type t in extraTypes) {
+				key.Append('|').Append(t == null ? "" : t.AssemblyQualifiedName);
+			}
+			lock(extraSerializerTable) {
+				XmlSerializer serializer;
+				if(!extraSerializerTable.TryGetValue(key.ToString(), out serializer)) {
+					serializer = new XmlSerializer(type, extraTypes);
+					extraSerializerTable[key.ToString()] = serializer;
+				}
+				return serializer;
+			}
+		}
+
 		/// <summary>
 		/// Runs for every derived instance, so the first object of each type pays the cost of
 		/// building its XmlSerializer.
@@ -71,7 +89,7 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 		}
 
 		/// <summary>
-		/// Never reads the table: extraTypes change the serializer, so one is built on every call.
+		/// extraTypes change the serializer, so one is kept per type and extraTypes combination.
 		/// Null extraTypes throws ArgumentException.
 		/// </summary>
 		static public string Serialize(object data, Type[] extraTypes)
@@ -80,7 +98,7 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 				throw new ArgumentException("ExtraTypes is null");
 			}
 
-			XmlSerializer serializer = new XmlSerializer(data.GetType(), extraTypes);
+			XmlSerializer serializer = GetSerializer(data.GetType(), extraTypes);
 			StringBuilder ss= new StringBuilder();
 			using(StringWriter sw = new StringWriter(ss)) {
 				serializer.Serialize(sw,data);
@@ -111,7 +129,7 @@ namespace CALTETIX.Softphone.DataMeeting.Common
 				throw new ArgumentException("ExtraTypes is null");
 			}
 
-			XmlSerializer serializer = new XmlSerializer(type, extraTypes);
+			XmlSerializer serializer = GetSerializer(type, extraTypes);
 			using(StringReader sr = new StringReader(xml)) {
 				return serializer.Deserialize(sr);
 			}						
