@@ -398,6 +398,17 @@ namespace ProfilesManager
                     }
                     key.Close();
                 }
+                else
+                {
+                    if (Operators.CompareString(this.remoteProfilesPort, string.Empty, false) == 0)
+                    {
+                        this.remoteProfilesPort = "9999";
+                    }
+                    if (Operators.CompareString(this.ProfilesServer, string.Empty, false) == 0)
+                    {
+                        this.ProfilesServer = "localhost";
+                    }
+                }
                 Uri uri = (Uri)null;
                 IChannel channel = (IChannel)null;
                 ChannelDataStore channelData = (ChannelDataStore)null;
