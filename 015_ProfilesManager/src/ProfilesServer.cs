@@ -257,6 +257,7 @@ namespace ProfilesManager
 						catch (Exception ex)
 						{
 							Log("InitializeDatabase failure: " + ex.Message);
+							return result;
 						}
 					}
 					else
@@ -291,6 +292,17 @@ namespace ProfilesManager
 						remotingServer = Convert.ToString(key.GetValue("Host", "localhost"));
 					}
 					key.Close();
+				}
+				else
+				{
+					if (string.IsNullOrEmpty(remoteProfilesPort))
+					{
+						remoteProfilesPort = "8888";
+					}
+					if (string.IsNullOrEmpty(remotingServer))
+					{
+						remotingServer = "localhost";
+					}
 				}
 
 				IClientChannelSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
