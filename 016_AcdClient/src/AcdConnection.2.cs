@@ -245,6 +245,7 @@ namespace AcdClient
                                     _clientFormatter,
                                     _serverFormatter);
                         ChannelServices.RegisterChannel(channel, false);
+                        _channel = channel;
                     }
                     else
                     {
@@ -254,6 +255,7 @@ namespace AcdClient
                                     _clientFormatter,
                                     _serverFormatter);
                         ChannelServices.RegisterChannel(channel, false);
+                        _channel = channel;
                     }
                 }
 
@@ -904,7 +906,7 @@ namespace AcdClient
                     {
                         if (key.ID.Equals(r[AGENT_ID_COL]))
                         {
-                            list.Add(r[AGENT_NAME_COL].ToString(), r);
+                            list.Add(string.Format("{0}:{1}", r[AGENT_NAME_COL], r[AGENT_ID_COL]), r);
                         }
                     }
                 }
