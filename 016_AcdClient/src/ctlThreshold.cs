@@ -526,21 +526,19 @@ namespace AcdClient
         /// <summary>
         /// Shows a seconds count as minutes and seconds in the picker, keeping its date and hour.
         /// For example 150 gives 2 minutes 30 seconds, and 3600 would give 60 minutes, so the
-        /// minute is capped at 59. Values of 60 or less leave the picker as it is.
+        /// minute is capped at 59. Values of 60 or less are shown the same way, so 45 gives 0
+        /// minutes 45 seconds.
         /// </summary>
         internal void SetDuration(NumericUpDown nud, DateTimePicker dtp)
         {
-            if (nud.Value > 60)
-            {
-                int min = System.Convert.ToInt32(decimal.Floor(nud.Value / 60));
-                if (min > 59) min = 59;
-                int sec = System.Convert.ToInt32(nud.Value) % 60;
-                var dt = dtp.Value;
-                // Writing only on a real change avoids raising the picker's ValueChanged again for
-                // the same value.
-                if (dt.Minute != min || dt.Second != sec)
-                    dtp.Value = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, min, sec);
-            }
+            int min = System.Convert.ToInt32(decimal.Floor(nud.Value / 60));
+            if (min > 59) min = 59;
+            int sec = System.Convert.ToInt32(nud.Value) % 60;
+            var dt = dtp.Value;
+            // Writing only on a real change avoids raising the picker's ValueChanged again for
+            // the same value.
+            if (dt.Minute != min || dt.Second != sec)
+                dtp.Value = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, min, sec);
         }
 
         void numLevel2_ValueChanged(object sender, System.EventArgs e)
@@ -590,9 +588,9 @@ namespace AcdClient
                 {
                     if (numLevel1.Value > numLevel2.Value)
                     {
-                        // Keeps level 2 strictly above level 1 for alerts above a limit. For
-                        // example, raising level 1 to 30 while level 2 is 20 moves level 2 to 31.
-                        numLevel2.Value = numLevel1.Value + 1;
+                        // Keeps level 2 above level 1, up to its maximum, for alerts above a limit.
+                        // For example, raising level 1 to 30 while level 2 is 20 moves level 2 to 31.
+                        numLevel2.Value = System.Math.Min(numLevel1.Value + 1, numLevel2.Maximum);
                     }
                 }
                 else
@@ -625,7 +623,7 @@ namespace AcdClient
                 {
                     if (numLevel1.Value > numLevel2.Value)
                     {
-                        numLevel2.Value = numLevel1.Value + 1;
+                        numLevel2.Value = System.Math.Min(numLevel1.Value + 1, numLevel2.Maximum);
                     }
                 }
                 else
