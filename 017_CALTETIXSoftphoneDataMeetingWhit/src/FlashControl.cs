@@ -460,7 +460,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
                 // registered in the constructor; the null check only covers a key registered with
                 // a null value.
                 MethodInvoker invoker = this.modeSetMethods[tool];
-                if (invoker != null)
+                if (invoker != null && !this.isLocked)
                 {
                     invoker();
                 }
@@ -867,7 +867,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         /// <param name="scale"></param>
         public void SetScale(float scale)
         {
-            SetScale(0, scale);
+            SetScale(this.flashId, scale);
         }
 
         /// <summary>
