@@ -1659,7 +1659,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 		/// <param name="e">イベント情報</param>
 		private void comboBoxZoom_SelectionChangeCommitted(object sender, EventArgs e)
 		{
-			string text = this.comboBoxZoom.Text.Replace(PERCENT, string.Empty);
+			string text = (this.comboBoxZoom.SelectedItem != null ? this.comboBoxZoom.SelectedItem.ToString() : this.comboBoxZoom.Text).Replace(PERCENT, string.Empty);
 			// The text is expected to be a number followed by "%", as the zoom list is built in
 			// WhiteboardControl_Load; for example, "125%" gives a scale of 1.25.
 			int percent = Int32.Parse(text);
