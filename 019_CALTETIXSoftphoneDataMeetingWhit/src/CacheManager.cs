@@ -97,7 +97,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         {
             get
             {
-                return captureFolder;
+                return Path.Combine(rootPath, CACHE_FOLDER);
             }
         }
 
