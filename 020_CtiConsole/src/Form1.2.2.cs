@@ -502,7 +502,7 @@ namespace CtiConsole
         ContactItem ci = m_client.FindContactByPhone(CurrentDevice.Number);
         ToolStripMenuItem mnuItem = (ToolStripMenuItem)sender;
         int ndx = cmDialAlt.DropDownItems.IndexOf(mnuItem);
-        if (ndx >= 0 && ci != null && ndx <= ci.AlternateNumbers.Count)
+        if (ndx >= 0 && ci != null && ndx < ci.AlternateNumbers.Count)
         {
           string number = ci.AlternateNumbers[ndx].Number;
           if (number != null && number.Length > 0)
@@ -520,7 +520,7 @@ namespace CtiConsole
         ContactItem ci = m_client.FindContactByPhone(CurrentDevice.Number);
         ToolStripMenuItem mnuItem = (ToolStripMenuItem)sender;
         int ndx = cmXfrAlt.DropDownItems.IndexOf(mnuItem);
-        if (ndx >= 0 && ci != null && ndx <= ci.AlternateNumbers.Count)
+        if (ndx >= 0 && ci != null && ndx < ci.AlternateNumbers.Count)
         {
           string number = ci.AlternateNumbers[ndx].Number;
           if (number != null && number.Length > 0)
@@ -543,7 +543,7 @@ namespace CtiConsole
         // We want the top menu item...
         ToolStripMenuItem mnuItem = (ToolStripMenuItem)((ToolStripMenuItem)sender).OwnerItem;
         int ndx = cmXfrAlt.DropDownItems.IndexOf(mnuItem);
-        if (ndx >= 0 && ci != null && ndx <= ci.AlternateNumbers.Count)
+        if (ndx >= 0 && ci != null && ndx < ci.AlternateNumbers.Count)
         {
           string number = ci.AlternateNumbers[ndx].Number;
           if (number != null && number.Length > 0)
@@ -562,7 +562,7 @@ namespace CtiConsole
         // We want the top menu item...
         ToolStripMenuItem mnuItem = (ToolStripMenuItem)((ToolStripMenuItem)sender).OwnerItem;
         int ndx = cmXfrAlt.DropDownItems.IndexOf(mnuItem);
-        if (ndx >= 0 && ci != null && ndx <= ci.AlternateNumbers.Count)
+        if (ndx >= 0 && ci != null && ndx < ci.AlternateNumbers.Count)
         {
           string number = ci.AlternateNumbers[ndx].Number;
           if (number != null && number.Length > 0)
