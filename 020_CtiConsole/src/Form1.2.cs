@@ -560,7 +560,8 @@ namespace CtiConsole
             if (sender is ToolStripMenuItem)
             {
                 // Make sure we've updated all the values from the server
-                m_client.FindContactByPhone(CurrentDevice.Number);
+                if (CurrentDevice != null)
+                    m_client.FindContactByPhone(CurrentDevice.Number);
                 ToolStripMenuItem menuItem = (ToolStripMenuItem)sender;
                 // The number to dial comes from the menu item's Tag. A null, empty or non-string
                 // Tag is only logged.
@@ -584,7 +585,8 @@ namespace CtiConsole
             if (sender is ToolStripMenuItem)
             {
                 // Make sure we've updated all the values from the server
-                m_client.FindContactByPhone(CurrentDevice.Number);
+                if (CurrentDevice != null)
+                    m_client.FindContactByPhone(CurrentDevice.Number);
                 ToolStripMenuItem menuItem = (ToolStripMenuItem)sender;
                 string number = menuItem.Tag as string;
                 if (!String.IsNullOrEmpty(number))
