@@ -637,13 +637,13 @@ namespace CtiConsole
 		{
 			try
 			{
-				// Despite its name, haveCalls stays true only when there is no video session and
-				// no call entry. Either one disables all three mode switches.
+				// Despite its name, haveCalls stays true when a video session is active or there
+				// is no call entry. Call entries without a video session disable all three mode switches.
 				bool haveCalls = true;
                 //really we just want to eliminate the case where there are multiple calls
                 //if they are in video sessions, this can't be a problem and we should allow the space toggle.
                 if (m_client.VidWindow != null && m_client.VidWindow.SessionCount > 0)
-                    haveCalls = false;                
+                    haveCalls = true;                
                 else if (m_client.CallEntries.Count > 0)
 					haveCalls = false;
                     
