@@ -606,6 +606,9 @@ namespace CtiConsole
 					case 4:		// ALT
 						modifiers = 1;
 						break;
+					default:	// combinations of modifiers
+						modifiers = ((((int)hotkey >> 16) & 1) != 0 ? 4 : 0) | (((int)hotkey >> 16) & 2) | ((((int)hotkey >> 16) & 4) != 0 ? 1 : 0);
+						break;
 				}
 				// The modifier bits are masked off so that only the virtual-key code is passed to
 				// RegisterHotKey.
