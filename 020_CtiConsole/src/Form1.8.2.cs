@@ -422,7 +422,7 @@ namespace CtiConsole
                                         if (cd.CalledID != null && cd.CalledID.Length > 0)
                                         {
                                             callerID = cd.CalledID;
-                                            callerName = cd.CalledName;
+                                            callerName = cd.CalledName ?? String.Empty;
                                         }
                                         else
                                         {
