@@ -462,7 +462,7 @@ namespace CtiConsole
 
                 // The client is stored before Initialize runs, so Initialize already sees it.
                 m_client = Client;
-                if (m_client.AllowTransparency)
+                if (m_client != null && m_client.AllowTransparency)
                 {
                     // Every pixel painted in the form's BackColor becomes see-through, so only
                     // what the rich panel draws shows, rounded corners included. The key is a copy
