@@ -305,7 +305,7 @@ namespace CtiConsole
                         {
                             m_client.VmHandler.Startup(m_client.CurSettings.BelnetiaVmSettings.BelnetiaID, m_client.CurSettings.EnhancedVMSettings.Password);
                         }
-                        else
+                        else if (m_client.CurrentDevice != null)
                         {
                             m_client.VmHandler.Startup(m_client.CurrentDevice.Number, m_client.CurSettings.EnhancedVMSettings.Password);
                         }
