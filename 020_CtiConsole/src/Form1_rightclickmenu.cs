@@ -234,10 +234,9 @@ namespace CtiConsole
                                 mnu = (ToolStripMenuItem)(cmDialAlt.DropDownItems[i]);
                                 mnu.Visible = false;
                             }
-                            // The contact is dereferenced without a null check. With no matching
-                            // contact this throws, and the inner catch logs it, leaving later
-                            // items in this block unset.
-                            if (CurrentTransferTargetContact.AlternateNumbers.Count == 0)
+                            // With no matching contact the submenu is disabled and no alternate
+                            // numbers are listed.
+                            if (CurrentTransferTargetContact == null || CurrentTransferTargetContact.AlternateNumbers.Count == 0)
                             {
                                 cmDialAlt.Enabled = false;
                             }
@@ -245,7 +244,7 @@ namespace CtiConsole
                             {
                                 cmDialAlt.Enabled = true;
                             }
-                            for (i = 0; i < CurrentTransferTargetContact.AlternateNumbers.Count; i += 1)
+                            for (i = 0; CurrentTransferTargetContact != null && i < CurrentTransferTargetContact.AlternateNumbers.Count; i += 1)
                             {
                                 TorvoTix.Directory.AlternateNumber altNumber = CurrentTransferTargetContact.AlternateNumbers[i];
                                 // New items are created only when the contact has more alternate
@@ -285,7 +284,7 @@ namespace CtiConsole
                                 mnu = (ToolStripMenuItem)(cmXfrAlt.DropDownItems[i]);
                                 mnu.Visible = false;
                             }
-                            if (CurrentTransferTargetContact.AlternateNumbers.Count == 0)
+                            if (CurrentTransferTargetContact == null || CurrentTransferTargetContact.AlternateNumbers.Count == 0)
                             {
                                 cmXfrAlt.Enabled = false;
                             }
@@ -293,7 +292,7 @@ namespace CtiConsole
                             {
                                 cmXfrAlt.Enabled = true;
                             }
-                            for (i = 0; i < CurrentTransferTargetContact.AlternateNumbers.Count; i += 1)
+                            for (i = 0; CurrentTransferTargetContact != null && i < CurrentTransferTargetContact.AlternateNumbers.Count; i += 1)
                             {
                                 TorvoTix.Directory.AlternateNumber altNumber = CurrentTransferTargetContact.AlternateNumbers[i];
                                 if (i >= cmXfrAlt.DropDownItems.Count)
