@@ -459,7 +459,7 @@ namespace CtiConsole
 
 				ToolStripMenuItem mi = (ToolStripMenuItem)sender;
 				int i = mnuDialAlt.DropDownItems.IndexOf(mi);
-				if (i >= 0 && ent != null && i <= ent.AlternateNumbers.Count)
+				if (i >= 0 && ent != null && i < ent.AlternateNumbers.Count)
 				{
 					string s = ent.AlternateNumbers[i].Number;
 					if (s != null && s.Length > 0)
@@ -480,7 +480,7 @@ namespace CtiConsole
 
 				ToolStripMenuItem mi = (ToolStripMenuItem)sender;
 				int i = mnuXfrAlt.DropDownItems.IndexOf(mi);
-				if (i >= 0 && ent != null && i <= ent.AlternateNumbers.Count)
+				if (i >= 0 && ent != null && i < ent.AlternateNumbers.Count)
 				{
 					string s = ent.AlternateNumbers[i].Number;
 					if (s != null && s.Length > 0)
@@ -559,7 +559,7 @@ namespace CtiConsole
 						}
 					}
 				}
-				else
+				if (newbuttons.Count == 0)
 				{
 					for (int i = 0; i < m_buttons.Count; i++)
 					{
