@@ -249,8 +249,8 @@ namespace CtiConsole
 		{
 			try 
 			{
-				btnWhiteStart.PerformClick();
-				btnWhiteEnd.PerformClick();
+				btnDefaultStart.PerformClick();
+				btnDefaultEnd.PerformClick();
 			} catch (System.Exception ex) 
 			{
 				System.Windows.Forms.MessageBox.Show(ex.Message);
