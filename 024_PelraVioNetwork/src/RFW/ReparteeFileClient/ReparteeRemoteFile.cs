@@ -61,7 +61,14 @@ namespace PelraVio.Network.RFW.ReparteeFileClient
             {
                 if (_log.IsWarnEnabled) _log.Warn("File \"" + Filename + "\" was not closed before " +
                     "being destroyed : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
-                Close();
+                try
+                {
+                    Close();
+                }
+                catch (Exception ex)
+                {
+                    if (_log.IsWarnEnabled) _log.Warn("Remote close of \"" + Filename + "\" failed : " + ex.Message);
+                }
                 _rpcConnection = null;
                 _rpc = null;
             }
@@ -137,11 +144,11 @@ namespace PelraVio.Network.RFW.ReparteeFileClient
                     _rpcHelper = null;
                 }                
 
-                if (closeResult != 0)
-                    throw new ReparteeFileClientException("Unable to close remote file");
-
                 _reparteeFileHandle = 0;
                 _open = false;
+
+                if (closeResult != 0)
+                    throw new ReparteeFileClientException("Unable to close remote file");
             }
 
             if (_log.IsDebugEnabled) _log.Debug("Exit method : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
@@ -176,9 +183,10 @@ namespace PelraVio.Network.RFW.ReparteeFileClient
                 case FileAccess.Write:
                     if ((mode == FileMode.Create) ||
                         (mode == FileMode.CreateNew) ||
-                        (mode == FileMode.Open) ||
                         (mode == FileMode.OpenOrCreate))
                         accessString += "w";
+                    else if (mode == FileMode.Open)
+                        accessString += "r+";
                     else if (mode == FileMode.Append)
                         accessString += "a";
                     else
@@ -278,6 +286,8 @@ namespace PelraVio.Network.RFW.ReparteeFileClient
                 RpcBytestream outStream = new RpcBytestream();
                 outStream.Write(_reparteeFileHandle);
                 // The length is sent as a short, the same width Read uses for its counts.
+                if (dataToWrite.Size > short.MaxValue)
+                    throw new ReparteeFileClientException("Data too large for a single remote write to " + Filename);
                 outStream.Write((short)dataToWrite.Size);
                 outStream.Write(dataToWrite.Bytes);
 
