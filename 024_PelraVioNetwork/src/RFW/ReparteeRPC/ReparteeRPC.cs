@@ -377,9 +377,12 @@ namespace PelraVio.Network.RFW.ReparteeRPC
 			}
 			// The function thread is ended before the host is stopped and released.
 			EndFunctionThread();
-			_host.OnException -= new AvCommsException.OnExceptionDelegate(OnHostException);
-			_host.Stop();
-			_host = null;
+			if (_host != null)
+			{
+				_host.OnException -= new AvCommsException.OnExceptionDelegate(OnHostException);
+				_host.Stop();
+				_host = null;
+			}
 			if (_log.IsDebugEnabled)
 			{
 				_log.Debug("Exit method : " + MethodBase.GetCurrentMethod().Name);
@@ -1075,11 +1078,14 @@ namespace PelraVio.Network.RFW.ReparteeRPC
 			{
 				throw new ArgumentNullException();
 			}
-			// Send the size of the packet
-			connection.Send(BitConverter.GetBytes(packet.SizeInBytes), mode);
-			// The packet bytes must follow the size prefix, which BitConverter writes in the
-			// machine's byte order. Swapping or separating the two sends breaks the framing.
-			connection.Send(packet.Bytes, mode);
+			lock (connection)
+			{
+				// Send the size of the packet
+				connection.Send(BitConverter.GetBytes(packet.SizeInBytes), mode);
+				// The packet bytes must follow the size prefix, which BitConverter writes in the
+				// machine's byte order. Swapping or separating the two sends breaks the framing.
+				connection.Send(packet.Bytes, mode);
+			}
 			if (_log.IsDebugEnabled)
 			{
 				_log.Debug("Exit method : " + MethodBase.GetCurrentMethod().Name);
@@ -1282,7 +1288,18 @@ namespace PelraVio.Network.RFW.ReparteeRPC
 					// discarded without running or replying.
 					if (item.Connection.IsConnected)
 					{
-						FunctionCallFromServer(item.Packet, item.Connection, item.SendReturn);
+						try
+						{
+							FunctionCallFromServer(item.Packet, item.Connection, item.SendReturn);
+						}
+						catch (Exception ex)
+						{
+							if (_log.IsErrorEnabled)
+							{
+								_log.Error("Error handling function call from server : " + ex.Message +
+									" : " + MethodBase.GetCurrentMethod().Name);
+							}
+						}
 					}
 				}
 				else
