@@ -414,7 +414,10 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
                 {
                     // CloseBoxLink reads _userInfo, so it has to run before _userInfo is cleared
                     // below.
-                    this.CloseBoxLink();
+                    if (_userInfo != null)
+                    {
+                        this.CloseBoxLink();
+                    }
                     try
                     {
                         _userInfo = null;
