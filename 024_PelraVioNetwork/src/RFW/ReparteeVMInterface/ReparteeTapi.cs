@@ -74,15 +74,26 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
 			// Drops any call before closing. CloseLine would also drop it, but would log a warning
 			// first.
-			if (_line != null)
-			{ // close line
-				DropCall();
-				CloseLine();
+			try
+			{
+				if (_line != null)
+				{ // close line
+					try
+					{
+						DropCall();
+					}
+					finally
+					{
+						CloseLine();
+					}
+				}
 			}
+			finally
+			{
+				_vmRpcConnection = null;
 
-			_vmRpcConnection = null;
-
-			base.Free(disposedByUser);
+				base.Free(disposedByUser);
+			}
 
 			if (_log.IsDebugEnabled)
 				_log.Debug("Exit method : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
@@ -120,6 +131,8 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
 			bool success = false;
 
+			bool lineWasOpen = (_line != null);
+
 			try
 			{ // open and validate that the line was opened
 				if (_line == null)
@@ -137,8 +150,8 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				}
 				else
 				{ // attempted to make a call while on another
-					// Caught below. Because _line is set, the catch drops and closes the line
-					// already open, which ends the earlier call as well.
+					// Caught below. The catch leaves the line already open, and the earlier call
+					// on it, untouched.
 					throw new ReparteeVmException("Attempt to make call on already open line");
 				}
 			}
@@ -149,7 +162,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				if (_log.IsErrorEnabled)
 					_log.Error("Exception caught making call : " + e.Message + " : " + System.Reflection.MethodBase.GetCurrentMethod().Name);
 
-				if (_line != null)
+				if (_line != null && !lineWasOpen)
 				{ // abort
 					DropCall();
 					CloseLine();
@@ -210,7 +223,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
 			// The order and width of these parameters must match what the server reads for
 			// OpenLine.
-			rpcParams.Write(_DefaultDeviceId);
+			rpcParams.Write((uint)_DefaultDeviceId);
 			rpcParams.Write(0u);
 			rpcParams.Write(4u);
 			rpcParams.Write(1u);
