@@ -44,6 +44,8 @@ namespace PelraVio.Network.TCPIP
 				ConnectSpec spec = makeConnectionSpec as AvTCPIPClientHost.ConnectSpec;
 				// InterNetwork limits this socket to IPv4 endpoints.
 				Socket client = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+				if (spec.LocalPort != 0)
+					client.Bind (new IPEndPoint (IPAddress.Any, spec.LocalPort));
 				if (mode == AvCommsTypes.SynchMode.Asynchronous )
 				{					
 					// The socket is passed as state so the callback can complete the connect on
@@ -111,6 +113,7 @@ namespace PelraVio.Network.TCPIP
 		{
 			private static NLog.Logger _log = NLog.LogManager.GetCurrentClassLogger();
 			private IPEndPoint _remoteEndPoint = null;
+			private int _localPort = 0;
 			
 			public ConnectSpec (IPEndPoint remoteEndPoint)
 			{
@@ -144,6 +147,7 @@ namespace PelraVio.Network.TCPIP
 					throw new ArgumentNullException();
 
 				_remoteEndPoint = remoteEndPoint;
+				_localPort = localPort;
                 if (_log.IsDebugEnabled)
                     _log.Debug("Exit method : " + System.Reflection.MethodInfo.GetCurrentMethod().Name);
             }
@@ -178,6 +182,11 @@ namespace PelraVio.Network.TCPIP
 			public IPEndPoint RemoteEndPoint
 			{
 				get { return _remoteEndPoint; }
+			}
+
+			internal int LocalPort
+			{
+				get { return _localPort; }
 			}
 		}
 		#endregion
