@@ -157,7 +157,10 @@ namespace PelraVio.Network.TCPIP
 
             if (!Disposed)
             {  
-                _connections.Add(connection);
+                lock (_connections)
+                {
+                    _connections.Add(connection);
+                }
             }
             if (_log.IsDebugEnabled)
             {
@@ -184,7 +187,10 @@ namespace PelraVio.Network.TCPIP
 
             if (!Disposed)
             {
-                _connections.Remove(connection);
+                lock (_connections)
+                {
+                    _connections.Remove(connection);
+                }
             }
             if (_log.IsDebugEnabled)
             {
@@ -585,7 +591,7 @@ namespace PelraVio.Network.TCPIP
         }
 
         /// <summary>
-        /// Only SocketException is handled. The service hears of the send only while the connection
+        /// Only SocketException and ObjectDisposedException are handled. The service hears of the send only while the connection
         /// is still Active.
         /// </summary>
         private void BeginSendCallback(IAsyncResult ar)
@@ -609,6 +615,19 @@ namespace PelraVio.Network.TCPIP
                         byte[] bytesSent = messageData.Buffer;
                         int sent = tcpConnection.Socket.EndSend(ar);                        
                         Service.OnSent(new AvTCPIPService.DataTransferEventArgs(tcpConnection, bytesSent, sent));
+                    }
+                }
+                catch (ObjectDisposedException)
+                {
+                    // socket closed
+                    try
+                    {
+                        // clean up
+                        tcpConnection.Disconnect(AvCommsTypes.SynchMode.Synchronous);
+                    }
+                    catch (Exception ex)
+                    {
+                        HandleException(new AvCommsException("ObjectDisposedException Error during asynchronous Send", ex));
                     }
                 }
                 catch (SocketException)
@@ -714,16 +733,26 @@ namespace PelraVio.Network.TCPIP
                     // Disconnect from the first connection on
                     while( _connections.Count > 0 )
                     {
-                        // Each pass must shrink _connections; the loop ends only once Disconnect
-                        // has removed the entry. Errors are swallowed so one failing connection
+                        // Each pass shrinks _connections; the entry is removed here even when
+                        // Disconnect leaves it. Errors are swallowed so one failing connection
                         // does not stop the rest.
-                        IAvCommsConnection connection = _connections[0];
+                        IAvCommsConnection connection;
+                        lock (_connections)
+                        {
+                            if (_connections.Count == 0)
+                                break;
+                            connection = _connections[0];
+                        }
                         // Note that this serves to also remove connection from Hosts' connection list
                         try
                         {
                             connection.Disconnect(AvCommsTypes.SynchMode.Synchronous);
                         }
                         catch { }
+                        lock (_connections)
+                        {
+                            _connections.Remove(connection);
+                        }
                     }
                 }
             }
@@ -745,7 +774,10 @@ namespace PelraVio.Network.TCPIP
             }
             if (disposedByUser)
             {
-                _connections.Clear();
+                lock (_connections)
+                {
+                    _connections.Clear();
+                }
             }
 
             base.Free(disposedByUser);
