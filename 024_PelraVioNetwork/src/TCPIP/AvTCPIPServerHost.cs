@@ -97,10 +97,11 @@ namespace PelraVio.Network.TCPIP
 			{
 				throw new ArgumentNullException();
 			}
+			Socket ss = null;
 			try
 			{
 				AcceptSpec acceptSpec = acceptConnectionsSpec as AcceptSpec;
-				Socket ss = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
+				ss = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp );
 				// Only the port of LocalEndPoint is used. The socket binds to every IPv4
 				// interface.
 				ss.Bind( new IPEndPoint( IPAddress.Any, acceptSpec.LocalEndPoint.Port ) );
@@ -111,6 +112,8 @@ namespace PelraVio.Network.TCPIP
 				if (mode == AvCommsTypes.SynchMode.Asynchronous)
 				{
 					ss.BeginAccept( new AsyncCallback( AcceptCallback ), ss );
+					// The listener stays open for further asynchronous accepts.
+					ss = null;
 				}
 				else
 				{
@@ -126,6 +129,13 @@ namespace PelraVio.Network.TCPIP
 			catch (Exception ex)
 			{
 				HandleException( new AvCommsException( "Error during server Accept()", ex ) );
+			}
+			finally
+			{
+				if (ss != null)
+				{
+					ss.Close();
+				}
 			}
 			if (_log.IsDebugEnabled)
 			{
