@@ -5,6 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using NLog;
@@ -565,7 +566,7 @@ namespace PelraVio.Network.XDPP
                                             //
                                             // Here, we're talking directly to the dictionary.  Bypass the process of checking the keys for 
                                             // bad characters.
-                                            resultPacket._dictionary[key] = Convert.ChangeType(value, Type.GetType(type));
+                                            resultPacket._dictionary[key] = Convert.ChangeType(value, Type.GetType(type), CultureInfo.InvariantCulture);
                                         }
                                     }
                                 }
