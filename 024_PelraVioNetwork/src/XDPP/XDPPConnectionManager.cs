@@ -62,7 +62,8 @@ namespace PelraVio.Network.XDPP
 		{
 			get 
 			{	List<string> clients = new List<string>();
-				clients.AddRange(_clients.Keys);
+				lock (_clients)
+					clients.AddRange(_clients.Keys);
 				return clients.ToArray(); 
 			}
 		}
@@ -82,10 +83,13 @@ namespace PelraVio.Network.XDPP
 		{
 			get 
 			{ 
-				if (_clients.ContainsKey(clientEndPoint))
-					return _clients[clientEndPoint]; 
-				else
-					return null;
+				lock (_clients)
+				{
+					if (_clients.ContainsKey(clientEndPoint))
+						return _clients[clientEndPoint]; 
+					else
+						return null;
+				}
 			}
 		}
 
@@ -129,7 +133,8 @@ namespace PelraVio.Network.XDPP
 
 		public bool ContainsClient(string clientEndPoint)
 		{
-			return  _clients.ContainsKey(clientEndPoint);
+			lock (_clients)
+				return  _clients.ContainsKey(clientEndPoint);
 		}
 
 		public bool ContainsClientKey(string key)
@@ -212,14 +217,19 @@ namespace PelraVio.Network.XDPP
 		{
             if (_log.IsTraceEnabled)
                 _log.Trace("AddClient enter");
-   			if (_clients.ContainsKey(clientEndPoint))
-				RemoveClient(clientEndPoint);
-			_clients[clientEndPoint] = client;
+			lock (_clients)
+			{
+				if (_clients.ContainsKey(clientEndPoint))
+					RemoveClient(clientEndPoint);
+				_clients[clientEndPoint] = client;
+			}
 
-			// BeginInvoke runs the handler on the thread pool without waiting. It accepts only a
-			// single-target delegate, so only one handler may be subscribed.
-			if (NewConnection != null)
-				NewConnection.BeginInvoke(client, null, null);
+			// BeginInvoke runs each handler on the thread pool without waiting. It accepts only a
+			// single-target delegate, so each subscriber is invoked separately.
+			XDPPConnectionChangedEventHandler newConnection = NewConnection;
+			if (newConnection != null)
+				foreach (XDPPConnectionChangedEventHandler handler in newConnection.GetInvocationList())
+					handler.BeginInvoke(client, null, null);
             if (_log.IsTraceEnabled)
                 _log.Trace("AddClient enter");
 		}
@@ -250,6 +260,8 @@ namespace PelraVio.Network.XDPP
             // Each pass takes a new enumerator, because RemoveClient changes the dictionary and
             // would invalidate one already in use. Removing one client at a time makes sure each
             // is disconnected and ConnectionClosed is raised for it.
+            lock (_clients)
+            {
             while (_clients.Keys.Count > 0)
 			{
                 IEnumerator clientEndPointEnumerator = _clients.Keys.GetEnumerator();
@@ -258,6 +270,7 @@ namespace PelraVio.Network.XDPP
 			}
 			_clients.Clear();
 			_clientKeys.Clear();
+            }
 
             if (_log.IsTraceEnabled)
                 _log.Trace("Clear enter");
@@ -272,19 +285,30 @@ namespace PelraVio.Network.XDPP
                 _log.Trace("Remove enter");
             // Captured before the entry is removed, so ConnectionClosed can still be passed the
             // connection.
-            XDPPConnection conn = _clients[clientEndPoint] as XDPPConnection;
+            XDPPConnection conn;
+            lock (_clients)
+            {
+            conn = _clients[clientEndPoint] as XDPPConnection;
             if (_clients[clientEndPoint].Connected)
             {
                 _clients[clientEndPoint].Disconnect();
             }
 
-			if (_clientKeys.ContainsKey(clientEndPoint))
+			lock (_callsLock)
 			{
-				_clientKeys[clientEndPoint].Clear();
-				_clientKeys.Remove(clientEndPoint);
+				List<string> emptyKeys = new List<string>();
+				foreach (string key in _clientKeys.Keys)
+				{
+					_clientKeys[key].Remove(clientEndPoint);
+					if (_clientKeys[key].Count == 0)
+						emptyKeys.Add(key);
+				}
+				foreach (string key in emptyKeys)
+					_clientKeys.Remove(key);
 			}
 
 			_clients.Remove(clientEndPoint);
+            }
 			
 			if (this.ConnectionClosed != null)
 			{
@@ -392,10 +416,13 @@ namespace PelraVio.Network.XDPP
             string clientEndPoint = connection.RemoteEndpoint.ToString();
             // The client may already be gone, for example after VerifyClient or ClearClients, and
             // RemoveClient would throw for it.
+            lock (_clients)
+            {
             if (ContainsClient(clientEndPoint))
 			{
 				RemoveClient(clientEndPoint);
 			}
+            }
             if (_log.IsTraceEnabled)
                 _log.Trace("_service_ConnectionClosed exit");   
 		}
