@@ -727,7 +727,7 @@ namespace PresenceServer
                 {
                     System.IO.MemoryStream ms = new System.IO.MemoryStream();
                     icon.Save(ms);
-                    img = ms.GetBuffer();
+                    img = ms.ToArray();
                 }
             }
             return img;
