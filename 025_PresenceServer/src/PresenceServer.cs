@@ -453,6 +453,7 @@ namespace PresenceServer
                 {
                     if (CheckPresenceDB())
                     {
+                        contactFile = null;
                         try
                         {
                             contactFile = new FileStream((Publics.dbPath + "PresenceDB.xml"), System.IO.FileMode.Open);
@@ -469,6 +470,10 @@ namespace PresenceServer
                         catch (Exception ex)
                         {
                             Log("InitializeDatabase failure: " + ex.Message);
+                            if (contactFile != null)
+                            {
+                                contactFile.Close();
+                            }
                         }
                     }
                     else
