@@ -361,12 +361,15 @@ namespace DraroTix
             {
                 // The value is the tick count since the last keep-alive. The timer is started only
                 // when a new ID is added, so repeated connects do not restart it.
-                if (!Globals.OpenMailboxes.ContainsKey(ID))
+                lock (MailboxLock)
                 {
-                    Globals.OpenMailboxes.Add(ID, 0);
-                    Utils.Log("VmConnectedHandler:  OpenMailboxes.Add " + ID);
-                    // start timer
-                    Handlers.PresenceClientTimer.Start();
+                    if (!Globals.OpenMailboxes.ContainsKey(ID))
+                    {
+                        Globals.OpenMailboxes.Add(ID, 0);
+                        Utils.Log("VmConnectedHandler:  OpenMailboxes.Add " + ID);
+                        // start timer
+                        Handlers.PresenceClientTimer.Start();
+                    }
                 }
             }
             catch (Exception ex)
@@ -381,13 +384,16 @@ namespace DraroTix
             {
                 // Removing an absent ID is a no-op on a Hashtable, so the logout below also runs
                 // for IDs that were never tracked or had already timed out.
-                Globals.OpenMailboxes.Remove(ID);
-                Utils.Log("VmConnectionEndedHandler: OpenMailboxes.Remove " + ID);
-                DummyVmLogout(ID);
-                if (Globals.OpenMailboxes.Count == 0)
+                lock (MailboxLock)
                 {
-                    // Stop timer
-                    Handlers.PresenceClientTimer.Stop();
+                    Globals.OpenMailboxes.Remove(ID);
+                    Utils.Log("VmConnectionEndedHandler: OpenMailboxes.Remove " + ID);
+                    DummyVmLogout(ID);
+                    if (Globals.OpenMailboxes.Count == 0)
+                    {
+                        // Stop timer
+                        Handlers.PresenceClientTimer.Stop();
+                    }
                 }
             }
             catch (Exception ex)
@@ -402,9 +408,12 @@ namespace DraroTix
             {
                 // Keep-alives for IDs not in OpenMailboxes are ignored, so they cannot re-open a
                 // mailbox that has already timed out.
-                if (Globals.OpenMailboxes.ContainsKey(ID))
+                lock (MailboxLock)
                 {
-                    Globals.OpenMailboxes[ID] = 0;
+                    if (Globals.OpenMailboxes.ContainsKey(ID))
+                    {
+                        Globals.OpenMailboxes[ID] = 0;
+                    }
                 }
             }
             catch (Exception ex)
@@ -588,6 +597,8 @@ namespace DraroTix
         /// </summary>
         const int MAX_WAIT_FOR_PRESENCE = 3; //Number of times the timer expires before we logout
 
+        private static readonly object MailboxLock = new object();
+
         [AccessedThroughProperty("PresenceClientTimer")]
         private static System.Timers.Timer _PresenceClientTimer;
 
@@ -630,43 +641,46 @@ namespace DraroTix
         {
             try
             {
-                if (Globals.OpenMailboxes != null && Globals.OpenMailboxes.Count > 0)
+                lock (MailboxLock)
                 {
-                    // The keys are copied first because writing to the Hashtable while enumerating
-                    // it throws InvalidOperationException.
-                    ArrayList al = new ArrayList();
-                    foreach (DictionaryEntry d in Globals.OpenMailboxes)
+                    if (Globals.OpenMailboxes != null && Globals.OpenMailboxes.Count > 0)
                     {
-                        al.Add(d.Key.ToString());
-                    }
-                    foreach (string s in al)
-                    {
-                        Globals.OpenMailboxes[s] = Conversions.ToInteger(Globals.OpenMailboxes[s]) + 1;
-                    }
-                    al.Clear();
-                    // A second pass collects the expired keys. Removing them during this
-                    // enumeration would also throw.
-                    foreach (DictionaryEntry d in Globals.OpenMailboxes)
-                    {
-                        if (Conversions.ToInteger(d.Value) >= MAX_WAIT_FOR_PRESENCE)
+                        // The keys are copied first because writing to the Hashtable while enumerating
+                        // it throws InvalidOperationException.
+                        ArrayList al = new ArrayList();
+                        foreach (DictionaryEntry d in Globals.OpenMailboxes)
                         {
-                            al.Add(d.Key);
+                            al.Add(d.Key.ToString());
                         }
-                    }
-                    if (al.Count > 0)
-                    {
                         foreach (string s in al)
                         {
-                            Utils.Log(string.Format("Removing {0} from OpenMailboxes due to timeout.", s));
-                            Globals.OpenMailboxes.Remove(s);
-                            DummyVmLogout(s);
+                            Globals.OpenMailboxes[s] = Conversions.ToInteger(Globals.OpenMailboxes[s]) + 1;
                         }
-                    }
-                    // The timer runs only while some mailbox is open. VmConnectedHandler restarts
-                    // it when the next mailbox is added.
-                    if (Globals.OpenMailboxes.Count == 0)
-                    {
-                        PresenceClientTimer.Stop();
+                        al.Clear();
+                        // A second pass collects the expired keys. Removing them during this
+                        // enumeration would also throw.
+                        foreach (DictionaryEntry d in Globals.OpenMailboxes)
+                        {
+                            if (Conversions.ToInteger(d.Value) >= MAX_WAIT_FOR_PRESENCE)
+                            {
+                                al.Add(d.Key);
+                            }
+                        }
+                        if (al.Count > 0)
+                        {
+                            foreach (string s in al)
+                            {
+                                Utils.Log(string.Format("Removing {0} from OpenMailboxes due to timeout.", s));
+                                Globals.OpenMailboxes.Remove(s);
+                                DummyVmLogout(s);
+                            }
+                        }
+                        // The timer runs only while some mailbox is open. VmConnectedHandler restarts
+                        // it when the next mailbox is added.
+                        if (Globals.OpenMailboxes.Count == 0)
+                        {
+                            PresenceClientTimer.Stop();
+                        }
                     }
                 }
             }
