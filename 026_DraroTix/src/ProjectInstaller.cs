@@ -169,6 +169,7 @@ namespace DraroTix
                         for (int i = 60; i > 0 && service.Status != ServiceControllerStatus.Stopped; i--)
                         {
                             Thread.Sleep(1000);
+                            service.Refresh();
                         }
                         if (service.Status != ServiceControllerStatus.Stopped)
                         {
