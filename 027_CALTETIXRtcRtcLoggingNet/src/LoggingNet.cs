@@ -79,6 +79,9 @@ namespace CALTETIX.Rtc.RtcLoggingNet
         /// </summary>
         private int id;
 
+        // True once the native instance for id has been destroyed.
+        private bool destroyed = false;
+
         private string functionName = "";
         private string fileName = Constant.RTC_LOG_FILE_NAME;
 
@@ -241,7 +244,10 @@ namespace CALTETIX.Rtc.RtcLoggingNet
         public void Dispose() {
 
             //...Close the current log file.
+            if (!destroyed) {
                 DestroyRTCLogging(id);
+                destroyed = true;
+            }
 
             // Stops the finalizer from calling DestroyRTCLogging again for this object.
             System.GC.SuppressFinalize(this);
@@ -414,9 +420,8 @@ namespace CALTETIX.Rtc.RtcLoggingNet
         //
         public void Close() {
 
-            // Releases the native instance like Dispose, but leaves finalization pending, so the
-            // finalizer still calls Dispose later.
-            DestroyRTCLogging(id);
+            // Releases the native instance through Dispose.
+            Dispose();
         }
 
         //
