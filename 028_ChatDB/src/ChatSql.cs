@@ -353,11 +353,12 @@ namespace ChatDB
                     int result = cmd.ExecuteNonQuery();
                     if (result > 0)
                     {
-                        // recipient.ID is overwritten with the ChatRecipients key, not a
-                        // ChatParties key. A ChatParticipant instance that is also a session
-                        // participant carries this key afterwards.
+                        // recipient.ID takes the ChatRecipients key only when it has no key yet,
+                        // so a ChatParticipant instance that is also a session participant keeps
+                        // its ChatParties key.
                         partyID = GetMaxRecipientID();
-                        recipient.ID = partyID;
+                        if (recipient.ID == 0)
+                            recipient.ID = partyID;
                     }
                 }
                 catch (Exception ex)
