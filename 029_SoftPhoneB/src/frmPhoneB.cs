@@ -400,7 +400,7 @@ namespace SoftPhoneB {
             // when the line-key add-on is hidden.
             int shift = dssLeft - optLeft - 10; // Would be 8 but I want about a 2 pixel gap between display and keys.
             if (BackgroundImage == imgMedLarge) {
-                var nil = opt1.Left != dss1.Left;
+                var nil = dss1.Left == dssLeft;
                 foreach (Control c in Controls) {
                     if (c.Name.StartsWith("opt")) c.Visible = false;
                     else if (c.Name.StartsWith("dss")) {
@@ -410,7 +410,7 @@ namespace SoftPhoneB {
                 }
             }
             else if (BackgroundImage == imgLarge) {
-                var b = opt1.Left == dss1.Left;
+                var b = dss1.Left != dssLeft;
                 foreach (Control c in Controls) {
                     if (c.Name.StartsWith("opt")) c.Visible = true;
                     else if (c.Name.StartsWith("dss")) {
