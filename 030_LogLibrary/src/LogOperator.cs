@@ -27,6 +27,8 @@ namespace LogLibrary
         public static bool IsExit = false; 
         //write log thread is run or not
         private static bool IsRuningWrite = false;
+        //guards IsExit and IsRuningWrite between WriteStart and the loop
+        private static readonly object loopLock = new object();
         private Caller caller;
         /// <summary>
         /// Log Operator
@@ -106,29 +108,41 @@ namespace LogLibrary
         {
             // The static flag lets one background loop serve every LogOperator; later calls only
             // enqueue.
-            if (null != WriteOperator && !IsRuningWrite)
+            lock (loopLock)
             {
-                IsRuningWrite = true;
-                // Drains the queue every 5 ms until IsExit is set. IsExit is static, so the loop
-                // stops for all instances at once.
-                System.Threading.Tasks.Task.Factory.StartNew(() =>
+                // A message after a Dispose cancels the pending stop, or starts the loop again once
+                // the old one has ended.
+                IsExit = false;
+                if (null != WriteOperator && !IsRuningWrite)
                 {
-                    while (true)
+                    IsRuningWrite = true;
+                    // Drains the queue every 5 ms until IsExit is set. IsExit is static, so the loop
+                    // stops for all instances at once.
+                    System.Threading.Tasks.Task.Factory.StartNew(() =>
                     {
-                        //exit thread
-                        if (IsExit)
+                        while (true)
                         {
-                            break;
+                            //exit thread: what is queued is written first, and only then may a new
+                            //loop start
+                            lock (loopLock)
+                            {
+                                if (IsExit)
+                                {
+                                    WriteOperator.Write();
+                                    IsRuningWrite = false;
+                                    break;
+                                }
+                            }
+
+                            //write into file
+                            WriteOperator.Write();
+
+                            //wait for 5ms
+                            System.Threading.Thread.Sleep(5);
+
                         }
-
-                        //write into file
-                        WriteOperator.Write();
-
-                        //wait for 5ms
-                        System.Threading.Thread.Sleep(5);
-
-                    }
-                });
+                    });
+                }
             }
         }
 
@@ -144,15 +158,17 @@ namespace LogLibrary
                 return;
             }
 
-            // Both flags are static, so disposing any one LogOperator stops writing for every
-            // caller.
-            IsExit = true; //close write thread
-            IsRuningWrite = false;//close write job
+            // The flags are static, so disposing any one LogOperator stops the loop of every
+            // caller; the loop clears IsRuningWrite itself when it ends.
+            if (disposing)
+            {
+                IsExit = true; //close write thread
+            }
             disposed = true;
         }
         ~LogOperator()
         {
-            // Finalizer only sets the shared flags; it touches no file handles.
+            // Finalizer leaves the shared flags alone; it touches no file handles.
             Dispose(false);
         }
     }
