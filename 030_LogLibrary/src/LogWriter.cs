@@ -401,6 +401,18 @@ namespace LogLibrary
             {
                 return;
             }
+            //close the previous day's file so the new day starts its own file
+            if (null != swLogFile && DateTime.Now.ToString("yyyyMMdd") != logCurrentDate)
+            {
+                swLogFile.Close();
+                swLogFile = null;
+                if (fsLogFile != null)
+                {
+                    fsLogFile.Close();
+                    fsLogFile = null;
+                }
+                logCurrentDate = "";
+            }
             //open the log file when no writer exists
             if (null == swLogFile) { LogFileInit(); }
 
