@@ -79,8 +79,11 @@ namespace TorvoTix.QuickMessage
 
         public static void HandlePing(IQMsgClient sender)
         {
-            if (currentClients.IndexOf(sender) < 0)
-                currentClients.Add(sender);
+            lock (currentClients)
+            {
+                if (currentClients.IndexOf(sender) < 0)
+                    currentClients.Add(sender);
+            }
         }
 
         public static void LoadTemplates()
@@ -443,7 +446,10 @@ namespace TorvoTix.QuickMessage
                 if (u != null)
                 {
                     client = new QMsgClientImpl(user, appName);
-                    currentClients.Add(client);
+                    lock (currentClients)
+                    {
+                        currentClients.Add(client);
+                    }
                     LogUtil.Log("QMsgService.Login: Add Client {0}", client.Name);
                     try
                     {
@@ -475,7 +481,10 @@ namespace TorvoTix.QuickMessage
             }
             catch {}         
             
-            currentClients.Remove(user.UniqueID);
+            lock (currentClients)
+            {
+                currentClients.Remove(user.UniqueID);
+            }
 
             if (client != null)
                 client.ProcessLogout(appName);
@@ -492,17 +501,25 @@ namespace TorvoTix.QuickMessage
                 udpSender.AddSource(m);			
                 LogUtil.Log("QMsgService.AddSurrogate for {0}", m.ToString());
             }
-            if (m_monitors.IndexOf(m) < 0)
-                m_monitors.Add(m);
+            lock (m_monitors)
+            {
+                if (m_monitors.IndexOf(m) < 0)
+                    m_monitors.Add(m);
+            }
             return m;
         }
 
         public void RemoveSurrogate(Guid id)
         {
-            UdpEventSource m = m_monitors.Find(id);
+            UdpEventSource m;
+            lock (m_monitors)
+            {
+                m = m_monitors.Find(id);
+                if (m != null)
+                    m_monitors.Remove(m);
+            }
             if (m != null)
             {
-                m_monitors.Remove(m);
                 udpSender.RemoveSource(m);
                 LogUtil.Log("QMsgService.RemoveSurrogate for {0}", m.ToString());
             }
@@ -532,18 +549,21 @@ namespace TorvoTix.QuickMessage
         internal void QueueEvent(QMsgEventArgs evt) 
         {
             List<UdpEventSource> removeList = null;
-            foreach (UdpEventSource m in m_monitors)
+            lock (m_monitors)
             {
-                try
+                foreach (UdpEventSource m in m_monitors)
                 {
-                    m.QueueEvent(evt);
-                }
-                catch (Exception)
-                {
-                    // This monitor id has problems;
-                    if (removeList == null)
-                        removeList = new List<UdpEventSource>();
-                    removeList.Add(m);
+                    try
+                    {
+                        m.QueueEvent(evt);
+                    }
+                    catch (Exception)
+                    {
+                        // This monitor id has problems;
+                        if (removeList == null)
+                            removeList = new List<UdpEventSource>();
+                        removeList.Add(m);
+                    }
                 }
             }
             
@@ -551,7 +571,10 @@ namespace TorvoTix.QuickMessage
             {
                 for (int i=0; i < removeList.Count; i++)
                 {
-                    m_monitors.Remove(removeList[i]);
+                    lock (m_monitors)
+                    {
+                        m_monitors.Remove(removeList[i]);
+                    }
                     EventSender.RemoveSource(removeList[i]);
                 }
             }
