@@ -149,17 +149,22 @@ namespace TorvoTix.QuickMessage
 
 		public QMsgUserList Sort()
 		{
-			System.Collections.SortedList sorted = System.Collections.Specialized.CollectionsUtil.CreateCaseInsensitiveSortedList();
-			foreach(QMsgUser u in m_list)
-			{
-				sorted.Add(u.Name, u);
-			}
+			System.Collections.ArrayList sorted = new System.Collections.ArrayList(m_list);
+			sorted.Sort(new UserNameComparer());
 			QMsgUserList sortedList = new QMsgUserList();
 			for(int i=0; i<sorted.Count; i++)
 			{
-				sortedList.Add((QMsgUser)sorted.GetByIndex(i));
+				sortedList.Add((QMsgUser)sorted[i]);
 			}
 			return sortedList;
+		}
+
+		private class UserNameComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return CaseInsensitiveComparer.Default.Compare(((QMsgUser)x).Name, ((QMsgUser)y).Name);
+			}
 		}
 
 		public void Add(QMsgUser user)
