@@ -1542,7 +1542,17 @@ namespace CALTETIX.Softphone.DataMeeting.FileTransfer
 			logger.Information("OnSendResultDlg_Closed");
 
 			// 送信トランザクション管理テーブルからのアイテムの削除
-			if( sendDlgTable.Remove( sendTransID, myUserID ) == false ){
+			bool removed = false;
+			FTTransactionRecord[] records = sendDlgTable.GetRecordList();
+			if( records != null ){
+				foreach( FTTransactionRecord item in records ){
+					if( item.Tag == sender ){
+						removed = sendDlgTable.Remove( item );
+						break;
+					}
+				}
+			}
+			if( removed == false ){
 				logger.Error("The reception transaction cannot be deleted.");
 			}
 		}
@@ -1995,6 +2005,7 @@ namespace CALTETIX.Softphone.DataMeeting.FileTransfer
 		private string[] RecvNamesToTempNames( FileTransferInfo transInfo, string[] recvNames )
 		{
 			List<string> tempFileNames = new List<string>();
+			bool[] used = new bool[transInfo.FileName.Length];
 
 			// 受信ファイル名から一時ファイル名へ変換する
 			foreach( string item in recvNames ){
@@ -2003,11 +2014,13 @@ namespace CALTETIX.Softphone.DataMeeting.FileTransfer
 				for( int count = 0; count < transInfo.FileName.Length; count++ ){
 					string trans = transInfo.FileName[count];
 					string temp = transInfo.TempName[count];
-					// The comparison ignores case and every match is added. A received name
-					// matching two entries yields two temp names, and a name matching none yields
-					// zero. Either case shifts the index pairing used in SaveTempFiles.
-					if( String.Compare( trans, item, true ) == 0 ){
+					// The comparison ignores case and only the first unused match is added, so
+					// same-named entries pair in order. A name matching none yields zero, which
+					// shifts the index pairing used in SaveTempFiles.
+					if( used[count] == false && String.Compare( trans, item, true ) == 0 ){
+						used[count] = true;
 						tempFileNames.Add( temp );
+						break;
 					}
 				}
 			}
