@@ -402,6 +402,10 @@ namespace CALTETIX.Softphone.DataMeeting.FileTransfer
 
         private void listFile_DrawItem(object sender, DrawItemEventArgs e)
         {
+            if (e.Index < 0 || e.Index >= listFile.Items.Count)
+            {
+                return;
+            }
             RecvSavedDlg.FileListItem item = listFile.Items[e.Index] as RecvSavedDlg.FileListItem;
             if (item == null)
             {
