@@ -1041,8 +1041,8 @@ namespace Directory
 
         /// <summary>
         /// Every assignment subscribes a new set of handlers to the given listener, so the value
-        /// must not be null. Entry events are marshalled to the UI thread. Organization events run
-        /// on whatever thread raises them.
+        /// must not be null. Entry events and organization removals and renames are marshalled to
+        /// the UI thread. Organization additions run on whatever thread raises them.
         /// </summary>
         public virtual DirectoryListener CurrentListener
         {
@@ -1562,8 +1562,8 @@ namespace Directory
                             break;
                         }
                     }
-                    // Column elements are appended in file order. Initialize applies this list
-                    // only when its count equals the column count.
+                    // Column elements are appended in file order. Initialize keeps the stored
+                    // order only when this list's count equals the column count.
                     m_colOrder.Add((DirColumns)idx);    // back up column numbers
                     // A position outside the column range throws, and the catch skips the element,
                     // but m_colOrder has already received the entry.
@@ -1617,12 +1617,9 @@ namespace Directory
             // Attempt to recover previous column order
             if (m_colOrder.Count == columnOrder.Length)
             {
-                for (int i = 0; i < columnOrder.Length; i++)
-                {
-                    columnOrder[i] = m_colOrder[i];
-                }
+                // columnOrder already holds the display order read from the stored positions.
             }
-            else
+            else if (m_colOrder.Count > 0)
             {
                 // avoid swapping columns
                 LogUtil.Log("DirPanel.Initialize:  Resetting columns to default. m_colOrder.Count = {0}, columnOrder.Length = {1}", m_colOrder.Count, columnOrder.Length);
@@ -1910,7 +1907,7 @@ namespace Directory
                         val = entry.Name.ToString();
                         if (val.Length == 0)
                             val = entry.Company;
-                        if (val.Length == 0)
+                        if (string.IsNullOrEmpty(val))
                             val = entry.Number;
                         break;
                     case DirColumns.PrimaryNumber:
@@ -2299,6 +2296,11 @@ namespace Directory
 
         public void OrgDelete(Organization org)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new OrganizationChangedEvent(OrgDelete), new object[] { org });
+                return;
+            }
             // An unknown organization still has the passed name cleared from contacts.
             Organization cur = m_orgs.FindByID(org.UniqueID);
             if (cur == null)
@@ -2322,6 +2324,11 @@ namespace Directory
 
         public void OrgUpdate(Organization org)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new OrganizationChangedEvent(OrgUpdate), new object[] { org });
+                return;
+            }
             Organization cur = m_orgs.FindByID(org.UniqueID);
             // Only a rename that changes more than letter case is applied. Contacts are renamed
             // from the old name, then the name and member keys are copied. A change of members
