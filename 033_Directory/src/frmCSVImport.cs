@@ -61,6 +61,7 @@ public class frmCSVImport : System.Windows.Forms.Form
     internal CsvEncodings m_encoding = CsvEncodings.Default;
 
     internal bool m_isJapan;
+	private bool m_exportFailed = false;
 	private System.ComponentModel.Container components = null;
 	public frmCSVImport() : this(false)
 	{
@@ -321,6 +322,8 @@ public class frmCSVImport : System.Windows.Forms.Form
 				return;
 			}
 			ExportContacts(mappings);
+			if (m_exportFailed)
+				return;
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 
@@ -478,7 +481,7 @@ public class frmCSVImport : System.Windows.Forms.Form
 
 						while (end2 < row.Length)
 						{
-							if (start == 0)
+							if (values.Count == 0 && (row[end2] == ',' || row[end2] == ';'))
 							{
                                 separator = row[end2];
 								LogUtil.Log("frmCsvImport.GetTokens:  Set separator to {0}", separator);
@@ -605,6 +608,7 @@ public class frmCSVImport : System.Windows.Forms.Form
 		internal void ExportContacts(CsvColumns [] columns)
 		{
 			this.Cursor = Cursors.WaitCursor;
+			m_exportFailed = false;
 
 			try
 			{
@@ -636,6 +640,9 @@ public class frmCSVImport : System.Windows.Forms.Form
 			catch (Exception e) 
 			{
 				LogUtil.Log("Directory CSV Export Error: {0}", e.Message);
+				m_exportFailed = true;
+				this.Cursor = Cursors.Default;
+				MessageBox.Show(this, e.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			this.Cursor = Cursors.Default;
 		}
