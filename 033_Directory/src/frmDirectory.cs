@@ -1347,7 +1347,7 @@ namespace Directory
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (((keyData & Keys.S) != 0) && ((keyData & Keys.Alt) != 0))
+			if (((keyData & Keys.KeyCode) == Keys.S) && ((keyData & Keys.Alt) != 0))
 			{
 				mnuSearch_Click(mnuSearch, null);
 				return true;
@@ -2930,11 +2930,18 @@ namespace Directory
 			{
 				ToolStripMenuItem item = (ToolStripMenuItem)sender;
 				int n = cmDialAlt.DropDownItems.IndexOf(item);
-				if (n >= 0 && curItem != null && n <= curItem.AlternateNumbers.Count)
+				if (n >= 0 && curItem != null)
 				{
-					string num = curItem.AlternateNumbers[n].Number;
-					if (num != null && num.Length > 0)
-						ctiApp.InitiateDial(num);
+					// Menu items exist only for non-empty numbers, so item n is the n-th non-empty one.
+					for (int c=0; c<curItem.AlternateNumbers.Count; c++)
+					{
+						string num = curItem.AlternateNumbers[c].Number;
+						if (num != null && num.Length > 0 && n-- == 0)
+						{
+							ctiApp.InitiateDial(num);
+							break;
+						}
+					}
 				}
 			}
 		}
