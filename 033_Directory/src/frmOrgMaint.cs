@@ -280,7 +280,8 @@ namespace Directory
 			}
 			else
 			{
-				if (IsDuplicate(e.Label, String.Empty))
+				string name = (e.Label != null) ? e.Label : lvOrgs.Items[e.Item].Text;
+				if (IsDuplicate(name, String.Empty))
 				{
 					e.CancelEdit = true;
 					MessageBox.Show(this, Constants.Strings.GetString("Dir_MsgBox10"), m_hdr, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -289,7 +290,7 @@ namespace Directory
 				else
 				{
 					org = new Organization();
-					org.Name = e.Label;
+					org.Name = name;
 					lvOrgs.Items[e.Item].Tag = org;
 					m_added.Add(org);
 				}
