@@ -18,9 +18,8 @@ namespace PresenceClient
         public CalendarEditingControl()
         {
             this.valueIsChanged = false;
-            // hh is the 12-hour clock and the format has no AM/PM field, so the picker shows 01:00
-            // for both 1 AM and 1 PM.
-            this.CustomFormat = "MM/dd/yyyy hh:mm:ss";
+            // HH is the 24-hour clock, so the picker shows 01:00 for 1 AM and 13:00 for 1 PM.
+            this.CustomFormat = "MM/dd/yyyy HH:mm:ss";
             this.Format = DateTimePickerFormat.Custom;
         }
 
