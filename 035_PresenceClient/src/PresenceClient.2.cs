@@ -50,6 +50,7 @@ namespace PresenceClient
         System.Timers.Timer tmrCheckEventHook = new System.Timers.Timer(60000);
         object _UI_Control = null;
         string _voiceMail = string.Empty;
+        string _pendingUserID = null;
         int x;
 
         System.Collections.Generic.List<frmSetFuturePresence> _childForms = null;
@@ -182,6 +183,11 @@ namespace PresenceClient
             {
                 if (!string.IsNullOrEmpty(value))
                 {
+                    if (this._presenceContacts == null)
+                    {
+                        this._pendingUserID = value;
+                        return;
+                    }
                     this._currentUser = (PresenceCommon.PresenceContactItem)this._presenceContacts[value];
                     this.Log("PresenceClient.CurrentUser = " + value);
 
@@ -555,7 +561,7 @@ namespace PresenceClient
             }
             catch (Exception ex)
             {
-
+                this.Log("Begin: " + ex.Message);
             }
         }
 
@@ -604,6 +610,10 @@ namespace PresenceClient
 
                 this.PresenceDir.logFile = myLogger.logFile;
                 this._presenceContacts = this.PresenceDir.PresenceContactList;
+                if (this._pendingUserID != null && this._presenceContacts != null)
+                {
+                    this.CurrentUserID = this._pendingUserID;
+                }
 
                 // load client configuration
                 LoadIniFile(PresenceClient.CONFIG_FILE);
@@ -2464,7 +2474,8 @@ namespace PresenceClient
                     PresenceCommon.PresenceScheduleItem item = new PresenceCommon.PresenceScheduleItem();
                     item.Status = form.PresenceStatus;
                     item.ForwardMode = form.PresenceForwardMode;
-                    if (item.ForwardMode == PresenceCommon.PresenceForwardMode.ForwardAll)
+                    if (item.ForwardMode == PresenceCommon.PresenceForwardMode.ForwardAll ||
+                        item.ForwardMode == PresenceCommon.PresenceForwardMode.ForwardDuringMeetingsOnly)
                     {
                         item.ContactMethod = form.PresenceContactMethod;
                     }
