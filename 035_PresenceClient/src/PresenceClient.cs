@@ -649,6 +649,7 @@ namespace PresenceClient
             }
             catch (Exception ex)
             {
+                Log("Begin: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2537,7 +2538,7 @@ namespace PresenceClient
                     item = new PresenceScheduleItem();
                     item.Status = setForm.PresenceStatus;
                     item.ForwardMode = setForm.PresenceForwardMode;
-                    if (item.ForwardMode == PresenceForwardMode.ForwardImmediate)
+                    if (item.ForwardMode == PresenceForwardMode.ForwardImmediate | item.ForwardMode == PresenceForwardMode.ForwardBothRinging)
                         item.ContactMethod = setForm.PresenceContactMethod;
                     item.Location = setForm.PresenceLocation;
                     item.ReturnTime = setForm.PresenceReturnTime;
@@ -2546,7 +2547,7 @@ namespace PresenceClient
                     item.Title = setForm.PresenceTitle;
                     item.EndApplyStatus = setForm.PresenceEndApplyStatus;
                     item.EndForwardMode = setForm.PresenceEndForwardMode;
-                    if (item.EndForwardMode == PresenceForwardMode.ForwardImmediate)
+                    if (item.EndForwardMode == PresenceForwardMode.ForwardImmediate | item.EndForwardMode == PresenceForwardMode.ForwardBothRinging)
                         item.EndContactMethod = setForm.PresenceEndContactMethod;
                     item.EndStatus = setForm.PresenceEndStatus;
                     item.Greeting = setForm.VmForwardGreeting;
