@@ -64,7 +64,7 @@ namespace PresenceClient
 
         private void EditItem(int rowindex)
         {
-            if (m_owner != null && rowindex < dgvEvents.Rows.Count)
+            if (m_owner != null && rowindex >= 0 && rowindex < dgvEvents.Rows.Count)
             {
                 PresenceScheduleItem item = (PresenceScheduleItem)dgvEvents.Rows[rowindex].Tag;
 
