@@ -1178,7 +1178,7 @@ namespace PresenceClient
 				// signed-in user.
 				if ((Microsoft.VisualBasic.CompilerServices.Operators.CompareString(_user.UniqueID, _owner.CurrentUser.UniqueID, false) == 0))
 				{
-					if (((_owner.EnableGreetings & this._greetings == null) || (this._greetings.Count == 0)))
+					if (((_owner.EnableGreetings & this._greetings == null) || (this._greetings != null && this._greetings.Count == 0)))
 					{
 						_greetings = _owner.GreetingNames;
 						_enabledGreetings = new System.Collections.Generic.List<int>();
@@ -1219,11 +1219,11 @@ namespace PresenceClient
 										this.cboFwdGreetings.Items.Add(this._greetings[i]);
 										this.cboEndGreetings.Items.Add(this._greetings[i]);
 										this._enabledGreetings.Add(i);
-										Log(string.Format("frmSetFuturePresence_Load: Add greeting {0} for enabled presence state {1}", this._greetings[i], StateDescriptors[i].State.ToString()));
+										Log(string.Format("frmSetFuturePresence_Load: Add greeting {0} for enabled presence state {1}", this._greetings[i], (i > 0 ? StateDescriptors[i - 1].State.ToString() : string.Empty)));
 									}
 									else
 									{
-										Log(string.Format("frmSetFuturePresence_Load: Skip greeting {0} for disabled presence state {1}", this._greetings[i], StateDescriptors[i].State.ToString()));
+										Log(string.Format("frmSetFuturePresence_Load: Skip greeting {0} for disabled presence state {1}", this._greetings[i], StateDescriptors[i - 1].State.ToString()));
 									}
 								}
 								else
@@ -1369,11 +1369,11 @@ namespace PresenceClient
 										this.cboFwdGreetings.Items.Add(this._greetings[i]);
 										this.cboEndGreetings.Items.Add(this._greetings[i]);
 										this._enabledGreetings.Add(i);
-										Log(string.Format("frmSetPresence.Init: Add greeting {0} for enabled presence state {1}", this._greetings[i], StateDescriptors[i].State.ToString()));
+										Log(string.Format("frmSetPresence.Init: Add greeting {0} for enabled presence state {1}", this._greetings[i], (i > 0 ? StateDescriptors[i - 1].State.ToString() : string.Empty)));
 									}
 									else
 									{
-										Log(string.Format("frmSetPresence.Init: Skip greeting {0} for disabled presence state {1}", this._greetings[i], StateDescriptors[i].State.ToString()));
+										Log(string.Format("frmSetPresence.Init: Skip greeting {0} for disabled presence state {1}", this._greetings[i], StateDescriptors[i - 1].State.ToString()));
 									}
 								}
 								else
@@ -1739,8 +1739,8 @@ namespace PresenceClient
                             if ((this.cboFwdGreetings.Items.Count > 0))
                             {
                                 i = _user.GetVmGreeting(_presenceStatus);
-                                if ((i >= 0))
-                                    cboFwdGreetings.SelectedIndex = i;
+                                if ((i >= 0) && this._enabledGreetings.IndexOf(i) >= 0)
+                                    cboFwdGreetings.SelectedIndex = this._enabledGreetings.IndexOf(i);
                                 else
                                     cboFwdGreetings.SelectedIndex = 0;
                             }
@@ -1820,8 +1820,8 @@ namespace PresenceClient
 				{
 					int i;
 					i = this._user.GetVmGreeting(pStateTemp);
-					if (i >= 0)
-						this.cboEndGreetings.SelectedIndex = i;
+					if (i >= 0 && this._enabledGreetings.IndexOf(i) >= 0)
+						this.cboEndGreetings.SelectedIndex = this._enabledGreetings.IndexOf(i);
 					else
 						this.cboEndGreetings.SelectedIndex = 0;
 				}
@@ -1862,7 +1862,8 @@ namespace PresenceClient
 							if (profile.Forwarding != null)
 							{
 								//set forwarding setting
-								cbFwdSetting.SelectedIndex = (int)profile.Forwarding.ForwardMode;
+								if ((int)profile.Forwarding.ForwardMode < cbFwdSetting.Items.Count)
+									cbFwdSetting.SelectedIndex = (int)profile.Forwarding.ForwardMode;
 
 								//set phone numbers
 								if (profile.Forwarding.ContactMethod == null)
