@@ -665,7 +665,8 @@ namespace PresenceClient
 						}
 						// Restores the forward mode last used with this state, which also updates
 						// whether the contact box is enabled.
-						cbFwdSetting.SelectedIndex = (int)tempFwdSetting.ForwardMode;
+						if ((int)tempFwdSetting.ForwardMode < cbFwdSetting.Items.Count)
+							cbFwdSetting.SelectedIndex = (int)tempFwdSetting.ForwardMode;
 					}
 					// Order of candidates: the stored method for this state first, then history,
 					// then aggregate methods; Contains removes duplicates so the first occurrence
