@@ -114,9 +114,9 @@ namespace PresenceClient
 										// index; if greetings 0, 1 and 3 are kept, position 2
 										// means greeting 3.
 										this._enabledGreetings.Add(i);
-										this.Log(string.Format("frmSetPresence_Load: Add greeting {0} for enabled presence state {1}", this._greetings[i], descriptor[i].State.ToString()));
+										this.Log(string.Format("frmSetPresence_Load: Add greeting {0} for enabled presence state {1}", this._greetings[i], i == 0 ? string.Empty : descriptor[i - 1].State.ToString()));
 									} else {
-										this.Log(string.Format("frmSetPresence_Load: Skip greeting {0} for disabled presence state {1}", this._greetings[i], descriptor[i].State.ToString()));
+										this.Log(string.Format("frmSetPresence_Load: Skip greeting {0} for disabled presence state {1}", this._greetings[i], descriptor[i - 1].State.ToString()));
 									}
 								} else {
 									this.cboGreetings.Items.Add(this._greetings[i]);
@@ -249,7 +249,8 @@ namespace PresenceClient
 							history.Add(setting.ContactMethod);
 						// Setting this fires cbFwdSetting_SelectedIndexChanged, which enables or
 						// disables the contact box.
-						this.cbFwdSetting.SelectedIndex = (int)setting.ForwardMode;
+						if ((int)setting.ForwardMode < this.cbFwdSetting.Items.Count)
+							this.cbFwdSetting.SelectedIndex = (int)setting.ForwardMode;
 					}
 					// The order is the last forward number first, then this state's history, then
 					// the aggregated methods. Duplicates are dropped by ArrayList.Contains, which
