@@ -1859,6 +1859,9 @@ namespace CygnusAddIn
                         {
                             System.Runtime.Remoting.Channels.IClientFormatterSinkProvider clientProv;
                             System.Runtime.Remoting.Channels.IServerFormatterSinkProvider serverProv;
+                            bool loopbackOnly = !(m_settings.UseRemoteCallControl == true &&
+                                  m_settings.CtiOnly == true &&
+                                  String.IsNullOrEmpty(m_settings.ServiceIP) == false);
 
                             // If SOAP is false, use binary (The default)
                             if (UseSoap)
@@ -1867,7 +1870,7 @@ namespace CygnusAddIn
                                     System.Runtime.Remoting.Channels.SoapClientFormatterSinkProvider();
                                 serverProv = new 
                                     System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider();
-                                ((System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider)serverProv).TypeFilterLevel = TypeFilterLevel.Full;
+                                ((System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider)serverProv).TypeFilterLevel = loopbackOnly ? TypeFilterLevel.Full : TypeFilterLevel.Low;
                             }
                             else
                             {                                
@@ -1875,7 +1878,7 @@ namespace CygnusAddIn
                                     System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
                                 serverProv = new
                                     System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
-                                ((System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider)serverProv).TypeFilterLevel= TypeFilterLevel.Full;
+                                ((System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider)serverProv).TypeFilterLevel= loopbackOnly ? TypeFilterLevel.Full : TypeFilterLevel.Low;
                             }
 
                             System.Collections.IDictionary props = new System.Collections.Hashtable();
