@@ -263,7 +263,7 @@ namespace CygnusAddIn
                 {
                     call = getCallAt(i);
 
-                    if (!call.IsConferenceCall)
+                    if (call != null && !call.IsConferenceCall)
                     {
                         string tmp = call.ToString();
 
