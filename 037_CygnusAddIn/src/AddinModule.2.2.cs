@@ -512,6 +512,7 @@ namespace CygnusAddIn {
                 if (!string.IsNullOrEmpty(item.EntryID))
                 {
                     PresenceScheduleItem schedule = args.Schedule;
+                    schedule.ForeignID = item.EntryID;
                     schedule.StartTime = item.Start;
                     schedule.ReturnTime = item.End;
                     schedule.Title = item.Subject;
