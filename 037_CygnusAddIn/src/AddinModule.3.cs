@@ -165,6 +165,7 @@ namespace CygnusAddIn
 				{
 					LoadCM(curExpItem);
 					Log ("Explorer Selected item = " + curExpItem.FullNameAndCompany);
+					adxRGCaltetix.Visible = true;
 					adxBtnMainDial.Visible = true;
 					adxBtnMainTransfer.Visible = true;
 					adxBtnMainConf.Visible = true;
