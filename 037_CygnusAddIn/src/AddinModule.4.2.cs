@@ -244,7 +244,7 @@ namespace CygnusAddIn
         {
           // The controls are reset only while some are still shown or enabled, which avoids
           // touching them again on each empty selection.
-          if (adxBtnMainDial.Visible || adxBtnMainDial.Enabled)
+          if (adxBtnMainDial.Visible || adxBtnMainDial.Enabled || adxRMDial.Enabled || adxRMConf.Enabled || adxRMTransfer.Enabled)
           {
             adxBtnMainDial.Enabled = false;
             adxBtnMainConf.Enabled = false;
