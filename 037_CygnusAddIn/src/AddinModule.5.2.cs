@@ -1027,7 +1027,7 @@ namespace CygnusAddIn
           mySettings.CtiEnabled = myOptions.CtiEnabled;
           // An already pending first spawn is kept; otherwise one is requested only when the user
           // asked to reinitialize and auto start is on.
-          if (!m_client.FirstSpawn)
+          if ((m_client != null) && !m_client.FirstSpawn)
           {
             m_client.FirstSpawn = myOptions.Reinitialize && mySettings.AutoStart;
           }
