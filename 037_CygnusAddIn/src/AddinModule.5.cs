@@ -63,7 +63,7 @@ namespace CygnusAddIn
             {
                 if (sender is ADXRibbonButton)
                 {
-                    ADXRibbonButton b = control as ADXRibbonButton;
+                    ADXRibbonButton b = sender as ADXRibbonButton;
                     int index = 0;
                     // b.Tag indexes m_tagList; a Tag past the end of the list is ignored without
                     // logging.
@@ -1069,7 +1069,7 @@ namespace CygnusAddIn
 
                     // FirstSpawn can only go from false to true here. It is set when the user asks
                     // to reinitialize and auto-start is on.
-                    if (!m_client.FirstSpawn)
+                    if (m_client != null && !m_client.FirstSpawn)
                     {
                         m_client.FirstSpawn = frmPrefs.Reinitialize && mySettings.AutoStart;
                     }
