@@ -366,7 +366,9 @@ namespace TorvoTix.CtiClient
                     fileName += ".";
                     fileName += "B_Conf48.bmp";
                     Stream stream = ass.GetManifestResourceStream(fileName);
-                    Bitmap bmp = new Bitmap(stream);
+                    Bitmap src = new Bitmap(stream);
+                    Bitmap bmp = new Bitmap(src);
+                    src.Dispose();
                     picConf.BackgroundImage = bmp;
                     stream.Close();
      
