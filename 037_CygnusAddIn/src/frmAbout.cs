@@ -185,6 +185,7 @@ namespace CygnusAddIn
             // Centres OK using the outer form width. For example, a 300-pixel form with a 75-pixel
             // button gives Left = 112.
             btnOK.Left = (this.Width - btnOK.Width) / 2;
+            picEncrypted.Visible = _encrypted;
         }
     }
 }
