@@ -348,7 +348,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             _errorCode = InterpretMessage(message, receivedSize, ref svclFlag, ref slapID, ref commandID, ref dataSize, ref servData);
             // On error, and for an empty body, servData is null and data becomes string.Empty, so
             // only the return code tells the two apart.
-            data = servData != null ? System.Text.Encoding.Unicode.GetString(servData) : string.Empty;
+            data = servData != null ? System.Text.Encoding.Unicode.GetString(servData, 0, servData.Length & ~1) : string.Empty;
 
             return _errorCode;
         }
