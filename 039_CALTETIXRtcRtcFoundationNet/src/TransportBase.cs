@@ -622,6 +622,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
 
                     // After an exception McuSend also refuses new messages from then on.
                     this._reSendStatus = -1;
+                    break;
                 }
             }
             _loggingNet.Debug("O_McuSendThread (【送信スレッド終了】)");
