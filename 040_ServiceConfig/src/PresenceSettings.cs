@@ -55,9 +55,9 @@ namespace ServiceConfig
         }
 
         /// <summary>
-        /// The grid row index is used as the _details index, which assumes that row i holds
-        /// _details[i]. If loading the file fails, the message is shown and the cell keeps its
-        /// previous image.
+        /// The row's descriptor is its Tag, since rows need not follow _details (Unknown states get
+        /// no row, and the grid can be sorted). If loading the file fails, the message is shown and
+        /// the cell keeps its previous image.
         /// </summary>
         private void dgvDetails_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
@@ -90,7 +90,7 @@ namespace ServiceConfig
                             // The Tag holds the source path. A null Tag means the icon is not
                             // custom, and GetStateIconSource returns this path.
                             this.dgvDetails.Rows[e.RowIndex].Cells[2].Tag = dialog.FileName;
-                            this._details[e.RowIndex].HasCustomImage = true;
+                            ((PresenceStateDescriptor) this.dgvDetails.Rows[e.RowIndex].Tag).HasCustomImage = true;
                         }
                     }
                     catch (Exception exception)
@@ -113,20 +113,21 @@ namespace ServiceConfig
         {
             // Load writes cell values, which raises this event. The guard keeps the first fill
             // from writing back into _details.
-            if (this._loaded)
+            PresenceStateDescriptor descriptor = this._loaded ? this.dgvDetails.Rows[e.RowIndex].Tag as PresenceStateDescriptor : null;
+            if (descriptor != null)
             {
                 if (e.ColumnIndex == 0)
                 {
                     // A null cell value converts to false.
-                    this._details[e.RowIndex].IsEnabled = Convert.ToBoolean(this.dgvDetails.Rows[e.RowIndex].Cells[0].Value);
+                    descriptor.IsEnabled = Convert.ToBoolean(this.dgvDetails.Rows[e.RowIndex].Cells[0].Value);
                 }
                 else if (e.ColumnIndex == 1)
                 {
-                    this._details[e.RowIndex].Text = this.dgvDetails.Rows[e.RowIndex].Cells[1].Value.ToString();
+                    descriptor.Text = this.dgvDetails.Rows[e.RowIndex].Cells[1].Value.ToString();
                 }
                 else if (e.ColumnIndex == 2)
                 {
-                    this._details[e.RowIndex].HasCustomImage = this.dgvDetails.Rows[e.RowIndex].Cells[2].Tag != null;
+                    descriptor.HasCustomImage = this.dgvDetails.Rows[e.RowIndex].Cells[2].Tag != null;
                 }
             }
         }
@@ -358,7 +359,7 @@ namespace ServiceConfig
             {
                 try
                 {
-                    Icon defaultIcon = this._owner.GetDefaultIcon(this._details[this._cellRow].State);
+                    Icon defaultIcon = this._owner.GetDefaultIcon(((PresenceStateDescriptor) this.dgvDetails.Rows[this._cellRow].Tag).State);
                     if (defaultIcon != null)
                     {
                         this.dgvDetails.Rows[this._cellRow].Cells[2].Value = defaultIcon;
@@ -367,7 +368,7 @@ namespace ServiceConfig
                 catch
                 {
                 }
-                this._details[this._cellRow].HasCustomImage = false;
+                ((PresenceStateDescriptor) this.dgvDetails.Rows[this._cellRow].Tag).HasCustomImage = false;
                 this.dgvDetails.Rows[this._cellRow].Cells[2].Tag = null;
                 this.dgvDetails.Refresh();
             }
