@@ -8,7 +8,8 @@ namespace ServiceConfig
     public partial class UcTrunkGroups : UserControl
     {
         /// <summary>
-        /// Supplied by Setup before the control loads. Grid rows map to this array by index.
+        /// Supplied by Setup before the control loads. Each grid row holds its group in Tag, since
+        /// the grid can be sorted; GetGroups copies names back only where row i still shows m_groups[i].
         /// </summary>
         private TrunkGroup[] m_groups;
         private TrunkGroup m_curGroup;
@@ -31,7 +32,7 @@ namespace ServiceConfig
             int index = e.RowIndex;
             if ((index >= 0) && (index < m_groups.Length))
             {
-                if (m_curGroup != m_groups[index])
+                if (m_curGroup != dgvGroups.Rows[index].Tag)
                 {
                     dgvGroups.Rows[index].Selected = true;
                 }
@@ -83,7 +84,7 @@ namespace ServiceConfig
                 int row = dgvGroups.CurrentRow.Index;
                 if ((m_groups != null) && (row < m_groups.Length))
                 {
-                    m_curGroup = m_groups[row];
+                    m_curGroup = dgvGroups.CurrentRow.Tag as TrunkGroup;
                 }
             }
             
