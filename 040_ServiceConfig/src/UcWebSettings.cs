@@ -78,7 +78,7 @@ namespace ServiceConfig
         {
             int retval = 1;
 
-            frmSvcConfig2.disableLaunch();
+            Invoke((MethodInvoker)delegate { frmSvcConfig2.disableLaunch(); });
 
             GetWebService();
             if (WebService != null)
@@ -104,7 +104,7 @@ namespace ServiceConfig
                         LogUtil.Log("StopService Error: {0}", ex.Message);
                     }
                 }
-                txtStatus.Text = WebService.Status.ToString();
+                Invoke((MethodInvoker)delegate { txtStatus.Text = WebService.Status.ToString(); });
                
                 retval = 0;
             }
@@ -142,10 +142,10 @@ namespace ServiceConfig
                         LogUtil.Log("StartService Error: {0}", ex.Message);
                     }
                 }
-                txtStatus.Text = WebService.Status.ToString();
+                Invoke((MethodInvoker)delegate { txtStatus.Text = WebService.Status.ToString(); });
 
                 retval = 0;
-                frmSvcConfig2.enableLaunch();
+                Invoke((MethodInvoker)delegate { frmSvcConfig2.enableLaunch(); });
             }
             return retval;
         }
@@ -226,6 +226,10 @@ namespace ServiceConfig
                         break;
                     }
                 }
+            }
+            if (WebService != null)
+            {
+                WebService.Refresh();
             }
             return WebService;
         }
@@ -516,7 +520,15 @@ namespace ServiceConfig
             P.Exited -= new EventHandler(P_Exited);
             P.Exited += new EventHandler(P_Exited);
             P.StartInfo.FileName = uwssPath + "UcWebServerSetup.exe";
-            P.Start();
+            try
+            {
+                P.Start();
+            }
+            catch (Exception ex)
+            {
+                LogUtil.Log("Setup launch Error: {0}", ex.Message);
+                onOffBtns(1);
+            }
         }
         #endregion
     }
