@@ -92,6 +92,10 @@ namespace ServiceConfig
                 else
                 {
                     Exts = txtExt.Text.Split(',');
+                    for (int i = 0; i < Exts.Length; i++)
+                    {
+                        Exts[i] = Exts[i].Trim();
+                    }
                 }
 
                 return Exts;
