@@ -308,6 +308,7 @@ namespace ServiceConfig
 			this.rbAttendCti.TabStop = true;
 			this.rbAttendCti.Text = "PC Attendant (Deskset Only)";
 			this.rbAttendCti.UseVisualStyleBackColor = true;
+			this.rbAttendCti.CheckedChanged += new System.EventHandler(this.rbAssistCti_CheckedChanged);
 			// 
 			// rbPhone
 			// 
@@ -415,6 +416,7 @@ namespace ServiceConfig
 			this.txtPass.Location = new System.Drawing.Point(116, 71);
 			this.txtPass.Margin = new System.Windows.Forms.Padding(2);
 			this.txtPass.Name = "txtPass";
+			this.txtPass.UseSystemPasswordChar = true;
 			this.txtPass.Size = new System.Drawing.Size(85, 19);
 			this.txtPass.TabIndex = 6;
 			// 
@@ -947,6 +949,7 @@ namespace ServiceConfig
 			else
 			{
 				rbCti.Enabled = true;
+				gbDeskset.Enabled = true;
 			}
 		}
 
