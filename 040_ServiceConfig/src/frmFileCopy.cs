@@ -234,7 +234,7 @@ namespace ServiceConfig
                 CountFiles(_source);
                 // With 10 files the bar runs from 1 to 10. The 10 steps stop at Maximum.
                 progressBar1.Minimum = 1;
-                progressBar1.Maximum = fileCount;
+                progressBar1.Maximum = Math.Max(fileCount, 1);
                 progressBar1.Value = 1;
                 progressBar1.Step = 1;
                 copyThread = new Thread(Copy);
