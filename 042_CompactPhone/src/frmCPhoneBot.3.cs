@@ -127,23 +127,26 @@ namespace CompactPhone
                 m_bmpClosed = new Bitmap(global::CtiClientCommon.Properties.Resources.TypeBClosed);
                 m_bmpBottom = new Bitmap(global::CtiClientCommon.Properties.Resources.TypeBBottom);
                 m_bmpTop = new Bitmap(global::CtiClientCommon.Properties.Resources.TypeBTop);
+                Size stdSz = sz;
                 sz.Width = Convert.ToInt32(420 * scale);
                 sz.Height = Convert.ToInt32(230 * scale);
                 m_bmpVid2 = new Bitmap(global::CtiClientCommon.Properties.Resources.TypeBVideo2);
+                Size vid2Sz = sz;
                 sz.Width = Convert.ToInt32(800 * scale);
                 m_bmpVid4 = new Bitmap(global::CtiClientCommon.Properties.Resources.TypeBVideo4);
                 // Transparency is keyed on pixel (1,1) before resizing, while the colour is still
-                // exact. After resampling, edge pixels blend and would no longer match. sz is
-                // reassigned before any resize, so all five type B images are resized to 800 by
-                // 230 times scale.
+                // exact. After resampling, edge pixels blend and would no longer match. As in type
+                // A, closed, bottom and top are resized to the standard size saved in stdSz, the
+                // two-screen video to 420 by 230 (vid2Sz) and the four-screen one to 800 by 230,
+                // all times scale.
                 m_bmpClosed.MakeTransparent(m_bmpClosed.GetPixel(1, 1));
-                m_bmpClosed = new Bitmap(m_bmpClosed, sz);
+                m_bmpClosed = new Bitmap(m_bmpClosed, stdSz);
                 m_bmpBottom.MakeTransparent(m_bmpBottom.GetPixel(1, 1));
-                m_bmpBottom = new Bitmap(m_bmpBottom, sz);
+                m_bmpBottom = new Bitmap(m_bmpBottom, stdSz);
                 m_bmpTop.MakeTransparent(m_bmpTop.GetPixel(1, 1));
-                m_bmpTop = new Bitmap(m_bmpTop, sz);
+                m_bmpTop = new Bitmap(m_bmpTop, stdSz);
                 m_bmpVid2.MakeTransparent(m_bmpVid2.GetPixel(1, 1));
-                m_bmpVid2 = new Bitmap(m_bmpVid2, sz);
+                m_bmpVid2 = new Bitmap(m_bmpVid2, vid2Sz);
                 m_bmpVid4.MakeTransparent(m_bmpVid4.GetPixel(1, 1));
                 m_bmpVid4 = new Bitmap(m_bmpVid4, sz);
             }
