@@ -391,20 +391,15 @@ namespace CompactPhone
 				int key = (int)hotkey;
 				int modifiers = 0;
 				// Keys stores modifiers in the high word: Shift (1) maps to MOD_SHIFT 0x0004,
-				// Control (2) to MOD_CONTROL 0x0002 and Alt (4) to MOD_ALT 0x0001. Any other
-				// high-word value leaves modifiers at 0.
-				switch ((int)hotkey >> 16)
-				{
-					case 1:
-						modifiers = 0x0004;
-						break;
-					case 2:
-						modifiers = 0x0002;
-						break;
-					case 4:
-						modifiers = 0x0001;
-						break;
-				}
+				// Control (2) to MOD_CONTROL 0x0002 and Alt (4) to MOD_ALT 0x0001. Each bit set
+				// in the high word adds its modifier, so combinations are kept.
+				int highWord = (int)hotkey >> 16;
+				if ((highWord & 1) != 0)
+					modifiers |= 0x0004;
+				if ((highWord & 2) != 0)
+					modifiers |= 0x0002;
+				if ((highWord & 4) != 0)
+					modifiers |= 0x0001;
 				// Keeps only the virtual-key code in the low word. For example, Control+D
 				// (0x20044) becomes 0x44.
 				key = (int)key & 65535;
