@@ -394,7 +394,7 @@ namespace CompactPhone {
 
                     if (m_client.EnableAutomaticDial) {
                         btnAnswer_Click(btnAnswer, null);
-                        Clipboard.SetText(String.Empty);
+                        Clipboard.Clear();
                     }
                 }
             }
@@ -425,23 +425,17 @@ namespace CompactPhone {
                 Int32 fsModifiers = 0x000;
 
                 // Keys keeps modifiers above bit 16: Shift gives 1, Control 2 and Alt 4. They map
-                // to the RegisterHotKey flags 0x0004, 0x0002 and 0x0001. Only a single modifier is
-                // mapped. A combined value such as 3 (Control+Shift) matches no case and leaves
-                // fsModifiers at 0.
-                switch ((int)hotkey >> 16) {
-                    case 1:
-                        fsModifiers = 0x000 | 0x0004;
-                        break;
-                    case 2:
-                        fsModifiers = 0x000 | 0x0002;
-                        break;
-                    case 4:
-                        fsModifiers = 0x000 | 0x0001;
-                        break;
-                }
+                // to the RegisterHotKey flags 0x0004, 0x0002 and 0x0001. Each bit set adds its
+                // flag, so a combined value such as 3 (Control+Shift) gives 0x0006.
+                if ((((int)hotkey >> 16) & 1) != 0)
+                    fsModifiers |= 0x0004;
+                if ((((int)hotkey >> 16) & 2) != 0)
+                    fsModifiers |= 0x0002;
+                if ((((int)hotkey >> 16) & 4) != 0)
+                    fsModifiers |= 0x0001;
 
                 // The low 16 bits are the virtual key code. For example, Control+D is 0x20044,
-                // which gives modifier case 2 and vk 0x44.
+                // which gives the Control flag 0x0002 and vk 0x44.
                 vk = vk & 0xFFFF;
 
                 // Register the hotkeys.
