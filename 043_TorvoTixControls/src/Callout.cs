@@ -380,10 +380,10 @@ namespace TorvoTix.Controls
 			get {return _preferredSize;}
 			set {
 				_preferredSize = value;
-				// Text box mode adds 16 in each direction. The other mode adds 10, matching the
+				// Text box and link modes add 16 in each direction. The entry box mode adds 10, matching the
 				// padding used in OnPaint.
-				if(_useTextBox) {
-					txt.Size = _preferredSize;
+				if(link != null || _useTextBox) {
+					(link != null ? (Control) link : txt).Size = _preferredSize;
 					Width = value.Width + 16;
 					Height = value.Height + 16;
 				}
@@ -402,24 +402,25 @@ namespace TorvoTix.Controls
 			get {return _preferredWidth;}
 			set {
 				_preferredWidth = value;
-				if(_useTextBox)
+				if(link != null || _useTextBox)
 				{
+					Control target = link != null ? (Control) link : txt;
 					// This re-measures the text wrapped at the new width. It also clears Dock,
 					// because docking would override the computed Size.
-					testSize = _graphics.MeasureString(txt.Text, txt.Font, _preferredWidth);
+					testSize = _graphics.MeasureString(target.Text, target.Font, _preferredWidth);
 					if ((int) testSize.Width < MinimumMessageWidth) 
 					{
-						txt.Width = MinimumMessageWidth;
+						target.Width = MinimumMessageWidth;
 					} else {
-						txt.Width = (int)testSize.Width;
+						target.Width = (int)testSize.Width;
 					}
 					if (testSize.Height <= MinimumMessageHeight) {
-						txt.Height = MinimumMessageHeight;
+						target.Height = MinimumMessageHeight;
 					}  else {
-						txt.Height = (int)testSize.Height + MinimumMessageHeight/2;
+						target.Height = (int)testSize.Height + MinimumMessageHeight/2;
 					}
 					Dock = DockStyle.None;
-					Size = new Size(txt.Width+16, txt.Height+16+10);
+					Size = new Size(target.Width+16, target.Height+16+10);
 				}
 				else
 				{
@@ -446,13 +447,17 @@ namespace TorvoTix.Controls
 		public override string Text
 		{
 			get {
-				if (_useTextBox)
+				if (link != null)
+					return link.Text;
+				else if (_useTextBox)
 					return txt.Text;
 				else
 					return eb.Text;
 			}
 			set {
-				if (_useTextBox)
+				if (link != null)
+					link.Text = value;
+				else if (_useTextBox)
 					txt.Text = value;
 				else
 					eb.Text = value;
