@@ -333,6 +333,13 @@ namespace TorvoTix.Controls
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && frmList != null)
+                frmList.Dispose();
+            base.Dispose(disposing);
+        }
+
         private void RelocateGrip()
         {
             // Keeps the grip one pixel inside the form's bottom-right corner. Run it after every
@@ -474,7 +481,7 @@ namespace TorvoTix.Controls
             {
                 this.Text = Convert.ToString(lbList.SelectedItem);
                 // hide this thing
-                this.ToggleView(sender, e);
+                frmList.Hide();
                 if (n != null)
                 {
                     n(this, e);
@@ -558,6 +565,16 @@ namespace TorvoTix.Controls
                     {
                         n(this, new EventArgs());
                     }
+                }
+            }
+            // A left click on the already highlighted item commits it and closes the list.
+            else if (e.Button == MouseButtons.Left && frmList.Visible && lbList.SelectedIndex >= 0)
+            {
+                this.Text = lbList.Items[lbList.SelectedIndex].ToString();
+                frmList.Hide();
+                if (n != null)
+                {
+                    n(this, new EventArgs());
                 }
             }
         }
