@@ -216,7 +216,7 @@ namespace TorvoTix.Controls
                 }
                 if (_tssb != null)
                 {
-                    _tssb.Owner.BeginInvoke(new ImageUpdateDelegate(UpdateTSSB), new object[] { tempImage });
+                    _tssb.Owner.BeginInvoke(new ImageUpdateDelegate(UpdateTSSB), new object[] { CurrentImage });
                 }
             }
         }
