@@ -35,6 +35,7 @@ namespace TorvoTix.Controls {
                     // 200 = 5 ms per column. Integer division gives 0 for widths over 1000, and
                     // Math.Max keeps the interval at 1.
                     tmrAnimate.Interval = Math.Max(1, 1000 / tempImage.Width);
+                    tmrAnimate.SynchronizingObject = _control ?? (_tssb != null ? _tssb.Owner : null);
                     tmrAnimate.Start();
                 }
             }
@@ -66,8 +67,8 @@ namespace TorvoTix.Controls {
         }
 
         /// <summary>
-        /// System.Timers.Timer raises Elapsed on a thread-pool thread, so updates reach the UI
-        /// through BeginInvoke.
+        /// Elapsed is marshalled to the UI thread through the timer's SynchronizingObject, so the
+        /// canvas is never changed while it is being painted; updates reach the UI through BeginInvoke.
         /// </summary>
         void tmrAnimate_Elapsed(object sender, ElapsedEventArgs e) {
             // Copies one pixel column per tick. Once every column is done, the timer stops and the
