@@ -622,6 +622,7 @@ namespace TorvoTix.Controls
             // just outside the working area on that edge, so GetPctShown starts at 0 and each tick
             // slides it inward.
             APPBARDATA appBarData = new APPBARDATA();
+            appBarData.cbSize = (uint)Marshal.SizeOf(typeof(APPBARDATA));
             SHAppBarMessage(AppBarMessages.GetTaskBarPos, ref appBarData);
             m_edge = appBarData.uEdge;
             if (m_edge == AppBarEdges.Top)
@@ -700,6 +701,7 @@ namespace TorvoTix.Controls
             if (this.Visible)
             {
                 APPBARDATA appBarData = new APPBARDATA();
+                appBarData.cbSize = (uint)Marshal.SizeOf(typeof(APPBARDATA));
                 SHAppBarMessage(AppBarMessages.GetTaskBarPos, ref appBarData);
                 m_edge = appBarData.uEdge;
                 if (m_edge == AppBarEdges.Top)
