@@ -395,7 +395,7 @@ namespace CrmPlugin
                                 // Text before the first start tag is dropped. If no start tag has
                                 // arrived yet, everything is kept and waits for more data.
                                 batchPos = body.IndexOf(KTS_START);
-                                if (batchPos >= 0)
+                                while (batchPos >= 0)
                                 {
                                     if (batchPos > 0)
                                     {
@@ -408,7 +408,7 @@ namespace CrmPlugin
                                     {
                                         checked
                                         {
-                                            // At most one message is dispatched per read; text
+                                            // One message is dispatched per pass of the loop; text
                                             // after its end tag stays in body. For example,
                                             // "<KTSToCRMMessage>x</KTSToCRMMessage><KTS" has its
                                             // end tag at 18. That gives batchEnd 36: the first 36
@@ -427,6 +427,7 @@ namespace CrmPlugin
                                                 ArrivalCallback(rcvMsg);
                                             }
                                         }
+                                        batchPos = body.IndexOf(KTS_START);
                                     }
                                 }
                             }
