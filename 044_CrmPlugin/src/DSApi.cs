@@ -166,8 +166,7 @@ namespace CrmPlugin
 
         /// <summary>
         /// Returns true only when the INI exists, EnhancedCrm is positive, the client connects and
-        /// MonitorStart reports success. Every other path logs and returns false without throwing,
-        /// except LoadRecordings below.
+        /// MonitorStart reports success. Every other path logs and returns false without throwing.
         /// </summary>
         public bool Start()
         {
@@ -189,10 +188,17 @@ namespace CrmPlugin
 
             if (System.IO.File.Exists(file))
             {
-                // The recordings path is used only when the INI exists. LoadRecordings runs
-                // outside the try below, so its exceptions leave Start.
+                // The recordings path is used only when the INI exists. A LoadRecordings error is
+                // logged, and Start goes on with an empty recording list.
                 m_recFolder = Path.Combine(m_recFolder, "recordings");
-                LoadRecordings();
+                try
+                {
+                    LoadRecordings();
+                }
+                catch (Exception ex)
+                {
+                    Log("DSApi.Start LoadRecordings Error: " + ex.Message);
+                }
 
                 // 256 bytes with nSize 255 leaves at least one spare zero byte after the copied
                 // text.
@@ -1610,7 +1616,7 @@ namespace CrmPlugin
         /// <summary>
         /// Clears the list first, so it holds only the current folder's contents. GetFiles with a
         /// pattern searches the top directory only. It throws DirectoryNotFoundException when the
-        /// folder does not exist, and nothing here catches it.
+        /// folder does not exist; its callers, Start and Client_RecordEvent, log it.
         /// </summary>
         private void LoadRecordings()
         {
