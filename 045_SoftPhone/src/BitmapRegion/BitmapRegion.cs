@@ -113,7 +113,9 @@ namespace BitmapRegion
                         int green = *(pixel + 1);
                         int red = *(pixel + 2);
 
-                        pixelColor = Color.FromArgb(0, red, green, blue);
+                        // The 24bpp copy has no alpha, so each pixel takes the corner's alpha
+                        // and only the colours are compared.
+                        pixelColor = Color.FromArgb(colorTransparent.A, red, green, blue);
 
                         if (pixelColor == colorTransparent)
                         {
