@@ -407,12 +407,12 @@ namespace SoftPhone
 							line = display.Substring(startIdx, endIdx - startIdx);
 						}
 					}
-					else if (i == 3 && startIdx < display.Length - 1)
+					else if ((i == 3 || endIdx < 0) && startIdx < display.Length - 1)
 					{
 						line = display.Substring(startIdx);
 					}
 
-					startIdx = endIdx + 1;
+					startIdx = (endIdx < 0) ? display.Length : endIdx + 1;
 					// Empty rows keep the string.Empty preset, so every label always gets a
 					// non-null string.
 					if (!string.IsNullOrEmpty(line)) displayLines[i] = line;
