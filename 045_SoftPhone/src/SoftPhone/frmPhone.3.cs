@@ -96,7 +96,7 @@ namespace SoftPhone {
 						}
 					}else{
 						//0x8000 is green - on new R3 phones idle lamps are green instead of red
-						if(!bLked || (int)args.Color == 0x8000){
+						if((int)args.Color == 0x8000){
 							imgIndex = 1;
 						}else{
 							imgIndex = 2;
