@@ -726,6 +726,10 @@ namespace PelraVio.ViewCall.RFW.RFWService
 
 			if(_log.IsInfoEnabled) _log.Info("Command Result: command = [{0}] result = [{1}]", command, result);
 
+			// Results for other calls on the shared voicemail system are ignored.
+			if (!_call.Equals(call))
+				return;
+
 			// Turn off command result wait
 			_isWaitingCommandResult = false;
 
