@@ -130,8 +130,11 @@ namespace PelraVio.ViewCall.RFW.RFWService
                 try
                 {
                     bool changeDirectoryName = true;
-                    // The file is reopened until seeking to its end reports a nonzero size. The
-                    // position then goes back to the start for reading.
+                    int emptyTries = 0;
+                    // The file is reopened until seeking to its end reports a nonzero size, so a
+                    // message whose recording has just begun gets time to fill. One that is still
+                    // empty after 30 tries 100 ms apart (about 3 seconds) fails. The position then
+                    // goes back to the start for reading.
                     while (changeDirectoryName)
                     {
                         _soundFile.Open(FileMode.Open, FileAccess.Read, true);
@@ -145,6 +148,9 @@ namespace PelraVio.ViewCall.RFW.RFWService
                         else
                         {
                             _soundFile.Close();
+                            if (++emptyTries >= 30)
+                                throw new EndOfStreamException();
+                            System.Threading.Thread.Sleep(100);
                         }
                     }
                     // Without this reset, a stop signalled by an earlier EndSoundThread would end
