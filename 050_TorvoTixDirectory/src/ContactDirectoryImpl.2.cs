@@ -269,8 +269,9 @@ namespace TorvoTix.Directory
 			{
 				QueueEvent(new DirEventArgs(Identifier, DirEventType.Add, entry));
 				if (EntryAdded != null)
-					try 
-					{ EntryAdded.BeginInvoke(entry, null, null); } catch {}
+					foreach (EntryChangedEvent handler in EntryAdded.GetInvocationList())
+						try 
+						{ handler.BeginInvoke(entry, null, null); } catch {}
 			}
 			else
 			{
