@@ -441,7 +441,8 @@ namespace TorvoTix.Directory
 					{
 						// BeginInvoke runs the handlers without blocking the caller. Any failure
 						// to start them is swallowed.
-						EntryAdded.BeginInvoke(entry, null, null); //Don't block
+						foreach (EntryChangedEvent handler in EntryAdded.GetInvocationList())
+							handler.BeginInvoke(entry, null, null); //Don't block
 					}
 					catch {}
 				}
@@ -453,7 +454,8 @@ namespace TorvoTix.Directory
 				{
 					try
 					{
-						EntryChanged.BeginInvoke(entry, null, null); //Don't block
+						foreach (EntryChangedEvent handler in EntryChanged.GetInvocationList())
+							handler.BeginInvoke(entry, null, null); //Don't block
 					}
 					catch {}
 				}
@@ -481,7 +483,8 @@ namespace TorvoTix.Directory
 					{
 						try
 						{
-							EntryAdded.BeginInvoke(entry, null, null); //Don't block
+							foreach (EntryChangedEvent handler in EntryAdded.GetInvocationList())
+								handler.BeginInvoke(entry, null, null); //Don't block
 						}
 						catch {}
 					}
@@ -503,7 +506,8 @@ namespace TorvoTix.Directory
 			{
 				try
 				{
-					EntryRemoved.BeginInvoke(entry, null, null); //Don't block
+					foreach (EntryChangedEvent handler in EntryRemoved.GetInvocationList())
+						handler.BeginInvoke(entry, null, null); //Don't block
 				}
 				catch {}
 			}
@@ -526,7 +530,8 @@ namespace TorvoTix.Directory
 					{
 						try
 						{
-							EntryRemoved.BeginInvoke(entry, null, null); //Don't block
+							foreach (EntryChangedEvent handler in EntryRemoved.GetInvocationList())
+								handler.BeginInvoke(entry, null, null); //Don't block
 						}
 						catch {}
 					}
@@ -759,7 +764,8 @@ namespace TorvoTix.Directory
 			{
 				try
 				{
-					EntriesMerged.BeginInvoke(newEntries, null, null); //Don't block
+					foreach (EntriesMergedEvent handler in EntriesMerged.GetInvocationList())
+						handler.BeginInvoke(newEntries, null, null); //Don't block
 				}
 				catch {}
 			}
