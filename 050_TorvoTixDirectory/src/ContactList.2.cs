@@ -272,9 +272,9 @@ namespace TorvoTix.Directory
     //will throw an exception if the target array is multidimensional
     public void CopyTo( Array array, int index )
     {
-      // Only a ContactItem[] or an array of a derived element type passes this cast. Any other
-      // array throws InvalidCastException.
-      ContactItem[] target = (ContactItem[])array;
+      // Any array whose element type can hold a ContactItem is accepted. Any other
+      // array makes the copy throw.
+      Array target = array;
       m_list.CopyTo( target, index );
     }
 
@@ -753,7 +753,7 @@ namespace TorvoTix.Directory
     //
     public void CopyTo( Array array, int index )
     {
-      Organization[] target = (Organization[])array;
+      Array target = array;
       m_list.CopyTo( target, index );
     }
 
