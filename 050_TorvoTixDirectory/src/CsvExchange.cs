@@ -310,6 +310,7 @@ namespace TorvoTix.Directory
 					for(int i=0;i<colMap.Length;i++) {
 						if(i>0) line.Append(this.m_separator);
 						line.Append('"');
+						int start = line.Length;
 						switch(colMap[i]) {
 							case CsvColumns.FirstName: line.Append(item.Name.First);break;
 							case CsvColumns.LastName: line.Append(item.Name.Last);break;
@@ -355,6 +356,7 @@ namespace TorvoTix.Directory
 								LogUtil.Log("CsvExport:  Unknown column {0}",colMap[i]);
 								break;
 						}
+						line.Replace("\"", "\"\"", start, line.Length - start);
 						line.Append('"');
 					}//next
 					writer.WriteLine(line.ToString());
@@ -414,7 +416,7 @@ namespace TorvoTix.Directory
 										// done - normal exit!
 										break;
 									}// if
-									e = row.IndexOf('"', e+1);
+									e = row.IndexOf('"', (row[n] == '"') ? n+1 : e+1);
 									if(e>0) {
 										n = e+1;
 									}else{
@@ -439,7 +441,8 @@ namespace TorvoTix.Directory
 							item = row.Substring(s, e-s);
 							if(item.IndexOf('"')>=0) {
 								Console.WriteLine("Embedded Quote: "+item);
-								// without handling nested quotes, can't do anything with this.
+								// a doubled quote stands for one quote character.
+								item = item.Replace("\"\"", "\"");
 							}//if
 						}// if
 						if(n<s) {
