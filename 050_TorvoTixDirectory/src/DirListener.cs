@@ -307,8 +307,16 @@ namespace TorvoTix.Directory
 			m_released	= false;
 			m_dir		= dir;
 			m_surrogate = m_dir.AddSurrogate (ID, Receiver);
-			UdpEvent.LogUtil.Log ("DirectoryListener.MonitorDirectory {2}:  Add surrogate for {0}:{1}", Receiver.ToString(), ID.ToString(), dir.Identifier);
-			m_receiver.AddSource (this);
+			try
+			{
+				UdpEvent.LogUtil.Log ("DirectoryListener.MonitorDirectory {2}:  Add surrogate for {0}:{1}", Receiver.ToString(), ID.ToString(), dir.Identifier);
+				m_receiver.AddSource (this);
+			}
+			catch
+			{
+				m_dir.RemoveSurrogate (ID);
+				throw;
+			}
 		}
 		/// <summary>
 		/// Reverse order of MonitorDirectory. The listener is marked released even when a step
