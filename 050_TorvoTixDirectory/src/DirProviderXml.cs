@@ -164,10 +164,16 @@ namespace TorvoTix.Directory
 				{
 					// Serialize the data first.
 					StreamWriter outputWriter = File.CreateText( fileName);
-					DirectoryData data = new DirectoryData( dir.Entries, dir.GetOrganizations());
-					m_ser.Serialize( outputWriter, data);
-					outputWriter.Flush();
-					outputWriter.Close();
+					try 
+					{
+						DirectoryData data = new DirectoryData( dir.Entries, dir.GetOrganizations());
+						m_ser.Serialize( outputWriter, data);
+						outputWriter.Flush();
+					} 
+					finally 
+					{
+						outputWriter.Close();
+					}
 					outputWriter = null;
 					useXmlOutput = false;
 				} 
