@@ -98,8 +98,7 @@ namespace TorvoTix.Directory
 		}
 
         /// <summary>
-        /// Any mode other than Resume, including StatusChange, releases the listener; only Resume
-        /// restarts it.
+        /// Suspend releases the listener and Resume restarts it; StatusChange leaves it running.
         /// </summary>
         private void PowerModeChanged(object sender, PowerModeChangedEventArgs e)
         {
@@ -111,7 +110,7 @@ namespace TorvoTix.Directory
                     // block the system event thread.
                     ThreadPool.QueueUserWorkItem(new WaitCallback(Resume), true);
                 }
-                else
+                else if (e.Mode == PowerModes.Suspend)
                 {
                     m_listener.Release();
                 }
@@ -229,7 +228,7 @@ namespace TorvoTix.Directory
 
 			if (m_eventEntryRemoved != null)
 			{
-				try { m_eventEntryRemoved.BeginInvoke(entry, null, null); }
+				try { foreach (EntryChangedEvent handler in m_eventEntryRemoved.GetInvocationList()) handler.BeginInvoke(entry, null, null); }
 				catch {}
 			}
 		}
