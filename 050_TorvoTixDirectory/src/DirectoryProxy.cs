@@ -73,7 +73,7 @@ namespace TorvoTix.Directory {
     }
 
     /// <summary>
-    /// Every mode other than Resume, including status changes, releases the listener. Resume is
+    /// Suspend releases the listener and status changes leave it running. Resume is
     /// queued to the thread pool so this handler returns at once.
     /// </summary>
     private void PowerModeChanged(object sender, PowerModeChangedEventArgs e) {
@@ -81,7 +81,7 @@ namespace TorvoTix.Directory {
         if (e.Mode == PowerModes.Resume) {
           System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(Resume), true);
         }
-        else {
+        else if (e.Mode == PowerModes.Suspend) {
           m_listener.Release();
         }
       }
@@ -171,7 +171,8 @@ namespace TorvoTix.Directory {
       // listener callback.
       if (EntryRemoved != null) {
         try {
-          EntryRemoved.BeginInvoke(entry, null, null);
+          foreach (EntryChangedEvent handler in EntryRemoved.GetInvocationList())
+            handler.BeginInvoke(entry, null, null);
         }
         catch { }
       }
@@ -193,7 +194,8 @@ namespace TorvoTix.Directory {
       QueueEvent(new DirEventArgs(Identifier, DirEventType.Update, entry));
       if (EntryChanged != null) {
         try {
-          EntryChanged.BeginInvoke(entry, null, null);
+          foreach (EntryChangedEvent handler in EntryChanged.GetInvocationList())
+            handler.BeginInvoke(entry, null, null);
         }
         catch { }
       }
@@ -212,7 +214,8 @@ namespace TorvoTix.Directory {
       QueueEvent(new DirEventArgs(Identifier, DirEventType.Add, entry));
       if (EntryAdded != null) {
         try {
-          EntryAdded.BeginInvoke(entry, null, null);
+          foreach (EntryChangedEvent handler in EntryAdded.GetInvocationList())
+            handler.BeginInvoke(entry, null, null);
         }
         catch { }
       }
@@ -227,7 +230,8 @@ namespace TorvoTix.Directory {
       QueueEvent(new DirEventArgs(Identifier, DirEventType.Merge, changedEntries));
       if (EntriesMerged != null) {
         try {
-          EntriesMerged.BeginInvoke(changedEntries, null, null);
+          foreach (EntriesMergedEvent handler in EntriesMerged.GetInvocationList())
+            handler.BeginInvoke(changedEntries, null, null);
         }
         catch { }
       }
