@@ -127,7 +127,10 @@ namespace TorvoTix.Directory {
                     if(!System.IO.Directory.Exists(ufilename)) {
                         System.IO.Directory.CreateDirectory(ufilename);
                     }// if
-                    ufilename = ufilename+"\\"+identifier+".xml";
+                    ufilename = Path.GetFullPath(ufilename+"\\"+identifier+".xml");
+                    if(!ufilename.StartsWith(dirInfo.FullName.TrimEnd('\\')+"\\",StringComparison.OrdinalIgnoreCase)) {
+                        throw new ArgumentException("Invalid directory identifier.");
+                    }// if
 					string vistaDir = Path.Combine(dataDir,"Users");
                     if(!File.Exists(ufilename) && !IsShared && !System.IO.Directory.Exists(vistaDir)) {
                         // Inconsistent filename with localized usernames (using domain or not)
@@ -174,6 +177,12 @@ namespace TorvoTix.Directory {
             if(provider==null) {
                 provider = new DirProviderXml();
             }
+            if(binPath==null) {
+                binPath = new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName;
+            }//if
+            if(dataDir==null) {
+                dataDir = String.IsNullOrEmpty(LogUtil.WorkingFolder) ? binPath : LogUtil.WorkingFolder;
+            }//if
             DirectoryProxy proxy = new DirectoryProxy(source,provider,receiver);
             FileInfo fInfo = new FileInfo(proxy.Identifier);
             string filePath = dataDir + "\\" + fInfo.Name;
