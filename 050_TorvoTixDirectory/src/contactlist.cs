@@ -248,9 +248,8 @@ namespace TorvoTix.Directory
 
 		public void CopyTo(Array array, int index)
 		{
-			// The array must be a ContactItem[], otherwise the cast throws InvalidCastException.
-			ContactItem[] entryArray = (ContactItem[])array;
-			m_list.CopyTo(entryArray, index);
+			// The array may be of any type that can hold ContactItem, such as object[] or ContactItem[].
+			m_list.CopyTo(array, index);
 		}
 
 		
