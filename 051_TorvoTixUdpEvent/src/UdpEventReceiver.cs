@@ -417,7 +417,7 @@ namespace TorvoTix.UdpEvent
         /// <summary>
         /// Receive loop: a 16-byte datagram is read as a source GUID that marks that source
         /// pending; any other non-empty datagram is the text reply to Ping. A zero-length read or
-        /// an error rebinds the socket to m_local.
+        /// an error rebinds the socket to m_local's port.
         /// </summary>
         private void ReceiveProc()
         {
@@ -494,9 +494,8 @@ namespace TorvoTix.UdpEvent
                                     m_sock.Close();
                                 }
                                 m_sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                                // Rebinds to m_local (the matched adapter address), not to
-                                // IPAddress.Any as Initialize did.
-                                m_sock.Bind(m_local);
+                                // Rebinds to IPAddress.Any on m_local's port, as Initialize did.
+                                m_sock.Bind(new IPEndPoint(IPAddress.Any, m_local.Port));
                                 bFirst = true;
                                 receiveFault = 0;
                                 Log("UdpEventReceiver.ReceiveProc Re-bind of socket succeeded");
@@ -529,7 +528,7 @@ namespace TorvoTix.UdpEvent
                             m_sock.Close();
                         }
                         m_sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                        m_sock.Bind(m_local);
+                        m_sock.Bind(new IPEndPoint(IPAddress.Any, m_local.Port));
                         bFirst = true;
                         Log("UdpEventReceiver.ReceiveProc Re-bind of socket succeeded");
                         receiveFault = 0;
