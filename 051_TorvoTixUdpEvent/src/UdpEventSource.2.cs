@@ -42,9 +42,8 @@ namespace TorvoTix.UdpEvent
 
         public UdpEventSource ()
         {
-            // This constructor leaves m_events null, so queueing, fetching or counting on such an
-            // instance fails until the list is set.
             m_id = Guid.NewGuid();
+            m_events = ArrayList.Synchronized(new ArrayList());
         }
 
 
@@ -234,6 +233,12 @@ namespace TorvoTix.UdpEvent
 			set 
             {
                 m_surrogate = value;
+                // The lease of a previous surrogate is unregistered before the new one is looked up.
+                if (m_proxyLease != null)
+                {
+                    try { m_proxyLease.Unregister(this); }
+                    catch { }
+                }
                 m_proxyLease = null;
                 if (m_surrogate != null)
                 {
@@ -340,9 +345,8 @@ namespace TorvoTix.UdpEvent
                 {
                     FetchError(this, new FetchErrorArgs(ex));
                 }
-                // On failure, locally held events are also discarded, and HasEvents keeps its old
-                // value.
-                m_events.Clear();
+                // On failure, locally held events are kept, and HasEvents reflects them.
+                m_hasEvents = (m_events.Count > 0);
             }
 		}
 
