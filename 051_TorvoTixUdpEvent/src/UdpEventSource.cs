@@ -36,9 +36,10 @@ namespace TorvoTix.UdpEvent
         /// </summary>
         public UdpEventSource()
         {
-            // Only the ID is set here; the event queue, endpoint and times are created by the
+            // Only the ID and the event queue are set here; the endpoint and times are set by the
             // other constructor, and QueueEvent and the fetch methods use that queue.
             m_id = Guid.NewGuid();
+            m_events = ArrayList.Synchronized(new ArrayList());
         }
 
         /// <summary>
@@ -266,8 +267,19 @@ namespace TorvoTix.UdpEvent
             set
             {
                 m_surrogate = value;
-                // The lease reference of a previous surrogate is dropped before the new one is
-                // looked up.
+                // The lease of a previous surrogate is unregistered and dropped before the new one
+                // is looked up.
+                if (m_proxyLease != null)
+                {
+                    try
+                    {
+                        m_proxyLease.Unregister(this);
+                    }
+                    catch
+                    {
+                        // don't care
+                    } // end catch
+                } // end if
                 m_proxyLease = null;
 
                 if (m_surrogate != null)
@@ -377,9 +389,8 @@ namespace TorvoTix.UdpEvent
                 {
                     FetchError(this, new FetchErrorArgs(ex));
                 } // end if
-                // After a failure the local queue is emptied, discarding events fetched earlier as
-                // well.
-                m_events.Clear();
+                // On failure, locally held events are kept, and HasEvents reflects them.
+                m_hasEvents = (m_events.Count > 0);
             } // end try-catch
         }
 
