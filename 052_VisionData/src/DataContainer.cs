@@ -235,7 +235,15 @@ namespace Vision.Data
 				XmlTextReader reader = new XmlTextReader(fs);
 				// A null resolver keeps external references in the document from being fetched.
 				reader.XmlResolver = null;
-				Deserialize(reader);
+				try
+				{
+					Deserialize(reader);
+				}
+				finally
+				{
+					reader.Close();
+					fs.Close();
+				}
 			}
 		}
 
@@ -329,6 +337,8 @@ namespace Vision.Data
 			{
 				if(reader.NodeType == XmlNodeType.Element)
 					loop = reader.Name.Equals(dsType);
+				if(loop && reader.IsEmptyElement)
+					return;
 				hasNext = reader.Read();
 			}
 			// Loop till we're done
