@@ -163,6 +163,7 @@ namespace Vision.Data
 		protected void Parse()
 		{
 			string type = null;
+			bool firstRow = true;
 			if(m_text == null)
 			{
 				return;
@@ -173,9 +174,9 @@ namespace Vision.Data
 				return;
 			}
 
-			// Headers stays null until a row containing TH is read. A table with no header row
-			// therefore leaves Headers null, and BuildTable and ToString loop over it.
-			m_headers = null;
+			// Headers starts empty and is replaced when a row containing TH is read. A table with
+			// no header row therefore leaves Headers empty.
+			m_headers = new CellList();
 			m_rows.Clear();
 
 			StringReader sr = new StringReader(m_text);
@@ -194,8 +195,13 @@ namespace Vision.Data
 					}
 					else if(type.Equals("TR")) 
 					{
-						// a data row, parse it
-						ParseRow(reader);
+						// a data row, parse it. BuildTable writes the header row first, as an
+						// empty TR when there are no headers; that one is no data row.
+						if(!firstRow || !reader.IsEmptyElement)
+						{
+							ParseRow(reader);
+						}
+						firstRow = false;
 					}
 				}
 			}
@@ -208,7 +214,7 @@ namespace Vision.Data
 		/// </summary>
 		protected void ParseRow(XmlTextReader reader)
 		{
-			bool moreTags = true;
+			bool moreTags = !reader.IsEmptyElement;
 			Threshold t = null;
 			MsgCell cell = null;
 			MsgHeader hdr = null;
