@@ -968,7 +968,7 @@ namespace Vision.Data
 			int pos, end;
 			bool first;
 
-			lock(m_tableRef)
+			lock((object)m_tableRef ?? this)
 			{
 				// copy the obvious
 				msg.UniqueID = this.UniqueID;
@@ -1641,13 +1641,13 @@ namespace Vision.Data
 					{
 						writer.WriteAttributeString("SpecialEffect", m_effect);
 					}
-					if(m_data.Count > 0)
-					{
-						m_data.Serialize(writer);
-					}
 					if (m_text != null)
 					{
 						writer.WriteAttributeString(TEXT_TYPE, m_text);
+					}
+					if(m_data.Count > 0)
+					{
+						m_data.Serialize(writer);
 					}
 				}
 				else if(m_type == MessageTypes.Data || m_type == MessageTypes.Monitor || m_type == MessageTypes.Report)
@@ -2030,21 +2030,21 @@ namespace Vision.Data
 							{
 								// A list of name / value (parameter) pairs used for the 
 								// data selection criteria within a message.
-								name = reader.GetAttribute("Name");
-								if(name != null && name.Length > 0)
+								attr = reader.GetAttribute("Name");
+								if(attr != null && attr.Length > 0)
 								{
 									val = reader.GetAttribute("Value");
 									if(val != null && val.Length > 0)
 									{
 										// A repeated Parameter name replaces the earlier value.
 										// Parameters with an empty name or value are skipped.
-										if(m_params[name] != null)
+										if(m_params[attr] != null)
 										{
-											m_params[name] = val;
+											m_params[attr] = val;
 										}
 										else
 										{
-											m_params.Add(name, val);
+											m_params.Add(attr, val);
 										}
 									}
 								}
@@ -2119,7 +2119,7 @@ namespace Vision.Data
 			MsgField field;
 			int rowCount = 0;
 
-			if (m_type.Equals(DATA_TYPE))
+			if (m_type == MessageTypes.Data)
 			{
 				int cols;
 
