@@ -597,7 +597,7 @@ namespace Vision.Data {
     public void CopyTo(DataMessage msg, string defColor, bool ALLOW_ZERO_ROWS, bool format) {
       // The referenced table itself is the lock, so other code that locks the same DataTable
       // cannot change rows while they are read here.
-      lock(m_tableRef) {
+      lock((object) m_tableRef ?? this) {
         try {
           msg.UniqueID = UniqueID;
           msg.Name = Name;
@@ -936,7 +936,7 @@ namespace Vision.Data {
                     cell.Text = txt;
                     // In Shared columns only the first emitted row shows text. Later rows keep the
                     // colour with an empty cell.
-                    if(!firstBlock && col2.ExtendedProperties["Shared"] != null) {
+                    if(!firstBlock && col2 != null && col2.ExtendedProperties["Shared"] != null) {
                       cell.Text = String.Empty;
                     }
                     msgRow.Cells.Add(cell);
@@ -1442,7 +1442,7 @@ namespace Vision.Data {
                     break;
                   if(reader.NodeType == XmlNodeType.Element) {
                     if(reader.Name.Equals(DisplayMessage.XML_TAG)) {
-                      DeserializeMessage(reader, owner.MessagePool);
+                      DeserializeMessage(reader, owner != null ? owner.MessagePool : null);
                     }
                   }
                 }
@@ -1451,10 +1451,10 @@ namespace Vision.Data {
               // The child element is consumed only for Text messages. Otherwise the loop steps
               // through its content.
               if(m_type == MessageTypes.Text) {
-                m_text = reader.ReadElementString();
+                m_text = reader.ReadString();
               }
             } else if(reader.Name.Equals("TextStyle")) {
-              Style = reader.ReadElementString();
+              Style = reader.ReadString();
             } else if(reader.Name.Equals("Options")) {
               DisplayOptions = reader.ReadElementString();
             }
