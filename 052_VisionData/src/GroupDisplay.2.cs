@@ -94,6 +94,9 @@ namespace Vision.Data
 			if(str != null)
 				UniqueID = str;
 
+			if(reader.IsEmptyElement)
+				return;
+
 			while(reader.Read())
 			{
 				if(reader.Depth < depth)
