@@ -98,6 +98,8 @@ namespace Vision.Data
             GroupDisplay gd;
 
             string rdName = reader.Name;
+            if (reader.IsEmptyElement)
+                return;
 
             while (loop && reader.Read()) {
                 if (reader.NodeType == XmlNodeType.Element ) {
