@@ -355,6 +355,9 @@ namespace Vision.Data
             DisplayMessage rspMsg;
             string name = reader.Name;
 
+            if (reader.NodeType == XmlNodeType.Element && reader.IsEmptyElement)
+                return;
+
             // Reading ends at this list's end tag or at the first unknown element. That unknown
             // element is left as the reader's current node.
             while (more && reader.Read())
