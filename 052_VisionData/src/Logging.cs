@@ -145,8 +145,8 @@ namespace Vision.Data
 			info = new FileInfo(fullName);
 			if(File.Exists(fullName))
 			{
-				// Check the last access time
-				DateTime dt = info.LastAccessTime;
+				// Check the last write time
+				DateTime dt = info.LastWriteTime;
 				if(!dt.Date.Equals(DateTime.Today))
 				{
 					currentDate = DateTime.Today;
