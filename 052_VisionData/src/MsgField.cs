@@ -229,13 +229,17 @@ namespace Vision.Data
         }
 
         /// <summary>
-        /// When a list exists, only the list changes, so m_thresh can still hold the removed
-        /// threshold. A null thresh with no list throws.
+        /// When a list exists, the threshold is removed from the list and also cleared from
+        /// m_thresh if it is the active one. A null thresh with no list throws.
         /// </summary>
         public void RemoveThreshold(Vision.Data.Threshold thresh)
         {
             if (m_threshList != null)
+            {
                 m_threshList.Remove(thresh);
+                if (m_thresh != null && m_thresh.Equals(thresh))
+                    m_thresh = null;
+            }
             else if (thresh.Equals(m_thresh))
                 m_thresh = null;
         }
