@@ -282,6 +282,10 @@ namespace Vision.Data
             // Clear all current entries
             Clear();
 
+            // An empty container element has no children and no end tag
+            if (reader.IsEmptyElement)
+                return;
+
             // Move to next element
             more = reader.Read();
             while (more)
