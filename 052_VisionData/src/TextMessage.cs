@@ -190,7 +190,7 @@ namespace Vision.Data
 			writer.WriteAttributeString("DisplayTime", Convert.ToString(m_holdTime));
 			// '/', ':' and "tt" follow the current culture, both here and in ParseExact. Writer
 			// and reader need matching AM/PM designators and separators.
-			writer.WriteAttributeString("StartTime", m_startTime.ToString("MM/dd/yyyy hh:mm:ss tt"));
+			writer.WriteAttributeString("StartTime", m_startTime.ToString(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator.Length == 0 ? "MM/dd/yyyy HH:mm:ss tt" : "MM/dd/yyyy hh:mm:ss tt"));
 			writer.WriteAttributeString("AlertTone", m_tone);
 
 			writer.WriteAttributeString("user2user", Convert.ToString(m_user2user)); 
@@ -300,7 +300,7 @@ namespace Vision.Data
 					s = reader.GetAttribute("StartTime");
 					if(s != null) 
 					{
-						m_startTime = DateTime.ParseExact(s, "MM/dd/yyyy hh:mm:ss tt", CultureInfo .CurrentCulture);
+						m_startTime = DateTime.ParseExact(s, new string[] { "MM/dd/yyyy hh:mm:ss tt", "MM/dd/yyyy HH:mm:ss tt" }, CultureInfo .CurrentCulture, DateTimeStyles.None);
 					}
 
 					// duration and hold time
