@@ -471,8 +471,11 @@ namespace Vision.Data
             // Clear out the list
             Clear();
             // The first Read moves past the list's start tag. If the list element is empty
-            // (<AudioList/>), no end tag follows, so the loop keeps reading past it until another
-            // element or the end of the document stops it.
+            // (<AudioList/>), no end tag follows, so the list is left empty without reading on.
+            if (reader.IsEmptyElement)
+            {
+                return;
+            }
             retval = reader.Read();
             while (retval == true)
             {
