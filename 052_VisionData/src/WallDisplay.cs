@@ -136,13 +136,16 @@ namespace Vision.Data
 		/// <summary>
 		/// Reads ColorSegment children until the list's end tag. Any other element ends the loop
 		/// and leaves the reader on that element. An empty list element has no end tag, so reading
-		/// stops only at the next element that is not a ColorSegment.
+		/// stops at once and the reader stays on it.
 		/// </summary>
 		public void Deserialize(System.Xml.XmlReader reader)
 		{
 			bool done = false;
 			string tag;
             string root = reader.Name;
+
+			if(reader.IsEmptyElement)
+				return;
 
 			while(!done && reader.Read())
 			{
@@ -473,6 +476,9 @@ namespace Vision.Data
 			bool done = false;
 			string tag;
             string root = reader.Name;
+
+            if (reader.IsEmptyElement)
+                return;
 
             while (!done && reader.Read())
 			{
