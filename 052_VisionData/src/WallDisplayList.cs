@@ -117,6 +117,8 @@ namespace Vision.Data
 			string eltName;
 			WallDisplay panel;
 			string name = reader.Name;
+			if (reader.IsEmptyElement)
+				return;
 	
 			// Stops at the closing tag of the list element, or at the first child element that is
 			// not a WallDisplay.
