@@ -654,8 +654,12 @@ namespace MimeVio
 								// getters fall back to saved or connected values.
 								if(id == null || id.Length == 0)
 								{
+									this.saveID = null;
+									this.saveName = null;
 									id = CallerID;
 									name = CallerName;
+									this.saveID = string.Empty;
+									this.saveName = string.Empty;
 								}
 								else
 								{
@@ -681,12 +685,14 @@ namespace MimeVio
 								}
 								if(name == null || name.Length == 0)
 								{
+									this.saveName = null;
 									name = CallerName;
+									this.saveName = string.Empty;
 								}
 								if(name != null && name.Length > 0)
 								{
 									saveName = CtiManager.formatName(name);
-									if(saveID != null)
+									if(!String.IsNullOrEmpty(saveID))
 									{
 										display = saveID + ":" + saveName;
 									}
@@ -1110,7 +1116,7 @@ namespace MimeVio
 			{
 				m_desc.ParkLocation = dirAddress;
 			}
-			int result = TapiProvider.linePark((uint)m_Handle, parkMode, dirAddress, m_parkHandle);
+			int result = TapiProvider.linePark(m_HCall, parkMode, dirAddress, m_parkHandle);
 
 			if(result > 0)
 			{
