@@ -501,8 +501,8 @@ namespace MimeVio
 			// mode -1.
 			byte[] addrBytes = destAddress == null ? new byte[0] : TapiProvider.DefaultEncoding.GetBytes(destAddress);
 
-			// dwTotalSize is read from freshly allocated, unfilled memory.
-			lfs.dwTotalSize = Marshal.ReadInt32(fwdData);
+			// dwTotalSize covers the fixed structure and the destination address bytes.
+			lfs.dwTotalSize = (Int32)Marshal.SizeOf(lfs) + addrBytes.Length;
 			lfs.dwNumEntries = 1;
 			lfs.dwCallerAddressOffset = 0;
 			lfs.dwCallerAddressSize = 0;
