@@ -549,7 +549,7 @@ namespace   MimeVio
 		    					needed = di.dwNeededSize;
 		    					// perform call till we see success
 		    					again = ((res == LineErrReturn.LINEERR_OK) && (needed > bufSziz)) || (res == LineErrReturn.LINEERR_STRUCTURETOOSMALL);
-		    					if (again == false)
+		    					if (again == false && res == LineErrReturn.LINEERR_OK)
 		    					{
 		    						// The buffer is not freed here. Ownership passes to
 		    						// CLineCapabilities.
@@ -781,7 +781,7 @@ namespace   MimeVio
                                 // perform call till we see success
                                 again = ((res == LineErrReturn.LINEERR_OK) && (needed > bufSziz)) ||
                                         (res == LineErrReturn.LINEERR_STRUCTURETOOSMALL);
-                                if (again == false)
+                                if (again == false && res == LineErrReturn.LINEERR_OK)
                                 {
                                     // The returned output owns the buffer.
                                     return new CLineTranslateOutput(ptr);
