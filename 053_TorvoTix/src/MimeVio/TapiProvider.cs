@@ -52,7 +52,8 @@ namespace MimeVio
         internal static extern LineErrReturn lineClose(uint hLine);
 
         [DllImport("Tapi32.dll", EntryPoint = "lineCompleteCall", CharSet = CharSet.Auto, SetLastError = true)]
-        internal static extern int lineCompleteCall(uint hCall, IntPtr completionID, int dwCompletionMode);
+        internal static extern int lineCompleteCall(uint hCall, IntPtr completionID, int dwCompletionMode,
+          int dwMessageID = 0);
 
         [DllImport("Tapi32.dll", EntryPoint = "lineCompleteTransfer", CharSet = CharSet.Auto, SetLastError = true)]
         internal static extern int lineCompleteTransfer(uint hCall, uint hConsultCall, IntPtr lphConfCall,
