@@ -238,9 +238,9 @@ namespace TorvoTix.CtiServer
                 xmlReader.MoveToNextAttribute();
             while (xmlReader.MoveToNextAttribute())
             {
-                // Names are looked up on RecordContext's public fields, so only fields declared
-                // there are matched. The values are set on this instance.
-                FieldInfo f = typeof(RecordContext).GetField(xmlReader.Name);
+                // Names are looked up on this class's public fields, including those inherited
+                // from RecordContext. The values are set on this instance.
+                FieldInfo f = typeof(AspireResourceContext).GetField(xmlReader.Name);
                 if (null != f)
                 {
                     string value = xmlReader.Value;
@@ -278,11 +278,11 @@ namespace TorvoTix.CtiServer
             // Wraps the in-memory document so the attribute walk can run over it as over a stream.
             XmlReader reader = new XmlNodeReader(xmlReader);
             while (!(reader.NodeType == XmlNodeType.Element && reader.Name == "xml"))
-                reader.MoveToNextAttribute();
+                if (!reader.Read()) break;
             while (reader.MoveToNextAttribute())
             {
-                // As in ParseXml, the lookup uses RecordContext's fields.
-                FieldInfo f = typeof(RecordContext).GetField(reader.Name);
+                // As in ParseXml, the lookup uses this class's fields, including inherited ones.
+                FieldInfo f = typeof(AspireResourceContext).GetField(reader.Name);
                 if (null != f)
                 {
                     string value = reader.Value;
@@ -488,7 +488,7 @@ namespace TorvoTix.CtiServer
             AspireCallRecordContext ret = new AspireCallRecordContext();
             XmlReader reader = new XmlNodeReader(xmlReader);
             while (!(reader.NodeType == XmlNodeType.Element && reader.Name == "xml"))
-                reader.MoveToNextAttribute();
+                if (!reader.Read()) break;
             while (reader.MoveToNextAttribute())
             {
                 // The lookup uses RecordContext's public fields, so fields declared only in this
