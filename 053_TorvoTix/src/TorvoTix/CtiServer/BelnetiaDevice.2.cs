@@ -231,7 +231,7 @@ namespace TorvoTix.CtiServer
                     }
                     // Loading runs on a background thread, so this returns as soon as the thread
                     // starts. The results arrive through OnVmMessageCount.
-                    Thread th = new Thread(new ThreadStart(this.GetAllMessages));
+                    Thread th = new Thread(new ThreadStart(() => { lock (lockObject) { this.GetAllMessages(); } }));
                     th.IsBackground = true;
                     th.Start();
                     rv = true;
@@ -266,7 +266,7 @@ namespace TorvoTix.CtiServer
                         _voiceMail.OnConnectionEnded += new BELNETIA.Network.Repartee.VMInterface.VmClient.EndConnectionDelegate(_voicemail_OnConnectionEnded);
                     // In server mode no mailbox event handlers are attached. No file client or
                     // greeting list is set up either, so this instance cannot play messages.
-                    if (!ServerMode)
+                    if (!ServerMode && bNew)
                     {
                         _voiceMail.OnCommandResult += new BELNETIA.Network.Repartee.VMInterface.VmClient.CommandResultDelegate(_voiceMail_OnCommandResult);
                         _voiceMail.OnEntityAdded += new BELNETIA.Network.Repartee.VMInterface.VmClient.EntityAddedDelegate(_voiceMail_OnEntityAdded);
@@ -1176,9 +1176,9 @@ namespace TorvoTix.CtiServer
                 {
                     VmMessageArgs args = new VmMessageArgs();
                     args.MsgCount = msgCount;
-                    // The array is sized from msgCount, while the loop walks _messages.Count. The
-                    // two come from different reads of the server.
-                    args.Messages = new VmMessageInfo[msgCount];
+                    // The array is sized from _messages.Count, which the loop also walks. msgCount
+                    // comes from a different read of the server.
+                    args.Messages = new VmMessageInfo[_messages.Count];
                     for (int n = 0; n < _messages.Count; n++)
                     {
                         VmMessageInfo info = new VmMessageInfo();
