@@ -1150,9 +1150,9 @@ namespace TorvoTix.CtiServer
         {
           ElriNia.VmMessageArgs vmMessageEventArgs = new ElriNia.VmMessageArgs();
           vmMessageEventArgs.MsgCount = msgCount;
-          // The array length comes from msgCount as set by the last count query. The loop fills
-          // one entry per cached message, so any slots beyond _messages.Count stay null.
-          vmMessageEventArgs.Messages = new ElriNia.VmMessageInfo[msgCount];
+          // The array is sized from _messages.Count, which the loop also walks. msgCount comes
+          // from a different read of the server.
+          vmMessageEventArgs.Messages = new ElriNia.VmMessageInfo[_messages.Count];
           string s = string.Empty;
 
           for (int i=0; i < _messages.Count; i++)
@@ -1486,7 +1486,7 @@ namespace TorvoTix.CtiServer
             started = true;
           }
 
-          System.Threading.Thread _t1 = new System.Threading.Thread(new System.Threading.ThreadStart(this.GetAllMessages));
+          System.Threading.Thread _t1 = new System.Threading.Thread(new System.Threading.ThreadStart(delegate() { lock (lockObject) { this.GetAllMessages(); } }));
           _t1.IsBackground = true;
           _t1.Start();
           started = true;
@@ -1533,8 +1533,8 @@ namespace TorvoTix.CtiServer
           }
 
           // Disconnect removes these same handlers. The mail and call callbacks are wired only in
-          // client mode; server mode keeps just the connection-ended handler.
-          if (!ServerMode)
+          // client mode, once per client; server mode keeps just the connection-ended handler.
+          if (!ServerMode && createdNew)
           {
             _voiceMail.OnCommandResult += new VmClient.CommandResultDelegate(_voiceMail_OnCommandResult);
             _voiceMail.OnEntityAdded += new VmClient.EntityAddedDelegate(_voiceMail_OnEntityAdded);
