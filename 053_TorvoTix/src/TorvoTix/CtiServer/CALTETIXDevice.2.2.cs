@@ -636,6 +636,7 @@ namespace TorvoTix.CtiServer
                         }
                         else if (function == ButtonFunctions.Forward)
                         {
+                            fwdKey = keyNr;
                             LogUtil.Log(m_desc.Number + " Forward Lamp = " + id);
                         }
                         else if (String.Compare(sinfo, DNDKEY, true) == 0)
