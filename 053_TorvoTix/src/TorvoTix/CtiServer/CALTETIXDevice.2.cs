@@ -348,6 +348,8 @@ namespace TorvoTix.CtiServer
                     }
                     catch (System.Exception a)
                     {
+                        refreshing = false;
+                        err = 2;
                         LogUtil.Log("Line Init Exception: " + a.Message);
                     }
                 }
@@ -357,8 +359,8 @@ namespace TorvoTix.CtiServer
                 }
                 // The phone is opened only after the line has opened. A phone failure is logged
                 // but never changes err, so the return value reports the line alone: 0 when it
-                // opened, 2 when lineOpen returned null.
-                if (m_phoneDesc != null && m_Line != null)
+                // opened, 2 when lineOpen returned null or line setup threw.
+                if (err == 0 && m_phoneDesc != null && m_Line != null)
                 {
                     try
                     {
