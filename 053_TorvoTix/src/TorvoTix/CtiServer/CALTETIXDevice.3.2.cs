@@ -311,8 +311,8 @@ namespace TorvoTix.CtiServer
                             // The display is consulted only when ansKey is 0 or less. With an
                             // answer key configured, a steady lamp means not alerting whatever the
                             // display shows.
-                            if (lastDisplay.IndexOf("RING") > 0 || lastDisplay.IndexOf("CALL") > 0 ||
-                                lastDisplay.IndexOf("TRANS") > 0)
+                            if (lastDisplay.IndexOf("RING") >= 0 || lastDisplay.IndexOf("CALL") >= 0 ||
+                                lastDisplay.IndexOf("TRANS") >= 0)
                             {
                                 alerting = true;
                             }
@@ -1196,7 +1196,12 @@ namespace TorvoTix.CtiServer
 
                                 if (translate)
                                 {
-                                    dest = translateNumber(dest);
+                                    // If no translation found, just use dest as is.
+                                    string trans = translateNumber(dest);
+                                    if (!String.IsNullOrEmpty(trans))
+                                    {
+                                        dest = trans;
+                                    }
                                 }
                                 log("Dialing Transfer Destination " + dest);
                                 replyPending = m_ConsultCall.dial(dest, 0);
