@@ -289,7 +289,9 @@ namespace TorvoTix.CtiServer
 								}
 
 								disp = lastDisplay.Substring(0, 24).Trim();
-								spd += disp.Substring(1);
+								if (disp.Length > 0) {
+									spd += disp.Substring(1);
+								}
 							}
 							buttonName = "SPD" + spd;
 						} else {
