@@ -91,8 +91,8 @@ namespace TorvoTix.CtiServer
                             if (CtiManager.xpWrapper.UpdateForwardStatus(m_fwdSettings))
                             {
                                 log(String.Format("setForward: Update via XML Pro to {0}", m_fwdSettings), true);
-                                // This path never sets result, so the method returns false even
-                                // though the forward was applied.
+                                // The forward was applied, so the method reports success.
+                                result = true;
                                 doFC = false;    //all done, no feature key necessary
                             }
                             else
@@ -503,6 +503,7 @@ namespace TorvoTix.CtiServer
                                 if (CtiManager.xpWrapper.UpdateForwardStatus(m_fwdSettings))
                                 {
                                     log(String.Format("cancelForward: Update via XML Pro to {0}", m_fwdSettings), true);
+                                    result = true;
                                     doFC = false;    //all done, no feature key necessary
                                 }
                                 else
