@@ -719,6 +719,7 @@ namespace CygnusAddIn
                 {
                     // get the saved item
                     PresenceCommon.PresenceScheduleItem pItem = args.Schedule;
+                    pItem.ForeignID = appt.EntryID;
                     pItem.StartTime = appt.Start;
                     pItem.ReturnTime = appt.End;
                     pItem.Title = appt.Subject;
