@@ -385,7 +385,7 @@ namespace TorvoTix.CtiClient
 					string res = assm.GetName().Name;
 					res += "." + "B_Transfer48.bmp";
 					Stream s = assm.GetManifestResourceStream(res);
-					Bitmap image = new Bitmap(s);
+					Bitmap image = new Bitmap(new Bitmap(s));
 					this.picIcon.BackgroundImage = image;
 					s.Close();
 				}
