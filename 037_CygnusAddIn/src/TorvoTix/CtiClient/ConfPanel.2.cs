@@ -344,7 +344,7 @@ namespace TorvoTix.CtiClient
 					string res = assm.GetName().Name;
 					res += "." + "B_Conf48.bmp";
 					Stream s = assm.GetManifestResourceStream(res);
-					Bitmap image = new Bitmap(s);
+					Bitmap image = new Bitmap(new Bitmap(s));
 					this.picConf.BackgroundImage = image;
 					s.Close();
 				}
