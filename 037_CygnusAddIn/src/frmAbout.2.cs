@@ -141,6 +141,7 @@ namespace CygnusAddIn
 			// Centres the button horizontally. Width includes the border, so a 400-wide form and a
 			// 75-wide button give Left = 162.
 			btnOK.Left = (this.Width - btnOK.Width)/2;
+			picEncrypted.Visible = _encrypted;
 		}
 
 		private void InitializeComponent()
