@@ -58,6 +58,27 @@ namespace OutlookAddin.Tests
         }
 
         [Fact]
+        public void ClearingTheSelectionDisablesTheRibbonMenusEachTime()
+        {
+            using (OutlookWithAddin o = new OutlookWithAddin(CTI, "[Flags]\nConnectEnabled=false\n"))
+            {
+                o.GrantDevice("101");
+                // what ConnectMonitor records once the granted device is open
+                object status = Util.Field(o.Module, "m_status");
+                Util.SetField(o.Module, "m_status", Enum.Parse(status.GetType(), "Online"));
+                ADXRibbonMenu dial = (ADXRibbonMenu)Util.Field(o.Module, "adxRMDial");
+                for (int i = 0; i < 2; i++)
+                {
+                    o.Select(o.Contact);
+                    Assert.True(dial.Enabled);
+                    o.Explorer.Selection.Clear();
+                    ADXHost.ExplorerSelectionChange(o.Module, o.Explorer);
+                    Assert.False(dial.Enabled);
+                }
+            }
+        }
+
+        [Fact]
         public void IncomingCallPopsTheMatchingContact()
         {
             using (OutlookWithAddin o = new OutlookWithAddin(CTI, "[Flags]\nConnectEnabled=false\n"))
