@@ -197,6 +197,32 @@ public class ConfigSession : MarshalByRefObject
         return ((DataGridView)Find(grid)).Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)).ToArray();
     }
 
+    // Sorts a grid by a column, as a click on the column's header does.
+    public void Sort(string grid, int column)
+    {
+        var g = (DataGridView)Find(grid);
+        g.Sort(g.Columns[column], System.ComponentModel.ListSortDirection.Ascending);
+        Application.DoEvents();
+    }
+
+    // Presses the mouse on the icon of a row of the presence page, then picks Reset on its menu.
+    public void ResetIcon(int row)
+    {
+        Control page = Find("dgvDetails").Parent;
+        BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+        page.GetType().GetMethod("dgvDetails_CellMouseDown", own).Invoke(page, new object[] { Find("dgvDetails"),
+            new DataGridViewCellMouseEventArgs(2, row, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)) });
+        ((ToolStripMenuItem)page.GetType().GetField("ResetToolStripMenuItem", own).GetValue(page)).PerformClick();
+    }
+
+    // The states that OK on the presence page sends with a custom icon.
+    public string[] CustomImages()
+    {
+        Control page = Find("dgvDetails").Parent;
+        var d = (PresenceCommon.PresenceStateDescriptor[])page.GetType().GetMethod("GetDescriptors", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null);
+        return d.Where(x => x.HasCustomImage).Select(x => x.State.ToString()).ToArray();
+    }
+
     public void Close()
     {
         if (!form.IsDisposed) form.Close();

@@ -9,7 +9,7 @@ public class ServiceConfigTests : IDisposable
 {
     static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LorvoNix", "Shared Services");
     static readonly string SettingsFile = Path.Combine(DataFolder, "Settings.xml");
-    static readonly string[] Shared = { SettingsFile, Path.Combine(DataFolder, "OMSettings.xml") };
+    static readonly string[] Shared = { SettingsFile, Path.Combine(DataFolder, "OMSettings.xml"), Path.Combine(DataFolder, "PresenceStates.xml") };
     readonly byte[][] before;
 
     // The data folder is the one the service uses: what the tool saves there is put back after.
@@ -152,6 +152,68 @@ public class ServiceConfigTests : IDisposable
         {
             ConfigSession.End(s);
             if (own) File.Delete(beside);
+        }
+    }
+
+    [Fact]
+    public void AfterSortingTheTrunkGroupsARowShowsItsOwnGroupsTrunks()
+    {
+        AcdCommon.TrunkGroup[] groups =
+        {
+            new AcdCommon.TrunkGroup { Number = 1, Name = "Sales", Trunks = new[] { new AcdCommon.TrunkDesc { Number = 11 } } },
+            new AcdCommon.TrunkGroup { Number = 2, Name = "Support", Trunks = new[] { new AcdCommon.TrunkDesc { Number = 22 } } },
+        };
+        var page = new ServiceConfig.UcTrunkGroups { Dock = System.Windows.Forms.DockStyle.Fill };
+        page.GetType().GetMethod("Setup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, new object[] { groups });
+        using (var form = new System.Windows.Forms.Form())
+        {
+            form.Controls.Add(page);
+            form.Show();
+            System.Windows.Forms.Application.DoEvents();
+            var grid = (System.Windows.Forms.DataGridView)page.Controls.Find("dgvGroups", true)[0];
+            var trunks = (System.Windows.Forms.DataGridView)page.Controls.Find("dgvTrunks", true)[0];
+            grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Descending);
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Assert.Equal("02", grid.Rows[0].Cells[0].Value);
+            Assert.Equal("022", trunks.Rows[0].Cells[0].Value);
+        }
+    }
+
+    [Fact]
+    public void InTheSortedPresenceGridResetTakesTheCustomIconOffTheRowsOwnState()
+    {
+        // The presence server holds a custom icon for In the Office.
+        ElriNia.ICtiManager unused = ServiceSide.Manager;
+        var glue = (PresenceCommon.PresenceSrvrGlu.IPresenceGlue)Activator.GetObject(typeof(PresenceCommon.PresenceSrvrGlu.IPresenceGlue), "tcp://127.0.0.1:" + ServiceSide.Port + "/PresenceGlue.binary");
+        PresenceCommon.PresenceStateDescriptor[] held = null;
+        for (int i = 0; i < 300 && held == null; i++)
+        {
+            try { held = glue.StateDescriptors; }
+            catch (System.Runtime.Remoting.RemotingException) { System.Threading.Thread.Sleep(100); }
+        }
+        held.First(d => d.State == PresenceCommon.PresenceStates.InTheOffice).HasCustomImage = true;
+        glue.StateDescriptors = held;
+        string beside = Path.Combine(System.Windows.Forms.Application.StartupPath, "SvcConfig.ini");
+        bool own = !File.Exists(beside);
+        if (own) File.WriteAllText(beside, ConfigSession.Options("AlcatelOmni"));
+        ConfigSession s = ConfigSession.Open("AlcatelOmni");
+        try
+        {
+            Assert.True(s.WaitEnabled("btnPresence", 60));
+            s.Click("btnPresence");
+            Assert.Equal(new[] { "InTheOffice" }, s.CustomImages());
+            s.Sort("dgvDetails", 1);
+            int row = Array.IndexOf(s.Column("dgvDetails", 1), "In the Office");
+            Assert.NotEqual(0, row);
+            s.ResetIcon(row);
+            Assert.Empty(s.CustomImages());
+        }
+        finally
+        {
+            ConfigSession.End(s);
+            if (own) File.Delete(beside);
+            held.First(d => d.State == PresenceCommon.PresenceStates.InTheOffice).HasCustomImage = false;
+            glue.StateDescriptors = held;
         }
     }
 
