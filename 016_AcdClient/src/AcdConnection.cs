@@ -294,12 +294,14 @@ namespace AcdClient
             HttpChannel channel = new HttpChannel(props, RemotingSoapClientFormatterSinkProvider, RemotingSoapServerFormatterSinkProvider);
             // Register the channel 
             ChannelServices.RegisterChannel(channel, false);
+            _chl = channel;
           }
           else
           {
             TcpChannel channel = new TcpChannel(props, RemotingSoapClientFormatterSinkProvider, RemotingSoapServerFormatterSinkProvider);
             // Register the channel 
             ChannelServices.RegisterChannel(channel, false);
+            _chl = channel;
           }
         }
 
