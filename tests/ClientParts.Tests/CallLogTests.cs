@@ -90,6 +90,73 @@ namespace ClientParts.Tests
         }
 
         [Fact]
+        public void ArchiveQuotesTextThatHoldsCommasOrQuotes()
+        {
+            LogEntry e = Entry(false, 30, "201", new DateTime(2024, 3, 10, 9, 0, 0));
+            e.Name = "Smith, Jane";
+            e.Notes = "said \"call back\"";
+            using (CallLogList list = new CallLogList())
+            {
+                string csv = list.toCSVString(e, false);
+                Assert.Contains(",201,\"Smith, Jane\",", csv);
+                Assert.EndsWith(",\"said \"\"call back\"\"\"", csv);
+            }
+        }
+
+        [Fact]
+        public void AFailedArchiveLeavesTheListFollowingTheLog()
+        {
+            CallLog log = Log(Entry(false, 30, "201", new DateTime(2024, 3, 10)), Entry(false, 30, "202", new DateTime(2024, 5, 10)));
+            string file = Path.Combine(Path.GetTempPath(), "no-such-" + Guid.NewGuid().ToString("N"), "calls.csv");
+            using (CallLogList list = new CallLogList())
+            {
+                list.CurrentLog = log;
+                list.LoadList();
+                MethodInfo archive = typeof(CallLogList).GetMethod("Archive", BindingFlags.Instance | BindingFlags.NonPublic);
+                Exception ex = Assert.Throws<TargetInvocationException>(() => archive.Invoke(list, new object[] { new FileInfo(file), new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), false, null }));
+                Assert.IsType<IOException>(ex.InnerException);
+                Assert.False(log.Archiving);
+                log.removeEntry(log.LogEntries.Single(e => e.Number == "202"));
+                Assert.Equal(new[] { "201" }, Numbers(list));
+            }
+        }
+
+        [Fact]
+        public void RemovingACallKeepsEveryRowOnItsOwnCall()
+        {
+            DateTime now = DateTime.Now;
+            LogEntry gone = Entry(false, 30, "202", now.AddMinutes(-2));
+            CallLog log = Log(Entry(false, 30, "201", now.AddMinutes(-3)), gone, Entry(false, 30, "203", now.AddMinutes(-1)));
+            using (CallLogList list = new CallLogList())
+            {
+                list.CurrentLog = log;
+                list.LoadList();
+                log.removeEntry(gone);
+                DataGridView grid = list.Controls.OfType<DataGridView>().Single();
+                Assert.Equal(2, grid.Rows.Count);
+                // Column 0 is the icon, so the number is grid column NUMBER + 1.
+                foreach (DataGridViewRow r in grid.Rows)
+                    Assert.Equal(((LogEntry)r.Tag).Number, r.Cells[(int)ListCols.NUMBER + 1].Value);
+            }
+        }
+
+        [Fact]
+        public void ResizingAColumnStoresItsOwnWidth()
+        {
+            using (Form f = new Form())
+            {
+                CallLogList list = new CallLogList();
+                f.Controls.Add(list);
+                f.Show();
+                DataGridView grid = list.Controls.OfType<DataGridView>().Single();
+                grid.Columns[(int)ListCols.NUMBER + 1].Width = 111;
+                grid.Columns[(int)ListCols.NOTE + 1].Width = 150;
+                Assert.Equal(111, list.CurrentSizes[(int)ListCols.NUMBER]);
+                Assert.Equal(150, list.CurrentSizes[(int)ListCols.NOTE]);
+            }
+        }
+
+        [Fact]
         public void ArchiveOfAnEmptyRangeWritesNothing()
         {
             CallLog log = Log(Entry(false, 30, "201", new DateTime(2024, 3, 10)));
