@@ -144,5 +144,34 @@ namespace ClientParts.Tests
             Assert.Equal(new[] { "Sales", "2", "2" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Take(3).Select(c => c.Value));
             acd.CloseMonitors();
         }
+
+        [Fact]
+        public void AnMisServerOnTcpIsReachedWhenHttpFails()
+        {
+            // The refresh loop tries http first and then tcp, on the same address and port.
+            int tcpPort = OpenApiTests.FreePort();
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(bin, "CtiSuite.sln"))) bin = Path.GetDirectoryName(bin.TrimEnd('/'));
+            string tcpData = Path.GetTempFileName();
+            File.Copy(data, tcpData, true);
+            Process tcp = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --type tcp --data \"{2}\"",
+                Path.Combine(bin, "bin", "VisionService.exe"), tcpPort, tcpData)) { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                Assert.True(tcp.StandardOutput.ReadLineAsync().Wait(20000), "the MIS server listens");
+                Mock<ICtiClient> client = new Mock<ICtiClient>();
+                client.Setup(c => c.CurSettings).Returns(new UserSettings());
+                AcdConnection acd = new AcdConnection(client.Object, new AcdSettings { IsEnabled = true, ServerIp = "127.0.0.1", ServerPort = tcpPort.ToString() });
+                Assert.False(acd.Connect("http"));
+                Assert.True(acd.Connect("tcp"));
+                Assert.Equal(3, acd.AgentStateTable.Rows.Count);
+            }
+            finally
+            {
+                if (!tcp.HasExited) tcp.Kill();
+                tcp.WaitForExit(5000);
+                File.Delete(tcpData);
+            }
+        }
     }
 }
