@@ -104,6 +104,26 @@ namespace CrmPlugins.Tests
             }
         }
 
+        [Fact]
+        public void LogoffStopsTheReceiver_AndTheNextLogonAnswersAgain()
+        {
+            using (ActSession s = new ActSession("BUSINESS_PHONE", "(555) 555-0100"))
+            {
+                s.Logon();
+                int port = s.Port;
+                Assert.Equal("5555550100=Jane Smith", s.Query("find=5555550100"));
+                s.App.Logoff();
+                // The logged-off plug-in no longer answers on its port.
+                Assert.Null(s.Query("find=5555550100"));
+                s.App.Logon();
+                Stopwatch sw = Stopwatch.StartNew();
+                while (ActSession.PublishedPort() == "" && sw.ElapsedMilliseconds < 5000)
+                    Thread.Sleep(20);
+                Assert.Equal(port.ToString(), ActSession.PublishedPort());
+                Assert.Equal("5555550100=Jane Smith", s.Query("find=5555550100"));
+            }
+        }
+
         [Theory]
         [InlineData("MOBILE_PHONE", "555-0142", "getname=555-0142", "555-0142=Jane Smith")]
         [InlineData("HOME_PHONE", "555 0143", "find=555 0143", "555 0143=Jane Smith")]
