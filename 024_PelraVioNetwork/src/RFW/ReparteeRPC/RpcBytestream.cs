@@ -103,9 +103,10 @@ namespace PelraVio.Network.RFW.ReparteeRPC
 						bufferBytesRead++;
 
 						// A 0xEF byte marks a run. A count of 4 or more is followed by the value
-						// byte, so EF 05 41 gives five 0x41. Below 4, the count byte itself is
-						// repeated, so EF 02 gives 02 02 and EF 00 gives nothing.
+						// byte, so EF 05 41 gives five 0x41. Below 4, the marker itself is
+						// repeated, so EF 02 gives EF EF and EF 00 gives nothing.
 						ushort repetitions = System.Convert.ToUInt16( currentByte );
+						currentByte = 0xef;
 
 						if( repetitions >= 4 )
 						{
