@@ -80,7 +80,8 @@ namespace VoicemailServer
 
         /// <summary>
         /// The run-length form the clients' ReadRLECompressed expands: a ushort count of encoded
-        /// bytes, then the bytes, where 0xEF n v stands for n (4 or more) copies of v.
+        /// bytes, then the bytes, where 0xEF n v stands for n (4 or more) copies of v, and 0xEF n
+        /// with n below 4 for n copies of 0xEF itself.
         /// </summary>
         public Reply RleCompressed(byte[] data)
         {
@@ -92,6 +93,11 @@ namespace VoicemailServer
                 if (run >= 4)
                 {
                     encoded.WriteByte(0xEF); encoded.WriteByte((byte)run); encoded.WriteByte(data[i]);
+                    i += run;
+                }
+                else if (data[i] == 0xEF)
+                {
+                    encoded.WriteByte(0xEF); encoded.WriteByte((byte)run);
                     i += run;
                 }
                 else
