@@ -1,5 +1,6 @@
 // Copied from 001 BELNETIA.Network.XDPP.XDPPService (the same class), with 024's Av* names.
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Net.Sockets;
 
@@ -11,7 +12,7 @@ namespace PelraVio.Network.XDPP
 {
     /// <summary>
     /// Service layer that splits received TCP bytes into packets and raises one event per packet
-    /// type; one packet buffer is shared by every connection this service handles.
+    /// type; each connection this service handles has its own packet buffer.
     /// </summary>
     public sealed class XDPPService : AvTCPIPService
     {
@@ -31,7 +32,7 @@ namespace PelraVio.Network.XDPP
         public event ConnectionRawDataEventHandler ConnectionRawDataReceived;
 
         // Members:
-        private DataPacketBuffer _packetBuffer = new DataPacketBuffer(1024);
+        private readonly Dictionary<AvTCPIPConnection, DataPacketBuffer> _packetBuffers = new Dictionary<AvTCPIPConnection, DataPacketBuffer>();
 
         // Constructor:
         public XDPPService()
@@ -53,7 +54,10 @@ namespace PelraVio.Network.XDPP
                 // Raised with BeginInvoke so a slow handler cannot delay the first Receive below;
                 // handlers therefore run on a pool thread and may run after data has started
                 // arriving.
-                ConnectionOpened.BeginInvoke(connectEvent.TcpConnection, null, null);
+                foreach (ConnectionChangedEventHandler handler in ConnectionOpened.GetInvocationList())
+                {
+                    handler.BeginInvoke(connectEvent.TcpConnection, null, null);
+                }
             }
 
             // Starts the asynchronous receive chain; without this call no data is ever read from
@@ -82,6 +86,11 @@ namespace PelraVio.Network.XDPP
                 ConnectionClosed(disconnectEvent.TcpConnection);
             }
 
+            lock (_packetBuffers)
+            {
+                _packetBuffers.Remove(disconnectEvent.TcpConnection);
+            }
+
             if(_log.IsTraceEnabled)
             {
                 _log.Trace("OnDisconnected exit");
@@ -100,7 +109,16 @@ namespace PelraVio.Network.XDPP
             // A null buffer or zero length adds nothing, so parsing is skipped entirely.
             if ((transferEvent.Buffer != null) && (transferEvent.Length > 0))
             {
-                _packetBuffer.Push(transferEvent.Buffer, transferEvent.Length);
+                DataPacketBuffer packetBuffer;
+                lock (_packetBuffers)
+                {
+                    if (!_packetBuffers.TryGetValue(transferEvent.TcpConnection, out packetBuffer))
+                    {
+                        packetBuffer = new DataPacketBuffer(1024);
+                        _packetBuffers[transferEvent.TcpConnection] = packetBuffer;
+                    }
+                }
+                packetBuffer.Push(transferEvent.Buffer, transferEvent.Length);
 
                 DataPacket packet = null;
                 XDPPPacketFormatter.PacketType packetType = XDPPPacketFormatter.PacketType.Invalid;
@@ -111,7 +129,7 @@ namespace PelraVio.Network.XDPP
                     // Reset before each Pop so a stale type from the previous pass cannot keep the
                     // loop running.
                     packetType = XDPPPacketFormatter.PacketType.Invalid;
-                    packet = _packetBuffer.Pop(out packetType, out acknowledgementCode, out buffer);
+                    packet = packetBuffer.Pop(out packetType, out acknowledgementCode, out buffer);
                     switch (packetType)
                     {
                         case XDPPPacketFormatter.PacketType.Request: // DataPacket sent by external appl.
@@ -160,7 +178,7 @@ namespace PelraVio.Network.XDPP
                     }
 
                     // Loop back and process until no valid packet can be built.
-                } while ((packetType == XDPPPacketFormatter.PacketType.Request) || (packetType == XDPPPacketFormatter.PacketType.Acknowledgement));
+                } while ((packetType == XDPPPacketFormatter.PacketType.Request) || (packetType == XDPPPacketFormatter.PacketType.Acknowledgement) || (packetType == XDPPPacketFormatter.PacketType.Raw));
             }
 
             if(_log.IsTraceEnabled)
