@@ -211,16 +211,16 @@ namespace PelraVio.Network.XDPP {
 			Send(packet);
 
 			int timeNeeded = 0;
-			// A timeout of zero or less skips waiting and returns 0. This includes
-			// SEND_WAIT_TIMEOUT, which is -1.
-			if(waitTimeout > 0) {
+			// A timeout of zero or less skips waiting and returns 0, except
+			// SEND_WAIT_TIMEOUT, which is -1 and waits without a limit.
+			if(waitTimeout > 0 || waitTimeout == SEND_WAIT_TIMEOUT) {
 				int tempWait = 0;
 
 				bool isFound = false;
 				do{
 					// Each wait covers only the time that remains. For a 5000 ms timeout with 1200
 					// ms already gone, the wait is 3800 ms.
-					if(_waitEvent.WaitOne((waitTimeout - tempWait), false)) {
+					if(_waitEvent.WaitOne(waitTimeout == SEND_WAIT_TIMEOUT ? Timeout.Infinite : (waitTimeout - tempWait), false)) {
 						_waitEvent.Reset();
 
 						lock(_acknowledgements.SyncrhonizationObject) {
@@ -252,7 +252,7 @@ namespace PelraVio.Network.XDPP {
 					// Elapsed time is measured again after every wake-up or timeout, and the loop
 					// stops once it reaches waitTimeout.
 					tempWait = (int)DateTime.Now.Subtract(start).TotalMilliseconds;
-				} while(tempWait < waitTimeout);
+				} while(waitTimeout == SEND_WAIT_TIMEOUT || tempWait < waitTimeout);
 
 				if(!isFound) {
 					timeNeeded = -1;
