@@ -107,9 +107,15 @@ namespace PelraVio.Network.XDPP
 
                         // Validate the tail of the packet
                         int tail = index + lenAdjust - 1;
-                        // A candidate whose end lies beyond the received data, or whose last byte
-                        // is not ETX, is skipped and the scan resumes at the next byte.
-                        if (tail >= streamLength || buffer[tail] != XDPPPacketFormatter.Defs.ETX)
+                        // A candidate whose end lies beyond the received data stops the scan until
+                        // more data arrives, so bytes inside it are not taken for a later packet.
+                        // One whose last byte is not ETX is skipped and the scan resumes at the
+                        // next byte.
+                        if (tail >= streamLength)
+                        {
+                            break;
+                        }
+                        if (buffer[tail] != XDPPPacketFormatter.Defs.ETX)
                         {
                             // Invalid packet
                             continue;
