@@ -81,11 +81,12 @@ namespace BELNETIA.Network.TCPIP
 				throw new ArgumentNullException();
 			}
 			
+			Socket socket = null;
 			try {								
 				// A spec that is not an AcceptSpec leaves spec null, and the
 				// NullReferenceException that follows is reported through HandleException.
 				AcceptSpec spec = acceptConnectionsSpec as AcceptSpec;
-				Socket socket = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+				socket = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 				// Only the port of the given endpoint is used; the socket binds on all IPv4
 				// interfaces.
 				socket.Bind (new IPEndPoint (IPAddress.Any, spec.LocalEndPoint.Port));
@@ -94,6 +95,8 @@ namespace BELNETIA.Network.TCPIP
 				if (mode == CommsTypes.SynchMode.Asynchronous)
 				{
 					socket.BeginAccept (new AsyncCallback (AcceptCallback), socket);
+					// The listener stays open for further asynchronous accepts.
+					socket = null;
 				}
 				else
 				{
@@ -111,6 +114,13 @@ namespace BELNETIA.Network.TCPIP
 			catch (Exception e)
 			{
 				this.HandleException (new CommsException ("Error during server Accept()", e));
+			}
+			finally
+			{
+				if (socket != null)
+				{
+					socket.Close ();
+				}
 			}
 			
 			if (_log.IsDebugEnabled)
