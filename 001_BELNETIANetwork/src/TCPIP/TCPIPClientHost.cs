@@ -59,6 +59,7 @@ namespace BELNETIA.Network.TCPIP
 
 					// create a new TCP/IP socket
 				Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+				if (connectSpec.LocalPort != 0) { socket.Bind(new IPEndPoint(IPAddress.Any, connectSpec.LocalPort)); }
 
 					// and try to connect to it
 				if (SynchMode.Asynchronous == mode)
@@ -163,6 +164,7 @@ namespace BELNETIA.Network.TCPIP
 				// the important piece of information that we need to establish a TCP/IP
 				// client connection is the endpoint
 			private IPEndPoint _remoteEndPoint;
+			private int _localPort = 0;
 
 			/// <summary>
 			/// Takes the endpoint as given with no DNS lookup.
@@ -194,8 +196,8 @@ namespace BELNETIA.Network.TCPIP
 			}
 
 			/// <summary>
-			/// The local port is accepted but not stored or used; only the remote endpoint takes
-			/// effect.
+			/// The socket is bound to the local port before it connects; 0 lets the system pick
+			/// one.
 			/// </summary>
 			public ConnectSpec(int localPort, IPEndPoint remoteEndPoint)
 			{
@@ -203,6 +205,7 @@ namespace BELNETIA.Network.TCPIP
 
 				if (remoteEndPoint == null) { throw new System.ArgumentNullException(); }
 				_remoteEndPoint = remoteEndPoint;
+				_localPort = localPort;
 
 				if (_log.IsDebugEnabled) { _log.Debug("Exit method : TCPIPClientHost.ConnectSpec.ConnectSpec"); }
 			}
@@ -255,6 +258,8 @@ namespace BELNETIA.Network.TCPIP
 			#region Properties
 
 			public IPEndPoint RemoteEndPoint { get { return _remoteEndPoint; } }
+
+			internal int LocalPort { get { return _localPort; } }
 
 			#endregion
 		}
