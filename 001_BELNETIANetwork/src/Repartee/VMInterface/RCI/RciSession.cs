@@ -197,7 +197,10 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 				{
 	 				// close the boxlink
 					//
-					CloseBoxLink();
+					if (_userInfo != null)
+					{
+						CloseBoxLink();
+					}
 					
 					try {
 						_userInfo = null;																	
