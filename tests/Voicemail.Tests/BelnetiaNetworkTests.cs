@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading;
@@ -114,6 +115,47 @@ namespace Voicemail.Tests
                 Assert.True(ended.WaitOne(10000), string.Join(",", statuses));
                 lock (statuses)
                     Assert.Equal(new[] { MakeCallStatus.CallingSubscriber, MakeCallStatus.CallingTarget, MakeCallStatus.CompletedSuccessfully }, statuses.ToArray());
+                client.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RemoteFile_OpenedToWrite_OverwritesInPlace()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                FileClient files = new FileClient(IPAddress.Loopback, vm.Port);
+                RemoteFile remote = files.GetRemoteFile("100\\messages\\7.vox");
+                remote.Open(FileMode.Open, FileAccess.Write, true);
+                Assert.Equal((short)2, remote.Write(new Bytestream(new byte[] { 1, 2 })));
+                remote.Close();
+                Assert.Equal(new byte[] { 1, 2 }.Concat(vm.Audio.Skip(2)), File.ReadAllBytes(vm.MessageFile));
+                files.Dispose();
+            }
+        }
+
+        [Fact]
+        public void VmClient_SecondMakeCallDuringACall_IsRefusedAndTheCallGoesOn()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient client = new VmClient(IPAddress.Loopback, vm.Port);
+                Assert.True(client.OpenSession("100", "1234"));
+                List<MakeCallStatus> statuses = new List<MakeCallStatus>();
+                ManualResetEvent ended = new ManualResetEvent(false);
+                client.OnMakeCallStatus += status =>
+                {
+                    lock (statuses) statuses.Add(status);
+                    if (status == MakeCallStatus.CompletedSuccessfully || status == MakeCallStatus.Aborted) ended.Set();
+                };
+                Assert.True(client.MakeCall("2200"));
+                Assert.False(client.MakeCall("2300"));
+                Assert.True(ended.WaitOne(10000), string.Join(",", statuses));
+                lock (statuses)
+                {
+                    Assert.DoesNotContain(MakeCallStatus.Aborted, statuses);
+                    Assert.Equal(MakeCallStatus.CompletedSuccessfully, statuses.Last());
+                }
                 client.Dispose();
             }
         }

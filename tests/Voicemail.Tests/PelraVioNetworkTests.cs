@@ -97,5 +97,46 @@ namespace Voicemail.Tests
                 client.Dispose();
             }
         }
+
+        [Fact]
+        public void ReparteeRemoteFile_OpenedToWrite_OverwritesInPlace()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                ReparteeFileClient files = new ReparteeFileClient(IPAddress.Loopback, vm.Port);
+                ReparteeRemoteFile remote = files.GetRemoteFile("100\\messages\\7.vox");
+                remote.Open(FileMode.Open, FileAccess.Write, true);
+                Assert.Equal((short)2, remote.Write(new AvBytestream(new byte[] { 1, 2 })));
+                remote.Close();
+                Assert.Equal(new byte[] { 1, 2 }.Concat(vm.Audio.Skip(2)), File.ReadAllBytes(vm.MessageFile));
+                files.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ReparteeVm_SecondMakeCallDuringACall_IsRefusedAndTheCallGoesOn()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                ReparteeVm client = new ReparteeVm(IPAddress.Loopback, vm.Port);
+                Assert.True(client.OpenSession("100", "1234"));
+                List<MakeCallStatus> statuses = new List<MakeCallStatus>();
+                ManualResetEvent ended = new ManualResetEvent(false);
+                client.OnMakeCallStatus += status =>
+                {
+                    lock (statuses) statuses.Add(status);
+                    if (status == MakeCallStatus.CompletedSuccessfully || status == MakeCallStatus.Aborted) ended.Set();
+                };
+                Assert.True(client.MakeCall("2200"));
+                Assert.False(client.MakeCall("2300"));
+                Assert.True(ended.WaitOne(10000), string.Join(",", statuses));
+                lock (statuses)
+                {
+                    Assert.DoesNotContain(MakeCallStatus.Aborted, statuses);
+                    Assert.Equal(MakeCallStatus.CompletedSuccessfully, statuses.Last());
+                }
+                client.Dispose();
+            }
+        }
     }
 }
