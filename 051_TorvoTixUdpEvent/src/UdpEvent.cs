@@ -700,8 +700,7 @@ namespace TorvoTix.UdpEvent
         }
 
         /// <summary>
-        /// Setting this changes the address and port used by Initialize and by every rebind in
-        /// ReceiveProc.
+        /// Setting this changes the port bound by Initialize and by every rebind in ReceiveProc.
         /// </summary>
         public IPEndPoint LocalEndpoint { get { return (m_local); } set { m_local = value; } }
         public IPEndPoint RemoteEndpoint { get { return (m_remote); } }
@@ -1006,9 +1005,8 @@ namespace TorvoTix.UdpEvent
                                 // to send back events or poll events according
                                 // to the remote's design.... 
                                 m_sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                                // Rebinding uses m_local, the chosen local address and port,
-                                // rather than the Any address bound in Initialize.
-                                m_sock.Bind(m_local);
+                                // Rebinds to IPAddress.Any on m_local's port, as Initialize did.
+                                m_sock.Bind(new IPEndPoint(IPAddress.Any, m_local.Port));
                                 active = true;
                                 count = 0;
                                 Log("UdpEventReceiver.ReceiveProc Re-bind of socket succeeded");
@@ -1046,7 +1044,7 @@ namespace TorvoTix.UdpEvent
                         // to send back events or poll events according
                         // to the remote's design.... 
                         m_sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                        m_sock.Bind(m_local);
+                        m_sock.Bind(new IPEndPoint(IPAddress.Any, m_local.Port));
                         active = true;
                         Log("UdpEventReceiver.ReceiveProc Re-bind of socket succeeded");
                         count = 0;
