@@ -144,8 +144,8 @@ namespace Vision.Data
 
             if (File.Exists(fullName))
             {
-                DateTime time = info.LastAccessTime;
-                // A same-named file last accessed on another day belongs to an earlier month, so
+                DateTime time = info.LastWriteTime;
+                // A same-named file last written on another day belongs to an earlier month, so
                 // it is deleted and not appended to.
                 if (!time.Date.Equals(DateTime.Today))
                 {
