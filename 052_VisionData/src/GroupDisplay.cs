@@ -74,6 +74,9 @@ namespace Vision.Data
                 UniqueID = attrValue;
             }
 
+            if( reader.IsEmptyElement )
+                return;
+
             // The loop ends when the reader leaves the subtree, meets another element at the
             // starting depth, or reaches this element's end tag.
             while( reader.Read() ) {
