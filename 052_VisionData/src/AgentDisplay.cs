@@ -395,6 +395,8 @@ namespace Vision.Data
 			string streamName = reader.Name;
 			AgentDisplay agent;
 
+			if(reader.IsEmptyElement)
+				return;
 			done = reader.Read();
 			while(done)
 			{
