@@ -163,7 +163,7 @@ namespace Vision.Data
 			string endElement = reader.Name;
 
 			// This assumes we will be placed on an initial XmlElement
-			getNext = reader.Read();
+			getNext = !reader.IsEmptyElement && reader.Read();
 
 			// The children we currently make up
 			while(getNext)
