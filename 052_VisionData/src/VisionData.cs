@@ -1098,9 +1098,9 @@ namespace Vision.Data
 			writer.WriteAttributeString("Duration", Convert.ToString(m_duration));
 			writer.WriteAttributeString("DisplayTime", Convert.ToString(m_holdTime));
 			// The hh and tt pattern writes a 12-hour clock with an AM/PM designator in the current
-			// culture. Deserialize parses it with the same pattern and culture, so a file read
-			// under a different culture may fail to parse.
-			writer.WriteAttributeString("StartTime", m_startTime.ToString("MM/dd/yyyy hh:mm:ss tt"));
+			// culture; a culture without designators gets the 24-hour HH instead. Deserialize parses
+			// either in the same culture, so a file read under a different culture may fail to parse.
+			writer.WriteAttributeString("StartTime", m_startTime.ToString(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator.Length == 0 ? "MM/dd/yyyy HH:mm:ss tt" : "MM/dd/yyyy hh:mm:ss tt"));
 			writer.WriteAttributeString("AlertTone", m_tone);
 			writer.WriteAttributeString("user2user", Convert.ToString(m_user2user));
 
@@ -1204,8 +1204,8 @@ namespace Vision.Data
 					if (temp != null)
 					{
 						m_startTime = DateTime.ParseExact(temp, 
-							"MM/dd/yyyy hh:mm:ss tt", 
-							System.Globalization.CultureInfo.CurrentCulture);
+							new string[] { "MM/dd/yyyy hh:mm:ss tt", "MM/dd/yyyy HH:mm:ss tt" }, 
+							System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None);
 					}
 					temp = reader.GetAttribute("Duration");
 					if (temp != null)
