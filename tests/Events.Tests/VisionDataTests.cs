@@ -1,6 +1,7 @@
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Xml;
 using Vision.Data;
 using Xunit;
 
@@ -78,5 +79,101 @@ public class VisionDataTests
         Assert.Equal("Support", rt.Rows[1]["Queue"]);
         Assert.Equal("4", rt.Rows[0]["Waiting"].ToString());
         Assert.Equal("Calls Waiting", rt.Columns["Waiting"].Caption);
+    }
+
+    [Fact]
+    public void GroupsWithoutAgentsKeepWhatFollows()
+    {
+        // a group with no agents and no messages is written as an empty element
+        VisionData v = new VisionData();
+        GroupDisplay sales = new GroupDisplay();
+        sales.Name = "Sales";
+        v.Groups.Add(sales);
+        GroupDisplay support = new GroupDisplay();
+        support.Name = "Support";
+        v.Groups.Add(support);
+        FlatPanelDisplay panel = new FlatPanelDisplay();
+        panel.Name = "Hall";
+        v.FlatPanels.Add(panel);
+
+        string file = Path.GetTempFileName();
+        v.Save(file);
+        VisionData r = new VisionData();
+        r.Load(file);
+        File.Delete(file);
+
+        Assert.Equal(2, r.Groups.Count);
+        Assert.Equal("Support", r.Groups[1].Name);
+        Assert.Equal("Hall", r.FlatPanels[0].Name);
+    }
+
+    [Fact]
+    public void DataContainerKeepsTheDataSetAfterAnEmptyOne()
+    {
+        DataContainer c = new DataContainer("Stats");
+        c.Add("Empty");
+        c.Add("Queues").Tables.Add("Calls").Columns.Add("Queue", typeof(string));
+        c.GetTable("Queues", "Calls").Rows.Add("Sales");
+
+        string file = Path.GetTempFileName();
+        c.Save(file);
+        DataContainer r = new DataContainer();
+        r.Load(file);
+        File.Delete(file);
+
+        Assert.Equal(0, r.GetDataSet("Empty").Tables.Count);
+        Assert.Equal("Sales", r.GetTable("Queues", "Calls").Rows[0]["Queue"]);
+    }
+
+    [Fact]
+    public void DataMessageWithoutHeadersRoundTrips()
+    {
+        DataMessage m = new DataMessage();
+        m.Name = "Queues";
+        foreach (int depth in new[] { 0, 1 })
+        {
+            MsgRow row = new MsgRow();
+            row.Depth = depth;
+            MsgCell cell = new MsgCell();
+            cell.Text = "row" + depth;
+            row.Cells.Add(cell);
+            m.Rows.Add(row);
+        }
+        StringWriter sw = new StringWriter();
+        XmlTextWriter w = new XmlTextWriter(sw);
+        m.Serialize(w);
+        w.Flush();
+
+        DataMessage r = new DataMessage();
+        r.Deserialize(new XmlTextReader(new StringReader(sw.ToString())));
+
+        Assert.Empty(r.Headers);
+        Assert.Equal(2, r.Rows.Count);
+        Assert.Equal("row0", r.Rows[0].Cells[0].Text);
+        Assert.Equal(1, r.Rows[1].Depth);
+        Assert.Contains("row1", r.ToString());
+    }
+
+    [Fact]
+    public void TextMessageKeepsScheduleStyleAndOptions()
+    {
+        DisplayMessage msg = new DisplayMessage();
+        msg.Name = "Notice";
+        msg.Text = "Lunch at noon";
+        msg.Schedule.HoldTime = 42;
+        msg.Style = "Bold";
+        msg.DisplayOptions = "Scroll";
+        StringWriter sw = new StringWriter();
+        XmlTextWriter w = new XmlTextWriter(sw);
+        msg.Serialize(w);
+        w.Flush();
+
+        DisplayMessage r = new DisplayMessage();
+        r.Deserialize(new XmlTextReader(new StringReader(sw.ToString())), null);
+
+        Assert.Equal("Lunch at noon", r.Text);
+        Assert.Equal(42, r.Schedule.HoldTime);
+        Assert.Equal("Bold", r.Style);
+        Assert.Equal("Scroll", r.DisplayOptions);
     }
 }
