@@ -92,4 +92,66 @@ public class UdpEventTests
         Assert.ThrowsAny<Exception>(() => s.QueueEvent("x"));
         Assert.Equal(0, s.PendingCount);
     }
+
+    // Surrogate whose remote fetch fails while Fail is set.
+    class FlakySurrogate : UdpEventSource
+    {
+        public bool Fail;
+
+        public FlakySurrogate() : base(Guid.NewGuid(), new IPEndPoint(IPAddress.Loopback, 1)) { }
+
+        public override object[] RetrievePendingEvents()
+        {
+            if (Fail) throw new SocketException();
+            return base.RetrievePendingEvents();
+        }
+    }
+
+    [Fact]
+    public void FailedFetchKeepsEventsNotYetDispatched()
+    {
+        FlakySurrogate surrogate = new FlakySurrogate();
+        UdpEventSource source = new UdpEventSource(Guid.NewGuid(), new IPEndPoint(IPAddress.Loopback, 1));
+        source.Surrogate = surrogate;
+        surrogate.QueueEvent("call 7 ringing");
+        source.FetchEvents(null);
+        surrogate.Fail = true;
+        source.FetchEvents(null);
+
+        Assert.True(source.HasEvents);
+        Assert.Equal(new object[] { "call 7 ringing" }, source.RetrievePendingEvents());
+    }
+
+    [Fact]
+    public void ReceiverHearsOtherLocalAddressesAfterARebind()
+    {
+        // A loopback server leaves the receiver's endpoint on 127.0.0.1; 127.0.0.2 stands for
+        // another address of this machine.
+        UdpEventReceiver receiver = new UdpEventReceiver("127.0.0.1", FreeUdpPort(), 0);
+        Listener source = new Listener(Guid.NewGuid(), receiver.LocalEndpoint);
+        try
+        {
+            Assert.True(receiver.Initialize());
+            receiver.AddSource(source);
+            source.QueuedTime = DateTime.MinValue;
+            int port = receiver.LocalEndpoint.Port;
+            using (UdpClient u = new UdpClient())
+            {
+                // an empty datagram makes the receiver rebind its socket
+                u.Send(new byte[0], 0, new IPEndPoint(IPAddress.Loopback, port));
+                Thread.Sleep(500);
+                byte[] id = source.ID.ToByteArray();
+                for (int i = 0; i < 30 && source.QueuedTime == DateTime.MinValue; i++)
+                {
+                    u.Send(id, id.Length, new IPEndPoint(IPAddress.Parse("127.0.0.2"), port));
+                    Thread.Sleep(100);
+                }
+            }
+            Assert.NotEqual(DateTime.MinValue, source.QueuedTime);
+        }
+        finally
+        {
+            receiver.Shutdown();
+        }
+    }
 }
