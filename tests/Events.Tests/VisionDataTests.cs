@@ -176,4 +176,19 @@ public class VisionDataTests
         Assert.Equal("Bold", r.Style);
         Assert.Equal("Scroll", r.DisplayOptions);
     }
+
+    [Fact]
+    public void CopyWithoutAReferenceTableGivesHeadersAndAFillerRow()
+    {
+        DataTable t = new DataTable("Queues");
+        t.Columns.Add("Queue", typeof(string));
+        t.ExtendedProperties["FixedColumns"] = "true";
+        DisplayMessage msg = new DisplayMessage(t);
+        DataMessage dm = new DataMessage();
+
+        msg.CopyTo(dm, "White", false);
+
+        Assert.Single(dm.Headers);
+        Assert.Single(dm.Rows);
+    }
 }
