@@ -230,7 +230,7 @@ namespace CtiConsole
                         // current device number. Both use the enhanced voicemail password.
                         if (m_client.BelnetiaVM)
                             m_client.VmHandler.Startup(m_client.CurSettings.BelnetiaVmSettings.BelnetiaID, m_client.CurSettings.EnhancedVMSettings.Password);
-                        else
+                        else if (m_client.CurrentDevice != null)
                             m_client.VmHandler.Startup(m_client.CurrentDevice.Number, m_client.CurSettings.EnhancedVMSettings.Password);
                     }
                     this.Cursor = Cursors.Default;
