@@ -304,8 +304,8 @@ namespace CtiConsole
                 int virtualKeyCode = (int)hotkey;
                 int modifiers = 0;
                 // The Keys modifier bits are translated to the Win32 MOD_ flags: MOD_ALT is 1,
-                // MOD_CONTROL is 2 and MOD_SHIFT is 4. Only a single modifier is recognised.
-                // Combinations such as Ctrl+Shift match no case and register with no modifier.
+                // MOD_CONTROL is 2 and MOD_SHIFT is 4. Combinations such as Ctrl+Shift are
+                // translated bit by bit.
                 switch (((int)hotkey >> 16))
                 {
                     case 1:		//SHIFT
@@ -316,6 +316,9 @@ namespace CtiConsole
                         break;
                     case 4:		//ALT
                         modifiers = 1;
+                        break;
+                    default:	//combinations of modifiers
+                        modifiers = ((((int)hotkey >> 16) & 1) != 0 ? 4 : 0) | (((int)hotkey >> 16) & 2) | ((((int)hotkey >> 16) & 4) != 0 ? 1 : 0);
                         break;
                 }
                 // The modifier bits are removed, leaving only the virtual key code. For example,
