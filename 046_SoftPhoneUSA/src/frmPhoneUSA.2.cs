@@ -110,9 +110,9 @@ namespace SoftPhoneUSA
             bool isDssVis = (BackgroundImage == imgMedLarge);
 
             // The dss keys are moved by a relative offset, so the shift runs only when the visible
-            // panel and the opt1/dss1 positions disagree. An unconditional shift would move them
-            // further on every call.
-            if (isDssVis != (opt1.Left == dss1.Left))
+            // panel and the dss1 position (moved from dssLeft or not) disagree. An unconditional
+            // shift would move them further on every call.
+            if (isDssVis != (dss1.Left != dssLeft))
             {
                 foreach (Control ctrl in this.Controls)
                 {
