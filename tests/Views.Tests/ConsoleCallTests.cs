@@ -256,6 +256,36 @@ namespace Views.Tests
             }
         }
 
+        // In the custom-layout sort mode a saved layout of another panel leaves this one's keys in
+        // their own order.
+        [Fact]
+        public void SpeedDialsStayWhenOnlyAnotherPanelHasASavedLayout()
+        {
+            Client client = Pbx.NewClient(Pbx.Dev("109"), LicenseMode.Superior, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
+            ContactItem dave = new ContactItem(new FullName("Dave", "Smith"), "110") { UniqueID = "D110" };
+            ContactList extensions = new ContactList();
+            extensions.Add(dave);
+            Pbx.Set(client, "m_extensions", extensions);
+            Pbx.Set(client, "m_speedList", new StringCollection { "D110" });
+            BlfGroupList groups = new BlfGroupList();
+            groups.Add(new BlfGroup { Name = "Speed", UniqueID = "SPEED" });
+            Pbx.Set(client, "m_groups", groups);
+            CtiClientCommon.UserSettings settings = new CtiClientCommon.UserSettings();
+            CtiClientCommon.PanelLayout other = new CtiClientCommon.PanelLayout { GroupName = "Other" };
+            other.UniqueIDs.Add("D110");
+            settings.PanelLayouts.Layouts.Add(other);
+            Pbx.Set(client, "currentSettings", settings);
+            client.SpeedSort = NameDisplayModes.Manual;
+
+            using (Form1 f = (Form1)client.SwitchView())
+            {
+                f.Show();
+                Application.DoEvents();
+                SpeedPanel panel = (SpeedPanel)Field<ArrayList>(f, "m_blfPanels")[0];
+                Assert.Equal("110", panel.Controls.Find("panel1", false)[0].Controls.OfType<ElLabelEx>().Single().Contact.Number);
+            }
+        }
+
         [Fact]
         public void DialpadKeysReachThePhone()
         {

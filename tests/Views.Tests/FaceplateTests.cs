@@ -122,5 +122,26 @@ namespace Views.Tests
                 Assert.Equal(large, f.Width);
             }
         }
+
+        // The 60-key-only skin moves the DSS keys left into the hidden line-key column once, however
+        // often it is chosen; the full skin puts them back.
+        [Theory]
+        [InlineData("US")]
+        [InlineData("B")]
+        public void DssKeysMoveOnceAndComeBackWithTheLineKeys(string view)
+        {
+            using (Form f = Open(view))
+            {
+                Control dss1 = Pbx.Find<Control>(f, "dss1");
+                int home = dss1.Left;
+                ((IPhoneForm)f).SetAddOns(false, true);
+                int moved = dss1.Left;
+                Assert.True(moved < home);
+                ((IPhoneForm)f).SetAddOns(false, true);
+                Assert.Equal(moved, dss1.Left);
+                ((IPhoneForm)f).SetAddOns(true, true);
+                Assert.Equal(home, dss1.Left);
+            }
+        }
     }
 }
