@@ -107,4 +107,23 @@ public class ChatSqlTests : IDisposable
         db.FetchParticipants(a);
         Assert.Equal(t.AddMinutes(25), a.Participants[0].DepartureTime);
     }
+
+    // A session's participant who is also a message's recipient keeps his ChatParties key, so his
+    // leaving is stored on his own row.
+    [Fact]
+    public void ARecipientWhoIsAlsoAPartyLeavesOnHisOwnRow()
+    {
+        var db = Open();
+        var t = new DateTime(2024, 5, 1, 10, 0, 0);
+        var s = Session(db, "ann", t, t.AddMinutes(30), "ann", "bob");
+        var bob = s.Participants[1];
+        var m = new ChatMessage(0, "ann", "hello bob") { MessageTime = t.AddMinutes(1) };
+        m.AddRecipient(bob);
+        Assert.True(db.CreateMessage(s, m) > 0);
+
+        bob.DepartureTime = t.AddMinutes(25);
+        Assert.Equal(1, db.ParticipantLeave(bob));
+        db.FetchParticipants(s);
+        Assert.Equal(t.AddMinutes(25), s.Participants.Single(p => p.Party == "bob").DepartureTime);
+    }
 }
