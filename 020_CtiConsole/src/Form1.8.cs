@@ -563,7 +563,7 @@ namespace CtiConsole
                                     if(cd.Outbound)
                                     {
                                         if(cd.CalledID != null && cd.CalledID.Length > 0)
-                                        {addr = cd.CalledID; name = cd.CalledName; }
+                                        {addr = cd.CalledID; name = cd.CalledName ?? String.Empty; }
                                         else
                                         {
                                             other = cd.DisplayID;
