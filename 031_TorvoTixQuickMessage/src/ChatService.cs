@@ -87,9 +87,12 @@ namespace TorvoTix.QuickMessage
 
 		public static void HandlePing(IQMsgClient sender)
 		{
-			if( currentClients.IndexOf(sender) < 0 )
+			lock(currentClients)
 			{
-				currentClients.Add(sender);
+				if( currentClients.IndexOf(sender) < 0 )
+				{
+					currentClients.Add(sender);
+				}
 			}
 		}
 
@@ -378,7 +381,10 @@ namespace TorvoTix.QuickMessage
 				{
 					LogUtil.Log("ChatService.Login({0})", user.Name);
 					client = new ChatClientImpl(user, appName);
-					currentClients.Add(client);
+					lock(currentClients)
+					{
+						currentClients.Add(client);
+					}
 					try
 					{
 						QMsgEventArgs args = new QMsgEventArgs(QMsgEventTypes.UserLogin, user);
@@ -411,7 +417,10 @@ namespace TorvoTix.QuickMessage
 			}
 
 			catch {}
-			currentClients.Remove(user.UniqueID);
+			lock(currentClients)
+			{
+				currentClients.Remove(user.UniqueID);
+			}
 			if( client != null )
 			{
 				client.ProcessLogout();
@@ -446,9 +455,12 @@ namespace TorvoTix.QuickMessage
 			}
 
 			// Listen for pending events
-			if( m_monitors.IndexOf(client) < 0 )
+			lock(m_monitors)
 			{
-				m_monitors.Add(client);
+				if( m_monitors.IndexOf(client) < 0 )
+				{
+					m_monitors.Add(client);
+				}
 			}
 			return client;
 		}
@@ -515,7 +527,10 @@ namespace TorvoTix.QuickMessage
 			{
 				for(int i=0; i<removers.Count; i++)
 				{
-					m_monitors.Remove(removers[i]);
+					lock(m_monitors)
+					{
+						m_monitors.Remove(removers[i]);
+					}
 					ChatService.EventSender.RemoveSource(removers[i]);
 				}
 			}
