@@ -515,17 +515,9 @@ namespace ElriNia
 		public CtiUserList Sort()
 		{
 			CtiUser u = null;
-			System.Collections.SortedList sl = System.Collections.Specialized.CollectionsUtil.CreateCaseInsensitiveSortedList();
-
-			// Build the sort by name
-			foreach(object o in m_list)
-			{
-				u = (CtiUser)o;
-				// The sorted list ignores case, so names such as "Bob" and "bob" count as one key
-				// and Add throws on the second. A null Name also throws, and any throw here
-				// escapes Sort.
-				sl.Add(u.Name, u);
-			}
+			// Build the sort by name. Names equal apart from case, and null names, are kept.
+			System.Collections.ArrayList sl = new System.Collections.ArrayList(m_list);
+			sl.Sort(new UserNameComparer());
 
 			// Copy to a new array and return it
 			CtiUserList list = new CtiUserList();
@@ -534,10 +526,18 @@ namespace ElriNia
 			// keeps its own order.
 			for(int i = 0;i < sl.Count;i++)
 			{
-				u = (CtiUser)sl.GetByIndex(i);
+				u = (CtiUser)sl[i];
 				list.Add(u);
 			}
 			return list;
+		}
+
+		private class UserNameComparer : System.Collections.IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return System.Collections.CaseInsensitiveComparer.Default.Compare(((CtiUser)x).Name, ((CtiUser)y).Name);
+			}
 		}
 
 		/// <summary>
