@@ -161,6 +161,39 @@ namespace ClientParts.Tests
             Assert.Equal("203", panel.CurrentDirectory.GetEntries().FindById((string)panel.GridView.Rows[0].Tag).Number);
         }
 
+        [Fact]
+        public void MovedColumnsComeBackInTheirPlace()
+        {
+            global::Directory.frmDirectory form = Open();
+            // The user drags the name column to the right.
+            DataGridViewColumn name = Column(form.CompanyPanel, global::Directory.DirColumns.Name);
+            name.DisplayIndex = 4;
+            int place = name.DisplayIndex;
+            Assert.NotEqual(name.Index, place);
+            string xml = Save(form);
+            form.Dispose();
+
+            // The order read back from the settings is the one the grid is given.
+            form = Open(xml);
+            Assert.Equal(global::Directory.DirColumns.Name, Member<global::Directory.DirColumns[]>(form.CompanyPanel, "columnOrder")[place]);
+        }
+
+        [Fact]
+        public void DialAlternateDialsThePickedNumber()
+        {
+            ContactItem ann = company.GetEntries().FindByPhone("201");
+            ann.AlternateNumbers.Add(new AlternateNumber("Home", ""));
+            ann.AlternateNumbers.Add(new AlternateNumber("Cell", "5551234"));
+            company.UpdateEntry(ann);
+            global::Directory.frmDirectory form = Open();
+            Select(form.CompanyPanel, "201");
+            OpenMenu(form);
+            ToolStripMenuItem cell = (ToolStripMenuItem)Member<ToolStripMenuItem>(form, "cmDialAlt").DropDownItems[0];
+            Assert.Equal("Cell[5551234]", cell.Text);
+            cell.PerformClick();
+            client.Verify(c => c.InitiateDial("5551234"), Times.Once());
+        }
+
         void Run(global::Directory.frmDirectory form, string handler)
         {
             typeof(global::Directory.frmDirectory).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
