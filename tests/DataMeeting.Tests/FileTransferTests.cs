@@ -82,6 +82,17 @@ namespace DataMeeting.Tests
         }
 
         [Fact]
+        public void SameNamedFilesKeepTheirOwnTempFiles()
+        {
+            // Names arrive without folders, so two files may share one.
+            var info = new FileTransferInfo { FileName = new[] { "a.txt", "a.txt", "b.txt" }, TempName = new[] { "1.tmp", "2.tmp", "3.tmp" } };
+            object control = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FileTransferControl));
+            var temp = (string[])typeof(FileTransferControl).GetMethod("RecvNamesToTempNames", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(control, new object[] { info, new[] { "a.txt", "a.txt", "b.txt" } });
+            Assert.Equal(new[] { "1.tmp", "2.tmp", "3.tmp" }, temp);
+        }
+
+        [Fact]
         public void TransactionTableKeepsOneRecordPerTransferAndUser()
         {
             var table = new FTTransactionTable();

@@ -23,5 +23,15 @@ namespace DataMeeting.Tests
             Assert.Null(lib.GenerateMessage((byte)MsgLibrary.SVCLFLAG_CLIENT, "2000", 7, 0, new byte[0]));
             Assert.NotEqual(0, lib.GetMsgLibraryLastError());
         }
+
+        [Fact]
+        public void UnicodeTextComesBackAsSent()
+        {
+            var lib = new MsgLibrary();
+            byte[] frame = lib.UnicodeGenerateMessage((byte)MsgLibrary.SVCLFLAG_SERVER, "20000", 3, "Hello \u3042");
+            byte flag = 0; string slap = null, text = null; uint command = 0;
+            Assert.Equal(0, lib.UnicodeInterpretMessage(frame, (uint)frame.Length, ref flag, ref slap, ref command, ref text));
+            Assert.Equal("Hello \u3042", text);
+        }
     }
 }
