@@ -153,6 +153,21 @@ public class PresenceClientTests
     }
 
     [Fact]
+    public void TheSignedInUserSchedulesWithGreetingsOff()
+    {
+        PresenceClient.PresenceClient c = Client();
+        string id = AddUser("Own", "2103");
+        c.CurrentUserID = id;
+        c.EditFutureUI(id, null);
+        PresenceClient.frmSetFuturePresence form = null;
+        Assert.True(Pump(() => (form = OpenForm<PresenceClient.frmSetFuturePresence>()) != null && form.Visible, 10000));
+        // Load runs to its end: the forward settings get their first choice.
+        Assert.Equal(0, Find<ComboBox>(form, "cbFwdSetting").SelectedIndex);
+        Assert.Equal(0, Find<ComboBox>(form, "cbEndFwd").SelectedIndex);
+        Find<Button>(form, "btnCancel").PerformClick();
+    }
+
+    [Fact]
     public void AStateRenamedInTheStateListReachesTheServer()
     {
         PresenceClient.PresenceClient c = Client();
