@@ -264,19 +264,21 @@ namespace CompactPhone
                 m_bmpClosed = new Bitmap(CtiClientCommon.Properties.Resources.TypeBClosed);
                 m_bmpBottom = new Bitmap(CtiClientCommon.Properties.Resources.TypeBBottom);
                 m_bmpTop = new Bitmap(CtiClientCommon.Properties.Resources.TypeBTop);
+                Size stdSize = size;
                 size.Width = Convert.ToInt32(420 * scale);
                 size.Height = Convert.ToInt32(230 * scale);
                 m_bmpVid2 = new Bitmap(CtiClientCommon.Properties.Resources.TypeBVideo2);
+                Size vid2Size = size;
                 size.Width = Convert.ToInt32(800 * scale);
                 m_bmpVid4 = new Bitmap(CtiClientCommon.Properties.Resources.TypeBVideo4);
                 m_bmpClosed.MakeTransparent(m_bmpClosed.GetPixel(1, 1));
-                m_bmpClosed = new Bitmap(m_bmpClosed, size);
+                m_bmpClosed = new Bitmap(m_bmpClosed, stdSize);
                 m_bmpBottom.MakeTransparent(m_bmpBottom.GetPixel(1, 1));
-                m_bmpBottom = new Bitmap(m_bmpBottom, size);
+                m_bmpBottom = new Bitmap(m_bmpBottom, stdSize);
                 m_bmpTop.MakeTransparent(m_bmpTop.GetPixel(1, 1));
-                m_bmpTop = new Bitmap(m_bmpTop, size);
+                m_bmpTop = new Bitmap(m_bmpTop, stdSize);
                 m_bmpVid2.MakeTransparent(m_bmpVid2.GetPixel(1, 1));
-                m_bmpVid2 = new Bitmap(m_bmpVid2, size);
+                m_bmpVid2 = new Bitmap(m_bmpVid2, vid2Size);
                 m_bmpVid4.MakeTransparent(m_bmpVid4.GetPixel(1, 1));
                 m_bmpVid4 = new Bitmap(m_bmpVid4, size);
             }
