@@ -65,5 +65,29 @@ namespace Voicemail.Tests
                 sound.Dispose();
             }
         }
+
+        [Fact]
+        public void SimpleSound_WaitsForARecordingToFill_AndGivesUpOnAnEmptyFile()
+        {
+            if (Environment.GetEnvironmentVariable("ALSA_CONFIG_PATH") == null)
+                Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "asound.conf"));
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                SimpleSound sound = new SimpleSound("127.0.0.1", vm.Port);
+                string recording = Path.Combine(vm.Folder, "100", "messages", "8.vox");
+                File.WriteAllBytes(recording, new byte[0]);
+                var play = System.Threading.Tasks.Task.Run(() => sound.PlaySoundAsync("100\\messages\\8.vox"));
+                Assert.True(play.Wait(TimeSpan.FromSeconds(20)));    // an empty message ends
+                Assert.False(play.Result);
+
+                // A recording that has just begun gets its first bytes while the player waits.
+                play = System.Threading.Tasks.Task.Run(() => sound.PlaySoundAsync("100\\messages\\8.vox"));
+                System.Threading.Thread.Sleep(300);
+                File.WriteAllBytes(recording, vm.Audio);
+                Assert.True(play.Wait(TimeSpan.FromSeconds(20)));
+                Assert.True(play.Result);
+                sound.Dispose();
+            }
+        }
     }
 }
