@@ -107,6 +107,18 @@ namespace CrmPlugins.Tests
         }
 
         [Fact]
+        public void TwoMessagesInOneReadAreBothDispatched()
+        {
+            plugin.Connect();
+            using (TcpClient c = Accept())
+            {
+                Write(c, "<KTSToCRMMessage><CallerID>5550103</CallerID></KTSToCRMMessage><KTSToCRMMessage><CallerID>5550104</CallerID></KTSToCRMMessage>");
+                Assert.Equal("5550103", NextEvent().CallerID);
+                Assert.Equal("5550104", NextEvent().CallerID);
+            }
+        }
+
+        [Fact]
         public void AClosedLinkIsReconnected()
         {
             plugin.Connect();

@@ -121,6 +121,15 @@ namespace CrmPlugins.Tests
         }
 
         [Fact]
+        public void StartWithoutARecordingsFolderStillConnects()
+        {
+            Directory.Delete(Path.Combine(dir, "recordings"));
+            File.WriteAllText(ini, "[Settings]\r\nPort=" + port + "\r\nEnhancedCrm=1\r\n");
+            Assert.True(api.Start());
+            Assert.True(Next(states).IsConnected);
+        }
+
+        [Fact]
         public void WithoutEnhancedCrmStartDoesNotConnect()
         {
             File.WriteAllText(ini, "[Settings]\r\nPort=" + port + "\r\nEnhancedCrm=0\r\n");
