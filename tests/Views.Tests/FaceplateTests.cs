@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CtiClientCommon;
@@ -103,6 +104,17 @@ namespace Views.Tests
                     lit.Add(key.ImageIndex >= 2);
                 }
                 Assert.Equal(new[] { true, true, true, true, false, false, false, false }, lit);
+            }
+        }
+
+        [Fact]
+        public void ATwoLineDisplayFillsTheFirstTwoRows()
+        {
+            using (Form f = Open("JP"))
+            {
+                client.Raise(c => c.OnDisplayChange += null, "Line 1\nExt 201");
+                Assert.Equal(new[] { "Line 1", "Ext 201", "", "" },
+                    new[] { "lblRow1", "lblRow2", "lblRow3", "lblRow4" }.Select(r => Pbx.Find<Label>(f, r).Text.Trim()).ToArray());
             }
         }
 
