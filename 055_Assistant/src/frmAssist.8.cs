@@ -632,15 +632,12 @@ namespace Assistant
                 int key = (int)hotkey;
                 int modifier = 0;
 
-                // Only a high word equal to a single modifier maps. For example, Keys.Control |
-                // Keys.D (0x20044) gives 2, which is Control with key 0x44. Combined modifiers
-                // such as Ctrl+Shift match no case and leave modifier 0.
-                switch ((int)hotkey >> 16)
-                {
-                    case ((int)Keys.Alt >> 16): modifier = (int)KeyboardModifier.Alt; break;
-                    case ((int)Keys.Control >> 16): modifier = (int)KeyboardModifier.Control; break;
-                    case ((int)Keys.Shift >> 16): modifier = (int)KeyboardModifier.Shift; break;
-                }
+                // Each modifier in the high word adds its flag. For example, Keys.Control |
+                // Keys.D (0x20044) gives 2, which is Control with key 0x44, and Ctrl+Shift gives
+                // Control and Shift together.
+                if ((hotkey & Keys.Alt) != 0) modifier |= (int)KeyboardModifier.Alt;
+                if ((hotkey & Keys.Control) != 0) modifier |= (int)KeyboardModifier.Control;
+                if ((hotkey & Keys.Shift) != 0) modifier |= (int)KeyboardModifier.Shift;
                 
                 // The low word holds the virtual-key code. The modifier bits must not reach
                 // RegisterHotKey.
