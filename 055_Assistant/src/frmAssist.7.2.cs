@@ -905,15 +905,11 @@ namespace Assistant
 
                 // The high word of a Keys value holds the modifier flags: Shift 0x1, Control 0x2,
                 // Alt 0x4. Each maps to the Win32 MOD_ value: MOD_SHIFT 0x0004, MOD_CONTROL
-                // 0x0002, MOD_ALT 0x0001. Only a single modifier matches a case. Ctrl+Shift has
-                // high word 3, falls to default and registers with no modifier.
-                switch ((int)hotkey >> 16)
-                {
-                    case (int)Keys.Shift >> 16: modifiers = 0x0004; break;
-                    case (int)Keys.Control >> 16: modifiers = 0x0002; break;
-                    case (int)Keys.Alt >> 16: modifiers = 0x0001; break;
-                    default: modifiers = 0x0000; break;
-                }
+                // 0x0002, MOD_ALT 0x0001. Each flag set adds its value, so Ctrl+Shift (high word
+                // 3) registers with 0x0006.
+                if ((hotkey & Keys.Shift) != 0) modifiers |= 0x0004;
+                if ((hotkey & Keys.Control) != 0) modifiers |= 0x0002;
+                if ((hotkey & Keys.Alt) != 0) modifiers |= 0x0001;
 
                 // Keeps only the virtual-key code. For example, Keys.Control | Keys.D = 0x20044
                 // becomes 0x44.
