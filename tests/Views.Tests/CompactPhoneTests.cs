@@ -62,6 +62,26 @@ namespace Views.Tests
         }
 
         [Fact]
+        public void TypeBSkinsKeepTheirOwnSizes()
+        {
+            client.Setup(c => c.IsTypeB).Returns(true);
+            using (var f = Open())
+            {
+                var closed = Pbx.Find<Panel>(f, "pnlClosed").Size;
+                // the standard skin is 230 by 350 times scale, like the top and bottom ones
+                Assert.True(closed.Width < closed.Height);
+                Assert.Equal(closed, Pbx.Find<Panel>(f, "pnlTop").Size);
+                Assert.Equal(closed, Pbx.Find<Panel>(f, "pnlOpened").Size);
+                // the two-screen video is 420 wide and the four-screen one 800, times scale
+                var back = Pbx.Find<Panel>(f, "pnlBack");
+                Click(f, "mnuSmall_Click");
+                int small = back.Width;
+                Click(f, "mnuLarge_Click");
+                Assert.Equal(420 * back.Width / 800, small, 1.0);
+            }
+        }
+
+        [Fact]
         public void FeatureButtonsFollowTheCommandMaskAndFunctionKeys()
         {
             using (var f = Open())
