@@ -354,8 +354,9 @@ namespace TorvoTix.Directory
 						if( i > 0)
 							line.Append( this.m_separator );
 						
-						// Every field is quoted, but quotes inside values are not escaped.
+						// Every field is quoted, and a quote inside a value is doubled.
 						line.Append( '"' );
+						int start = line.Length;
 						switch( colMap[i] )
 						{
 							case CsvColumns.FirstName:
@@ -430,6 +431,7 @@ namespace TorvoTix.Directory
 								LogUtil.Log("CsvExport:  Unknown column {0}", colMap[i] );
 								break;
 						}
+						line.Replace( "\"", "\"\"", start, line.Length - start );
 						line.Append( '"' );
 
 					}
@@ -517,7 +519,7 @@ namespace TorvoTix.Directory
 								// other quote counts as embedded, and the search moves on to the
 								// next quote.
 								if( row[nextEndQuote] == this.m_separator ) break;
-								endPos = row.IndexOf('"', endPos+1);
+								endPos = row.IndexOf('"', (row[nextEndQuote] == '"') ? nextEndQuote+1 : endPos+1);
 								if( endPos > 0 )
 								{
 									nextEndQuote = endPos+1;
@@ -545,12 +547,13 @@ namespace TorvoTix.Directory
 						}
 						if( (endPos-currentPos)>0)
 						{
-							// The value excludes the surrounding quotes; embedded quotes are kept
-							// as they are.
+							// The value excludes the surrounding quotes; a doubled quote stands
+							// for one quote character.
 							tmp_str=row.Substring(currentPos,endPos-currentPos);
 							if( tmp_str.IndexOf('"') >= 0)
 							{
 								Console.WriteLine( "Embedded Quote: " + tmp_str );
+								tmp_str = tmp_str.Replace( "\"\"", "\"" );
 							}
 						}
 						if( nextEndQuote < currentPos )
