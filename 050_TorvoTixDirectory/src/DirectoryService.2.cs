@@ -162,6 +162,11 @@ namespace TorvoTix.Directory
 		{
 			if( provider == null) 
 				provider = new DirProviderXml();
+			// Load sets binPath only when it creates the provider, so a proxy made first sets it here.
+			if( binPath == null)
+				binPath = new FileInfo( Assembly.GetExecutingAssembly().Location).Directory.FullName;
+			if( dataDir == null)
+				dataDir = String.IsNullOrEmpty( LogUtil.WorkingFolder) ? binPath : LogUtil.WorkingFolder;
 
 			// The proxy file name keeps only the source identifier's file name and is placed in
 			// the data folder; it is written immediately.
