@@ -343,7 +343,10 @@ namespace TorvoTix.CtiServer
                                     }
                                 }
                                 display = lastDisplay.Substring(0, 24).Trim();
-                                speedDial += display.Substring(1);
+                                if (display.Length > 0)
+                                {
+                                    speedDial += display.Substring(1);
+                                }
                             }
                             def = "SPD" + speedDial;
                         }
