@@ -1075,8 +1075,7 @@ namespace CtiClientCommon
             try
             {
                 // Reloads are started on new threads from several places. This lock serializes
-                // them. Only ReloadMessages takes it, so the GetAllMessages thread started by
-                // VmGetMessageCounts does not wait on it.
+                // them, and the GetAllMessages thread started by VmGetMessageCounts takes it too.
                 lock (lockObject)
                 {
                     // Each reload waits 100 ms inside the lock before querying the count.
@@ -1121,8 +1120,8 @@ namespace CtiClientCommon
             {
                 VmMessageArgs msgArgs = new VmMessageArgs();
                 msgArgs.MsgCount = msgCount;
-                // The array is sized from msgCount, but it is filled from _messages.
-                msgArgs.Messages = new VmMessageInfo[msgCount];
+                // The array is sized from _messages, which fills it.
+                msgArgs.Messages = new VmMessageInfo[_messages.Count];
 
                 for (int i = 0; i < _messages.Count; i++)
                 {
@@ -1407,7 +1406,7 @@ namespace CtiClientCommon
                         // raised here.
                         if (msgCount > 0)
                         {
-                            Thread t1 = new Thread(new ThreadStart(GetAllMessages));
+                            Thread t1 = new Thread(new ThreadStart(delegate() { lock (lockObject) { GetAllMessages(); } }));
                             t1.Start();
                         }
 
