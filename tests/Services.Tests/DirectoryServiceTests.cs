@@ -82,4 +82,38 @@ public class DirectoryServiceTests
         Assert.Equal("山田", back[1].Name.Last);
         Assert.Equal("0312345678", back[1].Number);
     }
+
+    [Fact]
+    public void EveryHandlerOfAnEntryEventIsCalled()
+    {
+        // The shared services subscribe to the directory (026 Utils.AddHandlers) beside the proxies that watch it.
+        var dir = (ContactDirectoryImpl)new DirProviderXml().load(Path.Combine(NewFolder(), "External.xml"));
+        var first = new ManualResetEvent(false);
+        var second = new ManualResetEvent(false);
+        dir.EntryAdded += e => first.Set();
+        dir.EntryAdded += e => second.Set();
+        dir.AddEntry(new ContactItem(new FullName("Ann", "Baker"), "301"));
+        Assert.True(first.WaitOne(5000));
+        Assert.True(second.WaitOne(5000));
+    }
+
+    [Fact]
+    public void CsvKeepsQuotesInsideAField()
+    {
+        Constants.Strings.Initialize("Strings", AppDomain.CurrentDomain.BaseDirectory);
+        string path = Path.Combine(NewFolder(), "quotes.csv");
+        // A directory sets up the alternate-number types that the CSV columns map to.
+        new DirProviderXml().newDirectory();
+        var list = new ContactList();
+        var a = new ContactItem(new FullName("Ann", "Baker"), "201");
+        a.Notes = "She said \"call me\", then left";
+        list.Add(a);
+        var csv = new CsvExchange();
+        CsvColumns[] order = CsvExchange.GetColumnOrder(false);
+        Assert.Equal(1, csv.ExportFile(list, path, order, Encoding.UTF8));
+
+        ContactList back = csv.ImportFile(path, true, order, Encoding.UTF8);
+        Assert.Equal(a.Notes, back[0].Notes);
+        Assert.Equal("201", back[0].Number);
+    }
 }
