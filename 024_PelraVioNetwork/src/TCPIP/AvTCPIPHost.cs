@@ -749,10 +749,7 @@ namespace PelraVio.Network.TCPIP
                             connection.Disconnect(AvCommsTypes.SynchMode.Synchronous);
                         }
                         catch { }
-                        lock (_connections)
-                        {
-                            _connections.Remove(connection);
-                        }
+                        RemoveConnection(connection);
                     }
                 }
             }

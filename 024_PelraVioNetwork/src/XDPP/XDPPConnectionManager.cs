@@ -296,15 +296,8 @@ namespace PelraVio.Network.XDPP
 
 			lock (_callsLock)
 			{
-				List<string> emptyKeys = new List<string>();
-				foreach (string key in _clientKeys.Keys)
-				{
-					_clientKeys[key].Remove(clientEndPoint);
-					if (_clientKeys[key].Count == 0)
-						emptyKeys.Add(key);
-				}
-				foreach (string key in emptyKeys)
-					_clientKeys.Remove(key);
+				foreach (string key in new List<string>(_clientKeys.Keys))
+					RemoveClientKey(clientEndPoint, key);
 			}
 
 			_clients.Remove(clientEndPoint);
