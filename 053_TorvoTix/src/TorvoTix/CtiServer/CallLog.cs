@@ -466,7 +466,10 @@ namespace TorvoTix.CtiServer
 
 		internal void QueueEvent(LogEventType type, LogEntry entry)
 		{
-			PendingEvents.Enqueue(new LogEventData(type, entry));
+			lock (PendingEvents)
+			{
+				PendingEvents.Enqueue(new LogEventData(type, entry));
+			}
 			EvtSignal.Set();
 		}
 
@@ -480,6 +483,8 @@ namespace TorvoTix.CtiServer
 			{
 			}
 			sql_conn = null;
+			insertCmd = null;
+			updateCmd = null;
 
 			if (EventThread != null)
 			{
@@ -750,7 +755,10 @@ namespace TorvoTix.CtiServer
 					EvtSignal.WaitOne(5000);
 					while (PendingEvents.Count > 0)
 					{
-						data = PendingEvents.Dequeue();
+						lock (PendingEvents)
+						{
+							data = PendingEvents.Dequeue();
+						}
 
 						for (int i = 0; i < CurrentLogs.Count; i++)
 						{
