@@ -19,7 +19,7 @@ namespace TorvoTix.CtiServer
         /// </summary>
         public const string CREATE_DB = "Create Table CallLog (ID INTEGER PRIMARY KEY AUTOINCREMENT, Date datetime NOT NULL, User varchar(32) NOT NULL, Number varchar(64) NULL, Name varchar(64) NULL, Outbound bool, [Line] varchar(20), Duration int)";
         /// <summary>
-        /// The leading Date column does not serve the User LIKE filter in getLogsFromDb, but it
+        /// The leading Date column does not serve the User filter in getLogsFromDb, but it
         /// does cover the Order By Date.
         /// </summary>
         public const string CREATE_INDEX = "Create INDEX idx_log ON CallLog(Date, user, Number)";
@@ -293,19 +293,17 @@ namespace TorvoTix.CtiServer
         private ICallLog getLogsFromDb(string ext)
         {
             ElriNia.CallLog retVal = new ElriNia.CallLog(ext);
-            // LIKE with a trailing % is a prefix match, so extension "10" also returns rows for
-            // "100" and "1012".
-            string q = "Select * from CallLog where User like @user Order BY Date Desc";
+            // An exact match on User, so extension "10" returns only its own rows.
+            string q = "Select * from CallLog where User = @user Order BY Date Desc";
             int count = 0;
             int totalRead = 0;
-            // Uses m_connect directly instead of ConnectString, so it depends on Initialize having
-            // built the string earlier.
-            using (SQLiteConnection conn = new SQLiteConnection(m_connect))
+            // Uses ConnectString, which builds the cached string on first use.
+            using (SQLiteConnection conn = new SQLiteConnection(this.ConnectString))
             {
                 using (SQLiteCommand cmd = new SQLiteCommand(q, conn))
                 {
-                    // The 32 matches the User column size; the appended % adds one character.
-                    cmd.Parameters.Add("@user", DbType.String, 32).Value = ext + "%";
+                    // The 32 matches the User column size.
+                    cmd.Parameters.Add("@user", DbType.String, 32).Value = ext;
                     int limit = 0;
                     try
                     {
