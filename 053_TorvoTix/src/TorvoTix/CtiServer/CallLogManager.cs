@@ -505,7 +505,9 @@ namespace TorvoTix.CtiServer {
 		internal void QueueEvent(LogEventType type, LogEntry entry) {
 			LogEventData data = new LogEventData(type, entry);
 			// Set wakes ProcessEvents at once. Without it, the event would wait up to 5 seconds.
-			PendingEvents.Enqueue(data);
+			lock (PendingEvents) {
+				PendingEvents.Enqueue(data);
+			}
 			EvtSignal.Set();
 		}
 
@@ -521,6 +523,8 @@ namespace TorvoTix.CtiServer {
 			}
 			catch { }
 			sql_conn = null;
+			insertCmd = null;
+			updateCmd = null;
 			if (EventThread != null) {
 				EvtSignal.Set();
 				EventThread = null;
@@ -737,8 +741,14 @@ namespace TorvoTix.CtiServer {
 					// The 5 second timeout lets the loop see sql_conn set to null even when no
 					// event arrives.
 					EvtSignal.WaitOne(5000);
-					while (PendingEvents.Count > 0) {
-						LogEventData entry = PendingEvents.Dequeue();
+					while (true) {
+						LogEventData entry;
+						lock (PendingEvents) {
+							if (PendingEvents.Count == 0) {
+								break;
+							}
+							entry = PendingEvents.Dequeue();
+						}
 						for (int i = 0; i < CurrentLogs.Count; i++) {
 							CallLogImpl log = CurrentLogs[i];
 							if (string.Compare(log.User, entry.Entry.User, true) == 0) {
