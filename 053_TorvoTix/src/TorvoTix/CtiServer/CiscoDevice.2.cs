@@ -495,6 +495,7 @@ namespace TorvoTix.CtiServer
                     }
                     catch (Exception ex)
                     {
+                        err = 2;
                         LogUtil.Log("Line Init Exception: " + ex.Message);
                     }
                 }
@@ -604,6 +605,9 @@ namespace TorvoTix.CtiServer
                 tapiLine.lineClose(m_line);
                 m_line = null;
             }
+            foreach (MimeVio.ILine apLine in m_additionalLines)
+                tapiLine.lineClose(apLine);
+            m_additionalLines.Clear();
             m_open = false;
         }
         /// <summary>
@@ -1620,6 +1624,9 @@ namespace TorvoTix.CtiServer
                     tapiLine.lineClose(m_line);
                     m_line = null;
                 }
+                foreach (MimeVio.ILine apLine in m_additionalLines)
+                    tapiLine.lineClose(apLine);
+                m_additionalLines.Clear();
                 System.GC.Collect();
             }
             catch (Exception ex) { Log("Shutdown Error: {0}", ex.Message); }
@@ -4033,6 +4040,7 @@ namespace TorvoTix.CtiServer
                                 Log("Tapi Line is Offline!");
                             }
                             lastDisplay = msg;
+                            m_display = msg ?? String.Empty;
                             QueueEvent(new DevEventArgs(this, DevEventType.Displayvent, lastDisplay));
                         }
                         catch (Exception ex)
