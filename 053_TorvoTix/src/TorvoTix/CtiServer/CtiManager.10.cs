@@ -773,8 +773,9 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     // The first device whose number matches wins.
-                    foreach (CALTETIXDevice dev in devList)
+                    foreach (object item in devList)
                     {
+                        CALTETIXDevice dev = item as CALTETIXDevice;
                         if (dev != null && dev.Descriptor.Number == extension)
                         {
                             ivm = (IVoiceMail)dev;
