@@ -535,15 +535,15 @@ namespace TorvoTix.CtiServer
                     if (normalised.Length > pm.digitCount())
                     {
                         // With prefixExtra, digits beyond the mask's count are kept unformatted in
-                        // front of the masked part. The split uses sb.Length, the length before
-                        // any prefixes were stripped, which can differ from normalised.Length.
+                        // front of the masked part. The split uses normalised.Length, the length
+                        // after any prefixes were stripped.
                         if (prefixExtra)
                         {
                             // extract the number of additional prefix digits from the normalised string
                             try
                             {
-                                sb2.Append(normalised.Substring(0, sb.Length - pm.digitCount()));
-                                normalised = normalised.Substring(sb.Length - pm.digitCount());
+                                sb2.Append(normalised.Substring(0, normalised.Length - pm.digitCount()));
+                                normalised = normalised.Substring(normalised.Length - pm.digitCount());
                             }
                             catch (Exception ex)
                             {
