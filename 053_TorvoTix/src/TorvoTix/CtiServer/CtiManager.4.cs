@@ -180,14 +180,14 @@ namespace TorvoTix.CtiServer
                             {
                                 try
                                 {
-                                    // The split length comes from digits, the full collected
-                                    // string. With 12 collected digits and a 10-digit mask, the
+                                    // The split length comes from temp, the digits left after
+                                    // stripping. With 12 digits left and a 10-digit mask, the
                                     // first 2 go in front unformatted: "91" followed by the
                                     // formatted "5551234567". Both Substring calls use the same
                                     // length, so if one throws, nothing is prefixed and temp is
                                     // left whole.
-                                    formattedNumber.Append(temp.Substring(0, digits.Length - mask.digitCount()));
-                                    temp = temp.Substring(digits.Length - mask.digitCount());
+                                    formattedNumber.Append(temp.Substring(0, temp.Length - mask.digitCount()));
+                                    temp = temp.Substring(temp.Length - mask.digitCount());
                                 }
                                 catch( System.Exception err)
                                 {
