@@ -940,16 +940,19 @@ namespace TorvoTix.CtiServer
 		}
         public ElriNia.CtiUser GetUser(string userID, ElriNia.LicenseMode mode)
         {
-            ElriNia.CtiUser u = userList.Find(userID);
-            if (u == null)
+            lock (userLock)
             {
-                LogUtil.Log("CtiManager.GetUser adding account for {0} with mode {1}", userID, mode);
-                u = new ElriNia.CtiUser();
-                u.Name = userID;
-                u.UniqueID = userID;
-                userList.Add(u);
+                ElriNia.CtiUser u = userList.Find(userID);
+                if (u == null)
+                {
+                    LogUtil.Log("CtiManager.GetUser adding account for {0} with mode {1}", userID, mode);
+                    u = new ElriNia.CtiUser();
+                    u.Name = userID;
+                    u.UniqueID = userID;
+                    userList.Add(u);
+                }
+                return u;
             }
-            return u;
         }
         public bool AttendantCanEdit
         {
