@@ -189,6 +189,7 @@ namespace TorvoTix.CtiServer
                             caltetix = devList.FindByNumber(status.Extension) as CALTETIXDevice;
                             if (caltetix != null)
                             {
+                                fwdItem = null;
                                 for (i = 0; i < extFwds.Count; i++)
                                 {
                                     if (extFwds[i].Index == status.Index)
@@ -827,6 +828,7 @@ namespace TorvoTix.CtiServer
                 {
                     LogUtil.Log("UpdateUserSetting: No cached user list");
                     LoadUsers();
+                    if (ucUsers == null) ucUsers = new List<UcUserSetting>();
                 }
                 if (insert)
                 {
