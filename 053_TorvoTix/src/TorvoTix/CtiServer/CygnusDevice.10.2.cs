@@ -1023,6 +1023,8 @@ namespace TorvoTix.CtiServer
                             if (newState != m_confCall.State)
                             {
                                 Log("ConfDebounce:  Conference call {0} state changed to {1}", m_confCall, newState);
+                                m_confCall.State = newState;
+                                QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(m_confCall)));
                             }
                         }
                     }
