@@ -501,10 +501,13 @@ namespace TorvoTix.CtiServer
                     // The call is deleted only if it is still a listed conference call with no
                     // children that is not Connected. One that regained children or was already
                     // deleted is left alone.
-                    if (call.ChildCallCount == 0 && call.State != CallStates.Connected && call.IsConferenceCall && m_calls.Contains(call))
+                    lock (CtiLock)
                     {
-                        Log("QueuedDeleteCall: Force delete of conference call " + call);
-                        DeleteCall(call);
+                        if (call.ChildCallCount == 0 && call.State != CallStates.Connected && call.IsConferenceCall && m_calls.Contains(call))
+                        {
+                            Log("QueuedDeleteCall: Force delete of conference call " + call);
+                            DeleteCall(call);
+                        }
                     }
                 }
             }
