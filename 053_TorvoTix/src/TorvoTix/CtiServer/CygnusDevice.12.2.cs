@@ -627,7 +627,7 @@ namespace TorvoTix.CtiServer
                 }
                 // The list is cached only when nothing was cached before. A null cache with a
                 // failed fetch caches the empty array.
-                if( m_cameraNames == null && rc != null )
+                if( (m_cameraNames == null || m_cameraNames.Length == 0) && rc != null )
                 {
                     for (int i = 0; i < rc.Length; i++)
                         Log("GetVideoCaptureDevice: {0} = {1}", i, rc[i]);
