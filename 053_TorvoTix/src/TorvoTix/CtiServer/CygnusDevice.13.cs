@@ -217,7 +217,7 @@ namespace TorvoTix.CtiServer
                         }
                     }
                 }
-                if (m_cameraNames == null && captureDevice != null)
+                if ((m_cameraNames == null || m_cameraNames.Length == 0) && captureDevice != null)
                 {
                     for (int i = 0; i < captureDevice.Length; ++i)
                     {
