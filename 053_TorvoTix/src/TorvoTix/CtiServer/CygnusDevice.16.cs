@@ -488,12 +488,13 @@ namespace TorvoTix.CtiServer
             // shutdown falls through to a fresh initialize.
             if (m_vmAvail)
             {
+                vmPending = 1;
                 int result = m_cygVm.ShutdownVm(out res);
-                m_vmAvail = false;
                 if (result == 0)
                     waitForVm();
                 else
                     Log("InitVMail:  ShutdownVm failed 0x{0}", Convert.ToString(result, 16));
+                m_vmAvail = false;
             }
 
             if (!m_vmAvail && m_cygVm != null)
