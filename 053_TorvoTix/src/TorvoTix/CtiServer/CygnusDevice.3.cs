@@ -531,8 +531,9 @@ namespace TorvoTix.CtiServer
                     {
                         // Avaya sometimes puts a phantom call on a line appearance if it does not have a real call
                         Log("Ignore Offering call on key {0} with null callFeature", keyNumber);
+                        return;
                     }
-                    // The cast is done even when callFeature is zero.
+                    // The cast is done only when callFeature is nonzero.
                     CallFeatures features = (CallFeatures)callFeature;
 
                     CallDescriptor cd = FindCallByAddress(keyNumber, callKind);
