@@ -677,8 +677,7 @@ namespace TorvoTix.CtiServer
                     int keyNo = 0;
                     DeviceTypes dKind = DeviceTypes.Button;
                     FKeyTypes fKind = FKeyTypes.DN;
-                    // doGreen is not reset per key, so after a STATION_MESSAGE entry it stays true
-                    // for the later entries in the same batch.
+                    // doGreen is reset per key, so it is true only for a STATION_MESSAGE entry.
                     bool doGreen = false;
                     LampColor lColor = LampColor.Dark;
                     LampPattern lPattern = LampPattern.Off;
@@ -687,6 +686,7 @@ namespace TorvoTix.CtiServer
                     {
                         // find the lamp
                         lamp = null;
+                        doGreen = false;
                         fKind = (FKeyTypes)kind[kk];
                         keyNo = number[kk];
                         lColor = (LampColor)color[kk];
