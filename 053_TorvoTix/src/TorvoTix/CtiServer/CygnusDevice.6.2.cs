@@ -262,10 +262,9 @@ namespace TorvoTix.CtiServer
                     string WAVE_PATH = string.Empty;
                     int toneRepeatFlag = 0;
                     int intervalTime = 0;
-                    // Starts at 1, so the tone switch is on even when the file is missing or Play
-                    // is false. The Play setting can only confirm this value; it cannot turn it
-                    // off.
-                    int toneOnOffFlag = 1;
+                    // Starts at 0, so the tone switch is off when the file is missing or Play
+                    // is false. The Play setting turns it on.
+                    int toneOnOffFlag = 0;
 
                     if (File.Exists(fpath))
                     {
