@@ -710,7 +710,7 @@ namespace TorvoTix.CtiServer
                     string voiceFile = String.Empty;
                     int repeat = 0;
                     int interval = 0;
-                    int enable = 1;
+                    int enable = 0;
                     if (System.IO.File.Exists(iniFile))
                     {
                         WinUtils.IniFile ini = new WinUtils.IniFile(iniFile);
