@@ -109,6 +109,7 @@ namespace TorvoTix.CtiServer
                     {
                         LogUtil.Log(String.Format("TellaViaBasic.Initialize Failed {0}", Convert.ToString(err, 16)));
                         CtiManager.lastError = err;
+                        m_initDone = false;
                         return false;
                     }
                 }
@@ -232,7 +233,7 @@ namespace TorvoTix.CtiServer
                 {
                     // Starts the call event dispatcher only if it isn't already running, so a
                     // re-open doesn't start a second dispatcher.
-                    if (m_callQThread == null || m_callQThread.ThreadState != ThreadState.Running)
+                    if (m_callQThread == null || !m_callQThread.IsAlive)
                     {
                         m_callQThread = new Thread(CallEventDispatch);
                         m_callQThread.IsBackground = true;
@@ -255,7 +256,7 @@ namespace TorvoTix.CtiServer
                     {
                         if (!settings.CtiOnly)
                         {
-                            if (System.Environment.OSVersion.Version.Major >= 6 && System.Environment.OSVersion.Version.Minor > 0)
+                            if (System.Environment.OSVersion.Version.Major > 6 || (System.Environment.OSVersion.Version.Major == 6 && System.Environment.OSVersion.Version.Minor > 0))
                             {
                                 m_collabOK = false;
                             }
