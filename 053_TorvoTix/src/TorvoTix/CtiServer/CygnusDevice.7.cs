@@ -275,7 +275,7 @@ namespace TorvoTix.CtiServer
                 {
                     // Only one dispatch thread is started. It is a background thread, so it does
                     // not keep the process alive.
-                    if ((this.m_callQThread == null) || (this.m_callQThread.ThreadState != System.Threading.ThreadState.Running))
+                    if ((this.m_callQThread == null) || (!this.m_callQThread.IsAlive))
                     {
                         this.m_callQThread = new Thread(new ThreadStart(this.CallEventDispatch));
                         this.m_callQThread.IsBackground = true;
@@ -557,7 +557,7 @@ namespace TorvoTix.CtiServer
                 if (opt16)
                 {
                     int result = CygnusError.TERR_NONE;
-                    result = this.m_telExpand.InstallOptionPKey(2);
+                    result = this.m_telExpand.InstallOptionPKey((m_phoneSpec.StartsWith("AJ") || m_phoneSpec.StartsWith("B")) ? 2 : 1);
                     Log("   Install Option Module Result {0}", Convert.ToString(result, 0x10));
                 }
                 else
