@@ -257,22 +257,19 @@ namespace TorvoTix.CtiServer
                     replyPending = 1;
                     if (m_sipOnly)
                     {
-                        // A SIP-only line dials by pressing keys, and only when it is on hook.
+                        // A SIP-only line dials by pressing keys, going off hook first when it is on hook.
                         // Characters missing from DIALPAD are skipped, and a character's position
                         // in DIALPAD is its button id.
-                        if (!m_offhook)
+                        if (!m_offhook && m_canHook)
                         {
-                            if (m_canHook)
+                            KeyPress(ButtonIds.BTN_OFFHOOK);
+                        }
+                        for (int i = 0; i < newDest.Length; i++)
+                        {
+                            int key = DIALPAD.IndexOf(newDest[i]);
+                            if (key >= 0)
                             {
-                                KeyPress(ButtonIds.BTN_OFFHOOK);
-                            }
-                            for (int i = 0; i < newDest.Length; i++)
-                            {
-                                int key = DIALPAD.IndexOf(newDest[i]);
-                                if (key >= 0)
-                                {
-                                    KeyPress((ButtonIds)key);
-                                }
+                                KeyPress((ButtonIds)key);
                             }
                         }
                     }
