@@ -957,16 +957,17 @@ namespace TorvoTix.CtiServer
                     if (hr != 0)
                     {
                         Log("CompleteTransfer Error: {0}", Convert.ToString(hr, 16));
-                        // Queued, not run inline; the clearing below happens before the stop
-                        // procedure can take the lock.
+                        // Queued, not run inline; the stop procedure clears the transfer state
+                        // itself.
                         stopTransfer();
+                        return;
                     }
                 }
                 catch (Exception e)
                 {
                     Log("CompleteTransfer Error: {0}", e.Message);
                 }
-				// Cleared whether or not the transfer succeeded.
+				// Cleared unless a failed transfer was handed to the stop procedure.
 				m_xferCall = null;
 				m_consultCall = null;
 
