@@ -571,7 +571,16 @@ namespace TorvoTix.CtiServer
 
                     while (m_callEvents.Count > 0)
                     {
-                        CallEventData item = (CallEventData)m_callEvents.Dequeue();
+                        CallEventData item;
+                        m_qLock.WaitOne();
+                        try
+                        {
+                            item = (CallEventData)m_callEvents.Dequeue();
+                        }
+                        finally
+                        {
+                            m_qLock.Set();
+                        }
                         if (item.IsCallInfo)
                         {
                             switch (item.InfoState)
