@@ -146,6 +146,7 @@ namespace CrmIntegration {
 					LogUtil.Log( "ACTMapper.Initialize:  ACT Not available" );
 			} catch ( Exception ex ) {
 				LogUtil.Log( "Error Connecting to ACT! " + ex.Message );
+				rmtPort = 0;
             }
             return false;
 		}
