@@ -1036,10 +1036,11 @@ namespace CrmIntegration
 		internal NameValueCollection LoadNVC(string fname)
 		{
 			NameValueCollection res = new NameValueCollection();
+			TextReader tr = null;
 			try
 			{
 				LogUtil.Log("GoldmineMapper.LoadNVC {0}", fname);
-				TextReader tr = File.OpenText(fname);
+				tr = File.OpenText(fname);
 				XmlTextReader xr = new XmlTextReader(tr);
 				// DTD processing is prohibited so that the cache file is read as plain elements
 				// only.
@@ -1060,6 +1061,10 @@ namespace CrmIntegration
 			catch(Exception e)
 			{
 				LogUtil.Log("GoldmineMapper.LoadNVC Error: {0} for {1}", e.Message, fname);
+			}
+			finally
+			{
+				if(tr != null) tr.Close();
 			}
 			return res;
 		}
