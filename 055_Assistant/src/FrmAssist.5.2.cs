@@ -109,9 +109,10 @@ namespace Assistant
 							{
 								try
 								{
-									// Removing the button shifts later indices; the next row is
-									// found again by counting Tags, not by a stored index.
-									tbCalls.Items.Remove(item);
+									// The button is hidden and untagged rather than removed, so
+									// later rows keep their indices and the slot can be reused.
+									item.Tag = null;
+									item.Visible = false;
 									continue;
 								}
 								catch
