@@ -105,11 +105,10 @@ namespace Assistant
             get
             {
                 CreateParams cp = base.CreateParams;
-                // The AND keeps bit 0x80 of the base style, if it is set, and clears every other
-                // bit. For example, a base style of 0x06CF0080 becomes 0x80, and 0x06CF0000
-                // becomes 0. Style bits that the base form derives from properties such as
-                // FormBorderStyle never reach the created window.
-                cp.Style &= 0x80;
+                // The OR adds the tool-window extended style (0x80) and leaves the base style
+                // as it is. Style bits that the base form derives from properties such as
+                // FormBorderStyle still reach the created window.
+                cp.ExStyle |= 0x80;
                 return cp;
             }
         }
