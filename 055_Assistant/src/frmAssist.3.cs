@@ -672,10 +672,12 @@ namespace Assistant
                     pnlPresence.Left = left;
                     pnlPresence.Top = 2;
                     pnlPresence.Height = this.Height - 4;
+                    int pIndex = (int)m_client.PresenceClient.CurrentUser.PresenceStatus;
                     switch (m_client.PresenceClient.IconSize)
                     {
                         case 0:
-                            btnPresence.Image = m_client.PresenceClient.StateImagesSmall.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
+                            if (pIndex < m_client.PresenceClient.StateImagesSmall.Images.Count)
+                                btnPresence.Image = m_client.PresenceClient.StateImagesSmall.Images[pIndex];
                             btnPresence.Height = btnPresence.Image.Height + 5;
                             pnlPresence.Height = btnPresence.Height;
                             // The small icon only: the button is made 5 px taller than the image,
@@ -684,10 +686,12 @@ namespace Assistant
                             pnlPresence.Top = (Height - pnlPresence.Height) / 2;
                             break;
                         case 1:
-                            btnPresence.Image = m_client.PresenceClient.StateImagesMedium.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
+                            if (pIndex < m_client.PresenceClient.StateImagesMedium.Images.Count)
+                                btnPresence.Image = m_client.PresenceClient.StateImagesMedium.Images[pIndex];
                             break;
                         default:
-                            btnPresence.Image = m_client.PresenceClient.StateImagesLarge.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
+                            if (pIndex < m_client.PresenceClient.StateImagesLarge.Images.Count)
+                                btnPresence.Image = m_client.PresenceClient.StateImagesLarge.Images[pIndex];
                             break;
                     }
                     btnPresence.Width = btnPresence.Image.Width + btnPresence.DropDownButtonWidth + 5;
