@@ -522,9 +522,10 @@ namespace Assistant
 								{
 									try
 									{
-										// Idle calls lose their button entirely instead of being
-										// hidden, which shifts the positions of all later buttons.
-										tbCalls.Items.Remove(item);
+										// Idle calls have their button hidden and unbound for reuse,
+										// so the positions of all later buttons stay the same.
+										item.Tag = null;
+										item.Visible = false;
 									}
 									catch {}
 									continue;
