@@ -1129,13 +1129,19 @@ namespace Assistant
       cbNumber.SelectedIndex = 0;
 
       Directory.ContactItem ci;
-      // Walks up from the selected directory node to the nearest ContactItem. This needs a
-      // selected node with such an ancestor, or the walk throws.
+      // Walks up from the selected directory node to the nearest ContactItem. With no selected
+      // node or no such ancestor, there is no contact and the directory text is cleared.
       Tree t = (Tree)cbtDir.TreeDropDown.SelectedNode;
 
-      while (!(t.Tag is Directory.ContactItem))
+      while ((t != null) && !(t.Tag is Directory.ContactItem))
       {
         t = (Tree)t.Parent;
+      }
+
+      if (t == null)
+      {
+        cbtDir.Text = "";
+        return;
       }
 
       ci = (Directory.ContactItem)t.Tag;
