@@ -583,7 +583,8 @@ namespace Assistant
                     pnlPresence.Top = posY;
                     pnlPresence.Height = 60;
 
-                     btnPresence.Width = btnPresence.Image.Width + btnPresence.DropDownButtonWidth + 5;
+                    if (btnPresence.Image != null)
+                        btnPresence.Width = btnPresence.Image.Width + btnPresence.DropDownButtonWidth + 5;
 
                     if (m_client.AcdConnection != null && m_client.AcdConnection.IsEnabled)
                     {
@@ -612,7 +613,7 @@ namespace Assistant
                 // it.
                 for (int i = 0; i < tbButtons.Items.Count; i++)
                 {
-                    if (tbButtons.Items[i].Visible)
+                    if (tbButtons.Items[i].Available)
                         nShowing++;
                 }
                 // Rows of buttons are #btns / (toolbar width / 24);
@@ -668,7 +669,8 @@ namespace Assistant
             picRtc.Top = Height - (picRtc.Height + 1);
             picRtc.Invalidate();
 
-            if (m_client.PresenceAllowed)
+            if (m_client.PresenceAllowed &&
+                (m_edge == ShellLib.AppBarEdges.Top || m_edge == ShellLib.AppBarEdges.Bottom))
             {
                 #region Presence button layout
                 // The panel starts at full height minus 2 px margins; small icons then shrink and
@@ -964,6 +966,12 @@ namespace Assistant
                                     break;
                                 case Accelerators.CustomWindow:
                                     tbCustomWindow_Click(tbCustomWindow, e);
+                                    break;
+                                case Accelerators.ChatIM:
+                                    tbIM.PerformClick();
+                                    break;
+                                case Accelerators.XLMeeting:
+                                    tbXLMeeting.PerformClick();
                                     break;
                                 case Accelerators.DataConference:
                                     if (tbDataConf.Enabled)
