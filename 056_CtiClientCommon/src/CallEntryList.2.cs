@@ -108,13 +108,13 @@ namespace CtiClientCommon
 	    }
 
         /// <summary>
-        /// Locks on this wrapper, not on the synchronized inner list's root.
+        /// Returns the inner list's root, the same object the synchronized inner list's single calls lock.
         /// </summary>
         public object SyncRoot
         {
             get
             {
-                return this;
+                return m_list.SyncRoot;
             }
         }
 
