@@ -424,7 +424,7 @@ namespace CtiClientCommon
                 {
                     call = (CallDescriptor)getCallAt(i);
                     // Conference descriptors are never rendered, only their members.
-                    if (!call.IsConferenceCall)
+                    if (call != null && !call.IsConferenceCall)
                     {
                         string num = call.ToString();
 
