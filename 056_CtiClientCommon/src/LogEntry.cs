@@ -176,17 +176,17 @@ namespace CtiClientCommon
 
 			// Append User
 			if (m_user != null)
-				builder.Append(m_user);
+				builder.Append(QuoteCSVField(m_user));
 			builder.Append(',');
 
 			// Append Number
 			if (m_number != null)
-				builder.Append(m_number);
+				builder.Append(QuoteCSVField(m_number));
 			builder.Append(',');
 			
 			// Append Name
 			if (m_name != null)
-				builder.Append(m_name);
+				builder.Append(QuoteCSVField(m_name));
 			builder.Append(',');
 			
 			// Append Duration
@@ -221,6 +221,13 @@ namespace CtiClientCommon
 			}
 
 			return builder.ToString();
+		}
+
+		private static string QuoteCSVField(string field)
+		{
+			if (field.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+				return field;
+			return "\"" + field.Replace("\"", "\"\"") + "\"";
 		}
 	}
 }
