@@ -384,7 +384,7 @@ namespace   CtiClientCommon
               }
               reader.Close();
               stream.Close();
-              status = true;
+              status = !_corrupt;
 
               long endTime = DateTime.Now.Ticks / 10000;
               LogUtil.Log("CallLog Parse Time = " + (endTime - startTime));
@@ -512,7 +512,7 @@ namespace   CtiClientCommon
             }
             if (!string.IsNullOrEmpty(entry.Notes))
             {
-              w.WriteCData(entry.Notes);
+              w.WriteRaw(CDATA_START + entry.Notes.Replace(CDATA_END, "]]" + CDATA_END + CDATA_START + ">") + CDATA_END);
             }
             w.WriteEndElement();          //  </Entry>
           }
