@@ -405,7 +405,7 @@ namespace CtiClientCommon
                     {
                         masterIdx = 1;
                     }
-                    this.m_original[i + masterIdx] = hotKeys[i];
+                    this.m_original[i + masterIdx] = CopyKey(hotKeys[i]);
                 }
                 // Skipped entries fill the last slots. Example: 6 originals, 2 with null Action,
                 // so skip is 4 and they land at 4 and 5.
@@ -463,6 +463,15 @@ namespace CtiClientCommon
         public void CancelChanges()
         {
             Initialize(m_original, m_imgSize, m_ctiMode);
+        }
+
+        private static AcceleratorKey CopyKey(AcceleratorKey src)
+        {
+            AcceleratorKey k = new AcceleratorKey(src.Key, src.Description, src.Function);
+            k.Action = src.Action;
+            k.Enabled = src.Enabled;
+            k.Locked = src.Locked;
+            return k;
         }
 
         /// <summary>
