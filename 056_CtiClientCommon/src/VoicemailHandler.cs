@@ -67,6 +67,7 @@ namespace CtiClientCommon
         private bool ServerMode = false;
         private ArrayList PendingGreetingChanges = null;
         private bool Recovering = false;
+        private readonly object tickLock = new object();
         public delegate void MsgPlayedEventHandler();
         public delegate void VmErrorEventHandler(string msg);
         public event MsgPlayedEventHandler MsgPlayed;
@@ -499,6 +500,8 @@ namespace CtiClientCommon
             int Num = 0;
             try
             {
+                lock (tickLock)
+                {
                 // Elapsed can still arrive after Stop has been called, so a tick that finds the
                 // timer already stopped is ignored. Each branch below restarts the timer itself
                 // when it wants another tick.
@@ -750,6 +753,7 @@ namespace CtiClientCommon
                             Reset( _pollRate );
                             break;
                     }
+                }
                 }
             }
             catch (Exception exc)
@@ -1443,6 +1447,9 @@ namespace CtiClientCommon
                 if ((!started) && (box != null) && (box.Length > 0))
                 {
                     started = true;
+                    // Shutdown detaches the timer handler, so it is attached again here, once.
+                    tmrState.Elapsed -= new System.Timers.ElapsedEventHandler(tmrState_Elapsed);
+                    tmrState.Elapsed += new System.Timers.ElapsedEventHandler(tmrState_Elapsed);
                     mailbox = box;
                     // Goes through the Password property so the default password and the reopen
                     // rules apply. Because started is already true, that setter may call
@@ -1512,15 +1519,18 @@ namespace CtiClientCommon
         {
             try
             {
-                PendingGreetingChanges.Add(new VmArgsEx(e, dev));
-                Log("AddGreetingChange: PendingGreetingChanges.Count = " + PendingGreetingChanges.Count.ToString());
-                // Starts the timer only when it is idle. If it is running, the new entry is picked
-                // up after the current one finishes (see tmrState_Elapsed).
-                if (!tmrState.Enabled)
+                lock (tickLock)
                 {
-                    _state = VmHandlerState.SERVER_SLEEP;
-                    tmrState.Interval = IMMEDIATE;
-                    tmrState.Start();
+                    PendingGreetingChanges.Add(new VmArgsEx(e, dev));
+                    Log("AddGreetingChange: PendingGreetingChanges.Count = " + PendingGreetingChanges.Count.ToString());
+                    // Starts the timer only when it is idle. If it is running, the new entry is picked
+                    // up after the current one finishes (see tmrState_Elapsed).
+                    if (!tmrState.Enabled)
+                    {
+                        _state = VmHandlerState.SERVER_SLEEP;
+                        tmrState.Interval = IMMEDIATE;
+                        tmrState.Start();
+                    }
                 }
             }
             catch (Exception exc)
