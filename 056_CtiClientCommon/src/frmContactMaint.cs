@@ -120,14 +120,15 @@ namespace CtiClientCommon
                     for (int ii = 0; ii < cbCompany.Items.Count; ii++)
                     {
                         // This is an exact, case-sensitive match on the displayed name. If nothing
-                        // matches, no item is selected and the text stays empty, so saving writes
-                        // an empty company.
+                        // matches, the stored name is placed in the text so saving keeps it.
                         if (m_entry.Company.Equals(cbCompany.Items[ii].ToString()))
                         {
                             cbCompany.SelectedIndex = ii;
                             break;
                         }
                     }
+                    if (cbCompany.SelectedIndex < 0)
+                        cbCompany.Text = m_entry.Company;
                 }
 
                 cbCompany.Enabled = allowSave;
@@ -166,7 +167,7 @@ namespace CtiClientCommon
                     AlternateNumber alt = m_entry.AlternateNumbers[ii];
 
                     // add it to the local copy.
-                    m_nums.Add(alt);
+                    m_nums.Add(new AlternateNumber(alt.Type, alt.Number));
 
                     // display it.
                     ListViewItem lli = lvAlt.Items.Add(alt.Number);
@@ -658,10 +659,6 @@ namespace CtiClientCommon
                     m_entry.AlternateNumbers.Add(alt);
                 }
 
-                // Set before the directory call. If AddEntry or UpdateEntry throws, the flag is
-                // already true.
-                m_changed = true;
-
                 // This tests m_entryAdded rather than m_entry, because m_entry is no longer null
                 // at this point.
                 if (!m_entryAdded)
@@ -672,11 +669,20 @@ namespace CtiClientCommon
                 {
                     m_dir.AddEntry(m_entry);
                 }
+
+                // Set after the directory call, so it is only set once the save has succeeded.
+                m_changed = true;
             }
             catch (Exception ex)
             {
                 // A failed save is logged and shown as a warning, but the form still closes below.
-                // btnOK's DialogResult is OK, so the caller sees OK in both cases.
+                // The caller sees Cancel in that case.
+                this.DialogResult = DialogResult.Cancel;
+                if (m_entryAdded)
+                {
+                    m_entryAdded = false;
+                    m_entry = null;
+                }
                 LogUtil.Log("frmContactMaint Save Error: " + ex.Message);
                 LogUtil.Log(ex.StackTrace);
                 MessageBox.Show(this, 
