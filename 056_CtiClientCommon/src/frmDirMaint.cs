@@ -760,7 +760,7 @@ namespace CtiClientCommon
 				text = txtPhone.Text.Trim();
 				// The duplicate check runs only for a new contact with a phone number. Answering
 				// Yes edits the existing entry with this form's values, and it is saved through
-				// UpdateEntry because m_entryAdded stays false.
+				// UpdateEntry because it is not a new entry.
 				if (m_entry == null && m_contacts != null && text.Length > 0)
 				{
 					// search list (alias for sharedlist) for phone number in text
@@ -782,11 +782,13 @@ namespace CtiClientCommon
 					}
 				}
 
+				bool isNew = false;
 				if (m_entry == null)
 				{
 					FullName fname = new FullName(txtFirst.Text.Trim(), txtLast.Text.Trim());
 					m_entry = new ContactItem(fname, text);
 					m_entryAdded = true;
+					isNew = true;
 				}
 				else
 				{
@@ -873,7 +875,7 @@ namespace CtiClientCommon
 
 				m_changed = true;
 
-				if (m_entryAdded)
+				if (isNew)
 				{
 					// new entry - add to directory
 					m_dir.AddEntry(m_entry);
@@ -1206,6 +1208,7 @@ namespace CtiClientCommon
             {
                 pictureBox1.Image = CtiClientCommon.Properties.Resources.NoPhoto48;
                 imageClearPending = true;
+                imageChanged = false;
                 btnClear.Enabled = false;
 
                 // Same rule as in Browse: only the client's own extension raises the public flag.
