@@ -301,7 +301,9 @@ namespace CtiClientCommon
             }
             if (cbExt.Items.Count > 0)
             {
+                cbExt.SelectedIndexChanged -= new EventHandler(this.cbExt_SelectedIndexChanged);
                 cbExt.SelectedIndex = 0;
+                cbExt.SelectedIndexChanged += new EventHandler(this.cbExt_SelectedIndexChanged);
             }
         }
 
