@@ -1199,6 +1199,7 @@ namespace CtiClientCommon
             if (rpSelf.Tag != null)
             {
                 m_client.VideoEndSelf(Convert.ToString(rpSelf.Tag));
+                rpSelf.Tag = null;
                 rpSelf.Visible = false;
             }
             EnableButtons();
