@@ -812,6 +812,7 @@ namespace CtiClientCommon
 					Graphics gr = lamp.CreateGraphics();
 					name = "      " + name;
 					SizeF sz = gr.MeasureString(name,lamp.Font);
+					gr.Dispose();
                     if (sz.Width > maxLabelWidth)
                         maxLabelWidth = Convert.ToInt32(sz.Width);
 					lamp.Text = name;
