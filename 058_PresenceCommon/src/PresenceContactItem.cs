@@ -1293,6 +1293,7 @@ namespace PresenceCommon
                     if (string.Compare(ps.UniqueID, item.UniqueID, true) == 0)
                     {
                         _FutureEvents.RemoveAt(i);
+                        retValue = true;
                         break;
                     }
 
@@ -1301,6 +1302,7 @@ namespace PresenceCommon
                         if (string.Compare(ps.ForeignID, item.ForeignID, true) == 0)
                         {
                             _FutureEvents.RemoveAt(i);
+                            retValue = true;
                             break;
                         }
                     }
