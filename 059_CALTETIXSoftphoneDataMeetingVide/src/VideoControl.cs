@@ -1057,10 +1057,12 @@ namespace CALTETIX.Softphone.DataMeeting.Video {
             // The owner's data goes into the single sender box. No new box is created, and no SDK
             // user is added for it.
             if (userInfo.Owner) {
-                        // Refresh is disabled for a host or for a user on hold. Only
-                        // SetPhoneStatus can enable it again.
-                        if (userInfo.AttendeeType == AttendeeType.Host || userInfo.PhoneStatus == PhoneStatus.Hold) {
+                        // Refresh is disabled for a host on hold and enabled for a host
+                        // otherwise, as in SetPhoneStatus.
+                        if (userInfo.AttendeeType == AttendeeType.Host && userInfo.PhoneStatus == PhoneStatus.Hold) {
                                 this.UpdateUserListButton.Enabled = false;
+                            } else if (userInfo.AttendeeType == AttendeeType.Host) {
+                                this.UpdateUserListButton.Enabled = true;
                             }
                             this.senderWatchBox.Name = key;
                             this.senderWatchBox.PhoneNumber = userInfo.PhoneNumber;
