@@ -71,11 +71,14 @@ namespace CALTETIX.Softphone.DataMeeting.Video
                 _videoEnable = value;
                 if (Controls != null)
                 {
-                    // Every child is cast to WatchBox here, so the panel must hold only WatchBox
-                    // controls when this setter runs.
-                    foreach (WatchBox watchBox in Controls)
+                    // Only WatchBox children are updated here; other controls are skipped.
+                    foreach (Control control in Controls)
                     {
-                        watchBox.VideoVisible = value;
+                        WatchBox watchBox = control as WatchBox;
+                        if (watchBox != null)
+                        {
+                            watchBox.VideoVisible = value;
+                        }
                     }
                     if (saveVideoEnable != value)
                     {
