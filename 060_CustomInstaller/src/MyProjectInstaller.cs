@@ -244,7 +244,7 @@ namespace CustomInstaller
                         Directory.CreateDirectory(folderPath);
                     }
 
-                // Add FullControl access for Everyone to the data folder regardless
+                // Add Modify access for Everyone to the data folder regardless
                 // of install directory (Vista)
                     if (bOk)
                     {
@@ -738,12 +738,12 @@ namespace CustomInstaller
 				Log("Add Full Access Control to " + DirectoryName);
 				AddUsersAndPermissions(DirectoryName,
 										"Everyone",
-										FileSystemRights.FullControl,
+										FileSystemRights.Modify,
 										AccessControlType.Allow);
 
 				AddUsersAndPermissions(DirectoryName,
 										"BUILTIN\\Users",
-										FileSystemRights.FullControl,
+										FileSystemRights.Modify,
 										AccessControlType.Allow);
 
 				// Get a DirectorySecurity object that represents the 
