@@ -363,6 +363,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				logger.Error(149958981,
 							 "Convert",
 							 "引数が設定されていません。");
+				lock (this.lockObjectIsConverting) { isConverting = false; }
 				return 149958981;
 			}
 
@@ -373,6 +374,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 							 "Convert",
 							 "Office文書ファイルが見つかりません。 inFileName (" + inFileName + ")");
 
+				lock (this.lockObjectIsConverting) { isConverting = false; }
 				return 149958982;
 			}
 
@@ -386,6 +388,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 								 "Convert",
 								 "出力先フォルダがありません。 outFileName (" + outFileName + ")");
 
+					lock (this.lockObjectIsConverting) { isConverting = false; }
 					return 149958983;
 				}
 			}
@@ -394,6 +397,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				logger.Error(149958995,
 				 "Convert",
 				 "出力PDFファイル名の親ディレクトリパスは無効です。outFileName (" + outFileName + ")\n" + e.ToString());
+				lock (this.lockObjectIsConverting) { isConverting = false; }
 				return 149958995;
 			}
 			catch (System.Security.SecurityException e)
@@ -401,6 +405,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				logger.Error(149954900,
 				 "Convert",
 				 "出力PDFファイル名の親ディレクトリへのアクセス権がありません。outFileName (" + outFileName + ")\n" + e.ToString());
+				lock (this.lockObjectIsConverting) { isConverting = false; }
 				return 149954900;
 			}
 
