@@ -153,11 +153,13 @@ namespace XmlPro
                 }
                 catch (WebException ex)
                 {
-                    StreamReader reader = new StreamReader(ex.Response.GetResponseStream());
-
-                    // An HTTP error status ends up here; the status text becomes LastError and
-                    // Read returns false.
-                    _lastError = ((HttpWebResponse)ex.Response).StatusDescription;
+                    using (WebResponse errorResponse = ex.Response)
+                    using (StreamReader reader = new StreamReader(errorResponse.GetResponseStream()))
+                    {
+                        // An HTTP error status ends up here; the status text becomes LastError and
+                        // Read returns false.
+                        _lastError = ((HttpWebResponse)errorResponse).StatusDescription;
+                    }
                 }
 
             }
