@@ -712,9 +712,9 @@ namespace CultureGen
                     xr.Close();
                     if (string.IsNullOrEmpty(enc))
                     {
-                        // The fallback is the encoding's display name, which Encoding.GetEncoding
-                        // has to accept as a name.
-                        enc = Encoding.UTF8.EncodingName;
+                        // The fallback is the encoding's web name, which Encoding.GetEncoding
+                        // accepts as a name.
+                        enc = Encoding.UTF8.WebName;
                     }
                     reader = new StreamReader(fileName, Encoding.GetEncoding(enc));
                     xr = new XmlTextReader(reader);
