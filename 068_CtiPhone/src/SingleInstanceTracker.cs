@@ -25,7 +25,7 @@ namespace CtiPhone
         throw new ArgumentNullException("name", "name cannot be null or empty.");
       }
 
-      // Any exception here is swallowed, which leaves IsFirstInstance false.
+      // An abandoned mutex counts as acquired; any other exception is swallowed, which leaves IsFirstInstance false.
       try
       {
         // Asks for initial ownership; isFirstInstance is true only when this call created the
@@ -42,6 +42,10 @@ namespace CtiPhone
             isFirstInstance = true;
           }
         }
+      }
+      catch (AbandonedMutexException)
+      {
+        isFirstInstance = true;
       }
       catch
       {
@@ -61,6 +65,7 @@ namespace CtiPhone
         {
           if (singleInstanceMutex != null)
           {
+            if (isFirstInstance) singleInstanceMutex.ReleaseMutex();
             singleInstanceMutex.Close();
             singleInstanceMutex = null;
           }
