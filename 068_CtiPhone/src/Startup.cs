@@ -527,7 +527,10 @@ namespace CtiPhone
                         ElriNia.RmtMgr.StartGui = true;
                         ElriNia.RmtMgr.Interactive = true;
                         ElriNia.RmtMgr.Signal.Set();
-                        fwait.Start();
+                        if (fwait != null)
+                        {
+                            fwait.Start();
+                        }
                     }
                     else
                     {
