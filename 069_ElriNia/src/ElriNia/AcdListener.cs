@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -14,6 +15,7 @@ namespace ElriNia
         public event EventHandler AcdEvent;
         protected bool m_released = false;
         internal IAcdFacilitor m_server = null;
+        private List<IAcdFacilitor> m_servers = new List<IAcdFacilitor>();
         internal UdpEventReceiver m_receiver;
 
         /// <summary>
@@ -32,11 +34,13 @@ namespace ElriNia
         /// <param name="svr">The server to monitor</param>
         public bool Monitor(IAcdFacilitor svr)
         {
-            // Each call replaces the stored server, so a later Release removes the surrogate only
-            // from the most recent server.
+            // Each call replaces the stored server; every monitored server is also kept so that
+            // Release removes the surrogate from all of them.
             m_server = svr;
             if (m_server != null)
             {
+                if (!m_servers.Contains(m_server))
+                    m_servers.Add(m_server);
                 m_released = false;
                 UdpEventSource src = m_server.AddSurrogate(ID, m_receiver.LocalEndpoint);
                 // The listener registers with the receiver only for the first surrogate returned.
@@ -73,9 +77,11 @@ namespace ElriNia
             {
                 if (!m_released)
                 {
-                    if (m_server != null)
+                    if (m_servers.Count > 0)
                     {
-                        m_server.RemoveSurrogate(ID);
+                        foreach (IAcdFacilitor server in m_servers)
+                            server.RemoveSurrogate(ID);
+                        m_servers.Clear();
                         m_receiver.RemoveSource(this);
                         m_server = null;
                     }
