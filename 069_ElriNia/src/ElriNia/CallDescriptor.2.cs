@@ -16,10 +16,11 @@ namespace ElriNia
 	{
 		
 		/// <summary>
-		/// Shared by every instance and advanced without a lock, so descriptors built on different
-		/// threads at the same time can get the same handle.
+		/// Shared by every instance and advanced only while holding s_handleLock, so descriptors
+		/// built on different threads at the same time get different handles.
 		/// </summary>
 		static int NextHandle = TAPI_FIRST_HANDLE;
+		private static readonly object s_handleLock = new object();
 
 		// Constants.
 		private const int TAPI_FIRST_HANDLE		= 0x10000;	// 65536
@@ -73,6 +74,8 @@ namespace ElriNia
 			
 			// The counter moves by two for each new call: once here and once in the post-increment
 			// below. Starting from 0x10000, the first call gets 0x10001 and the next gets 0x10003.
+			lock (s_handleLock)
+			{
 			NextHandle++;
 			if (NextHandle > TAPI_MAX_HANDLE)
 			{
@@ -82,6 +85,7 @@ namespace ElriNia
 				NextHandle = TAPI_FIRST_HANDLE;
 			}		
 			m_handle = NextHandle++;
+			}
 	
 			m_trunk = -1;
 			m_address = -1;
