@@ -147,15 +147,15 @@ namespace ElriNia
                         cd.Trunk = int.Parse(value);
                     else if (string.Compare(tag, "CallerID", true) == 0)
                         cd.CallerID = value;
-                    else if (string.Compare(tag, "CallerName", true) == 0)
+                    else if (string.Compare(tag, "CallerName", true) == 0 || string.Compare(tag, "CallerIDName", true) == 0)
                         cd.CallerName = value;
                     else if (string.Compare(tag, "CalledID", true) == 0)
                         cd.CalledID = value;
-                    else if (string.Compare(tag, "CalledName", true) == 0)
+                    else if (string.Compare(tag, "CalledName", true) == 0 || string.Compare(tag, "CalledIDName", true) == 0)
                         cd.CalledName = value;
                     else if (string.Compare(tag, "RedirectingID", true) == 0)
                         cd.RedirectingID = value;
-                    else if (string.Compare(tag, "RedirectingName", true) == 0)
+                    else if (string.Compare(tag, "RedirectingName", true) == 0 || string.Compare(tag, "RedirectingIDName", true) == 0)
                         cd.RedirectingName = value;
                 }
             }
