@@ -1258,13 +1258,15 @@ namespace ElriNia
       else
       if ( xmlname.Equals( DIAL_RULE ) )
       {
-        // Rules are appended to DialRuleList only; the DialingRules string array is left
-        // unchanged. Repeated rules are kept as duplicates.
+        // Rules are appended to both DialRuleList and the DialingRules string array. Repeated
+        // rules are kept as duplicates.
         addr = reader.GetAttribute( NUMBER_TAG );
         if ( addr != null )
         {
           DialRule rule = new DialRule( addr );
           m_dialRuleList.Add( rule );
+          Array.Resize( ref m_dialRules, m_dialRules.Length + 1 );
+          m_dialRules[m_dialRules.Length - 1] = addr;
         }
       }
       else
