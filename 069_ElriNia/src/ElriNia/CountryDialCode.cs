@@ -72,6 +72,7 @@ namespace ElriNia
 
 				// Create collection from space delimited collection
 
+				m_iddList = null;
 				if (m_idd.IndexOf(' ') > 0)
 				{
 					m_iddList = new StringCollection();
@@ -100,6 +101,7 @@ namespace ElriNia
 	
 				// Create collection from space delimited collection
 
+				m_nddList = null;
 				if (m_ndd.IndexOf(' ') > 0)
 				{
 					m_nddList = new StringCollection();
