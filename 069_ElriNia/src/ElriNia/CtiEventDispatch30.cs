@@ -46,15 +46,19 @@ namespace ElriNia
 		internal static ArrayList senders = ArrayList.Synchronized(new ArrayList());
 		internal static bool verbose = false;
         public static bool Async = false;
+		private static readonly object startLock = new object();
 
 		public static void Initialize(object sender)
 		{
-			if(CtiEventDispatch.evtDispatch==null)
+			lock(startLock)
 			{
-				CtiEventDispatch.evtSignal = new System.Threading.AutoResetEvent(false);
-				CtiEventDispatch.evtDispatch = new System.Threading.Thread(new System.Threading.ThreadStart(EventProc));
-				CtiEventDispatch.evtDispatch.IsBackground = true;
-				CtiEventDispatch.evtDispatch.Start();
+				if(CtiEventDispatch.evtDispatch==null)
+				{
+					CtiEventDispatch.evtSignal = new System.Threading.AutoResetEvent(false);
+					CtiEventDispatch.evtDispatch = new System.Threading.Thread(new System.Threading.ThreadStart(EventProc));
+					CtiEventDispatch.evtDispatch.IsBackground = true;
+					CtiEventDispatch.evtDispatch.Start();
+				}
 			}
 
 			// A sender is counted once, however often Initialize is called for it.
@@ -93,8 +97,9 @@ namespace ElriNia
 				// it through Initialize, because evtDispatch is null.
 				if(senders.Count==0)
 				{
-					CtiEventDispatch.evtDispatch.Abort();
+					System.Threading.Thread oldThread = CtiEventDispatch.evtDispatch;
 					CtiEventDispatch.evtDispatch = null;
+					oldThread.Abort();
 				}
 			}
 		}
