@@ -562,14 +562,16 @@ namespace ElriNia
 			LogUtil.Log("Attempting Event Recovery");
 			try 
 			{
-				// Release sets m_released to true, so this block runs at most once for the life of
-				// the monitor.
+				// Release sets m_released to true; it is reset and the monitor registered again
+				// below, so the monitor stays active and a later Release still frees it.
 				if (!m_released)
 				{
 					// Copies the ids first, because Release clears m_deviceList.
 					for (int i = 0; i < m_deviceList.Count; i ++ )
 						list.Add(m_deviceList[i]);
 					Release();
+					m_released = false;
+					m_receiver.AddSource(this);
 					foreach (int deviceId in list)
 						MonitorDevice(deviceId,false);
 					if (allBlf)
