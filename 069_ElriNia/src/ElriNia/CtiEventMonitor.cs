@@ -693,8 +693,11 @@ namespace ElriNia
                     {
                         monlist.Add(m_deviceList[i]);
                     }
-                    // Sets m_released to true, so a later fetch failure skips the recovery block.
+                    // Release sets m_released to true and removes this source from the receiver,
+                    // so both are restored here before monitoring again.
                     Release();
+                    m_released = false;
+                    m_receiver.AddSource(this);
 
                     foreach (int l in monlist)
                     {
