@@ -545,6 +545,8 @@ namespace ElriNia
             BusyLamp newLamp = new BusyLamp(m_num, m_ext, m_local);
             newLamp.Mode = m_mode;
             newLamp.DSS = m_DSS;
+            newLamp.IsTrunk = m_trunk;
+            newLamp.m_last = m_last;
             if (m_label != null)
                 newLamp.Label = m_label;
             return (newLamp);
