@@ -33,7 +33,7 @@ namespace ElriNia
             while (rule[len] == 'x' || rule[len] == '*')
             {
                len--;
-               if (len <= 0)
+               if (len < 0)
                   break;
             }
             pattern = rule.Substring(0, len + 1);
