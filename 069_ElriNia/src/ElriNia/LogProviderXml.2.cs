@@ -362,7 +362,7 @@ namespace ElriNia
                             }
                             t.Close();
                             reader.Close();
-                            successful = true;
+                            successful = !_corrupt;
                             LogUtil.Log("CallLog Parse Time = " + (DateTime.Now.Ticks / 10000 - start));
                         }
                         catch (Exception e)
