@@ -152,7 +152,7 @@ namespace ElriNia
                     xreader.Close();
                     reader.Close();
                     reader.Dispose();
-                    done = true;
+                    done = !_corrupt;
                     LogUtil.Log("CallLog Parse Time = " + (DateTime.Now.Ticks / 10000L - start));
                     // Set when a date lacked the 'T' separator. The rewrite runs on a pool thread,
                     // so load returns without waiting for it.
@@ -289,7 +289,7 @@ namespace ElriNia
                     writer.WriteAttributeString(AUDIO, entry.AudioFile);
                 if (!String.IsNullOrEmpty(entry.Notes))
                 {
-                    writer.WriteCData(entry.Notes);
+                    WriteNotes(writer, entry.Notes);
                 }
                 writer.WriteEndElement();
             } // End: for
@@ -306,6 +306,21 @@ namespace ElriNia
           LogUtil.Log("LogProvider.Save Error: {0}", err.Message);
           LogUtil.Log(err.StackTrace);
       }
+    }
+
+    /// <summary>
+    /// Writes notes as one or more adjacent CDATA sections, splitting wherever the CDATA end
+    /// marker occurs.
+    /// </summary>
+    private static void WriteNotes(XmlTextWriter writer, string notes)
+    {
+        int idx;
+        while ((idx = notes.IndexOf(CDATA_END, StringComparison.Ordinal)) >= 0)
+        {
+            writer.WriteCData(notes.Substring(0, idx + 2));
+            notes = notes.Substring(idx + 2);
+        }
+        writer.WriteCData(notes);
     }
 
     // Inserts the entry before the "</CallLog>" token
