@@ -379,6 +379,7 @@ namespace ElriNia
             DialPlanLength = dpLen;
             LocalTrunkAccess = trunkAccess;
             localAccess = trunkAccess;
+            longDistAccess = trunkAccess;
             // curCountry stays null when CountryCodes has no entry for this code. FormatNumber
             // then skips IDD/NDD stripping and logs each pass.
             curCountry = CountryCodes.Find(CountryCode.ToString());
@@ -395,12 +396,12 @@ namespace ElriNia
             bool foundInternational = false;
 
             // Strip Sync check letter from beginning if present
-            if (Char.IsLetter(number[0]) && number.Length > 1)
+            if (number.Length > 1 && Char.IsLetter(number[0]))
             {
                 number = number.Substring(1);
             }
 
-            if (number[0] == '+')
+            if (number.Length > 0 && number[0] == '+')
             {
                 foundInternational = true;
                 number = number.Substring(1);
