@@ -93,14 +93,13 @@ namespace ElriNia
             }
             else
             {
-                // The base date is today, or tomorrow once the current hour has reached the
-                // event's hour. Minutes are not compared: at 09:10, an event set for 09:45 already
-                // goes to tomorrow.
+                // The base date is today, or tomorrow once the current time of day has reached the
+                // event's time of day. At 09:10, an event set for 09:45 stays on today.
                 now = DateTime.Now;
                 dt = now.Date;
 
                 // if the time the event would've happened happened already, use tomorrow as base
-                if (DateTime.Now.Hour >= TimeOfDay.Hour)
+                if (now.TimeOfDay >= TimeOfDay.TimeOfDay)
                 {
                     dt = DateTime.Now.Date;
                     dt = dt.AddDays(1);
@@ -185,9 +184,9 @@ namespace ElriNia
                         case WeekOfMonth.Last:
                             now = DateTime.Now;
                             DateTime baseDay = dt;
-                            // This is looked up in the current month. If it falls before the base
+                            // This is looked up in the base date's month. If it falls before the base
                             // date, the month after the base date is used instead.
-                            dt = LastDayOfWeekInMonth(now.Date, MonthlyDay);
+                            dt = LastDayOfWeekInMonth(baseDay, MonthlyDay);
                             // already passed this month, use next month
                             if (dt < baseDay)
                                 dt = LastDayOfWeekInMonth(baseDay.AddMonths(1), MonthlyDay);
