@@ -118,6 +118,8 @@ namespace ElriNia
             c = mask[mi];
             if (c == 'n' || Char.IsDigit(c) || c == '#' || c == '*' || c == '?')
             {
+               if (i >= m.Length)
+                  break;
                s.Append(m[i]);
                i++;
             }
