@@ -117,6 +117,7 @@ namespace ElriNia
             device.AgentStateChanged += agentHandler;
 
             parkHandler = new ParkStateEvent(ParkChanged);
+            device.ParkOrbitChanged += parkHandler;
             
             // The device is stored only after subscribing, so if a subscription throws, m_device
             // stays null and the finalizer will not call Release.
