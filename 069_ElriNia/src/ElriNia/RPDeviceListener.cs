@@ -116,6 +116,7 @@ namespace ElriNia
             agentHandler    = new AcdAgentStateEvent( AgentChanged );
             device.AgentStateChanged += agentHandler;
             parkHandler     = new ParkStateEvent( ParkChanged );
+            device.ParkOrbitChanged += parkHandler;
             m_device = device;
 			// Handlers are attached before the dispatcher is initialized, and m_device is set
 			// before it as well.
