@@ -29,7 +29,7 @@ namespace ElriNia
         /// <summary>
         /// Clears only the id list. ProcessList entries and their Exited handlers stay in place.
         /// </summary>
-        public static void Shutdown() { ClientList.Clear(); }
+        public static void Shutdown() { lock (SyncRoot) { ClientList.Clear(); } }
 
         #region Static state
 
@@ -91,6 +91,9 @@ namespace ElriNia
         public static bool TrialMode = false;
         public static bool Hidden = false;
 
+        // Guards ClientList and ProcessList
+        private static readonly object SyncRoot = new object();
+
         // Current list of connected clients
         internal static Dictionary<string, DateTime> ClientList = new Dictionary<string, DateTime>();
         /// <summary>
@@ -113,6 +116,8 @@ namespace ElriNia
         {
             try
             {
+                lock (SyncRoot)
+                {
                 // A duplicate id is ignored, keeping its first timestamp. Registering again does
                 // not refresh it, so clients must use KeepAlive for that.
                 if (!ClientList.ContainsKey(id))
@@ -131,9 +136,11 @@ namespace ElriNia
                             // the Process object.
                             p.Exited += new EventHandler(ClientExited);
                             ProcessList.Add(p, id);
+                            p.EnableRaisingEvents = true;
                         }
                     }
                     
+                }
                 }
                 LogUtil.Log(String.Format("RmtMgr Register: {0}", ClientCount));
             }
@@ -195,9 +202,17 @@ namespace ElriNia
                 {
                     Process p = pList[i];
                     // Reading MainModule can throw for processes the caller cannot inspect, for
-                    // example ones of another user or a different bitness. Nothing here catches
-                    // that.
-                    ProcessModule mod = p.MainModule;
+                    // example ones of another user or a different bitness. Such processes are
+                    // skipped.
+                    ProcessModule mod;
+                    try
+                    {
+                        mod = p.MainModule;
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                     // The path comparison ignores case, matching Windows file name rules.
                     if (String.Compare(mod.FileName, exe, true) == 0)
                     {
@@ -386,9 +401,12 @@ namespace ElriNia
         {
             // An unknown id is not re-registered. A client dropped by the watchdog must call
             // Register again.
-            if (ClientList.ContainsKey(id))
+            lock (SyncRoot)
             {
-                ClientList[id] = DateTime.Now;
+                if (ClientList.ContainsKey(id))
+                {
+                    ClientList[id] = DateTime.Now;
+                }
             }
             return ClientCount;
         }
@@ -399,25 +417,30 @@ namespace ElriNia
         /// </summary>
         internal static void Unregister(string id)
         {
-            if (ClientList.ContainsKey(id))
+            bool removed;
+            lock (SyncRoot)
             {
-                ClientList.Remove(id);
-
-                // Find and remove process
-                Process pProc = null;
-                foreach (KeyValuePair<Process, string> pair in ProcessList)
+                removed = ClientList.Remove(id);
+                if (removed)
                 {
-                    if (pair.Value.Equals(id))
+                    // Find and remove process
+                    Process pProc = null;
+                    foreach (KeyValuePair<Process, string> pair in ProcessList)
                     {
-                        pProc = pair.Key;
-                        break;
+                        if (pair.Value.Equals(id))
+                        {
+                            pProc = pair.Key;
+                            break;
+                        }
+                    }
+                    if (pProc != null)
+                    {
+                        ProcessList.Remove(pProc);
                     }
                 }
-                if (pProc != null)
-                {
-                    ProcessList.Remove(pProc);
-                }
-
+            }
+            if (removed)
+            {
                 // Closes remote cti if this is last client
                 Signal.Set();
                 // The form is kept when the user opened it interactively and it is still showing.
@@ -482,17 +505,24 @@ namespace ElriNia
         }
 
         /// <summary>
-        /// Raised on a pool thread, which can race with the watchdog and remoting calls over the
-        /// unsynchronised dictionaries. Errors are logged.
+        /// Raised on a pool thread. Access to the dictionaries is guarded by SyncRoot. Errors are
+        /// logged.
         /// </summary>
         static void ClientExited(object sender, EventArgs e)
         {
             try
             {
                 Process p = (Process)sender;
-                if (ProcessList.ContainsKey(p))
+                string id = null;
+                lock (SyncRoot)
                 {
-                    string id = ProcessList[p];
+                    if (ProcessList.ContainsKey(p))
+                    {
+                        id = ProcessList[p];
+                    }
+                }
+                if (id != null)
+                {
                     Unregister(id);
                 }
             }
@@ -507,6 +537,8 @@ namespace ElriNia
             try
             {
                 List<string> removeList = new List<string>();
+                lock (SyncRoot)
+                {
                 foreach (KeyValuePair<string, DateTime> pair in ClientList)
                 {
                     // A client is dropped after 150 seconds without KeepAlive. At a 60 second
@@ -515,6 +547,7 @@ namespace ElriNia
                     {
                         removeList.Add(pair.Key);
                     }
+                }
                 }
 
                 // Remove outside the enumeration of the client list
