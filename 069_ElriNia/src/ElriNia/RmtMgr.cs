@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -32,6 +33,7 @@ namespace ElriNia
 
         internal static Dictionary<string, DateTime> ClientList = new Dictionary<string, DateTime>();
         internal static Dictionary<Process, string> ProcessList = new Dictionary<Process, string>();
+        private static readonly object ClientLock = new object();
         internal static string Port = string.Empty;
         internal static System.Threading.Timer Watchdog = new System.Threading.Timer(new TimerCallback(WatchdogProc), string.Empty, 60000, 60000);
 
@@ -56,7 +58,10 @@ namespace ElriNia
 
         public static void Shutdown()
         {
-            ClientList.Clear();
+            lock (ClientLock)
+            {
+                ClientList.Clear();
+            }
         }
 
         private static void ShowForm(object state)
@@ -127,17 +132,20 @@ namespace ElriNia
 		{
 			try
 			{
-                if (!ClientList.ContainsKey(id))
+                lock (ClientLock)
                 {
-                    ClientList.Add(id, DateTime.Now);
-                    if (process > 0)
+                    if (!ClientList.ContainsKey(id))
                     {
-                        Process proc = Process.GetProcessById(process);
-                        if (proc != null)
+                        ClientList.Add(id, DateTime.Now);
+                        if (process > 0)
                         {
-                            proc.Exited += ClientExited;
-                            ProcessList.Add(proc, id);
-                            proc.EnableRaisingEvents = true;
+                            Process proc = Process.GetProcessById(process);
+                            if (proc != null)
+                            {
+                                proc.Exited += ClientExited;
+                                ProcessList.Add(proc, id);
+                                proc.EnableRaisingEvents = true;
+                            }
                         }
                     }
                 }
@@ -209,7 +217,17 @@ namespace ElriNia
                 for (int i = 0; i < list.Length; i++)
                 {
                     Process proc = list[i];
-                    ProcessModule module = proc.MainModule;
+                    ProcessModule module;
+                    try
+                    {
+                        module = proc.MainModule;
+                    }
+                    catch (Win32Exception)
+                    {
+                        // module not readable from this account, assume it is the running service
+                        ret = true;
+                        break;
+                    }
                     if (string.Compare(module.FileName, exe, true) == 0)
                     {
                         ret = true;
@@ -289,9 +307,12 @@ namespace ElriNia
 
         public int KeepAlive(string id)
         {
-            if (ClientList.ContainsKey(id))
+            lock (ClientLock)
             {
-                ClientList[id] = DateTime.Now;
+                if (ClientList.ContainsKey(id))
+                {
+                    ClientList[id] = DateTime.Now;
+                }
             }
             return ClientCount;
         }
@@ -331,9 +352,10 @@ namespace ElriNia
 
         internal static void Unregister(string id)
         {
-            if (ClientList.ContainsKey(id))
+            bool removed;
+            lock (ClientLock)
             {
-                ClientList.Remove(id);
+                removed = ClientList.Remove(id);
 
                 //find process to remove later
                 Process procToDel = null;
@@ -347,7 +369,9 @@ namespace ElriNia
                 }
 
                 if (procToDel != null) { ProcessList.Remove(procToDel); }
-
+            }
+            if (removed)
+            {
                 Signal.Set(); // see if ok to close
                 if (ClientCount == 0)
                 {
@@ -372,9 +396,13 @@ namespace ElriNia
             try
             {
                 Process proc = (Process)sender;
-                if (ProcessList.ContainsKey(proc))
+                string id;
+                lock (ClientLock)
                 {
-                    string id = ProcessList[proc];
+                    if (!ProcessList.TryGetValue(proc, out id)) { id = null; }
+                }
+                if (id != null)
+                {
                     Unregister(id);
                 }
             }
@@ -389,11 +417,14 @@ namespace ElriNia
             try
             {
                 List<string> killList = new List<string>();
-                foreach (KeyValuePair<string, DateTime> kvp in ClientList)
+                lock (ClientLock)
                 {
-                    if (DateTime.Now.Subtract(kvp.Value) > TimeSpan.FromSeconds(150))
+                    foreach (KeyValuePair<string, DateTime> kvp in ClientList)
                     {
-                        killList.Add(kvp.Key);  
+                        if (DateTime.Now.Subtract(kvp.Value) > TimeSpan.FromSeconds(150))
+                        {
+                            killList.Add(kvp.Key);  
+                        }
                     }
                 }
 
