@@ -616,14 +616,29 @@ namespace ElriNia
                     {
                         msg = System.Text.Encoding.ASCII.GetString(payload, startPos, maxlen - startPos);
                     }
-                    // Receiving is re-armed only after a non-empty datagram. An empty one or an
-                    // exception ends UDP listening.
+                    // Receiving is re-armed after every datagram, and after any error other than
+                    // the socket having been closed.
                     m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), msg);
+                }
+                else
+                {
+                    m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), ar.AsyncState);
                 }
             }
             catch (Exception e)
             {
                 LogUtil.Log("TspStub.OnUdpReceive Error: {0}", e.Message);
+                if ((m_sock != null) && !(e is ObjectDisposedException))
+                {
+                    try
+                    {
+                        m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), string.Empty);
+                    }
+                    catch (Exception e2)
+                    {
+                        LogUtil.Log("TspStub.OnUdpReceive:  Unable to begin receive: {0}", e2.Message);
+                    }
+                }
             }
         }
 
