@@ -584,7 +584,7 @@ namespace ElriNia
 								// Skips the four letters of DIAL plus one separator, so "DIAL 123"
 								// dials "123". The test is on the upper-cased copy, but the number
 								// is taken from the original text.
-								PerformDial(receivedMsg.Substring(5));
+								PerformDial(receivedMsg.Length > 5 ? receivedMsg.Substring(5) : string.Empty);
 							}
 							else if (cmd.StartsWith(DROP))
 							{
