@@ -908,11 +908,11 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
                     // of chat? )
                     UserInfo _userInfo = this.WhisperUserList.Search(
                         outputData[i].UserID);
-                    // An unknown sender ends the whole batch. This message and every later one in
-                    // outputData are not shown. The finally block still clears the array.
+                    // A message from an unknown sender is skipped, and the later ones in
+                    // outputData are still shown. The finally block still clears the array.
                     if (_userInfo == null)
                     {
-                        return;
+                        continue;
                     }
 
                     #region LogPrint
