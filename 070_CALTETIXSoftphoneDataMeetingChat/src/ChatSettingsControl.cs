@@ -250,9 +250,12 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
 
         private void initializationButton_Click(object sender, System.EventArgs e)
         {
-            // Disposes the font being replaced. Every later read of fontDialog.Font in this method
-            // comes after one of the two assignments below.
-            fontDialog.Font.Dispose();
+            // Disposes the font being replaced unless the settings still hold it. Every later read
+            // of fontDialog.Font in this method comes after one of the two assignments below.
+            if (!object.ReferenceEquals(fontDialog.Font, ChatControlSettings.Default.ChatFont))
+            {
+                fontDialog.Font.Dispose();
+            }
             // フォント
             try
             {
