@@ -219,6 +219,7 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
 
             lock (this)
             {
+                object previousItem = this.addressList.SelectedItem;
                 this.addressList.Items.Clear();
 
                 foreach (UserInfo userInfo in this._userList.UserInfoList)
@@ -239,9 +240,11 @@ namespace CALTETIX.Softphone.DataMeeting.Chat
 
                 if (this.addressList.Items.Count != 0)
                 {
-                    // Preselects the first entry so a send has a destination. An empty list leaves
+                    // Keeps the previous recipient selected when still listed, otherwise preselects
+                    // the first entry so a send has a destination. An empty list leaves
                     // SelectedIndex at -1, which the send step treats as no destination.
-                    this.addressList.SelectedIndex = 0;
+                    int previousIndex = (previousItem != null) ? this.addressList.Items.IndexOf(previousItem) : -1;
+                    this.addressList.SelectedIndex = (previousIndex != -1) ? previousIndex : 0;
                 }
             }
         }
