@@ -30,6 +30,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
         }
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             // Only the first size change records a base, and it is the 24x24 default rather than
             // the actual size.
             if (!sizeInitialized)
