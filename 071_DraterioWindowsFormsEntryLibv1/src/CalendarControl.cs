@@ -1426,15 +1426,16 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		private int GetDayOfWeekPos(DayOfWeek day)
 		{
-			// Converts DayOfWeek, where Sunday is 0, into a Monday-based number (Sunday becomes
-			// -1) and offsets it by firstDayOfWeek. With an offset of 0, Monday gives 0 and Sunday
-			// gives 6 - (0 - 0) = 6.
-			int dayOfWeekNum = (int)day - 1;
-			int localDayCorrection = (int)firstDayOfWeek;
-			if (dayOfWeekNum >= localDayCorrection)
-				return dayOfWeekNum - localDayCorrection;
+			// Returns the column of the given day, counted from the first day of week shown in the
+			// headers. Both are taken Sunday-based; a set Day value is Monday-based and shifted by
+			// one, while Day.Default uses the culture's first day of week.
+			int dayOfWeekNum = (int)day;
+			int localDayCorrection;
+			if (firstDayOfWeek == Day.Default)
+				localDayCorrection = (int)Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 			else
-				return 6 - (localDayCorrection - (dayOfWeekNum + 1));
+				localDayCorrection = ((int)firstDayOfWeek + 1) % 7;
+			return (dayOfWeekNum - localDayCorrection + 7) % 7;
 		}
 
 		private void RotateHeaders()
