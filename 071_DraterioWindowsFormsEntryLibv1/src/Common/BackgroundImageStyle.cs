@@ -80,6 +80,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			MyBackgroundImageStyle.ImageAlign = PImageAlign;
 			MyBackgroundImageStyle.ImageIndent = PImageIndent;
 			MyBackgroundImageStyle.ImageList = PImageList;
+			MyBackgroundImageStyle.ImageIndex = PImageIndex;
 			MyBackgroundImageStyle.ImageSize = PImageSize;
 			MyBackgroundImageStyle.SizeMode = PSizeMode;
 			MyBackgroundImageStyle.TransparentColor = PTransparentColor;
