@@ -409,20 +409,20 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 					break;
 				case BorderShapes.Circle:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Circle);
-					// The right and bottom corners are placed from Width and Height alone, without
-					// Left or Top, so they line up only when the rectangle starts at the origin.
-					Path.AddArc(MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top, DistanceSize, DistanceSize, 270, 90);
+					// The right and bottom corners are placed from Left plus Width and Top plus
+					// Height, so they follow the rectangle wherever it starts.
+					Path.AddArc(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top, DistanceSize, DistanceSize, 270, 90);
 					break;
 				case BorderShapes.Round:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Round);
-					Path.AddArc(MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top, DistanceSize, DistanceSize, 270, 90);
+					Path.AddArc(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top, DistanceSize, DistanceSize, 270, 90);
 					break;
 				case BorderShapes.Chamfer:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Chamfer);
 					Path.AddLines(new Point[]
 					{
 						new Point(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize / 2, MyRectangle.Top),
-						new Point(MyRectangle.Width - 1, MyRectangle.Top + DistanceSize / 2)
+						new Point(MyRectangle.Left + MyRectangle.Width - 1, MyRectangle.Top + DistanceSize / 2)
 					});
 					break;
 			}
@@ -437,18 +437,18 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 					break;
 				case BorderShapes.Circle:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Circle);
-					Path.AddArc(MyRectangle.Width - 1 - DistanceSize, MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 0, 90);
+					Path.AddArc(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 0, 90);
 					break;
 				case BorderShapes.Round:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Round);
-					Path.AddArc(MyRectangle.Width - 1 - DistanceSize, MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 0, 90);
+					Path.AddArc(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 0, 90);
 					break;
 				case BorderShapes.Chamfer:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Chamfer);
 					Path.AddLines(new Point[]
 					{
-						new Point(MyRectangle.Width - 1, MyRectangle.Height - 1 - DistanceSize / 2),
-						new Point(MyRectangle.Width - 1 - DistanceSize / 2, MyRectangle.Height - 1)
+						new Point(MyRectangle.Left + MyRectangle.Width - 1, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize / 2),
+						new Point(MyRectangle.Left + MyRectangle.Width - 1 - DistanceSize / 2, MyRectangle.Top + MyRectangle.Height - 1)
 					});
 					break;
 			}
@@ -463,18 +463,18 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 					break;
 				case BorderShapes.Circle:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Circle);
-					Path.AddArc(MyRectangle.Left, MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 90, 90);
+					Path.AddArc(MyRectangle.Left, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 90, 90);
 					break;
 				case BorderShapes.Round:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Round);
-					Path.AddArc(MyRectangle.Left, MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 90, 90);
+					Path.AddArc(MyRectangle.Left, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize, DistanceSize, DistanceSize, 90, 90);
 					break;
 				case BorderShapes.Chamfer:
 					DistanceSize = GetDistance(MyDistanceRectangle, BorderShapes.Chamfer);
 					Path.AddLines(new Point[]
 					{
-						new Point(MyRectangle.Left + DistanceSize / 2, MyRectangle.Height - 1),
-						new Point(MyRectangle.Left, MyRectangle.Height - 1 - DistanceSize / 2)
+						new Point(MyRectangle.Left + DistanceSize / 2, MyRectangle.Top + MyRectangle.Height - 1),
+						new Point(MyRectangle.Left, MyRectangle.Top + MyRectangle.Height - 1 - DistanceSize / 2)
 					});
 					break;
 			}
