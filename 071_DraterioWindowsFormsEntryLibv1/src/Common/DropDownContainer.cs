@@ -208,6 +208,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common {
             
 				_popup.Open();
 				this._IsOpened = true;
+				this.PopUpAlreadyClosed = false;
 			}
 		}
     
@@ -240,8 +241,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common {
 			this._IsOpened = false;
 
 			_popup = null;
-			// PopUpAlreadyClosed is never reset, so DropDownClosed is raised at most once for the
-			// whole life of this container.
+			// PopUpAlreadyClosed is reset each time a drop-down opens, so DropDownClosed is raised
+			// at most once per opening.
 			if (DropDownClosed != null && !this.PopUpAlreadyClosed) {
 				DropDownClosed(this, e);
 				this.PopUpAlreadyClosed = true;
