@@ -464,6 +464,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			if (Fields == false)
 			{
+				if (PImage == null && PImageList.Images.Count <= PImageIndex)
+				{
+					Fields = true;
+				}
+			}
+			if (Fields == false)
+			{
 				if (PImageSize.Height == 0 && PImageSize.Width != 0 || PImageSize.Height != 0 && PImageSize.Width == 0)
 				{
 					Fields = true;
