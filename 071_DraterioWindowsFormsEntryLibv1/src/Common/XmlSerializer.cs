@@ -291,7 +291,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
                 do
                 {
                     MyPropertyDescriptor = TypeDescriptor.GetProperties(MyClass)[MyPropertyXmlElement.Attributes["Name"].Value];
-                    DeSerializePropertyFromXml(MyClass, MyCultureInfo, MyPropertyDescriptor, MyPropertyXmlElement);
+                    if (MyPropertyDescriptor != null)
+                        DeSerializePropertyFromXml(MyClass, MyCultureInfo, MyPropertyDescriptor, MyPropertyXmlElement);
                     MyPropertyXmlElement = (XmlElement)MyPropertyXmlElement.NextSibling;
                 } while (MyPropertyXmlElement != null);
             }
