@@ -190,7 +190,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design
 			// The transaction groups the whole style change into one undo step. The changing and
 			// changed notifications let the designer record it.
 			DesignerTransaction transaction = Host.CreateTransaction("Apply Style");
-			MemberDescriptor member = TypeDescriptor.GetProperties(Control)["Text"];
+			MemberDescriptor member = null;
 			RaiseComponentChanging(member);
 
 			Assembly MyAssembly = this.GetType().Assembly;
