@@ -550,7 +550,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design.PropertyPages
                 }
             }
             catch
-            {}
+            {
+                throw;
+            }
 
             if (UseChangeType)
                 return System.Convert.ChangeType(MyString, MyCode, MyCulture);
