@@ -553,7 +553,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
         {
             // Click processing happens before the state update. OnClick itself checks the cursor
             // position and returns early when the cursor is outside.
-            this.OnClick(EventArgs.Empty);
+            if (e.Button == MouseButtons.Left)
+                this.OnClick(EventArgs.Empty);
             
             // A release outside the hit area returns the button to Focus, since it took focus on
             // mouse down.
