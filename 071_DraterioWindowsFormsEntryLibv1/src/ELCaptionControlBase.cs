@@ -211,8 +211,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             MyHoverTimer.Interval = 25;
             MyCaptionTimer.Interval = 150;
             MyEditBoxTimer.Interval = 150;
-            // System.Timers.Timer raises Elapsed on a thread-pool thread, not the UI thread. These
-            // handlers call refresh code that touches the control.
+            // System.Timers.Timer raises Elapsed on a thread-pool thread unless SynchronizingObject
+            // is set. These handlers call refresh code that touches the control, so Elapsed is
+            // marshalled to the control's UI thread.
+            MyHoverTimer.SynchronizingObject = this;
+            MyCaptionTimer.SynchronizingObject = this;
+            MyEditBoxTimer.SynchronizingObject = this;
             MyHoverTimer.Elapsed += new System.Timers.ElapsedEventHandler(MyHoverTimer_Elapsed);
             MyCaptionTimer.Elapsed += new System.Timers.ElapsedEventHandler(MyCaptionTimer_Elapsed);
             MyEditBoxTimer.Elapsed += new System.Timers.ElapsedEventHandler(MyEditBoxTimer_Elapsed);
