@@ -1295,13 +1295,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                 switch (PEditBoxStyle.TextAlign)
                 {
                     case HorizontalAlignment.Center:
-                        MyStringFormat.LineAlignment = StringAlignment.Center;
+                        MyStringFormat.Alignment = StringAlignment.Center;
                         break;
                     case HorizontalAlignment.Left:
-                        MyStringFormat.LineAlignment = StringAlignment.Near;
+                        MyStringFormat.Alignment = StringAlignment.Near;
                         break;
                     case HorizontalAlignment.Right:
-                        MyStringFormat.LineAlignment = StringAlignment.Far;
+                        MyStringFormat.Alignment = StringAlignment.Far;
                         break;
                 }
                 MyStringFormat.LineAlignment = StringAlignment.Center;
@@ -1608,6 +1608,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                 MyDropDownContainer.CloseDropDown();
                 if (PDropDownStyle == DropDownStyles.DropDownList) Select();
                 else { MyTextBox.Select(); MyTextBox.SelectAll(); }
+                if (MyListBox.SelectedIndex != MyLastSelectedIndex) MyListBox_SelectedIndexChanged(this, new System.EventArgs());
                 if ((PDropDownStyle == DropDownStyles.DropDownList && Focused) || (PDropDownStyle == DropDownStyles.DropDown && MyTextBox.Focused))
                 {
                     MySelected = true;
