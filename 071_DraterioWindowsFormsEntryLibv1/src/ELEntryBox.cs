@@ -1956,13 +1956,17 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                         BaseDateTimeSection MySeparator = PSections.Add(typeof(Separator), section_SectionValueChanged);
                         switch (MySection)
                         {
-                            // The tokens "." and ":" are shown with the date and time separators
-                            // of MyDateTimeFormat.
+                            // The tokens "/", "." and ":" are shown with the date and time
+                            // separators of MyDateTimeFormat; other tokens are shown as they are.
+                            case "/":
                             case ".":
                                 MySeparator.Text = PValidationStyle.DateTimeValidationStyle.MyDateTimeFormat.DateSeparator;
                                 break;
                             case ":":
                                 MySeparator.Text = PValidationStyle.DateTimeValidationStyle.MyDateTimeFormat.TimeSeparator;
+                                break;
+                            default:
+                                MySeparator.Text = MySection;
                                 break;
                         }
                     }
