@@ -439,7 +439,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			// Caption clicks raise only CaptionClick. Clicks outside both shapes, such as the
 			// transparent rounded corners, raise no Click.
-			if(MyCaptionGraphicsPath.IsVisible(currentPoint.X-PCaptionStyle.PositionIndent.X, currentPoint.Y-PCaptionStyle.PositionIndent.Y) && PCaptionStyle.Visible)
+			if(MyCaptionGraphicsPath.IsVisible(currentPoint.X-GetCaptionX(), currentPoint.Y-PCaptionStyle.PositionIndent.Y) && PCaptionStyle.Visible)
 				OnCaptionClick(e);
 			else if(MyGraphicsPath.IsVisible(currentPoint.X, currentPoint.Y-newCaptionHeight))
 				base.OnClick (e);
