@@ -251,8 +251,14 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				// Initializing suppresses repaints during deserialisation, and EndInit does a
 				// single refresh at the end.
 				BeginInit();
-				XmlSerializer.DeSerializeObjectFromXML(this, (System.Xml.XmlElement)Nodes[0]);
-				EndInit();
+				try
+				{
+					XmlSerializer.DeSerializeObjectFromXML(this, (System.Xml.XmlElement)Nodes[0]);
+				}
+				finally
+				{
+					EndInit();
+				}
 			}
 		}
 
