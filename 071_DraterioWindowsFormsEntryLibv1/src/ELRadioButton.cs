@@ -810,7 +810,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
       }
       // The path is rebuilt on every paint. Hit testing in CheckPointInPath reads this path, so
       // the clickable area follows the border shape from the last paint.
+      GraphicsPath MyOldGraphicsPath = MyGraphicsPath;
       MyGraphicsPath = MyBorderStyle.GetGraphicsPath(MyViewRectangle);
+      if (MyOldGraphicsPath != null) {
+        MyOldGraphicsPath.Dispose();
+      }
       // A Transparent paint type bypasses the Office2003 fill, even in the Office2003 look.
       if (PVisualStyle == CheckBoxVisualStyles.Office2003 && PBackgroundStyle.PaintType != PaintTypes.Transparent) {
         MyPaintStyle.PaintOffice2003(MyGraphics, MyViewRectangle, POffice2003Scheme, this.MyControlState);
