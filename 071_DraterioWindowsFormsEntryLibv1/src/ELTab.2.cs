@@ -1699,10 +1699,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 						Rectangle displayRect = this.DisplayRectangle; 
 	
 						// make the selected page visible 
-						if (index != -1) 
+						if (index != -1 && index < PTabPages.Count) 
 						{ 
-							// PSelectedTabPageIndex has been range-checked by the setter, so an
-							// index other than -1 refers to an existing page.
+							// PSelectedTabPageIndex has been range-checked by the setter, but
+							// removing pages can leave it past the end, so it is checked again.
 							ELTabPage tabPage = PTabPages[index]; 
 							tabPage.Bounds = displayRect; 
 							tabPage.Visible = true; 
