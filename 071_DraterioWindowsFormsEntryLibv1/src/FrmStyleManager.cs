@@ -408,16 +408,32 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			openFileDialog.Filter = "EntryLib.Net StyleManager File(*.elsm)|*.elsm";
 			openFileDialog.Title = "Open EntryLib.Net StyleManager File...";
-			if(openFileDialog.ShowDialog() == DialogResult.OK)
+			try
 			{
-				MyStyleXmlDocument.XmlResolver = null;
-				// No reset before applying, so types absent from the opened file keep the edits
-				// already made.
-				MyStyleXmlDocument.Load(openFileDialog.FileName);
-				DeSerializeStyle();
+				if(openFileDialog.ShowDialog() == DialogResult.OK)
+				{
+					XmlDocument openedDocument = new XmlDocument();
+					openedDocument.XmlResolver = null;
+					// No reset before applying, so types absent from the opened file keep the edits
+					// already made.
+					try
+					{
+						openedDocument.Load(openFileDialog.FileName);
+					}
+					catch(XmlException ex)
+					{
+						MessageBox.Show(this, ex.Message, "Open Style", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						return;
+					}
+					MyStyleXmlDocument = openedDocument;
+					DeSerializeStyle();
+				}
+				PGrid.Refresh();
 			}
-			PGrid.Refresh();
-			openFileDialog.Dispose();
+			finally
+			{
+				openFileDialog.Dispose();
+			}
 		}
 
 		private void ELBtnSave_Click(object sender, System.EventArgs e)
