@@ -126,7 +126,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			int HourValue = int.Parse(PText);
 			if (HourValue < 1) {
 				HourValue = 1;
-				PText = "1";
+				if (PText.Length > 1) {
+					PText = "1";
+				}
 			} else if (HourValue > 24) {
 				PText = PText.Substring(1, 1);
 				HourValue = int.Parse(PText);
