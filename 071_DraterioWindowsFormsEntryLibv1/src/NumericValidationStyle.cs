@@ -485,12 +485,14 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             textValue = textValue.Trim();
             if (this.AllowParenthesess)
             {
-                // With both parentheses present, each is stripped once from its own end. The
-                // lone-parenthesis cases below then remove an unmatched one left mid-typing.
+                // With both parentheses present, each is stripped once from its own end and a
+                // leading minus sign takes their place. The lone-parenthesis cases below then
+                // remove an unmatched one left mid-typing.
                 if (textValue.IndexOf(")") > -1 && textValue.IndexOf("(") > -1)
                 {
                     textValue = RemoveFirst(textValue, "(");
                     textValue = RemoveLast(textValue, ")");
+                    textValue = "-" + textValue;
                 }
                 if (textValue.IndexOf(")") < 0)
                     textValue = RemoveFirst(textValue, "(");
@@ -540,8 +542,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                 case NumericTypes.UInt16:
                     ret = ushort.Parse(textValue, MyNumberStyle, MyNumberFormat);
                     break;
-                // UInt32 and UInt64 have no parse case and return null here, although ToString and
-                // IsInteger do handle them.
+                case NumericTypes.UInt32:
+                    ret = uint.Parse(textValue, MyNumberStyle, MyNumberFormat);
+                    break;
+                case NumericTypes.UInt64:
+                    ret = ulong.Parse(textValue, MyNumberStyle, MyNumberFormat);
+                    break;
+                // Any other type has no parse case and returns null here.
                 default:
                     ret = null;
                     break;
@@ -792,7 +799,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                     return Single.MaxValue;
                 case NumericTypes.UInt16:
                     return UInt16.MaxValue;
-                // Types not listed, such as UInt32 and UInt64, get a limit of 0 here. With an
+                case NumericTypes.UInt32:
+                    return UInt32.MaxValue;
+                case NumericTypes.UInt64:
+                    return UInt64.MaxValue;
+                // Types not listed get a limit of 0 here. With an
                 // empty Maximum, only values up to 0 would then validate.
                 default:
                     return 0;
