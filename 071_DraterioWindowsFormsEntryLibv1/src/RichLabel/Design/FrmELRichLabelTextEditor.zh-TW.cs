@@ -841,6 +841,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
                         // leaving preview.
                         InPreview=false;
                         btnOK_Click(null, null);
+                        if (this.rtfEditor.Modified)
+                            e.Cancel=true;
                         break;
                     // on "cancel" we need to cancel the closing event
                     case DialogResult.Cancel:
