@@ -232,8 +232,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 					// painting the label.
 					try
 					{
-						image = HostLabel.SmallImageList.Images[this.PSmallImageIndex];
-						g.DrawImage(image, ar.Left, ar.Top);
+						using(image = HostLabel.SmallImageList.Images[this.PSmallImageIndex])
+						{
+							g.DrawImage(image, ar.Left, ar.Top);
+						}
 					}
 					catch(Exception)
 					{
@@ -244,8 +246,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 				{
 					try
 					{
-						image = HostLabel.LargeImageList.Images[this.PLargeImageIndex];
-						g.DrawImage(image, ar.Left, ar.Top);
+						using(image = HostLabel.LargeImageList.Images[this.PLargeImageIndex])
+						{
+							g.DrawImage(image, ar.Left, ar.Top);
+						}
 					}
 					catch(Exception)
 					{
