@@ -175,12 +175,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				value = (DateTime)this.POwner.Value;
 			}
 
-			// 0 becomes 1. A number above 59 keeps only its second digit, so "75" becomes 5.
+			// A negative number becomes 0. A number above 59 keeps only its second digit, so "75" becomes 5.
 			int val = int.Parse(this.PText);
-			if (val < 1)
+			if (val < 0)
 			{
-				val = 1;
-				this.PText = "1";
+				val = 0;
+				this.PText = "0";
 			}
 			else if (val > 59)
 			{
