@@ -65,7 +65,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				if (PInvalidCharacters != value)
 				{
 					this.PInvalidCharacters = value;
-					OnCharacterCasingChanged(System.EventArgs.Empty);
+					OnInvalidCharactersChanged(System.EventArgs.Empty);
 				}
 			}
 		}
@@ -176,15 +176,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 						Temp.Append(tmp2.Substring(tmp + 1, tmp2.Length - tmp - 1).ToLower());
 					}
 				}
-				// A '.' is added after every non-blank part. The trailing '.' is removed below
-				// unless the input itself ended with one.
-				if (("" + tmp2).Trim() != "")
-				{
-					Temp.Append('.');
-				}
+				// A '.' is added after every part. The last one is removed below, since Split
+				// gives one more part than there are dots.
+				Temp.Append('.');
 			}
 			string res = Temp.ToString();
-			if (!value.EndsWith(".") && value.Trim() != "")
+			if (res.Length > 0)
 			{
 				return res.Substring(0, res.Length - 1);
 			}
