@@ -96,13 +96,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
     internal struct LOGFONT
 	{
         /// <summary>
-        /// C# long is 64 bits, so each of these fields takes eight bytes when marshalled.
+        /// C# int is 32 bits, so each of these fields takes four bytes when marshalled.
         /// </summary>
-        internal long lfHeight;
-        internal long lfWidth;
-        internal long lfEscapement;
-        internal long lfOrientation;
-        internal long lfWeight;
+        internal int lfHeight;
+        internal int lfWidth;
+        internal int lfEscapement;
+        internal int lfOrientation;
+        internal int lfWeight;
         internal byte lfItalic;
         internal byte lfUnderline;
         internal byte lfStrikeOut;
@@ -124,19 +124,19 @@ namespace Draterio.Windows.Forms.EntryLib.v1
     internal struct TEXTMETRIC
 	{
         /// <summary>
-        /// These fields are 64-bit in C#, so each occupies eight bytes in the marshalled layout.
+        /// These fields are 32-bit in C#, so each occupies four bytes in the marshalled layout.
         /// </summary>
-        public long tmHeight;
-        public long tmAscent;
-        public long tmDescent;
-        public long tmInternalLeading;
-        public long tmExternalLeading;
-        public long tmAveCharWidth;
-        public long tmMaxCharWidth;
-        public long tmWeight;
-        public long tmOverhang;
-        public long tmDigitizedAspectX;
-        public long tmDigitizedAspectY;
+        public int tmHeight;
+        public int tmAscent;
+        public int tmDescent;
+        public int tmInternalLeading;
+        public int tmExternalLeading;
+        public int tmAveCharWidth;
+        public int tmMaxCharWidth;
+        public int tmWeight;
+        public int tmOverhang;
+        public int tmDigitizedAspectX;
+        public int tmDigitizedAspectY;
         /// <summary>
         /// Under Ansi marshalling each char field takes one byte.
         /// </summary>
