@@ -196,7 +196,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
   
         //======================================================================
         [DllImport("uxtheme.dll")]
-        internal static extern bool IsThemeDialogTextureEnabled();
+        internal static extern bool IsThemeDialogTextureEnabled(IntPtr hwnd);
    
         //======================================================================
         [DllImport("uxtheme.dll")]

@@ -2091,13 +2091,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			}
 		}
 
-		public static bool IsThemeDialogTextureEnabled()
+		public static bool IsThemeDialogTextureEnabled(IntPtr hwnd)
 		{
 			try
 			{
 				SecurityPermission thisPermission = new SecurityPermission(PermissionState.Unrestricted);
 				thisPermission.Assert();
-				return UxThemeMethods.IsThemeDialogTextureEnabled();
+				return UxThemeMethods.IsThemeDialogTextureEnabled(hwnd);
 			}
 			catch
 			{
