@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using Draterio.Windows.Forms.EntryLib.v1.Common;
 using System.Drawing.Printing;
 using System.ComponentModel.Design;
+using System.Runtime.InteropServices;
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
 	/// <summary>
@@ -14,12 +15,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		#region Constructors
 
 		/// <summary>
-		/// Unlike the parameterless constructor, this one leaves PColors unset, so Colors returns
-		/// null for appearances built with explicit bounds.
+		/// Like the parameterless constructor, this one creates the colors object, but uses the
+		/// given bounds.
 		/// </summary>
 		public XPCheckBoxAppearance(Rectangle bounds) : base()
 			{
 				base.PBounds = bounds;
+				PColors = new XPCheckBoxColors(this);
 			}
 		public XPCheckBoxAppearance() : base()
 			{
@@ -147,12 +149,15 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				
 				IntPtr imageList = XPThemes.CreateImageList(PImage.Width,PImage.Height, 32);
 				
-				XPThemes.AddToImageList(imageList, bmp.GetHbitmap());
+				IntPtr hBitmap = bmp.GetHbitmap();
+				XPThemes.AddToImageList(imageList, hBitmap);
 				
 				IntPtr hTheme = XPThemes.OpenThemeData(this.PWindowHandle,XPControlClasses.BUTTON_CLASS);
 				XPThemes.DrawThemeIcon(hTheme, graphics, XPThemes.BP_CHECKBOX, (int)PState, imgRect, imageList, 0);
 				XPThemes.CloseThemeData(hTheme);
 
+				ImageList_Destroy(imageList);
+				DeleteObject(hBitmap);
 				bmp.Dispose();
 			}
 
@@ -405,6 +410,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				XPThemes.CloseThemeData(hTheme);
 				return isPartDefined;
 			}
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
+		[DllImport("comctl32.dll")]
+		private static extern bool ImageList_Destroy(IntPtr himl);
 		#endregion
 		#region XPCheckBoxColors
 		/// <summary>
