@@ -20,6 +20,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		[DllImport("gdi32", CharSet=System.Runtime.InteropServices.CharSet.Auto, ExactSpelling=true)]
 		public static extern int GetDeviceCaps(IntPtr hDC, int nIndex);
 
+		[DllImport("gdi32", ExactSpelling=true)]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		/// <summary>
 		/// Dummy constructor.  Can't create an instance of a class with all static members
 		/// </summary>
@@ -737,7 +740,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 				// FromHrgn copies the region data; the returned Region belongs to the caller, who
 				// should dispose it.
-				return Region.FromHrgn(hRegion);
+				Region result = Region.FromHrgn(hRegion);
+				DeleteObject(hRegion);
+				return result;
 			}
 			catch 
 			{
@@ -2053,6 +2058,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					hRegion,
 					point,
 					out returnVal);
+				if (hRegion != IntPtr.Zero)
+				{
+					DeleteObject(hRegion);
+				}
 				return (XPHitTestBgReturnOpts) returnVal;
 			}
 			catch 
