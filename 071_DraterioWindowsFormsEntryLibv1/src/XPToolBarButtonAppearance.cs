@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -84,6 +85,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		private XPToolBarButtonStates     PState;
 		private XPToolBarButtonColors     PColors;
+
+		[DllImport("comctl32.dll")]
+		private static extern bool ImageList_Destroy(IntPtr himl);
+
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
 
 		#endregion
 
@@ -201,10 +208,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// The image list is sized to the image and holds only this one bitmap, which is why
 			// index 0 is passed to DrawThemeIcon.
 			IntPtr myhImageList = XPThemes.CreateImageList(this.PImage.Width, this.PImage.Height, XPThemes.ILC_COLOR32);
-			XPThemes.AddToImageList(myhImageList, myimg.GetHbitmap());
+			IntPtr myhBitmap = myimg.GetHbitmap();
+			XPThemes.AddToImageList(myhImageList, myhBitmap);
+			DeleteObject(myhBitmap);
 			IntPtr hTheme = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.TOOLBAR_CLASS);
 			XPThemes.DrawThemeIcon(hTheme, graphics, (int)XPToolBarParts.TP_BUTTON, System.Convert.ToInt32(this.PState), imgRect, myhImageList, 0);
 			XPThemes.CloseThemeData(hTheme);
+			ImageList_Destroy(myhImageList);
 			myimg.Dispose();
 		}
 		
