@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
+using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -15,7 +16,14 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public XPToolBarSplitButtonAppearance(Rectangle bounds)
 		{
 			this.PBounds = bounds;
+			this.PColors = new XPToolBarSplitButtonColors(this);
 		}
+
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
+		[DllImport("comctl32.dll")]
+		private static extern bool ImageList_Destroy(IntPtr himl);
 
 		public XPToolBarSplitButtonAppearance()
 		{
@@ -123,11 +131,14 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// is why index 0 is drawn below.
 			Bitmap Bmp = new Bitmap(this.PImage, new Size(this.PImage.Width, this.PImage.Height));
 			IntPtr ImgList = XPThemes.CreateImageList(this.PImage.Width, this.PImage.Height, 0x20);
-			XPThemes.AddToImageList(ImgList, Bmp.GetHbitmap());
+			IntPtr HBmp = Bmp.GetHbitmap();
+			XPThemes.AddToImageList(ImgList, HBmp);
+			DeleteObject(HBmp);
 
 			IntPtr Handle = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.TOOLBAR_CLASS);
 			XPThemes.DrawThemeIcon(Handle, graphics, (int)XPTOOLBARPARTS.TP_SPLITBUTTON, (int)this.PState, imgRect, ImgList, 0);
 			XPThemes.CloseThemeData(Handle);
+			ImageList_Destroy(ImgList);
 			Bmp.Dispose();
 		}
 
