@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1 {
 	/// <summary>
@@ -17,6 +18,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 		private XPToolBarSplitButtonDropDownStates PState;
 
 		private XPToolBarSplitButtonDropDownColors PColors;
+
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
+		[DllImport("comctl32.dll")]
+		private static extern bool ImageList_Destroy(IntPtr himl);
 		
 		public XPToolBarSplitButtonDropDownAppearance(Rectangle bounds) {
 			PBounds = bounds;
@@ -116,7 +123,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 				XPThemes.ILC_COLOR32);
 			// The bitmap is the only entry, so it sits at index 0, the index DrawThemeIcon uses
 			// below.
-			XPThemes.AddToImageList(hImageList, srcBitmap.GetHbitmap());
+			IntPtr hBitmap = srcBitmap.GetHbitmap();
+			XPThemes.AddToImageList(hImageList, hBitmap);
+			DeleteObject(hBitmap);
 			
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.TOOLBAR_CLASS);	
 
@@ -125,6 +134,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 				(int)PState, imgRect, hImageList, 0);
 
 			XPThemes.CloseThemeData(hTheme);	
+			ImageList_Destroy(hImageList);
 
 			srcBitmap.Dispose();
 		}
