@@ -81,10 +81,10 @@ namespace Localization
 										names = item.font.Trim();
 									}
 
-									// fontsize is parsed with the current culture, so "8.25" may
-									// fail or misparse under cultures that use a comma as the
+									// fontsize is parsed with the invariant culture, so "8.25"
+									// reads the same under cultures that use a comma as the
 									// decimal separator.
-									Font font = new Font(names,float.Parse(item.fontsize),fontStyleVar);
+									Font font = new Font(names,float.Parse(item.fontsize, System.Globalization.CultureInfo.InvariantCulture),fontStyleVar);
 
 									tokens[keyname] = font;
 
