@@ -251,9 +251,8 @@ namespace Localization
                 }
 
                 // The parent chain is preloaded so that later fallback finds the sets already
-                // cached. This recursion stops at the invariant culture, whose Parent is itself
-                // and is by then loaded or marked missing.
-                if (culture.Parent != null)
+                // cached. This recursion stops at the invariant culture, whose Parent is itself.
+                if (culture.Parent != null && !culture.Parent.Equals(culture))
                 {
                     CultureInfo info = culture.Parent;
                     if (!HasResourceSet(info) && !missingCultures.Contains(info))
