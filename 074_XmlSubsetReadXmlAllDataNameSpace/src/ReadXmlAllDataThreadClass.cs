@@ -550,7 +550,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         /// <summary>
         /// Stores Phone_Id and follows Phone_PhoneItem. ReadPhoneItem is entered once per Phone
-        /// row, so its local home and cell numbers start again as null for each Phone row.
+        /// row, so its local home numbers start from those already stored on the contact.
         /// </summary>
         public void ReadPhone()
         {
@@ -606,8 +606,8 @@ namespace XmlSubsetReadXmlAllDataNameSpace
             // The first home number goes to Phone1 and any later one to Phone2. For example, two
             // Phone rows "111" and "222" give Phone1=111 and Phone2=222. A third row would replace
             // Phone2.
-            string telHome = null;
-            string telCell = null;
+            string telHome = ContactItemGetter().Phone1;
+            string telCell = ContactItemGetter().Phone2;
             //new data set
             DataRelation localRelay = CurrentRelayGetter();
             DataTable ChildTable = localRelay.ChildTable;
