@@ -337,8 +337,21 @@ namespace TorvoTix.CtiClient
                 cbSpecial.Items.AddRange(temp.ToArray());
 
                 cbSpecial.Enabled = true;
-                // The refill leaves nothing selected, so this call turns pnlSpecial off until the
-                // user picks a device.
+
+                if (CurrentSettings != null && !string.IsNullOrEmpty(CurrentSettings.SpecialAudioName))
+                {
+                    for (int i = 1; i < cbSpecial.Items.Count; i++)
+                    {
+                        if (string.Compare(CurrentSettings.SpecialAudioName, cbSpecial.Items[i].ToString(), true) == 0)
+                        {
+                            cbSpecial.SelectedIndex = i;
+                            break;
+                        }
+                    }
+                }
+
+                // The refill selects the stored device when it is listed; otherwise nothing is
+                // selected and this call turns pnlSpecial off until the user picks a device.
                 cbSpecial_SelectedIndexChanged(cbSpecial, new EventArgs());
             }
         }
