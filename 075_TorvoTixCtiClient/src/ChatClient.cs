@@ -307,8 +307,12 @@ namespace TorvoTix.CtiClient
 
                 // After Suspend the listener and timer were disposed, so they are rebuilt with the
                 // same handler delegates before logging in again.
-                if (released)
+                if (released || listener == null)
                 {
+                    userLoginHandler = new QMUserLoggedInEvent(UserLoggedIn);
+                    userLogoutHandler = new QMUserLoggedOutEvent(UserLoggedOut);
+                    msgRecvHandler = new MessageReceivedEvent(OnMessageReceived);
+                    msgReplyHandler = new MessageReplyEvent(OnReplyReceived);
                     listener = new QMsgListener(m_CtiClient.EvtReceiver);
                     listener.MsgReceived += msgRecvHandler;
                     listener.ReplyReceived += msgReplyHandler;
@@ -588,7 +592,8 @@ namespace TorvoTix.CtiClient
             LogUtil.Log("ChatClient.EndChat with {0}", user.Name);
             // The end notice is sent before the history work, so a send failure throws out of
             // EndChat and skips the database update.
-            m_QMsgClient.SendMessage(msg);
+            if (m_QMsgClient != null)
+                m_QMsgClient.SendMessage(msg);
 
             if (m_db != null)
             {
@@ -1164,9 +1169,9 @@ namespace TorvoTix.CtiClient
             }
             else
             {
-                // With no history limit set, maxhist falls to 1, so only the newest ended session
-                // is kept; a non-positive MaxHistory with LimitHistory on empties the list.
-                maxhist = 1;
+                // With no history limit set, maxhist falls to MAX_SESSIONS, the built-in cap; a
+                // non-positive MaxHistory with LimitHistory on empties the list.
+                maxhist = MAX_SESSIONS;
             }
 
             // Without a database nothing is trimmed, and the in-memory list is left as it is.
