@@ -231,6 +231,17 @@ namespace TorvoTix.CtiClient
 			// Runs outside the try so the UI is never left disabled after a failed full resume.
 			if (fullResume)
             {
+                if (mainForm != null && mainForm.InvokeRequired)
+                {
+                    mainForm.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        this.EnableCommands();
+                        if (mainForm != null)
+                            mainForm.Cursor = System.Windows.Forms.Cursors.Default;
+                    }));
+                    return;
+                }
+
                 this.EnableCommands();
 
                 if (mainForm != null)
