@@ -1008,7 +1008,7 @@ namespace TorvoTix.CtiClient
                 return;
             }
 
-            if (m_vidWindow.HasParty(partner))
+            if (m_vidWindow != null && m_vidWindow.HasParty(partner))
             {
                 Log("Video session already exists for " + partner.Extension);
                 return;
