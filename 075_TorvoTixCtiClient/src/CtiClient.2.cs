@@ -108,6 +108,8 @@ namespace TorvoTix.CtiClient
 
 		private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
 		{
+			LogUtil.Log("Thread Exception: {0}", e.Exception.Message);
+			LogUtil.Log("{0}", e.Exception.StackTrace);
 		}
 
 		private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
@@ -542,8 +544,8 @@ namespace TorvoTix.CtiClient
 			get
 			{
 				bool retval = false;
-				// m_device is not checked for null here, unlike RtpEncrypted.
-				if (m_device.hasVoiceMail() && !IsJapan)
+				// m_device is checked for null here, like RtpEncrypted.
+				if (m_device != null && m_device.hasVoiceMail() && !IsJapan)
 				{
 					retval = true;
 				}
