@@ -86,6 +86,11 @@ namespace TorvoTix.CtiClient
                                         LogUtil.Log("CompleteStartup:  Udp Receiver local port {0}", new object[] { this.m_evtReceiver.LocalEndpoint.Port });
                                         break;
                                     }
+                                    else
+                                    {
+                                        this.m_evtReceiver = null;
+                                        localPort += 2;
+                                    }
                                 }
                                 catch (Exception exception)
                                 {
