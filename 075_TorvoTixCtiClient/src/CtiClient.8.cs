@@ -888,9 +888,8 @@ namespace TorvoTix.CtiClient
                     if (doProcessing && call.Inbound)
                     {
                         Log("CtiClient.CallInfoChange:  CallerID for call " + call + " = " + call.CallerID);
-                        // Trim throws if CallerID is null; the outer catch logs it and the update
-                        // stops there.
-                        if (entry != null && call.CallerID.Trim().Length > 0)
+                        // A missing or blank CallerID skips the lookups below.
+                        if (entry != null && call.CallerID != null && call.CallerID.Trim().Length > 0)
                         {
                             // The customer-system search runs only before the first connect, and
                             // only once per row, until the lookup completes or the entry is
