@@ -359,7 +359,11 @@ namespace CtiClientCommon
 			for (int i = 0; i < client.CurSettings.SharedMru.Count; i++)
 				cbExt.Items.Add(client.CurSettings.SharedMru[i]);
 			if (cbExt.Items.Count > 0)
+			{
+				cbExt.SelectedIndexChanged -= cbExt_SelectedIndexChanged;
 				cbExt.SelectedIndex = 0;
+				cbExt.SelectedIndexChanged += cbExt_SelectedIndexChanged;
+			}
             lvMembers.Items.Clear();
             for (int i = 0; i < members.Count; i++)
             {
