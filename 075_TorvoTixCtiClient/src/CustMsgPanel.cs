@@ -29,6 +29,11 @@ namespace TorvoTix.CtiClient
 		private MessageOptions[] msgOptions = null;
 
 		/// <summary>
+		/// The one-based message number of each combo item...
+		/// </summary>
+		private int[] msgNumbers = null;
+
+		/// <summary>
 		/// The returned Data...
 		/// </summary>
 		internal string m_data = null;
@@ -90,7 +95,11 @@ namespace TorvoTix.CtiClient
 		{
 			get
 			{
-				// One-based message number: combo index 0 gives 1, and no selection (-1) gives 0.
+				// One-based message number of the selected item; no selection (-1) gives 0.
+				if(msgNumbers != null && cbMessages.SelectedIndex > -1)
+				{
+					return msgNumbers[cbMessages.SelectedIndex];
+				}
 				return cbMessages.SelectedIndex+1;
 			}
 		}
@@ -193,6 +202,7 @@ namespace TorvoTix.CtiClient
 			// There is room for exactly 20 preset messages, numbered 1 to 20 when requested from
 			// the owner.
 			msgOptions = new MessageOptions[20];
+			msgNumbers = new int[20];
 
 			int iCount = 1;
 
@@ -211,10 +221,11 @@ namespace TorvoTix.CtiClient
 					msg = Constants.Strings.GetString("Custmsg1_US");
 				}
 			}
-			// If the fallback text is also null, the message is left out of the list, and its
-			// options slot keeps default values.
+			// If the fallback text is also null, the message is left out of the list.
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -235,6 +246,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -255,6 +268,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -275,6 +290,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -295,6 +312,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -315,6 +334,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -335,6 +356,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -355,6 +378,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -375,6 +400,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -395,6 +422,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -415,6 +444,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -435,6 +466,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -455,6 +488,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -475,6 +510,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -495,6 +532,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -515,6 +554,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -535,6 +576,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -555,6 +598,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -575,6 +620,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
@@ -595,6 +642,8 @@ namespace TorvoTix.CtiClient
 			}
 			if(msg != null)
 			{
+				msgNumbers[cbMessages.Items.Count] = iCount;
+				msgOptions[cbMessages.Items.Count] = msgOptions[iCount-1];
 				cbMessages.Items.Add(msg);			
 				ParseMessage(msg,msgOptions[iCount-1]);
 			}
