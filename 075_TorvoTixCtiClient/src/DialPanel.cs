@@ -73,7 +73,7 @@ namespace TorvoTix.CtiClient
 
 		}
 
-		public DialPanel(ICtiClient owner)
+		public DialPanel(ICtiClient owner) : this()
 		{
 			this.m_owner = owner;
 		}
@@ -141,6 +141,9 @@ namespace TorvoTix.CtiClient
                     btnVoicemail.Visible = true;
                     return;
                 }
+                btnVoicemail.Visible = false;
+                btnOK.Left = pad;
+                btnCancel.Left = btnOK.Right + (pad * 2);
             }
             else
             {
