@@ -104,7 +104,7 @@ namespace TorvoTix.CtiClient
                 if (!IsAcceptedTarget(fileName))
                 {
                     LogUtil.Log("FileService.PutFile rejected {0}", fileName);
-                    return;
+                    throw new UnauthorizedAccessException("Target not accepted: " + fileName);
                 }//if (!IsAcceptedTarget(fileName))
                 FileStream fs = File.Create(fileName);
                 fs.Write(data, 0, data.Length);
@@ -122,6 +122,7 @@ namespace TorvoTix.CtiClient
             catch (Exception x)
             {
                 LogUtil.Log("FileService.PutFile Error: {0} for {1}", x.Message, fileName);
+                throw;
             }//catch(Exception x)
         }//public void PutFile(string fileName, byte[] data)
 
@@ -256,6 +257,9 @@ namespace TorvoTix.CtiClient
             catch (Exception x)
             {
                 LogUtil.Log("FileService.SendFiles to {0} error: {1}", session.Destination, x.Message);
+                session.SendCount = fileCount;
+                session.State = FileSessionStates.Canceled;
+                return;
             }//catch(Exception x)
 
             session.SendCount = fileCount;
