@@ -241,14 +241,14 @@ namespace TorvoTix.CtiClient
 
         /// <summary>
         /// Moves an existing value instead of duplicating it. The list is capped at five by
-        /// dropping index 0, the oldest entry when appending.
+        /// dropping the oldest entry: index 0 when appending, the last index when inserting.
         /// </summary>
         public void AddToMRU(string val, bool insert)
         {
             if (cbDest.Items.IndexOf(val) >= 0) cbDest.Items.Remove(val);
             if (insert) cbDest.Items.Insert(0, val);
             else cbDest.Items.Add(val);
-            if (cbDest.Items.Count > 5) cbDest.Items.RemoveAt(0);
+            if (cbDest.Items.Count > 5) cbDest.Items.RemoveAt(insert ? cbDest.Items.Count - 1 : 0);
             // Only the first entry added is auto-selected, so an existing selection is not
             // replaced.
             if (cbDest.Items.Count == 1) cbDest.SelectedIndex = 0;
@@ -499,14 +499,14 @@ namespace TorvoTix.CtiClient
 			if (m_owner.IsTypeB)
 			{
 				if (cbForward.Items.Count > 5) cbForward.Items.RemoveAt(4);
+
+				lblAppliesFor.Visible = true;
+				cbAppliesFor.Visible = true;
+				this.Height += 30;
 			}
 			else
 			{
 				if (cbForward.Items.Count > 5) cbForward.Items.RemoveAt(5);
-
-				lblAppliesFor.Visible = false;
-				cbAppliesFor.Visible = false;
-				this.Height -= 30;
 			}
 
 			// Treats the top-left pixel colour as the background and makes it transparent. This
