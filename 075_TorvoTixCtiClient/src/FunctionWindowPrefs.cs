@@ -169,6 +169,7 @@ namespace TorvoTix.CtiClient
 			{
 				_settings = Owner.CurSettings.CustomWindowSettings;
 				_newSettings = CloneSettings( _settings);
+				lastGroupIndex = -1;
 				cboGroup.Items.Clear();
 				cboGroupItem item = null;
 				// Groups are numbered 1 to 4 for display and GetFunctions, but GroupNames is
