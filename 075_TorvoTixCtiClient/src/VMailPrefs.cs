@@ -204,12 +204,12 @@ namespace TorvoTix.CtiClient {
 					if (m_owner.EnhancedVM || m_owner.BelnetiaVM)
 					{
 						this.gbEnhancedVM.Show();
-						this.chkEnableVM.Checked = m_owner.CurSettings.EnhancedVMSettings.EnableAccess;
+						this.VoicemailAccess = m_owner.CurSettings.EnhancedVMSettings.EnableAccess;
 						// The checkbox is set before the password text. Unchecking it clears the
 						// password through chkVMPassword_CheckedChanged, and setting the text
 						// afterwards keeps the loaded value.
-						this.chkVMPassword.Checked = m_owner.CurSettings.EnhancedVMSettings.PasswordRequired;
-						this.txtPassword.Text = m_owner.CurSettings.EnhancedVMSettings.Password;
+						this.VoicemailPasswordRequired = m_owner.CurSettings.EnhancedVMSettings.PasswordRequired;
+						this.VoicemailPassword = m_owner.CurSettings.EnhancedVMSettings.Password;
 						this.txtPassword.Enabled = this.chkVMPassword.Checked;
 						this.txtPassword.Left = this.lblPassword.Right + 6;
 
