@@ -23,7 +23,7 @@ namespace TorvoTix.CtiClient
 		#endregion
 
 		#region Members
-		ArrayList m_blfPanels;
+		ArrayList m_blfPanels = ArrayList.Synchronized(new ArrayList());
 
 		ICtiClient m_client;
 		bool stopping = false;
