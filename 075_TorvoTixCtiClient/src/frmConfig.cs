@@ -858,7 +858,7 @@ namespace TorvoTix.CtiClient
                     chkSipOnly.Checked = m_settings.SipOnly;
                     for (int i = 0; i < cbAudio.Items.Count; i++)
                     {
-                        if (m_settings.AudioDeviceName.Equals(cbAudio.Items[i]))
+                        if (object.Equals(m_settings.AudioDeviceName, cbAudio.Items[i]))
                         {
                             cbAudio.SelectedIndex = i;
                             break;
