@@ -210,14 +210,20 @@ namespace TorvoTix.CtiClient
                 // The group ends at the top of the first unused row, so that row and all rows
                 // below it are cut off. For example, three numbers give the height of
                 // ExtDest[3].Top.
-                gbExternal.Height = ExtDest[ExternalNumbers.Count].Top;
+                if (ExternalNumbers.Count < ExtDest.Count)
+                {
+                    gbExternal.Height = ExtDest[ExternalNumbers.Count].Top;
+                }
                 for (int cnt = InternalNumbers.Count; cnt < IntDest.Count; cnt++)
                 {
                     IntDest[cnt].Visible = false;
                     IntCheck[cnt].Visible = false;
                     IntErr[cnt].Visible = false;
                 }
-                gbInternal.Height = IntDest[InternalNumbers.Count].Top;
+                if (InternalNumbers.Count < IntDest.Count)
+                {
+                    gbInternal.Height = IntDest[InternalNumbers.Count].Top;
+                }
             }
 
             // The form is trimmed to end at the bottom of the button panel.
