@@ -342,6 +342,7 @@ namespace TorvoTix.CtiClient
                     // The panel must already sit on a StatusBar, because the click is hooked on
                     // that parent bar.
                     panel.Parent.PanelClick += new StatusBarPanelClickEventHandler( StatusBarPanelClick );
+                    CreateContextMenu();
                 } else if ( ui is ToolStripSplitButton ) {
                     m_uiType = ControlType.ToolStripSplitButton;
                     m_ui = ui;
@@ -391,12 +392,18 @@ namespace TorvoTix.CtiClient
 
         private void LabelMouseDown( object sender, MouseEventArgs e ) {
             Control c = sender as Control;
+            Point p = e.Location;
+            ToolStripItem tsi = sender as ToolStripItem;
+            if ( tsi != null ) {
+                c = tsi.Owner;
+                p.Offset( tsi.Bounds.X, tsi.Bounds.Y );
+            }
             // The menu appears at the click point relative to the label.
-            m_cm.Show( c, e.Location );
+            m_cm.Show( c, p );
         }
 
         private void StatusBarPanelClick( object sender, StatusBarPanelClickEventArgs e ) {
-            StatusBarPanel panel = sender as StatusBarPanel;
+            StatusBarPanel panel = e.StatusBarPanel;
             m_cm.Show( panel.Parent, e.Location );
         }
 
