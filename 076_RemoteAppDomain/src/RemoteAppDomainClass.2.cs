@@ -40,21 +40,30 @@ namespace RemoteAppDomain
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "AppDomain configure fail...");
+                return;
             }
 
+            bool subscribed = false;
             int errTry = 1000;
             while (errTry-- > 0)
             {
                 try
                 {
-                    m_remoteObj_EventHandler.CascadeTellaViaBasicOnLoginCompleteBySoftPhoneReceived += new DelegateTellaViaBasicOnLoginCompleteBySoftPhone(this.TellaViaBasicOnLoginCompleteBySoftPhone);
                     m_remoteObjMethod.TellaViaBasicOnLoginCompleteBySoftPhoneReceived += new DelegateTellaViaBasicOnLoginCompleteBySoftPhone(m_remoteObj_EventHandler.CascadeTellaViaBasicOnLoginCompleteBySoftPhone);
+                    m_remoteObj_EventHandler.CascadeTellaViaBasicOnLoginCompleteBySoftPhoneReceived += new DelegateTellaViaBasicOnLoginCompleteBySoftPhone(this.TellaViaBasicOnLoginCompleteBySoftPhone);
+                    subscribed = true;
                     errTry = 0;
                 }
                 catch
                 {
                     System.Threading.Thread.Sleep(100);
                 }
+            }
+
+            if (!subscribed)
+            {
+                MessageBox.Show("Remote event subscription failed.", "AppDomain Event fail...");
+                return;
             }
 
             Process pro = Process.GetCurrentProcess();
