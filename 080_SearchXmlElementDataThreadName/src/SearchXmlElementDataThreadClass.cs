@@ -27,8 +27,8 @@ namespace SearchXmlElementDataThreadName
 			public Int32 contactXMLItemId;
 		};
 		/// <summary>
-		/// Matched contact IDs, in the order they were found. Nothing here removes duplicates, and
-		/// a lookup that finds no parent is stored as -1.
+		/// Matched contact IDs, in the order they were found. Each contact is stored once, and a
+		/// lookup that finds no parent (-1) is not stored.
 		/// </summary>
 		private TargetData[] m_SearchTargets;
 
@@ -131,11 +131,11 @@ namespace SearchXmlElementDataThreadName
 			Int64 workPrimaryKeyValue;
 			DataSetClass.ContactItem[] contactItems=new DataSetClass.ContactItem[numberOfRow];
 			DataRow currentRow;
-			// Only row 0 drives the first phase. The *Item searches below still match their text
-			// against every row of their own table, so hits from any contact are collected.
-			if(0<numberOfRow)
+			// Every row drives the first phase. The *Item searches below match their text against
+			// every row of their own table, and a repeated hit is stored only once.
+			for(int rowIndex=0;rowIndex<numberOfRow;rowIndex++)
 			{
-				currentRow=currentTable.Rows[0];
+				currentRow=currentTable.Rows[rowIndex];
 
 				int numberOfColumns=currentTable.Columns.Count;
 				for(int index=0;index<numberOfColumns;index++)
@@ -212,8 +212,7 @@ namespace SearchXmlElementDataThreadName
 				}
 			}
 
-			// Holds one entry per hit, so a contact that matches through several rows appears, is
-			// read and is sent several times. An entry of -1 is read as well.
+			// Holds one entry per matched contact, so each contact is read and sent once.
 			TargetData[] targetDatas=SearchTargetParentIdGet();
 			contactItems=new DataSetClass.ContactItem[targetDatas.Length];
 
@@ -225,7 +224,7 @@ namespace SearchXmlElementDataThreadName
 				String contactItemId=targetDatas[c].contactXMLItemId.ToString();
 				String rowFilter="ContactXMLItem_Id = '"+contactItemId+"'";
 			
-				// Entries from not-found lookups arrive here as -1.
+				// Each entry is a contact ID found in the first phase.
 				workPrimaryKeyValue=LongConverter(targetDatas[c].contactXMLItemId);
 
 				aReadXmlAllDataThreadClass.ContactItemItemIdSetter(workPrimaryKeyValue);
@@ -1278,6 +1277,12 @@ namespace SearchXmlElementDataThreadName
 		private void SearchTargetParentIdSet(String searchElement,Int32 contactXMLItemId)
 		{
 			TargetData[] current=SearchTargetGet();
+
+			if(contactXMLItemId==-1){return;}
+			foreach(TargetData aTarget in current)
+			{
+				if(aTarget.contactXMLItemId==contactXMLItemId){return;}
+			}
 
 			int oldLen=current.Length;
 			Array.Resize(ref current,current.Length+1);
