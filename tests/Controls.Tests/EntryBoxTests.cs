@@ -105,5 +105,64 @@ namespace Controls.Tests
                 Assert.Null(box.Value);
             }
         }
+    
+
+        [Fact]
+        public void MaskedTimeEntryTakesZerosAsTyped()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            ELEntryBox box = new ELEntryBox();
+            box.ValidationStyle.ValidationType = ValidationTypes.DateTime;
+            box.ValidationStyle.DateTimeValidationStyle.FormatType = DateTimeFormatTypes.LongTime;
+            box.ValidationStyle.DateTimeValidationStyle.EntryType = DateTimeEntryTypes.Masked;
+            box.Value = new DateTime(2024, 1, 31, 14, 30, 45);
+            System.Reflection.MethodInfo key = typeof(ELEntryBox).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Func<Keys, object> press = k => key.Invoke(box, new object[] { new Message(), k });
+            using (new UiHost(box))
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                box.Focus();
+                UiHost.WaitFor(() => box.Focused, 1000);
+                // HH:mm:ss: "0" then "5" in the hour is five o'clock, and the caret moves on to the minute.
+                press(Keys.D0);
+                press(Keys.D5);
+                Assert.Equal(new TimeSpan(5, 30, 45), ((DateTime)box.Value).TimeOfDay);
+                press(Keys.Right);
+                press(Keys.D0);
+                Assert.Equal(new TimeSpan(5, 30, 0), ((DateTime)box.Value).TimeOfDay);
+            }
+        }
+
+        [Fact]
+        public void NumericEntryReadsParenthesesAsNegativeAndTakesUnsignedTypes()
+        {
+            ELEntryBox signed = new ELEntryBox();
+            signed.ValidationStyle.ValidationType = ValidationTypes.Numeric;
+            signed.ValidationStyle.NumericValidationStyle.AllowParenthesess = true;
+            ELEntryBox unsigned = new ELEntryBox { Top = 40 };
+            unsigned.ValidationStyle.ValidationType = ValidationTypes.Numeric;
+            unsigned.ValidationStyle.NumericValidationStyle.NumericType = NumericTypes.UInt32;
+            using (new UiHost(signed, unsigned))
+            {
+                UiHost.Type(Inner(signed), "(5)");
+                Assert.Equal(-5, signed.Value);
+                UiHost.Type(Inner(unsigned), "4x2");
+                Assert.Equal("42", Inner(unsigned).Text);
+                Assert.Equal(42u, unsigned.Value);
+            }
+        }
+
+        [Fact]
+        public void ProperCasingKeepsEveryDotAndBlank()
+        {
+            ELEntryBox box = new ELEntryBox();
+            box.ValidationStyle.StringValidationStyle.CharacterCasing = Draterio.Windows.Forms.EntryLib.v1.CharacterCasing.Proper;
+            using (new UiHost(box))
+            {
+                UiHost.Type(Inner(box), "one..two. ");
+                Assert.Equal("One..Two. ", box.Value);
+            }
+        }
     }
 }
