@@ -275,8 +275,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 						(
 						0,
 						0,
-						HostLabel.SmallImageList.Images[this.PSmallImageIndex].Size.Width + this.Padding.Left + this.Padding.Right,
-						HostLabel.SmallImageList.Images[this.PSmallImageIndex].Size.Height + this.Padding.Top + this.Padding.Bottom
+						HostLabel.SmallImageList.ImageSize.Width + this.Padding.Left + this.Padding.Right,
+						HostLabel.SmallImageList.ImageSize.Height + this.Padding.Top + this.Padding.Bottom
 						);
 				}
 			}
@@ -289,8 +289,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel
 						(
 						0,
 						0,
-						HostLabel.LargeImageList.Images[this.PLargeImageIndex].Size.Width + this.Padding.Left + this.Padding.Right,
-						HostLabel.LargeImageList.Images[this.PLargeImageIndex].Size.Height + this.Padding.Top + this.Padding.Bottom
+						HostLabel.LargeImageList.ImageSize.Width + this.Padding.Left + this.Padding.Right,
+						HostLabel.LargeImageList.ImageSize.Height + this.Padding.Top + this.Padding.Bottom
 						);
 				}
 			}
