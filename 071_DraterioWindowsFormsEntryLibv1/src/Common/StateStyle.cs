@@ -173,6 +173,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			MyGraphics.DrawImage(MyImage, MyRectangle.Left + (MyRectangle.Width - MySize.Width) / 2,
 				MyRectangle.Top + (MyRectangle.Height - MySize.Height) / 2, MySize.Width, MySize.Height);
+			// The image list hands out a new copy on every read.
+			if (MyImage != PImage)
+				MyImage.Dispose();
 		}
 	}
 
