@@ -275,15 +275,15 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design
 
         /// <summary>
         /// Applies one embedded preset as a single undoable step. The transaction groups every
-        /// property change. Changing and Changed are raised against Text only, so the host records
-        /// that the component changed.
+        /// property change. Changing and Changed are raised for the whole component, so undo
+        /// restores every property the style rewrote.
         /// </summary>
         private void ApplyItemStyle(string MyResourceString)
         {
             IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
             DesignerTransaction t = host.CreateTransaction("Apply Style");
 
-            MemberDescriptor member = TypeDescriptor.GetProperties(base.Control)["Text"];
+            MemberDescriptor member = null;
             RaiseComponentChanging(member);
 
             // Apply parent style
