@@ -254,8 +254,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Design
                 = MyIDesignerHost.CreateTransaction("Apply Style");
 
             // The whole style update is reported as a single changing/changed pair against the
-            // Text property.
-            MemberDescriptor MyMemberDescriptor = TypeDescriptor.GetProperties(base.Control)["Text"];
+            // whole component.
+            MemberDescriptor MyMemberDescriptor = null;
             this.RaiseComponentChanging(MyMemberDescriptor);
 
             XmlNodeList MyNodeList;
