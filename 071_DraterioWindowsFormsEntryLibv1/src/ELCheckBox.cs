@@ -576,9 +576,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
-			// OnClick is raised on every mouse-up of any button. It passes to the base only when
-			// the stored pointer position is inside the hit area.
-			OnClick(EventArgs.Empty);
+			// OnClick is raised on a left mouse-up. It passes to the base only when the stored
+			// pointer position is inside the hit area.
+			if (e.Button == MouseButtons.Left)
+				OnClick(EventArgs.Empty);
 
 			if (e.Button == MouseButtons.Left && CheckPointInPath(MyCursorPosition.X, MyCursorPosition.Y) == false && MyControlState != ControlStates.Disabled)
 			{
