@@ -519,7 +519,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
     protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e) {
       // The click is raised before the state handling. OnClick discards it when the stored
       // position is outside the hit area.
-      this.OnClick(System.EventArgs.Empty);
+      if (e.Button == MouseButtons.Left)
+        this.OnClick(System.EventArgs.Empty);
       // A release outside the hit area leaves the state at Hover instead of Pressed. A disabled
       // control keeps its Disabled state.
       if (e.Button == MouseButtons.Left && !CheckPointInPath(MyCursorPosition.X, MyCursorPosition.Y) && MyControlState != ControlStates.Disabled) {
