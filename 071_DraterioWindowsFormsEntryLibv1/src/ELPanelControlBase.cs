@@ -102,6 +102,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// 150 ms per flash step.
 			MyHeaderTimer.Interval = 150;
 			MyFooterTimer.Interval = 150;
+			// Elapsed is marshalled to the control's UI thread, since the flash steps repaint it.
+			MyHeaderTimer.SynchronizingObject = this;
+			MyFooterTimer.SynchronizingObject = this;
 			MyHeaderTimer.Elapsed += new System.Timers.ElapsedEventHandler(MyHeaderTimer_Elapsed);
 			MyFooterTimer.Elapsed += new System.Timers.ElapsedEventHandler(MyFooterTimer_Elapsed);
 
@@ -665,8 +668,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		}
 		/// <summary>
 		/// The timer is stopped before stepping so a step never overlaps the next tick;
-		/// StepHeaderFlash restarts it when more steps remain. Without a SynchronizingObject,
-		/// System.Timers raises Elapsed on a thread-pool thread, not the UI thread.
+		/// StepHeaderFlash restarts it when more steps remain. The SynchronizingObject set in the
+		/// constructor raises Elapsed on the UI thread.
 		/// </summary>
 		private void MyHeaderTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
