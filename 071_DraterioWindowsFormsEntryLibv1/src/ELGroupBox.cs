@@ -421,10 +421,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			base.OnMouseMove (e);
 			int newCaptionHeight=GetCaptionHeight();
 
-			// The caption path is built at the origin, so the point is shifted by the indent
+			// The caption path is built at the origin, so the point is shifted to the drawn caption
 			// first. The body path is shifted by the caption height because the body is drawn that
 			// far down. The caption is tested first.
-			if(MyCaptionGraphicsPath.IsVisible(e.X-PCaptionStyle.PositionIndent.X, e.Y-PCaptionStyle.PositionIndent.Y) && PCaptionStyle.Visible)
+			if(MyCaptionGraphicsPath.IsVisible(e.X-GetCaptionX(), e.Y-PCaptionStyle.PositionIndent.Y) && PCaptionStyle.Visible)
 				base.Cursor=PCaptionStyle.Cursor;
 			else if(MyGraphicsPath.IsVisible(e.X, e.Y-newCaptionHeight))
 				base.Cursor=PCursor;
