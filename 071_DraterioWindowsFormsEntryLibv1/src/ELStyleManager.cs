@@ -135,20 +135,25 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                     ((ISupportInitialize) MyClass).BeginInit();
             }
 
-            foreach(Object MyClass in MyClasses) 
+            try
             {
+                foreach(Object MyClass in MyClasses) 
+                {
 
-                // Matches on the full type name. Only the first matching Class element is applied,
-                // and objects with no match keep their current settings.
-                XmlNodeList nodes=MyStyleXmlDocument.SelectNodes("/Style/Class[@Type='" + MyClass.GetType().FullName + "']");
-                if (nodes.Count>0)
-                    XmlSerializer.DeSerializeObjectFromXML(MyClass,nodes[0] as XmlElement);
+                    // Matches on the full type name. Only the first matching Class element is applied,
+                    // and objects with no match keep their current settings.
+                    XmlNodeList nodes=MyStyleXmlDocument.SelectNodes("/Style/Class[@Type='" + MyClass.GetType().FullName + "']");
+                    if (nodes.Count>0)
+                        XmlSerializer.DeSerializeObjectFromXML(MyClass,nodes[0] as XmlElement);
+                }
             }
-
-            foreach(Object MyClass in MyClasses) 
+            finally
             {
-                if (MyClass.GetType().GetInterface("ISupportInitialize",true)!=null)
-                    ((ISupportInitialize) MyClass).EndInit();
+                foreach(Object MyClass in MyClasses) 
+                {
+                    if (MyClass.GetType().GetInterface("ISupportInitialize",true)!=null)
+                        ((ISupportInitialize) MyClass).EndInit();
+                }
             }
         }
 
