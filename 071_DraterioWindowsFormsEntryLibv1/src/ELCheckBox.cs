@@ -889,6 +889,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 			// The border path built here is also the hit area that CheckPointInPath uses until the
 			// next paint.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = MyBorderStyle.GetGraphicsPath(MyRectangle);
 
 			// The Office2003 gradient is used only when the background is not transparent.
