@@ -38,6 +38,23 @@ namespace Controls.Tests
         }
 
         [Fact]
+        public void StyleWithAPropertyThisVersionLacksStillLoads()
+        {
+            StringWriter saved = new StringWriter();
+            RedButton().SaveStyle(saved);
+            XmlDocument style = new XmlDocument();
+            style.LoadXml(saved.ToString());
+            XmlElement unknown = style.CreateElement("Property");
+            unknown.SetAttribute("Name", "NoSuchProperty");
+            unknown.SetAttribute("Value", "1");
+            style.DocumentElement.FirstChild.PrependChild(unknown);
+
+            ELButton other = new ELButton();
+            other.LoadStyle(new StringReader(style.OuterXml));
+            Assert.Equal(Color.Red.ToArgb(), other.BackgroundStyle.SolidColor.ToArgb());
+        }
+
+        [Fact]
         public void StyleManagerAppliesItsStyleToTheControlsThatUseIt()
         {
             StringWriter saved = new StringWriter();
