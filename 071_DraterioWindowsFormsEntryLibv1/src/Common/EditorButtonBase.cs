@@ -359,6 +359,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			MyTextStyle.Paint(MyGraphics,MyBorderStyle.GetInnerRectangle(MyButtonRectangle,MyInnerRectangle),MyRightToLeft);
 			// The path is built at origin 0,0 so it matches the button in its own coordinates
 			// rather than the host's.
+			if(MyGraphicsPath!=null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath=MyBorderStyle.GetGraphicsPath(new Rectangle(0,0,MyButtonRectangle.Width,MyButtonRectangle.Height));
 		}
 		internal void DrawStandardStandardButtonBackground(Graphics MyGraphics,Rectangle MyDrawRectangle,Rectangle MyDistanceRectangle,BorderStyle MyDrawBorderStyle,PaintStyle MyDrawBackgroundStyle,ControlStates MyDrawControlState)
