@@ -1113,6 +1113,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             else
                 MyBackgroundImageStyleRectangle = MyInnerRectangle;
 
+            if (this.MyGraphicsPath != null)
+                this.MyGraphicsPath.Dispose();
             this.MyGraphicsPath = MyBorderStyle.GetGraphicsPath(MyRectangle);
 
             if (this.PVisualStyle == ButtonVisualStyles.Office2003 &&
