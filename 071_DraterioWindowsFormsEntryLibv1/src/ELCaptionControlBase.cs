@@ -1323,6 +1323,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             }
             // The path is rebuilt on every paint and kept in a field, because CheckPointInPath
             // uses it for hit testing in mouse moves and clicks.
+            if (this.MyGraphicsPath != null)
+                this.MyGraphicsPath.Dispose();
             this.MyGraphicsPath = MyBorderStyle.GetGraphicsPath(MyCaptionRectangle, MyInnerRectangle);
             // Flash takes precedence over the normal background, and in the Office2003 style it
             // always paints with the Hover scheme, whatever the current state.
@@ -1440,6 +1442,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             }
             // The path is in bitmap-local coordinates with origin 0,0. CheckPointInEditBoxPath
             // therefore subtracts the edit box offset before testing.
+            if (this.MyInnerGraphicsPath != null)
+                this.MyInnerGraphicsPath.Dispose();
             this.MyInnerGraphicsPath = MyBorderStyle.GetGraphicsPath(new Rectangle(0, 0, MyEditBoxRectangle.Width, MyEditBoxRectangle.Height), MyInnerRectangle);
             SolidBrush MyBrush = new SolidBrush(MyBackColor);
             if (MyEditBoxFlashState)
