@@ -243,6 +243,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// relative to the button's own origin, not the control's.
 			DrawStandardStandardButtonBackground(MyGraphics,MyButtonRectangle,MyInnerRectangle,aBorderStyle,aPaintStyle,MyControlState);
 			DrawDownArrow(MyGraphics,aBorderStyle.GetInnerRectangle(MyButtonRectangle,MyInnerRectangle));
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = aBorderStyle.GetGraphicsPath(new Rectangle(0,0,MyButtonRectangle.Width,MyButtonRectangle.Height));
 		}
 
@@ -417,6 +419,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			DrawStandardStandardButtonBackground(MyBitmapGraphics2,new Rectangle(0,0,MyButtonRectangle.Width,MyButtonRectangle.Height+MyButtonRectangle2.Height),MyInnerRectangle,aBorderStyle,aPaintStyle,MyControlState2);
 			// The path covers both halves in button-local coordinates, starting at 0,0. It is
 			// built from the border style that holds the down half's state overrides.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = aBorderStyle.GetGraphicsPath(new Rectangle(0,0,MyButtonRectangle.Width,MyButtonRectangle.Height + MyButtonRectangle2.Height));
 
 			MyGraphics.DrawImage(MyBitmap1,MyButtonRectangle.Left,MyButtonRectangle.Top,new Rectangle(0,0,MyButtonRectangle.Width,MyButtonRectangle.Height),GraphicsUnit.Pixel);
