@@ -277,6 +277,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			
 			// MyGraphicsPath is kept relative to the button's own origin at 0,0, not to the entry
 			// box.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = MyBorder.GetGraphicsPath(new Rectangle(0, 0, this.MyButtonRectangle.Width, this.MyButtonRectangle.Height));
 		}
 		
@@ -437,6 +439,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			
 			// The hit path is built from the bottom half's border over the combined height, so
 			// whatever this border leaves as its final shape also applies to the top half.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = MyBorder.GetGraphicsPath(new Rectangle(0, 0, this.MyButtonRectangle.Width, this.MyButtonRectangle.Height + this.MyButtonRectangle2.Height));
 			
 			// Copies only the top MyButtonRectangle.Height rows from the first bitmap into place
