@@ -493,6 +493,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					g2.Clear(Color.Transparent);
 				}
 
+				if(MyGraphicsPath!=null)
+					MyGraphicsPath.Dispose();
 				MyGraphicsPath=PBorderStyle.GetGraphicsPath(new Rectangle(0, 0, Width, Height-newCaptionHeight), new Rectangle(0, 0, squareSize, squareSize));
 
 				if(PVisualStyle==ControlVisualStyles.Office2003 && PBackgroundStyle.PaintType!=PaintTypes.Transparent)
@@ -550,6 +552,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				captionGraphics.FillRectangle(Brushes.Transparent, 0, 0, MyCaptionBitmap.Size.Width, MyCaptionBitmap.Size.Height);
 				captionGraphics2.FillRectangle(Brushes.Transparent, 0, 0, MyCaptionBitmap2.Size.Width, MyCaptionBitmap2.Size.Height);
 
+				if(MyCaptionGraphicsPath!=null)
+					MyCaptionGraphicsPath.Dispose();
 				MyCaptionGraphicsPath=PCaptionStyle.BorderStyle.GetGraphicsPath(new Rectangle(0, 0, PCaptionStyle.Size.Width, PCaptionStyle.Size.Height));
 
 				if(PCaptionStyle.VisualStyle==ControlVisualStyles.Office2003 && PCaptionStyle.BackgroundStyle.PaintType!=PaintTypes.Transparent)
