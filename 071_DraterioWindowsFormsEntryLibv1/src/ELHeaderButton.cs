@@ -381,6 +381,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			DrawDownArrow(MyGraphics, MyTempBorderStyle.GetInnerRectangle(this.MyButtonRectangle, this.MyInnerRectangle));
 			// The path is built in button-local coordinates with its origin at 0,0, unlike the
 			// drawing above, which uses MyButtonRectangle.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = MyTempBorderStyle.GetGraphicsPath(new Rectangle(0, 0, this.MyButtonRectangle.Width, this.MyButtonRectangle.Height));
 		}
 
