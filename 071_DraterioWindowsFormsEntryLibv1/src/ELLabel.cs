@@ -572,6 +572,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			/* Desenha a borda do controle no bitmap em cache
 			 */
 			//**********************************************************************
+			if (this.MyGraphicsPath != null)
+				this.MyGraphicsPath.Dispose();
 			this.MyGraphicsPath = this.PBorderStyle.GetGraphicsPath(new Rectangle(0, 0, this.Width, this.Height));
 
 			// The Office2003 scheme is used only when the background is not Transparent. A label
