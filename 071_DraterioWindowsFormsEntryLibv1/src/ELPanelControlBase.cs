@@ -1026,6 +1026,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// The path is replaced on every paint and also serves CheckPointInPath, so hit testing
 			// reflects the last painted outline.
 			MyGraphicsPath.Reset();
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = PContainerStyle.BorderStyle.GetGraphicsPath(new Rectangle(0, 0, Width, Height), MyBorderRectangle);
 			MyContainerInnerRectangle = PContainerStyle.BorderStyle.GetInnerRectangle(new Rectangle(0, 0, Width, Height), MyBorderRectangle);
 
