@@ -314,6 +314,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			}
 			mybitmapgraphics = System.Drawing.Graphics.FromImage(MyBitmap);
 			// This path is both the fill region and the hit-test area that CheckPointInPath uses.
+			if (MyGraphicsPath != null)
+				MyGraphicsPath.Dispose();
 			MyGraphicsPath = PBorderStyle.GetGraphicsPath(new Rectangle(0, 0, this.Width, this.Height));
 			
 			
