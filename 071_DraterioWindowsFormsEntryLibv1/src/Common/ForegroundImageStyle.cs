@@ -389,7 +389,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 				}
 				else
 				{
-					ImageSize = PImageList.Images[PImageIndex].Size;
+					ImageSize = PImageList.ImageSize;
 				}
 			}
 			else
@@ -414,7 +414,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			else
 			{
-				MyImageBitmap = new Bitmap(PImageList.Images[PImageIndex]);
+				using (Image MyCopy = PImageList.Images[PImageIndex])
+					MyImageBitmap = new Bitmap(MyCopy);
 			}
 
 			if (PTransparentColor == Color.Empty)
@@ -438,7 +439,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			else
 			{
-				MyGraphics.DrawImage(MyImageBitmap, new Rectangle(0, 0, ImageSize.Width, ImageSize.Height), 0, 0, PImageList.Images[PImageIndex].Width, PImageList.Images[PImageIndex].Height, GraphicsUnit.Pixel);
+				MyGraphics.DrawImage(MyImageBitmap, new Rectangle(0, 0, ImageSize.Width, ImageSize.Height), 0, 0, PImageList.ImageSize.Width, PImageList.ImageSize.Height, GraphicsUnit.Pixel);
 			}
 
 			MyGraphics.Dispose();
@@ -490,7 +491,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 				}
 				else
 				{
-					ImageSize = PImageList.Images[PImageIndex].Size;
+					ImageSize = PImageList.ImageSize;
 				}
 			}
 			else
