@@ -539,7 +539,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 				}
 				else
 				{
-					MyImageSize = PImageList.Images[PImageIndex].Size;
+					MyImageSize = PImageList.ImageSize;
 				}
 			}
 			else
@@ -560,7 +560,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			else
 			{
-				MyTempBitmap = new Bitmap(PImageList.Images[PImageIndex]);
+				using (Image MyCopy = PImageList.Images[PImageIndex])
+					MyTempBitmap = new Bitmap(MyCopy);
 			}
 			/* transparentColor */
 			if(PTransparentColor == Color.Empty)
@@ -583,7 +584,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 			}
 			else
 			{
-				MyTempGraphics.DrawImage(MyTempBitmap,new Rectangle(0,0,MyImageSize.Width,MyImageSize.Height),0,0,PImageList.Images[PImageIndex].Width,PImageList.Images[PImageIndex].Height,GraphicsUnit.Pixel,MyImgAttributes);
+				MyTempGraphics.DrawImage(MyTempBitmap,new Rectangle(0,0,MyImageSize.Width,MyImageSize.Height),0,0,PImageList.ImageSize.Width,PImageList.ImageSize.Height,GraphicsUnit.Pixel,MyImgAttributes);
 			}
 			MyTempGraphics.Dispose();
 			MyTempBitmap.Dispose();
