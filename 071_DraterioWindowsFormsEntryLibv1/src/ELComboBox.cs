@@ -1357,8 +1357,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                             ELListBoxItem MyItem = MyListBox.CheckedItems[i];
                             if (MyItem.ImageIndex > -1 && MyItem.ImageIndex < MyListBox.ImageList.Images.Count)
                             {
-                                MyMovingPointX -= MyListBox.ImageList.Images[MyItem.ImageIndex].Width;
-                                MyListBox.ImageList.Draw(MyGraphics, MyMovingPointX, 0, MyListBox.ImageList.Images[MyItem.ImageIndex].Width, MyImageRectangle.Height, MyItem.ImageIndex);
+                                MyMovingPointX -= MyListBox.ImageList.ImageSize.Width;
+                                MyListBox.ImageList.Draw(MyGraphics, MyMovingPointX, 0, MyListBox.ImageList.ImageSize.Width, MyImageRectangle.Height, MyItem.ImageIndex);
                             }
                             string MyString = "";
                             if (i == MyListBox.CheckedItems.Count - 1)
@@ -1383,8 +1383,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
                             ELListBoxItem MyItem = MyListBox.CheckedItems[i];
                             if (MyItem.ImageIndex > -1 && MyItem.ImageIndex < MyListBox.ImageList.Images.Count)
                             {
-                                MyListBox.ImageList.Draw(MyGraphics, MyMovingPointX, 0, MyListBox.ImageList.Images[MyItem.ImageIndex].Width, MyImageRectangle.Height, MyItem.ImageIndex);
-                                MyMovingPointX += MyListBox.ImageList.Images[MyItem.ImageIndex].Width;
+                                MyListBox.ImageList.Draw(MyGraphics, MyMovingPointX, 0, MyListBox.ImageList.ImageSize.Width, MyImageRectangle.Height, MyItem.ImageIndex);
+                                MyMovingPointX += MyListBox.ImageList.ImageSize.Width;
                             }
                             string MyString = "";
                             if (i == MyListBox.CheckedItems.Count - 1)
