@@ -1480,10 +1480,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 							} 
 							else if (page.CaptionImageStyle.ImageList != null && page.CaptionImageStyle.ImageIndex < page.CaptionImageStyle.ImageList.Images.Count && page.CaptionImageStyle.ImageIndex > -1) 
 							{ 
-								TabPageSize.Width += page.CaptionImageStyle.ImageList.Images[page.CaptionImageStyle.ImageIndex].Width; 
+								TabPageSize.Width += page.CaptionImageStyle.ImageList.ImageSize.Width; 
 		
-								if (TabPageSize.Height < page.CaptionImageStyle.ImageList.Images[page.CaptionImageStyle.ImageIndex].Height) 
-									TabPageSize.Height = page.CaptionImageStyle.ImageList.Images[page.CaptionImageStyle.ImageIndex].Height; 
+								if (TabPageSize.Height < page.CaptionImageStyle.ImageList.ImageSize.Height) 
+									TabPageSize.Height = page.CaptionImageStyle.ImageList.ImageSize.Height; 
 							} 
 						} 
 						else 
