@@ -808,6 +808,9 @@ namespace XmlSubsetDataSetNameSpace
             string primaryKeyCondition = "ContactXMLItem_Id" + " = '" + primaryKey + "'";
 
             DataRow[] primaryKeyConditionRows = table.Select(primaryKeyCondition);
+            // Stays null until the contact's first PHONE row has been seen, over all its Phone
+            // groups. After that it is set, so every later PHONE row goes to Phone2.
+            string phone2Sample = null;
 
             foreach (DataRow primaryKeyConditionRow in primaryKeyConditionRows)
             {
@@ -841,7 +844,7 @@ namespace XmlSubsetDataSetNameSpace
                             {
                                 case "Phone_PhoneItem":
 
-                                    ModifyPhoneItem();
+                                    ModifyPhoneItem(ref phone2Sample);
 
                                     break;
                                 default:
@@ -864,15 +867,12 @@ namespace XmlSubsetDataSetNameSpace
         /// Sorts each PhoneItem row by its phoneDevice text and marks its text cell as Phone1,
         /// Phone2, Fax or Cellular.
         /// </summary>
-        private void ModifyPhoneItem()
+        private void ModifyPhoneItem(ref string phone2Sample)
         {
             // Keeps its value from one row to the next. A row without a phoneDevice column takes
             // the kind of the row before it.
             PhoneDeviceKindClass.PhoneDeviceKindSet phoneKind = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
             string phone1Sample = null;
-            // Stays null until the first PHONE row has been seen in this call. After that it is
-            // set, so every later PHONE row goes to Phone2.
-            string phone2Sample = null;
             int column1Sample = 0;
 
             DataRelation relay = CurrentRelayGet();
