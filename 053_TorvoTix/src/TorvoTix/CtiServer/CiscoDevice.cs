@@ -615,6 +615,7 @@ namespace TorvoTix.CtiServer
 				}
                 catch (Exception e)
                 {
+                    res = 2;
                     LogUtil.Log("Line Init Exception: " + e.Message);
                 }
 
@@ -745,6 +746,9 @@ namespace TorvoTix.CtiServer
 				tapiLine.lineClose(m_line);
 				m_line = null;
 			}
+			foreach (ILine apLine in m_additionalLines)
+				tapiLine.lineClose(apLine);
+			m_additionalLines.Clear();
 		}
 
 		public string GetNameForAddress(int addr)
@@ -4473,6 +4477,7 @@ namespace TorvoTix.CtiServer
 								Log("Tapi Line is Offline!");
 							}
 							this.lastDisplay = text;
+							this.m_display = text ?? string.Empty;
 							this.QueueEvent(new DevEventArgs(
 								this, DevEventType.Display, this.lastDisplay));
 						}
