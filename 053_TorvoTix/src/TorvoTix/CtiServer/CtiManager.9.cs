@@ -725,17 +725,20 @@ namespace TorvoTix.CtiServer
             // Only non-CALTETIX PBXs create unknown users on the fly, using the ID as both name and
             // unique ID. On CALTETIX an unknown ID returns null. The mode is only logged, and the new
             // user is added to the list but not saved here.
-            CtiUser retUser = userList.Find(userID);
-            if (retUser == null && (currentPbx != PbxType.CALTETIX))
+            lock (userLock)
             {
-                // This is the Cyg NG environment where ID=device number
-                LogUtil.Log("CtiManager.GetUser adding account for {0} with mode {1}", userID, mode);
-                retUser = new CtiUser();
-                retUser.Name = userID;
-                retUser.UniqueID = userID;
-                userList.Add(retUser);
+                CtiUser retUser = userList.Find(userID);
+                if (retUser == null && (currentPbx != PbxType.CALTETIX))
+                {
+                    // This is the Cyg NG environment where ID=device number
+                    LogUtil.Log("CtiManager.GetUser adding account for {0} with mode {1}", userID, mode);
+                    retUser = new CtiUser();
+                    retUser.Name = userID;
+                    retUser.UniqueID = userID;
+                    userList.Add(retUser);
+                }
+                return retUser;
             }
-            return retUser;
         }
 
         public bool AttendantCanEdit
