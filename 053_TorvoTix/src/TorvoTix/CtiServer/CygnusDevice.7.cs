@@ -146,6 +146,7 @@ namespace TorvoTix.CtiServer
                         CtiManager.lastError = status;
                         // Returns before the bookkeeping at the end of the method, so replyPending
                         // and m_pendLamps are left as they are.
+                        m_initDone = false;
                         return false;
                     }
                 }
@@ -294,10 +295,9 @@ namespace TorvoTix.CtiServer
                     }
                     if (!settings.CtiOnly)
                     {
-                        // Collaboration is turned off only for a major version of 6 or more with a
-                        // nonzero minor. A version such as 10.0 has minor 0 and so goes on to
-                        // InitRtc.
-                        if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor > 0)
+                        // Collaboration runs only up to version 6.0; 6.1 and every later major
+                        // version, such as 10.0, turn it off.
+                        if (Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 0))
                         {
                             m_collabOK = false;
                         }
