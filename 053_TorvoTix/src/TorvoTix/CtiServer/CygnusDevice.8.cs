@@ -537,21 +537,18 @@ namespace TorvoTix.CtiServer
 				{
                     int hr = 0;
                     replyPending = 1;
-                    // A SIP-only device dials by pressing keys and only when on hook. Each
-                    // character's index in DIALPAD is taken as the button, and characters not
+                    // A SIP-only device dials by pressing keys, going off hook first when on hook.
+                    // Each character's index in DIALPAD is taken as the button, and characters not
                     // found are skipped. hr stays 0, so no Failure event can come from this path.
                     if (m_sipOnly)
                     {
-                        if (!m_offhook)
+                        if (!m_offhook && m_canHook)
+                            KeyPress(ButtonIds.HookSwitch);
+                        for (int i = 0; i < number.Length; i++)
                         {
-                            if (m_canHook)
-                                KeyPress(ButtonIds.HookSwitch);
-                            for (int i = 0; i < number.Length; i++)
-                            {
-                                int keyIndex = DIALPAD.IndexOf(number[i]);
-                                if (keyIndex >= 0)
-                                    KeyPress((ButtonIds)keyIndex);
-                            }
+                            int keyIndex = DIALPAD.IndexOf(number[i]);
+                            if (keyIndex >= 0)
+                                KeyPress((ButtonIds)keyIndex);
                         }
                     }
                     else if ((m_curCall == null) || (m_curCall.State == CallStates.Offering))
