@@ -663,13 +663,14 @@ namespace TorvoTix.CtiServer
                     {
                         Log("CompleteTransfer Error: {0}", Convert.ToString(hr, 16));
                         stopTransfer();
+                        return;
                     }
                 }
                 catch (System.Exception e)
                 {
                     Log("CompleteTransfer Error: {0}", e.Message);
                 }
-                // Transfer state is always cleared, whether the transfer succeeded or failed.
+                // Transfer state is cleared unless a failed transfer was handed to the stop procedure.
                 m_xferCall = null;
                 m_consultCall = null;
             }
