@@ -337,11 +337,12 @@ namespace TorvoTix.CtiServer
                         if (rc == 0)
                         {
                             CallStates cs = (CallStates)callState;
-                            // A difference from the switch is only logged here. The call's state
-                            // is left unchanged.
+                            // A difference from the switch is applied to the call and reported.
                             if (cs != m_confCall.State)
                             {
                                 Log("ConfDebounce:  Conference call {0} state changed to {1}", m_confCall, cs);
+                                m_confCall.State = cs;
+                                QueueEvent(new DevEventArgs(this, DevEventType.CallState, new CallStateArgs(m_confCall)));
                             }
                         }
                     }
