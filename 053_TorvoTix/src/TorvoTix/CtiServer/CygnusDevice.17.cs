@@ -353,11 +353,20 @@ namespace TorvoTix.CtiServer
                 while (true)
                 {
                     m_callSignal.WaitOne(500, false);
-                    // This reads Count and calls Dequeue without taking m_qLock. So the only guard
-                    // here is that this thread is the only one that dequeues.
+                    // Dequeue takes m_qLock, as Enqueue does; this thread is the only one that
+                    // dequeues.
                     while (m_callEvents.Count > 0)
                     {
-                        CallEventData d = (CallEventData)m_callEvents.Dequeue();
+                        CallEventData d;
+                        m_qLock.WaitOne();
+                        try
+                        {
+                            d = (CallEventData)m_callEvents.Dequeue();
+                        }
+                        finally
+                        {
+                            m_qLock.Set();
+                        }
                         if (d.IsCallInfo)
                         {
                             switch (d.InfoState)
