@@ -358,10 +358,11 @@ namespace TorvoTix.CtiServer
 		private void OnCallStateOffering(int keyNumber, int callKind, int callFeature)
 		{
 
-			// This only logs. Handling continues, and zero features leaves CanRedirect false.
+			// A zero feature value is a phantom call on a line appearance, and is ignored.
 			if (callFeature == 0)
 			{
 				Log("Ignore Offering call on key {0} with null callFeature", keyNumber);
+				return;
 			}
 
 			lock (CtiLock)
