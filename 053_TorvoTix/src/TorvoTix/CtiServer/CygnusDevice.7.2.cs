@@ -287,7 +287,7 @@ namespace TorvoTix.CtiServer
                     if (settings.OptionModule)
                     {
                         // Option module type 2 is used for "AJ" and "B" phone types, and type 1
-                        // for the rest. InstallAddOns always installs type 2.
+                        // for the rest, here and in InstallAddOns.
                         if (m_phoneSpec.StartsWith("AJ") || m_phoneSpec.StartsWith("B"))
                         {
                             err = m_telExpand.InstallOptionPKey(2);
@@ -473,7 +473,7 @@ namespace TorvoTix.CtiServer
                 change = true;
                 if (opt16)
                 {
-                    err = m_telExpand.InstallOptionPKey(2);
+                    err = m_telExpand.InstallOptionPKey((m_phoneSpec.StartsWith("AJ") || m_phoneSpec.StartsWith("B")) ? 2 : 1);
                     Log("   Install Option Module Result {0}", Convert.ToString(err, 16));
                 }
                 else
