@@ -49,6 +49,7 @@ namespace ElriNia
         private const int FIRST_HANDLE = 0x10000;
         private const int MAX_HANDLE = 0x11000;
         private static int NextHandle = FIRST_HANDLE;
+        private static readonly object s_handleLock = new object();
 
         /// <summary>
         /// Default constructor
@@ -66,10 +67,13 @@ namespace ElriNia
             // The counter advances here and again at the assignment below, so handles step by two:
             // the first descriptor gets 0x10001 and the next gets 0x10003. Once the counter passes
             // MAX_HANDLE it restarts at FIRST_HANDLE, and handles run 0x10000, 0x10002 and so on.
-            CallDescriptor.NextHandle++;
-            if (CallDescriptor.NextHandle > MAX_HANDLE)
-                CallDescriptor.NextHandle = FIRST_HANDLE;
-            this.m_handle = CallDescriptor.NextHandle++;
+            lock (s_handleLock)
+            {
+                CallDescriptor.NextHandle++;
+                if (CallDescriptor.NextHandle > MAX_HANDLE)
+                    CallDescriptor.NextHandle = FIRST_HANDLE;
+                this.m_handle = CallDescriptor.NextHandle++;
+            }
             // -1 means no line and no extension until one is set. ToString shows the trunk only
             // when it is above zero.
             this.m_trunk = -1;
