@@ -156,19 +156,19 @@ namespace ElriNia
 						else if( 0 == string.Compare( key, "CallerID", true ) )
 							desc.CallerID = value;
 
-						else if( 0 == string.Compare( key, "CallerName", true ) )
+						else if( 0 == string.Compare( key, "CallerName", true ) || 0 == string.Compare( key, "CallerIDName", true ) )
 							desc.CallerName = value;
 
 						else if( 0 == string.Compare( key, "CalledID", true ) )
 							desc.CalledID = value;
 
-						else if( 0 == string.Compare( key, "CalledName", true ) )
+						else if( 0 == string.Compare( key, "CalledName", true ) || 0 == string.Compare( key, "CalledIDName", true ) )
 							desc.CalledName = value;
 
 						else if( 0 == string.Compare( key, "RedirectingID", true ) )
 							desc.RedirectingID = value;
 
-						else if( 0 == string.Compare( key, "RedirectingName", true ) )
+						else if( 0 == string.Compare( key, "RedirectingName", true ) || 0 == string.Compare( key, "RedirectingIDName", true ) )
 							desc.RedirectingName = value;
 					}
 				}
@@ -220,8 +220,7 @@ namespace ElriNia
 		/// <summary>
 		/// Handle, State, Address, Reason and Origin are always written as numbers. Empty number
 		/// and name fields are left out. Name lines use the keys CalledIDName, CallerIDName and
-		/// RedirectingIDName, which fromIniString does not match, so names are lost in a round
-		/// trip.
+		/// RedirectingIDName, which fromIniString also reads.
 		/// </summary>
 		public string ToIniString( bool includeNames )
 		{
