@@ -961,9 +961,11 @@ namespace ElriNia
 				if ( value != null)
 				{
 					DialRule rule = new DialRule(value);
-					// Rules from the file are added after any rules already in the list, so
-					// loading twice duplicates them.
+					// Rules from the file are added after any rules already in the list and the
+					// DialingRules array, so loading twice duplicates them.
 					m_dialRuleList.Add(rule);
+					Array.Resize(ref m_dialRules, m_dialRules.Length + 1);
+					m_dialRules[m_dialRules.Length - 1] = value;
 				}
 			}
 			else if ( tag_name.Equals(DEVICE_TAG))
