@@ -53,6 +53,7 @@ namespace ElriNia
                 // The value is split into a list only when a space appears after the first
                 // character. Once a list exists, the match methods use it instead of the single
                 // prefix string.
+                m_iddList = null;
                 if (m_idd.IndexOf(' ') > 0)
                 {
                     m_iddList = new StringCollection();
@@ -70,6 +71,7 @@ namespace ElriNia
                     m_ndd = string.Empty;
                 else
                     m_ndd = value;
+                m_nddList = null;
                 if (m_ndd.IndexOf(' ') > 0)
                 {
                     m_nddList = new StringCollection();
