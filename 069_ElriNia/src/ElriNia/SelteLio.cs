@@ -268,10 +268,12 @@ namespace ElriNia
         public virtual object Clone()
         {
             // Passing m_ext through the constructor re-runs the digit check, then DSS is
-            // overwritten with the source value. IsTrunk and the last value are not copied.
+            // overwritten with the source value.
             BusyLamp blClone = new BusyLamp(m_num, m_ext, m_local);
             blClone.Mode = m_mode;
             blClone.DSS = m_DSS;
+            blClone.IsTrunk = m_trunk;
+            blClone.m_last = m_last;
             if (m_label != null)
             {
                 blClone.Label = m_label;
