@@ -56,15 +56,19 @@ namespace ElriNia
 		
 		internal static bool verbose = false;
 		public static bool Async = false;
+		private static readonly object startLock = new object();
 
 		public static void Initialize(object sender)
 		{
-			if (evtDispatch == null)
+			lock (startLock)
 			{
-				evtSignal = new AutoResetEvent(false);
-				evtDispatch = new Thread(new ThreadStart(CtiEventDispatch.EventProc));
-				evtDispatch.IsBackground = true;
-				evtDispatch.Start();
+				if (evtDispatch == null)
+				{
+					evtSignal = new AutoResetEvent(false);
+					evtDispatch = new Thread(new ThreadStart(CtiEventDispatch.EventProc));
+					evtDispatch.IsBackground = true;
+					evtDispatch.Start();
+				}
 			}
 			
 			// Each sender is counted once, so calling Initialize again with the same sender does
@@ -107,8 +111,9 @@ namespace ElriNia
 				// Initialize starts a new one.
 				if (senders.Count == 0)
 				{
-					evtDispatch.Abort();
+					Thread oldThread = evtDispatch;
 					evtDispatch = null;
+					oldThread.Abort();
 				}
 			}
 		}
