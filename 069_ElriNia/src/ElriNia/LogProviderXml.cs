@@ -483,7 +483,7 @@ namespace ElriNia
             writer.WriteAttributeString(AUDIO, entry.AudioFile);
         if (!String.IsNullOrEmpty(entry.Notes))
         {
-            writer.WriteCData(entry.Notes);
+            WriteNotes(writer, entry.Notes);
         }    
         writer.WriteEndElement();
 
