@@ -476,7 +476,7 @@ namespace ElriNia
                         if (!string.IsNullOrEmpty(rec.AudioFile))
                             xtw.WriteAttributeString(AUDIO, rec.AudioFile);
                         if (!string.IsNullOrEmpty(rec.Notes))
-                            xtw.WriteCData(rec.Notes);
+                            WriteNotes(xtw, rec.Notes);
                         xtw.WriteEndElement();
                     }
                     xtw.WriteEndElement();
@@ -490,6 +490,21 @@ namespace ElriNia
                 LogUtil.Log("LogProvider.Save Error: {0}", e.Message);
                 LogUtil.Log(e.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// Writes notes as one or more adjacent CDATA sections, splitting wherever the CDATA end
+        /// marker occurs.
+        /// </summary>
+        private static void WriteNotes(XmlTextWriter writer, string notes)
+        {
+            int idx;
+            while ((idx = notes.IndexOf(CDATA_END, StringComparison.Ordinal)) >= 0)
+            {
+                writer.WriteCData(notes.Substring(0, idx + 2));
+                notes = notes.Substring(idx + 2);
+            }
+            writer.WriteCData(notes);
         }
 
         //Fast save of a single entry
@@ -633,7 +648,7 @@ namespace ElriNia
                 if (!string.IsNullOrEmpty(entry.AudioFile))
                     xt.WriteAttributeString(AUDIO, entry.AudioFile);
                 if (!string.IsNullOrEmpty(entry.Notes))
-                    xt.WriteCData(entry.Notes);
+                    WriteNotes(xt, entry.Notes);
                 xt.WriteEndElement();
                 return w.ToString();
             }
