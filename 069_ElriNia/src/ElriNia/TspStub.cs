@@ -620,10 +620,26 @@ namespace ElriNia
 					// Re-arms the receive and passes on any unterminated tail.
 					m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), receivedMsg);
 				}
+				else
+				{
+					m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), ar.AsyncState);
+				}
 			}
 			catch (Exception xcp)
 			{
 				LogUtil.Log("TspStub.OnUdpReceive Error: {0}", xcp.Message);
+				// Receiving goes on after any error other than the socket having been closed.
+				if ((m_sock != null) && !(xcp is ObjectDisposedException))
+				{
+					try
+					{
+						m_sock.BeginReceive(new AsyncCallback(OnUdpReceive), string.Empty);
+					}
+					catch (Exception xcp2)
+					{
+						LogUtil.Log("TspStub.OnUdpReceive: Unable to begin receive: {0}", xcp2.Message);
+					}
+				}
 			}
 		}
 
