@@ -250,22 +250,27 @@ namespace ElriNia
 		}
 		
 		/// <summary>
-		/// Returns a new list ordered by name, ignoring case, and leaves this list unchanged. Two
-		/// names that differ only in case make SortedList.Add throw, and so does a null name.
+		/// Returns a new list ordered by name, ignoring case, and leaves this list unchanged. Names
+		/// equal apart from case, and null names, are kept.
 		/// </summary>
 		public CtiUserList Sort()
 		{
-			System.Collections.SortedList sorted = System.Collections.Specialized.CollectionsUtil.CreateCaseInsensitiveSortedList();
-			foreach(CtiUser user in m_list)
-			{
-				sorted.Add(user.Name,user);
-			}
+			ArrayList sorted = new ArrayList(m_list);
+			sorted.Sort(new UserNameComparer());
 			CtiUserList sl = new CtiUserList();
 			for(int i=0;i<sorted.Count;i++)
 			{
-				sl.Add((CtiUser)sorted.GetByIndex(i));
+				sl.Add((CtiUser)sorted[i]);
 			}
 			return sl;
+		}
+
+		private class UserNameComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return CaseInsensitiveComparer.Default.Compare(((CtiUser)x).Name, ((CtiUser)y).Name);
+			}
 		}
 		public void Add(CtiUser user)
 		{
