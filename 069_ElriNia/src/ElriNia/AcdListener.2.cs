@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using TorvoTix.UdpEvent;
 using System.Threading;
 
@@ -21,6 +22,7 @@ namespace ElriNia
 		internal UdpEventReceiver m_receiver;
 		protected bool m_released;
 		internal IAcdFacilitor	m_server;
+		private List<IAcdFacilitor> m_servers = new List<IAcdFacilitor>();
 
 		//////////////////////////////////////
 		#region CONSTRUCTORS
@@ -40,6 +42,8 @@ namespace ElriNia
 
 			if( null != m_server )
 			{
+				if( !m_servers.Contains( m_server ) )
+					m_servers.Add( m_server );
 				m_released = false;
 				
 				UdpEventSource surrogate = m_server.AddSurrogate( ID, m_receiver.LocalEndpoint );
@@ -68,9 +72,12 @@ namespace ElriNia
 		{
 			try
 			{
-				if( !m_released && null != m_server )
+				if( !m_released && m_servers.Count > 0 )
 				{
-					m_server.RemoveSurrogate(ID);
+					// Every monitored server holds a surrogate, not only the last one.
+					foreach( IAcdFacilitor server in m_servers )
+						server.RemoveSurrogate(ID);
+					m_servers.Clear();
 					m_receiver.RemoveSource(this);
 					m_server = null;
 				}
