@@ -44,6 +44,18 @@ namespace ElriNia.Tests
 		}
 
 		[Fact]
+		public void NotesHoldingTheCdataEndMarkerAreKept()
+		{
+			CallLog log = new LogProviderXml().load(file);
+			LogEntry a = Entry("Alice", "100", DirectionFlags.Inbound, 1), b = Entry("Bob", "101", DirectionFlags.Inbound, 2);
+			a.Notes = "see ]]> here";
+			b.Notes = "x]]>y";
+			log.addEntry(a);   // writes the file
+			log.addEntry(b);   // patched into it
+			Assert.Equal(new[] { "see ]]> here", "x]]>y" }, new LogProviderXml().load(file).LogEntries.Select(e => e.Notes));
+		}
+
+		[Fact]
 		public void AFileWithBareAmpersandsIsRepairedOnLoad()
 		{
 			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<CallLog>\r\n" +

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace ElriNia.Tests
@@ -39,9 +40,25 @@ namespace ElriNia.Tests
 		[InlineData("9xxx", "91234", false)]
 		[InlineData("9xxx", "8123", false)]
 		[InlineData("911", "911", true)]
+		[InlineData("xxxx", "1234", true)]     // any four-digit number
 		public void DialRulesMatch(string rule, string number, bool match)
 		{
 			Assert.Equal(match, new DialRule(rule).isMatch(number));
+		}
+
+		[Fact]
+		public void EmptyAndPartlyTypedNumbersAreFormatted()
+		{
+			Assert.Equal("", new NumberFormatter(1, 4, "9").FormatNumber(""));
+			Assert.Equal("(212) 55", new PhoneMask("(nnn) nnn-nnnn").formatNumber("21255"));
+		}
+
+		[Fact]
+		public void DailyEventLaterInTheHourIsToday()
+		{
+			DateTime at = DateTime.Now.AddMinutes(1);
+			var ev = new PeriodicEvent { Interval = EventInterval.Daily, TimeOfDay = at };
+			Assert.Equal(at, ev.CalculateNextEvent());
 		}
 
 		[Fact]

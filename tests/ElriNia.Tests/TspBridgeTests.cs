@@ -132,6 +132,16 @@ namespace ElriNia.Tests
 		}
 
 		[Fact]
+		public void UdpListeningGoesOnAfterADialWithoutNumberOrAnEmptyDatagram()
+		{
+			SendUdp("DIAL");
+			using (var u = new UdpClient())
+				u.Send(new byte[0], 0, new IPEndPoint(IPAddress.Loopback, stub.LocalPort));
+			SendUdp("DIAL 2125551234");
+			WaitForCall("dial(2125551234)");
+		}
+
+		[Fact]
 		public void TspCommandsOverTcpAreAnsweredAndCallStatesSent()
 		{
 			using (var tcp = new TcpClient())
