@@ -109,9 +109,8 @@ namespace Localization
                     extItem.font += "," + font.Style;
                 }
 
-                // Size is written with the current culture, so it reads back correctly only under
-                // a culture with the same decimal separator.
-                extItem.fontsize = font.Size.ToString();
+                // Size is written with the invariant culture, as ContactXmlReader reads it.
+                extItem.fontsize = font.Size.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             }
 
