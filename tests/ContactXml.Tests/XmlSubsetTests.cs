@@ -78,6 +78,26 @@ public class XmlSubsetTests : IDisposable
         Assert.Empty(Collect(true, "NoSuchElement", "Taro"));
     }
 
+    // A contact with two Phone groups keeps both home numbers; a search sends each contact once,
+    // also when the first contact has two groups of the searched kind or none.
+    [Fact]
+    public void PhoneGroupsAndSearchOverEveryContact()
+    {
+        string t = File.ReadAllText(template), end = "</ContactXMLItem>";
+        int a = t.IndexOf("<ContactXMLItem"), b = t.IndexOf(end) + end.Length;
+        string item = t.Substring(a, b - a);
+        int p = item.IndexOf("<Phone>"), q = item.IndexOf("</Phone>") + 8, e = item.IndexOf("<Email>"), f = item.IndexOf("</Email>") + 8;
+        string home = "<Phone><PhoneItem phoneDevice=\"Phone\" usage=\"usage\">{0}</PhoneItem></Phone>";
+        string taro = item.Substring(0, p) + string.Format(home, "111") + string.Format(home, "222") + item.Substring(q, e - q) + item.Substring(f);
+        string jiro = item.Replace(">-</EmailItem>", ">j@x</EmailItem>");
+        string path = Path.Combine(dir, "two.xml");
+        File.WriteAllText(path, t.Substring(0, a) + taro.Replace("<FullName>-<", "<FullName>Taro<") + jiro.Replace("<FullName>-<", "<FullName>Jiro<") + t.Substring(b));
+        Assert.Equal(20, xs.SetXMLFileMethod(path));
+        Assert.Contains("Phone1=111;Phone2=222;", Collect(false)[0]);
+        Assert.StartsWith("0:", Assert.Single(Collect(true, "Phone1", "111")));
+        Assert.StartsWith("1:", Assert.Single(Collect(true, "Email", "j@x")));
+    }
+
     // Add two items, modify the first, delete the second, save: the file holds the changed first
     // item whole and no second one.
     [Fact]
