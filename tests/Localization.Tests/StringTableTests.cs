@@ -116,5 +116,25 @@ namespace Localization.Tests
                 Assert.Equal(12f, f.btnOk.Font.Size);
             }
         }
+
+        // A fractional font size reads the same under a comma-decimal culture, and an invariant
+        // table that fails to load leaves the manager without strings instead of overflowing.
+        [Fact]
+        public void FontSizeReadsUnderACommaCulture_AndABadInvariantTableIsSkipped()
+        {
+            string p = typeof(frmSample).FullName;
+            WriteXml(Path.Combine(dir, "de-DE"), "<ExtensionItem extensionType=\"Extended\" name=\"" + p + ".btnOk.Text\" font=\"" + SystemFonts.DefaultFont.Name + "\" fontsize=\"8.25\">Gut</ExtensionItem>");
+            Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Localizer.Initialize("Strings", dir);
+            using (frmSample f = new frmSample())
+            {
+                Localizer.LocalizeForm(f);
+                Assert.Equal(8.25f, f.btnOk.Font.Size);
+            }
+
+            File.WriteAllText(Path.Combine(dir, "Strings.xml"), "<ContactXML><ContactXMLItem>");
+            Localizer.Initialize("Strings", dir);
+            Assert.Null(Localizer.GetString("Cancel", CultureInfo.InvariantCulture));
+        }
     }
 }
