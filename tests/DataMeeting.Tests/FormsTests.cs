@@ -49,6 +49,23 @@ namespace DataMeeting.Tests
             Open(() => new ProcessingDialog());
         }
 
+        // Refresh is off only for a host on hold; a guest on hold keeps it, and the host gets it
+        // back when added again off hold.
+        [Fact]
+        public void OwnersRefreshButtonIsOffOnlyForAHostOnHold()
+        {
+            using (var video = new VideoControl())
+            {
+                Control refresh = video.Controls.Find("UpdateUserListButton", true)[0];
+                video.AddUser("100", new CALTETIX.Softphone.DataMeeting.Video.UserInfo { Owner = true, AttendeeType = AttendeeType.Guest, PhoneStatus = PhoneStatus.Hold });
+                Assert.True(refresh.Enabled);
+                video.AddUser("100", new CALTETIX.Softphone.DataMeeting.Video.UserInfo { Owner = true, AttendeeType = AttendeeType.Host, PhoneStatus = PhoneStatus.Hold });
+                Assert.False(refresh.Enabled);
+                video.AddUser("100", new CALTETIX.Softphone.DataMeeting.Video.UserInfo { Owner = true, AttendeeType = AttendeeType.Host, PhoneStatus = PhoneStatus.Call });
+                Assert.True(refresh.Enabled);
+            }
+        }
+
         [Fact]
         public void ToggleButtonShowsTheImageOfItsState()
         {

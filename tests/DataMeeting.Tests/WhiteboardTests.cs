@@ -121,5 +121,14 @@ namespace DataMeeting.Tests
                 Assert.Equal(WhiteboardError.UnsupportedDocumentError, Wait(errors, e => e != err).errorInfo.Error);
             }
         }
+
+        [Fact]
+        public void OfficeToPdfRefusingAMissingFileIsNotLeftBusy()
+        {
+            var converter = new OfficeToPDF();
+            string missing = Path.Combine(Path.GetTempPath(), "dmtest_none.doc"), pdf = Path.Combine(Path.GetTempPath(), "dmtest.pdf");
+            Assert.Equal(149958982, converter.Convert(missing, pdf, 1));
+            Assert.Equal(149958982, converter.Convert(missing, pdf, 1));
+        }
     }
 }
