@@ -1120,14 +1120,19 @@ namespace CtiClientCommon
             {
                 VmMessageArgs msgArgs = new VmMessageArgs();
                 msgArgs.MsgCount = msgCount;
-                // The array is sized from _messages, which fills it.
-                msgArgs.Messages = new VmMessageInfo[_messages.Count];
+                // The array is sized and filled from a copy of _messages taken under the lock.
+                List<RMIMSG> msgs;
+                lock (lockObject)
+                {
+                    msgs = new List<RMIMSG>(_messages);
+                }
+                msgArgs.Messages = new VmMessageInfo[msgs.Count];
 
-                for (int i = 0; i < _messages.Count; i++)
+                for (int i = 0; i < msgs.Count; i++)
                 {
                     VmMessageInfo msgInfo = new VmMessageInfo();
 
-                    RMIMSG m = _messages[i];
+                    RMIMSG m = msgs[i];
                     string s;
 
                     s = GetString(m.szSubject, RMI_SUBJECT_SIZE);
@@ -1210,18 +1215,16 @@ namespace CtiClientCommon
                         {
                             try
                             {
-                                currentRmiMsg = (RMIMSG)tempMsg;
+                                RMIMSG putMsg = (RMIMSG)tempMsg;
 
-                                result = DoLock(currentRmiMsg);
+                                result = DoLock(putMsg);
 
                                 if (result == 0)
                                 {
-                                    // currentRmiMsg is a shared field that GetFirstMessage also
-                                    // writes. The value put back is whatever it holds at this
-                                    // point.
-                                    currentRmiMsg.attributes = newAttrs;
+                                    // putMsg is a local copy of the record fetched above.
+                                    putMsg.attributes = newAttrs;
 
-                                    result = _voiceMail.MsgPut(RawSerialize(currentRmiMsg));
+                                    result = _voiceMail.MsgPut(RawSerialize(putMsg));
 
                                     if (result != 0)
                                     {
@@ -1231,7 +1234,7 @@ namespace CtiClientCommon
                                     // Unlock runs after a successful lock whether or not MsgPut
                                     // succeeded, so the message is not left locked after a failed
                                     // write.
-                                    DoUnlock(currentRmiMsg);
+                                    DoUnlock(putMsg);
 
                                     Thread t1 = new Thread(new ThreadStart(ReloadMessages));
                                     t1.Start();
