@@ -185,7 +185,7 @@ namespace CtiClientCommon
         /// </summary>
         public object SyncRoot
         {
-            get { return (Object) this; }
+            get { return m_list.SyncRoot; }
         }
 
         /// <summary>
