@@ -390,7 +390,7 @@ namespace CtiClientCommon
                 for (int i = 0; i < cnt; i++)
                 {
                     cd = getCallAt(i);
-                    if (!cd.IsConferenceCall)
+                    if (cd != null && !cd.IsConferenceCall)
                     {
                         string number = cd.ToString();
                         // Short numbers on address 0 are treated as internal extensions and get
