@@ -694,7 +694,7 @@ namespace   CtiClientCommon
         }
         if (!string.IsNullOrEmpty(entry.Notes))
         {
-          writer.WriteCData(entry.Notes);
+          writer.WriteRaw(CDATA_START + entry.Notes.Replace(CDATA_END, "]]" + CDATA_END + CDATA_START + ">") + CDATA_END);
         }
         writer.WriteEndElement(); //  End of Entry
         return stream.ToString();
