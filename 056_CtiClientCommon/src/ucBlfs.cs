@@ -557,6 +557,7 @@ namespace CtiClientCommon
 				if (size > maxWidth) maxWidth = size;
 				Graphics gr = btn.CreateGraphics();
 				SizeF sz = gr.MeasureString(name,btn.Font);
+				gr.Dispose();
 				if (sz.Width > maxWidth)
 					maxWidth = Convert.ToInt32(sz.Width);
 				btn.Text = name;
@@ -1085,6 +1086,7 @@ namespace CtiClientCommon
 						Graphics gr = lamp.CreateGraphics();
 						name = "      " + name;
 						SizeF sz = gr.MeasureString(name,lamp.Font);
+						gr.Dispose();
 						lamp.Text = name;
 						// Lays the lamps out again only when the new text is wider than every
 						// existing lamp.
