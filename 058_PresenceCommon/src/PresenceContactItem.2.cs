@@ -1105,8 +1105,8 @@ namespace PresenceCommon
         /// <summary>
         /// Returns true, leaving the queue untouched, when the item equals the running details.
         /// Otherwise it removes the first queued match, found the same way as in
-        /// RemoveScheduledEvent, and re-adds the item in start-time order, then returns false. If
-        /// nothing matched, the item is added as a new event.
+        /// RemoveScheduledEvent, and re-adds the item in start-time order, then returns true. If
+        /// nothing matched, the item is added as a new event and false is returned.
         /// </summary>
         public bool UpdateScheduledEvent(PresenceScheduleItem item)
         {
@@ -1125,11 +1125,13 @@ namespace PresenceCommon
                     if (string.Compare(thisItem.UniqueID, item.UniqueID, true) == 0)
                     {
                         _FutureEvents.RemoveAt(ptr);
+                        rc = true;
                         break;
                     }
                     else if (!string.IsNullOrEmpty(item.ForeignID) && string.Compare(thisItem.ForeignID, item.ForeignID, true) == 0)
                     {
                         _FutureEvents.RemoveAt(ptr);
+                        rc = true;
                         break;
                     }
                 }
