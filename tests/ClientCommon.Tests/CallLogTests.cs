@@ -57,5 +57,27 @@ namespace ClientCommon.Tests
             Assert.False(File.Exists(Path.Combine(_dir, "a.wav")));
             Assert.True(File.Exists(Path.Combine(_dir, "c.wav")));
         }
+
+        [Fact]
+        public void NotesHoldingCdataEndAndNamesHoldingCommasAreKept()
+        {
+            string url = Path.Combine(_dir, "calls.xml");
+            var provider = new LogProviderXml();
+            CallLog log = provider.newCallLog(url);
+            Entry(log, new DateTime(2026, 3, 1, 9, 0, 0), "201", null);
+            LogEntry e = log.newEntry();
+            e.Date = new DateTime(2026, 3, 1, 10, 0, 0);
+            e.Number = "202";
+            e.Name = "Lee, Ann";
+            e.Notes = "a[1]]>b";
+            log.addEntry(e);
+            Assert.Equal("a[1]]>b", provider.load(url).LogEntries.Single(x => x.Number == "202").Notes);
+            // the whole file written again keeps every entry
+            provider.save(provider.load(url), url);
+            CallLog saved = provider.load(url);
+            Assert.Equal(2, saved.NumEntries);
+            Assert.Equal("a[1]]>b", saved.LogEntries.Single(x => x.Number == "202").Notes);
+            Assert.Contains(",\"Lee, Ann\",", e.toCSVString(false));
+        }
     }
 }

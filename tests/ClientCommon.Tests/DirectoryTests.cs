@@ -66,5 +66,18 @@ namespace ClientCommon.Tests
             Assert.Equal("5550202", saved.AlternateNumbers[0].Number);
             Assert.Equal("Home", saved.AlternateNumbers[0].Type);
         }
+
+        [Fact]
+        public void ContactWhoseCompanyIsNotListedKeepsItWhenSaved()
+        {
+            ContactDirectory dir = new DirProviderXml().load(_file);
+            ContactItem entry = new ContactItem(new FullName("Bo", "Kim"), "202");
+            entry.Company = "Acme";
+            dir.AddEntry(entry);
+            var edit = new frmContactMaint(dir, entry, true);
+            edit.Show();
+            Find<Button>(edit, "btnOK").PerformClick();
+            Assert.Equal("Acme", new DirProviderXml().load(_file).Entries.FindByPhone("202").Company);
+        }
     }
 }

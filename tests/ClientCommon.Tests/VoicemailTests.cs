@@ -101,6 +101,12 @@ namespace ClientCommon.Tests
 
             handler.Shutdown();
             Assert.False(((IVoiceMail)device).VmIsSignedIn);
+
+            // started again on a new device, as the console does when the voicemail settings change
+            handler.VMDevice = device = Device("100");
+            handler.Startup("100", "1234");
+            Assert.True(OnDialog.WaitFor(() => ((IVoiceMail)device).VmIsSignedIn));
+            handler.Shutdown();
         }
 
         [Fact]
