@@ -148,6 +148,31 @@ namespace CtiClient.Tests
         }
 
         [Fact]
+        public void ChatEndedWhileLoggedOutKeepsEveryEarlierSessionWhenHistoryIsNotLimited()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "chathist-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(work);
+            LogUtil.WorkingFolder = work;
+            ChatSql db = new ChatSql(System.IO.Path.Combine(work, "ChatHistory.db"));
+            foreach (string party in new[] { "202", "203" })
+            {
+                ChatSession old = new ChatSession(0, party);
+                db.CreateSession(old);
+                db.EndSession(old);
+            }
+            // No chat service to log in to, so the chat client has no message client; history limiting is off.
+            ChatClient chat = new ChatClient(null, null, new QMsgUser { Name = "201" });
+            Get<IMSettings>(chat, "m_settings").LimitHistory = false;
+            ChatSession current = new ChatSession(0, "204");
+            Get<ChatSql>(chat, "m_db").CreateSession(current);
+            current.Messages.Add(new ChatMessage(0, "204", "Hello"));
+            Get<List<ChatSession>>(chat, "m_currentChats").Add(current);
+
+            chat.EndChat(new QMsgUser { Name = "204" });
+            Assert.Equal(new[] { "202", "203", "204" }, db.FetchAllSessions(false).Select(s => s.Originator).ToArray());
+        }
+
+        [Fact]
         public void QuickMessageIsShownInTheOtherClientAndItsTemplateReplyReachesTheSender()
         {
             TwoClients((a, b, work) =>
