@@ -25,6 +25,19 @@ namespace CtiClient.Tests
         }
 
         [Fact]
+        public void RingMembersWindowTakesSevenExternalMembersBesideAnInternalOne()
+        {
+            UcRingMember[] members = Enumerable.Range(1, 7).Select(n => new UcRingMember { IsMobile = true, SpeedDial = new UcSpeedDial(n, "0901234567" + n) })
+                .Concat(new[] { new UcRingMember("102") }).ToArray();
+            using (frmRingMembers w = new frmRingMembers())
+            {
+                typeof(frmRingMembers).GetMethod("Setup", Any).Invoke(w, new object[] { null, new UcMultiRing { Members = members }, new string[8] });
+                Assert.Equal("09012345677", Get<TextBox>(w, "txtExt7").Text);
+                Assert.Equal("102", Get<TextBox>(w, "txtInt1").Text);
+            }
+        }
+
+        [Fact]
         public void PlaybackWindowPlaysTheRecordingThroughToItsEnd()
         {
             string work = StartServer("101,102");
