@@ -260,7 +260,7 @@ namespace TorvoTix.CtiClient
                     #region Audio Box
                     for (int n = 0; n < cbAudio.Items.Count; n++)
                     {
-                        if (m_settings.AudioDeviceName.Equals(cbAudio.Items[n]))
+                        if (object.Equals(m_settings.AudioDeviceName, cbAudio.Items[n]))
                         {
                             cbAudio.SelectedIndex = n;
                             break;
