@@ -529,6 +529,12 @@ namespace CtiConsole
 									case Accelerators.XLMeeting:
 										btnXLMeeting_Click(btnXLMeeting, nullArgs);
 										break;
+									case Accelerators.IM:
+										if (btnIM.Enabled)
+										{
+											btnIM_Click(btnIM, nullArgs);
+										}
+										break;
 								}
 								// Only the first enabled binding for the key runs. A disabled
 								// binding with the same key does not stop the search.
