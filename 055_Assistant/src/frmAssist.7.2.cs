@@ -322,7 +322,7 @@ namespace Assistant
         {
             LogUtil.Log("Populate Speed Dial with node count = " + speedTree.Nodes.Count.ToString());
             string u_id = string.Empty;
-            if (cbtDir.TreeDropDown.SelectedNode != null && cbtDir.TreeDropDown.SelectedNode.Tag != null)
+            if (cbtDir.TreeDropDown.SelectedNode != null && cbtDir.TreeDropDown.SelectedNode.Tag is ContactItem)
                 u_id = ((ContactItem)cbtDir.TreeDropDown.SelectedNode.Tag).UniqueID;
 
             cbtDir.TreeDropDown.Nodes.Clear();
