@@ -90,7 +90,7 @@ namespace Assistant
             string selText = string.Empty;
             // The selected contact's UniqueID is read before Clear, so the same contact can be
             // reselected once the nodes are rebuilt.
-            if ((cbtDir.TreeDropDown.SelectedNode != null) && (cbtDir.TreeDropDown.SelectedNode.Tag != null))
+            if ((cbtDir.TreeDropDown.SelectedNode != null) && (cbtDir.TreeDropDown.SelectedNode.Tag is ContactItem))
                 selText = ((ContactItem)cbtDir.TreeDropDown.SelectedNode.Tag).UniqueID;
 
 			cbtDir.TreeDropDown.Nodes.Clear();
