@@ -97,11 +97,9 @@ namespace Assistant {
       get
       {
         CreateParams rc = base.CreateParams;
-        // The AND keeps only bit 128 of the style the base Form computed and clears every other
-        // bit. Standard styles such as WS_CAPTION, WS_SYSMENU, WS_THICKFRAME and WS_VISIBLE are
-        // dropped, so Windows draws no caption, system menu or sizing border for this window.
-        // Widening the mask brings those parts of the native frame back.
-        rc.Style &= 128;
+        // The OR adds the tool-window extended style (128) and leaves the style the base Form
+        // computed from its properties, such as FormBorderStyle, as it is.
+        rc.ExStyle |= 128;
         return rc;
       }
     }
