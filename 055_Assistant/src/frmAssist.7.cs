@@ -603,17 +603,22 @@ namespace Assistant
 
 				// Check if we need to add an alt number
 				ContactItem entry;
-				// The selected tree node, or one of its ancestors, must carry a ContactItem. The
-				// walk has no other exit.
+				// Walks up from the selected tree node to the nearest ContactItem. With no selected
+				// node or no such ancestor, there is no contact and the directory text is cleared.
 				Tree curNode = (Tree)(cbtDir.TreeDropDown.SelectedNode);
 
 				// Search for matching first parent
 				do
 				{
-					if (curNode.Tag is ContactItem)
+					if (curNode == null || curNode.Tag is ContactItem)
 						break;
 					curNode = (Tree)(curNode.Parent);
 				} while (true);
+				if (curNode == null)
+				{
+					cbtDir.Text = "";
+					return;
+				}
 				entry = (ContactItem)curNode.Tag;
 
 				Boolean ignoreEntry = false;
