@@ -154,6 +154,12 @@ namespace Assistant
 								case CtiClientCommon.Accelerators.CustomWindow:
 									tbCustomWindow_Click(tbCustomWindow, click);
 									break;
+								case CtiClientCommon.Accelerators.IM:
+									tbIM_Click(tbIM, click);
+									break;
+								case CtiClientCommon.Accelerators.XLMeeting:
+									tbXLMeeting_Click(tbXLMeeting, click);
+									break;
 								case CtiClientCommon.Accelerators.DataConference:
 									// Runs only when tbDataConf itself is enabled, whichever
 									// button the key's Action holds.
@@ -187,8 +193,8 @@ namespace Assistant
 			picRtc.Top = Height - (picRtc.Height+1);
 			picRtc.Invalidate();
 
-			// Manage Presence Buttons
-			if (m_client.PresenceAllowed)
+			// Manage Presence Buttons; at a left or right edge ChangeLayout has placed them already
+			if (m_client.PresenceAllowed && m_edge != AppBarEdges.Left && m_edge != AppBarEdges.Right)
 			{
 				pnlPresence.Top = 2;
 				pnlPresence.Height = this.Height - 4;
@@ -220,7 +226,7 @@ namespace Assistant
 				else
 					pnlPresence.Width = btnPresence.Width;
 
-				// When presence is not allowed, pnlButtons keeps its current Left.
+				// Otherwise pnlButtons keeps its current Left.
 				pnlButtons.Left = pnlPresence.Right + 14;
 			}
 
