@@ -499,7 +499,7 @@ namespace Assistant
                             picRtc.Width = 18;
                             tbPhoneImage.Image = CtiClientCommon.Properties.Resources.PhoneImageUBSD;
                             tbCustomWindow.Image = CtiClientCommon.Properties.Resources.CustomWindowUBSD;
-                            if (m_client.PresenceReady)
+                            if (m_client.PresenceReady && (int)m_client.PresenceClient.CurrentUser.PresenceStatus < m_client.PresenceClient.StateImagesSmall.Images.Count)
                                 btnPresence.Image = m_client.PresenceClient.StateImagesSmall.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
                             break;
                         case 1:
@@ -508,7 +508,7 @@ namespace Assistant
                             picRtc.Width = 26;
                             tbPhoneImage.Image = CtiClientCommon.Properties.Resources.PhoneImageUBSD;
                             tbCustomWindow.Image = CtiClientCommon.Properties.Resources.CustomWindowUBSD;
-                            if (m_client.PresenceReady)
+                            if (m_client.PresenceReady && (int)m_client.PresenceClient.CurrentUser.PresenceStatus < m_client.PresenceClient.StateImagesMedium.Images.Count)
                                 btnPresence.Image = m_client.PresenceClient.StateImagesMedium.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
                             break;
                         default:
@@ -517,7 +517,7 @@ namespace Assistant
                             picRtc.Width = 34;
                             tbPhoneImage.Image = CtiClientCommon.Properties.Resources.PhoneImageUBSD;
                             tbCustomWindow.Image = CtiClientCommon.Properties.Resources.CustomWindowUBSD;
-                            if (m_client.PresenceReady)
+                            if (m_client.PresenceReady && (int)m_client.PresenceClient.CurrentUser.PresenceStatus < m_client.PresenceClient.StateImagesLarge.Images.Count)
                                 btnPresence.Image = m_client.PresenceClient.StateImagesLarge.Images[(int)m_client.PresenceClient.CurrentUser.PresenceStatus];
                             break;
                     }
@@ -805,7 +805,7 @@ namespace Assistant
                 btnExit.BringToFront();
                 for (int i = 0; i < tbButtons.Items.Count; i++)
                 {
-                    if (tbButtons.Items[i].Visible)
+                    if (tbButtons.Items[i].Available)
                         visibleCount++;
                 }
                 // Buttons are treated as 24 px squares, so tbButtons.Width / 24 is the number per
