@@ -75,6 +75,31 @@ namespace Views.Tests
         }
 
         [Fact]
+        public void InstantMessageHotKeyOpensTheChatWindow()
+        {
+            client.Setup(c => c.FunctionKeys).Returns(new[] { new AcceleratorKey(Keys.F6, "IM", Accelerators.IM) { Enabled = true } });
+            client.Setup(c => c.EnhancedChat).Returns(true);
+            client.Setup(c => c.CanChat).Returns(true);
+            using (var f = Open())
+            {
+                Click(f, "tmrRefresh_Tick");
+                typeof(frmAssist).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(f, new object[] { new Message(), Keys.F6 });
+                client.Verify(c => c.ShowChatWindow(), Times.Once());
+            }
+        }
+
+        [Fact]
+        public void DialedNumberWithNoDirectoryEntrySelectedJoinsTheList()
+        {
+            using (var f = Open())
+            {
+                client.Raise(c => c.DialedNumber += null, "201");
+                Assert.Equal("201", Field<ComboBox>(f, "cbNumber").Items[0]);
+            }
+        }
+
+        [Fact]
         public void GroupPickupKeysStayUnboundWithoutALicence()
         {
             client.Setup(c => c.CurrentLicense).Returns(LicenseMode.None);
