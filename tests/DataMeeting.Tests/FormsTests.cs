@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using CALTETIX.Softphone.DataMeeting.Chat;
 using CALTETIX.Softphone.DataMeeting.Common;
@@ -63,6 +64,20 @@ namespace DataMeeting.Tests
                 Assert.False(refresh.Enabled);
                 video.AddUser("100", new CALTETIX.Softphone.DataMeeting.Video.UserInfo { Owner = true, AttendeeType = AttendeeType.Host, PhoneStatus = PhoneStatus.Call });
                 Assert.True(refresh.Enabled);
+            }
+        }
+
+        [Fact]
+        public void ChatFromAnUnknownSenderDoesNotHideTheRestOfTheBatch()
+        {
+            using (var chat = new ChatControl())
+            {
+                chat.WhisperUserList = new UserList(new[] { new CALTETIX.Softphone.DataMeeting.Common.UserInfo("bob", "Bob", "127.0.0.1", new UserStatus()) });
+                typeof(ChatControl).GetMethod("OutputChat", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ChatInfo[]) }, null)
+                    .Invoke(chat, new object[] { new[] { new ChatInfo { UserID = "ghost", ChatString = "lost" }, new ChatInfo { UserID = "bob", ChatString = "hi there" } } });
+                string text = ((Control)typeof(ChatControl).GetField("outputChatTxt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chat)).Text;
+                Assert.Contains("hi there", text);
+                Assert.DoesNotContain("lost", text);
             }
         }
 
