@@ -512,7 +512,7 @@ namespace   CtiClientCommon
             }
             if (!string.IsNullOrEmpty(entry.Notes))
             {
-              w.WriteRaw(CDATA_START + entry.Notes.Replace(CDATA_END, "]]" + CDATA_END + CDATA_START + ">") + CDATA_END);
+              WriteNotes(w, entry.Notes);
             }
             w.WriteEndElement();          //  </Entry>
           }
@@ -694,7 +694,7 @@ namespace   CtiClientCommon
         }
         if (!string.IsNullOrEmpty(entry.Notes))
         {
-          writer.WriteRaw(CDATA_START + entry.Notes.Replace(CDATA_END, "]]" + CDATA_END + CDATA_START + ">") + CDATA_END);
+          WriteNotes(writer, entry.Notes);
         }
         writer.WriteEndElement(); //  End of Entry
         return stream.ToString();
@@ -704,6 +704,15 @@ namespace   CtiClientCommon
         Console.WriteLine(e.StackTrace);
         return "";
       }
+    }
+
+    /// <summary>
+    /// Writes notes as CDATA; a "]]>" inside them is split over two adjacent sections, which load
+    /// joins again.
+    /// </summary>
+    private static void WriteNotes(XmlTextWriter writer, string notes)
+    {
+      writer.WriteRaw(CDATA_START + notes.Replace(CDATA_END, "]]" + CDATA_END + CDATA_START + ">") + CDATA_END);
     }
   }
 }
