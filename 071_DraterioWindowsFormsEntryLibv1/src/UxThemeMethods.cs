@@ -219,6 +219,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
         internal static extern IntPtr ImageList_Create(int cx, int cy, uint flags, int cInitial, int cGrow);
   
         //======================================================================
+        [DllImport("comctl32.dll")]
+        internal static extern bool ImageList_Destroy(IntPtr himl);
+  
+        //======================================================================
         [DllImport("user32.dll")]
         internal static extern IntPtr GetDesktopWindow();
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -18,12 +17,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
         /// </summary>
         private XPButtonStates PState;
         private XPButtonColors PColors;
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
-        [DllImport("comctl32.dll")]
-        private static extern bool ImageList_Destroy(IntPtr himl);
 
         /// <summary>
         /// Colours are read from the theme at call time, using the owner's window handle and State,
@@ -140,15 +133,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
             Bitmap img = new Bitmap(PImage, new Size(PImage.Width, PImage.Height));
 
             IntPtr il = XPThemes.CreateImageList(PImage.Width, PImage.Height, XPThemes.ILC_COLOR32);
-            IntPtr hbmp = img.GetHbitmap();
-            XPThemes.AddToImageList(il, hbmp);
-            DeleteObject(hbmp);
+            XPThemes.AddToImageList(il, img.GetHbitmap());
 
             IntPtr hwnd = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
             XPThemes.DrawThemeIcon(hwnd, graphics, (int)XPButtonParts.BP_PUSHBUTTON, (int)PState, imgRect, il, 0);
             XPThemes.CloseThemeData(hwnd);
 
-            ImageList_Destroy(il);
+            XPThemes.DestroyImageList(il);
             img.Dispose();
         }
 

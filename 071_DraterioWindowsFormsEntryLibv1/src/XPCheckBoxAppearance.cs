@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using Draterio.Windows.Forms.EntryLib.v1.Common;
 using System.Drawing.Printing;
 using System.ComponentModel.Design;
-using System.Runtime.InteropServices;
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
 	/// <summary>
@@ -149,15 +148,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				
 				IntPtr imageList = XPThemes.CreateImageList(PImage.Width,PImage.Height, 32);
 				
-				IntPtr hBitmap = bmp.GetHbitmap();
-				XPThemes.AddToImageList(imageList, hBitmap);
+				XPThemes.AddToImageList(imageList, bmp.GetHbitmap());
 				
 				IntPtr hTheme = XPThemes.OpenThemeData(this.PWindowHandle,XPControlClasses.BUTTON_CLASS);
 				XPThemes.DrawThemeIcon(hTheme, graphics, XPThemes.BP_CHECKBOX, (int)PState, imgRect, imageList, 0);
 				XPThemes.CloseThemeData(hTheme);
 
-				ImageList_Destroy(imageList);
-				DeleteObject(hBitmap);
+				XPThemes.DestroyImageList(imageList);
 				bmp.Dispose();
 			}
 
@@ -410,11 +407,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				XPThemes.CloseThemeData(hTheme);
 				return isPartDefined;
 			}
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 		#endregion
 		#region XPCheckBoxColors
 		/// <summary>

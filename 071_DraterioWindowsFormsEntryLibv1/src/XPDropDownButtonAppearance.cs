@@ -25,12 +25,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// </summary>
 		private const int TooltipProperty = 3201;
 
-		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[System.Runtime.InteropServices.DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
-
 		/// <summary>
 		/// The class constructor.
 		/// </summary>
@@ -180,17 +174,14 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// The image list is sized to the image itself, so the single bitmap added below fills
 			// exactly one slot.
 			IntPtr ImageList = XPThemes.CreateImageList(PImage.Width, PImage.Height, 32u);
-			IntPtr HBitmap = OptImage.GetHbitmap();
-			XPThemes.AddToImageList(ImageList, HBitmap);
-			// The image list keeps its own copy, so the bitmap handle can be deleted here.
-			DeleteObject(HBitmap);
+			XPThemes.AddToImageList(ImageList, OptImage.GetHbitmap());
 			IntPtr ThemeData = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.COMBOBOX_CLASS);
 			// Index 0 is the one bitmap added above. The image is placed by imgRect; PBounds plays
 			// no part in this method and is not checked for zero size here.
 			XPThemes.DrawThemeIcon(ThemeData, graphics, DropDownPart, (int)PState, imgRect, ImageList, 0);
 			XPThemes.CloseThemeData(ThemeData);
 			// OptImage and the image list are released only after DrawThemeIcon has returned.
-			ImageList_Destroy(ImageList);
+			XPThemes.DestroyImageList(ImageList);
 			OptImage.Dispose();
 		}
 

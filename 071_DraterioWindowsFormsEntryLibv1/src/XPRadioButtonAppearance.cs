@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -19,12 +18,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// Colors available for the radio button control.
 		/// </summary>
 		private XPRadioButtonColors PColors;
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 
 		/// <summary>
 		/// Returns the appearance of the control given the boundaries of the control.
@@ -165,8 +158,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// The list is sized to the image at 32-bit colour, so it holds exactly the one image
 			// added next.
 			IntPtr imgList = XPThemes.CreateImageList(PImage.Width, PImage.Height, XPConsts.ILC_COLOR32);
-			IntPtr hBitmap = image.GetHbitmap();
-			XPThemes.AddToImageList(imgList, hBitmap);
+			XPThemes.AddToImageList(imgList, image.GetHbitmap());
 			
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
 			// Index 0 refers to the one image added above.
@@ -174,8 +166,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				(int)(PState), imgRect, imgList, 0);
 			XPThemes.CloseThemeData(hTheme);
 		
-			ImageList_Destroy(imgList);
-			DeleteObject(hBitmap);
+			XPThemes.DestroyImageList(imgList);
 			image.Dispose();
 		}		
 		

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1 {
 	/// <summary>
@@ -17,12 +16,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 		private XPSpinDownStates PState;
 
 		private XPSpinDownColors PColors;
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 		
 		public XPSpinDownAppearance(Rectangle bounds) {
 			PBounds = bounds;
@@ -117,9 +110,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 			IntPtr hImageList = XPThemes.CreateImageList(PImage.Width, PImage.Height,
 				XPThemes.ILC_COLOR32);
 			// The only entry lands at index 0, which the DrawThemeIcon call below selects.
-			IntPtr hBitmap = srcBitmap.GetHbitmap();
-			XPThemes.AddToImageList(hImageList, hBitmap);
-			DeleteObject(hBitmap);
+			XPThemes.AddToImageList(hImageList, srcBitmap.GetHbitmap());
 			
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.SPIN_CLASS);	
 
@@ -128,7 +119,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 				(int)PState, imgRect, hImageList, 0);
 
 			XPThemes.CloseThemeData(hTheme);	
-			ImageList_Destroy(hImageList);
+			XPThemes.DestroyImageList(hImageList);
 
 			// The copy is disposed only after the icon has been drawn.
 			srcBitmap.Dispose();

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -19,12 +18,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// Colors available for the spin button control.
 		/// </summary>
 		private XPSpinUpColors PColors;
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 
 		/// <summary>
 		/// Returns the appearance of the control given the boundaries of the control.
@@ -164,8 +157,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			Bitmap image = new Bitmap(PImage, new Size(PImage.Width, PImage.Height));
 			// The list is sized to the image, so the single image fills one slot at 32-bit colour.
 			IntPtr imgList = XPThemes.CreateImageList(PImage.Width, PImage.Height, XPConsts.ILC_COLOR32);
-			IntPtr hBitmap = image.GetHbitmap();
-			XPThemes.AddToImageList(imgList, hBitmap);
+			XPThemes.AddToImageList(imgList, image.GetHbitmap());
 			
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.SPIN_CLASS);
 			// Index 0 is the only image added to the list above.
@@ -173,8 +165,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			XPThemes.CloseThemeData(hTheme);
 		
 			image.Dispose();
-			DeleteObject(hBitmap);
-			ImageList_Destroy(imgList);
+			XPThemes.DestroyImageList(imgList);
 		}		
 
 		/// <summary>

@@ -2187,12 +2187,26 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				SecurityPermission thisPermission = new SecurityPermission(PermissionState.Unrestricted);
 				thisPermission.Assert();
 				// No mask bitmap is supplied; the result is the new image index, or -1 on failure.
-				return UxThemeMethods.ImageList_Add(imgHandle, hBitmap, IntPtr.Zero);
+				// The list keeps its own copy, so the bitmap handed in is deleted here.
+				int index = UxThemeMethods.ImageList_Add(imgHandle, hBitmap, IntPtr.Zero);
+				DeleteObject(hBitmap);
+				return index;
 			}
 			catch
 			{
 				return -1;
 			}
+		}
+
+		internal static void DestroyImageList(IntPtr imgHandle)
+		{
+			try
+			{
+				SecurityPermission thisPermission = new SecurityPermission(PermissionState.Unrestricted);
+				thisPermission.Assert();
+				UxThemeMethods.ImageList_Destroy(imgHandle);
+			}
+			catch {}
 		}
 
 		internal static IntPtr GetDesktopWindow()

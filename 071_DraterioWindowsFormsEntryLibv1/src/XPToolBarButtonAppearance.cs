@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -85,12 +84,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		private XPToolBarButtonStates     PState;
 		private XPToolBarButtonColors     PColors;
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
 
 		#endregion
 
@@ -208,13 +201,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// The image list is sized to the image and holds only this one bitmap, which is why
 			// index 0 is passed to DrawThemeIcon.
 			IntPtr myhImageList = XPThemes.CreateImageList(this.PImage.Width, this.PImage.Height, XPThemes.ILC_COLOR32);
-			IntPtr myhBitmap = myimg.GetHbitmap();
-			XPThemes.AddToImageList(myhImageList, myhBitmap);
-			DeleteObject(myhBitmap);
+			XPThemes.AddToImageList(myhImageList, myimg.GetHbitmap());
 			IntPtr hTheme = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.TOOLBAR_CLASS);
 			XPThemes.DrawThemeIcon(hTheme, graphics, (int)XPToolBarParts.TP_BUTTON, System.Convert.ToInt32(this.PState), imgRect, myhImageList, 0);
 			XPThemes.CloseThemeData(hTheme);
-			ImageList_Destroy(myhImageList);
+			XPThemes.DestroyImageList(myhImageList);
 			myimg.Dispose();
 		}
 		

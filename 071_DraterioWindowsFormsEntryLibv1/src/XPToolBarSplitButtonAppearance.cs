@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1
 {
@@ -18,12 +17,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			this.PBounds = bounds;
 			this.PColors = new XPToolBarSplitButtonColors(this);
 		}
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 
 		public XPToolBarSplitButtonAppearance()
 		{
@@ -131,14 +124,12 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			// is why index 0 is drawn below.
 			Bitmap Bmp = new Bitmap(this.PImage, new Size(this.PImage.Width, this.PImage.Height));
 			IntPtr ImgList = XPThemes.CreateImageList(this.PImage.Width, this.PImage.Height, 0x20);
-			IntPtr HBmp = Bmp.GetHbitmap();
-			XPThemes.AddToImageList(ImgList, HBmp);
-			DeleteObject(HBmp);
+			XPThemes.AddToImageList(ImgList, Bmp.GetHbitmap());
 
 			IntPtr Handle = XPThemes.OpenThemeData(this.PWindowHandle, XPControlClasses.TOOLBAR_CLASS);
 			XPThemes.DrawThemeIcon(Handle, graphics, (int)XPTOOLBARPARTS.TP_SPLITBUTTON, (int)this.PState, imgRect, ImgList, 0);
 			XPThemes.CloseThemeData(Handle);
-			ImageList_Destroy(ImgList);
+			XPThemes.DestroyImageList(ImgList);
 			Bmp.Dispose();
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 
 namespace Draterio.Windows.Forms.EntryLib.v1 {
 	/// <summary>
@@ -18,12 +17,6 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 		private XPToolBarSplitButtonDropDownStates PState;
 
 		private XPToolBarSplitButtonDropDownColors PColors;
-
-		[DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
-		[DllImport("comctl32.dll")]
-		private static extern bool ImageList_Destroy(IntPtr himl);
 		
 		public XPToolBarSplitButtonDropDownAppearance(Rectangle bounds) {
 			PBounds = bounds;
@@ -123,9 +116,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 				XPThemes.ILC_COLOR32);
 			// The bitmap is the only entry, so it sits at index 0, the index DrawThemeIcon uses
 			// below.
-			IntPtr hBitmap = srcBitmap.GetHbitmap();
-			XPThemes.AddToImageList(hImageList, hBitmap);
-			DeleteObject(hBitmap);
+			XPThemes.AddToImageList(hImageList, srcBitmap.GetHbitmap());
 			
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.TOOLBAR_CLASS);	
 
@@ -134,7 +125,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1 {
 				(int)PState, imgRect, hImageList, 0);
 
 			XPThemes.CloseThemeData(hTheme);	
-			ImageList_Destroy(hImageList);
+			XPThemes.DestroyImageList(hImageList);
 
 			srcBitmap.Dispose();
 		}
