@@ -16,7 +16,8 @@ namespace ClientParts.Tests
             Mock<ICtiClient> client = new Mock<ICtiClient>();
             CtiCallLog.frmCallLog log = new CtiCallLog.frmCallLog(client.Object);
             log.CtiProvider = client.Object;
-            Control[] controls = { log, new CtiCallLog.CallPrefs(), new CrmIntegration.PopPrefs() };
+            // The pop page loads from its owner, which the client sets before the page shows.
+            Control[] controls = { log, new CtiCallLog.CallPrefs(), new CrmIntegration.PopPrefs { Owner = client.Object } };
             foreach (Control c in controls)
             {
                 Form f = c as Form ?? new Form { Controls = { c } };
