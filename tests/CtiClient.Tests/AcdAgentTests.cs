@@ -75,7 +75,10 @@ namespace CtiClient.Tests
                 acd.SetWrapUp();
                 C4Session.StartServer("101,102", "CALTETIX");
                 Assert.Equal(AcdAgentStates.WrapUp, C4Session.Dev("101").AcdState);
-                C4Session.Dev("101").AcdLogout();
+                // Logged out again before the next start, so that no late state reaches another test's device.
+                dev = C4Session.Dev("101");
+                dev.AcdLogout();
+                Assert.True(C4Session.WaitFor(() => dev.AcdState == AcdAgentStates.Out), "logged off");
             }
             finally
             {
