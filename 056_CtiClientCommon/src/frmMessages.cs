@@ -186,6 +186,8 @@ namespace CtiClientCommon
 
         private void ShowMessages()
         {
+            // A refresh keeps the message that the user has selected.
+            int selected = SelectedMessage;
             lvMessages.BeginUpdate();
             lvMessages.Items.Clear();
             foreach (VmMessageInfo m in m_messages)
@@ -197,7 +199,7 @@ namespace CtiClientCommon
                 ListViewItem item = new ListViewItem(new string[] { status, m.CallerName, m.CallerID,
                     m.MessageTime.ToString("g"), TimeSpan.FromSeconds(m.Length).ToString() });
                 item.Tag = m.MessageNo;
-                lvMessages.Items.Add(item);
+                lvMessages.Items.Add(item).Selected = m.MessageNo == selected;
             }
             lvMessages.EndUpdate();
             EnableCommands();
