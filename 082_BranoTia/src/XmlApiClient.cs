@@ -1102,6 +1102,13 @@ namespace BranoTia
 			{
 				SocketPacket theSockId = (SocketPacket) asyn.AsyncState;
 				int iRx = theSockId.thisSocket.EndReceive(asyn);
+                if (iRx == 0)
+                {
+                    DisconnectedEventEventHandler dc = DisconnectedEventEvent;
+                    if (dc != null)
+                        dc();
+                    return;
+                }
                 // One byte longer than the data received. This is the trailing pad byte that
                 // ArrayConcat and ParseMessage (length = Length - 1) both expect.
                 byte[] tempBuffer = new byte[iRx+1]; 
@@ -1220,7 +1227,7 @@ namespace BranoTia
                                 }
                                 else if (index > 0)
                                 {
-                                    Array.Resize(ref newBuffer, length);
+                                    Array.Resize(ref newBuffer, length - index + 1);
                                     Array.Copy(m_ClientData.workingBuffer, index, newBuffer, 0, (length - index));
 
                                     m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
@@ -1250,7 +1257,7 @@ namespace BranoTia
                                     index = fullMessage.IndexOf("<?");
                                     if (index > 0)
                                     {
-                                        Array.Resize(ref newBuffer, length);
+                                        Array.Resize(ref newBuffer, length - index + 1);
                                         Array.Copy(m_ClientData.workingBuffer, index, newBuffer, 0, (length - index));
 
                                         m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
@@ -1290,7 +1297,7 @@ namespace BranoTia
                                     // for more data.
                                     if (index > 0)
                                     {
-                                        Array.Resize(ref newBuffer, length);
+                                        Array.Resize(ref newBuffer, length - index + 1);
                                         Array.Copy(m_ClientData.workingBuffer, index, newBuffer, 0, (length - index));
 
                                         m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
@@ -1371,7 +1378,7 @@ namespace BranoTia
 
                                         if (index > 0)
                                         {
-                                            Array.Resize(ref newBuffer, length);
+                                            Array.Resize(ref newBuffer, length - index + 1);
                                             Array.Copy(m_ClientData.workingBuffer, index, newBuffer, 0, (length - index));
 
                                             m_ClientData.workingBuffer = (byte[])newBuffer.Clone();
