@@ -559,6 +559,7 @@ namespace BranoTia
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -875,6 +876,19 @@ namespace BranoTia
                     }
                     else
                     {
+                        Log(string.Format("OnDataReceived:  SocketException {0}.  Removing client {1}", ex.ErrorCode, theSockId.m_clientID));
+                        theSockId.m_currentSocket.Close();
+                        m_ClientList[theSockId.m_clientID] = null;
+                        m_ClientList.Remove(theSockId.m_clientID);
+                        if (m_ClientList.Count == MAX_CLIENTS - 1)
+                        {
+                            Log("OnDataReceived:  Renable BeginAccept with client count = " + Conversions.ToString(m_ClientList.Count));
+                            m_mainSocket.BeginAccept(new AsyncCallback(OnClientConnect), null);
+                        }
+                        if (ClientRemovedEventEvent != null)
+                        {
+                            ClientRemovedEventEvent(theSockId.m_clientID);
+                        }
                         if (ErrorEventEvent != null)
                         {
                             ErrorEventEvent(((XmlApiCommon.ERRORS)Conversions.ToInteger(ex.Message)));
@@ -974,7 +988,7 @@ namespace BranoTia
                                 else if (i > 0)
                                 {
                                     //--trim to the start of the top elem tag
-                                    Array.Resize(ref buf, idx2);
+                                    Array.Resize(ref buf, idx2 - i + 1);
                                     Array.Copy(cd.workingBuffer, i, buf, 0, idx2 - i);
                                     cd.workingBuffer = (byte[])buf.Clone();
                                     cd.Reset();
@@ -1006,7 +1020,7 @@ namespace BranoTia
                                     if (i > 0)
                                     {
                                         //--trim to the start of the top elem tag
-                                        Array.Resize(ref buf, idx2);
+                                        Array.Resize(ref buf, idx2 - i + 1);
                                         Array.Copy(cd.workingBuffer, i, buf, 0, idx2 - i);
                                         cd.workingBuffer = (byte[])buf.Clone();
                                         cd.Reset();
@@ -1042,7 +1056,7 @@ namespace BranoTia
                                     if (i > 0)
                                     {
                                         //--trim to the start of the top elem tag
-                                        Array.Resize(ref buf, idx2);
+                                        Array.Resize(ref buf, idx2 - i + 1);
                                         Array.Copy(cd.workingBuffer, i, buf, 0, idx2 - i);
                                         cd.workingBuffer = (byte[])buf.Clone();
                                         cd.Reset();
@@ -1082,7 +1096,7 @@ namespace BranoTia
                                     if (i > 0)
                                     {
                                         //--trim to the start of the top elem tag
-                                        Array.Resize(ref buf, idx2);
+                                        Array.Resize(ref buf, idx2 - i + 1);
                                         Array.Copy(cd.workingBuffer, i, buf, 0, idx2 - i);
                                         cd.workingBuffer = (byte[])buf.Clone();
                                         cd.Reset();
