@@ -1,4 +1,9 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Xml.Serialization;
 using BranoTia;
 using Xunit;
 using static BranoTia.XmlApiCommon;
@@ -48,5 +53,106 @@ public class XmlApiTests
             client.Shutdown();
             server.Shutdown();
         }
+    }
+
+    [Fact]
+    public void ClientReadsAMessageSplitAfterLineBreaksAndReportsTheServerClosing()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var client = new XmlApiClient(((IPEndPoint)listener.LocalEndpoint).Port);
+        var events = new System.Collections.Concurrent.BlockingCollection<string>();
+        var disconnected = new ManualResetEvent(false);
+        client.DeliveredEvent += m => events.Add(m.alertingDevice.deviceIdentifier);
+        client.DisconnectedEvent += () => disconnected.Set();
+        try
+        {
+            string one = null;
+            using (var peer = listener.AcceptSocket())
+            {
+                byte[] first = Delivered("301"), second = Delivered("302");
+                SendSplitAfterLineBreak(peer, first, second, () => events.TryTake(out one, 10000));
+                Assert.Equal("301", one);
+                Assert.True(events.TryTake(out string two, 10000));
+                Assert.Equal("302", two);
+            }
+            Assert.True(disconnected.WaitOne(10000));
+        }
+        finally
+        {
+            client.Shutdown();
+            listener.Stop();
+        }
+    }
+
+    [Fact]
+    public void ServerOnAPortInUseFails()
+    {
+        var listener = new TcpListener(IPAddress.Any, 0);
+        listener.Start();
+        try
+        {
+            Assert.ThrowsAny<SocketException>(() => new XmlApiServer(((IPEndPoint)listener.LocalEndpoint).Port));
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+
+    [Fact]
+    public void ServerReadsARequestSplitAfterLineBreaks()
+    {
+        int port = Paths.FreePort();
+        var server = new XmlApiServer(port);
+        var called = new System.Collections.Concurrent.BlockingCollection<string>();
+        server.MakeCallEvent += (msg, clientId) => called.Add(msg.calledDirectoryNumber);
+        try
+        {
+            using (var peer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                peer.Connect(IPAddress.Loopback, port);
+                string first = null;
+                SendSplitAfterLineBreak(peer, Xml(new MakeCall { callingDevice = "201", calledDirectoryNumber = "301" }),
+                    Xml(new MakeCall { callingDevice = "201", calledDirectoryNumber = "302" }), () => called.TryTake(out first, 10000));
+                Assert.Equal("301", first);
+                Assert.True(called.TryTake(out string second, 10000));
+                Assert.Equal("302", second);
+            }
+        }
+        finally
+        {
+            server.Shutdown();
+        }
+    }
+
+    // Sends the first message, a line break and the head of the second; once the first has been
+    // read, the rest of the second.
+    static void SendSplitAfterLineBreak(Socket peer, byte[] first, byte[] second, System.Func<bool> firstRead)
+    {
+        var chunk = new MemoryStream();
+        chunk.Write(first, 0, first.Length);
+        chunk.Write(new byte[] { 13, 10 }, 0, 2);
+        chunk.Write(second, 0, 40);
+        peer.Send(chunk.ToArray());
+        Assert.True(firstRead());
+        Thread.Sleep(300);
+        peer.Send(second, 40, second.Length - 40, SocketFlags.None);
+    }
+
+    static byte[] Delivered(string device)
+    {
+        var ev = new DeliveredEvent();
+        ev.connection.callID = "7";
+        ev.alertingDevice.deviceIdentifier = device;
+        return Xml(ev);
+    }
+
+    static byte[] Xml(object message)
+    {
+        var text = new MemoryStream();
+        using (var writer = System.Xml.XmlWriter.Create(text, new System.Xml.XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
+            new XmlSerializer(message.GetType(), "http://www.ecma.ch/standards/ecma-323/csta/ed2").Serialize(writer, message);
+        return text.ToArray();
     }
 }
