@@ -22,6 +22,10 @@ namespace CtiClient.Tests
             Set(client, "m_curUser", new CtiUser());
             client.LocalManager = new TorvoTix.CtiServer.CtiManager();
             client.InitializeForms();
+            // As LoadPreferences hands the server's transfer and inbound settings to the telephony page, which OK writes back.
+            TelPrefs tel = Get<TelPrefs>(client, "telePrefs");
+            tel.UseBlindTransfer = client.LocalManager.CurrentSettings.UseBlindTransfer;
+            tel.ShowAllInbound = client.LocalManager.CurrentSettings.ShowAllInbound;
             Assert.False(client.PopupOnCall);
 
             // The user works in the client's own dialog once its modal loop runs: no other frmPrefs
