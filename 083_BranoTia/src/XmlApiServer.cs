@@ -861,38 +861,26 @@ namespace BranoTia
                     if (ex.ErrorCode == 10054)
                     {
                         Log(string.Format("OnDataReceived:  Connection reset by peer.  Removing client {0} from {1}", theSockId.m_clientID, theSockId.m_currentSocket.RemoteEndPoint));
-                        theSockId.m_currentSocket.Close();
-                        m_ClientList[theSockId.m_clientID] = null;
-                        m_ClientList.Remove(theSockId.m_clientID);
-                        if (m_ClientList.Count == MAX_CLIENTS - 1)
-                        {
-                            Log("OnDataReceived:  Renable BeginAccept with client count = " + Conversions.ToString(m_ClientList.Count));
-                            m_mainSocket.BeginAccept(new AsyncCallback(OnClientConnect), null);
-                        }
-                        if (ClientRemovedEventEvent != null)
-                        {
-                            ClientRemovedEventEvent(theSockId.m_clientID);
-                        }
                     }
                     else
                     {
                         Log(string.Format("OnDataReceived:  SocketException {0}.  Removing client {1}", ex.ErrorCode, theSockId.m_clientID));
-                        theSockId.m_currentSocket.Close();
-                        m_ClientList[theSockId.m_clientID] = null;
-                        m_ClientList.Remove(theSockId.m_clientID);
-                        if (m_ClientList.Count == MAX_CLIENTS - 1)
-                        {
-                            Log("OnDataReceived:  Renable BeginAccept with client count = " + Conversions.ToString(m_ClientList.Count));
-                            m_mainSocket.BeginAccept(new AsyncCallback(OnClientConnect), null);
-                        }
-                        if (ClientRemovedEventEvent != null)
-                        {
-                            ClientRemovedEventEvent(theSockId.m_clientID);
-                        }
-                        if (ErrorEventEvent != null)
-                        {
-                            ErrorEventEvent(((XmlApiCommon.ERRORS)Conversions.ToInteger(ex.Message)));
-                        }
+                    }
+                    theSockId.m_currentSocket.Close();
+                    m_ClientList[theSockId.m_clientID] = null;
+                    m_ClientList.Remove(theSockId.m_clientID);
+                    if (m_ClientList.Count == MAX_CLIENTS - 1)
+                    {
+                        Log("OnDataReceived:  Renable BeginAccept with client count = " + Conversions.ToString(m_ClientList.Count));
+                        m_mainSocket.BeginAccept(new AsyncCallback(OnClientConnect), null);
+                    }
+                    if (ClientRemovedEventEvent != null)
+                    {
+                        ClientRemovedEventEvent(theSockId.m_clientID);
+                    }
+                    if (ex.ErrorCode != 10054 && ErrorEventEvent != null)
+                    {
+                        ErrorEventEvent(((XmlApiCommon.ERRORS)Conversions.ToInteger(ex.Message)));
                     }
 
                 }

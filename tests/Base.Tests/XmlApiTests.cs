@@ -151,8 +151,9 @@ public class XmlApiTests
     static byte[] Xml(object message)
     {
         var text = new MemoryStream();
-        using (var writer = System.Xml.XmlWriter.Create(text, new System.Xml.XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
-            new XmlSerializer(message.GetType(), "http://www.ecma.ch/standards/ecma-323/csta/ed2").Serialize(writer, message);
+        // Written as Send and SendMsg write it.
+        var writer = new NonXsiTextWriter(text, new UTF8Encoding(false)) { Formatting = System.Xml.Formatting.Indented };
+        new XmlSerializer(message.GetType(), "http://www.ecma.ch/standards/ecma-323/csta/ed2").Serialize(writer, message);
         return text.ToArray();
     }
 }
