@@ -101,7 +101,7 @@ namespace TorvoTix.CtiClient
 			set { m_forceExit = value; }
 		}
 
-		/// <summary>The SL series: every PBX type from SL1100 on (the order CtiClient.15 relies on).</summary>
+		/// <summary>The SL series: every PBX type from SL1100 on (the order CtiClient.LinksConfig.cs relies on).</summary>
 		public bool IsSL
 		{
 			get { return m_currentPbx >= ElriNia.PbxType.SL1100; }
