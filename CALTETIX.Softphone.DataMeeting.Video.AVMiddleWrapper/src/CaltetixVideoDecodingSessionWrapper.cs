@@ -29,7 +29,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    return (uint)CALTETIX.AVM.Module1.get_CALTETIXVideoDecodingSession_SessionID(_pVideoDecodingSessionWrapper);
+                    return (uint)CALTETIX.AVM.NativeMethods.get_CALTETIXVideoDecodingSession_SessionID(_pVideoDecodingSessionWrapper);
                 }
             }
             // The setters are write-only. Each value goes straight to the native decoding session
@@ -38,7 +38,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoDecodingSession_SessionID(_pVideoDecodingSessionWrapper, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoDecodingSession_SessionID(_pVideoDecodingSessionWrapper, value);
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoDecodingSession_SSRC(_pVideoDecodingSessionWrapper, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoDecodingSession_SSRC(_pVideoDecodingSessionWrapper, value);
                 }
             }
         }
@@ -68,7 +68,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoDecodingSession_Suspended(_pVideoDecodingSessionWrapper, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoDecodingSession_Suspended(_pVideoDecodingSessionWrapper, value);
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 // The window handle is passed as a raw pointer. Left, top, width and height are
                 // forwarded as given, with no range check here.
-                return CALTETIX.AVM.Module1.CALTETIXVideoDecodingSession_SetVideoWindow(_pVideoDecodingSessionWrapper, (void*)hWnd, lLeft, lTop, lWidth, lHeight);
+                return CALTETIX.AVM.NativeMethods.CALTETIXVideoDecodingSession_SetVideoWindow(_pVideoDecodingSessionWrapper, (void*)hWnd, lLeft, lTop, lWidth, lHeight);
             }
         }
 
@@ -105,7 +105,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             // The caller supplies writable storage for all five outputs; the native call fills
             // them in. The handle comes back as a raw pointer, not an IntPtr.
-            return CALTETIX.AVM.Module1.CALTETIXVideoDecodingSession_GetVideoWindow(_pVideoDecodingSessionWrapper, phWnd, plLeft, plTop, plWidth, plHeight);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoDecodingSession_GetVideoWindow(_pVideoDecodingSessionWrapper, phWnd, plLeft, plTop, plWidth, plHeight);
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             set
             {
-                CALTETIX.AVM.Module1.set_CALTETIXVideoDecodingSession_MirrorMode(_pVideoDecodingSessionWrapper, value);
+                CALTETIX.AVM.NativeMethods.set_CALTETIXVideoDecodingSession_MirrorMode(_pVideoDecodingSessionWrapper, value);
             }
         }
 
@@ -126,7 +126,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             // One native session is allocated per wrapper, and SourceInstance hands out this same
             // pointer.
-            _pVideoDecodingSessionWrapper = CALTETIX.AVM.Module1.new_CALTETIXVideoDecodingSession();
+            _pVideoDecodingSessionWrapper = CALTETIX.AVM.NativeMethods.new_CALTETIXVideoDecodingSession();
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    return (uint)CALTETIX.AVM.Module1.get_CALTETIXVideoEncodingSession_SessionID(_pVideoEncodingSessionWrapper);
+                    return (uint)CALTETIX.AVM.NativeMethods.get_CALTETIXVideoEncodingSession_SessionID(_pVideoEncodingSessionWrapper);
                 }
             }
             set
@@ -42,7 +42,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // The uint is cast to int, which is unchecked by default, so all 32 bits are
                     // kept. For example, 0x80000000 arrives as -2147483648.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoEncodingSession_SessionID(_pVideoEncodingSessionWrapper, (int)value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoEncodingSession_SessionID(_pVideoEncodingSessionWrapper, (int)value);
                 }
             }
         }
@@ -57,7 +57,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // The SSRC goes through the same int cast, so values above int.MaxValue arrive
                     // negative with the same bits.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoEncodingSession_SSRC(_pVideoEncodingSessionWrapper, (int)value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoEncodingSession_SSRC(_pVideoEncodingSessionWrapper, (int)value);
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // U1 marshals the bool as a single byte to match a one-byte native bool.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoEncodingSession_Suspended(_pVideoEncodingSessionWrapper, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoEncodingSession_Suspended(_pVideoEncodingSessionWrapper, value);
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     // receives a null pointer.
                     pSbytes   = (sbyte*)ansiname.ToPointer();
 
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoEncodingSession_DestinationIPAddress(_pVideoEncodingSessionWrapper,pSbytes);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoEncodingSession_DestinationIPAddress(_pVideoEncodingSessionWrapper,pSbytes);
                     // The ANSI buffer is freed as soon as the call returns, so the native side has
                     // to copy the address if it keeps it. FreeHGlobal ignores IntPtr.Zero.
                     Marshal.FreeHGlobal(ansiname);
@@ -110,7 +110,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // There is no range check; the value is cast to int and passed as is.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoEncodingSession_DestinationPort(_pVideoEncodingSessionWrapper, (int)value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoEncodingSession_DestinationPort(_pVideoEncodingSessionWrapper, (int)value);
                 }
             }
         }
@@ -123,7 +123,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             // The native session is created here and exposed through SourceInstance for
             // AddEncodingSession on the sender.
-            _pVideoEncodingSessionWrapper = CALTETIX.AVM.Module1.new_CALTETIXVideoEncodingSession();
+            _pVideoEncodingSessionWrapper = CALTETIX.AVM.NativeMethods.new_CALTETIXVideoEncodingSession();
         }
 
         /// <summary>

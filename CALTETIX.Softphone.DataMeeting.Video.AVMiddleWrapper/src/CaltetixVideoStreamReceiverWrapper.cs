@@ -57,7 +57,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    return (ushort)CALTETIX.AVM.Module1.get_CALTETIXVideoStreamReceiver_ListenPort(_pCaltetixVideoStreamReceiver);
+                    return (ushort)CALTETIX.AVM.NativeMethods.get_CALTETIXVideoStreamReceiver_ListenPort(_pCaltetixVideoStreamReceiver);
                 }
             }
             set
@@ -65,7 +65,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // UInt16 limits the port to 0–65535 at the type level.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_ListenPort(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_ListenPort(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // The level is passed through unchanged; what each number means is decided by
                     // the native receiver.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_EventLevel(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_EventLevel(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // This takes a raw number rather than the RenderType enum, so cast the enum
                     // value. For example, (ushort)RenderType.VMR9 passes 4.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_RenderType(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_RenderType(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_OverlayMode(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_OverlayMode(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -124,7 +124,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // A 32-bit value, unlike the 16-bit RenderType and OverlayMode, and passed
                     // through unchanged.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_UseRenderingMode(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_UseRenderingMode(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -138,7 +138,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_PayloadType(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_PayloadType(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -154,7 +154,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // Signed int with no check here; the native receiver gets any value, negative
                     // included.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_RecvSocketBufferSize(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_RecvSocketBufferSize(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -170,7 +170,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // Passed through unchanged. Expiry is detected in native code, and this
                     // wrapper does no timing of its own.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_DecodingSessionTimeout(_pCaltetixVideoStreamReceiver, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_DecodingSessionTimeout(_pCaltetixVideoStreamReceiver, value);
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     // StringToHGlobalAnsi converts to the ANSI code page with a null terminator. A
                     // null address becomes IntPtr.Zero and reaches native code as a null pointer.
                     pSbyte = (sbyte*)ansiname.ToPointer();
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamReceiver_ListenIPAddress(_pCaltetixVideoStreamReceiver, pSbyte);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamReceiver_ListenIPAddress(_pCaltetixVideoStreamReceiver, pSbyte);
                     // The buffer is freed right after the call, so the native receiver has to copy
                     // the text if it keeps it.
                     Marshal.FreeHGlobal(ansiname);
@@ -208,7 +208,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         unsafe public CALTETIXVideoStreamReceiverWrapper()
         {
             // メンバ変数初期化（NULLポインタを指す)
-            _pCaltetixVideoStreamReceiver = CALTETIX.AVM.Module1.new_CALTETIXVideoStreamReceiver();
+            _pCaltetixVideoStreamReceiver = CALTETIX.AVM.NativeMethods.new_CALTETIXVideoStreamReceiver();
 
             _newDecodingSessionNotifyDelegate = null;
             _decodingSessionTimeoutNotifyDelegate = null;
@@ -231,7 +231,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_Initialize(
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_Initialize(
                 _pCaltetixVideoStreamReceiver,
                 (ushort)transmissionMode,
                 (ushort)ipVersion);
@@ -251,7 +251,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return  CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_CreateFilter(_pCaltetixVideoStreamReceiver, (void*)hWnd);
+            return  CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_CreateFilter(_pCaltetixVideoStreamReceiver, (void*)hWnd);
 
         }
 
@@ -269,7 +269,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_Start(_pCaltetixVideoStreamReceiver );
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_Start(_pCaltetixVideoStreamReceiver );
 
         }
 
@@ -287,7 +287,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_Stop(_pCaltetixVideoStreamReceiver);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_Stop(_pCaltetixVideoStreamReceiver);
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_Uninitialize(_pCaltetixVideoStreamReceiver);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_Uninitialize(_pCaltetixVideoStreamReceiver);
 
         }
 
@@ -324,7 +324,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_AddDecodingSession(_pCaltetixVideoStreamReceiver, videoDecodingSession.SourceInstance);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_AddDecodingSession(_pCaltetixVideoStreamReceiver, videoDecodingSession.SourceInstance);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             // gives an area from (0,0) to (320,240).
             if( _pCaltetixVideoStreamReceiver == null ) return -1;
                 
-            int lResult = CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SetVideoWindow(
+            int lResult = CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SetVideoWindow(
                 _pCaltetixVideoStreamReceiver,				
                 sessionID,
                 (void*)hWnd,									
@@ -370,7 +370,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SetMirrorMode(_pCaltetixVideoStreamReceiver, sessionID, mirrorMode);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SetMirrorMode(_pCaltetixVideoStreamReceiver, sessionID, mirrorMode);
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SuspendDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SuspendDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_ResumeDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_ResumeDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
         }
 
 
@@ -424,7 +424,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_DeleteDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_DeleteDecodingSession(_pCaltetixVideoStreamReceiver, sessionID);
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_DeleteAllDecodingSession(_pCaltetixVideoStreamReceiver);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_DeleteAllDecodingSession(_pCaltetixVideoStreamReceiver);
 
         }
 

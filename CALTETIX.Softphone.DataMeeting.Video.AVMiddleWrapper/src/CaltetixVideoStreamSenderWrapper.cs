@@ -57,14 +57,14 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // The native buffer comes from new_Buffer and is released with delete at the
                     // end of the getter.
-                    uint* guid = (uint*)CALTETIX.AVM.Module1.new_Buffer(GUID_SIZE);
+                    uint* guid = (uint*)CALTETIX.AVM.NativeMethods.new_Buffer(GUID_SIZE);
 
                     IntPtr hMem = new IntPtr(guid);
                     // Copying zeros in first means any byte the native getter leaves unwritten
                     // reads back as 0.
                     Marshal.Copy(shareVal, 0, hMem, shareVal.Length);//メモリ初期化
 
-                    CALTETIX.AVM.Module1.get_CALTETIXVideoStreamSender_CaptureDeviceGuid(_pCaltetixVideoStreamSender, guid);
+                    CALTETIX.AVM.NativeMethods.get_CALTETIXVideoStreamSender_CaptureDeviceGuid(_pCaltetixVideoStreamSender, guid);
                     // The bytes are read in the layout Guid(byte[]) expects, the same one
                     // ToByteArray produces in the setter, so set and get give back the same Guid.
                     Marshal.Copy(hMem, shareVal, 0, shareVal.Length);//引き渡し用データとして格納
@@ -73,7 +73,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
 
                     // The buffer is released before returning, so each read allocates and frees
                     // its own buffer.
-                    CALTETIX.AVM.Module1.delete(guid);
+                    CALTETIX.AVM.NativeMethods.delete(guid);
 
                     return videoGuid;
                 }
@@ -82,17 +82,17 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    uint* guid = (uint*)CALTETIX.AVM.Module1.new_Buffer(GUID_SIZE);
+                    uint* guid = (uint*)CALTETIX.AVM.NativeMethods.new_Buffer(GUID_SIZE);
 
                     IntPtr hMem = new IntPtr(guid);
                     // ToByteArray always yields 16 bytes, which fills the buffer exactly.
                     Marshal.Copy(value.ToByteArray(), 0, hMem, GUID_SIZE);
 
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_CaptureDeviceGuid(_pCaltetixVideoStreamSender, guid);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_CaptureDeviceGuid(_pCaltetixVideoStreamSender, guid);
 
                     // The buffer is freed right after the call, so the native sender has to copy
                     // the GUID if it keeps it.
-                    CALTETIX.AVM.Module1.delete(guid);
+                    CALTETIX.AVM.NativeMethods.delete(guid);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // Signed int with no check here; the number goes to the native sender
                     // unchanged.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_BitRate(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_BitRate(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     // The string is converted to ANSI with a null terminator. A null value becomes
                     // IntPtr.Zero and reaches native code as a null pointer.
                     pSbyte = (sbyte*)ansiname.ToPointer();
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_TOSField(_pCaltetixVideoStreamSender, pSbyte);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_TOSField(_pCaltetixVideoStreamSender, pSbyte);
                     // The buffer is freed right after the call, so the native sender has to copy
                     // the text if it keeps it.
                     Marshal.FreeHGlobal(ansiname);
@@ -152,7 +152,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     // The ANSI conversion works the same way: null gives IntPtr.Zero, and the text
                     // has to be copied by native code if it is kept.
                     pSbyte = (sbyte*)ansiname.ToPointer();
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_SenderNetworkDevice(_pCaltetixVideoStreamSender, pSbyte);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_SenderNetworkDevice(_pCaltetixVideoStreamSender, pSbyte);
                     Marshal.FreeHGlobal(ansiname);
                 }
             }
@@ -169,7 +169,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // UInt16 limits the port to 0–65535. SendMessageErrorCode.ERR_SOURCEPORT is
                     // defined for a clash between this port and a destination port.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_SourcePort(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_SourcePort(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_EventLevel(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_EventLevel(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -204,7 +204,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     pSbyte = (sbyte*)ansiname.ToPointer();
                     // The device name is converted to ANSI, so characters outside the system code
                     // page may not survive. The buffer is freed right after the call.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_CaptureDeviceName(_pCaltetixVideoStreamSender, pSbyte);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_CaptureDeviceName(_pCaltetixVideoStreamSender, pSbyte);
                     Marshal.FreeHGlobal(ansiname);
                 }
             }
@@ -219,7 +219,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    return (ushort)CALTETIX.AVM.Module1.get_CALTETIXVideoStreamSender_RenderType(_pCaltetixVideoStreamSender);
+                    return (ushort)CALTETIX.AVM.NativeMethods.get_CALTETIXVideoStreamSender_RenderType(_pCaltetixVideoStreamSender);
                 }
             }
             set
@@ -228,7 +228,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // This takes a raw number rather than the RenderType enum. For example,
                     // (ushort)RenderType.VR passes 2.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_RenderType(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_RenderType(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 {
                     // The same UInt16 mode as the decoding session's MirrorMode. Here it applies
                     // to the sender's own preview.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_MirrorMode(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_MirrorMode(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -258,7 +258,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_OverlayMode(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_OverlayMode(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -272,7 +272,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_N(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_N(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_Profile(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_Profile(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -300,7 +300,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_Level(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_Level(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -314,7 +314,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_AverageBitRate(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_AverageBitRate(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -330,7 +330,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_ResyncMarkerDisable(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_ResyncMarkerDisable(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -345,7 +345,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_DataPartitioned(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_DataPartitioned(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -360,7 +360,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_ReversibleVLC(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_ReversibleVLC(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -375,7 +375,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_HeaderExtensionCode(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_HeaderExtensionCode(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -390,7 +390,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // Signed int passed unchanged, unlike PacketSize, which is unsigned.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_TargetVideoPacketLength(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_TargetVideoPacketLength(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -405,7 +405,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // Unsigned 32-bit, so a negative size cannot be expressed here.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_PacketSize(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_PacketSize(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -419,7 +419,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_PayloadType(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_PayloadType(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -434,7 +434,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // UInt16 keeps the starting sequence number in 0–65535.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_InitialSeqNo(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_InitialSeqNo(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -449,7 +449,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 unsafe
                 {
                     // Full 32-bit starting timestamp, passed through unchanged.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_InitialTimeStamp(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_InitialTimeStamp(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -463,7 +463,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             {
                 unsafe 
                 {
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_SendSocketBufferSize(_pCaltetixVideoStreamSender, value);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_SendSocketBufferSize(_pCaltetixVideoStreamSender, value);
                 }
             }
         }
@@ -482,7 +482,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                     pSbyte = (sbyte*)ansiname.ToPointer();
                     // The ANSI buffer is freed right after the call, so the native sender has to
                     // copy the address if it keeps it.
-                    CALTETIX.AVM.Module1.set_CALTETIXVideoStreamSender_SourceIPAddress(_pCaltetixVideoStreamSender, pSbyte);
+                    CALTETIX.AVM.NativeMethods.set_CALTETIXVideoStreamSender_SourceIPAddress(_pCaltetixVideoStreamSender, pSbyte);
                     Marshal.FreeHGlobal(ansiname);
                 }
             }
@@ -495,7 +495,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         unsafe public CALTETIXVideoStreamSenderWrapper()
         {
             // メンバ変数初期化（NULLポインタを指す)
-            _pCaltetixVideoStreamSender = CALTETIX.AVM.Module1.new_CALTETIXVideoStreamSender();
+            _pCaltetixVideoStreamSender = CALTETIX.AVM.NativeMethods.new_CALTETIXVideoStreamSender();
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_Initialize(
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_Initialize(
                 _pCaltetixVideoStreamSender, (int)transmissionMode, (int)ipVersion
                 );
         }
@@ -529,7 +529,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_CreateFilter(_pCaltetixVideoStreamSender,(void*)hWnd);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_CreateFilter(_pCaltetixVideoStreamSender,(void*)hWnd);
         }
 
         /// <summary>
@@ -544,7 +544,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_ConnectFilter(_pCaltetixVideoStreamSender);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_ConnectFilter(_pCaltetixVideoStreamSender);
         }
 
         /// <summary>
@@ -562,7 +562,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_AddEncodingSession(_pCaltetixVideoStreamSender, videoEncodingSession.SourceInstance);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_AddEncodingSession(_pCaltetixVideoStreamSender, videoEncodingSession.SourceInstance);
         }
 
         /// <summary>
@@ -579,7 +579,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_Start(_pCaltetixVideoStreamSender);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_Start(_pCaltetixVideoStreamSender);
         }
 
         /// <summary>
@@ -596,7 +596,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
 
             // The preview always starts at the window origin (0,0) and covers size.Width by
             // size.Height.
-            int lResult = CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SetVideoWindow(
+            int lResult = CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SetVideoWindow(
                 _pCaltetixVideoStreamSender,
                 (void*)hWnd,
                 (uint)0,
@@ -620,7 +620,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_Stop(_pCaltetixVideoStreamSender);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_Stop(_pCaltetixVideoStreamSender);
 
         }
 
@@ -636,7 +636,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_Uninitialize(_pCaltetixVideoStreamSender);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_Uninitialize(_pCaltetixVideoStreamSender);
         }
 
 
@@ -654,7 +654,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SuspendEncodingSession(_pCaltetixVideoStreamSender, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SuspendEncodingSession(_pCaltetixVideoStreamSender, sessionID);
         }
 
         /// <summary>
@@ -671,7 +671,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_ResumeEncodingSession(_pCaltetixVideoStreamSender, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_ResumeEncodingSession(_pCaltetixVideoStreamSender, sessionID);
         }
 
         /// <summary>
@@ -691,7 +691,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SetMediaFormat(_pCaltetixVideoStreamSender,
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SetMediaFormat(_pCaltetixVideoStreamSender,
                 wMediaWidth, wMediaHeight, wFrameRate);
         }
 
@@ -710,7 +710,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_DeleteEncodingSession(_pCaltetixVideoStreamSender, sessionID);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_DeleteEncodingSession(_pCaltetixVideoStreamSender, sessionID);
         }
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
             }
 
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_DeleteAllEncodingSession(_pCaltetixVideoStreamSender);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_DeleteAllEncodingSession(_pCaltetixVideoStreamSender);
 
         }
 
@@ -752,7 +752,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
 
             pSbytes = (sbyte*)ansiname.ToPointer();
             // 戻り値
-            int result = CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SetDestinationIPAddress(_pCaltetixVideoStreamSender, sessionID, pSbytes);
+            int result = CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SetDestinationIPAddress(_pCaltetixVideoStreamSender, sessionID, pSbytes);
 
             // The result is stored first so the buffer can be freed before returning. Native code
             // has to copy the address if it keeps it.
@@ -772,7 +772,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         unsafe public int SetDestinationPort(uint sessionID, ushort destinationPort)
         {
             // 戻り値
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SetDestinationPort(_pCaltetixVideoStreamSender, sessionID, destinationPort);
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SetDestinationPort(_pCaltetixVideoStreamSender, sessionID, destinationPort);
 
         }
 

@@ -79,7 +79,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         /// </summary>
         public unsafe DeviceInfo[] GetVideoDeviceInfo()
         {
-            int count = Math.Min(CALTETIX.AVM.Module1.CaptureDeviceSelector_GetCount(), _maxSize);
+            int count = Math.Min(CALTETIX.AVM.NativeMethods.CaptureDeviceSelector_GetCount(), _maxSize);
             DeviceInfo[] infos = new DeviceInfo[Math.Max(count, 0)];
             for (int i = 0; i < infos.Length; i++)
             {
@@ -87,7 +87,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
                 byte[] guid = new byte[16];
                 fixed (byte* pGuid = guid)
                 {
-                    CALTETIX.AVM.Module1.CaptureDeviceSelector_GetDevice(i, name, 256, pGuid);
+                    CALTETIX.AVM.NativeMethods.CaptureDeviceSelector_GetDevice(i, name, 256, pGuid);
                 }
                 infos[i] = new DeviceInfo();
                 infos[i].DeviceName = new string(name);

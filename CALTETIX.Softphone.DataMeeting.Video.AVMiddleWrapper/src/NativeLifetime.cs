@@ -15,7 +15,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pCaltetixVideoStreamSender == null) return -1;
             _messageNotify = handler;
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamSender_SetMessageNotify(_pCaltetixVideoStreamSender, Marshal.GetFunctionPointerForDelegate(handler));
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamSender_SetMessageNotify(_pCaltetixVideoStreamSender, Marshal.GetFunctionPointerForDelegate(handler));
         }
 
         ~CALTETIXVideoStreamSenderWrapper()
@@ -27,7 +27,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pCaltetixVideoStreamSender != null)
             {
-                CALTETIX.AVM.Module1.delete_CALTETIXVideoStreamSender(_pCaltetixVideoStreamSender);
+                CALTETIX.AVM.NativeMethods.delete_CALTETIXVideoStreamSender(_pCaltetixVideoStreamSender);
                 _pCaltetixVideoStreamSender = null;
             }
         }
@@ -43,21 +43,21 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pCaltetixVideoStreamReceiver == null) return -1;
             _newDecodingSessionNotify = handler;
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SetNewDecodingSessionNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SetNewDecodingSessionNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
         }
 
         public unsafe int AddDecodingSessionTimeoutNotifyHandler(DecodingSessionTimeoutNotify handler)
         {
             if (_pCaltetixVideoStreamReceiver == null) return -1;
             _decodingSessionTimeoutNotify = handler;
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SetDecodingSessionTimeoutNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SetDecodingSessionTimeoutNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
         }
 
         public unsafe int AddMessageNotifyHandler(MessageNotify handler)
         {
             if (_pCaltetixVideoStreamReceiver == null) return -1;
             _messageNotify = handler;
-            return CALTETIX.AVM.Module1.CALTETIXVideoStreamReceiver_SetMessageNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
+            return CALTETIX.AVM.NativeMethods.CALTETIXVideoStreamReceiver_SetMessageNotify(_pCaltetixVideoStreamReceiver, Marshal.GetFunctionPointerForDelegate(handler));
         }
 
         ~CALTETIXVideoStreamReceiverWrapper()
@@ -69,7 +69,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pCaltetixVideoStreamReceiver != null)
             {
-                CALTETIX.AVM.Module1.delete_CALTETIXVideoStreamReceiver(_pCaltetixVideoStreamReceiver);
+                CALTETIX.AVM.NativeMethods.delete_CALTETIXVideoStreamReceiver(_pCaltetixVideoStreamReceiver);
                 _pCaltetixVideoStreamReceiver = null;
             }
         }
@@ -86,7 +86,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pVideoEncodingSessionWrapper != null)
             {
-                CALTETIX.AVM.Module1.delete_CALTETIXVideoEncodingSession(_pVideoEncodingSessionWrapper);
+                CALTETIX.AVM.NativeMethods.delete_CALTETIXVideoEncodingSession(_pVideoEncodingSessionWrapper);
                 _pVideoEncodingSessionWrapper = null;
             }
         }
@@ -103,7 +103,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper
         {
             if (_pVideoDecodingSessionWrapper != null)
             {
-                CALTETIX.AVM.Module1.delete_CALTETIXVideoDecodingSession(_pVideoDecodingSessionWrapper);
+                CALTETIX.AVM.NativeMethods.delete_CALTETIXVideoDecodingSession(_pVideoDecodingSessionWrapper);
                 _pVideoDecodingSessionWrapper = null;
             }
         }

@@ -7,7 +7,7 @@ using CALTETIX.Softphone.DataMeeting.Video.AVMiddleWrapper.Wrapping;
 
 namespace CALTETIX.AVM
 {
-    internal static unsafe class Module1
+    internal static unsafe class NativeMethods
     {
         private const string LIB = "avmiddle";
 
