@@ -1256,7 +1256,7 @@ namespace Directory
             switch (desc.CurrentState)
             {
                 case DeviceStates.Idle:
-                    ret = (int)0;
+                    ret = IMG_IDLE;
                     break;
                 case DeviceStates.Busy:
                     ret = IMG_BUSY;
@@ -1291,10 +1291,10 @@ namespace Directory
                     ret = IMG_FWD;
                     break;
                 case DeviceStates.Offline:
-                    ret = (int)0;
+                    ret = IMG_IDLE;
                     break;
                 case DeviceStates.Unknown:
-                    ret = (int)0;
+                    ret = IMG_IDLE;
                     break;
             }
             return (ret);

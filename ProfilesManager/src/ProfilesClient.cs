@@ -231,7 +231,7 @@ namespace ProfilesManager
                     Exception exception = ex;
                     Log("Unable to contact the Profiles Server: " + exception.Message);
                     Log(exception.ToString());
-                    ProfilesDir = (IProfilesGlue)null;
+                    ProfilesDir = null;
                     Shutdown();
                     ProjectData.ClearProjectError();
                     return;
@@ -310,10 +310,10 @@ namespace ProfilesManager
             IDictionaryEnumerator enumerator = default(IDictionaryEnumerator);
             IEnumerator enumerator2 = null;
             CompanyProfile profile = null;
-            bool flag = false;
+            bool found = false;
             try
             {
-                flag = false;
+                found = false;
                 enumerator = this._profiles.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
@@ -330,7 +330,7 @@ namespace ProfilesManager
                             if (Operators.CompareString(this.GetDigits(number), this.GetDigits(t.Number), false) == 0)
                             {
                                 profile = ((CompanyProfile)d.Value);
-                                flag = true;
+                                found = true;
                                 break;
                             }
                         }
@@ -342,7 +342,7 @@ namespace ProfilesManager
                             (enumerator2 as IDisposable).Dispose();
                         }
                     }
-                    if (flag)
+                    if (found)
                     {
                         break;
                     }
@@ -377,13 +377,13 @@ namespace ProfilesManager
 
         private bool InitializeRemoting()
         {
-            bool flag = false;
+            bool registered = false;
             try
             {
                 List<TcpChannel>.Enumerator enumerator = default(List<TcpChannel>.Enumerator);
-                IClientFormatterSinkProvider provider = (IClientFormatterSinkProvider)null;
-                RegistryKey key = (RegistryKey)null;
-                IDictionary dictionary = (IDictionary)null;
+                IClientFormatterSinkProvider provider = null;
+                RegistryKey key = null;
+                IDictionary dictionary = null;
                 int port = 0;
                 key = Registry.LocalMachine.OpenSubKey(@"Software\TorvoTix\CtiService", false);
                 if (key != null)
@@ -409,10 +409,10 @@ namespace ProfilesManager
                         this.ProfilesServer = "localhost";
                     }
                 }
-                Uri uri = (Uri)null;
-                IChannel channel = (IChannel)null;
-                ChannelDataStore channelData = (ChannelDataStore)null;
-                bool flag3 = true;
+                Uri uri = null;
+                IChannel channel = null;
+                ChannelDataStore channelData = null;
+                bool firstTcpChannel = true;
                 List<TcpChannel> list = new List<TcpChannel>();
                 foreach (IChannel channel2 in ChannelServices.RegisteredChannels)
                 {
@@ -428,14 +428,14 @@ namespace ProfilesManager
                                 uri = new Uri(str);
                                 if (Operators.CompareString(uri.Host, "127.0.0.1", false) == 0)
                                 {
-                                    if(flag3) {
+                                    if(firstTcpChannel) {
                                         port = uri.Port;
                                         list.Add((TcpChannel)channel2);
                                     }
                                 }
                             }
                         }
-                        flag3 = false;
+                        firstTcpChannel = false;
                     }
                 }
                 try
@@ -451,7 +451,7 @@ namespace ProfilesManager
                 {
                     enumerator.Dispose();
                 }
-                int num3 = 1;
+                int attempt = 1;
                 do
                 {
                     try
@@ -473,14 +473,14 @@ namespace ProfilesManager
                             continue;
                         }
                         ChannelServices.RegisterChannel(this.ProfilesChannel, false);
-                        flag = true;
-                        Log("register attempts = " + num3.ToString());
+                        registered = true;
+                        Log("register attempts = " + attempt.ToString());
                         Log("ProfilesClient.InitializeRemoting: new tcp channel registered:");
                         if (this.ProfilesChannel.ChannelData != null)
                         {
-                            foreach (string str2 in ((ChannelDataStore)this.ProfilesChannel.ChannelData).ChannelUris)
+                            foreach (string channelUri in ((ChannelDataStore)this.ProfilesChannel.ChannelData).ChannelUris)
                             {
-                                Log(str2);
+                                Log(channelUri);
                             }
                         }
                     }
@@ -493,17 +493,17 @@ namespace ProfilesManager
                     }
                     finally
                     {
-                        if (!flag)
+                        if (!registered)
                         {
                             Thread.Sleep(0x1388);
                         }
                     }
-                    if (flag)
+                    if (registered)
                     {
                         break;
                     }
                 }
-                while (++num3 <= 0x19);
+                while (++attempt <= 0x19);
                 try
                 {
                     try
@@ -535,7 +535,7 @@ namespace ProfilesManager
                 Log("InitializeRemoting: " + exception6.Message);
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return registered;
         }
 
         internal void Log(string s)

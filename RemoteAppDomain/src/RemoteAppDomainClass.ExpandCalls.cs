@@ -32,7 +32,7 @@ namespace RemoteAppDomain
 				// crosses back to the client. C# requires each out parameter to be assigned on
 				// this path too, because the throw may happen before the core call has assigned
 				// it.
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -51,7 +51,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -70,7 +70,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -87,7 +87,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -108,8 +108,8 @@ namespace RemoteAppDomain
 				// example, a failed reset gives requestId 0 and rvResult 1. A caller should check
 				// rvResult before relying on requestId, because 0 here does not identify a
 				// request.
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -129,8 +129,8 @@ namespace RemoteAppDomain
 				// A string output is set to the empty string on failure, not to null. After a
 				// failed call the caller can use displayChar without a null check, but it still
 				// has to check rvResult to tell a failure apart from an empty display.
-				displayChar = (String)"";
-				rvResult = (Int32)1;
+				displayChar = "";
+				rvResult = 1;
 				return;
 			}
 		}
@@ -158,7 +158,7 @@ namespace RemoteAppDomain
 				keyNumber = null;
 				functionNumber = null;
 				exData = null;
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -180,9 +180,9 @@ namespace RemoteAppDomain
 			catch {
 				// Both hook switch outputs are 0 on failure. Because 0 may also be a legitimate
 				// state, rvResult is the only reliable failure signal.
-				hookSwitchDev = (Int32)0;
-				hookSwitchMode = (Int32)0;
-				rvResult = (Int32)1;
+				hookSwitchDev = 0;
+				hookSwitchMode = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -206,9 +206,9 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				lightPattern = (Int32)0;
-				color = (Int32)0;
-				rvResult = (Int32)1;
+				lightPattern = 0;
+				color = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -230,9 +230,9 @@ namespace RemoteAppDomain
 			catch {
 				// ringMode and ringVolume are both 0 on failure. A zero volume alone does not show
 				// that the call failed.
-				ringMode = (Int32)0;
-				ringVolume = (Int32)0;
-				rvResult = (Int32)1;
+				ringMode = 0;
+				ringVolume = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -254,8 +254,8 @@ namespace RemoteAppDomain
 			catch {
 				// volume is 0 on failure, so a silent setting and a failed read can only be told
 				// apart by rvResult.
-				volume = (Int32)0;
-				rvResult = (Int32)1;
+				volume = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -277,8 +277,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -303,8 +303,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -330,8 +330,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -353,8 +353,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -378,8 +378,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -403,8 +403,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -426,8 +426,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -447,7 +447,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -469,8 +469,8 @@ namespace RemoteAppDomain
 			catch {
 				// This is the same zero-on-failure rule as the phone volume read, applied to the
 				// item-based volume.
-				volume = (Int32)0;
-				rvResult = (Int32)1;
+				volume = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -487,7 +487,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -506,8 +506,8 @@ namespace RemoteAppDomain
 			catch {
 				// On failure, enableEncryption reads 0 together with rvResult 1. A caller that
 				// ignores rvResult would take this as encryption being disabled.
-				enableEncryption = (Int32)0;
-				rvResult = (Int32)1;
+				enableEncryption = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -524,7 +524,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -542,8 +542,8 @@ namespace RemoteAppDomain
 
 			catch {
 				// On failure, file is the empty string, not null.
-				file = (String)"";
-				rvResult = (Int32)1;
+				file = "";
+				rvResult = 1;
 				return;
 			}
 		}
@@ -561,7 +561,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -579,7 +579,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -609,7 +609,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -625,7 +625,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -642,7 +642,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -659,7 +659,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -677,8 +677,8 @@ namespace RemoteAppDomain
 
 			catch {
 				// messageWaitLamp is 0 on failure.
-				messageWaitLamp = (Int32)0;
-				rvResult = (Int32)1;
+				messageWaitLamp = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -702,8 +702,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -727,10 +727,10 @@ namespace RemoteAppDomain
 			catch {
 				// All three status outputs are zeroed together on failure. None of them carries
 				// the previous state.
-				phoneStates = (Int32)0;
-				buttonModes = (Int32)0;
-				buttonStates = (Int32)0;
-				rvResult = (Int32)1;
+				phoneStates = 0;
+				buttonModes = 0;
+				buttonStates = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -752,8 +752,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -780,8 +780,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -800,8 +800,8 @@ namespace RemoteAppDomain
 			catch {
 				// status is 0 on failure. The caller should look at rvResult before reading
 				// meaning into the status value.
-				status = (Int32)0;
-				rvResult = (Int32)1;
+				status = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -818,7 +818,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -834,7 +834,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -851,7 +851,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -867,7 +867,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -884,7 +884,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -902,7 +902,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -922,8 +922,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -941,8 +941,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -959,8 +959,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -978,8 +978,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -996,8 +996,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1014,8 +1014,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1033,8 +1033,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1051,8 +1051,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1069,8 +1069,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1087,8 +1087,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1105,8 +1105,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1127,8 +1127,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1147,8 +1147,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1165,8 +1165,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1183,8 +1183,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1204,8 +1204,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1227,8 +1227,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1245,8 +1245,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1266,8 +1266,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1287,8 +1287,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1307,8 +1307,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1328,8 +1328,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1351,8 +1351,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1369,8 +1369,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1390,8 +1390,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1411,8 +1411,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1432,8 +1432,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1454,8 +1454,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1472,8 +1472,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1491,8 +1491,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1516,8 +1516,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1535,8 +1535,8 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				requestId = (Int32)0;
-				rvResult = (Int32)1;
+				requestId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1554,7 +1554,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1570,7 +1570,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1589,7 +1589,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1611,7 +1611,7 @@ namespace RemoteAppDomain
 				// with deviceName must check rvResult before indexing either one.
 				deviceId = null;
 				deviceName = null;
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1628,7 +1628,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1650,7 +1650,7 @@ namespace RemoteAppDomain
 				// are null and rvResult is 1.
 				deviceId = null;
 				deviceName = null;
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1669,7 +1669,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1688,7 +1688,7 @@ namespace RemoteAppDomain
 			catch {
 				// configList is null after a failure. It is the only output besides rvResult.
 				configList = null;
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1706,7 +1706,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1725,7 +1725,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 
@@ -1746,7 +1746,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1769,7 +1769,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1785,7 +1785,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1801,7 +1801,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1826,8 +1826,8 @@ namespace RemoteAppDomain
 			catch {
 				// sessionId is 0 after a failure. A caller must not pass it on to the share-item
 				// or close-session methods without first checking rvResult.
-				sessionId = (Int32)0;
-				rvResult = (Int32)1;
+				sessionId = 0;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1845,7 +1845,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1863,7 +1863,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1882,7 +1882,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
@@ -1899,7 +1899,7 @@ namespace RemoteAppDomain
 			}
 
 			catch {
-				rvResult = (Int32)1;
+				rvResult = 1;
 				return;
 			}
 		}
