@@ -46,12 +46,12 @@ namespace PresenceServer
         {
             add
             {
-                object obj = this.PresenceClient_EventHandlers.SyncRoot;
-                Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(obj);
+                object syncRoot = this.PresenceClient_EventHandlers.SyncRoot;
+                Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(syncRoot);
                 bool lockTaken = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(obj, ref lockTaken);
+                    System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
                     if (!this.PresenceClient_EventHandlers.Contains(value))
                     {
                         this.PresenceClient_EventHandlers.Add(value);
@@ -61,7 +61,7 @@ namespace PresenceServer
                 {
                     if (lockTaken)
                     {
-                        System.Threading.Monitor.Exit(obj);
+                        System.Threading.Monitor.Exit(syncRoot);
                     }
                 }
             }
@@ -71,12 +71,12 @@ namespace PresenceServer
             {
                 try
                 {
-                    object obj = this.PresenceClient_EventHandlers.SyncRoot;
-                    Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(obj);
+                    object syncRoot = this.PresenceClient_EventHandlers.SyncRoot;
+                    Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(syncRoot);
                     bool lockTaken = false;
                     try
                     {
-                        System.Threading.Monitor.Enter(obj, ref lockTaken);
+                        System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
                         if (this.PresenceClient_EventHandlers.Contains(value))
                         {
                             this.PresenceClient_EventHandlers.Remove(value);
@@ -86,7 +86,7 @@ namespace PresenceServer
                     {
                         if (lockTaken)
                         {
-                            System.Threading.Monitor.Exit(obj);
+                            System.Threading.Monitor.Exit(syncRoot);
                         }
                     }
                 }

@@ -342,20 +342,20 @@ namespace PresenceServer
         {
             get
             {
-                bool flag = false;
+                bool useSoap = false;
                 try
                 {
                     string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "SvcConfig.ini");
                     if (File.Exists(path))
                     {
                         WinUtils.IniFile iniFile = new WinUtils.IniFile(path);
-                        flag = iniFile.ReadBoolean("Connection", "UseSoap", false);
+                        useSoap = iniFile.ReadBoolean("Connection", "UseSoap", false);
                     }
                 }
                 catch (Exception ex)
                 {
                 }
-                return flag;
+                return useSoap;
             }
         }
 
@@ -363,23 +363,23 @@ namespace PresenceServer
 
         private bool CheckPresenceDB()
         {
-            bool flag = false;
+            bool success = false;
 
             try
             {
-                flag = true;
+                success = true;
             }
             catch (Exception ex)
             {
                 Log("CheckPresenceDB: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         private bool Connect()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 if (Publics.DirService == null)
@@ -398,19 +398,19 @@ namespace PresenceServer
                     }
                     else
                     {
-                        flag = true;
+                        success = true;
                     }
                 }
                 else
                 {
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception ex)
             {
                 Log("Connect: " + ex.Message);
             }
-            return flag;
+            return success;
         }
 
         internal System.Drawing.Icon GetCustomIcon(PresenceStates state)
@@ -435,7 +435,7 @@ namespace PresenceServer
 
         private bool InitializeDatabase()
         {
-            bool flag = false;
+            bool success = false;
             PresenceContactItem[] contactArray;
             FileStream contactFile;
             XmlTextReader xmlFile;
@@ -484,7 +484,7 @@ namespace PresenceServer
 
                 if (MergeDB())
                 {
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception ex)
@@ -492,12 +492,12 @@ namespace PresenceServer
                 Log("InitializeDatabase: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         private bool InitializeDirectoryServiceRemoting()
         {
-            bool flag = false;
+            bool success = false;
             IClientFormatterSinkProvider clientSinkProvider;
             ChannelDataStore cds;
             RegistryKey key;
@@ -589,7 +589,7 @@ namespace PresenceServer
                 }
 
                 Log("DirectoryServer: " + DirectoryServer);
-                flag = true;
+                success = true;
             }
 
             catch (Exception ex)
@@ -597,12 +597,12 @@ namespace PresenceServer
                 this.Log("InitializeDirectoryServiceRemoting: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         private bool InitializePresenceRemoting()
         {
-            bool flag = false;
+            bool success = false;
             IClientFormatterSinkProvider clientSinkProvider;
             ChannelDataStore cds;
             IDictionary props;
@@ -690,7 +690,7 @@ namespace PresenceServer
                 Publics.PresenceDir = new PresenceGlue(Publics.savedDirectory, this);
 
                 RemotingServices.Marshal(Publics.PresenceDir, "PresenceGlue.binary");
-                flag = true;
+                success = true;
             }
 
             catch (Exception ex)
@@ -698,7 +698,7 @@ namespace PresenceServer
                 this.Log("InitializePresenceRemoting: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         private bool LoadDescriptors()
@@ -821,7 +821,7 @@ namespace PresenceServer
 
         private bool LoadMobileData()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string tmpStr = Publics.dbPath + "MobileData.xml";
@@ -833,7 +833,7 @@ namespace PresenceServer
                     this.mobileAccessData = (MobileAccountData)ser.Deserialize(dataFile);
                     dataFile.Close();
                 }
-                flag = true;
+                success = true;
             }
             catch (Exception ex)
             {
@@ -845,7 +845,7 @@ namespace PresenceServer
                 this.mobileAccessData = new MobileAccountData();
             }
 
-            return flag;
+            return success;
         }
 
         private void Log(string s)
@@ -865,7 +865,7 @@ namespace PresenceServer
 
         private bool MergeDB()
         {
-            bool flag = false;
+            bool success = false;
             ArrayList deletionList = new ArrayList();
             int ii;
             PresenceContactItem newEntry;
@@ -922,7 +922,7 @@ namespace PresenceServer
                             }
                         }
                     }
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception ex)
@@ -930,32 +930,32 @@ namespace PresenceServer
                 this.Log("MergeDB: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         public bool SaveDatabase()
         {
-            bool flag = false;
+            bool success = false;
             object tmpSyncObject;
             PresenceContactItem[] contactArray;
             FileStream contactFile;
             System.Xml.Serialization.XmlSerializer ser;
             lock (tmpSyncObject = saveLock)
             {
-                flag = false;
+                success = false;
                 try
                 {
                     if (Publics.PresenceDir.PresenceContactList.Count > 0)
                     {
                         contactArray = new PresenceContactItem[Publics.PresenceDir.PresenceContactList.Count - 1 + 1];
-                        Publics.PresenceDir.PresenceContactList.Values.CopyTo((Array)contactArray, 0);
+                        Publics.PresenceDir.PresenceContactList.Values.CopyTo(contactArray, 0);
 
                         contactFile = new FileStream((Publics.dbPath + "PresenceDB.xml"), System.IO.FileMode.Create);
                         ser = new XmlSerializer(typeof(PresenceContactItem[]));
                         ser.Serialize(contactFile, contactArray);
                         contactFile.Close();
                     }
-                    flag = true;
+                    success = true;
                 }
                 catch (Exception ex)
                 {
@@ -963,19 +963,19 @@ namespace PresenceServer
                 }
             }
 
-            return flag;
+            return success;
         }
 
         private bool SaveDescriptors()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 FileStream stateFile = new FileStream((Publics.dbPath + "PresenceStates.xml"), System.IO.FileMode.Create);
                 XmlSerializer ser = new XmlSerializer(typeof(PresenceStateDescriptor[]));
                 ser.Serialize(stateFile, this.stateDescriptors);
                 stateFile.Close();
-                flag = true;
+                success = true;
             }
 
             catch (Exception ex)
@@ -983,12 +983,12 @@ namespace PresenceServer
                 Log("SaveDescriptors: " + ex.Message);
             }
 
-            return flag;
+            return success;
         }
 
         private bool SaveMobileData()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 if (this.mobileAccessData == null)
@@ -1000,20 +1000,20 @@ namespace PresenceServer
                 XmlSerializer ser = new XmlSerializer(typeof(MobileAccountData));
                 ser.Serialize(dataFile, this.mobileAccessData);
                 dataFile.Close();
-                flag = true;
+                success = true;
                 Log("SaveMobileData mobileAccessData.Activated = " + System.Convert.ToString(this.mobileAccessData.Activated));
             }
             catch (Exception ex)
             {
                 Log("SaveMobileData Error: " + ex.Message);
             }
-            return flag;
+            return success;
         }
 
         internal bool SetCustomIcon(PresenceStates state, System.Drawing.Icon ico)
         {
             string tmpStr;
-            bool flag = false;
+            bool success = false;
 
             tmpStr = Publics.dbPath + state.ToString() + ".ico";
             try
@@ -1033,18 +1033,18 @@ namespace PresenceServer
                     Log("SetCustomIcon Error: " + ex.Message);
                 }
                 icoFile.Close();
-                flag = true;
+                success = true;
             }
             catch (Exception ex)
             {
                 Log("SetCustomIcon Error: " + ex.Message);
             }
-            return flag;
+            return success;
         }
 
         internal bool UpdateLegacy(PresenceContactItem item)
         {
-            bool flag = false;
+            bool changed = false;
             int ii;
             bool found;
 
@@ -1055,7 +1055,7 @@ namespace PresenceServer
                 {
                     if (item.AlternateNumbers.Count != legacy.AlternateNumbers.Count)
                     {
-                        flag = true;
+                        changed = true;
                     }
                     else
                     {
@@ -1072,13 +1072,13 @@ namespace PresenceServer
                             }
                             if (found == false)
                             {
-                                flag = true;
+                                changed = true;
                                 break;
                             }
                         }
                     }
                 }
-                if (flag)
+                if (changed)
                 {
                     legacy.AlternateNumbers.Clear();
                     for (ii = 0; ii <= item.AlternateNumbers.Count - 1; ii++)
@@ -1089,18 +1089,18 @@ namespace PresenceServer
                 }
             }
 
-            return flag;
+            return changed;
         }
 
         internal bool LegacyEquals(PresenceContactItem item, ContactItem contact)
         {
-            bool flag = true;
+            bool differs = true;
             int ii;
             bool found;
 
             if ((item.Name.Equals(contact.Name.ToString())) && string.Compare(item.AssistantName, contact.AssistantName) == 0 && string.Compare(item.AssistantNumber, contact.AssistantNumber) == 0 && string.Compare(item.SupervisorName, contact.SupervisorName) == 0 && string.Compare(item.SupervisorNumber, contact.SupervisorNumber) == 0 && string.Compare(item.Number, contact.Number) == 0 && (item.AlternateNumbers.Count == contact.AlternateNumbers.Count))
             {
-                flag = false;
+                differs = false;
                 for (ii = 0; ii <= item.AlternateNumbers.Count - 1; ii++)
                 {
                     found = false;
@@ -1114,13 +1114,13 @@ namespace PresenceServer
                     }
                     if (found == false)
                     {
-                        flag = true;
+                        differs = true;
                         break;
                     }
                 }
             }
 
-            return !flag;
+            return !differs;
         }
 
         #endregion Presence Database
