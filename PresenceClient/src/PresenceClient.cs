@@ -758,7 +758,7 @@ namespace PresenceClient
 
         private bool AllowProfileImages()
         {
-            bool flag = false;
+            bool allow = false;
             int dev;
             string cfg;
             WinUtils.IniFile ini;
@@ -771,7 +771,7 @@ namespace PresenceClient
                 {
                     ini = new WinUtils.IniFile(cfg);
                     dev = ini.ReadInteger(FEATURES_SECTION, "DevVersion", 800);
-                    flag = dev >= 650;
+                    allow = dev >= 650;
                 }
                 else
                 {
@@ -780,11 +780,11 @@ namespace PresenceClient
                     {
                         ini2 = new WinUtils.IniFile(cfg);
                         dev = ini2.ReadInteger(FEATURES_SECTION, "DevVersion", 800);
-                        flag = dev >= 650;
+                        allow = dev >= 650;
                     }
                     else
                     {
-                        flag = true;
+                        allow = true;
                     }
                 }
             }
@@ -793,7 +793,7 @@ namespace PresenceClient
                 Log("PresenceClient.AllowProfileImages: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return allow;
         }
 
         private void CreateContextMenu()
@@ -1254,7 +1254,7 @@ namespace PresenceClient
                     index = 0;
                     while ((index <= upper))
                     {
-                        ipv4Address = checked((ipv4Address << 8) + addressBytes[index]);
+                        ipv4Address = (ipv4Address << 8) + addressBytes[index];
                         index += 1;
                     }
                     nics = NetworkInterface.GetAllNetworkInterfaces();
@@ -1281,7 +1281,7 @@ namespace PresenceClient
                                             index = 0;
                                             while ((index <= upper))
                                             {
-                                                mask = checked((mask << 8) + ba[index]);
+                                                mask = (mask << 8) + ba[index];
                                                 index += 1;
                                             }
                                             pingAddress = 0L;
@@ -1290,7 +1290,7 @@ namespace PresenceClient
                                             index = 0;
                                             while ((index <= upper))
                                             {
-                                                pingAddress = checked((pingAddress << 8) + localBytes[index]);
+                                                pingAddress = (pingAddress << 8) + localBytes[index];
                                                 index += 1;
                                             }
                                             if ((pingAddress & mask) == (ipv4Address & mask))
@@ -1707,8 +1707,7 @@ namespace PresenceClient
         {
             try
             {
-                object uiControl = _UI_Control;
-                if ((uiControl != null))
+                if ((_UI_Control != null))
                 {
                     switch (controlType)
                     {
@@ -1722,10 +1721,10 @@ namespace PresenceClient
                             {
                                 if (dropDown != null ? dropDown.Items != null : false)
                                 {
-                                    foreach (object obj in dropDown.Items)
+                                    foreach (object item in dropDown.Items)
                                     {
-                                        if ((obj is ToolStripMenuItem))
-                                            ((ToolStripMenuItem)obj).Click -= new EventHandler(this.dropDownItemsClick);
+                                        if ((item is ToolStripMenuItem))
+                                            ((ToolStripMenuItem)item).Click -= new EventHandler(this.dropDownItemsClick);
                                     }
                                     dropDown.Opening -= new CancelEventHandler(this.dropDownOpening);
                                 }
@@ -2608,8 +2607,8 @@ namespace PresenceClient
                         Debug.WriteLine("OnTimedEvent" + ex.Message);
                         ProjectData.ClearProjectError();
                     }
-                    x = checked(x + 1);
-                    ((ToolStripSplitButton)_UI_Control).Image = (Image)tempImage;
+                    x = x + 1;
+                    ((ToolStripSplitButton)_UI_Control).Image = tempImage;
                     ((ToolStripSplitButton)_UI_Control).Owner.Refresh();
                     tmrAnimate.Start();
                 }
