@@ -1383,13 +1383,13 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 				// inclusive.
 				for (int i = 1; i <= sheetCount; i++)
 				{
-					object obj = sheets[i];
+					object sheet = sheets[i];
 
 					// Charts and worksheets have separate PageSetup types. Other sheet kinds are
 					// released without any settings applied.
-					if (obj is Excel.Chart)
+					if (sheet is Excel.Chart)
 					{
-						Excel.Chart chart = obj as Excel.Chart;
+						Excel.Chart chart = sheet as Excel.Chart;
 						Excel.PageSetup chartPS = chart.PageSetup;
 
 						try
@@ -1407,9 +1407,9 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 						ReleaseObject(chartPS);
 						ReleaseObject(chart);
 					}
-					else if (obj is Excel.Worksheet)
+					else if (sheet is Excel.Worksheet)
 					{
-						Excel.Worksheet workSheet = obj as Excel.Worksheet;
+						Excel.Worksheet workSheet = sheet as Excel.Worksheet;
 						Excel.PageSetup sheetPS = workSheet.PageSetup;
 
 						try
@@ -1427,7 +1427,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
 						ReleaseObject(workSheet);
 					}
 
-					ReleaseObject(obj);
+					ReleaseObject(sheet);
 				}
 
 				// 2006/10/12 プリンタドライバ変更対応

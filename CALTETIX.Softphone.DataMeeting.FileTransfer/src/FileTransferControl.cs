@@ -1957,23 +1957,23 @@ namespace CALTETIX.Softphone.DataMeeting.FileTransfer
 					// name is joined to the save folder before comparing. For example, a.txt with
 					// folder C:\Recv is matched against C:\Recv\a.txt, ignoring case.
 					string tryFile	= Path.Combine( result.SaveFolderPath, file );
-					bool flag = false;
+					bool alreadyReported = false;
 					foreach( string dest in savedFiles ){
 						if( String.Compare( dest, tryFile, true ) == 0 ){
-							flag = true;
+							alreadyReported = true;
 							break;
 						}
 					}
 					foreach( string dest in result.RecvFailureFileNames ){
 						if( String.Compare( dest, file, true ) == 0 ){
-							flag = true;
+							alreadyReported = true;
 							break;
 						}
 					}
 					// Only a tried file that was neither saved nor already reported as a receive
 					// failure gets its own event here. That way each file is reported once.
 					// FullName and Directory are null to mark it as not saved.
-					if( flag == false ){
+					if( alreadyReported == false ){
 						FileTransferFileSavedEventArgs information = new FileTransferFileSavedEventArgs();
 						information.FileName = file;
 						information.FullName = null;
