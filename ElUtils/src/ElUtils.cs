@@ -59,9 +59,9 @@ namespace ElUtils
                 // The Visual Basic runtime's error state is set and then cleared, so no error
                 // stays recorded after the message is built.
                 ProjectData.SetProjectError(exception);
-                string str2 = "AdjustAll: " + exception.Message;
+                string message = "AdjustAll: " + exception.Message;
                 ProjectData.ClearProjectError();
-                return str2;
+                return message;
             }
             return "";
         }
@@ -76,19 +76,19 @@ namespace ElUtils
                     // The measured width is scaled by 1.25 and rounded with Math.Round's default
                     // to-even rule, so 12.5 becomes 12. An overflow in the checked cast throws and
                     // is returned as this method's message.
-                    int num2 = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(button.Text, button.Font).Width * 1.25)));
+                    int minWidth = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(button.Text, button.Font).Width * 1.25));
                     // The width only grows. A control already wide enough is left as it is.
-                    if (ctrl.Width < num2)
+                    if (ctrl.Width < minWidth)
                     {
-                        ctrl.Width = num2;
+                        ctrl.Width = minWidth;
                     }
                 }
                 // Each child's returned message is dropped, so a failure inside a nested control
                 // is never reported and its siblings are still processed. The same holds in every
                 // Adjust method.
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustButtons(ctrl2);
+                    AdjustButtons(child);
                 }
             }
             catch (Exception exception)
@@ -110,15 +110,15 @@ namespace ElUtils
                     ELCheckBox box = (ELCheckBox)ctrl;
                     // A fixed 40 is added after scaling. Text measuring 80 gives 80 * 1.25 + 40 =
                     // 140.
-                    int num2 = checked((int)Math.Round((double)((ctrl.CreateGraphics().MeasureString(box.TextStyle.Text, box.Font).Width * 1.25) + 40.0)));
-                    if (ctrl.Width < num2)
+                    int minWidth = checked((int)Math.Round((ctrl.CreateGraphics().MeasureString(box.TextStyle.Text, box.Font).Width * 1.25) + 40.0));
+                    if (ctrl.Width < minWidth)
                     {
-                        ctrl.Width = num2;
+                        ctrl.Width = minWidth;
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustCheckBoxes(ctrl2);
+                    AdjustCheckBoxes(child);
                 }
             }
             catch (Exception exception)
@@ -146,31 +146,31 @@ namespace ElUtils
                     }
                     else
                     {
-                        int num2 = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.25)));
-                        if (box.CaptionStyle.CaptionSize < num2)
+                        int minCaptionSize = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.25));
+                        if (box.CaptionStyle.CaptionSize < minCaptionSize)
                         {
-                            box.CaptionStyle.CaptionSize = num2;
+                            box.CaptionStyle.CaptionSize = minCaptionSize;
                         }
                     }
                     // With no items, the combo box width is left unchanged. Only the caption size
                     // may have moved.
                     if (box.Items.Count > 0)
                     {
-                        int num3 = 0;
+                        int widestItem = 0;
                         foreach (ELListBoxItem item in box.Items)
                         {
                             // Each item is measured by its ToString text in the edit box font.
                             // Only the widest scaled width is kept.
-                            int num = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(item.ToString(), box.EditBoxStyle.Font).Width * 1.25)));
-                            if (num > num3)
+                            int itemWidth = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(item.ToString(), box.EditBoxStyle.Font).Width * 1.25));
+                            if (itemWidth > widestItem)
                             {
-                                num3 = num;
+                                widestItem = itemWidth;
                             }
                         }
                         // When the widest item is narrower than the control's height, the width is
                         // caption plus twice the height. For example, caption 50, height 20 and
                         // widest item 15 give 90.
-                        if (num3 < ctrl.Height)
+                        if (widestItem < ctrl.Height)
                         {
                             ctrl.Width = checked(box.CaptionStyle.CaptionSize + ctrl.Height * 2);
                         }
@@ -179,13 +179,13 @@ namespace ElUtils
                             // Here the width is caption plus widest item plus one height. Caption
                             // 50, widest item 100 and height 20 give 170. Unlike the other
                             // methods, this assignment can also shrink the box.
-                            ctrl.Width = checked((box.CaptionStyle.CaptionSize + num3) + ctrl.Height);
+                            ctrl.Width = checked((box.CaptionStyle.CaptionSize + widestItem) + ctrl.Height);
                         }
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustComboBoxes(ctrl2);
+                    AdjustComboBoxes(child);
                 }
             }
             catch (Exception exception)
@@ -211,28 +211,28 @@ namespace ElUtils
                     }
                     else
                     {
-                        int num2 = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.25)));
-                        if (box.CaptionStyle.CaptionSize < num2)
+                        int minCaptionSize = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.25));
+                        if (box.CaptionStyle.CaptionSize < minCaptionSize)
                         {
-                            box.CaptionStyle.CaptionSize = num2;
+                            box.CaptionStyle.CaptionSize = minCaptionSize;
                         }
                     }
                     // If Value is null, ToString throws, and that error comes back as this
                     // method's message. An empty value leaves the width unchanged.
                     if (Operators.CompareString(box.Value.ToString(), "", false) != 0)
                     {
-                        int num3 = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(box.Value.ToString(), box.EditBoxStyle.Font).Width * 1.25)));
+                        int valueWidth = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(box.Value.ToString(), box.EditBoxStyle.Font).Width * 1.25));
                         // The width only grows, to caption plus measured value, never below its
                         // current size.
-                        if (ctrl.Width < checked(box.CaptionStyle.CaptionSize + num3))
+                        if (ctrl.Width < checked(box.CaptionStyle.CaptionSize + valueWidth))
                         {
-                            ctrl.Width = checked(box.CaptionStyle.CaptionSize + num3);
+                            ctrl.Width = checked(box.CaptionStyle.CaptionSize + valueWidth);
                         }
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustEntryBoxes(ctrl2);
+                    AdjustEntryBoxes(child);
                 }
             }
             catch (Exception exception)
@@ -255,18 +255,18 @@ namespace ElUtils
                     Size size = box.CaptionStyle.Size;
                     // Only the caption width is replaced. The height is copied from the current
                     // caption size, and the group box's own width is never touched.
-                    Size size2 = new Size(size.Width, size.Height);
+                    Size newSize = new Size(size.Width, size.Height);
                     // Uses a 1.3 factor, larger than the 1.25 used for the other controls.
-                    size2.Width = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.3)));
+                    newSize.Width = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(box.CaptionStyle.TextStyle.Text, box.CaptionStyle.TextStyle.Font).Width * 1.3));
                     size = box.CaptionStyle.Size;
-                    if (size.Width < size2.Width)
+                    if (size.Width < newSize.Width)
                     {
-                        box.CaptionStyle.Size = size2;
+                        box.CaptionStyle.Size = newSize;
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustGroupBoxes(ctrl2);
+                    AdjustGroupBoxes(child);
                 }
             }
             catch (Exception exception)
@@ -288,18 +288,18 @@ namespace ElUtils
                     ELLabel label = (ELLabel)ctrl;
                     // Labels use a 1.2 factor and measure the text from TextStyle rather than
                     // Text.
-                    int num2 = checked((int)Math.Round((double)(ctrl.CreateGraphics().MeasureString(label.TextStyle.Text, label.TextStyle.Font).Width * 1.2)));
+                    int minWidth = checked((int)Math.Round(ctrl.CreateGraphics().MeasureString(label.TextStyle.Text, label.TextStyle.Font).Width * 1.2));
                     // The left and right indents are added after scaling. Text measuring 100 with
                     // indents 4 and 4 gives 120 + 8 = 128.
-                    num2 = checked(num2 + (label.TextStyle.TextIndent.Left + label.TextStyle.TextIndent.Right));
-                    if (ctrl.Width < num2)
+                    minWidth = checked(minWidth + (label.TextStyle.TextIndent.Left + label.TextStyle.TextIndent.Right));
+                    if (ctrl.Width < minWidth)
                     {
-                        ctrl.Width = num2;
+                        ctrl.Width = minWidth;
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustLabels(ctrl2);
+                    AdjustLabels(child);
                 }
             }
             catch (Exception exception)
@@ -319,15 +319,15 @@ namespace ElUtils
                 if (ctrl is ELRadioButton)
                 {
                     ELRadioButton button = (ELRadioButton)ctrl;
-                    int num2 = checked((int)Math.Round((double)((ctrl.CreateGraphics().MeasureString(button.Text, button.Font).Width * 1.25) + 40.0)));
-                    if (ctrl.Width < num2)
+                    int minWidth = checked((int)Math.Round((ctrl.CreateGraphics().MeasureString(button.Text, button.Font).Width * 1.25) + 40.0));
+                    if (ctrl.Width < minWidth)
                     {
-                        ctrl.Width = num2;
+                        ctrl.Width = minWidth;
                     }
                 }
-                foreach (Control ctrl2 in ctrl.Controls)
+                foreach (Control child in ctrl.Controls)
                 {
-                    AdjustRadioButtons(ctrl2);
+                    AdjustRadioButtons(child);
                 }
             }
             catch (Exception exception)
