@@ -307,11 +307,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		internal override bool GetThemeBool(XPBoolProperty boolProperty)
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
-			bool flag = XPThemes.GetThemeBool(hTheme, (int)XPControlParts.RADIO_BUTTON, 
+			bool themeBool = XPThemes.GetThemeBool(hTheme, (int)XPControlParts.RADIO_BUTTON, 
 				(int)(PState), boolProperty);
 			XPThemes.CloseThemeData(hTheme);
 			
-			return flag;
+			return themeBool;
 		}
 		
 		/// <summary>
@@ -553,11 +553,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public override bool IsBackgroundPartiallyTransparent()
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
-			bool flag = XPThemes.IsThemeBackgroundPartiallyTransparent(hTheme,
+			bool isPartiallyTransparent = XPThemes.IsThemeBackgroundPartiallyTransparent(hTheme,
 				XPControlParts.RADIO_BUTTON, (int)(PState));
 			XPThemes.CloseThemeData(hTheme);
 			
-			return flag;
+			return isPartiallyTransparent;
 		}
 
 		/// <summary>
@@ -569,10 +569,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public override bool IsDefined()
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
-			bool flag = XPThemes.IsThemePartDefined(hTheme, XPControlParts.RADIO_BUTTON, (int)(PState));
+			bool isDefined = XPThemes.IsThemePartDefined(hTheme, XPControlParts.RADIO_BUTTON, (int)(PState));
 			XPThemes.CloseThemeData(hTheme);
 			
-			return flag;
+			return isDefined;
 		}
 				
 		/// <summary>

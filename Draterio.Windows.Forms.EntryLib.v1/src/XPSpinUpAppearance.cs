@@ -280,10 +280,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		internal override bool GetThemeBool(XPBoolProperty boolProperty)
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.SPIN_CLASS);
-			bool flag = XPThemes.GetThemeBool(hTheme, XPControlParts.SPIN_UP, (int)(PState), boolProperty);
+			bool themeBool = XPThemes.GetThemeBool(hTheme, XPControlParts.SPIN_UP, (int)(PState), boolProperty);
 			XPThemes.CloseThemeData(hTheme);
 			
-			return flag;
+			return themeBool;
 		}
 
 		/// <summary>
@@ -497,11 +497,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public override bool IsBackgroundPartiallyTransparent()
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.SPIN_CLASS);
-			bool flag = XPThemes.IsThemeBackgroundPartiallyTransparent(hTheme,
+			bool isPartiallyTransparent = XPThemes.IsThemeBackgroundPartiallyTransparent(hTheme,
 				XPControlParts.SPIN_UP, (int)(PState));
 			XPThemes.CloseThemeData(hTheme);
 			
-			return flag;
+			return isPartiallyTransparent;
 		}
 
 		/// <summary>
@@ -513,10 +513,10 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		public override bool IsDefined()
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.SPIN_CLASS);
-			bool flag = XPThemes.IsThemePartDefined(hTheme, XPControlParts.SPIN_UP, (int)(PState));
+			bool isDefined = XPThemes.IsThemePartDefined(hTheme, XPControlParts.SPIN_UP, (int)(PState));
 			XPThemes.CloseThemeData(hTheme);
 
-			return flag;
+			return isDefined;
 		}
 		
 		/// <summary>
