@@ -84,10 +84,10 @@ namespace ElriNia
 				RegistryKey rootKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\TorvoTix\Logging");
 				if (rootKey != null)
 				{
-					object obj = rootKey.GetValue("Verbose", Boolean.FalseString);
+					object verboseValue = rootKey.GetValue("Verbose", Boolean.FalseString);
 					// Verbose logging is turned on only when the registry value's text matches
 					// Boolean.TrueString exactly.
-					if (obj.Equals(Boolean.TrueString))
+					if (verboseValue.Equals(Boolean.TrueString))
 					{
 						verbose = true;
 					}

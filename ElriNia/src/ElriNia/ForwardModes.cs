@@ -28,7 +28,7 @@ namespace ElriNia {
     BothRingInternal = 0x020000,
     BothRingExternal = 0x040000,
     BothRingSpecific = 0x080000,
-    OffPremise = unchecked((int)0x100000),
+    OffPremise = 0x100000,
     // Members the CTI server (053) uses; each takes a bit of its own.
     ForwardImmediate = 0x00200000,
     ForwardAllRoutePointUncond = 0x00400000,
