@@ -871,7 +871,7 @@ namespace XmlSubsetDataSetNameSpace
         {
             // Keeps its value from one row to the next. A row without a phoneDevice column takes
             // the kind of the row before it.
-            PhoneDeviceKindClass.PhoneDeviceKindSet phoneKind = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
+            PhoneDeviceKindClass.PhoneDeviceKindSet phoneKind = PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
             string phone1Sample = null;
             int column1Sample = 0;
 
@@ -1173,7 +1173,7 @@ namespace XmlSubsetDataSetNameSpace
         {
             // Keeps its value from one row to the next, the same as phoneKind. A row without a
             // "name" column uses the type of the row before it.
-            ExtensionTypeClass.ExtensionTypeSet type = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
+            ExtensionTypeClass.ExtensionTypeSet type = ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
 
             int column1Sample = 0;
 
@@ -1361,7 +1361,7 @@ namespace XmlSubsetDataSetNameSpace
         //検索終了のシグナルを出す
         public long ModifyExecute()
         {
-            long flag = 6;
+            long result = 6;
 
             TargetData[] slotCheck = ModifyTargetGet();
 
@@ -1372,7 +1372,7 @@ namespace XmlSubsetDataSetNameSpace
                 {
                     ModifyTargetSet(new TargetData[(int)XmlMinMaxSet.MODIFY_TARGET_MAX]);
 
-                    return flag;
+                    return result;
 
                 }//if
             }//next
@@ -1380,7 +1380,7 @@ namespace XmlSubsetDataSetNameSpace
             ModifyWriteToDataSet();
             ModifyTargetSet(new TargetData[(int)XmlMinMaxSet.MODIFY_TARGET_MAX]);
 
-            return flag;
+            return result;
 
         }
 
@@ -2522,7 +2522,7 @@ namespace XmlSubsetDataSetNameSpace
         //検索終了のシグナルを出す
         public long DeleteExecute()
         {
-            long flag = 6;
+            long result = 6;
 
             TargetData[] slotCheck = ModifyTargetGet();
 
@@ -2532,7 +2532,7 @@ namespace XmlSubsetDataSetNameSpace
                 if ((int)XmlFlagSet.MODIFY_COULD_NOT_SEARCHED == slotCheck[i].Searched)
                 {
 
-                    flag = 6;
+                    result = 6;
                 }//if
             }//next
 
@@ -2550,13 +2550,13 @@ namespace XmlSubsetDataSetNameSpace
                     slotCheck[i].Column = 0;
                     slotCheck[i].Searched = (int)XmlFlagSet.S_XML_UNKOWN_ERROR;
 
-                    flag = 0;
+                    result = 0;
 
                 }//if
 
             }//next
 
-            return flag;
+            return result;
 
         }
 
@@ -2566,20 +2566,20 @@ namespace XmlSubsetDataSetNameSpace
         /// </summary>
         public long SaveXml()
         {
-            long flag = 6;
+            long result = 6;
 
             m_dataSet.WriteXml(m_CurrentXmlPatn);
 
             try
             {
-                flag = 50;
+                result = 50;
             }
             catch (System.Exception ex)
             {
                 Console.WriteLine("Exception of type {0} occurred.", ex.GetType());
             }
 
-            return flag;
+            return result;
         }
 
 
@@ -2708,23 +2708,23 @@ namespace XmlSubsetDataSetNameSpace
         /// </summary>
         private PhoneDeviceKindClass.PhoneDeviceKindSet PhoneDeviceKindGet(string phoneDevice)
         {
-            PhoneDeviceKindClass.PhoneDeviceKindSet flag = (PhoneDeviceKindClass.PhoneDeviceKindSet)(int)PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
+            PhoneDeviceKindClass.PhoneDeviceKindSet kind = PhoneDeviceKindClass.PhoneDeviceKindSet.UNKOWN_DEVICE;
 
             switch (phoneDevice)
             {
                 case "Phone":
 
-                    flag = PhoneDeviceKindClass.PhoneDeviceKindSet.PHONE;
+                    kind = PhoneDeviceKindClass.PhoneDeviceKindSet.PHONE;
                     break;
 
                 case "Fax":
 
-                    flag = PhoneDeviceKindClass.PhoneDeviceKindSet.FAX;
+                    kind = PhoneDeviceKindClass.PhoneDeviceKindSet.FAX;
                     break;
 
                 case "Cellular":
 
-                    flag = PhoneDeviceKindClass.PhoneDeviceKindSet.CELLULAR;
+                    kind = PhoneDeviceKindClass.PhoneDeviceKindSet.CELLULAR;
                     break;
 
                 default:
@@ -2733,7 +2733,7 @@ namespace XmlSubsetDataSetNameSpace
                     break;
             }
 
-            return flag;
+            return kind;
         }
 
         /// <summary>
@@ -2742,73 +2742,73 @@ namespace XmlSubsetDataSetNameSpace
         /// </summary>
         private ExtensionTypeClass.ExtensionTypeSet ExtensionTypeGetter(string name)
         {
-            ExtensionTypeClass.ExtensionTypeSet flag = (ExtensionTypeClass.ExtensionTypeSet)(int)ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
+            ExtensionTypeClass.ExtensionTypeSet type = ExtensionTypeClass.ExtensionTypeSet.UNKOWN_TYPE;
 
             switch (name)
             {
                 case "NickName":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.NICK_NAME;
+                    type = ExtensionTypeClass.ExtensionTypeSet.NICK_NAME;
                     break;
 
                 case "CallingPartyName1":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_1;
+                    type = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_1;
                     break;
 
                 case "CallingPartyName2":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_2;
+                    type = ExtensionTypeClass.ExtensionTypeSet.CALLING_PARTY_NAME_2;
                     break;
 
                 case "ExtensionName1":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_1;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_1;
                     break;
 
                 case "ExtensionName2":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_2;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_2;
                     break;
 
                 case "ExtensionName3":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_3;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NAME_3;
                     break;
 
                 case "ExtensionNumber1":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_1;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_1;
                     break;
 
                 case "ExtensionNumber2":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_2;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_2;
                     break;
 
                 case "ExtensionNumber3":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_3;
+                    type = ExtensionTypeClass.ExtensionTypeSet.EXTENSION_NUMBER_3;
                     break;
 
                 case "UserMemo":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.USER_MEMO;
+                    type = ExtensionTypeClass.ExtensionTypeSet.USER_MEMO;
                     break;
 
                 case "PimMemo":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.PIM_MEMO;
+                    type = ExtensionTypeClass.ExtensionTypeSet.PIM_MEMO;
                     break;
 
                 case "FrequencyRank":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.FREQUENCY_RANK;
+                    type = ExtensionTypeClass.ExtensionTypeSet.FREQUENCY_RANK;
                     break;
 
                 case "Directory":
 
-                    flag = ExtensionTypeClass.ExtensionTypeSet.DIRECTORY;
+                    type = ExtensionTypeClass.ExtensionTypeSet.DIRECTORY;
                     break;
 
                 default:
@@ -2817,7 +2817,7 @@ namespace XmlSubsetDataSetNameSpace
                     break;
             }
 
-            return flag;
+            return type;
 
         }
 
