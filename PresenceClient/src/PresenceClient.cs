@@ -684,10 +684,10 @@ namespace PresenceClient
                     return;
                 }
                 PresenceDir.logFile = myLogger.logFile;
-                long l1 = GC.GetTotalMemory(true);
+                long memoryBefore = GC.GetTotalMemory(true);
                 _presenceContacts = PresenceDir.PresenceContactList;
-                long l2 = GC.GetTotalMemory(true);
-                Log("SizeOf _presenceContacts is " + (l2 - l1).ToString());
+                long memoryAfter = GC.GetTotalMemory(true);
+                Log("SizeOf _presenceContacts is " + (memoryAfter - memoryBefore).ToString());
                 LoadIniFile(CONFIG_FILE);
                 LoadStateDescriptors();
                 if (!AddHandlers())

@@ -172,21 +172,21 @@ namespace PresenceClient
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                DataGridViewCellEventHandler value1 = new DataGridViewCellEventHandler(dgvDetails_CellValueChanged);
-                DataGridViewCellMouseEventHandler value2 = new DataGridViewCellMouseEventHandler(dgvDetails_CellMouseDown);
-                DataGridViewCellEventHandler value3 = new DataGridViewCellEventHandler(DataGridView1_CellContentClick);
+                DataGridViewCellEventHandler cellValueChanged = new DataGridViewCellEventHandler(dgvDetails_CellValueChanged);
+                DataGridViewCellMouseEventHandler cellMouseDown = new DataGridViewCellMouseEventHandler(dgvDetails_CellMouseDown);
+                DataGridViewCellEventHandler cellContentClick = new DataGridViewCellEventHandler(DataGridView1_CellContentClick);
                 if (_dgvDetails != null)
                 {
-                    _dgvDetails.CellValueChanged -= value1;
-                    _dgvDetails.CellMouseDown -= value2;
-                    _dgvDetails.CellContentClick -= value3;
+                    _dgvDetails.CellValueChanged -= cellValueChanged;
+                    _dgvDetails.CellMouseDown -= cellMouseDown;
+                    _dgvDetails.CellContentClick -= cellContentClick;
                 }
                 _dgvDetails = value;
                 if (_dgvDetails != null)
                 {
-                    _dgvDetails.CellValueChanged += value1;
-                    _dgvDetails.CellMouseDown += value2;
-                    _dgvDetails.CellContentClick += value3;
+                    _dgvDetails.CellValueChanged += cellValueChanged;
+                    _dgvDetails.CellMouseDown += cellMouseDown;
+                    _dgvDetails.CellContentClick += cellContentClick;
                 }
             }
         }
@@ -207,15 +207,15 @@ namespace PresenceClient
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                var value1 = new EventHandler(ResetToolStripMenuItem_Click);
+                var handler = new EventHandler(ResetToolStripMenuItem_Click);
                 if (_ResetToolStripMenuItem != null)
                 {
-                    _ResetToolStripMenuItem.Click -= value1;
+                    _ResetToolStripMenuItem.Click -= handler;
                 }
                 _ResetToolStripMenuItem = value;
                 if (_ResetToolStripMenuItem != null)
                 {
-                    _ResetToolStripMenuItem.Click += value1;
+                    _ResetToolStripMenuItem.Click += handler;
                 }
             }
         }

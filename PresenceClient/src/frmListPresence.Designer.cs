@@ -213,19 +213,19 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				DataGridViewRowEventHandler value1 = dgvEvents_UserDeletedRow;
-				DataGridViewCellMouseEventHandler value2 = dgvEvents_CellMouseDown;
-				 DataGridViewCellEventHandler value3 = dgvEvents_CellContentClick;
+				DataGridViewRowEventHandler userDeletedRow = dgvEvents_UserDeletedRow;
+				DataGridViewCellMouseEventHandler cellMouseDown = dgvEvents_CellMouseDown;
+				 DataGridViewCellEventHandler cellContentClick = dgvEvents_CellContentClick;
 				if (_dgvEvents != null) {
-					_dgvEvents.UserDeletedRow -= value1;
-					_dgvEvents.CellMouseDown -= value2;
-					_dgvEvents.CellContentClick -= value3;
+					_dgvEvents.UserDeletedRow -= userDeletedRow;
+					_dgvEvents.CellMouseDown -= cellMouseDown;
+					_dgvEvents.CellContentClick -= cellContentClick;
 				}
 				_dgvEvents = value;
 				if (_dgvEvents != null) {
-					_dgvEvents.UserDeletedRow += value1;
-					_dgvEvents.CellMouseDown += value2;
-					_dgvEvents.CellContentClick += value3;
+					_dgvEvents.UserDeletedRow += userDeletedRow;
+					_dgvEvents.CellMouseDown += cellMouseDown;
+					_dgvEvents.CellContentClick += cellContentClick;
 				}
 			}
 		}
@@ -268,13 +268,13 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				CancelEventHandler value1 = this.cmPresence_Opening;
+				CancelEventHandler handler = this.cmPresence_Opening;
 				if (_cmPresence != null) {
-					_cmPresence.Opening -= value1;
+					_cmPresence.Opening -= handler;
 				}
 				_cmPresence = value;
 				if (_cmPresence != null) {
-					_cmPresence.Opening += value1;
+					_cmPresence.Opening += handler;
 				}
 			}
 		}
@@ -287,13 +287,13 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				EventHandler value1 = this.ModifyToolStripMenuItem_Click;
+				EventHandler handler = this.ModifyToolStripMenuItem_Click;
 				if (_ModifyToolStripMenuItem != null) {
-					_ModifyToolStripMenuItem.Click -= value1;
+					_ModifyToolStripMenuItem.Click -= handler;
 				}
 				_ModifyToolStripMenuItem = value;
 				if (_ModifyToolStripMenuItem != null) {
-					_ModifyToolStripMenuItem.Click += value1;
+					_ModifyToolStripMenuItem.Click += handler;
 				}
 			}
 		}
@@ -306,13 +306,13 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				 EventHandler value1 = DeleteToolStripMenuItem_Click;
+				 EventHandler handler = DeleteToolStripMenuItem_Click;
 				if (_DeleteToolStripMenuItem != null) {
-					_DeleteToolStripMenuItem.Click -= value1;
+					_DeleteToolStripMenuItem.Click -= handler;
 				}
 				_DeleteToolStripMenuItem = value;
 				if (_DeleteToolStripMenuItem != null) {
-					_DeleteToolStripMenuItem.Click += value1;
+					_DeleteToolStripMenuItem.Click += handler;
 				}
 			}
 		}
@@ -335,13 +335,13 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				 EventHandler value1 = btnNew_Click;
+				 EventHandler handler = btnNew_Click;
 				if (_btnNew != null) {
-					_btnNew.Click -= value1;
+					_btnNew.Click -= handler;
 				}
 				_btnNew = value;
 				if (_btnNew != null) {
-					_btnNew.Click += value1;
+					_btnNew.Click += handler;
 				}
 			}
 		}
@@ -354,13 +354,13 @@ namespace PresenceClient {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			[System.Diagnostics.DebuggerNonUserCode()]
 			set {
-				 EventHandler value1 = btnClose_Click;
+				 EventHandler handler = btnClose_Click;
 				if (_btnClose != null) {
-					_btnClose.Click -= value1;
+					_btnClose.Click -= handler;
 				}
 				_btnClose = value;
 				if (_btnClose != null) {
-					_btnClose.Click += value1;
+					_btnClose.Click += handler;
 				}
 			}
 		}

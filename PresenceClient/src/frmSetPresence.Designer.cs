@@ -213,13 +213,13 @@ namespace PresenceClient
             get { return _cboContactMethods; }
             [System.Diagnostics.DebuggerNonUserCode(), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set {
-                System.Windows.Forms.KeyPressEventHandler value1 = new System.Windows.Forms.KeyPressEventHandler(cboContactMethods_KeyPress);
+                System.Windows.Forms.KeyPressEventHandler handler = new System.Windows.Forms.KeyPressEventHandler(cboContactMethods_KeyPress);
                 if (_cboContactMethods != null) {
-                    _cboContactMethods.KeyPress -= value1;
+                    _cboContactMethods.KeyPress -= handler;
                 }
                 _cboContactMethods = value;
                 if (_cboContactMethods != null) {
-                    _cboContactMethods.KeyPress += value1;
+                    _cboContactMethods.KeyPress += handler;
                 }
             }
         }
@@ -292,13 +292,13 @@ namespace PresenceClient
             get { return _cboState; }
             [System.Diagnostics.DebuggerNonUserCode(), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set {
-                System.EventHandler value1 = new System.EventHandler(cboState_SelectedIndexChanged);
+                System.EventHandler handler = new System.EventHandler(cboState_SelectedIndexChanged);
                 if (_cboState != null) {
-                    _cboState.SelectedIndexChanged -= value1;
+                    _cboState.SelectedIndexChanged -= handler;
                 }
                 _cboState = value;
                 if (_cboState != null) {
-                    _cboState.SelectedIndexChanged += value1;
+                    _cboState.SelectedIndexChanged += handler;
                 }
             }
         }
@@ -322,13 +322,13 @@ namespace PresenceClient
             get { return _tmrInit; }
             [System.Diagnostics.DebuggerNonUserCode(), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set {
-                System.EventHandler value1 = new System.EventHandler(tmrInit_Tick);
+                System.EventHandler handler = new System.EventHandler(tmrInit_Tick);
                 if (_tmrInit != null) {
-                    _tmrInit.Tick -= value1;
+                    _tmrInit.Tick -= handler;
                 }
                 _tmrInit = value;
                 if (_tmrInit != null) {
-                    _tmrInit.Tick += value1;
+                    _tmrInit.Tick += handler;
                 }
             }
         }
@@ -352,13 +352,13 @@ namespace PresenceClient
             get { return _cbFwdSetting; }
             [System.Diagnostics.DebuggerNonUserCode(), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set {
-                System.EventHandler value1 = new System.EventHandler(cbFwdSetting_SelectedIndexChanged);
+                System.EventHandler handler = new System.EventHandler(cbFwdSetting_SelectedIndexChanged);
                 if (_cbFwdSetting != null) {
-                    _cbFwdSetting.SelectedIndexChanged -= value1;
+                    _cbFwdSetting.SelectedIndexChanged -= handler;
                 }
                 _cbFwdSetting = value;
                 if (_cbFwdSetting != null) {
-                    _cbFwdSetting.SelectedIndexChanged += value1;
+                    _cbFwdSetting.SelectedIndexChanged += handler;
                 }
             }
         }
