@@ -506,7 +506,7 @@ namespace PresenceServer
             IChannel[] registered;
             IChannel chan;
             string uri;
-            string uri2;
+            string channelUri;
             try
             {
                 clientSinkProvider = null;
@@ -583,8 +583,8 @@ namespace PresenceServer
                     cds = (ChannelDataStore)DirectoryServiceChannel.ChannelData;
                     foreach (string uri_loopVariable in cds.ChannelUris)
                     {
-                        uri2 = uri_loopVariable;
-                        Log(uri2);
+                        channelUri = uri_loopVariable;
+                        Log(channelUri);
                     }
                 }
 
@@ -611,7 +611,7 @@ namespace PresenceServer
             IChannel[] registered;
             IChannel chan;
             string uri;
-            string uri2;
+            string channelUri;
             try
             {
                 clientSinkProvider = null;
@@ -674,8 +674,8 @@ namespace PresenceServer
                     cds = (ChannelDataStore)(PresenceChannel.ChannelData);
                     foreach (string uri_loopVariable in cds.ChannelUris)
                     {
-                        uri2 = uri_loopVariable;
-                        Log(uri2);
+                        channelUri = uri_loopVariable;
+                        Log(channelUri);
                     }
                 }
 
