@@ -775,29 +775,29 @@ namespace TorvoTix.CtiClient
         {
             try
             {
-                string num = string.Empty;
+                string partyNumber = string.Empty;
                 if (target.Trunk <= 0)
                 {
                     // take the party number from the direction of the call
                     if (target.Outbound)
-                        num = target.CalledID;
+                        partyNumber = target.CalledID;
                     else
-                        num = target.CallerID;
+                        partyNumber = target.CallerID;
 
-                    if (!string.IsNullOrEmpty(num))
+                    if (!string.IsNullOrEmpty(partyNumber))
                     {
-                        LogUtil.Log("CtiClient.InviteCaller {0} to video", num);
+                        LogUtil.Log("CtiClient.InviteCaller {0} to video", partyNumber);
                         IVideoDevice dev = (IVideoDevice)m_device;
-                        TerminalInfo ti = dev.ResolveExtension(num);
+                        TerminalInfo ti = dev.ResolveExtension(partyNumber);
                         if (!string.IsNullOrEmpty(ti.IPAddress))
                         {
                             if (ti.TerminalKind == ElriNia.TerminalType.SoftPhone
                                 || ti.TerminalKind == ElriNia.TerminalType.Terminal)
                             {
                                 if (string.IsNullOrEmpty(pendingVidAnswer.Extension) ||
-                                    !num.Equals(pendingVidAnswer.Extension))
+                                    !partyNumber.Equals(pendingVidAnswer.Extension))
                                 {
-                                    m_vidWindow.VideoInvite(num);
+                                    m_vidWindow.VideoInvite(partyNumber);
                                 }
                             }
                         }
@@ -850,8 +850,8 @@ namespace TorvoTix.CtiClient
             try
             {
                 IPAddress add = IPAddress.Parse(addr);
-                int num;
-                isIp = !int.TryParse(addr, out num);
+                int extension;
+                isIp = !int.TryParse(addr, out extension);
             }
             catch { }
             return isIp;

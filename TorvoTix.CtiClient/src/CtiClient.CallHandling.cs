@@ -146,7 +146,7 @@ namespace TorvoTix.CtiClient
         internal void HandleCustomMessage(Object dest)
         {
             string data = custPanel.GetData;
-            int num = custPanel.MessageNumber;
+            int messageNumber = custPanel.MessageNumber;
             try
             {
                 if (m_device != null)
@@ -157,7 +157,7 @@ namespace TorvoTix.CtiClient
                     }
                     else
                     {
-                        m_device.CustomMessage(num, data);
+                        m_device.CustomMessage(messageNumber, data);
                     }
                 }
             }

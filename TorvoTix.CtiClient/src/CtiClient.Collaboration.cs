@@ -75,8 +75,8 @@ namespace TorvoTix.CtiClient
 							}
 							else
 							{
-								int num = 0;
-								if (int.TryParse(remote, out num))
+								int extension = 0;
+								if (int.TryParse(remote, out extension))
 								{
 									dest = collab.ResolveExtension(remote);
 								}
@@ -234,9 +234,9 @@ namespace TorvoTix.CtiClient
 				}
 				else
 				{
-					int num = 0;
+					int extension = 0;
 					TerminalInfo dest = null;
-					if (int.TryParse(remote, out num))
+					if (int.TryParse(remote, out extension))
 					{
 						dest = collab.ResolveExtension(remote);
 					}
@@ -333,9 +333,9 @@ namespace TorvoTix.CtiClient
 				}
 				else
 				{
-					int num = 0;
+					int extension = 0;
 					TerminalInfo dest = null;
-					if (int.TryParse(remote, out num))
+					if (int.TryParse(remote, out extension))
 					{
 						dest = collab.ResolveExtension(remote);
 					}

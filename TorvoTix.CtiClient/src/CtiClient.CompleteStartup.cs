@@ -353,7 +353,7 @@ namespace TorvoTix.CtiClient
             {
                 if ((this.m_extensions != null) && (this.m_companyDir != null))
                 {
-                    bool flag = false;
+                    bool namesChanged = false;
                     for (int i = 0; i < this.m_extensions.Count; i++)
                     {
                         ElriNia.DeviceDescriptor descriptor;
@@ -363,10 +363,10 @@ namespace TorvoTix.CtiClient
                             entry.ExtensionName = descriptor.BlfLabel;
                             LogUtil.Log("SyncExtensionNames:  Update name {0} for {1}", new object[] { descriptor.BlfLabel, entry.Name });
                             this.m_companyDir.UpdateEntry(entry);
-                            flag = true;
+                            namesChanged = true;
                         }
                     }
-                    if (flag)
+                    if (namesChanged)
                     {
                         this.m_companyDir.CommitChanges();
                     }
@@ -386,7 +386,7 @@ namespace TorvoTix.CtiClient
         {
             ArrayList list = new ArrayList();
             LogUtil.Log("CtiClient Loading Pickup Codes");
-            int num = 0;
+            int i = 0;
             foreach (FeatureCode code in ((ElriNiaManager) this.ActiveManager).AllFeatureCodes)
             {
                 if (code.IsPickup)
@@ -395,10 +395,10 @@ namespace TorvoTix.CtiClient
                 }
             }
             this.PickupCodes = new FeatureCode[list.Count];
-            for (num = 0; num < list.Count; num++)
+            for (i = 0; i < list.Count; i++)
             {
-                this.PickupCodes[num] = list[num] as FeatureCode;
-                LogUtil.Log("CtiClient Add Pickup Code {0} to list", new object[] { this.PickupCodes[num].Feature });
+                this.PickupCodes[i] = list[i] as FeatureCode;
+                LogUtil.Log("CtiClient Add Pickup Code {0} to list", new object[] { this.PickupCodes[i].Feature });
             }
         }
 
@@ -559,15 +559,15 @@ namespace TorvoTix.CtiClient
                 System.Windows.Forms.Application.DoEvents();
                 this.m_dirForm = new global::Directory.frmDirectory(this.IsJapan);
                 this.m_dirForm.InternalDirectory = this.m_companyDir;
-                if (this.mainForm is Form1)
+                if (this.mainForm is frmConsole)
                 {
-                    ((Form1) this.mainForm).InternalDirectory = this.m_companyDir;
+                    ((frmConsole) this.mainForm).InternalDirectory = this.m_companyDir;
                 }
                 System.Windows.Forms.Application.DoEvents();
                 this.m_dirForm.ExternalDirectory = this.m_contactDir;
-                if (this.mainForm is Form1)
+                if (this.mainForm is frmConsole)
                 {
-                    ((Form1) this.mainForm).ExternalDirectory = this.m_contactDir;
+                    ((frmConsole) this.mainForm).ExternalDirectory = this.m_contactDir;
                 }
                 System.Windows.Forms.Application.DoEvents();
                 this.m_dirForm.CtiProvider = this;

@@ -458,7 +458,7 @@ namespace TorvoTix.CtiClient
                 // While the console form is shown, null is returned. Otherwise the list comes from
                 // the open directory form, then from the shared directory. Callers must handle
                 // null.
-                if ((mainForm is CtiConsole.Form1) && mainForm.Visible)
+                if ((mainForm is CtiConsole.frmConsole) && mainForm.Visible)
                 {
                     // do nothing                
                 }

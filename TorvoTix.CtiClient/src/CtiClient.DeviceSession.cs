@@ -970,7 +970,7 @@ namespace TorvoTix.CtiClient
 		private void ShowMissedCalls()
 		{
 			ShowCallLog();
-			if (mainForm is CtiConsole.Form1)
+			if (mainForm is CtiConsole.frmConsole)
 				((IConsoleForm)mainForm).ShowPinnedCallLog();
 			m_callForm.ChangeView(CallLogView.Missed);
 		}

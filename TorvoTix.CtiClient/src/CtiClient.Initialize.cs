@@ -250,9 +250,9 @@ namespace TorvoTix.CtiClient
 						((Form)this.m_notify).Close();
 						this.m_notify = null;
 					}
-					mainForm = new CtiConsole.Form1(true,this);
-					((CtiConsole.Form1)mainForm).MainFormReady += new MainFormReadyEvent(MainFormReady_Handler);
-					((CtiConsole.Form1)mainForm).SetFeatures(!m_standAlone);
+					mainForm = new CtiConsole.frmConsole(true,this);
+					((CtiConsole.frmConsole)mainForm).MainFormReady += new MainFormReadyEvent(MainFormReady_Handler);
+					((CtiConsole.frmConsole)mainForm).SetFeatures(!m_standAlone);
 				}
 				else if (m_gui == GuiMode.Emulation)
 				{

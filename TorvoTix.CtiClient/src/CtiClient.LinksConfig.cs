@@ -761,7 +761,7 @@ namespace TorvoTix.CtiClient
 			m_cygSettings.Save(Path.Combine(m_appPath, "Settings.xml"));
 			TorvoTix.CtiServer.CtiManager.ClientSettings = m_cygSettings;
 
-			if (!(mainForm is Form1))
+			if (!(mainForm is frmConsole))
 			{
 				mainForm.Cursor = Cursors.WaitCursor;
 			}
@@ -924,7 +924,7 @@ namespace TorvoTix.CtiClient
 
 			EnableCommands();
 
-			if (!(mainForm is Form1))
+			if (!(mainForm is frmConsole))
 			{
 				mainForm.Cursor = Cursors.Default;
 			}

@@ -118,10 +118,10 @@ namespace TorvoTix.CtiClient
                 // or false.
                 if (key != null)
                 {
-                    object obj = key.GetValue("LastOMFetch", string.Empty);
-                    if (obj != null)
+                    object lastFetch = key.GetValue("LastOMFetch", string.Empty);
+                    if (lastFetch != null)
                     {
-                        string s = obj.ToString();
+                        string s = lastFetch.ToString();
                         if (!string.IsNullOrEmpty(s))
                         {
                             DateTime.TryParse(s, out lastOmFetch);
@@ -798,9 +798,9 @@ namespace TorvoTix.CtiClient
                 m_dirForm.Reload();
             }
 
-            if (mainForm is CtiConsole.Form1)
+            if (mainForm is CtiConsole.frmConsole)
             {
-                ((CtiConsole.Form1)mainForm).ReloadDirectory();
+                ((CtiConsole.frmConsole)mainForm).ReloadDirectory();
             }
 
             Size sz = Screen.PrimaryScreen.Bounds.Size;
@@ -824,9 +824,9 @@ namespace TorvoTix.CtiClient
                 yPos = (sz.Height - sz2.Height) / 2;
             }
 
-            // The Form1 console sets its own position, so the saved location and maximized state
+            // The console (frmConsole) sets its own position, so the saved location and maximized state
             // are not applied to it.
-            if (!(mainForm is CtiConsole.Form1))
+            if (!(mainForm is CtiConsole.frmConsole))
             {
                 mainForm.Location = new Point(xPos, yPos);
 

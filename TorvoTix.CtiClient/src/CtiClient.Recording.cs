@@ -25,7 +25,7 @@ namespace TorvoTix.CtiClient
 
 			// The console form never writes its own bounds; it only reloads the cached position
 			// fields from the saved settings.
-			bool isConsole = mainForm is CtiConsole.Form1;
+			bool isConsole = mainForm is CtiConsole.frmConsole;
 			// When maximized or minimized the form's current bounds are not the restorable size,
 			// so the cached normal bounds from an earlier save are stored instead.
 			if (mainForm.WindowState == FormWindowState.Maximized || mainForm.WindowState == FormWindowState.Minimized)

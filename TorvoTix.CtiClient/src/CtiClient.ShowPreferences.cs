@@ -238,8 +238,8 @@ namespace TorvoTix.CtiClient
                         {
                             m_dirForm.Reload();
                         }
-                        if (mainForm is CtiConsole.Form1)
-                            ((CtiConsole.Form1)mainForm).ReloadDirectory();
+                        if (mainForm is CtiConsole.frmConsole)
+                            ((CtiConsole.frmConsole)mainForm).ReloadDirectory();
 
                         if (m_device is IDataConference)
                         {

@@ -352,7 +352,7 @@ namespace TorvoTix.CtiClient
             {
                 if (m_curUser != null)
                 {
-                    bool flag = m_curUser.CanSeeBlfDetails;
+                    bool canSeeBlfDetails = m_curUser.CanSeeBlfDetails;
                 }
                 bool res = false;
                 string cfgFile = Path.Combine(Application.StartupPath, CONFIG_FILE);

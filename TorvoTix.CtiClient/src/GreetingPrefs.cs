@@ -403,8 +403,7 @@ namespace TorvoTix.CtiClient
         public bool GreetingEnabled
         {
             get {
-                bool flag = chkEnable.Enabled;
-                return flag;
+                return chkEnable.Enabled;
             }
             set {
                 chkEnable.Enabled = value;
@@ -415,8 +414,7 @@ namespace TorvoTix.CtiClient
         {
             get
             {
-                bool flag = chkEnable.Checked;
-                return flag;
+                return chkEnable.Checked;
             }
             set
             {

@@ -2296,12 +2296,12 @@ namespace TorvoTix.CtiClient
                 string data = xpWrapper.GetValue("1502", port, 0, 33);
                 if (!string.IsNullOrEmpty(data))
                 {
-                    int flag = 0;
+                    int logAllSetting = 0;
                     // An empty or non-numeric value keeps the previous setting, and any positive
                     // number turns logging of all calls on.
-                    if (int.TryParse(data, out flag))
+                    if (int.TryParse(data, out logAllSetting))
                     {
-                        m_logAll = flag > 0;
+                        m_logAll = logAllSetting > 0;
                     }
                 }
             }

@@ -1969,9 +1969,9 @@ namespace TorvoTix.CtiClient
                     SystemInformation.VerticalScrollBarWidth : 0;
 
                 int newWidth;
-                foreach (Object obj in combo.Items)
+                foreach (Object item in combo.Items)
                 {
-                    string sTemp = obj.ToString();
+                    string sTemp = item.ToString();
                     newWidth = (int)graphics.MeasureString(sTemp, font).Width
                         + nVertScrollbarWidth + 2;
 
