@@ -207,8 +207,7 @@ namespace DraroTix
                     catch (Exception e)
                     {
                         ProjectData.SetProjectError(e);
-                        Exception ex = e;
-                        Utils.Log("OnStop0: " + ex.Message);
+                        Utils.Log("OnStop0: " + e.Message);
                         ProjectData.ClearProjectError();
                     }
                     // Forces finalizers of objects released by Utils.Shutdown to run before OnStop
@@ -220,8 +219,7 @@ namespace DraroTix
             catch (Exception e)
             {
                 ProjectData.SetProjectError(e);
-                Exception ex = e;
-                Utils.Log("OnStop: " + ex.Message);
+                Utils.Log("OnStop: " + e.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -339,8 +337,7 @@ namespace DraroTix
             catch (Exception exp)
             {
                 ProjectData.SetProjectError(exp);
-                Exception ex = exp;
-                Utils.Log("BackupTimerHandler: " + ex.Message);
+                Utils.Log("BackupTimerHandler: " + exp.Message);
                 ProjectData.ClearProjectError();
             }
             // Restarted whether or not the backup failed. Stopping it above keeps a slow backup

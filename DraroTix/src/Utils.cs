@@ -68,8 +68,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("AddHandlers: " + e.Message));
+                Utils.Log(("AddHandlers: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
 
@@ -88,12 +87,10 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("GetDeviceList: " + e.Message));
+                Utils.Log(("GetDeviceList: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
-            DeviceDescriptorList devices = retVal;
-            return devices;
+            return retVal;
         }
         
         internal static bool GetOtherServiceStatus(string service) {
@@ -112,13 +109,11 @@ namespace DraroTix {
             }
             catch (InvalidOperationException ex) {
                 ProjectData.SetProjectError(ex);
-                InvalidOperationException e = ex;
                 ProjectData.ClearProjectError();
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("GetOtherServiceStatus: " + e.Message));
+                Utils.Log(("GetOtherServiceStatus: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
 
@@ -133,8 +128,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("InitQMsg: " + e.Message));
+                Utils.Log(("InitQMsg: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
             retVal = true;
@@ -150,8 +144,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("InitChat Error: " + e.Message));
+                Utils.Log(("InitChat Error: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
             return retVal;
@@ -264,7 +257,6 @@ namespace DraroTix {
                         }
                         catch (Exception ex) {
                             ProjectData.SetProjectError(ex);
-                            Exception e = ex;
                             ProjectData.ClearProjectError();
                         }
                         udpSender = new UdpEventSender(svrPort);
@@ -281,8 +273,7 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Log($"InitService Register Channel Error: {e.Message}");
+                        Log($"InitService Register Channel Error: {ex.Message}");
                         result = 2;
                         ProjectData.ClearProjectError();
                         return result;
@@ -373,8 +364,7 @@ namespace DraroTix {
                 }
                 catch (Exception ex) {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
-                    Log("InitService Presence Error: " + e.Message);
+                    Log("InitService Presence Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
 
@@ -395,8 +385,7 @@ namespace DraroTix {
                 }
                 catch (Exception ex) {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
-                    Log("InitService Profiles Error: " + e.Message);
+                    Log("InitService Profiles Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
 
@@ -421,8 +410,7 @@ namespace DraroTix {
                         }
                         catch (Exception ex) {
                             ProjectData.SetProjectError(ex);
-                            Exception e = ex;
-                            Log("InitService VoicemailHandler(BELNETIA) Error: " + e.Message);
+                            Log("InitService VoicemailHandler(BELNETIA) Error: " + ex.Message);
                             ProjectData.ClearProjectError();
                         }
                     }
@@ -445,9 +433,8 @@ namespace DraroTix {
                         }
                         catch (Exception ex) {
                             ProjectData.SetProjectError(ex);
-                            Exception e = ex;
-                            Log("InitService VoicemailHandler Error: " + e.Message);
-                            Log(e.StackTrace);
+                            Log("InitService VoicemailHandler Error: " + ex.Message);
+                            Log(ex.StackTrace);
                             ProjectData.ClearProjectError();
                         }
                     }
@@ -455,9 +442,8 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Log("InitService: " + e.Message);
-                Log(e.StackTrace);
+                Log("InitService: " + ex.Message);
+                Log(ex.StackTrace);
                 retVal = -1;
                 ProjectData.ClearProjectError();
             }
@@ -485,8 +471,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("RemoveHandlers: " + e.Message));
+                Utils.Log(("RemoveHandlers: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
         }
@@ -503,8 +488,7 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Utils.Log(("Remoting Fetch Company Directory Error: " + e.Message));
+                        Utils.Log(("Remoting Fetch Company Directory Error: " + ex.Message));
                         // Remoting didn't work for some reason, still try to load and get entries
                         companyDir = DirectoryService.Load("Internal");
                         contacts = companyDir.GetEntries();
@@ -559,8 +543,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("SyncDirectoryWithDevices: " + e.Message));
+                Utils.Log(("SyncDirectoryWithDevices: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
             return retVal;
@@ -580,8 +563,7 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Utils.Log(("Remoting Fetch Company Directory Error: " + e.Message));
+                        Utils.Log(("Remoting Fetch Company Directory Error: " + ex.Message));
                         // Remoting didn't work for some reason, still try to load and get entries
                         companyDir = DirectoryService.Load("Internal");
                         contacts = companyDir.GetEntries();
@@ -614,9 +596,8 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log(("SyncExtensionNames: " + e.Message));
-                Log(e.StackTrace);
+                Utils.Log(("SyncExtensionNames: " + ex.Message));
+                Log(ex.StackTrace);
                 ProjectData.ClearProjectError();
             }
         }
@@ -684,8 +665,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Log(("SyncQMsgWithDirectory: " + e.Message));
+                Log(("SyncQMsgWithDirectory: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
         }
@@ -795,8 +775,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Log(("SyncChatUsers: " + e.Message));
+                Log(("SyncChatUsers: " + ex.Message));
                 ProjectData.ClearProjectError();
             }
         }
@@ -843,8 +822,7 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Log(("SyncPresenceSLT Error: " + e.Message));
+                        Log(("SyncPresenceSLT Error: " + ex.Message));
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -903,8 +881,7 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Log(("SyncPresenceStates Error: " + e.Message));
+                        Log(("SyncPresenceStates Error: " + ex.Message));
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -922,8 +899,7 @@ namespace DraroTix {
             }
             catch (Exception ex) {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                Utils.Log("TspStub Start Error: " + e.Message);
+                Utils.Log("TspStub Start Error: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -938,8 +914,7 @@ namespace DraroTix {
                 }
                 catch (Exception ex) {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
-                    Utils.Log(("TspStop Error: " + e.Message));
+                    Utils.Log(("TspStop Error: " + ex.Message));
                     ProjectData.ClearProjectError();
                 }
             }
@@ -977,14 +952,12 @@ namespace DraroTix {
                     }
                     catch (Exception ex) {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
                         ProjectData.ClearProjectError();
                     }
                 }
             }
             catch (ThreadAbortException ex) {
                 ProjectData.SetProjectError(ex);
-                ThreadAbortException e = ex;
                 Utils.Log("Tsp Udp Thread Aborted");
                 ProjectData.ClearProjectError();
             }

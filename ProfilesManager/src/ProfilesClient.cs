@@ -115,7 +115,6 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -132,7 +131,6 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -150,7 +148,6 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -165,7 +162,6 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -185,7 +181,6 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -228,9 +223,8 @@ namespace ProfilesManager
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    Log("Unable to contact the Profiles Server: " + exception.Message);
-                    Log(exception.ToString());
+                    Log("Unable to contact the Profiles Server: " + ex.Message);
+                    Log(ex.ToString());
                     ProfilesDir = null;
                     Shutdown();
                     ProjectData.ClearProjectError();
@@ -254,8 +248,7 @@ namespace ProfilesManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                Log("main: " + exception.Message);
+                Log("main: " + ex.Message);
                 Shutdown();
                 ProjectData.ClearProjectError();
             }
@@ -272,8 +265,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("AddProfile: " + ex.Message);
+                this.Log("AddProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -298,8 +290,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("FindProfileByCompanyName: " + ex.Message);
+                this.Log("FindProfileByCompanyName: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -351,8 +342,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("FindProfileByInboundPhoneNumber: " + ex.Message);
+                this.Log("FindProfileByInboundPhoneNumber: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -368,8 +358,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("GetDigits: " + ex.Message);
+                this.Log("GetDigits: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return str;
@@ -467,8 +456,7 @@ namespace ProfilesManager
                         catch (Exception exception)
                         {
                             ProjectData.SetProjectError(exception);
-                            Exception ex = exception;
-                            Log("New TcpChannel failed: " + ex.Message);
+                            Log("New TcpChannel failed: " + exception.Message);
                             ProjectData.ClearProjectError();
                             continue;
                         }
@@ -484,11 +472,10 @@ namespace ProfilesManager
                             }
                         }
                     }
-                    catch (Exception exception2)
+                    catch (Exception ex)
                     {
-                        ProjectData.SetProjectError(exception2);
-                        Exception exception3 = exception2;
-                        Log(exception3.Message);
+                        ProjectData.SetProjectError(ex);
+                        Log(ex.Message);
                         ProjectData.ClearProjectError();
                     }
                     finally
@@ -520,19 +507,17 @@ namespace ProfilesManager
                         enumerator.Dispose();
                     }
                 }
-                catch (Exception exception4)
+                catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(exception4);
-                    Exception exception7 = exception4;
-                    Log("while trying to re-register: " + exception7.Message);
+                    ProjectData.SetProjectError(ex);
+                    Log("while trying to re-register: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
-            catch (Exception exception5)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception5);
-                Exception exception6 = exception5;
-                Log("InitializeRemoting: " + exception6.Message);
+                ProjectData.SetProjectError(ex);
+                Log("InitializeRemoting: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return registered;
@@ -551,10 +536,9 @@ namespace ProfilesManager
                     this.LogEvent(s);
                 }
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
+                ProjectData.SetProjectError(exception);
                 ProjectData.ClearProjectError();
             }
         }
@@ -569,8 +553,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("RemoveProfile: " + ex.Message);
+                this.Log("RemoveProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -587,8 +570,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("RemoveProfile: " + ex.Message);
+                this.Log("RemoveProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -605,8 +587,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("UpdateProfile: " + ex.Message);
+                this.Log("UpdateProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
             return profile;
@@ -626,10 +607,9 @@ namespace ProfilesManager
                 {
                     ChannelServices.UnregisterChannel(this.ProfilesChannel);
                 }
-                catch (Exception exception1)
+                catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(exception1);
-                    Exception ex = exception1;
+                    ProjectData.SetProjectError(ex);
                     ProjectData.ClearProjectError();
                 }
                 this.mainAsyncInvoker.EndInvoke(this.mainAsyncResult);
@@ -641,10 +621,9 @@ namespace ProfilesManager
                 this.myLogger = null;
                 return;
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                ProjectData.SetProjectError(exception2);
-                Exception exception = exception2;
+                ProjectData.SetProjectError(exception);
                 this.Log("BeginShutdown: " + exception.Message);
                 ProjectData.ClearProjectError();
                 return;
@@ -661,8 +640,7 @@ namespace ProfilesManager
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                Exception ex = exception;
-                this.Log("Shutdown: " + ex.Message);
+                this.Log("Shutdown: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -721,10 +699,9 @@ namespace ProfilesManager
                         break;
                 }
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
+                ProjectData.SetProjectError(exception);
                 this.Log("ProfilesClientEventHandler: " + exception.Message);
                 ProjectData.ClearProjectError();
             }

@@ -31,13 +31,13 @@ namespace TorriNex
                 System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider ServerProv = new SoapServerFormatterSinkProvider();
                 ServerProv.TypeFilterLevel = TypeFilterLevel.Low;
 
-                IDictionary p1 = new Hashtable();
-                p1["port"] = "8002";
-                p1["name"] = "TorriNexRemoteBus";
-                p1["rejectRemoteRequests"] = true;
+                IDictionary channelProperties = new Hashtable();
+                channelProperties["port"] = "8002";
+                channelProperties["name"] = "TorriNexRemoteBus";
+                channelProperties["rejectRemoteRequests"] = true;
 
-                    TcpChannel n1 = new TcpChannel(p1, ClientProv, ServerProv);
-                    ChannelServices.RegisterChannel(n1, false);
+                    TcpChannel channel = new TcpChannel(channelProperties, ClientProv, ServerProv);
+                    ChannelServices.RegisterChannel(channel, false);
 
                     RemotingConfiguration.RegisterWellKnownServiceType(
                         typeof(TorriNexRemoteObjectClass)
@@ -59,14 +59,14 @@ namespace TorriNex
                     }
                     try
                     {
-                        TorriNexRemoteObjectClass test2 = (TorriNexRemoteObjectClass)Activator.GetObject(
+                        TorriNexRemoteObjectClass remoteObject = (TorriNexRemoteObjectClass)Activator.GetObject(
                             typeof(TorriNexRemoteObjectClass)
                             ,
                             "tcp://localhost:8002/TorriNexRemoteBus"
                             );
                         int iWindowsMessageReadTimeout = 0;
 
-                        test2.EndQosSetting(ref iWindowsMessageReadTimeout);
+                        remoteObject.EndQosSetting(ref iWindowsMessageReadTimeout);
                     }
                     catch
                     {

@@ -274,8 +274,7 @@ namespace TorvoTix.Directory
     {
       // Any array whose element type can hold a ContactItem is accepted. Any other
       // array makes the copy throw.
-      Array target = array;
-      m_list.CopyTo( target, index );
+      m_list.CopyTo( array, index );
     }
 
     //------------------------------
@@ -753,8 +752,7 @@ namespace TorvoTix.Directory
     //
     public void CopyTo( Array array, int index )
     {
-      Array target = array;
-      m_list.CopyTo( target, index );
+      m_list.CopyTo( array, index );
     }
 
     //------------------------------

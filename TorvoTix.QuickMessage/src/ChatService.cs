@@ -98,9 +98,7 @@ namespace TorvoTix.QuickMessage
 
 		public static string GetString(string key)
 		{
-			string val = null;
-			val = Constants.Strings.GetString(key);
-			return val;
+			return Constants.Strings.GetString(key);
 		}
 		#endregion
 

@@ -183,10 +183,7 @@ namespace TorvoTix.QuickMessage
 
         public static string GetString(string key) 
         {
-            string str = null;
-
-            str = Constants.Strings.GetString(key);
-            return str;
+            return Constants.Strings.GetString(key);
         }
 
         internal static void WatchdogProc(object state)

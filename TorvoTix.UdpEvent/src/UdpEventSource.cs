@@ -118,8 +118,7 @@ namespace TorvoTix.UdpEvent
         {
             // Always five minutes, whatever the lease, matching the times set in
             // InitializeLifetimeService.
-            TimeSpan span = TimeSpan.FromMinutes(5.0);
-            return span;
+            return TimeSpan.FromMinutes(5.0);
         }
 
         #region Properties
