@@ -12,7 +12,7 @@ using TorvoTix.Directory;
 namespace CtiConsole
 {
 	/// <summary>
-	/// One busy-lamp tab of the console (Form1.LayoutBlfs): a lamp per device of a BLF group,
+	/// One busy-lamp tab of the console (frmConsole.LayoutBlfs): a lamp per device of a BLF group,
 	/// coloured by the device state (BlfChange), with the contact's note as tool tip and its
 	/// presence and IM availability in the label. The lamp clicked last is CurrentLamp; the
 	/// panel's Click is raised for a lamp click. The background is a gradient from

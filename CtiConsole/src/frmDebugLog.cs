@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CtiConsole
 {
     /// <summary>
-    /// The console's debug log window (menu Log): shows the lines that Form1.LogToForm hands it,
+    /// The console's debug log window (menu Log): shows the lines that frmConsole.LogToForm hands it,
     /// newest last, and keeps the last MaxLines. Closing it only hides it; Shutdown disposes it.
     /// </summary>
     public class frmDebugLog : Form

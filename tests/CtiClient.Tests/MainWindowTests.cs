@@ -15,7 +15,7 @@ namespace CtiClient.Tests
     public class MainWindowTests
     {
         [Theory]
-        [InlineData(GuiMode.Window, typeof(CtiConsole.Form1))]
+        [InlineData(GuiMode.Window, typeof(CtiConsole.frmConsole))]
         [InlineData(GuiMode.Compact, typeof(CompactPhone.frmCPhoneBot))]
         [InlineData(GuiMode.Emulation, typeof(SoftPhoneUSA.frmPhoneUSA))]
         public void ViewModeOpensItsMainWindowWithTheClient(GuiMode mode, Type window)

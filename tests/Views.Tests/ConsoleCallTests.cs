@@ -22,7 +22,7 @@ namespace Views.Tests
     {
         private static T Field<T>(object o, string name)
         {
-            return (T)typeof(Form1).GetField(name, Pbx.Any).GetValue(o);
+            return (T)typeof(frmConsole).GetField(name, Pbx.Any).GetValue(o);
         }
 
         [Fact]
@@ -47,7 +47,7 @@ namespace Views.Tests
             CallDescriptor offered = null;
             target.CallStateChange += d => { if (d.State == CallStates.Offering) offered = d; };
 
-            using (Form1 f = (Form1)client.SwitchView())
+            using (frmConsole f = (frmConsole)client.SwitchView())
             {
                 f.Show();
                 Application.DoEvents();
@@ -67,8 +67,8 @@ namespace Views.Tests
 
                 // a double click on its call panel takes the held call back, then a click on 103's lamp transfers it there
                 Assert.True(Pbx.WaitFor(() => !Field<Timer>(f, "tmrDelay").Enabled));
-                object callPanel = typeof(Form1).GetMethod("FindCallPanel", Pbx.Any).Invoke(f, new object[] { client.CallEntries[0] });
-                typeof(Form1).GetMethod("CallPanelDoubleClick", Pbx.Any).Invoke(f, new object[] { callPanel, EventArgs.Empty });
+                object callPanel = typeof(frmConsole).GetMethod("FindCallPanel", Pbx.Any).Invoke(f, new object[] { client.CallEntries[0] });
+                typeof(frmConsole).GetMethod("CallPanelDoubleClick", Pbx.Any).Invoke(f, new object[] { callPanel, EventArgs.Empty });
                 Assert.True(Pbx.WaitFor(() => client.ActiveCall != null && client.ActiveCall.State == CallStates.Connected && Field<ToolStripButton>(f, "btnTransfer").Enabled), "retrieved");
                 BLFPanel panel = (BLFPanel)Field<ArrayList>(f, "m_blfPanels")[0];
                 Assert.Equal(2, panel.Lamps.Count);
@@ -88,7 +88,7 @@ namespace Views.Tests
         /// lamps and the orbits' states come through the server's UDP event monitor, as the
         /// service's InitService and the client's CompleteStartup join it. The call is answered.
         /// </summary>
-        private static void Parking(Client client, Action<Form1, Func<string, bool>, System.Collections.Generic.List<ParkChangeArgs>> body)
+        private static void Parking(Client client, Action<frmConsole, Func<string, bool>, System.Collections.Generic.List<ParkChangeArgs>> body)
         {
             SelteLioDevice console = Pbx.Dev("101"), caller = Pbx.Dev("102"), picker = Pbx.Dev("104");
             Pbx.Set(client, "m_oneTouch", true);
@@ -129,7 +129,7 @@ namespace Views.Tests
                 client.OrbitChanged += p => { lock (orbit) orbit.Add(p); };
                 Assert.True(monitor.MonitorAllDevices());
                 Assert.True(monitor.MonitorDevice(console.Descriptor.ID, false));
-                using (Form1 f = (Form1)client.SwitchView())
+                using (frmConsole f = (frmConsole)client.SwitchView())
                 {
                     f.Show();
                     Application.DoEvents();
@@ -239,7 +239,7 @@ namespace Views.Tests
             CallDescriptor offered = null;
             other.CallStateChange += d => { if (d.State == CallStates.Offering) offered = d; };
 
-            using (Form1 f = (Form1)client.SwitchView())
+            using (frmConsole f = (frmConsole)client.SwitchView())
             {
                 f.Show();
                 Application.DoEvents();
@@ -277,7 +277,7 @@ namespace Views.Tests
             Pbx.Set(client, "currentSettings", settings);
             client.SpeedSort = NameDisplayModes.Manual;
 
-            using (Form1 f = (Form1)client.SwitchView())
+            using (frmConsole f = (frmConsole)client.SwitchView())
             {
                 f.Show();
                 Application.DoEvents();
@@ -292,11 +292,11 @@ namespace Views.Tests
             // keys are pressed on the desk phone, which the TAPI stand-in lacks: a test double stands in
             Mock<SelteLioDevice> device = new Mock<SelteLioDevice>();
             Client client = Pbx.NewClient(device.Object, LicenseMode.Superior, new CygSettings { PhoneType = "DT700", WindowMode = GuiMode.Window });
-            using (Form1 f = (Form1)client.SwitchView())
+            using (frmConsole f = (frmConsole)client.SwitchView())
             {
                 f.Show();
                 Application.DoEvents();
-                typeof(Form1).GetMethod("mnuDialpad_Click", Pbx.Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                typeof(frmConsole).GetMethod("mnuDialpad_Click", Pbx.Any).Invoke(f, new object[] { null, EventArgs.Empty });
                 using (Form pad = Application.OpenForms.OfType<CtiClientCommon.frmDialpad>().Single())
                 {
                     foreach (string key in new[] { "5", "#" })

@@ -46,16 +46,16 @@ namespace Views.Tests
 
             // the forms and preference pages as the start creates them once the licence is granted
             client.InitializeForms();
-            using (Form1 f = (Form1)client.MainForm)
+            using (frmConsole f = (frmConsole)client.MainForm)
             {
                 f.Show();
                 Application.DoEvents();
                 driver.Start();
-                typeof(Form1).GetMethod("mnuChangeColor_Click", Pbx.Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                typeof(frmConsole).GetMethod("mnuChangeColor_Click", Pbx.Any).Invoke(f, new object[] { null, EventArgs.Empty });
                 driver.Dispose();
 
                 Assert.NotEqual(Color.Empty, chosen);
-                ELRichPanel panel = (ELRichPanel)typeof(Form1).GetField("elRichPanel1", Pbx.Any).GetValue(f);
+                ELRichPanel panel = (ELRichPanel)typeof(frmConsole).GetField("elRichPanel1", Pbx.Any).GetValue(f);
                 Assert.Equal(chosen.ToArgb(), panel.ContainerStyle.BackgroundStyle.GradientStartColor.ToArgb());
 
                 client.GetType().GetMethod("SaveSettings", Pbx.Any).Invoke(client, null);

@@ -15,7 +15,7 @@ namespace Views.Tests
 {
     /// <summary>
     /// The attendant console as CtiClient.SwitchView opens it for the Attendant view
-    /// (new CtiConsole.Form1(true, client)), with the client and the PBX side mocked.
+    /// (new CtiConsole.frmConsole(true, client)), with the client and the PBX side mocked.
     /// </summary>
     public class ConsoleTests
     {
@@ -48,9 +48,9 @@ namespace Views.Tests
             return d;
         }
 
-        private Form1 Open()
+        private frmConsole Open()
         {
-            var f = new Form1(true, client.Object);
+            var f = new frmConsole(true, client.Object);
             f.Show();
             Application.DoEvents();
             Assert.False(f.IsDisposed);
@@ -59,12 +59,12 @@ namespace Views.Tests
 
         private static T Field<T>(object o, string name)
         {
-            return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            return (T)typeof(frmConsole).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         private static void Invoke(object o, string name, params object[] args)
         {
-            typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+            typeof(frmConsole).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
                 Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
         }
 
@@ -103,7 +103,7 @@ namespace Views.Tests
         [InlineData(3725, "1:02:05")]
         public void ElapsedTimesOfTheCallPanels(long secs, string shown)
         {
-            var m = typeof(Form1).GetMethod("convertSecondsToString", BindingFlags.NonPublic | BindingFlags.Static);
+            var m = typeof(frmConsole).GetMethod("convertSecondsToString", BindingFlags.NonPublic | BindingFlags.Static);
             Assert.Equal(shown, m.Invoke(null, new object[] { secs }));
         }
     }

@@ -18,7 +18,7 @@ using TorvoTix.UdpEvent;
 
 namespace CtiConsole
 {
-	public partial class Form1 : System.Windows.Forms.Form, CtiClientCommon.IConsoleForm
+	public partial class frmConsole : System.Windows.Forms.Form, CtiClientCommon.IConsoleForm
 	{
 		private void Orbit_MouseLeave(object sender, System.EventArgs e)
 		{

@@ -13,7 +13,7 @@ using ElriNia;
 
 namespace CtiConsole
 {
-	public partial class Form1 : System.Windows.Forms.Form , IConsoleForm
+	public partial class frmConsole : System.Windows.Forms.Form , IConsoleForm
 	{
         #region Form Specific Functionality
         private void btnResize_Click(object sender, EventArgs e)

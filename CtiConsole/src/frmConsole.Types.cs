@@ -10,7 +10,7 @@ using TorvoTix.Controls;
 
 namespace CtiConsole
 {
-	public partial class Form1 : Form, IConsoleForm
+	public partial class frmConsole : Form, IConsoleForm
 	{
         #region Enums
         /// <summary>

@@ -8,10 +8,10 @@ using TorvoTix.Controls;
 using System.Security.Cryptography;
 namespace CtiConsole
 {
-    public partial class Form1:System.Windows.Forms.Form,IConsoleForm {
+    public partial class frmConsole:System.Windows.Forms.Form,IConsoleForm {
         void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmConsole));
             this.elRichPanel1 = new Draterio.Windows.Forms.EntryLib.v1.ELRichPanel();
             this.pnlBlfs = new Draterio.Windows.Forms.EntryLib.v1.ELPanel();
             this.tabBlfs = new System.Windows.Forms.TabControl();
@@ -2468,7 +2468,7 @@ namespace CtiConsole
             this.ilAlerts.Images.SetKeyName(0, "Blank 32.bmp");
             this.ilAlerts.Images.SetKeyName(1, "Alert-Warning 32.bmp");
             // 
-            // Form1
+            // frmConsole
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

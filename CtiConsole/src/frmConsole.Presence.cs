@@ -18,7 +18,7 @@ using ClientUpdater;
 
 namespace CtiConsole
 {
-	public partial class Form1 : System.Windows.Forms.Form, IConsoleForm
+	public partial class frmConsole : System.Windows.Forms.Form, IConsoleForm
 	{
         /// <summary>
         /// The label is sized to the widest of the four ACD state texts plus 10 px, so it keeps one

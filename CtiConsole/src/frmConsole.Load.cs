@@ -32,7 +32,7 @@ using UpdaterCommon;
 
 namespace CtiConsole 
 {
-	public partial class Form1 : Form, IConsoleForm 
+	public partial class frmConsole : Form, IConsoleForm 
 	{
 		/// <summary>
 		/// Application command to add a note to the selected item.

@@ -20,7 +20,7 @@ using Draterio.Windows.Forms.EntryLib.v1;
 using Microsoft.Win32;
 namespace CtiConsole
 {
-	public partial class Form1 : System.Windows.Forms.Form, IConsoleForm
+	public partial class frmConsole : System.Windows.Forms.Form, IConsoleForm
 	{
         private void tabBlfs_Deselected(object sender, System.Windows.Forms.TabControlEventArgs e)
 		{

@@ -10,7 +10,7 @@ using ElriNia;
 
 namespace CtiConsole
 {
-    public partial class Form1 : Form, IConsoleForm
+    public partial class frmConsole : Form, IConsoleForm
     {
         internal void GetInitialIMStatus()
         {

@@ -13,7 +13,7 @@ using ElriNia;
 
 namespace CtiConsole
 {
-	public partial class Form1 : Form, IConsoleForm
+	public partial class frmConsole : Form, IConsoleForm
 	{
 		#region Menu Handlers
 		#region File

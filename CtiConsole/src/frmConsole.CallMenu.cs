@@ -23,7 +23,7 @@ using CtiClientCommon;
 
 namespace CtiConsole
 {
-    public partial class Form1 : System.Windows.Forms.Form, CtiClientCommon.IConsoleForm
+    public partial class frmConsole : System.Windows.Forms.Form, CtiClientCommon.IConsoleForm
     {
         private void btnMusic_Click(object sender, System.EventArgs e)
         {

@@ -15,12 +15,12 @@ using TorvoTix.UdpEvent;
 namespace CtiConsole
 {
 	/// <summary>
-	/// The Form1 members that the console's other pieces call and that no copy of Form1 holds:
+	/// The frmConsole members that the console's other pieces call and that no copy of frmConsole holds:
 	/// the setup the constructors run (Initialize, InitForm, BindButtons), the button states
 	/// (EnableButtons), the orbit, presence and voicemail set-up, and the small helpers of the
 	/// call panels. They do for the console's own controls what 055 frmAssist's counterparts do.
 	/// </summary>
-	public partial class Form1
+	public partial class frmConsole
 	{
 		/// <summary>
 		/// Runs once from the constructors, after InitializeComponent: the panel lists, the orbit

@@ -21,7 +21,7 @@ using UpdaterCommon;
 
 namespace CtiConsole
 {
-    public partial class Form1 : Form, IConsoleForm
+    public partial class frmConsole : Form, IConsoleForm
     {
         string _installerPath = string.Empty;
         private const string	HELP_FILE = "PCPhone.chm";
@@ -397,8 +397,8 @@ namespace CtiConsole
 
         private object thisLock = new object();
 
-#region mtd Form1()
-        public Form1()
+#region mtd frmConsole()
+        public frmConsole()
         {
             // This constructor builds only the designer controls and the paint styles. It never
             // calls Initialize and leaves the client null.
@@ -419,7 +419,7 @@ namespace CtiConsole
         /// The advanced Phone UI constructor
         /// </summary>
         /// <param name="MakeSizable"></param>
-        public Form1(bool MakeSizable)
+        public frmConsole(bool MakeSizable)
         {
             // The client stays null here, so buttons are not bound. Assigning Client later runs
             // BindButtons from the setter.
@@ -445,7 +445,7 @@ namespace CtiConsole
         /// </summary>
         /// <param name="MakeSizable"></param>
         /// <param name="Client"></param>
-        public Form1(bool MakeSizable, ICtiClient Client)
+        public frmConsole(bool MakeSizable, ICtiClient Client)
         {
             // Any exception stops setup at that step and is only written to the console. The
             // constructor still returns, and every later step is skipped, such as Initialize,
@@ -508,7 +508,7 @@ namespace CtiConsole
         /// <summary>
         /// That's all folks...
         /// </summary>
-        ~Form1()
+        ~frmConsole()
         {
             // Runs on the garbage collector's finalizer thread, at no fixed time after the form
             // becomes unreachable, and not as part of Close.
