@@ -196,7 +196,7 @@ namespace TorvoTix.CtiServer {
   /// is set before the command runs, so the reply it triggers is queued back as a Reply event.
   /// </summary>
   public int ProcessTspCommand (TspCommands cmd, HANDLE handle, string number) {
-    int rc = unchecked((int) 0x8000001C);
+    int rc = unchecked((int)LineErrReturn.LINEERR_INVALCALLSTATE);
     ICall call = null;
     m_tspReq = true;
     lock (this) {
@@ -219,7 +219,7 @@ namespace TorvoTix.CtiServer {
                 }
                 break;
             case TspCommands.Drop:
-                rc = unchecked((int) 0x80000005);
+                rc = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
                 if (handle > 0)
                 {
                   call = findCallByHandle (handle);
@@ -232,7 +232,7 @@ namespace TorvoTix.CtiServer {
                 }
                 break;
             case TspCommands.Answer:
-                rc = unchecked((int) 0x80000005);
+                rc = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
                 if (handle > 0)
                 {
                   call = findCallByHandle (handle);
@@ -245,7 +245,7 @@ namespace TorvoTix.CtiServer {
                 }
                 break;
             case TspCommands.Hold:
-                rc = unchecked((int) 0x80000005);
+                rc = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
                 if (handle > 0)
                 {
                   call = findCallByHandle (handle);
@@ -258,7 +258,7 @@ namespace TorvoTix.CtiServer {
                 }
                 break;
             case TspCommands.Unhold:
-                rc = unchecked((int) 0x80000005);
+                rc = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
                 if (handle > 0)
                 {
                   call = findCallByHandle (handle);
@@ -318,7 +318,7 @@ namespace TorvoTix.CtiServer {
         // reply is sent at once because no switch reply will follow.
         if (rc != 0)
         {
-          rc		=	unchecked((int)0x8000001C);
+          rc		=	unchecked((int)LineErrReturn.LINEERR_INVALCALLSTATE);
           SendTspReply (replyPending, rc);
         }
         else

@@ -119,9 +119,9 @@ namespace TorvoTix.CtiServer {
 				// Either index is added to an existing file when absent. The AnsweredCalls view is
 				// not checked.
 				sql_cmd.CommandText = "SELECT COUNT(name) FROM sqlite_master WHERE name = 'CallTimeIndex';";
-                object obj = sql_cmd.ExecuteScalar();
-				if (obj != null) {
-					int cnt = Convert.ToInt32(obj);
+                object indexCount = sql_cmd.ExecuteScalar();
+				if (indexCount != null) {
+					int cnt = Convert.ToInt32(indexCount);
 					indexOk = (cnt > 0);
 				}
 				if (!indexOk) {
@@ -131,9 +131,9 @@ namespace TorvoTix.CtiServer {
 				}
 				indexOk = false;
 				sql_cmd.CommandText = "SELECT COUNT(name) FROM sqlite_master WHERE name = 'UserTimeIndex';";
-				obj = sql_cmd.ExecuteScalar();
-				if (obj != null) {
-					int cnt = Convert.ToInt32(obj);
+				indexCount = sql_cmd.ExecuteScalar();
+				if (indexCount != null) {
+					int cnt = Convert.ToInt32(indexCount);
 					indexOk = (cnt > 0);
 				}
 				if (!indexOk) {

@@ -4238,7 +4238,7 @@ namespace TorvoTix.CtiServer
 		public int ProcessTspCommand(TspCommands cmd, int handle, string number)
 		{
 			// Default result for unknown commands and missing arguments.
-			int result = unchecked((int)0x8000001C);
+			int result = unchecked((int)LineErrReturn.LINEERR_INVALCALLSTATE);
 			ICall call = null;
 			// Set before the lock, so reply callbacks arriving during the command forward a
 			// CallReply event.
@@ -4266,7 +4266,7 @@ namespace TorvoTix.CtiServer
 							}
 							break;
 						case TspCommands.Drop:
-							result = unchecked((int)0x80000005);
+							result = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
 							if (handle > 0)
 							{
 								call = this.FindTapiCall(handle);
@@ -4279,7 +4279,7 @@ namespace TorvoTix.CtiServer
 							}
 							break;
 						case TspCommands.Answer:
-							result = unchecked((int)0x80000005);
+							result = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
 							if (handle > 0)
 							{
 								call = this.FindTapiCall(handle);
@@ -4292,7 +4292,7 @@ namespace TorvoTix.CtiServer
 							}
 							break;
 						case TspCommands.Hold:
-							result = unchecked((int)0x80000005);
+							result = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
 							if (handle > 0)
 							{
 								call = this.FindTapiCall(handle);
@@ -4305,7 +4305,7 @@ namespace TorvoTix.CtiServer
 							}
 							break;
 						case TspCommands.Unhold:
-							result = unchecked((int)0x80000005);
+							result = unchecked((int)LineErrReturn.LINEERR_CALLUNAVAIL);
 							if (handle > 0)
 							{
 								call = this.FindTapiCall(handle);
@@ -4366,7 +4366,7 @@ namespace TorvoTix.CtiServer
 					// through the TAPI reply callback.
 					if (result != 0)
 					{
-						result = unchecked((int)0x8000001C);
+						result = unchecked((int)LineErrReturn.LINEERR_INVALCALLSTATE);
 						SendTspReply(replyPending, result);
 					}
 				}

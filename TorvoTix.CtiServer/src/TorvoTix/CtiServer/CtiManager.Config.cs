@@ -833,11 +833,11 @@ namespace TorvoTix.CtiServer
                         // userList must already hold an instance, since its runtime type picks the
                         // serializer. A null ends in the catch below, which logs it.
                         System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(userList.GetType());
-                        object obj = serializer.Deserialize(ins);
+                        object users = serializer.Deserialize(ins);
                         ins.Close();
-                        if (obj != null && obj is ElriNia.CtiUserList)
+                        if (users != null && users is ElriNia.CtiUserList)
                         {
-                            userList = obj as ElriNia.CtiUserList;
+                            userList = users as ElriNia.CtiUserList;
                             // Pruned duplicates are written back so the file matches what is in
                             // memory.
                             if (RemoveDuplicateUsers())

@@ -17,7 +17,7 @@ namespace TorvoTix.CtiServer
         public void FireFeatureChange(object state)
         {
             FeatureChangeArgs args = (FeatureChangeArgs)state;
-            if (az != null)
+            if (m_featureChanged != null)
             {
                 Delegate[] dels = null;
                 lock (_EventLock)
@@ -25,7 +25,7 @@ namespace TorvoTix.CtiServer
                     // The invocation list is copied under _EventLock and the handlers run outside
                     // it, so no handler runs while _EventLock is held. If the field has become
                     // null since the check above, the call throws and nothing is fired.
-                    try { dels = az.GetInvocationList(); }
+                    try { dels = m_featureChanged.GetInvocationList(); }
                     catch { dels = null; }
                 }
                 if (dels == null) return;
@@ -50,12 +50,12 @@ namespace TorvoTix.CtiServer
         public void FireLampChange(object state)
         {
             LampChangeArgs args = (LampChangeArgs)state;
-            if (ay != null)
+            if (m_lampChanged != null)
             {
                 Delegate[] dels = null;
                 lock (_EventLock)
                 {
-                    try { dels = ay.GetInvocationList(); }
+                    try { dels = m_lampChanged.GetInvocationList(); }
                     catch { dels = null; }
                 }
                 if (dels == null) return;
@@ -83,12 +83,12 @@ namespace TorvoTix.CtiServer
             lock (_StateLock)
             {
                 DeviceChangeArgs args = (DeviceChangeArgs)state;
-                if (ba != null)
+                if (m_stateChanged != null)
                 {
                     Delegate[] dels = null;
                     lock (_EventLock)
                     {
-                        try { dels = ba.GetInvocationList(); }
+                        try { dels = m_stateChanged.GetInvocationList(); }
                         catch { dels = null; }
                     }
                     if (dels == null) return;
@@ -114,12 +114,12 @@ namespace TorvoTix.CtiServer
         public void FireMsgWaiting(object state)
         {
             MsgWaitingArgs args = (MsgWaitingArgs)state;
-            if (bb != null)
+            if (m_msgWaitChanged != null)
             {
                 Delegate[] dels = null;
                 lock (_EventLock)
                 {
-                    try { dels = bb.GetInvocationList(); }
+                    try { dels = m_msgWaitChanged.GetInvocationList(); }
                     catch { dels = null; }
                 }
                 if (dels == null) return;
@@ -143,12 +143,12 @@ namespace TorvoTix.CtiServer
         public void FireAgentState(object state)
         {
             AgentStateArgs args = (AgentStateArgs)state;
-            if (bc != null)
+            if (m_agentStateChanged != null)
             {
                 Delegate[] dels = null;
                 lock (_EventLock)
                 {
-                    try { dels = bc.GetInvocationList(); }
+                    try { dels = m_agentStateChanged.GetInvocationList(); }
                     catch { dels = null; }
                 }
                 if (dels == null) return;
@@ -279,9 +279,9 @@ namespace TorvoTix.CtiServer
         {
             try
             {
-                if (bj != null)
+                if (m_vmPlayFinished != null)
                 {
-                    bj();
+                    m_vmPlayFinished();
                 }
             }
             catch { }
@@ -292,32 +292,32 @@ namespace TorvoTix.CtiServer
         /// <summary>
         /// Event indicating a Playback was completed
         /// </summary>
-        private PlaybackCompleteEvent bg;
+        private PlaybackCompleteEvent m_playbackComplete;
         public event PlaybackCompleteEvent OnPlaybackComplete
         {
-            // bg is also checked by RecordOnMessageEvent. With a subscriber it is called directly;
+            // m_playbackComplete is also checked by RecordOnMessageEvent. With a subscriber it is called directly;
             // otherwise the completion is queued as a device event.
-            add { bg += value; }
-            remove { bg -= value; }
+            add { m_playbackComplete += value; }
+            remove { m_playbackComplete -= value; }
         }
         /// <summary>
         /// Event indicating a recording was saved
         /// </summary>
-        private RecordingSaved bh;
+        private RecordingSaved m_recordSaved;
         public event RecordingSaved OnRecordSaved
         {
-            // bh is checked the same way by RecordOnFileMakedEvent.
-            add { bh += value; }
-            remove { bh -= value; }
+            // m_recordSaved is checked the same way by RecordOnFileMakedEvent.
+            add { m_recordSaved += value; }
+            remove { m_recordSaved -= value; }
         }
         /// <summary>
         /// Fired when an invalid audio format is detected
         /// </summary>
-        private System.EventHandler bi;
+        private System.EventHandler m_invalidAudioFormat;
         public event System.EventHandler InvalidAudioFormat
         {
-            add { bi += value; }
-            remove { bi -= value; }
+            add { m_invalidAudioFormat += value; }
+            remove { m_invalidAudioFormat -= value; }
         }
 
         /// <summary>
@@ -698,12 +698,12 @@ namespace TorvoTix.CtiServer
                     m_record.StopRecordFile();
             }
             // Notify anyone that the event occurred
-            if (bg != null)
+            if (m_playbackComplete != null)
             {
                 // The flag passed here is true when result is non-zero. That is the opposite sense
                 // to RecordOnFileMakedEvent, where true means result 0. With no OnPlaybackComplete
                 // subscriber, the completion is queued as a device event instead.
-                bg(result == 0 ? false : true);
+                m_playbackComplete(result == 0 ? false : true);
             }
             else
                 QueueEvent(
@@ -723,9 +723,9 @@ namespace TorvoTix.CtiServer
             // Cleared only after m_recSess is replaced, so when RecordStop's wait ends
             // CurrentSession already points at the new file.
             replyPending = 0;
-            if (bh != null)
+            if (m_recordSaved != null)
             {
-                bh(new AudioEventData(result == 0 ? true : false, track, fileName));
+                m_recordSaved(new AudioEventData(result == 0 ? true : false, track, fileName));
             }
             else
                 QueueEvent(
@@ -1194,11 +1194,11 @@ namespace TorvoTix.CtiServer
         #endregion
         #region IVoiceMail Members
 
-        private VmVoidEvent bj;
+        private VmVoidEvent m_vmPlayFinished;
         public event VmVoidEvent OnVmPlayFinished
         {
-            add { bj += value; }
-            remove { bj -= value; }
+            add { m_vmPlayFinished += value; }
+            remove { m_vmPlayFinished -= value; }
         }
         #endregion
     }

@@ -644,7 +644,7 @@ namespace TorvoTix.CtiServer
                 new DevEventArgs(this, DevEventType.CallRemove, call.Handle)
                 );
             // The callback runs last, after the deletion event is queued.
-            if (be != null) be(call);
+            if (m_tspCallState != null) m_tspCallState(call);
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace TorvoTix.CtiServer
     /// </summary>
     public partial class CygnusDevice : MarshalByRefObject, SelteLioDevice, DeviceEventHandler, BlfHandler, IVideoDevice, ICollaboration, IAudioDevice, IDataConference, IVoiceMail
     {
-        private CallInfoEvent bd;
+        private CallInfoEvent m_tspCallInfo;
 
 
 
@@ -329,9 +329,9 @@ namespace TorvoTix.CtiServer
                                 call.Outbound = true;
                             }
 
-                            if (!call.IsHidden && (bd != null))
+                            if (!call.IsHidden && (m_tspCallInfo != null))
                             {
-                                bd(new CallInfoArgs(call, CallInfoStates.Origin));
+                                m_tspCallInfo(new CallInfoArgs(call, CallInfoStates.Origin));
                             }
 
                             // External calls with no trunk yet (0 or less) get the trunk read on a
@@ -429,16 +429,16 @@ namespace TorvoTix.CtiServer
                             postUpdate = true;
                         }
                         // Changes that need the client to re-read the call go through the event
-                        // queue. A plain reason update on a visible call goes straight to bd.
+                        // queue. A plain reason update on a visible call goes straight to m_tspCallInfo.
                         if (postUpdate)
                         {
                             QueueEvent(new DevEventArgs(this, DevEventType.CallInfo, new CallInfoArgs(call, CallInfoStates.Reason)));
                         }
-                        else if (bd != null)
+                        else if (m_tspCallInfo != null)
                         {
                             if (!call.IsHidden)
                             {
-                                bd(new CallInfoArgs(call, CallInfoStates.Reason));
+                                m_tspCallInfo(new CallInfoArgs(call, CallInfoStates.Reason));
                             }
                         }
                     }

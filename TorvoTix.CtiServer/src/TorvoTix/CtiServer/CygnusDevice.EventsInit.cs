@@ -18,7 +18,7 @@ namespace TorvoTix.CtiServer
 	{
         /********* START OF EVENTS *********/
         #region Events
-        private CallRemoveEvent at;
+        private CallRemoveEvent m_removeCall;
         internal virtual event CallRemoveEvent _RemoveCall
         {
             // Lock-free add: read the current delegate list, build a new combined list, and
@@ -31,9 +31,9 @@ namespace TorvoTix.CtiServer
                 // the loop retries with the newer list, so no concurrent subscription is lost.
                 do
                 {
-                    oldValue = this.at;
+                    oldValue = this.m_removeCall;
                     newValue = (CallRemoveEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref at, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_removeCall, newValue, oldValue));
             }
             // Delegate.Remove leaves the list unchanged when the handler is not in it, and gives
             // null when the last handler is removed.
@@ -44,17 +44,17 @@ namespace TorvoTix.CtiServer
 
                 do
                 {
-                    oldValue = this.at;
+                    oldValue = this.m_removeCall;
                     newValue = (CallRemoveEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref at, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_removeCall, newValue, oldValue));
             }
         }
 
         /// <summary>
-        /// Same compare-and-swap pattern as _RemoveCall, applied to field au. The following
-        /// internal events use fields av through bc in the same way.
+        /// Same compare-and-swap pattern as _RemoveCall, applied to field m_callStateChange. The following
+        /// internal events use fields m_callInfoChange through m_agentStateChanged in the same way.
         /// </summary>
-        private CallStateEvent au;
+        private CallStateEvent m_callStateChange;
         internal virtual event CallStateEvent _CallStateChange
         {
             add
@@ -63,9 +63,9 @@ namespace TorvoTix.CtiServer
                 CallStateEvent newValue;
                 do
                 {
-                    oldValue = this.au;
+                    oldValue = this.m_callStateChange;
                     newValue = (CallStateEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref au, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callStateChange, newValue, oldValue));
             }
             remove
             {
@@ -73,13 +73,13 @@ namespace TorvoTix.CtiServer
                 CallStateEvent newValue;
                 do
                 {
-                    oldValue = this.au;
+                    oldValue = this.m_callStateChange;
                     newValue = (CallStateEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref au, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callStateChange, newValue, oldValue));
             }
         }
 
-        private CallInfoEvent av;
+        private CallInfoEvent m_callInfoChange;
         internal virtual event CallInfoEvent _CallInfoChange
         {
             add
@@ -88,9 +88,9 @@ namespace TorvoTix.CtiServer
                 CallInfoEvent newValue;
                 do
                 {
-                    oldValue = this.av;
+                    oldValue = this.m_callInfoChange;
                     newValue = (CallInfoEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref av, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callInfoChange, newValue, oldValue));
             }
             remove
             {
@@ -99,13 +99,13 @@ namespace TorvoTix.CtiServer
 
                 do
                 {
-                    oldValue = this.av;
+                    oldValue = this.m_callInfoChange;
                     newValue = (CallInfoEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref av, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callInfoChange, newValue, oldValue));
             }
         }
 
-        private CallReplyEvent aw;
+        private CallReplyEvent m_callReply;
         internal virtual event CallReplyEvent _CallReply
         {
             add
@@ -114,9 +114,9 @@ namespace TorvoTix.CtiServer
                 CallReplyEvent newValue;
                 do
                 {
-                    oldValue = this.aw;
+                    oldValue = this.m_callReply;
                     newValue = (CallReplyEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref aw, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callReply, newValue, oldValue));
             }
             remove
             {
@@ -124,13 +124,13 @@ namespace TorvoTix.CtiServer
                 CallReplyEvent newValue;
                 do
                 {
-                    oldValue = this.aw;
+                    oldValue = this.m_callReply;
                     newValue = (CallReplyEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref aw, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_callReply, newValue, oldValue));
             }
         }
 
-        private DisplayChangeEvent ax;
+        private DisplayChangeEvent m_displayChanged;
         internal virtual event DisplayChangeEvent _DisplayChanged
         {
             add
@@ -139,9 +139,9 @@ namespace TorvoTix.CtiServer
                 DisplayChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ax;
+                    oldValue = this.m_displayChanged;
                     newValue = (DisplayChangeEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ax, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_displayChanged, newValue, oldValue));
             }
             remove
             {
@@ -149,13 +149,13 @@ namespace TorvoTix.CtiServer
                 DisplayChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ax;
+                    oldValue = this.m_displayChanged;
                     newValue = (DisplayChangeEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ax, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_displayChanged, newValue, oldValue));
             }
         }
 
-        private LampChangeEvent ay;
+        private LampChangeEvent m_lampChanged;
         internal virtual event LampChangeEvent _LampChanged
         {
             add
@@ -164,9 +164,9 @@ namespace TorvoTix.CtiServer
                 LampChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ay;
+                    oldValue = this.m_lampChanged;
                     newValue = (LampChangeEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ay, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_lampChanged, newValue, oldValue));
             }
             remove
             {
@@ -174,13 +174,13 @@ namespace TorvoTix.CtiServer
                 LampChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ay;
+                    oldValue = this.m_lampChanged;
                     newValue = (LampChangeEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ay, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_lampChanged, newValue, oldValue));
             }
         }
 
-        private FeatureChangeEvent az;
+        private FeatureChangeEvent m_featureChanged;
         internal virtual event FeatureChangeEvent _FeatureChanged
         {
             add
@@ -189,9 +189,9 @@ namespace TorvoTix.CtiServer
                 FeatureChangeEvent newValue;
                 do
                 {
-                    oldValue = this.az;
+                    oldValue = this.m_featureChanged;
                     newValue = (FeatureChangeEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref az, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_featureChanged, newValue, oldValue));
             }
             remove
             {
@@ -199,13 +199,13 @@ namespace TorvoTix.CtiServer
                 FeatureChangeEvent newValue;
                 do
                 {
-                    oldValue = this.az;
+                    oldValue = this.m_featureChanged;
                     newValue = (FeatureChangeEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref az, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_featureChanged, newValue, oldValue));
             }
         }
 
-        private DeviceStateChangeEvent ba;
+        private DeviceStateChangeEvent m_stateChanged;
         internal virtual event DeviceStateChangeEvent _StateChanged
         {
             add
@@ -214,9 +214,9 @@ namespace TorvoTix.CtiServer
                 DeviceStateChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ba;
+                    oldValue = this.m_stateChanged;
                     newValue = (DeviceStateChangeEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ba, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_stateChanged, newValue, oldValue));
             }
             remove
             {
@@ -224,13 +224,13 @@ namespace TorvoTix.CtiServer
                 DeviceStateChangeEvent newValue;
                 do
                 {
-                    oldValue = this.ba;
+                    oldValue = this.m_stateChanged;
                     newValue = (DeviceStateChangeEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref ba, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_stateChanged, newValue, oldValue));
             }
         }
 
-        private MessageWaitingChangeEvent bb;
+        private MessageWaitingChangeEvent m_msgWaitChanged;
         internal virtual event MessageWaitingChangeEvent _MsgWaitChanged
         {
             add
@@ -239,9 +239,9 @@ namespace TorvoTix.CtiServer
                 MessageWaitingChangeEvent newValue;
                 do
                 {
-                    oldValue = this.bb;
+                    oldValue = this.m_msgWaitChanged;
                     newValue = (MessageWaitingChangeEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bb, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_msgWaitChanged, newValue, oldValue));
             }
             remove
             {
@@ -249,13 +249,13 @@ namespace TorvoTix.CtiServer
                 MessageWaitingChangeEvent newValue;
                 do
                 {
-                    oldValue = this.bb;
+                    oldValue = this.m_msgWaitChanged;
                     newValue = (MessageWaitingChangeEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bb, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_msgWaitChanged, newValue, oldValue));
             }
         }
 
-        private AcdAgentStateEvent bc;
+        private AcdAgentStateEvent m_agentStateChanged;
         internal virtual event AcdAgentStateEvent _AgentStateChanged
         {
             add
@@ -264,9 +264,9 @@ namespace TorvoTix.CtiServer
                 AcdAgentStateEvent newValue;
                 do
                 {
-                    oldValue = this.bc;
+                    oldValue = this.m_agentStateChanged;
                     newValue = (AcdAgentStateEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bc, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_agentStateChanged, newValue, oldValue));
             }
             remove
             {
@@ -274,9 +274,9 @@ namespace TorvoTix.CtiServer
                 AcdAgentStateEvent newValue;
                 do
                 {
-                    oldValue = this.bc;
+                    oldValue = this.m_agentStateChanged;
                     newValue = (AcdAgentStateEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bc, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_agentStateChanged, newValue, oldValue));
             }
         }
 
@@ -896,7 +896,7 @@ namespace TorvoTix.CtiServer
 
         /// <summary>
         /// Unlike the other public events, this one and OnTspCallState take no _EventLock. They
-        /// rely only on the compare-and-swap loop over fields bd and be.
+        /// rely only on the compare-and-swap loop over fields m_tspCallInfo and m_tspCallState.
         /// </summary>
         public event CallInfoEvent OnTspCallInfo
         {
@@ -906,9 +906,9 @@ namespace TorvoTix.CtiServer
                 CallInfoEvent newValue;
                 do
                 {
-                    oldValue = this.bd;
+                    oldValue = this.m_tspCallInfo;
                     newValue = (CallInfoEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bd, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_tspCallInfo, newValue, oldValue));
             }
             remove
             {
@@ -916,13 +916,13 @@ namespace TorvoTix.CtiServer
                 CallInfoEvent newValue;
                 do
                 {
-                    oldValue = this.bd;
+                    oldValue = this.m_tspCallInfo;
                     newValue = (CallInfoEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref bd, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_tspCallInfo, newValue, oldValue));
             }
         }
 
-        private CallStateEvent be;
+        private CallStateEvent m_tspCallState;
         public event CallStateEvent OnTspCallState
         {
             add
@@ -931,9 +931,9 @@ namespace TorvoTix.CtiServer
                 CallStateEvent newValue;
                 do
                 {
-                    oldValue = this.be;
+                    oldValue = this.m_tspCallState;
                     newValue = (CallStateEvent)System.Delegate.Combine(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref be, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_tspCallState, newValue, oldValue));
             }
             remove
             {
@@ -941,9 +941,9 @@ namespace TorvoTix.CtiServer
                 CallStateEvent newValue;
                 do
                 {
-                    oldValue = this.be;
+                    oldValue = this.m_tspCallState;
                     newValue = (CallStateEvent)System.Delegate.Remove(oldValue, value);
-                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref be, newValue, oldValue));
+                } while (oldValue != System.Threading.Interlocked.CompareExchange(ref m_tspCallState, newValue, oldValue));
             }
         }
 	}

@@ -642,7 +642,7 @@ namespace TorvoTix.CtiServer
         /// </summary>
         public int ProcessTspCommand(TspCommands cmd, int handle, string number)
         {
-            int hResult = unchecked((int)0x8000001C);
+            int hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_INVALCALLSTATE);
             CallDescriptor call = null;
 
 
@@ -666,7 +666,7 @@ namespace TorvoTix.CtiServer
                             }
                             break;
                         case TspCommands.Drop:
-                            hResult = unchecked((int)0x80000005);
+                            hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_CALLUNAVAIL);
                             if (handle > 0)
                             {
                                 // The handle must name a known call; the command then acts on that
@@ -679,7 +679,7 @@ namespace TorvoTix.CtiServer
                             }
                             break;
                         case TspCommands.Answer:
-                            hResult = unchecked((int)0x80000005);
+                            hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_CALLUNAVAIL);
                             if (handle > 0)
                             {
                                 if ((call = m_calls.Find(handle)) != null)
@@ -690,7 +690,7 @@ namespace TorvoTix.CtiServer
                             }
                             break;
                         case TspCommands.Hold:
-                            hResult = unchecked((int)0x80000005);
+                            hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_CALLUNAVAIL);
                             if (handle > 0)
                             {
                                 // The handle is only checked here; Hold itself takes no call
@@ -703,7 +703,7 @@ namespace TorvoTix.CtiServer
                             }
                             break;
                         case TspCommands.Unhold:
-                            hResult = unchecked((int)0x80000005);
+                            hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_CALLUNAVAIL);
                             if (handle > 0)
                             {
                                 if ((call = m_calls.Find(handle)) != null)
@@ -749,7 +749,7 @@ namespace TorvoTix.CtiServer
                     // success the caller gets the request id from replyPending, not 0.
                     if (hResult != 0)
                     {
-                        hResult = unchecked((int)0x8000001C);
+                        hResult = unchecked((int)MimeVio.LineErrReturn.LINEERR_INVALCALLSTATE);
                         SendTspReply(replyPending, hResult);
                     }
                     else
@@ -778,14 +778,14 @@ namespace TorvoTix.CtiServer
                 case DevEventType.CallInfo:
                     // The callInfo delegate is invoked synchronously before queueing, whether or
                     // not anyone subscribes to evCallInfo.
-                    if (av == null)
+                    if (m_callInfoChange == null)
                         doEvent = false;
                     trace = (CtiEventArgs)args.EventData;
-                    if (bd != null)
-                        bd((CallInfoArgs)trace);
+                    if (m_tspCallInfo != null)
+                        m_tspCallInfo((CallInfoArgs)trace);
                     break;
                 case DevEventType.CallRemove:
-                    if (at == null)
+                    if (m_removeCall == null)
                         doEvent = false;
                     trace = new CallRemoveArgs((int)args.EventData);
                     break;
@@ -795,11 +795,11 @@ namespace TorvoTix.CtiServer
                     trace = (CtiEventArgs)args.EventData;
                     break;
                 case DevEventType.CallState:
-                    if (au == null)
+                    if (m_callStateChange == null)
                         doEvent = false;
                     trace = (CallStateArgs)args.EventData;
                     CallDescriptor call = ((CallStateArgs)trace).Descriptor;
-                    if( be != null )
+                    if( m_tspCallState != null )
                     {
                         // A newly created pending call in Initiated state is not reported to the
                         // TSP callback; other call states always are while the callback is set.
@@ -808,16 +808,16 @@ namespace TorvoTix.CtiServer
                             Log("CygnusDevice.QueueEvent:  Skip OnTspCallState for pending call {0}", call);
                         }
                         else 
-                            be(call);
+                            m_tspCallState(call);
                     }
                     break;
                 case DevEventType.DevChange:
-                    if (ba == null)
+                    if (m_stateChanged == null)
                         doEvent = false;
                     trace = (DeviceChangeArgs)args.EventData;
                     break;
                 case DevEventType.Display:
-                    if (ax == null)
+                    if (m_displayChanged == null)
                         doEvent = false;
                     trace = new DisplayChangeArgs((string)args.EventData);
                     break;

@@ -730,7 +730,7 @@ namespace TorvoTix.CtiServer
         public void FireDisplayChange(object state)
         {
             string sDisplay = (string)state;
-            if (this.ax != null)
+            if (this.m_displayChanged != null)
             {
                 Delegate[] delegateArray = null;
                 bool lockTaken = false;
@@ -744,7 +744,7 @@ namespace TorvoTix.CtiServer
                         // The invocation list is copied under _EventLock and the handlers run
                         // after the lock is released, so a handler may subscribe or unsubscribe
                         // without blocking.
-                        delegateArray = this.ax.GetInvocationList();
+                        delegateArray = this.m_displayChanged.GetInvocationList();
                     }
                     catch
                     {
@@ -781,19 +781,19 @@ namespace TorvoTix.CtiServer
         }
         public void FireCallState(object state)
         {
-            bool lockTaken2 = false;
-            object obj2 = null;
+            bool callLockTaken = false;
+            object callLock = null;
             object eventLock = null;
             try
             {
                 // _CallLock is held for the whole dispatch, so call-state and call-remove
                 // notifications are delivered one at a time and never interleave. In this file
                 // _CallLock is always taken before _EventLock.
-                Monitor.Enter(obj2 = this._CallLock, ref lockTaken2);
+                Monitor.Enter(callLock = this._CallLock, ref callLockTaken);
                 // A state of the wrong type throws here, before any handler runs, and the finally
                 // still releases _CallLock.
                 CallStateArgs args = (CallStateArgs)state;
-                if (this.au != null)
+                if (this.m_callStateChange != null)
                 {
                     Delegate[] delegateArray = null;
                     bool lockTaken = false;
@@ -802,7 +802,7 @@ namespace TorvoTix.CtiServer
                         Monitor.Enter(eventLock = this._EventLock, ref lockTaken);
                         try
                         {
-                            delegateArray = this.au.GetInvocationList();
+                            delegateArray = this.m_callStateChange.GetInvocationList();
                         }
                         catch
                         {
@@ -839,24 +839,24 @@ namespace TorvoTix.CtiServer
             }
             finally
             {
-                if (lockTaken2)
+                if (callLockTaken)
                 {
-                    Monitor.Exit(obj2);
+                    Monitor.Exit(callLock);
                 }
             }
         }
         public void FireCallRemove(object state)
         {
-            bool lockTaken2 = false;
-            object obj2 = null;
+            bool callLockTaken = false;
+            object callLock = null;
             object eventLock = null;
             try
             {
-                Monitor.Enter(obj2 = this._CallLock, ref lockTaken2);
+                Monitor.Enter(callLock = this._CallLock, ref callLockTaken);
                 // Unboxing needs exactly a boxed int; any other boxed type throws
                 // InvalidCastException before any handler runs.
                 int code = (int)state;
-                if (this.at != null)
+                if (this.m_removeCall != null)
                 {
                     Delegate[] delegateArray = null;
                     bool lockTaken = false;
@@ -865,7 +865,7 @@ namespace TorvoTix.CtiServer
                         Monitor.Enter(eventLock = this._EventLock, ref lockTaken);
                         try
                         {
-                            delegateArray = this.at.GetInvocationList();
+                            delegateArray = this.m_removeCall.GetInvocationList();
                         }
                         catch
                         {
@@ -899,26 +899,26 @@ namespace TorvoTix.CtiServer
             }
             finally
             {
-                if (lockTaken2)
+                if (callLockTaken)
                 {
-                    Monitor.Exit(obj2);
+                    Monitor.Exit(callLock);
                 }
             }
         }
         public void FireCallInfo(object state)
         {
             CallInfoArgs args = (CallInfoArgs)state;
-            if (this.av != null)
+            if (this.m_callInfoChange != null)
             {
                 Delegate[] delegateArray = null;
                 bool lockTaken = false;
-                object obj2 = null;
+                object eventLock = null;
                 try
                 {
-                    Monitor.Enter(obj2 = this._EventLock, ref lockTaken);
+                    Monitor.Enter(eventLock = this._EventLock, ref lockTaken);
                     try
                     {
-                        delegateArray = this.av.GetInvocationList();
+                        delegateArray = this.m_callInfoChange.GetInvocationList();
                     }
                     catch
                     {
@@ -929,7 +929,7 @@ namespace TorvoTix.CtiServer
                 {
                     if (lockTaken)
                     {
-                        Monitor.Exit(obj2);
+                        Monitor.Exit(eventLock);
                     }
                 }
                 if (delegateArray != null)
@@ -952,17 +952,17 @@ namespace TorvoTix.CtiServer
         public void FireCallReply(object state)
         {
             CallReplyArgs args = (CallReplyArgs)state;
-            if (this.aw != null)
+            if (this.m_callReply != null)
             {
                 Delegate[] delegateArray = null;
                 bool lockTaken = false;
-                object obj2 = null;
+                object eventLock = null;
                 try
                 {
-                    Monitor.Enter(obj2 = this._EventLock, ref lockTaken);
+                    Monitor.Enter(eventLock = this._EventLock, ref lockTaken);
                     try
                     {
-                        delegateArray = this.aw.GetInvocationList();
+                        delegateArray = this.m_callReply.GetInvocationList();
                     }
                     catch
                     {
@@ -973,7 +973,7 @@ namespace TorvoTix.CtiServer
                 {
                     if (lockTaken)
                     {
-                        Monitor.Exit(obj2);
+                        Monitor.Exit(eventLock);
                     }
                 }
                 if (delegateArray != null)

@@ -855,11 +855,11 @@ namespace TorvoTix.CtiServer
         {
             try
             {
-                // Cleared before bj runs, so a listener already sees playback as finished.
+                // Cleared before m_vmPlayFinished runs, so a listener already sees playback as finished.
                 m_vmPlaying = false;
                 Log("OnFinishPlayingVmMessage");
-                if (bj != null)
-                    bj();
+                if (m_vmPlayFinished != null)
+                    m_vmPlayFinished();
             }
             catch (Exception e)
             {

@@ -351,10 +351,10 @@ namespace TorvoTix.CtiServer
             {
                 Log("UsbDeviceEvent Wave Format Error 0x{0}", Convert.ToString(eventId, 16));
                 m_validWaveFmt = false;
-                if (bi != null)
+                if (m_invalidAudioFormat != null)
                 {
                     Log("UsbOnDeviceEvent:  Raise InavlidAudioFormat");
-                    bi(this, new EventArgs());
+                    m_invalidAudioFormat(this, new EventArgs());
                 }
                 else
                 {
@@ -1071,10 +1071,10 @@ namespace TorvoTix.CtiServer
         private void OnCallInfoStateCalledId(int keyNumber, int callKind)
         {
             bool gotIt = false;
-            object obj = default(object);
+            object ctiLock = default(object);
             try
             {
-                Monitor.Enter(obj = CtiLock, ref gotIt);
+                Monitor.Enter(ctiLock = CtiLock, ref gotIt);
 
                 Log("OnCallInfoStateCalledId for key {0} kind {1}",
                     keyNumber, callKind);
@@ -1098,7 +1098,7 @@ namespace TorvoTix.CtiServer
             finally
             {
                 if (gotIt)
-                    Monitor.Exit(obj);
+                    Monitor.Exit(ctiLock);
             }
         }
 
@@ -1106,10 +1106,10 @@ namespace TorvoTix.CtiServer
         {
             CallDescriptor call;
             bool gotIt = false;
-            object obj = default(object);
+            object ctiLock = default(object);
             try
             {
-                Monitor.Enter(obj = CtiLock, ref gotIt);
+                Monitor.Enter(ctiLock = CtiLock, ref gotIt);
 
                 Log("OnCallInfoStateCallerId for key {0} kind {1}",
                     keyNumber, callKind);
@@ -1138,7 +1138,7 @@ namespace TorvoTix.CtiServer
             finally
             {
                 if (gotIt)
-                    Monitor.Exit(obj);
+                    Monitor.Exit(ctiLock);
             }
         }
     }
