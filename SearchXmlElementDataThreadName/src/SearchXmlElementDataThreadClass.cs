@@ -1295,8 +1295,7 @@ namespace SearchXmlElementDataThreadName
 
 		private DataSet DataSetGetter()
 		{
-			DataSet returnValue=m_LocalDataSetObject;
-			return returnValue;
+			return m_LocalDataSetObject;
 		}
 
 		private DataTable tableGetter()
@@ -1642,8 +1641,7 @@ namespace SearchXmlElementDataThreadName
 		}
 		public String SearchElementGet()
 		{
-			String returnValue=m_element;
-			return returnValue;
+			return m_element;
 		}
 
 		//検索条件
@@ -1653,8 +1651,7 @@ namespace SearchXmlElementDataThreadName
 		}
 		public String SearchStringGet()
 		{
-			String returnValue=m_searchString;
-			return returnValue;
+			return m_searchString;
 		}
 
 		/// <summary>

@@ -2879,8 +2879,7 @@ namespace XmlSubsetDataSetNameSpace
 
         private string PersonNameIdGet()
         {
-            string personNameId = m_PersonNameId;;
-            return personNameId;
+            return m_PersonNameId;
         }
 
         private TargetData [] ModifyTargetGet()
@@ -2900,8 +2899,7 @@ namespace XmlSubsetDataSetNameSpace
 
         private string AddressIdIdGet()
         {
-            string addressIdId = m_AddressId;
-            return addressIdId;
+            return m_AddressId;
         }
         
         private void AddressItemIdSet(string addressItemId)
@@ -2911,8 +2909,7 @@ namespace XmlSubsetDataSetNameSpace
         
         private string AddressItemIdGet()
         {
-            string addressItemId = m_AddressItemId;;
-            return addressItemId;
+            return m_AddressItemId;
         }
         
         private void OccupationIdSet(string occupationId)
@@ -2922,8 +2919,7 @@ namespace XmlSubsetDataSetNameSpace
         
         private string OccupationIdGet()
         {
-            string occupationId = m_OccupationId;
-            return occupationId;
+            return m_OccupationId;
         }
         
         private void PhoneIdSet(string phoneId)
@@ -2933,8 +2929,7 @@ namespace XmlSubsetDataSetNameSpace
 
         private string PhoneIdGet()
         {
-            string phoneId =m_PhoneId;
-            return phoneId;
+            return m_PhoneId;
         }
         
         private void EmailIdSet(string emailId)
@@ -2944,8 +2939,7 @@ namespace XmlSubsetDataSetNameSpace
         
         private string EmailIdGet()
         {
-            string emailId = m_EmailId;
-            return emailId;
+            return m_EmailId;
         }
         
         private void ExtensionIdSet(string extensionId)
@@ -2955,8 +2949,7 @@ namespace XmlSubsetDataSetNameSpace
         
         private string ExtensionIdGet()
         {
-            string extensionId =m_ExtensionId;
-            return extensionId;
+            return m_ExtensionId;
         }
         
     }

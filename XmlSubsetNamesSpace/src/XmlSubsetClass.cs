@@ -725,8 +725,7 @@ namespace XmlSubsetNamesSpace
         /// </summary>
         public FireNotifyEventClass FireNotifyEventPropertyGet()
         {
-            FireNotifyEventClass result_val = this.m_NotifyEventObject;
-            return result_val;
+            return this.m_NotifyEventObject;
         }
         
         /// <summary>

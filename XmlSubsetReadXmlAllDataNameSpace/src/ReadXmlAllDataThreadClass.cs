@@ -901,8 +901,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
         /////////PRIVATE/////////////////////////////////////////////////////
         private DataSet DataSetGetter()
         {
-            DataSet localDataSet = m_LocalDataSetObject;
-            return localDataSet;
+            return m_LocalDataSetObject;
         }
 
         private DataTable tableGetter()
@@ -917,8 +916,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string tableNameGetter()
         {
-            string localname = tableGetter().TableName;
-            return localname;
+            return tableGetter().TableName;
         }
 
         public void PrimaryKeySetter(long keyItemId)
@@ -928,8 +926,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private long PrimaryKeyGetter()
         {
-            long local = m_keyItemId;
-            return local;
+            return m_keyItemId;
         }
 
         /// <summary>
@@ -955,8 +952,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private DataRelation CurrentRelayGetter()
         {
-            DataRelation local = m_currentReley;
-            return local;
+            return m_currentReley;
         }        
         //
         private void PersonNameIdSetter(string PersonNameId)
@@ -966,8 +962,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
   
         private string PersonNameIdGetter()
         {
-            string local = m_PersonNameId;
-            return local;
+            return m_PersonNameId;
         }
    
         //
@@ -978,8 +973,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         public DataSetClass.ContactItem ContactItemGetter()
         {
-            DataSetClass.ContactItem local = m_contactItem;
-            return local;
+            return m_contactItem;
         }
 
    
@@ -990,8 +984,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
        private string AddressIdIdGetter()
         {
-            string local = m_AddressId;
-            return local;
+            return m_AddressId;
         }
 
         private void AddressItemIdSetter(string addressItemId)
@@ -1001,8 +994,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string AddressItemIdGetter()
         {
-            string local = m_AddressItemId;
-            return local;
+            return m_AddressItemId;
         }
 
         //
@@ -1013,8 +1005,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string OccupationIdGetter()
         {
-            string local = m_OccupationId;
-            return local;
+            return m_OccupationId;
         }
 
         //
@@ -1025,8 +1016,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string PhoneIdGetter()
         {
-            string local = m_PhoneId;
-            return local;
+            return m_PhoneId;
         }
 
         //
@@ -1037,8 +1027,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string EmailIdGetter()
         {
-            string local = m_EmailId;
-            return local;
+            return m_EmailId;
         }
 
         //
@@ -1049,8 +1038,7 @@ namespace XmlSubsetReadXmlAllDataNameSpace
 
         private string ExtensionIdGetter()
         {
-            string local = m_ExtensionId;
-            return local;
+            return m_ExtensionId;
         }
 
 
