@@ -236,7 +236,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             // This change stays in memory, because the configuration is never saved.
             setting.SerializeAs = SettingsSerializeAs.String;
             SettingValueElement value = setting.Value;
-            string serializedData = (string)value.ValueXml.FirstChild.Value;
+            string serializedData = value.ValueXml.FirstChild.Value;
             return serializedData;
         }
     
