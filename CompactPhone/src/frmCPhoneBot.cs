@@ -490,20 +490,20 @@ namespace CompactPhone {
             int height = 0;
 
             c.Left = 2;
-            c.Top = (int)rp.HeaderStyle.Height;
-            c.Width = (int)rp.Width - 4;
+            c.Top = rp.HeaderStyle.Height;
+            c.Width = rp.Width - 4;
 
             if (rp.HeaderStyle.Visible) {
-                height = (int)rp.HeaderStyle.Height;
+                height = rp.HeaderStyle.Height;
             }
             if (rp.FooterStyle.Visible) {
-                height += (int)rp.FooterStyle.Height;
+                height += rp.FooterStyle.Height;
             }
             else {
                 height += 2;
             }
 
-            c.Height = (int)rp.Height - height;
+            c.Height = rp.Height - height;
         }
 
         private void PanelGotFocus(object sender, EventArgs e) {

@@ -44,10 +44,10 @@ namespace CtiConsole
 				{
 					Dialpad = new frmDialpad();
 					Dialpad.Client = this.m_client;
-					// When the integer value of CurrentPbx is below 7, the dialpad is marked as
+					// When CurrentPbx is below SL_Europe, the dialpad is marked as
 					// not Is1100 and given the localized title. Otherwise it keeps its own
 					// defaults.
-					if ((int)m_client.CurrentPbx < 7)
+					if (m_client.CurrentPbx < PbxType.SL_Europe)
 					{
 						Dialpad.Is1100 = false;
 						Dialpad.Text = Strings.GetString("Dialpad");
@@ -523,12 +523,12 @@ namespace CtiConsole
                         elRichPanel1.HeaderStyle.BackgroundStyle.GradientStartColor = frm.GradientStart;
                         elRichPanel1.HeaderStyle.BackgroundStyle.GradientAngle = frm.GradientAngle;
 
-                        // The gradient is written to CurSettings only when the integer value of
-                        // CurrentPbx is below 7. Otherwise the change lasts for this session only.
-                        if ((int)m_client.CurrentPbx < 7)
+                        // The gradient is written to CurSettings only when CurrentPbx is below SL_Europe.
+                        // Otherwise the change lasts for this session only.
+                        if (m_client.CurrentPbx < PbxType.SL_Europe)
                         {
-                            m_client.CurSettings.GradientEnd = (Int32)frm.GradientEnd.ToArgb();
-                            m_client.CurSettings.GradientStart = (Int32)frm.GradientStart.ToArgb();
+                            m_client.CurSettings.GradientEnd = frm.GradientEnd.ToArgb();
+                            m_client.CurSettings.GradientStart = frm.GradientStart.ToArgb();
                             m_client.CurSettings.GradientAngle = (Int32)frm.GradientAngle;
                         }
 
@@ -539,7 +539,7 @@ namespace CtiConsole
 
                         LayoutBlfs();
 
-                        if ((int)m_client.CurrentPbx < 7 && m_client.PresenceReady)
+                        if (m_client.CurrentPbx < PbxType.SL_Europe && m_client.PresenceReady)
                             UpdatePresence(m_client.PresenceClient.PresenceContactItems);
 
                         // The handler is copied to a local first, so an unsubscribe between the
@@ -609,7 +609,7 @@ namespace CtiConsole
 
 					LayoutBlfs();
 
-					if ((int)m_client.CurrentPbx < 7 && m_client.PresenceReady)
+					if (m_client.CurrentPbx < PbxType.SL_Europe && m_client.PresenceReady)
 						UpdatePresence(m_client.PresenceClient.PresenceContactItems);
 				}
 			}
@@ -1378,14 +1378,14 @@ namespace CtiConsole
                 if (m_client.CurrentPbx < PbxType.SL1100)
                 {
                     Bitmap bgImage = new Bitmap(CtiClientCommon.Properties.Resources.TypeBWindowBack);
-                    BackColor = bgImage.GetPixel((int)(bgImage.Width/2), (int)(bgImage.Height/2));
+                    BackColor = bgImage.GetPixel(bgImage.Width/2, bgImage.Height/2);
                     BackgroundImage = bgImage;
                     BackgroundImageLayout = ImageLayout.Stretch;
                     gbActive.BackColor = BackColor;
                     foreach (ToolStripItem btn in menuStrip1.Items)
                     {
                         if (btn is ToolStripMenuItem)
-                        { FormatMenu((ToolStripMenuItem)(object)btn); }
+                        { FormatMenu((ToolStripMenuItem)btn); }
                         else
                         {
                             btn.BackColor = BackColor;
