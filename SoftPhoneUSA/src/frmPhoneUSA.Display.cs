@@ -460,7 +460,7 @@ namespace SoftPhoneUSA
                                 // GreenPattern. The lamp's stored pattern and color are then drawn
                                 // in its place. Other colors on these keys are drawn as sent and
                                 // are not stored in the lamp.
-                                if ((int)args.Color == 32768)
+                                if (args.Color == LampColor.Green)
                                 {
                                     lamp.GreenPattern = args.State;
                                     args.State = lamp.Pattern;
@@ -516,7 +516,7 @@ namespace SoftPhoneUSA
                                 index = ImgBlink;
                             }
 
-                            else if ((int)args.Color == 32768)
+                            else if (args.Color == LampColor.Green)
                             {
                                 index = ImgOn;
                             }
@@ -529,7 +529,7 @@ namespace SoftPhoneUSA
                         {
                             // Any other lit pattern shows steady on, except on bottom-bar keys
                             // whose color is not 32768, which use the blink slot.
-                            if (bottomBar == true && (int)args.Color != 32768)
+                            if (bottomBar == true && args.Color != LampColor.Green)
                             {
                                 index = ImgBlink;
                             }
@@ -569,15 +569,15 @@ namespace SoftPhoneUSA
                         if (args.Number == 515)
                         {
                             btnMW.Tag = args;
-                            if ((int)args.Color == 32768)
+                            if (args.Color == LampColor.Green)
                             {
                                 btnMW.ImageIndex = ImgOn * 2;
                             }
-                            else if ((int)args.Color == 16711680)
+                            else if (args.Color == LampColor.Red)
                             {
                                 btnMW.ImageIndex = ImgOn;
                             }
-                            else if ((int)args.Color == 16753920)
+                            else if (args.Color == LampColor.Amber)
                             {
                                 btnMW.ImageIndex = 4;
                             }
@@ -623,7 +623,7 @@ namespace SoftPhoneUSA
                     buttonNum--;
                     // Tags are 1-based and keys start at 49. Tag 1 gives key 49, tag 25 gives 73
                     // and tag 41 gives 89.
-                    ButtonIds key = (ButtonIds)(buttonNum + 49);
+                    ButtonIds key = (ButtonIds)(buttonNum + (int)ButtonIds.LineKey1);
                     LogUtil.Log("frmPhone.Blf_Click Control {0} Key {1}", control.Name, key);
                     if (e.Button == MouseButtons.Left)
                     {
@@ -635,25 +635,25 @@ namespace SoftPhoneUSA
                         // from 1 to 24, keys 73 to 88 continue LKxx from 25, and keys from 89
                         // upward use DSSxxx from 1. So key 89 becomes DSS001 and key 73 becomes
                         // LK25.
-                        if ((int)key >= 49 && (int)key <= 148)
+                        if (key >= ButtonIds.LineKey1 && key <= ButtonIds.DSSKey60)
                         {
                             CustomFunction cf = new CustomFunction();
 
                             int index = 0;
-                            if ((int)key < 73)//BLF
+                            if (key < ButtonIds.OptKey1)//BLF
                             {
-                                index = (int)key - 49 + 1;
+                                index = (int)key - (int)ButtonIds.LineKey1 + 1;
                                 cf.TypeName = string.Format(Constants.Strings.GetString("LKxx"), index.ToString("D2"));
                             }
-                            else if ((int)key < 89)//Optional
+                            else if (key < ButtonIds.DSSKey1)//Optional
                             {
-                                index = (int)key - 73 + 1;
+                                index = (int)key - (int)ButtonIds.OptKey1 + 1;
                                 index += 24;
                                 cf.TypeName = string.Format(Constants.Strings.GetString("LKxx"), index.ToString("D2"));
                             }
                             else//DSS
                             {
-                                index = (int)key - 89 + 1;
+                                index = (int)key - (int)ButtonIds.DSSKey1 + 1;
                                 cf.TypeName = string.Format(Constants.Strings.GetString("DSSxxx"), index.ToString("D3"));
                             }
 

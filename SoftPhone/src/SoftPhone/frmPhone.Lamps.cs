@@ -31,7 +31,7 @@ namespace SoftPhone {
 						if(aKey.KeyNumber > 40){
 							bLked = true;
 							//Override this incoming lamp light behavior
-							if((int)args.Color == 0x8000){
+							if(args.Color == LampColor.Green){
 								aKey.GreenPattern = args.State;
 								// For keys above 40 a green update is only recorded as
 								// GreenPattern. The stored Pattern and Color replace the incoming
@@ -88,7 +88,7 @@ namespace SoftPhone {
 							imgIndex = 2;
 						}else{
 							//0x8000 is green - on new R3 phones idle lamps are green instead of red
-							if((int)args.Color == 0x8000){
+							if(args.Color == LampColor.Green){
 								imgIndex = 1;
 							}else{
 								imgIndex = 2;
@@ -96,7 +96,7 @@ namespace SoftPhone {
 						}
 					}else{
 						//0x8000 is green - on new R3 phones idle lamps are green instead of red
-						if((int)args.Color == 0x8000){
+						if(args.Color == LampColor.Green){
 							imgIndex = 1;
 						}else{
 							imgIndex = 2;
@@ -121,12 +121,12 @@ namespace SoftPhone {
 					}
 				}else if(args.Number == 515){//Message Waiting System Key on these phones
 					btnMW.Tag = args;
-					if((int)args.Color == 0x8000){
+					if(args.Color == LampColor.Green){
 						//MW Indicator
 						btnMW.ImageIndex = 2;
-					}else if((int)args.Color == 0xff0000){
+					}else if(args.Color == LampColor.Red){
 						btnMW.ImageIndex = 1;
-					}else if((int)args.Color == 0xffa500){
+					}else if(args.Color == LampColor.Amber){
 						btnMW.ImageIndex = 4;
 					}
 					btnMW.Refresh();
