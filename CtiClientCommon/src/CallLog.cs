@@ -244,15 +244,15 @@ namespace   CtiClientCommon
     {
       List<LogEntry> archiveList = new List<LogEntry>();
       LogEntry entry;
-      int num;
+      int i;
       int archivedItems = 0;
       Console.Error.WriteLine("Archiving Calls from " + start.ToString("r") + " to " + end.ToString("r"));
       archiving = true;
       // Collected first because removeEntry below shrinks m_entries, and removing while walking it
       // by index would skip entries.
-      for (num = 0; num < m_entries.Count; num++)
+      for (i = 0; i < m_entries.Count; i++)
       {
-        entry = m_entries[num];
+        entry = m_entries[i];
         // Only days are compared, so times are ignored: a call at 23:59 on the end day is still
         // included.
         if (start.Date.CompareTo(entry.Date.Date) <= 0)
@@ -286,9 +286,9 @@ namespace   CtiClientCommon
           writer.Write(LogEntry.CSVSchema);
           Console.Error.WriteLine("Archiving records...");
           writer.Write(crlf);
-          for (num = 0; num < archiveList.Count; num++)
+          for (i = 0; i < archiveList.Count; i++)
           {
-            entry = archiveList[num];
+            entry = archiveList[i];
             buffer = entry.toCSVString(zipRecordings);
             writer.Write(buffer);
             writer.Write(crlf);

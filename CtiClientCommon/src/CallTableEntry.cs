@@ -426,9 +426,9 @@ namespace CtiClientCommon
                     // Conference descriptors are never rendered, only their members.
                     if (call != null && !call.IsConferenceCall)
                     {
-                        string num = call.ToString();
+                        string number = call.ToString();
 
-                        if (num.Length < 5 && call.Address == 0) // short number on no line: add the contact name
+                        if (number.Length < 5 && call.Address == 0) // short number on no line: add the contact name
                         {
                             // Lookup errors are swallowed so rendering never fails; the bare
                             // number is kept.
@@ -437,10 +437,10 @@ namespace CtiClientCommon
                                 ContactItem c = null;
                                 if (m_owner != null)
                                 {
-                                    c = m_owner.FindContactByPhone(num);
+                                    c = m_owner.FindContactByPhone(number);
                                     if (c != null)
                                     {
-                                        num = num + "/" + c.Name;
+                                        number = number + "/" + c.Name;
                                     }
                                 }
                             }
@@ -452,7 +452,7 @@ namespace CtiClientCommon
                         {
                             sb.Append('[');
                         }
-                        sb.Append(num);
+                        sb.Append(number);
                         if (hasChild)
                         {
                             sb.Append(']');

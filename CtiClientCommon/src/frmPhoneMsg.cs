@@ -493,11 +493,11 @@ namespace CtiClientCommon
             int index = this.cbMessage.Text.IndexOf('<');
             if (index >= 0)
             {
-                int num2 = this.cbMessage.Text.IndexOf('>', index);
-                if (num2 > index)
+                int closeIndex = this.cbMessage.Text.IndexOf('>', index);
+                if (closeIndex > index)
                 {
                     this.cbMessage.SelectionStart = index;
-                    this.cbMessage.SelectionLength = (num2 - index) + 1;
+                    this.cbMessage.SelectionLength = (closeIndex - index) + 1;
                 }
             }
         }

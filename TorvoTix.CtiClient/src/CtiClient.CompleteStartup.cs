@@ -159,9 +159,9 @@ namespace TorvoTix.CtiClient
                                 }
                             }
                         }
-                        catch (Exception exception2)
+                        catch (Exception exception)
                         {
-                            Log("CompleteStartup:  Server Error: " + exception2.ToString());
+                            Log("CompleteStartup:  Server Error: " + exception.ToString());
                             Log("CompleteStartup: Unable to retrieve server version.  Please upgrade server.");
                             result = 3;
                             this.m_standAlone = first;

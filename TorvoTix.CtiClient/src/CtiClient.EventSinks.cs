@@ -300,12 +300,12 @@ namespace TorvoTix.CtiClient {
                     Log("CtiClient.RemoveCall " + call.ToString());
                     m_calls.Remove(call);
 
-                    if (confCall != null && call.Equals((object)confCall))
+                    if (confCall != null && call.Equals(confCall))
                     {
                         confCall = null;
                     }
 
-                    if (actCall != null && call.Equals((object)actCall))
+                    if (actCall != null && call.Equals(actCall))
                     {
                         actCall = null;
                     }
@@ -383,7 +383,7 @@ namespace TorvoTix.CtiClient {
                                     }
                                 }
 
-                                if (session.Equals((object)curSession))
+                                if (session.Equals(curSession))
                                 {
                                     curSession = null;
                                     recording = false;
@@ -455,7 +455,7 @@ namespace TorvoTix.CtiClient {
                             if (first != null && callHandle == first.Handle)
                             {
                                 Log("Idle for call " + first);
-                                if (entry.Equals((object)activeEntry))
+                                if (entry.Equals(activeEntry))
                                 {
                                     Log("Remove call during state = " + destState);
                                     if (destState != DestinationStates.NoDest)

@@ -359,7 +359,7 @@ namespace TorvoTix.CtiClient
 				{
 					Form f = mainForm;
 					VoidPlaybackShowDelegate d = new VoidPlaybackShowDelegate(VoidPlaybackShow);
-					f.Invoke(d, (object)wave, (object)title);
+					f.Invoke(d, wave, title);
 					return true;
 				}
 				if (m_PlayWindow == null)

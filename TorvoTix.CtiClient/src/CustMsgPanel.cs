@@ -936,7 +936,7 @@ namespace TorvoTix.CtiClient
 			{
 				// Enter sends the message unless the Cancel button has focus, in which case it
 				// cancels.
-				case (int)13:
+				case (int)Keys.Enter:
 					//Enter
 					if(this.btnCancel.Focused)
 					{
@@ -950,7 +950,7 @@ namespace TorvoTix.CtiClient
 					e.Handled = true;
 					break;
 
-				case (int)27:
+				case (int)Keys.Escape:
 					//Escape
 					btnCancel_Click(null,null);
 					e.Handled = true;

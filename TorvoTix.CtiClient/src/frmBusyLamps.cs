@@ -652,7 +652,7 @@ namespace TorvoTix.CtiClient
 						{
 							for (int i=0; i<this.m_blfPanels.Count; i++)
 							{
-								if (!((object)blfs).Equals(this.m_blfPanels[i]))
+								if (!blfs.Equals(this.m_blfPanels[i]))
 									((BLFPanel)this.m_blfPanels[i]).UpdateNote(entry);
 							}
 						}

@@ -500,7 +500,7 @@ namespace TorvoTix.CtiClient
                 {
                     // The status is updated before a possible removal, so the row always reflects
                     // the session's latest state.
-                    lbStatus.Items[i].Value = (object)StateStrings[session.State];
+                    lbStatus.Items[i].Value = StateStrings[session.State];
                     m_sessions[i] = session;
 
                     string source = session.Member.Name;
@@ -512,7 +512,7 @@ namespace TorvoTix.CtiClient
                             source = session.Member.Info;
                         }
                     }
-                    lbName.Items[i].Value = (object)source;
+                    lbName.Items[i].Value = source;
 
                     found = true;
                     if ((session.State == RtcSessionState.Disconnected) || (session.State == RtcSessionState.Idle))
@@ -570,7 +570,7 @@ namespace TorvoTix.CtiClient
 
                 if (session.SessionId == member.SessionId)
                 {
-                    lbStatus.Items[i].Value = (object)member.State.ToString();
+                    lbStatus.Items[i].Value = member.State.ToString();
                     break;
                 }
             }

@@ -197,7 +197,7 @@ namespace TorvoTix.CtiClient
             }
 
             //build the state descriptor array using the maximum number of presence states
-            for(PresenceStates iState = (PresenceStates)0; iState < PresenceStates.Unknown; iState++) {
+            for(PresenceStates iState = PresenceStates.InTheOffice; iState < PresenceStates.Unknown; iState++) {
                 PresenceStateDescriptor desc = new PresenceStateDescriptor();
                 desc.State = iState;
                 // Built-in states start enabled; user-defined ones stay off unless the server
