@@ -21,7 +21,7 @@ namespace RemoteObject
             // call the interface, then release that same slot. The index passed to
             // StartMethodExclusion and EndMethodExclusion must be identical, because releasing a
             // different slot would leave this one claimed.
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[37]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetCallInfoStateRedirectionId]))
             {
                 // When the slot cannot be claimed, the caller gets S_REMOTING_EXCLUSION instead of
                 // an interface result. The interface is not called at all in that case.
@@ -45,7 +45,7 @@ namespace RemoteObject
             
             // The slot is released only after the interface call has returned and rvResult is set.
             // On the refusal path it is never released, because it was never claimed.
-            EndMethodExclusion(methodsIsStateTellaViaBasic[37]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetCallInfoStateRedirectionId]);
             return;
         }
 
@@ -58,7 +58,7 @@ namespace RemoteObject
             out int rvResult)
         {
             // Uses slot 38; the matching release below must name the same index.
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[38]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.SetLoginOption]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -68,7 +68,7 @@ namespace RemoteObject
             rvResult = m_tellaViaBasic_interface.SetLoginOption(
                 loginOptionCode);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[38]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.SetLoginOption]);
             return;
         }
 
@@ -80,7 +80,7 @@ namespace RemoteObject
             out int pageNumber,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[42]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetDisplayPageDesiless]))
             {
                 // A refused call reports page 0, which a caller cannot tell apart from a real page
                 // 0 without checking rvResult first.
@@ -93,7 +93,7 @@ namespace RemoteObject
             rvResult = m_tellaViaBasic_interface.GetDisplayPageDesiless(
                 out pageNumber);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[42]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetDisplayPageDesiless]);
             return;
         }
 
@@ -115,7 +115,7 @@ namespace RemoteObject
             out int numRingsNoAnswer,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[43]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetForwardInfo]))
             {
                 // All ten outputs must be assigned on refusal. Addresses are empty strings and the
                 // counters are zero, so rvResult is the only reliable signal that nothing was
@@ -147,7 +147,7 @@ namespace RemoteObject
                 out addressOfDualRingExternal,
                 out numRingsNoAnswer);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[43]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetForwardInfo]);
             return;
         }
 
@@ -162,7 +162,7 @@ namespace RemoteObject
             // Slot 39 is used here, while the availability query below uses slot 40. Because they
             // are separate slots, a hook operation and an availability query hold different
             // exclusion entries.
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[39]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.PhoneOperateHook]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -172,7 +172,7 @@ namespace RemoteObject
             rvResult = m_tellaViaBasic_interface.PhoneOperateHook(
                 hookState);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[39]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.PhoneOperateHook]);
             return;
         }
 
@@ -183,7 +183,7 @@ namespace RemoteObject
             out int hookAvailability,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[40]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetPhoneOperateHookAvailability]))
             {
                 // A refused call reports availability 0 alongside S_REMOTING_EXCLUSION.
                 hookAvailability = 0;
@@ -195,7 +195,7 @@ namespace RemoteObject
             rvResult = m_tellaViaBasic_interface.GetPhoneOperateHookAvailability(
                 out hookAvailability);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[40]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetPhoneOperateHookAvailability]);
             return;
         }
 
@@ -209,7 +209,7 @@ namespace RemoteObject
             int buttonStatus,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[41]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.PhoneOperateKey]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -221,7 +221,7 @@ namespace RemoteObject
                 keyNumber,
                 buttonStatus);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[41]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.PhoneOperateKey]);
             return;
         }
 
@@ -234,7 +234,7 @@ namespace RemoteObject
             out String callerId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[44]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetStateIncomingCall]))
             {
                 // A refused call yields origin 0, trunk 0 and an empty caller id.
                 origin = 0;
@@ -250,7 +250,7 @@ namespace RemoteObject
                 out trunkNo,
                 out callerId);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[44]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetStateIncomingCall]);
             return;
         }
 
@@ -261,7 +261,7 @@ namespace RemoteObject
             out String extensionNumber,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[45]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetSipRegistExtensionNumber]))
             {
                 extensionNumber = "";
                 rvResult = S_REMOTING_EXCLUSION;
@@ -272,7 +272,7 @@ namespace RemoteObject
             rvResult = m_tellaViaBasic_interface.GetSipRegistExtensionNumber(
                 out extensionNumber);
             
-            EndMethodExclusion(methodsIsStateTellaViaBasic[45]);
+            EndMethodExclusion(methodsIsStateTellaViaBasic[(int)TellaViaBasicCallSeq.GetSipRegistExtensionNumber]);
             return;
         }
 
@@ -284,7 +284,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[10]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.ResetTerminal]))
             {
                 // The request id is 0 on refusal, so callers should not match 0 against later
                 // completion events.
@@ -297,7 +297,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.ResetTerminal(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[10]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.ResetTerminal]);
             return;
         }
 
@@ -308,7 +308,7 @@ namespace RemoteObject
             out String displayChar,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[11]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetDisplay]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 displayChar = "";
@@ -319,7 +319,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.PhoneGetDisplay(
                 out displayChar);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[11]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetDisplay]);
             return;
         }
 
@@ -332,7 +332,7 @@ namespace RemoteObject
             out int hookSwitchMode,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[13]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetHookSwitch]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 hookSwitchDev = 0;
@@ -345,7 +345,7 @@ namespace RemoteObject
                 out hookSwitchDev,
                 out hookSwitchMode);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[13]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetHookSwitch]);
             return;
         }
 
@@ -358,7 +358,7 @@ namespace RemoteObject
             out int color,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[14]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetLamp]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 lightPattern = 0;
@@ -372,7 +372,7 @@ namespace RemoteObject
                 out lightPattern,
                 out color);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[14]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetLamp]);
             return;
         }
 
@@ -384,7 +384,7 @@ namespace RemoteObject
             out int ringVolume,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[15]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetRing]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 ringMode = 0;
@@ -397,7 +397,7 @@ namespace RemoteObject
                 out ringMode,
                 out ringVolume);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[15]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetRing]);
             return;
         }
 
@@ -410,7 +410,7 @@ namespace RemoteObject
             out int volume,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[16]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetVolume]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 volume = 0;
@@ -422,7 +422,7 @@ namespace RemoteObject
                 hookSwitchDev,
                 out volume);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[16]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetVolume]);
             return;
         }
 
@@ -436,7 +436,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[17]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneButtonControl]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -449,7 +449,7 @@ namespace RemoteObject
                 buttonState,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[17]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneButtonControl]);
             return;
         }
 
@@ -464,7 +464,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[18]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetDisplay]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -478,7 +478,7 @@ namespace RemoteObject
                 data,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[18]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetDisplay]);
             return;
         }
 
@@ -492,7 +492,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[19]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetButtonInfo]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -506,7 +506,7 @@ namespace RemoteObject
                 exData,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[19]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetButtonInfo]);
             return;
         }
 
@@ -519,7 +519,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[20]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetHookSwitch]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -532,7 +532,7 @@ namespace RemoteObject
                 hookSwitch,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[20]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetHookSwitch]);
             return;
         }
 
@@ -547,7 +547,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[21]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetLamp]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -561,7 +561,7 @@ namespace RemoteObject
                 color,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[21]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetLamp]);
             return;
         }
 
@@ -575,7 +575,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[22]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetRing]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -589,7 +589,7 @@ namespace RemoteObject
                 ringType,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[22]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetRing]);
             return;
         }
 
@@ -602,7 +602,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[23]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetVolume]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -615,7 +615,7 @@ namespace RemoteObject
                 volume,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[23]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetVolume]);
             return;
         }
 
@@ -627,7 +627,7 @@ namespace RemoteObject
             int volume,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[0]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetVolume]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -638,7 +638,7 @@ namespace RemoteObject
                 item,
                 volume);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[0]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetVolume]);
             return;
         }
 
@@ -647,7 +647,7 @@ namespace RemoteObject
             out int volume,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[1]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetVolume]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 volume = 0;
@@ -659,7 +659,7 @@ namespace RemoteObject
                 item,
                 out volume);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[1]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetVolume]);
             return;
         }
 
@@ -671,7 +671,7 @@ namespace RemoteObject
             int enableEncryption,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[3]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetEncryption]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -681,7 +681,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.SetEncryption(
                 enableEncryption);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[3]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetEncryption]);
             return;
         }
 
@@ -692,7 +692,7 @@ namespace RemoteObject
             out int enableEncryption,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[2]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetEncryption]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 enableEncryption = 0;
@@ -703,7 +703,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetEncryption(
                 out enableEncryption);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[2]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetEncryption]);
             return;
         }
 
@@ -715,7 +715,7 @@ namespace RemoteObject
             String file,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[25]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetRtpReciveAlarmConfig]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -725,7 +725,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.SetRtpReciveAlarmConfig(
                 file);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[25]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetRtpReciveAlarmConfig]);
             return;
         }
 
@@ -737,7 +737,7 @@ namespace RemoteObject
             out String file,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[26]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetRtpReciveAlarmConfig]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 file = "";
@@ -748,7 +748,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetRtpReciveAlarmConfig(
                 out file);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[26]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetRtpReciveAlarmConfig]);
             return;
         }
 
@@ -761,7 +761,7 @@ namespace RemoteObject
             String getDirectory,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[7]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesInfo]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -772,7 +772,7 @@ namespace RemoteObject
                 saveDirectory,
                 getDirectory);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[7]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesInfo]);
             return;
         }
 
@@ -785,7 +785,7 @@ namespace RemoteObject
             String getDirectory,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[8]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesAuto]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -796,7 +796,7 @@ namespace RemoteObject
                 saveDirectory,
                 getDirectory);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[8]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesAuto]);
             return;
         }
 
@@ -813,7 +813,7 @@ namespace RemoteObject
             String getFileList,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[9]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesManual]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -828,7 +828,7 @@ namespace RemoteObject
                 getDirectory,
                 getFileList);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[9]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetFtpFilesManual]);
             return;
         }
 
@@ -838,7 +838,7 @@ namespace RemoteObject
         public void CoreTellaViaExpandGetCallingPartyList(
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[4]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetCallingPartyList]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -847,7 +847,7 @@ namespace RemoteObject
             // Core-YES
             rvResult = m_tellaViaExpand_interface.GetCallingPartyList();
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[4]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetCallingPartyList]);
             return;
         }
 
@@ -859,7 +859,7 @@ namespace RemoteObject
             String nickName,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[5]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetTermInfoListByNickName]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -869,7 +869,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetTermInfoListByNickName(
                 nickName);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[5]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetTermInfoListByNickName]);
             return;
         }
 
@@ -880,7 +880,7 @@ namespace RemoteObject
             String extensionNumber,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[6]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetTermInfoByExtensionNumber]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -890,7 +890,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetTermInfoByExtensionNumber(
                 extensionNumber);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[6]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetTermInfoByExtensionNumber]);
             return;
         }
 
@@ -901,7 +901,7 @@ namespace RemoteObject
             out int messageWaitLamp,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[24]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetMassageWaiting]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 messageWaitLamp = 0;
@@ -912,7 +912,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetMassageWaiting(
                 out messageWaitLamp);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[24]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetMassageWaiting]);
             return;
         }
 
@@ -927,7 +927,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[27]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetStatusMessages]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -941,7 +941,7 @@ namespace RemoteObject
                 buttonStates,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[27]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneSetStatusMessages]);
             return;
         }
 
@@ -954,7 +954,7 @@ namespace RemoteObject
             out int buttonStates,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[28]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetStatusMessages]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 phoneStates = 0;
@@ -969,7 +969,7 @@ namespace RemoteObject
                 out buttonModes,
                 out buttonStates);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[28]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetStatusMessages]);
             return;
         }
 
@@ -982,7 +982,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[29]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneDisplayControl]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -995,7 +995,7 @@ namespace RemoteObject
                 row,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[29]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneDisplayControl]);
             return;
         }
 
@@ -1010,7 +1010,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[30]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneLampControl]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1024,7 +1024,7 @@ namespace RemoteObject
                 keyNumber,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[30]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneLampControl]);
             return;
         }
 
@@ -1039,7 +1039,7 @@ namespace RemoteObject
             out object exData,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[12]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetButtonInfo]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 keyNumber = null;
@@ -1054,7 +1054,7 @@ namespace RemoteObject
                 out functionNumber,
                 out exData);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[12]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.PhoneGetButtonInfo]);
             return;
         }
 
@@ -1066,7 +1066,7 @@ namespace RemoteObject
             out int status,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[31]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetRtpEncryptionStatus]))
             {
                 status = 0;
                 rvResult = S_REMOTING_EXCLUSION;
@@ -1077,7 +1077,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.GetRtpEncryptionStatus(
                 out status);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[31]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetRtpEncryptionStatus]);
             return;
         }
 
@@ -1089,7 +1089,7 @@ namespace RemoteObject
             int keyType,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[32]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.InstallConsolePKey]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1099,7 +1099,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.InstallConsolePKey(
                 keyType);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[32]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.InstallConsolePKey]);
             return;
         }
 
@@ -1109,7 +1109,7 @@ namespace RemoteObject
         public void CoreTellaViaExpandUninstallConsolePKey(
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[33]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.UninstallConsolePKey]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1118,7 +1118,7 @@ namespace RemoteObject
             // Core-YES
             rvResult = m_tellaViaExpand_interface.UninstallConsolePKey();
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[33]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.UninstallConsolePKey]);
             return;
         }
 
@@ -1129,7 +1129,7 @@ namespace RemoteObject
             int keyType,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[34]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.InstallOptionPKey]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1139,14 +1139,14 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.InstallOptionPKey(
                 keyType);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[34]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.InstallOptionPKey]);
             return;
         }
 
         public void CoreTellaViaExpandUninstallOptionPKey(
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[35]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.UninstallOptionPKey]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1155,7 +1155,7 @@ namespace RemoteObject
             // Core-YES
             rvResult = m_tellaViaExpand_interface.UninstallOptionPKey();
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[35]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.UninstallOptionPKey]);
             return;
         }
 
@@ -1166,7 +1166,7 @@ namespace RemoteObject
             int talkMode,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[36]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetTalkMode]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1176,7 +1176,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpand_interface.SetTalkMode(
                 talkMode);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[36]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.SetTalkMode]);
             return;
         }
 
@@ -1187,7 +1187,7 @@ namespace RemoteObject
         public void CoreTellaViaExpandGetSystemDateTime(
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[37]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetSystemDateTime]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1196,7 +1196,7 @@ namespace RemoteObject
             // Core-YES
             rvResult = m_tellaViaExpand_interface.GetSystemDateTime();
             
-            EndMethodExclusion(methodsIsStateTellaViaExpand[37]);
+            EndMethodExclusion(methodsIsStateTellaViaExpand[(int)methodNumbersTellaViaExpand.GetSystemDateTime]);
             return;
         }
 
@@ -1208,7 +1208,7 @@ namespace RemoteObject
             int deviceId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[0]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SelectAudioDevice]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1218,7 +1218,7 @@ namespace RemoteObject
             rvResult = m_cygUsbDevCtrl_interface.SelectAudioDevice(
                 deviceId);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[0]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SelectAudioDevice]);
             return;
         }
 
@@ -1230,7 +1230,7 @@ namespace RemoteObject
             out object deviceName,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[1]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetAudioDeviceList]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 deviceId = null;
@@ -1243,7 +1243,7 @@ namespace RemoteObject
                 out deviceId,
                 out deviceName);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[1]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetAudioDeviceList]);
             return;
         }
 
@@ -1255,7 +1255,7 @@ namespace RemoteObject
             int deviceId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[2]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SelectSpecialAudioDevice]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 return;
@@ -1265,7 +1265,7 @@ namespace RemoteObject
             rvResult = m_cygUsbDevCtrl_interface.SelectSpecialAudioDevice(
                 deviceId);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[2]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SelectSpecialAudioDevice]);
             return;
         }
 
@@ -1274,7 +1274,7 @@ namespace RemoteObject
             out object deviceName,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[3]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetSpecialAudioDeviceList]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 deviceId = null;
@@ -1287,7 +1287,7 @@ namespace RemoteObject
                 out deviceId,
                 out deviceName);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[3]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetSpecialAudioDeviceList]);
             return;
         }
 
@@ -1299,7 +1299,7 @@ namespace RemoteObject
             object configList,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[4]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SetSpecialAudioDeviceConfig]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 configList = null;
@@ -1310,7 +1310,7 @@ namespace RemoteObject
             rvResult = m_cygUsbDevCtrl_interface.SetSpecialAudioDeviceConfig(
                 configList);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[4]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.SetSpecialAudioDeviceConfig]);
             return;
         }
 
@@ -1321,7 +1321,7 @@ namespace RemoteObject
             out object configList,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[5]))
+            if (!StartMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetSpecialAudioDeviceConfig]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 configList = null;
@@ -1332,7 +1332,7 @@ namespace RemoteObject
             rvResult = m_cygUsbDevCtrl_interface.GetSpecialAudioDeviceConfig(
                 out configList);
             
-            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[5]);
+            EndMethodExclusion(methodsIsStateCygUsbDevCtrl[(int)methodNumbersCygUsbDevCtrl.GetSpecialAudioDeviceConfig]);
             return;
         }
 
@@ -1344,7 +1344,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[0]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.InitializeVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1355,7 +1355,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.InitializeVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[0]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.InitializeVm]);
             return;
         }
 
@@ -1367,7 +1367,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[1]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetEventVmBox]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1379,7 +1379,7 @@ namespace RemoteObject
                 boxNo,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[1]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetEventVmBox]);
             return;
         }
 
@@ -1387,7 +1387,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[2]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmBoxCounts]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1398,7 +1398,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.GetVmBoxCounts(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[2]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmBoxCounts]);
             return;
         }
 
@@ -1410,7 +1410,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[3]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmBoxLists]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1422,7 +1422,7 @@ namespace RemoteObject
                 type,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[3]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmBoxLists]);
             return;
         }
 
@@ -1430,7 +1430,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[4]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.ShutdownVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1441,7 +1441,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.ShutdownVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[4]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.ShutdownVm]);
             return;
         }
         /// <summary>
@@ -1453,7 +1453,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[5]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartCallRecordingVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1464,7 +1464,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.StartCallRecordingVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[5]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartCallRecordingVm]);
             return;
         }
 
@@ -1473,7 +1473,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[6]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetCallRecordingVmBox]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1485,7 +1485,7 @@ namespace RemoteObject
                 boxNo,
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[6]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetCallRecordingVmBox]);
             return;
         }
 
@@ -1493,7 +1493,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[7]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopCallRecordingVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1504,7 +1504,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.StopCallRecordingVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[7]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopCallRecordingVm]);
             return;
         }
 
@@ -1515,7 +1515,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[8]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PauseVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1526,7 +1526,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.PauseVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[8]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PauseVm]);
             return;
         }
 
@@ -1534,7 +1534,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[9]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.RestartVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1545,7 +1545,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.RestartVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[9]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.RestartVm]);
             return;
         }
 
@@ -1556,7 +1556,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[10]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CancelVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1567,7 +1567,7 @@ namespace RemoteObject
             rvResult = m_tellaViaExpSystemVm_interface.CancelVm(
                 out requestId);
             
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[10]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CancelVm]);
             return;
         }
 
@@ -1581,7 +1581,7 @@ namespace RemoteObject
             out int requestId,
             out int rvResult)
         {
-            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[11]))
+            if (!StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.OpenVm]))
             {
                 rvResult = S_REMOTING_EXCLUSION;
                 requestId = 0;
@@ -1594,7 +1594,7 @@ namespace RemoteObject
                 password,
                 out requestId);
 
-            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[11]);
+            EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.OpenVm]);
             return;
         }
     }

@@ -26,7 +26,7 @@ namespace RemoteObject
 			// without reaching the COM component. Each method owns one fixed index, and no two
 			// methods shown here share one. Giving an index to a second method would make those
 			// two methods block each other.
-			if(!StartMethodExclusion(methodsIsStateCygVideo[6]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartVideoSessionRequest]))
 			{
 				// C# requires every out parameter to be assigned before returning. On the
 				// exclusion path the handle is therefore set to an empty string, and callers must
@@ -43,7 +43,7 @@ namespace RemoteObject
 			// The slot is released only after the COM call has returned, so it covers the whole
 			// call. Moving this line above the call would let a second caller enter while the
 			// first is still inside the component.
-			EndMethodExclusion(methodsIsStateCygVideo[6]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartVideoSessionRequest]);
 		}
 
 
@@ -58,7 +58,7 @@ namespace RemoteObject
 															  ,int			showWindowHeight
 															  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[7]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.AnswerStartVideoSessionRequest]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
@@ -66,40 +66,40 @@ namespace RemoteObject
 
 
 			rvResult		= m_cygVideo_interface.AnswerStartVideoSessionRequest(conferenceHandle,answerParticipant,showWindowHandle,showWindowWidth,showWindowHeight);
-			EndMethodExclusion(methodsIsStateCygVideo[7]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.AnswerStartVideoSessionRequest]);
 		}
 
 		public void CoreCygVideoSendVideoOn(String		conferenceHandle
 										   ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[8]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SendVideoOn]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SendVideoOn(conferenceHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[8]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SendVideoOn]);
 		}
 
 		public void CoreCygVideoSendVideoOff(String		conferenceHandle
 											,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[9]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SendVideoOff]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SendVideoOff(conferenceHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[9]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SendVideoOff]);
 		}
 
 		public void CoreCygVideoGetVideoSendingState(String		conferenceHandle
 													,out	int			videoSendingState //out
 													,out	int			rvResult)  { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[10]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSendingState]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				// On the exclusion path, zero is written to satisfy out assignment. It cannot be
@@ -109,7 +109,7 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetVideoSendingState(conferenceHandle,out videoSendingState);
-			EndMethodExclusion(methodsIsStateCygVideo[10]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSendingState]);
 		}
 
 
@@ -117,7 +117,7 @@ namespace RemoteObject
 												   ,out	Object		videoConferenceStateList //out
 												   ,out	int			rvResult)  { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[11]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionList]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				// On the exclusion path, the list outputs are null rather than empty arrays.
@@ -130,14 +130,14 @@ namespace RemoteObject
 			// Both lists come back as untyped Objects from COM Interop. The handle list and the
 			// state list are filled together by one call.
 			rvResult		= m_cygVideo_interface.GetVideoSessionList(out videoConferenceHandleList,out videoConferenceStateList);
-			EndMethodExclusion(methodsIsStateCygVideo[11]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionList]);
 		}
 
 		public void CoreCygVideoGetVideoSessionState(String		conferenceHandle
 													,out	int			videoConferenceState //out
 													,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[12]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionState]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				videoConferenceState = 0;
@@ -145,7 +145,7 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetVideoSessionState(conferenceHandle,out videoConferenceState);
-			EndMethodExclusion(methodsIsStateCygVideo[12]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionState]);
 		}
 
 
@@ -156,7 +156,7 @@ namespace RemoteObject
 																 ,out	String		partnerIpAddress //out
 																 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[13]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionPartnerInformation]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				// On the exclusion path, all four partner outputs are set to empty or zero
@@ -169,13 +169,13 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetVideoSessionPartnerInformation(conferenceHandle,out partnerNickname,out partnerTerminal,out partnerExtension,out partnerIpAddress);
-			EndMethodExclusion(methodsIsStateCygVideo[13]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionPartnerInformation]);
 		}
 
 		public void CoreCygVideoGetMyVideoMirrorSetting(out	int		mirrorShowSetting //out
 													   ,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[14]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoMirrorSetting]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				mirrorShowSetting = 0;
@@ -183,26 +183,26 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetMyVideoMirrorSetting(out mirrorShowSetting);
-			EndMethodExclusion(methodsIsStateCygVideo[14]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoMirrorSetting]);
 		}
 
 		public void CoreCygVideoSetMyVideoMirrorSetting(int		mirrorShowSetting
 													   ,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[15]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMyVideoMirrorSetting]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetMyVideoMirrorSetting(mirrorShowSetting);
-			EndMethodExclusion(methodsIsStateCygVideo[15]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMyVideoMirrorSetting]);
 		}
 
 		public void CoreCygVideoGetMyVideoPauseStatus(out	int		pauseStatus //out
 													 ,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[16]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoPauseStatus]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				pauseStatus = 0;
@@ -210,20 +210,20 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetMyVideoPauseStatus(out pauseStatus);
-			EndMethodExclusion(methodsIsStateCygVideo[16]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoPauseStatus]);
 		}
 
 		public void CoreCygVideoPauseMyVideo(int		pauseStatus
 											,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[17]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.PauseMyVideo]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.PauseMyVideo(pauseStatus);
-			EndMethodExclusion(methodsIsStateCygVideo[17]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.PauseMyVideo]);
 		}
 
 		public void CoreCygVideoGetVideoSessionShowSetting(String		conferenceHandle 
@@ -232,7 +232,7 @@ namespace RemoteObject
 														  ,out	int			showWindowHeight //out
 														  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[18]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionShowSetting]))
 			{
 				rvResult	= S_REMOTING_EXCLUSION;				
 				// On the exclusion path, the handle and size outputs are zeroed. A zero handle
@@ -244,7 +244,7 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetVideoSessionShowSetting(conferenceHandle,out showWindowHandle,out showWindowWidth,out showWindowHeight);
-			EndMethodExclusion(methodsIsStateCygVideo[18]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoSessionShowSetting]);
 		}
 
 		public void CoreCygVideoSetVideoSessionShowSetting(String		conferenceHandle 
@@ -253,14 +253,14 @@ namespace RemoteObject
 														  ,int			showWindowHeight
 														  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[19]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetVideoSessionShowSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetVideoSessionShowSetting(conferenceHandle,showWindowHandle,showWindowWidth,showWindowHeight);
-			EndMethodExclusion(methodsIsStateCygVideo[19]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetVideoSessionShowSetting]);
 		}
 
 		public void CoreCygVideoGetMyVideoShowSetting(String		myVideoHandle 
@@ -269,7 +269,7 @@ namespace RemoteObject
 													 ,out	int			showWindowHeight //out
 													 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[20]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoShowSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;			
 				showWindowHandle = 0;
@@ -279,7 +279,7 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetMyVideoShowSetting(myVideoHandle,out showWindowHandle,out showWindowWidth,out showWindowHeight);
-			EndMethodExclusion(methodsIsStateCygVideo[20]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoShowSetting]);
 		}
 
 		public void CoreCygVideoSetMyVideoShowSetting(String		myVideoHandle 
@@ -288,21 +288,21 @@ namespace RemoteObject
 													 ,int			showWindowHeight
 													 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[21]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMyVideoShowSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetMyVideoShowSetting(myVideoHandle,showWindowHandle,showWindowWidth,showWindowHeight);
-			EndMethodExclusion(methodsIsStateCygVideo[21]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMyVideoShowSetting]);
 		}
 
 		public void CoreCygVideoGetSendVideoRateSetting(out	int		frameRate //out
 													   ,out	int		bitRate //out
 													   ,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[22]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetSendVideoRateSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// On the exclusion path, both rates are zeroed. Check rvResult before treating
@@ -313,27 +313,27 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetSendVideoRateSetting(out frameRate,out bitRate);
-			EndMethodExclusion(methodsIsStateCygVideo[22]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetSendVideoRateSetting]);
 		}
 
 		public void CoreCygVideoSetSendVideoRateSetting(int		frameRate 
 													   ,int		bitRate
 													   ,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[23]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetSendVideoRateSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetSendVideoRateSetting(frameRate,bitRate);
-			EndMethodExclusion(methodsIsStateCygVideo[23]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetSendVideoRateSetting]);
 		}
 
 		public void CoreCygVideoGetUseVideoCaptureDevice(out	String		videoCaptureDeviceName //out
 														,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[24]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetUseVideoCaptureDevice]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// On the exclusion path, the device name is set to an empty string. It does not
@@ -343,26 +343,26 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetUseVideoCaptureDevice(out videoCaptureDeviceName);
-			EndMethodExclusion(methodsIsStateCygVideo[24]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetUseVideoCaptureDevice]);
 		}
 
 		public void CoreCygVideoSetUseVideoCaptureDevice(String		videoCaptureDeviceName 
 														,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[25]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetUseVideoCaptureDevice]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetUseVideoCaptureDevice(videoCaptureDeviceName);
-			EndMethodExclusion(methodsIsStateCygVideo[25]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetUseVideoCaptureDevice]);
 		}
 
 		public void CoreCygVideoGetVideoCaptureDeviceList(out	Object		videoCaptureDeviceName //out
 														 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[26]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoCaptureDeviceList]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// On the exclusion path, the device list is set to null. Otherwise it is the
@@ -372,13 +372,13 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetVideoCaptureDeviceList(out videoCaptureDeviceName);
-			EndMethodExclusion(methodsIsStateCygVideo[26]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetVideoCaptureDeviceList]);
 		}
 
 		public void CoreCygVideoGetMemberInfoRelayInitialSetting(out	int		relayMode //out
 																,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[27]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMemberInfoRelayInitialSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				relayMode = 0;
@@ -386,20 +386,20 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetMemberInfoRelayInitialSetting(out relayMode);
-			EndMethodExclusion(methodsIsStateCygVideo[27]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMemberInfoRelayInitialSetting]);
 		}
 
 		public void CoreCygVideoSetMemberInfoRelayInitialSetting(int		relayMode
 																,out	int		rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[28]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMemberInfoRelayInitialSetting]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.SetMemberInfoRelayInitialSetting(relayMode);
-			EndMethodExclusion(methodsIsStateCygVideo[28]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.SetMemberInfoRelayInitialSetting]);
 		}
 
 		/// <summary>
@@ -410,7 +410,7 @@ namespace RemoteObject
 												  ,out	int			relayMode //out
 												  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[29]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMemberInfoRelay]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				relayMode = 0;
@@ -418,21 +418,21 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetMemberInfoRelay(conferenceHandleint,out relayMode);
-			EndMethodExclusion(methodsIsStateCygVideo[29]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMemberInfoRelay]);
 		}
 
 		public void CoreCygVideoChangeMemberInfoRelay(String		conferenceHandleint  
 													 ,int			relayMode
 													 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[30]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ChangeMemberInfoRelay]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygVideo_interface.ChangeMemberInfoRelay(conferenceHandleint,relayMode);
-			EndMethodExclusion(methodsIsStateCygVideo[30]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ChangeMemberInfoRelay]);
 		}
 
 		/// <summary>
@@ -447,7 +447,7 @@ namespace RemoteObject
 														  ,out	Object		signalingPortNumberList //out
 														  ,out	int			rvResult)  { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygVideo[31]))
+			if(!StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetIndirectVideoMemberList]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// Every list output is nulled because out parameters must be assigned on this
@@ -462,7 +462,7 @@ namespace RemoteObject
 			}
 
 			rvResult		= m_cygVideo_interface.GetIndirectVideoMemberList(out videoClientHandleList,out nicknameList,out terminalList,out extensionList,out ipAddressList,out signalingPortNumberList);
-			EndMethodExclusion(methodsIsStateCygVideo[31]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetIndirectVideoMemberList]);
 		}
 
 
@@ -473,84 +473,84 @@ namespace RemoteObject
 
 			// Presence uses its own exclusion table, starting at index 0. Its indices do not
 			// collide with the video ones because the tables are separate.
-			if(!StartMethodExclusion(methodsIsStateCygPresence[0]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.SetPresenceRealtimeUpdate]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.SetPresenceRealtimeUpdate(setRealtimeUpdate);
-			EndMethodExclusion(methodsIsStateCygPresence[0]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.SetPresenceRealtimeUpdate]);
 		}
 
 		public void CoreCygPresenceGetPresenceUpdate(String		nickName
 													,String		extensionNumber
 													,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygPresence[1]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.GetPresenceUpdate]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.GetPresenceUpdate(nickName,extensionNumber);
-			EndMethodExclusion(methodsIsStateCygPresence[1]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.GetPresenceUpdate]);
 		}
 
 		public void CoreCygPresenceAddToBuddyList(String		nickName
 												 ,String		extensionNumber
 												 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygPresence[2]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.AddToBuddyList]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.AddToBuddyList(nickName,extensionNumber);
-			EndMethodExclusion(methodsIsStateCygPresence[2]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.AddToBuddyList]);
 		}
 
 		public void CoreCygPresenceDeleteBuddyList(String		nickName
 												  ,String		extensionNumber
 												  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygPresence[3]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.DeleteBuddyList]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.DeleteBuddyList(nickName,extensionNumber);
-			EndMethodExclusion(methodsIsStateCygPresence[3]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.DeleteBuddyList]);
 		}
 
 
 		public void CoreCygPresenceChangeSubStatus(String		subStatus
 												  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygPresence[4]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.ChangeSubStatus]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.ChangeSubStatus(subStatus);
-			EndMethodExclusion(methodsIsStateCygPresence[4]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.ChangeSubStatus]);
 		}
 
 
 		public void CoreCygPresenceChangeComment(String		comment
 												,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygPresence[5]))
+			if(!StartMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.ChangeComment]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult		= m_cygPresence_interface.ChangeComment(comment);
-			EndMethodExclusion(methodsIsStateCygPresence[5]);
+			EndMethodExclusion(methodsIsStateCygPresence[(int)methodNumbersCygPresence.ChangeComment]);
 		}
 
 
@@ -559,48 +559,48 @@ namespace RemoteObject
 		public void CoreCygLicenseLicenseInfoCheck(out	int			rvResult) { //out
 
 			// Licence calls use a separate exclusion table, with indices 0 to 3.
-			if(!StartMethodExclusion(methodsIsStateCygLicense[0]))
+			if(!StartMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.LicenseInfoCheck]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygLicense_interface.LicenseInfoCheck();
-			EndMethodExclusion(methodsIsStateCygLicense[0]);
+			EndMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.LicenseInfoCheck]);
 		}
 
 		public void CoreCygLicenseActivate(int			featureCode
 										  ,int			activateNumber
 										  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygLicense[1]))
+			if(!StartMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.Activate]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygLicense_interface.Activate(featureCode,activateNumber);
-			EndMethodExclusion(methodsIsStateCygLicense[1]);
+			EndMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.Activate]);
 		}
 
 		public void CoreCygLicenseDeActivate(int			featureCode
 											,int			deActivateNumber
 											,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygLicense[2]))
+			if(!StartMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.DeActivate]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygLicense_interface.DeActivate(featureCode,deActivateNumber);
-			EndMethodExclusion(methodsIsStateCygLicense[2]);
+			EndMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.DeActivate]);
 		}
 
 		public void CoreCygLicenseGetLicenseDeleteCodeOnlyTapi(out	String		licenseDeleteCode //out
 															  ,out	int			rvResult)  { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygLicense[3]))
+			if(!StartMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.GetLicenseDeleteCodeOnlyTapi]))
 			{
 				// On the exclusion path, the delete code is set to an empty string before
 				// returning, so callers must rely on rvResult rather than on the code being empty.
@@ -610,7 +610,7 @@ namespace RemoteObject
 			}
 
 			rvResult			= m_cygLicense_interface.GetLicenseDeleteCodeOnlyTapi(out licenseDeleteCode);
-			EndMethodExclusion(methodsIsStateCygLicense[3]);
+			EndMethodExclusion(methodsIsStateCygLicense[(int)methodNumbersCygLicense.GetLicenseDeleteCodeOnlyTapi]);
 		}
 
 		
@@ -621,27 +621,27 @@ namespace RemoteObject
 
 			// Data conference calls use their own exclusion table, with indices 0 to 12 in
 			// declaration order.
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[0]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Initialize]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.Initialize(selectedLanguage,licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygDataConference[0]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Initialize]);
 		}
 
 		public void CoreCygDataConferenceShutdown(int			licenseRelease
 												 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[1]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Shutdown]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.Shutdown(licenseRelease);
-			EndMethodExclusion(methodsIsStateCygDataConference[1]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Shutdown]);
 		}
 
 		public void CoreCygDataConferenceOpen(Object		myIpAddress
@@ -654,7 +654,7 @@ namespace RemoteObject
 											 ,int			yPos
 											 ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[2]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Open]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
@@ -663,33 +663,33 @@ namespace RemoteObject
 			// The address and port arguments are untyped Objects and are passed straight to the
 			// component without conversion here.
 			rvResult			= m_cygDataConference_interface.Open(myIpAddress,mySignalingPort,requestExtension,requestIpAddress,requestSignalingPort,requestStatus,xPos,yPos);
-			EndMethodExclusion(methodsIsStateCygDataConference[2]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Open]);
 		}
 
 		public void CoreCygDataConferenceClose(out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[3]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Close]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.Close();
-			EndMethodExclusion(methodsIsStateCygDataConference[3]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Close]);
 		}
 
 		public void CoreCygDataConferenceReplyToInvite(String		gId
 													  ,int			answer
 													  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[4]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.ReplyToInvite]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.ReplyToInvite(gId,answer);
-			EndMethodExclusion(methodsIsStateCygDataConference[4]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.ReplyToInvite]);
 		}
 
 		public void CoreCygDataConferenceAddMember(Object		myIpAddress
@@ -700,7 +700,7 @@ namespace RemoteObject
 												  ,Object		requestStatus
 												  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[5]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.AddMember]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
@@ -708,50 +708,50 @@ namespace RemoteObject
 
 			// The arguments follow the same order as in Open, without the window position.
 			rvResult			= m_cygDataConference_interface.AddMember(myIpAddress,mySignalingPort,requestExtension,requestIpAddress,requestSignalingPort,requestStatus);
-			EndMethodExclusion(methodsIsStateCygDataConference[5]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.AddMember]);
 		}
 
 		public void CoreCygDataConferenceLeave(out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[6]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Leave]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.Leave();
-			EndMethodExclusion(methodsIsStateCygDataConference[6]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.Leave]);
 		}
 
 		public void CoreCygDataConferenceGetMemberList(out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[7]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMemberList]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.GetMemberList();
-			EndMethodExclusion(methodsIsStateCygDataConference[7]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMemberList]);
 		}
 
 		public void CoreCygDataConferenceSetMyUserName(String		myUserName
 													  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[8]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetMyUserName]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.SetMyUserName(myUserName);
-			EndMethodExclusion(methodsIsStateCygDataConference[8]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetMyUserName]);
 		}
 
 		public void CoreCygDataConferenceGetMyUserName(out	String		myUserName //out
 													  ,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[9]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMyUserName]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// On the exclusion path, the user name is set to an empty string, so callers must
@@ -761,13 +761,13 @@ namespace RemoteObject
 			}
 
 			rvResult			= m_cygDataConference_interface.GetMyUserName(out myUserName);
-			EndMethodExclusion(methodsIsStateCygDataConference[9]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMyUserName]);
 		}
 
 		public void CoreCygDataConferenceGetMyStatus(out	int			myStatus //out
 													,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[10]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMyStatus]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				// On the exclusion path, the status is set to zero, so callers must check rvResult
@@ -777,33 +777,33 @@ namespace RemoteObject
 			}
 
 			rvResult			= m_cygDataConference_interface.GetMyStatus(out myStatus);
-			EndMethodExclusion(methodsIsStateCygDataConference[10]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.GetMyStatus]);
 		}
 
 		public void CoreCygDataConferenceSetLanguagePath(String		languagePath
 														,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[11]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetLanguagePath]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.SetLanguagePath(languagePath);
-			EndMethodExclusion(methodsIsStateCygDataConference[11]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetLanguagePath]);
 		}
 
 		public void CoreCygDataConferenceSetHelpPath(String		helpPath
 													,out	int			rvResult) { //out
 
-			if(!StartMethodExclusion(methodsIsStateCygDataConference[12]))
+			if(!StartMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetHelpPath]))
 			{
 				rvResult		= S_REMOTING_EXCLUSION;
 				return;
 			}
 
 			rvResult			= m_cygDataConference_interface.SetHelpPath(helpPath);
-			EndMethodExclusion(methodsIsStateCygDataConference[12]);
+			EndMethodExclusion(methodsIsStateCygDataConference[(int)methodNumbersCygDataConference.SetHelpPath]);
 		}
 		#endregion
 

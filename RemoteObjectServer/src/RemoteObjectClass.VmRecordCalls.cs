@@ -18,7 +18,7 @@ namespace RemoteObject
 			// Each method owns one slot in its group's exclusion array. The slot passed to
 			// StartMethodExclusion must be the same one passed to EndMethodExclusion below;
 			// otherwise one slot stays held and another is released.
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[12]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetVmBox]) == false) {
 				// C# requires every out parameter to be set before returning. On the busy path
 				// this also gives the remote caller a known value, because .NET Remoting sends out
 				// parameters back to it.
@@ -31,7 +31,7 @@ namespace RemoteObject
 			// The exclusion is released only after the component call has returned, so a
 			// conflicting call is refused for the whole time the component is working.
 			rvResult = m_tellaViaExpSystemVm_interface.SetVmBox(boxNo, password, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[12]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetVmBox]);
 			return;
 		}
 
@@ -41,13 +41,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmCloseVm(out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[13]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CloseVm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.CloseVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[13]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CloseVm]);
 			return;
 		}
 
@@ -57,13 +57,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmGetVmMessageCounts(out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[14]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageCounts]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageCounts(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[14]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageCounts]);
 			return;
 		}
 
@@ -72,13 +72,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmGetVmMessageLists(int messageNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[15]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageLists]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageLists(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[15]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageLists]);
 			return;
 		}
 
@@ -87,37 +87,37 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmStartMessageRecordingVm(int type, String boxNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[16]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartMessageRecordingVm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.StartMessageRecordingVm(type, boxNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[16]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartMessageRecordingVm]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmStopMessageRecordingVm(out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[17]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopMessageRecordingVm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.StopMessageRecordingVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[17]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopMessageRecordingVm]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmPlayVmMessage(int messageNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[18]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[18]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessage]);
 			return;
 		}
 
@@ -127,13 +127,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmPlayVmMessageFastForward(int step, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[19]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageFastForward]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageFastForward(step, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[19]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageFastForward]);
 			return;
 		}
 
@@ -142,13 +142,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmPlayVmMessageRewind(int step, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[20]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageRewind]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageRewind(step, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[20]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageRewind]);
 			return;
 		}
 
@@ -157,13 +157,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmDeleteVmMessage(int messageNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[21]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.DeleteVmMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.DeleteVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[21]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.DeleteVmMessage]);
 			return;
 		}
 
@@ -172,61 +172,61 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpSystemVmTransferVmMessage(int messageNo, String boxNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[22]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.TransferVmMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.TransferVmMessage(messageNo, boxNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[22]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.TransferVmMessage]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmAddCommentToCallRecordingVm(out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[23]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.AddCommentToCallRecordingVm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.AddCommentToCallRecordingVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[23]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.AddCommentToCallRecordingVm]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmSetSaveVmMessage(int messageNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[24]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetSaveVmMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.SetSaveVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[24]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetSaveVmMessage]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmSetNewVmMessage(int messageNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[25]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetNewVmMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.SetNewVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[25]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetNewVmMessage]);
 			return;
 		}
 
 		public void CoreTellaViaExpSystemVmSetActiveGreetingVm(int greetingNo, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[26]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetActiveGreetingVm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpSystemVm_interface.SetActiveGreetingVm(greetingNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[26]);
+			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetActiveGreetingVm]);
 			return;
 		}
 
@@ -238,37 +238,37 @@ namespace RemoteObject
 		{
 			// A busy refusal returns before LoginAcd is called, so nothing is sent to the
 			// component.
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[0]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LoginAcd]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.LoginAcd(loginId, aicCode, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[0]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LoginAcd]);
 			return;
 		}
 
 		public void CoreTellaViaExpAcdLogoutAcd(out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[1]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LogoutAcd]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.LogoutAcd(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[1]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LogoutAcd]);
 			return;
 		}
 
 		public void CoreTellaViaExpAcdSetAcdStatus(int state, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[2]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.SetAcdStatus]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.SetAcdStatus(state, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[2]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.SetAcdStatus]);
 			return;
 		}
 
@@ -277,25 +277,25 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpAcdAcdEmergencyCall(int controlMode, String information, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[3]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdEmergencyCall]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.AcdEmergencyCall(controlMode, information, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[3]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdEmergencyCall]);
 			return;
 		}
 
 		public void CoreTellaViaExpAcdAcdMonitor(String number, out int requestId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[4]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdMonitor]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				requestId = 0;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.AcdMonitor(number, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[4]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdMonitor]);
 			return;
 		}
 
@@ -306,12 +306,12 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpAcdGetAcdStatus(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[5]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.GetAcdStatus]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.GetAcdStatus();
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[5]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.GetAcdStatus]);
 			return;
 		}
 
@@ -320,12 +320,12 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreTellaViaExpAcdInitializeAcd(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[6]) == false) {
+			if (StartMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.InitializeAcd]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_tellaViaExpAcd_interface.InitializeAcd();
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[6]);
+			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.InitializeAcd]);
 			return;
 		}
 
@@ -335,12 +335,12 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordSetLiveRecConfirmToneSwitch(int confirmSwitch, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[0]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneSwitch]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetLiveRecConfirmToneSwitch(confirmSwitch);
-			EndMethodExclusion(methodsIsStateCygRecord[0]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneSwitch]);
 			return;
 		}
 
@@ -350,13 +350,13 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordGetLiveRecConfirmToneSwitch(out int confirmSwitch, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[1]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneSwitch]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				confirmSwitch = 0;
 				return;
 			}
 			rvResult = m_cygRecord_interface.GetLiveRecConfirmToneSwitch(out confirmSwitch);
-			EndMethodExclusion(methodsIsStateCygRecord[1]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneSwitch]);
 			return;
 		}
 
@@ -366,14 +366,14 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordStartRec(out int recordingTrack, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[2]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StartRec]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				// Track 0 is only a placeholder for the refused case. Read rvResult first.
 				recordingTrack = 0;
 				return;
 			}
 			rvResult = m_cygRecord_interface.StartRec(out recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[2]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StartRec]);
 			return;
 		}
 
@@ -382,45 +382,45 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordStopRec(int recordingTrack, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[3]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRec]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.StopRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[3]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRec]);
 			return;
 		}
 
 		public void CoreCygRecordSuspendRec(int recordingTrack, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[4]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SuspendRec]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SuspendRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[4]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SuspendRec]);
 			return;
 		}
 
 		public void CoreCygRecordPlayRecordFile(String path, String fileName, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[5]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayRecordFile]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.PlayRecordFile(path, fileName);
-			EndMethodExclusion(methodsIsStateCygRecord[5]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayRecordFile]);
 			return;
 		}
 
 		public void CoreCygRecordStopRecordFile(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[6]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRecordFile]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.StopRecordFile();
-			EndMethodExclusion(methodsIsStateCygRecord[6]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRecordFile]);
 			return;
 		}
 
@@ -430,12 +430,12 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordMakeRecordFile(int recordingTrack, String path, String name, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[7]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.MakeRecordFile]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.MakeRecordFile(recordingTrack, path, name);
-			EndMethodExclusion(methodsIsStateCygRecord[7]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.MakeRecordFile]);
 			return;
 		}
 
@@ -447,7 +447,7 @@ namespace RemoteObject
 		{
 			// This method holds slot 22, which lies outside the 0 to 21 run used by the methods
 			// around it.
-			if (StartMethodExclusion(methodsIsStateCygRecord[22]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				file = "";
 				return;
@@ -456,41 +456,41 @@ namespace RemoteObject
 			file = "";
 			int m_cygRecord_interface_out_args_0 = 0;
 			rvResult = m_cygRecord_interface_out_args_0;
-			EndMethodExclusion(methodsIsStateCygRecord[22]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]);
 			return;
 		}
 
 		public void CoreCygRecordSetRecordType(int formatType, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[8]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordType]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetRecordType(formatType);
-			EndMethodExclusion(methodsIsStateCygRecord[8]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordType]);
 			return;
 		}
 
 		public void CoreCygRecordGetRecordType(out int formatType, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[9]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordType]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				formatType = 0;
 				return;
 			}
 			rvResult = m_cygRecord_interface.GetRecordType(out formatType);
-			EndMethodExclusion(methodsIsStateCygRecord[9]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordType]);
 			return;
 		}
 
 		public void CoreCygRecordSetLiveRecConfirmToneConfig(String file, int confirmCyclePlayType, int confirmCycleInterval, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[10]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneConfig]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetLiveRecConfirmToneConfig(file, confirmCyclePlayType, confirmCycleInterval);
-			EndMethodExclusion(methodsIsStateCygRecord[10]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneConfig]);
 			return;
 		}
 
@@ -500,7 +500,7 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordGetLiveRecConfirmToneConfig(out String file, out int confirmCyclePlayType, out int confirmCycleInterval, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[11]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneConfig]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				file = "";
 				confirmCyclePlayType = 0;
@@ -508,84 +508,84 @@ namespace RemoteObject
 				return;
 			}
 			rvResult = m_cygRecord_interface.GetLiveRecConfirmToneConfig(out file, out confirmCyclePlayType, out confirmCycleInterval);
-			EndMethodExclusion(methodsIsStateCygRecord[11]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneConfig]);
 			return;
 		}
 
 		public void CoreCygRecordPlayAnswerMessage(String path, String fileName, int playPatarnType, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[12]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayAnswerMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.PlayAnswerMessage(path, fileName, playPatarnType);
-			EndMethodExclusion(methodsIsStateCygRecord[12]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayAnswerMessage]);
 			return;
 		}
 
 		public void CoreCygRecordStopAnswerMessage(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[13]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopAnswerMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.StopAnswerMessage();
-			EndMethodExclusion(methodsIsStateCygRecord[13]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopAnswerMessage]);
 			return;
 		}
 
 		public void CoreCygRecordSetRecordSource(int type, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[14]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordSource]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetRecordSource(type);
-			EndMethodExclusion(methodsIsStateCygRecord[14]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordSource]);
 			return;
 		}
 
 		public void CoreCygRecordSetSoundCardInputForAda(int deviceId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[15]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardInputForAda]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetSoundCardInputForAda(deviceId);
-			EndMethodExclusion(methodsIsStateCygRecord[15]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardInputForAda]);
 			return;
 		}
 
 		public void CoreCygRecordSetRecFilePlayOutput(int type, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[16]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecFilePlayOutput]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetRecFilePlayOutput(type);
-			EndMethodExclusion(methodsIsStateCygRecord[16]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecFilePlayOutput]);
 			return;
 		}
 
 		public void CoreCygRecordSetSoundCardOutputForAda(int deviceId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[17]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardOutputForAda]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetSoundCardOutputForAda(deviceId);
-			EndMethodExclusion(methodsIsStateCygRecord[17]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardOutputForAda]);
 			return;
 		}
 
 		public void CoreCygRecordSetAnsMessageOutput(int type, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[18]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetAnsMessageOutput]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.SetAnsMessageOutput(type);
-			EndMethodExclusion(methodsIsStateCygRecord[18]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetAnsMessageOutput]);
 			return;
 		}
 
@@ -595,23 +595,23 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordInitialize(int licenseDeActivateMode, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[19]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Initialize]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.Initialize(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygRecord[19]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Initialize]);
 			return;
 		}
 
 		public void CoreCygRecordShutdown(int licenseRelease, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[20]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Shutdown]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.Shutdown(licenseRelease);
-			EndMethodExclusion(methodsIsStateCygRecord[20]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Shutdown]);
 			return;
 		}
 
@@ -621,12 +621,12 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygRecordResumeRec(int recordingTrack, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygRecord[21]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.ResumeRec]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygRecord_interface.ResumeRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[21]);
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.ResumeRec]);
 			return;
 		}
 
@@ -636,34 +636,34 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygLcsCollaboSetOfficeSmartTagNotifyConfig(int enableSmartTag, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[0]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetOfficeSmartTagNotifyConfig]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.SetOfficeSmartTagNotifyConfig(enableSmartTag);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[0]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetOfficeSmartTagNotifyConfig]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboLcInitialize(int licenseDeActivateMode, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[1]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcInitialize]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.LcInitialize(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[1]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcInitialize]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboLcClose(int licenseDeActivate, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[2]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcClose]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.LcClose(licenseDeActivate);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[2]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcClose]);
 			return;
 		}
 
@@ -673,34 +673,34 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygLcsCollaboSetLcsAccount(String account, String password, String sipUri, String lcsIpAddress, String protocol, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[3]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsAccount]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.SetLcsAccount(account, password, sipUri, lcsIpAddress, protocol);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[3]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsAccount]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboLcsSignin(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[4]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignin]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.LcsSignin();
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[4]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignin]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboLcsSignout(out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[5]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignout]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.LcsSignout();
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[5]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignout]);
 			return;
 		}
 
@@ -710,14 +710,14 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygLcsCollaboStartSession(int sessionType, String destination, out int sessionId, int portNumber, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[6]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.StartSession]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				// A sessionId of 0 comes only with the busy code on this path.
 				sessionId = 0;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.StartSession(sessionType, destination, out sessionId, portNumber);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[6]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.StartSession]);
 			return;
 		}
 
@@ -726,89 +726,89 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygLcsCollaboAddOrRestoreShareItemToSession(int sessionId, int sessionType, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[7]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddOrRestoreShareItemToSession]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.AddOrRestoreShareItemToSession(sessionId, sessionType);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[7]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddOrRestoreShareItemToSession]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboAnswerForNewShareItem(int sessionId, int answer, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[8]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AnswerForNewShareItem]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.AnswerForNewShareItem(sessionId, answer);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[8]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AnswerForNewShareItem]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboCloseSession(int sessionId, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[9]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.CloseSession]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.CloseSession(sessionId);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[9]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.CloseSession]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboModifyLcsPresence(int status, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[10]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.ModifyLcsPresence]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.ModifyLcsPresence(status);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[10]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.ModifyLcsPresence]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboAddLcsPresenceBuddy(String addSipUri, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[11]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddLcsPresenceBuddy]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.AddLcsPresenceBuddy(addSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[11]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddLcsPresenceBuddy]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboDeleteLcsPresenceBuddy(String deleteSipUri, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[12]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceBuddy]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.DeleteLcsPresenceBuddy(deleteSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[12]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceBuddy]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboSetLcsPresenceWatcherStatus(String watcherSipUri, int permission, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[13]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsPresenceWatcherStatus]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.SetLcsPresenceWatcherStatus(watcherSipUri, permission);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[13]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsPresenceWatcherStatus]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboDeleteLcsPresenceWatcher(String deleteSipUri, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[14]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceWatcher]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.DeleteLcsPresenceWatcher(deleteSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[14]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceWatcher]);
 			return;
 		}
 
@@ -817,23 +817,23 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygLcsCollaboSendImMessage(int sessionId, String message, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[15]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SendImMessage]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.SendImMessage(sessionId, message);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[15]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SendImMessage]);
 			return;
 		}
 
 		public void CoreCygLcsCollaboAddMemberForIm(int sessionId, String sipUri, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[16]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddMemberForIm]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygLcsCollabo.AddMemberForIm(sessionId, sipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[16]);
+			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddMemberForIm]);
 			return;
 		}
 
@@ -842,23 +842,23 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygVideoInitializeVideo(int licenseDeActivateMode, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[0]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.InitializeVideo]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygVideo_interface.InitializeVideo(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygVideo[0]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.InitializeVideo]);
 			return;
 		}
 
 		public void CoreCygVideoShutdownVideo(int licenseRelease, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[1]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ShutdownVideo]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygVideo_interface.ShutdownVideo(licenseRelease);
-			EndMethodExclusion(methodsIsStateCygVideo[1]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ShutdownVideo]);
 			return;
 		}
 
@@ -868,7 +868,7 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygVideoStartMyVideo(int showWindowHandle, int showWindowWidth, int showWindowHeight, out String myVideoHandle, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[2]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartMyVideo]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				// An empty handle is returned on refusal, so the caller should check rvResult
 				// before using the handle.
@@ -876,18 +876,18 @@ namespace RemoteObject
 				return;
 			}
 			rvResult = m_cygVideo_interface.StartMyVideo(showWindowHandle, showWindowWidth, showWindowHeight, out myVideoHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[2]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartMyVideo]);
 			return;
 		}
 
 		public void CoreCygVideoEndMyVideo(String myVideoHandle, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[3]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndMyVideo]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygVideo_interface.EndMyVideo(myVideoHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[3]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndMyVideo]);
 			return;
 		}
 
@@ -897,24 +897,24 @@ namespace RemoteObject
 		/// </summary>
 		public void CoreCygVideoGetMyVideoList(out Object myVideoHandleList, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[4]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoList]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				myVideoHandleList = null;
 				return;
 			}
 			rvResult = m_cygVideo_interface.GetMyVideoList(out myVideoHandleList);
-			EndMethodExclusion(methodsIsStateCygVideo[4]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoList]);
 			return;
 		}
 
 		public void CoreCygVideoEndVideoSession(String conferenceHandle, out int rvResult)
 		{
-			if (StartMethodExclusion(methodsIsStateCygVideo[5]) == false) {
+			if (StartMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndVideoSession]) == false) {
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
 			rvResult = m_cygVideo_interface.EndVideoSession(conferenceHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[5]);
+			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndVideoSession]);
 			return;
 		}
 	}
