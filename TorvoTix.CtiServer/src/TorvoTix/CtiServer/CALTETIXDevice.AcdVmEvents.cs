@@ -334,13 +334,13 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
-        private VmRecordingEvent u;
+        private VmRecordingEvent _VmRecordingFinished;
         public event VmRecordingEvent OnVmRecordingFinished
         {
             add
             {
                 VmRecordingEvent OnVmRecordingFinished2;
-                VmRecordingEvent OnVmRecordingFinished3 = u;
+                VmRecordingEvent OnVmRecordingFinished3 = _VmRecordingFinished;
                 do
                 {
                     // Lock-free update: if another thread changed the field between the read and
@@ -348,21 +348,21 @@ namespace TorvoTix.CtiServer
                     // retried.
                     OnVmRecordingFinished2 = OnVmRecordingFinished3;
                     VmRecordingEvent value2 = (VmRecordingEvent)Delegate.Combine(OnVmRecordingFinished2, value);
-                    OnVmRecordingFinished3 = Interlocked.CompareExchange<VmRecordingEvent>(ref u, value2, OnVmRecordingFinished2);
+                    OnVmRecordingFinished3 = Interlocked.CompareExchange<VmRecordingEvent>(ref _VmRecordingFinished, value2, OnVmRecordingFinished2);
                 }
                 while (OnVmRecordingFinished3 != OnVmRecordingFinished2);
             }
             remove
             {
                 VmRecordingEvent OnVmRecordingFinished2;
-                VmRecordingEvent OnVmRecordingFinished3 = u;
+                VmRecordingEvent OnVmRecordingFinished3 = _VmRecordingFinished;
                 do
                 {
                     OnVmRecordingFinished2 = OnVmRecordingFinished3;
                     // Same retry loop as add. Removing a handler that was never added leaves the
                     // list unchanged.
                     VmRecordingEvent value2 = (VmRecordingEvent)Delegate.Remove(OnVmRecordingFinished2, value);
-                    OnVmRecordingFinished3 = Interlocked.CompareExchange<VmRecordingEvent>(ref u, value2, OnVmRecordingFinished2);
+                    OnVmRecordingFinished3 = Interlocked.CompareExchange<VmRecordingEvent>(ref _VmRecordingFinished, value2, OnVmRecordingFinished2);
                 }
                 while (OnVmRecordingFinished3 != OnVmRecordingFinished2);
             }
@@ -391,58 +391,58 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
-        private VmBoxInfoEvent v;
+        private VmBoxInfoEvent _VmBoxInfo;
         public event VmBoxInfoEvent OnVmBoxInfo
         {
             add
             {
                 VmBoxInfoEvent OnVmBoxInfo2;
-                VmBoxInfoEvent OnVmBoxInfo3 = v;
+                VmBoxInfoEvent OnVmBoxInfo3 = _VmBoxInfo;
                 do
                 {
                     OnVmBoxInfo2 = OnVmBoxInfo3;
                     VmBoxInfoEvent value2 = (VmBoxInfoEvent)Delegate.Combine(OnVmBoxInfo2, value);
-                    OnVmBoxInfo3 = Interlocked.CompareExchange<VmBoxInfoEvent>(ref v, value2, OnVmBoxInfo2);
+                    OnVmBoxInfo3 = Interlocked.CompareExchange<VmBoxInfoEvent>(ref _VmBoxInfo, value2, OnVmBoxInfo2);
                 }
                 while (OnVmBoxInfo3 != OnVmBoxInfo2);
             }
             remove
             {
                 VmBoxInfoEvent OnVmBoxInfo2;
-                VmBoxInfoEvent OnVmBoxInfo3 = v;
+                VmBoxInfoEvent OnVmBoxInfo3 = _VmBoxInfo;
                 do
                 {
                     OnVmBoxInfo2 = OnVmBoxInfo3;
                     VmBoxInfoEvent value2 = (VmBoxInfoEvent)Delegate.Remove(OnVmBoxInfo2, value);
-                    OnVmBoxInfo3 = Interlocked.CompareExchange<VmBoxInfoEvent>(ref v, value2, OnVmBoxInfo2);
+                    OnVmBoxInfo3 = Interlocked.CompareExchange<VmBoxInfoEvent>(ref _VmBoxInfo, value2, OnVmBoxInfo2);
                 }
                 while (OnVmBoxInfo3 != OnVmBoxInfo2);
             }
         }
-        private VmBoxCountEvent w;
+        private VmBoxCountEvent _VmBoxCount;
         public event VmBoxCountEvent OnVmBoxCount
         {
             add
             {
                 VmBoxCountEvent OnVmBoxCount2;
-                VmBoxCountEvent OnVmBoxCount3 = w;
+                VmBoxCountEvent OnVmBoxCount3 = _VmBoxCount;
                 do
                 {
                     OnVmBoxCount2 = OnVmBoxCount3;
                     VmBoxCountEvent value2 = (VmBoxCountEvent)Delegate.Combine(OnVmBoxCount2, value);
-                    OnVmBoxCount3 = Interlocked.CompareExchange<VmBoxCountEvent>(ref w, value2, OnVmBoxCount2);
+                    OnVmBoxCount3 = Interlocked.CompareExchange<VmBoxCountEvent>(ref _VmBoxCount, value2, OnVmBoxCount2);
                 }
                 while (OnVmBoxCount3 != OnVmBoxCount2);
             }
             remove
             {
                 VmBoxCountEvent OnVmBoxCount2;
-                VmBoxCountEvent OnVmBoxCount3 = w;
+                VmBoxCountEvent OnVmBoxCount3 = _VmBoxCount;
                 do
                 {
                     OnVmBoxCount2 = OnVmBoxCount3;
                     VmBoxCountEvent value2 = (VmBoxCountEvent)Delegate.Remove(OnVmBoxCount2, value);
-                    OnVmBoxCount3 = Interlocked.CompareExchange<VmBoxCountEvent>(ref w, value2, OnVmBoxCount2);
+                    OnVmBoxCount3 = Interlocked.CompareExchange<VmBoxCountEvent>(ref _VmBoxCount, value2, OnVmBoxCount2);
                 }
                 while (OnVmBoxCount3 != OnVmBoxCount2);
             }
@@ -495,142 +495,142 @@ namespace TorvoTix.CtiServer
                 }
             }
         }
-        private VmVoidEvent x;
+        private VmVoidEvent _VmConnectionEnded;
         public event VmVoidEvent OnVmConnectionEnded
         {
             add
             {
                 VmVoidEvent OnVmConnectionEnded2;
-                VmVoidEvent OnVmConnectionEnded3 = x;
+                VmVoidEvent OnVmConnectionEnded3 = _VmConnectionEnded;
                 do
                 {
                     OnVmConnectionEnded2 = OnVmConnectionEnded3;
                     VmVoidEvent value2 = (VmVoidEvent)Delegate.Combine(OnVmConnectionEnded2, value);
-                    OnVmConnectionEnded3 = Interlocked.CompareExchange<VmVoidEvent>(ref x, value2, OnVmConnectionEnded2);
+                    OnVmConnectionEnded3 = Interlocked.CompareExchange<VmVoidEvent>(ref _VmConnectionEnded, value2, OnVmConnectionEnded2);
                 }
                 while (OnVmConnectionEnded3 != OnVmConnectionEnded2);
             }
             remove
             {
                 VmVoidEvent OnVmConnectionEnded2;
-                VmVoidEvent OnVmConnectionEnded3 = x;
+                VmVoidEvent OnVmConnectionEnded3 = _VmConnectionEnded;
                 do
                 {
                     OnVmConnectionEnded2 = OnVmConnectionEnded3;
                     VmVoidEvent value2 = (VmVoidEvent)Delegate.Remove(OnVmConnectionEnded2, value);
-                    OnVmConnectionEnded3 = Interlocked.CompareExchange<VmVoidEvent>(ref x, value2, OnVmConnectionEnded2);
+                    OnVmConnectionEnded3 = Interlocked.CompareExchange<VmVoidEvent>(ref _VmConnectionEnded, value2, OnVmConnectionEnded2);
                 }
                 while (OnVmConnectionEnded3 != OnVmConnectionEnded2);
             }
         }
-        private VmStringEvent y;
+        private VmStringEvent _VmMessageBegin;
         public event VmStringEvent OnVmMessageBegin
         {
             add
             {
                 VmStringEvent OnVmMessageBegin2;
-                VmStringEvent OnVmMessageBegin3 = y;
+                VmStringEvent OnVmMessageBegin3 = _VmMessageBegin;
                 do
                 {
                     OnVmMessageBegin2 = OnVmMessageBegin3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Combine(OnVmMessageBegin2, value);
-                    OnVmMessageBegin3 = Interlocked.CompareExchange<VmStringEvent>(ref y, value2, OnVmMessageBegin2);
+                    OnVmMessageBegin3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmMessageBegin, value2, OnVmMessageBegin2);
                 }
                 while (OnVmMessageBegin3 != OnVmMessageBegin2);
             }
             remove
             {
                 VmStringEvent OnVmMessageBegin2;
-                VmStringEvent OnVmMessageBegin3 = y;
+                VmStringEvent OnVmMessageBegin3 = _VmMessageBegin;
                 do
                 {
                     OnVmMessageBegin2 = OnVmMessageBegin3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Remove(OnVmMessageBegin2, value);
-                    OnVmMessageBegin3 = Interlocked.CompareExchange<VmStringEvent>(ref y, value2, OnVmMessageBegin2);
+                    OnVmMessageBegin3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmMessageBegin, value2, OnVmMessageBegin2);
                 }
                 while (OnVmMessageBegin3 != OnVmMessageBegin2);
             }
         }
-        private VmVoidEvent z;
+        private VmVoidEvent _VmMessageEnd;
         public event VmVoidEvent OnVmMessageEnd
         {
             add
             {
                 VmVoidEvent OnVmMessageEnd2;
-                VmVoidEvent OnVmMessageEnd3 = z;
+                VmVoidEvent OnVmMessageEnd3 = _VmMessageEnd;
                 do
                 {
                     OnVmMessageEnd2 = OnVmMessageEnd3;
                     VmVoidEvent value2 = (VmVoidEvent)Delegate.Combine(OnVmMessageEnd2, value);
-                    OnVmMessageEnd3 = Interlocked.CompareExchange<VmVoidEvent>(ref z, value2, OnVmMessageEnd2);
+                    OnVmMessageEnd3 = Interlocked.CompareExchange<VmVoidEvent>(ref _VmMessageEnd, value2, OnVmMessageEnd2);
                 }
                 while (OnVmMessageEnd3 != OnVmMessageEnd2);
             }
             remove
             {
                 VmVoidEvent OnVmMessageEnd2;
-                VmVoidEvent OnVmMessageEnd3 = z;
+                VmVoidEvent OnVmMessageEnd3 = _VmMessageEnd;
                 do
                 {
                     OnVmMessageEnd2 = OnVmMessageEnd3;
                     VmVoidEvent value2 = (VmVoidEvent)Delegate.Remove(OnVmMessageEnd2, value);
-                    OnVmMessageEnd3 = Interlocked.CompareExchange<VmVoidEvent>(ref z, value2, OnVmMessageEnd2);
+                    OnVmMessageEnd3 = Interlocked.CompareExchange<VmVoidEvent>(ref _VmMessageEnd, value2, OnVmMessageEnd2);
                 }
                 while (OnVmMessageEnd3 != OnVmMessageEnd2);
             }
         }
-        private VmStringEvent aa;
+        private VmStringEvent _VmWaiting;
         public event VmStringEvent OnVmWaiting
         {
             add
             {
                 VmStringEvent OnVmWaiting2;
-                VmStringEvent OnVmWaiting3 = aa;
+                VmStringEvent OnVmWaiting3 = _VmWaiting;
                 do
                 {
                     OnVmWaiting2 = OnVmWaiting3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Combine(OnVmWaiting2, value);
-                    OnVmWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref aa, value2, OnVmWaiting2);
+                    OnVmWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmWaiting, value2, OnVmWaiting2);
                 }
                 while (OnVmWaiting3 != OnVmWaiting2);
             }
             remove
             {
                 VmStringEvent OnVmWaiting2;
-                VmStringEvent OnVmWaiting3 = aa;
+                VmStringEvent OnVmWaiting3 = _VmWaiting;
                 do
                 {
                     OnVmWaiting2 = OnVmWaiting3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Remove(OnVmWaiting2, value);
-                    OnVmWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref aa, value2, OnVmWaiting2);
+                    OnVmWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmWaiting, value2, OnVmWaiting2);
                 }
                 while (OnVmWaiting3 != OnVmWaiting2);
             }
         }
-        private VmStringEvent ab;
+        private VmStringEvent _VmDoneWaiting;
         public event VmStringEvent OnVmDoneWaiting
         {
             add
             {
                 VmStringEvent OnVmDoneWaiting2;
-                VmStringEvent OnVmDoneWaiting3 = ab;
+                VmStringEvent OnVmDoneWaiting3 = _VmDoneWaiting;
                 do
                 {
                     OnVmDoneWaiting2 = OnVmDoneWaiting3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Combine(OnVmDoneWaiting2, value);
-                    OnVmDoneWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref ab, value2, OnVmDoneWaiting2);
+                    OnVmDoneWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmDoneWaiting, value2, OnVmDoneWaiting2);
                 }
                 while (OnVmDoneWaiting3 != OnVmDoneWaiting2);
             }
             remove
             {
                 VmStringEvent OnVmDoneWaiting2;
-                VmStringEvent OnVmDoneWaiting3 = ab;
+                VmStringEvent OnVmDoneWaiting3 = _VmDoneWaiting;
                 do
                 {
                     OnVmDoneWaiting2 = OnVmDoneWaiting3;
                     VmStringEvent value2 = (VmStringEvent)Delegate.Remove(OnVmDoneWaiting2, value);
-                    OnVmDoneWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref ab, value2, OnVmDoneWaiting2);
+                    OnVmDoneWaiting3 = Interlocked.CompareExchange<VmStringEvent>(ref _VmDoneWaiting, value2, OnVmDoneWaiting2);
                 }
                 while (OnVmDoneWaiting3 != OnVmDoneWaiting2);
             }

@@ -487,7 +487,7 @@ namespace TorvoTix.CtiServer {
 				  ev = (CtiEventArgs) args.EventData;
 				  break;
 			  case DevEventType.VmBoxCount:
-				  if ( w == null) {
+				  if ( _VmBoxCount == null) {
 					  delivered = false;
 				  }
 				  ev = (CtiEventArgs) args.EventData;
