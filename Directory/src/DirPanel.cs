@@ -560,7 +560,7 @@ namespace Directory
         private void txtSearch_KeyUp(object sender, KeyEventArgs e)
         {
 
-            if ((e.KeyValue == 9) || (e.KeyValue == 40))
+            if ((e.KeyValue == (int)Keys.Tab) || (e.KeyValue == (int)Keys.Down))
             {
                 // Tabs and Down Arrow move to List
                 grdDir.Focus();

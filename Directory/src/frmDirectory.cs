@@ -2715,10 +2715,10 @@ namespace Directory
                         this.cmVoiceMail.Enabled = (cmDialExt.Enabled || cmTransfer.Enabled) && ctiApp.VoiceMailEnabled;
                         // Voice-over and camp need lamp image 1, and pickup needs image 2. All
                         // three also need no one-tap license and a PBX type ordered before Cisco.
-                        this.cmVoiceOver.Enabled = (cmDialExt.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
-                    	this.cmCamp.Enabled = (cmTransfer.Enabled && image == 1 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+                        this.cmVoiceOver.Enabled = (cmDialExt.Enabled && image == DirPanel.IMG_BUSY && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+                    	this.cmCamp.Enabled = (cmTransfer.Enabled && image == DirPanel.IMG_BUSY && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
 						this.cmRedirect.Enabled = ((feat & TelephonyFeatures.Redirect) == 0) ? false : true && m_client.CurrentPbx < PbxType.Cisco;
-						this.cmPickup.Enabled = (cmDialExt.Enabled && image == 2 && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
+						this.cmPickup.Enabled = (cmDialExt.Enabled && image == DirPanel.IMG_RING && !hasLicense && m_client.CurrentPbx < PbxType.Cisco);
 						this.cmChat.Enabled = (m_client.HasCollaboration && m_client.CurrentPbx < PbxType.Cisco);
                         this.cmIM.Enabled = false;
                         // Instant messaging is never offered for the user's own device. It also
@@ -3154,7 +3154,7 @@ namespace Directory
                     }
                     else if (curPanel.IsInternal)
                     {
-                        if (curPanel.CurrentImage == 1)
+                        if (curPanel.CurrentImage == DirPanel.IMG_BUSY)
                         {
                             switch (cti.DoubleClickBehavior)
                             {
