@@ -85,7 +85,7 @@ namespace CompactPhone {
                 // click lets Windows run its own drag loop, so the borderless form moves as if its
                 // title bar were grabbed. Double clicks are excluded so they still reach the
                 // double-click handlers.
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 
@@ -104,7 +104,7 @@ namespace CompactPhone {
             if (e.Button == MouseButtons.Left && e.Clicks != 2) {
                 m_mouseDown = true;
                 ReleaseCapture();
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 
@@ -138,7 +138,7 @@ namespace CompactPhone {
             if (e.Button == MouseButtons.Left) {
                 m_mouseDown = true;
                 ReleaseCapture();
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 

@@ -313,7 +313,7 @@ namespace SoftPhoneUSA
                 // Capture is released so that WM_NCLBUTTONDOWN with hit-test 2 (HTCAPTION) makes
                 // Windows drag the form as if by its title bar, which the borderless mode lacks.
                 ReleaseCapture();
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 

@@ -195,7 +195,7 @@ namespace SoftPhone
 				// Capture is released first so Windows acts on the synthetic non-client button
 				// press sent for the left press.
 				ReleaseCapture();
-				SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
+				SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
 			}
 		}
 

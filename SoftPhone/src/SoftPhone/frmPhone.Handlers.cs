@@ -113,19 +113,19 @@ namespace SoftPhone
                         string featDesc = "FeatureDesc" + lamp.Code;
                         featDesc = featDesc.Replace('*', '_');
                         featDesc = featDesc.Replace('#', '1');
-                        string title2 = "FeatureCaption" + lamp.Code;
-                        title2 = title2.Replace('*', '_');
-                        title2 = title2.Replace('#', '1');
+                        string featCaption = "FeatureCaption" + lamp.Code;
+                        featCaption = featCaption.Replace('*', '_');
+                        featCaption = featCaption.Replace('#', '1');
 
                         string tip = Strings.GetString(featDesc);
-                        string text = Strings.GetString(title2);
+                        string text = Strings.GetString(featCaption);
                         // A label is wanted when a caption resource exists. The feature and
                         // extension branches below force it on.
                         hasFeat = !string.IsNullOrEmpty(text);
 
                         PicListButton btn = null;
                         LogUtil.Log("frmPhone.Load Lamp {0} Code={1}, {2}={3}, {4}={5}", lamp.KeyNumber, lamp.Code,
-                            featDesc, tip, title2, text);
+                            featDesc, tip, featCaption, text);
 
                         // Only keys with a button in m_BlfKeys get a label or tip.
                         if (m_BlfKeys.ContainsKey(lamp.KeyNumber))
