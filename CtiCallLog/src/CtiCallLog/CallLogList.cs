@@ -420,7 +420,7 @@ namespace CtiCallLog
 			{
 				if(e.RowIndex < m_rows.Count)
 				{
-					LogEntry entry = (LogEntry) m_rows[e.RowIndex];
+					LogEntry entry = m_rows[e.RowIndex];
 					Object cellValue = string.Empty;
 				
 					if(e.ColumnIndex == 0)	// call type and audio file present
@@ -1060,14 +1060,14 @@ namespace CtiCallLog
 							add = true;
 							break;
 						case CallLogView.Inbound:
-							add = !(bool) listitem.Outbound;
+							add = !listitem.Outbound;
 							break;
 						case CallLogView.Outbound:
-							add =  (bool) listitem.Outbound;
+							add =  listitem.Outbound;
 							break;
 						case CallLogView.Missed:
-							add =	!(bool) listitem.Outbound
-								&&	(int)   listitem.Duration == 0;
+							add =	!listitem.Outbound
+								&&	listitem.Duration == 0;
 							break;
 					}
 
@@ -2372,7 +2372,7 @@ m_log.removeEntry(entry);
 
 			// Zipping recordings is not offered at or above this PBX value, matching the hidden
 			// Play item.
-			if((int)m_owner.CurrentPbx >= (int)PbxType.Cisco)
+			if(m_owner.CurrentPbx >= PbxType.Cisco)
 			{
 				dlg.HasRecordings = false;
 			}
@@ -2500,7 +2500,7 @@ m_log.removeEntry(entry);
 							
 			mnuDel.Enabled = true;
 			// Play is hidden, not just disabled, for PBX values at or above the threshold.
-			if ((int)m_owner.CurrentPbx >= (int)PbxType.Cisco)
+			if (m_owner.CurrentPbx >= PbxType.Cisco)
 			{
 				mnuPlay.Visible = false;
 			}
