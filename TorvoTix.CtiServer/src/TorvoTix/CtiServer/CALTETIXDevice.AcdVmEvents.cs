@@ -290,7 +290,7 @@ namespace TorvoTix.CtiServer
             {
                 // Pressed as the line key offset from LineKey1 (key 28). For example, emgKey 30 presses
                 // LineKey1 + 2.
-                KeyPress(ButtonIds.LineKey1 + (int)(emgKey-28));
+                KeyPress(ButtonIds.LineKey1 + (emgKey-FIRST_LINEKEY));
                 result = waitForKeyPress();
             }
             else

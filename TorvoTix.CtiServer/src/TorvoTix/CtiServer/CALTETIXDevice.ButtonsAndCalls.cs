@@ -116,7 +116,7 @@ namespace TorvoTix.CtiServer
                     }
                     else
                     {
-                        keyPress(28 + key);
+                        keyPress(FIRST_LINEKEY + key);
                     }
                     // Up to 60 × 100 ms = 6 s for any text to appear. On timeout, the display
                     // stays blank and falls into the Unknown branch.

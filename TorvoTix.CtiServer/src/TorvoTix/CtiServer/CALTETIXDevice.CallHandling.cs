@@ -49,9 +49,9 @@ namespace TorvoTix.CtiServer
                     // Line addresses map to key numbers as key = address + 27, and key 28 is
                     // LineKey1. With emgKey 30 the emergency key matches address 3 and presses
                     // LineKey1 + 2. An emgKey of zero or less disables this path.
-                    if (call.Address == (emgKey - 28 + 1) && emgKey > 0)
+                    if (call.Address == (emgKey - FIRST_LINEKEY + 1) && emgKey > 0)
                     {
-                        ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (emgKey - 28));
+                        ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (emgKey - FIRST_LINEKEY));
                         log(String.Format("Answer via Emergency Key button press: {0}", keyId));
                         KeyPress(keyId);
                         if (autoHeadset && headsetKey > 0)
@@ -73,7 +73,7 @@ namespace TorvoTix.CtiServer
                             {
                                 if (lamp.KeyType == ElriNia.DeviceTypes.Extension)
                                 { // Virtual extension on line key (handset lift, conferenced call)
-                                    ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (lamp.KeyNumber - 28));
+                                    ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (lamp.KeyNumber - FIRST_LINEKEY));
                                     log(String.Format("Answer using virtual extension key press {0}/{1}", keyId, lamp.Description));
                                     KeyPress(keyId);
                                     doTerminalAnswer = false;

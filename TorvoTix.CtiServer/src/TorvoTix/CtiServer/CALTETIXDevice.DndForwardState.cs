@@ -54,7 +54,7 @@ namespace TorvoTix.CtiServer
 
                         // Key index 28 maps to LineKey1, index 29 to LineKey2, and so on. Indices
                         // below 28 give values before LineKey1 and are used only in log text.
-                        button = (ButtonIds)(ButtonIds.LineKey1 + (i - 28));
+                        button = (ButtonIds)(ButtonIds.LineKey1 + (i - FIRST_LINEKEY));
                         if (func == ButtonFunctions.VirtExt)
                         {
                             if (bi.DevSpecificSize > 0)
@@ -76,7 +76,7 @@ namespace TorvoTix.CtiServer
                                     {
                                         // Virtual button numbers are matched against the key index
                                         // minus 28, so index 28 matches ButtonNo 0.
-                                        if (ub.ButtonNo == i - 28)
+                                        if (ub.ButtonNo == i - FIRST_LINEKEY)
                                         {
                                             extLamp.WillRing = true;
                                             break;

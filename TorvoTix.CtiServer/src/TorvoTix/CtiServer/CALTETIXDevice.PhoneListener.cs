@@ -739,11 +739,11 @@ namespace TorvoTix.CtiServer
 					{
 						LampModes lampMode = (LampModes)phone.getLamp(details);
 						bool forceLog = false;
-						if (details >= 28 && details <= LAST_LINE_KEY)
+						if (details >= FIRST_LINEKEY && details <= LAST_LINE_KEY)
 						{
 							// Line lamps map onto button IDs from 49 upward, so lamp 28 is logged
 							// as button 49.
-							ButtonIds lineButton = (ButtonIds)(49 + (details - 28));
+							ButtonIds lineButton = (ButtonIds)(ButtonIds.LineKey1 + (details - FIRST_LINEKEY));
 							log(string.Format("CaltetixDevice.phoneState: {0} mode = {1}", lineButton, lampMode), forceLog);
 						}
 						else
