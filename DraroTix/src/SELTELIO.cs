@@ -515,12 +515,12 @@ namespace DraroTix
         /// </summary>
         private bool Exclude(string filename)
         {
-            bool pTemp = true;
+            bool excluded = true;
             try
             {
                 if (!Exclusions.Contains(Path.GetFileName(filename)))
                 {
-                    pTemp = false;
+                    excluded = false;
                 }
                 string ext = Path.GetExtension(filename);
                 // With ExcludeLogFiles on, a .txt file whose name ends in two digits from 01 to 31
@@ -532,7 +532,7 @@ namespace DraroTix
                     int hour;
                     if ((name.Length > 2) && (int.TryParse(name.Substring(name.Length - 2, 2), out hour)) && ((hour > 0) && (hour < 32)))
                     {
-                        pTemp = true;
+                        excluded = true;
                     }
                 }
             }
@@ -542,7 +542,7 @@ namespace DraroTix
                 Utils.Log("Exclude: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
-            return pTemp;
+            return excluded;
         }
 
         private void DoZip()

@@ -256,11 +256,11 @@ namespace ProfilesManager
 
         public bool AddProfile(CompanyProfile p)
         {
-            bool profile = false;
+            bool added = false;
             try
             {
                 Log("ProfilesClient.AddProfile " + p.CompanyName);
-                profile = ProfilesDir.AddProfile(p);
+                added = ProfilesDir.AddProfile(p);
             }
             catch (Exception exception)
             {
@@ -268,7 +268,7 @@ namespace ProfilesManager
                 this.Log("AddProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
-            return profile;
+            return added;
         }
 
         public CompanyProfile FindProfileByCompanyName(string name)
@@ -545,10 +545,10 @@ namespace ProfilesManager
 
         public bool RemoveProfile(string ID)
         {
-            bool profile = false;
+            bool removed = false;
             try
             {
-                profile = ProfilesDir.RemoveProfile(ID);
+                removed = ProfilesDir.RemoveProfile(ID);
             }
             catch (Exception exception)
             {
@@ -556,16 +556,16 @@ namespace ProfilesManager
                 this.Log("RemoveProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
-            return profile;
+            return removed;
         }
 
         public bool RemoveProfile(CompanyProfile p)
         {
-            bool profile = false;
+            bool removed = false;
             try
             {
                 Log("ProfilesClient.RemoveProfile " + p.CompanyName);
-                profile = ProfilesDir.RemoveProfile(p);
+                removed = ProfilesDir.RemoveProfile(p);
             }
             catch (Exception exception)
             {
@@ -573,16 +573,16 @@ namespace ProfilesManager
                 this.Log("RemoveProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
-            return profile;
+            return removed;
         }
 
         public bool UpdateProfile(CompanyProfile p)
         {
-            bool profile = false;
+            bool updated = false;
             try
             {
                 Log("ProfilesClient.UpdateProfile " + p.CompanyName);
-                profile = ProfilesDir.UpdateProfile(p);
+                updated = ProfilesDir.UpdateProfile(p);
             }
             catch (Exception exception)
             {
@@ -590,7 +590,7 @@ namespace ProfilesManager
                 this.Log("UpdateProfile: " + exception.Message);
                 ProjectData.ClearProjectError();
             }
-            return profile;
+            return updated;
         }
 
         public void BeginShutdown()
