@@ -892,9 +892,9 @@ namespace CtiConsole
                 DeviceDescriptor dd = CurrentDevice;
                 if (dd != null)
                 {
-                    string num = dd.Number;
-                    if (!string.IsNullOrEmpty(num))
-                        m_client.ShowChatWindow(null, num);
+                    string number = dd.Number;
+                    if (!string.IsNullOrEmpty(number))
+                        m_client.ShowChatWindow(null, number);
                 }
             }
             catch (Exception ex)
@@ -911,11 +911,11 @@ namespace CtiConsole
                 DeviceDescriptor dd = CurrentDevice;
                 if (dd != null)
                 {
-                    string num = dd.Number;
+                    string number = dd.Number;
                     // CanChatInvite is checked again at click time, not only when the menu was
                     // built.
-                    if (!string.IsNullOrEmpty(num) && m_client.CanChatInvite(num))
-                        m_client.ChatInvite(num);
+                    if (!string.IsNullOrEmpty(number) && m_client.CanChatInvite(number))
+                        m_client.ChatInvite(number);
                 }
             }
             catch (Exception ex)
@@ -1034,9 +1034,9 @@ namespace CtiConsole
                 DeviceDescriptor dd = CurrentDevice;
                 if (dd != null)
                 {
-                    string num = dd.Number;
-                    if (num != null && num.Length > 0)
-                        m_client.ShowFtpWindow(num);
+                    string number = dd.Number;
+                    if (number != null && number.Length > 0)
+                        m_client.ShowFtpWindow(number);
                 }
             }
             catch (Exception ex)

@@ -134,36 +134,36 @@ namespace SoftPhone
 
                             if (!string.IsNullOrEmpty(lamp.Description))
                             {
-                                string num = lamp.Description;
+                                string number = lamp.Description;
                                 btn = m_BlfKeys[lamp.KeyNumber];
                                 if (lamp.KeyType == RP.DeviceTypes.Feature)
                                 {
                                     // Feature
                                     hasFeat = true;
-                                    num = lamp.Description;
+                                    number = lamp.Description;
                                     // The "CO" prefix is dropped for the tip number. Padding tests
                                     // the untrimmed description, so "7" becomes "07" while "CO7"
                                     // stays "7".
-                                    if (num.StartsWith("CO"))
-                                        num = num.Substring(2);
+                                    if (number.StartsWith("CO"))
+                                        number = number.Substring(2);
                                     if (lamp.Description.Length < 2)
-                                        num = "0" + num;
+                                        number = "0" + number;
                                     // The label shows the full description and the tip shows the
                                     // trimmed number.
                                     text = Strings.Format(Strings.GetString("KeyLabelFormat"), text, lamp.Description);
-                                    tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, num);
+                                    tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, number);
                                 }
                                 else if (lamp.KeyType == RP.DeviceTypes.Extension || lamp.KeyType == RP.DeviceTypes.VirtualExtension)
                                 {
                                     hasFeat = true;
                                     tip = string.Empty;
-                                    num = lamp.Description;
+                                    number = lamp.Description;
                                     // The extension number is the description without its "EXT" or
                                     // "VE" prefix, so "EXT201" gives "201".
-                                    if (num.StartsWith("EXT"))
-                                        num = num.Substring(3);
-                                    else if (num.StartsWith("VE"))
-                                        num = num.Substring(2);
+                                    if (number.StartsWith("EXT"))
+                                        number = number.Substring(3);
+                                    else if (number.StartsWith("VE"))
+                                        number = number.Substring(2);
 
                                     // find user name
                                     CtiClientCommon.ITelephonyApplication app =
@@ -171,17 +171,17 @@ namespace SoftPhone
                                     // The contact's name becomes the tip. When no contact matches,
                                     // the tip is the formatted tip with an empty description and
                                     // the number.
-                                    TorvoTix.Directory.ContactItem ctx = app.FindContactByPhone(num);
+                                    TorvoTix.Directory.ContactItem ctx = app.FindContactByPhone(number);
                                     if (ctx != null)
                                         tip = ctx.Name.ToString();
                                     if (string.IsNullOrEmpty(tip))
-                                        tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, num);
-                                    text = num;
+                                        tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, number);
+                                    text = number;
                                 }
                                 else
                                 {
                                     text = Strings.Format(Strings.GetString("KeyLabelFormat"), text, lamp.Description);
-                                    tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, num);
+                                    tip = Strings.Format(Strings.GetString("KeyTipFormat"), tip, number);
                                 }
                             }
 
