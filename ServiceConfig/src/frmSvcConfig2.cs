@@ -65,8 +65,8 @@ namespace ServiceConfig
 		private IReportMgr m_rptMgr;
 		private PresenceClient.PresenceClient m_presClient;
 		private bool verbose;
-		private ServiceController serviceController1;
-		private ServiceController serviceController2;
+		private ServiceController seltelioController;
+		private ServiceController mobilePresenceController;
 		/// <summary>
 		/// Field initialisers run before the constructor body, so websvc is already set when the
 		/// constructor tests it.
@@ -1084,7 +1084,7 @@ namespace ServiceConfig
 
 			try
 			{
-				serviceController1 = new ServiceController("SELTELIO");
+				seltelioController = new ServiceController("SELTELIO");
 
 				bRetVal = true;
 			}
@@ -1107,24 +1107,24 @@ namespace ServiceConfig
 		{
 			try
 			{
-				this.serviceController1 = null;
-				this.serviceController2 = null;
+				this.seltelioController = null;
+				this.mobilePresenceController = null;
 				
 				ServiceController[] services = ServiceController.GetServices();
 				foreach( ServiceController ctl in services )
 				{
 					if(string.Compare(ctl.ServiceName, "MobilePresence", true) == 0 )
 					{
-						this.serviceController2 = ctl;
+						this.mobilePresenceController = ctl;
 					}
 					else if(string.Compare(ctl.ServiceName, "SELTELIO", true) == 0 )
 					{
-						serviceController1 = ctl;
+						seltelioController = ctl;
 					}
 
 					// Scanning stops once both services are found. A service that is not installed
 					// stays null and is skipped below.
-					if( serviceController1 != null && serviceController2 != null )
+					if( seltelioController != null && mobilePresenceController != null )
 					{
 						break;
 					}
@@ -1132,16 +1132,16 @@ namespace ServiceConfig
 
 				// MobilePresence is stopped before SELTELIO and started again only after SELTELIO
 				// reports Running.
-				if( serviceController2 != null )
+				if( mobilePresenceController != null )
 				{
-					if( serviceController2.Status != ServiceControllerStatus.Stopped )
+					if( mobilePresenceController.Status != ServiceControllerStatus.Stopped )
 					{
 						try
 						{
-							serviceController2.Stop();
+							mobilePresenceController.Stop();
 							// WaitForStatus throws once 30 seconds pass. The exception is logged
 							// and the sequence goes on with SELTELIO.
-							serviceController2.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan( 0, 0, 30 ));
+							mobilePresenceController.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan( 0, 0, 30 ));
 						}
 						catch(Exception x)
 						{
@@ -1150,14 +1150,14 @@ namespace ServiceConfig
 					}
 				}
 
-				if( serviceController1 != null )
+				if( seltelioController != null )
 				{
-					if( serviceController1.Status != ServiceControllerStatus.Stopped )
+					if( seltelioController.Status != ServiceControllerStatus.Stopped )
 					{
 						try
 						{
-							serviceController1.Stop();
-							serviceController1.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan( 0, 0, 30 ));
+							seltelioController.Stop();
+							seltelioController.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan( 0, 0, 30 ));
 						}
 						catch(Exception x)
 						{
@@ -1167,17 +1167,17 @@ namespace ServiceConfig
 
 					// If SELTELIO did not reach Stopped within 30 seconds, neither service is started
 					// again, and MobilePresence stays stopped.
-					if( serviceController1.Status == ServiceControllerStatus.Stopped )
+					if( seltelioController.Status == ServiceControllerStatus.Stopped )
 					{
 						try
 						{
-							serviceController1.Start();
-							serviceController1.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan( 0, 0, 30 ));
+							seltelioController.Start();
+							seltelioController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan( 0, 0, 30 ));
 
-							if (serviceController2 != null && serviceController2.Status == ServiceControllerStatus.Stopped)
+							if (mobilePresenceController != null && mobilePresenceController.Status == ServiceControllerStatus.Stopped)
 							{
-								serviceController2.Start();
-								serviceController2.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 30));
+								mobilePresenceController.Start();
+								mobilePresenceController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 30));
 							}
 						}
 						catch(Exception x)
@@ -1375,13 +1375,13 @@ namespace ServiceConfig
 		{
 			try
 			{
-				// GetStatus fills serviceController1 for SELTELIO when RestartService has not already
+				// GetStatus fills seltelioController for SELTELIO when RestartService has not already
 				// set it.
-				if( serviceController1 != null || GetStatus() )
+				if( seltelioController != null || GetStatus() )
 				{
 					// Custom service control codes lie between 128 and 255. The confirmation shows
 					// as soon as the command is sent, without any reply from the service.
-					serviceController1.ExecuteCommand(128);
+					seltelioController.ExecuteCommand(128);
 					MessageBox.Show(Constants.Strings.GetString("BACKUP_DONE"));
 				}
 			}
