@@ -390,7 +390,7 @@ namespace TorvoTix.CtiClient
         {
             // Compares PbxType by its numeric order, so SL1000 and every later value get the
             // SL1100 icon.
-            if(m_owner != null && (int)m_owner.CurrentPbx >= (int)ElriNia.PbxType.SL1100)
+            if(m_owner != null && m_owner.CurrentPbx >= ElriNia.PbxType.SL1100)
             {
                 picConf.BackgroundImage = CtiClientCommon.Properties.Resources.SL1100_Conf;
             }
