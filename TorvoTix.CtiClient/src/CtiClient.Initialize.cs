@@ -182,7 +182,7 @@ namespace TorvoTix.CtiClient
 			// A switch type numbered at or above SipLineProxy gets the SIP trial product and a
 			// 90-day trial instead of 60; the same threshold decides which preference pages are
 			// added in InitializeForms.
-			if (m_currentPbx >= ElriNia.PbxType.SipLineProxy)
+			if ((int)m_currentPbx >= (int)ElriNia.PbxType.SipLineProxy)
 			{
 				app = ElriNia.clsTrialPeriod.TrialApps.Cygnus_Sip;
 				duration = 90;
