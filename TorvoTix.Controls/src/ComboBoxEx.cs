@@ -84,105 +84,105 @@ namespace TorvoTix.Controls
             set { lbList.SelectedItem = value; }
         }
 
-        private EventHandler n;
+        private EventHandler selectedIndexChanged;
 
         public event EventHandler SelectedIndexChanged
         {
             add
             {
-                EventHandler selectedIndexChanged1 = n;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = selectedIndexChanged;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Combine(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref n, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Combine(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref selectedIndexChanged, updated,
+                        expected);
+                } while (seen != expected);
             }
             remove
             {
-                EventHandler selectedIndexChanged1 = n;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = selectedIndexChanged;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Remove(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref n, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Remove(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref selectedIndexChanged, updated,
+                        expected);
+                } while (seen != expected);
             }
         }
 
-        private EventHandler o;
+        private EventHandler selectedItemChanged;
 
         public event EventHandler SelectedItemChanged
         {
             add
             {
-                EventHandler selectedIndexChanged1 = o;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = selectedItemChanged;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Combine(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref o, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Combine(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref selectedItemChanged, updated,
+                        expected);
+                } while (seen != expected);
             }
             remove
             {
-                EventHandler selectedIndexChanged1 = o;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = selectedItemChanged;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Remove(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref o, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Remove(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref selectedItemChanged, updated,
+                        expected);
+                } while (seen != expected);
             }
         }
 
-        private EventHandler p;
+        private EventHandler dropDown;
 
         public event EventHandler DropDown
         {
             add
             {
-                EventHandler selectedIndexChanged1 = p;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = dropDown;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Combine(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref p, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Combine(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref dropDown, updated,
+                        expected);
+                } while (seen != expected);
             }
             remove
             {
-                EventHandler selectedIndexChanged1 = p;
-                EventHandler selectedIndexChanged2;
+                EventHandler seen = dropDown;
+                EventHandler expected;
                 do
                 {
-                    selectedIndexChanged2 = selectedIndexChanged1;
-                    EventHandler selectedIndexChanged3 =
-                        (EventHandler)(System.Delegate.Remove(selectedIndexChanged2, value));
-                    selectedIndexChanged1 = System.Threading.Interlocked.CompareExchange(
-                        ref p, selectedIndexChanged3,
-                        selectedIndexChanged2);
-                } while (selectedIndexChanged1 != selectedIndexChanged2);
+                    expected = seen;
+                    EventHandler updated =
+                        (EventHandler)(System.Delegate.Remove(expected, value));
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref dropDown, updated,
+                        expected);
+                } while (seen != expected);
             }
         }
 
@@ -391,9 +391,9 @@ namespace TorvoTix.Controls
                 this.saveIndex = this.lbList.SelectedIndex;
 
                 // DropDown is raised only on opening, not on closing.
-                if (p != null)
+                if (dropDown != null)
                 {
-                    p(this, e);
+                    dropDown(this, e);
                 }
             }
             else
@@ -482,9 +482,9 @@ namespace TorvoTix.Controls
                 this.Text = Convert.ToString(lbList.SelectedItem);
                 // hide this thing
                 frmList.Hide();
-                if (n != null)
+                if (selectedIndexChanged != null)
                 {
-                    n(this, e);
+                    selectedIndexChanged(this, e);
                 }
             }
             Console.WriteLine("CloseDropDown = true");
@@ -495,9 +495,9 @@ namespace TorvoTix.Controls
         private void lbList_SelectedValueChanged(object sender, EventArgs e)
         {
             // Raised on every value change, including those caused by hovering.
-            if (o != null)
+            if (selectedItemChanged != null)
             {
-                o(this, e);
+                selectedItemChanged(this, e);
             }
         }
 
@@ -561,9 +561,9 @@ namespace TorvoTix.Controls
                 if (lbList.SelectedIndex >= 0)
                 {
                     this.Text = lbList.Items[lbList.SelectedIndex].ToString();
-                    if (n != null)
+                    if (selectedIndexChanged != null)
                     {
-                        n(this, new EventArgs());
+                        selectedIndexChanged(this, new EventArgs());
                     }
                 }
             }
@@ -572,9 +572,9 @@ namespace TorvoTix.Controls
             {
                 this.Text = lbList.Items[lbList.SelectedIndex].ToString();
                 frmList.Hide();
-                if (n != null)
+                if (selectedIndexChanged != null)
                 {
-                    n(this, new EventArgs());
+                    selectedIndexChanged(this, new EventArgs());
                 }
             }
         }

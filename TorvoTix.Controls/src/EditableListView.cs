@@ -55,7 +55,7 @@ namespace TorvoTix.Controls
                 editBox.Hide();
             }
             else
-                if (e.KeyChar == (char)27)
+                if (e.KeyChar == (char)Keys.Escape)
             {
                 li.SubItems[subItemSelected].Text = backup;
                 // The box is reset too, because if hiding moves focus away, FocusOver writes the
@@ -65,7 +65,7 @@ namespace TorvoTix.Controls
             }
         }
 
-        private ListViewEditedEvent l;
+        private ListViewEditedEvent listViewEdited;
 
         public delegate void ListViewEditedEvent();
 
@@ -75,32 +75,32 @@ namespace TorvoTix.Controls
             {
                 // Retries until no other thread replaced the delegate between the read and the
                 // swap, so concurrent subscriptions are never lost.
-                ListViewEditedEvent l1 = l;
-                ListViewEditedEvent l2;
+                ListViewEditedEvent seen = listViewEdited;
+                ListViewEditedEvent expected;
 
                 do
                 {
-                    l2 = l1;
-                    ListViewEditedEvent l3 =
-                        (ListViewEditedEvent)System.Delegate.Combine(l2, value);
-                    l1 = System.Threading.Interlocked.CompareExchange(
-                        ref l, l3, l2);
-                } while (l1 != l2);
+                    expected = seen;
+                    ListViewEditedEvent updated =
+                        (ListViewEditedEvent)System.Delegate.Combine(expected, value);
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref listViewEdited, updated, expected);
+                } while (seen != expected);
             }
 
             remove
             {
-                ListViewEditedEvent l1 = l;
-                ListViewEditedEvent l2;
+                ListViewEditedEvent seen = listViewEdited;
+                ListViewEditedEvent expected;
 
                 do
                 {
-                    l2 = l1;
-                    ListViewEditedEvent l3 =
-                        (ListViewEditedEvent)System.Delegate.Remove(l2, value);
-                    l1 = System.Threading.Interlocked.CompareExchange(
-                        ref l, l3, l2);
-                } while (l1 != l2);
+                    expected = seen;
+                    ListViewEditedEvent updated =
+                        (ListViewEditedEvent)System.Delegate.Remove(expected, value);
+                    seen = System.Threading.Interlocked.CompareExchange(
+                        ref listViewEdited, updated, expected);
+                } while (seen != expected);
             }
         }
 
@@ -112,9 +112,9 @@ namespace TorvoTix.Controls
         {
             li.SubItems[subItemSelected].Text = editBox.Text;
             editBox.Hide();
-            if (l != null)
+            if (listViewEdited != null)
             {
-                l();
+                listViewEdited();
             }
         }
 
