@@ -1208,7 +1208,7 @@ namespace Directory
                     if (m_curList.Count > 0)
                     {
                         // These rows are cleared and added again by SortGrid.
-                        grdDir.Rows.Add((int)m_curList.Count);
+                        grdDir.Rows.Add(m_curList.Count);
                     }
 
                     // Check sort glyph
