@@ -2478,8 +2478,8 @@ namespace CtiConsole
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.SizeChanged += new System.EventHandler(this.Form1_SizeChanged);
+            this.Load += new System.EventHandler(this.frmConsole_Load);
+            this.SizeChanged += new System.EventHandler(this.frmConsole_SizeChanged);
             ((System.ComponentModel.ISupportInitialize)(this.elRichPanel1)).EndInit();
             this.elRichPanel1.ResumeLayout(false);
             this.elRichPanel1.PerformLayout();

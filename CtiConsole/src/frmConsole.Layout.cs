@@ -179,7 +179,7 @@ namespace CtiConsole
 			btnMore.DropDownItems.AddRange(items);
 			// The size handler is called by hand so the new toolbar height is taken into the form
 			// layout.
-			this.Form1_SizeChanged(this, null);
+			this.frmConsole_SizeChanged(this, null);
 		}
         private void LayoutParkingLot()
 		{

@@ -509,7 +509,7 @@ namespace CtiConsole
 			}
 		}
 
-		private void Form1_Load(object sender, EventArgs e)
+		private void frmConsole_Load(object sender, EventArgs e)
 		{
 			try
 			{
@@ -994,7 +994,7 @@ namespace CtiConsole
 			}
 		}
 
-		private void Form1_SizeChanged(object sender, EventArgs e)
+		private void frmConsole_SizeChanged(object sender, EventArgs e)
 		{
 			try
 			{
