@@ -202,7 +202,7 @@ namespace CrmPlugin
                 var found = false;
                 // UBound is the last index. An empty process list gives -1, and the loop runs zero
                 // times.
-                var end = checked(Information.UBound(ps));
+                var end = Information.UBound(ps);
                 for (var i = 0; i <= end; i++)
                 {
                     string p;

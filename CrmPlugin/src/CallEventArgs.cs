@@ -87,12 +87,12 @@ namespace CrmPlugin
         internal void Parse(string msg)
         {
             string text;
-            bool flag;
+            bool more;
             var xml = new XmlTextReader(new StringReader(msg));
             // With no resolver, no external DTD or entity is fetched while reading.
             xml.XmlResolver = null;
             String tag = "";
-            flag = true;
+            more = true;
             // Stored before parsing, so Xml returns the whole message even when parsing fails part
             // way.
             m_raw = msg;
@@ -100,7 +100,7 @@ namespace CrmPlugin
             {
                 // The first node, usually the declaration or root element, is consumed here, so
                 // the loop below starts at the node after it.
-                flag = xml.Read();
+                more = xml.Read();
                 while (xml.Read())
                 {
                     if (xml.NodeType == XmlNodeType.Element)
@@ -122,7 +122,7 @@ namespace CrmPlugin
                             }
                             else
                             {
-                                flag = xml.Read();
+                                more = xml.Read();
                             }
                         }
                         catch (Exception ex)

@@ -304,7 +304,7 @@ namespace ACTPlugin
                     ndx = stripped.Length;
                         
                     foreach (MaskDesc md2 in m_masks) {
-                        md = (MaskDesc)md2;
+                        md = md2;
                         // Masks are tried in load order, and a mask is only used if it has at
                         // least as many '%' slots as there are digits. Once one mask is tried, ndx
                         // is reset to 0, so every later mask with any digit slots qualifies too,

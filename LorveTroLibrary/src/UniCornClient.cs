@@ -627,7 +627,7 @@ namespace LorveTroLibrary
 
             Byte[] sizeArray = new Byte[4];
 
-            ie.ElementID = (Byte)data[start];
+            ie.ElementID = data[start];
 
             Array.Copy(data, start + 1, sizeArray, 0, sizeof(UInt32));
             Array.Reverse(sizeArray);
@@ -676,7 +676,7 @@ namespace LorveTroLibrary
                 LogLorveTro.Info("Set multiPacketTotalLength=" + multiPacketTotalLength.ToString("X2") + ", multiPacketRemainLength=" + multiPacketRemainLength.ToString("X2"));
                 return null;
             }
-            else if (length > (Int32)(5 + totalLength))
+            else if (length > 5 + totalLength)
             {
                 byte[] dataTmp = new byte[totalLength + 5];
                 Array.Copy(data, 0, dataTmp, 0, dataTmp.Length);
@@ -687,7 +687,7 @@ namespace LorveTroLibrary
             UniCornMessageInfo mi = new UniCornMessageInfo();
 
             mi.TotalLength = totalLength;
-            mi.MessageType = (Byte)data[0];
+            mi.MessageType = data[0];
 
             Array.Copy(data, 5, sizeArray, 0, sizeof(UInt32));
             Array.Reverse(sizeArray);
@@ -745,7 +745,7 @@ namespace LorveTroLibrary
             UInt32 start = 14;
             for (Byte i = 0; i < mi.NumberOfIE; i++)
             {
-                data[start] = (Byte)mi.IEList[i].ElementID;
+                data[start] = mi.IEList[i].ElementID;
 
                 sizeArray = BitConverter.GetBytes(mi.IEList[i].SizeOfIE);
                 Array.Reverse(sizeArray);
@@ -1506,7 +1506,7 @@ namespace LorveTroLibrary
 
                     #region telephone_presence decord
 
-                    byte telPresence = (byte)areaArray[start];
+                    byte telPresence = areaArray[start];
                     start++;
                     buddy.TelPresence = telPresence;
 
@@ -1514,7 +1514,7 @@ namespace LorveTroLibrary
 
                     #region application_presence decord
 
-                    byte appPresence = (byte)areaArray[start];
+                    byte appPresence = areaArray[start];
                     start++;
                     buddy.AppPresence = appPresence;
 
@@ -1522,7 +1522,7 @@ namespace LorveTroLibrary
 
                     #region line_presence decord
 
-                    byte linePresence = (byte)areaArray[start];
+                    byte linePresence = areaArray[start];
                     start++;
                     buddy.LinePresence = linePresence;
 
@@ -2167,7 +2167,7 @@ namespace LorveTroLibrary
                 }
                 else
                 {
-                    tmp[i] = (Int32)(Int32.Parse(value[i].ToString()));
+                    tmp[i] = Int32.Parse(value[i].ToString());
                 }
             }
 
@@ -2209,13 +2209,13 @@ namespace LorveTroLibrary
                 temp = value[i];
                 if (temp != 0x00)
                 {
-                    convertValue = (Int32)(temp >> 4);
+                    convertValue = temp >> 4;
                     if (isBegin == false || convertValue != 0)
                     {
                         isBegin = false;
                         returnVaule = GetExtensionChar(convertValue) + returnVaule;
                     }
-                    convertValue = (Int32)(temp & 0x0f);
+                    convertValue = temp & 0x0f;
                     returnVaule = GetExtensionChar(convertValue) + returnVaule;
                 }
             }
@@ -2804,12 +2804,12 @@ namespace LorveTroLibrary
                             multiPacketTotalLength = 0;
                             return;
                         }
-                        else if (bytesRead == (Int32)(totalLength + 5))
+                        else if (bytesRead == totalLength + 5)
                         {
                             LogLorveTro.Info("Found a complete packet.");
                             multiPacketTotalLength = 0;
                         }
-                        else if (bytesRead < (Int32)(totalLength + 5))
+                        else if (bytesRead < totalLength + 5)
                         {
                             LogLorveTro.Info("Found a uncomplete packet. wait for next receive.");
                             multiPacketTotalLength = totalLength + 5;

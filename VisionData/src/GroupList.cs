@@ -81,7 +81,7 @@ namespace Vision.Data
         {
             writer.WriteStartElement(elementName);
             for (int i = 0; i < Count; i++) {
-                GroupDisplay sd = (GroupDisplay)this[i];
+                GroupDisplay sd = this[i];
                 sd.Serialize(writer);
             }
             writer.WriteEndElement();

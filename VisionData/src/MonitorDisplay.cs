@@ -315,7 +315,7 @@ namespace Vision.Data
 			NEW_ONE = true;
 			for (int i = 0; i < pool.Count; i++)
 			{
-				msg = (IMessage)pool[i];
+				msg = pool[i];
 				if(msg.UniqueID.Equals(attrib))
 				{
 					NEW_ONE = false;

@@ -176,7 +176,7 @@ namespace Vision.Data
 				for (int i = 0; i < list.Count; i++)
 				{
 					found = false;
-					AudioDevice d = (AudioDevice) list[i];
+					AudioDevice d = list[i];
 					for (int j = 0; j < m_audioList.Count; j++)
 					{
 						if (m_audioList[j].Location == d.Location &&
@@ -207,7 +207,7 @@ namespace Vision.Data
 				for (int i = 0; i < list.Count; i++)
 				{
 					found = false;
-					PhysicalDisplay d = (PhysicalDisplay) list[i];
+					PhysicalDisplay d = list[i];
 					for (int j = 0; j < m_physDisplays.Count; j++)
 					{
 						if (m_physDisplays[j].Location == d.Location &&
@@ -292,7 +292,7 @@ namespace Vision.Data
 				FlatPanelDisplay fp;
 				for (i=0; i<m_flatPanels.Count; i++)
 				{
-					fp = (FlatPanelDisplay) m_flatPanels[i];
+					fp = m_flatPanels[i];
 					// Flat panels hold the message in two separate lists, the ticker list and the
 					// main list, and both have to be emptied of it.
 					j = fp.TickerMessages.IndexOf(msg);
