@@ -885,7 +885,7 @@ namespace MimeVio
 				var info = NewCallInfo;
 				if(m_CallInfo != null)
 				{
-					m_desc.Address = (int)m_CallInfo.AddressID;
+					m_desc.Address = m_CallInfo.AddressID;
 				}
 			}
 			return m_desc.Address;
@@ -1341,7 +1341,7 @@ namespace MimeVio
 			{
 				// Attaches this call to the line's conference call unless it is already a child of
 				// that same conference.
-				if(m_Parent == null || (long)confCall.m_HCall != m_Parent.CallHandle)
+				if(m_Parent == null || confCall.m_HCall != m_Parent.CallHandle)
 				{
 					m_desc.IsChildCall = true;
 					confCall.addChild(this);

@@ -465,7 +465,7 @@ namespace MimeVio
 				Int32 newHCall = Marshal.ReadInt32(m_hNewCall);
 				if (newHCall != 0)
 				{
-					curCall.CallHandle = (Int32)newHCall;
+					curCall.CallHandle = newHCall;
 					retCode = true;
 				}
 			}
@@ -502,7 +502,7 @@ namespace MimeVio
 			byte[] addrBytes = destAddress == null ? new byte[0] : TapiProvider.DefaultEncoding.GetBytes(destAddress);
 
 			// dwTotalSize covers the fixed structure and the destination address bytes.
-			lfs.dwTotalSize = (Int32)Marshal.SizeOf(lfs) + addrBytes.Length;
+			lfs.dwTotalSize = Marshal.SizeOf(lfs) + addrBytes.Length;
 			lfs.dwNumEntries = 1;
 			lfs.dwCallerAddressOffset = 0;
 			lfs.dwCallerAddressSize = 0;
@@ -511,7 +511,7 @@ namespace MimeVio
 			lfs.dwDestAddressSize = addrBytes.Length;
 			// The destination address bytes are placed right after the fixed structure. For
 			// example, if the structure is 40 bytes, a 4-byte address occupies bytes 40 to 43.
-			lfs.dwDestAddressOffset = (Int32)Marshal.SizeOf(lfs);
+			lfs.dwDestAddressOffset = Marshal.SizeOf(lfs);
 
 			offset = lfs.dwDestAddressOffset;
 			Marshal.StructureToPtr(lfs, fwdData, true);

@@ -95,7 +95,7 @@ namespace   MimeVio
 		                                call = (CCall) theLine.getCall(dwParam2);
 		                                if (call != null)
 		    							{
-		    								((CCall) call).setAddress(dwParam1);
+		    								call.setAddress(dwParam1);
 		    								if (theLine.Listener != null)
 		    								{
 		    									// binding call list entry to a call, with an initial call state to idle.
@@ -265,12 +265,12 @@ namespace   MimeVio
 		    							if (call != null)
 		    							{
 		    								
-		    								if (((CCall) call).Line != null)
+		    								if (call.Line != null)
 		    								{
 		    									// Dev specific feature in call state
-		    									if (((CCall) call).Line.Listener != null)
+		    									if (call.Line.Listener != null)
 		    									{
-		    										((CCall) call).Line.Listener.devSpecificFeature(hDevice, dwParam1, dwParam2, dwParam3);
+		    										call.Line.Listener.devSpecificFeature(hDevice, dwParam1, dwParam2, dwParam3);
 		    									}
 		    								}
 		    							}
@@ -288,11 +288,11 @@ namespace   MimeVio
 		    						call = (CCall) findCall(hDevice);
 		    						if (call != null)
 		    						{
-		    							if (((CCall) call).Line != null)
+		    							if (call.Line != null)
 		    							{
-		    								if (((CCall) call).Line.Listener != null)
+		    								if (call.Line.Listener != null)
 		    								{
-		    									((CCall) call).Line.Listener.gatherDigits(call, dwParam1);
+		    									call.Line.Listener.gatherDigits(call, dwParam1);
 		    								}
 		    							}
 		    						}
@@ -302,11 +302,11 @@ namespace   MimeVio
 		    						call = (CCall) findCall(hDevice);
 		    						if (call != null)
 		    						{
-		    							if (((CCall) call).Line != null)
+		    							if (call.Line != null)
 		    							{
-		    								if (((CCall) call).Line.Listener != null)
+		    								if (call.Line.Listener != null)
 		    								{
-		    									((CCall) call).Line.Listener.generation(call, dwParam1);
+		    									call.Line.Listener.generation(call, dwParam1);
 		    								}
 		    							}
 		    						}
@@ -605,7 +605,7 @@ namespace   MimeVio
 		    					call = (CCall) m_Calls[i];
 		    					if (call.LastRequest == req)
 		    					{
-		    						return (ICall) call;
+		    						return call;
 		    					}
 		    				}
 		    				return null;
@@ -1040,7 +1040,7 @@ namespace   MimeVio
 		    													// passes the device ID as that instance, so
 		    													// call-state handling can match cbData against
 		    													// Line.DeviceID.
-		    													lineCallback(message.hDevice, message.dwMessageID, (int) message.dwCallbackInstance.ToInt32(), param1, param2, param3);
+		    													lineCallback(message.hDevice, message.dwMessageID, message.dwCallbackInstance.ToInt32(), param1, param2, param3);
 
                                                                 err = TapiProvider.lineGetMessage(m_Handle, ptr, 0);
                                                                 dur = DateTime.Now.Subtract(start);

@@ -1680,7 +1680,7 @@ namespace TorvoTix.CtiServer
                   for (oldSize = -1; fileLength > 0 && buffer.Size > oldSize; fileLength -= 4096)
                   {
                     oldSize = buffer.Size;
-                    buffer.Write(remoteFile.Read((short) 4096).Bytes);
+                    buffer.Write(remoteFile.Read(4096).Bytes);
                   }
                   remoteFile.Close();
 
@@ -1690,7 +1690,7 @@ namespace TorvoTix.CtiServer
 
                   // The server audio is converted from 12-bit vox to 16-bit wave data. The WAV
                   // header is then put in front so the local player can open the file.
-                  VoxConverter voxConverter = new VoxConverter(16, (short) 0);
+                  VoxConverter voxConverter = new VoxConverter(16, 0);
                   Bytestream waveData = voxConverter.Convert12BitVoxTo16BitWave(buffer);
 
                   Bytestream waveFile = new Bytestream();

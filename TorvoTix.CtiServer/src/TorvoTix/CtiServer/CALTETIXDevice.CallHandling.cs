@@ -51,7 +51,7 @@ namespace TorvoTix.CtiServer
                     // LineKey1 + 2. An emgKey of zero or less disables this path.
                     if (call.Address == (emgKey - FIRST_LINEKEY + 1) && emgKey > 0)
                     {
-                        ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (emgKey - FIRST_LINEKEY));
+                        ButtonIds keyId = ButtonIds.LineKey1 + (emgKey - FIRST_LINEKEY);
                         log(String.Format("Answer via Emergency Key button press: {0}", keyId));
                         KeyPress(keyId);
                         if (autoHeadset && headsetKey > 0)
@@ -73,7 +73,7 @@ namespace TorvoTix.CtiServer
                             {
                                 if (lamp.KeyType == ElriNia.DeviceTypes.Extension)
                                 { // Virtual extension on line key (handset lift, conferenced call)
-                                    ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (lamp.KeyNumber - FIRST_LINEKEY));
+                                    ButtonIds keyId = ButtonIds.LineKey1 + (lamp.KeyNumber - FIRST_LINEKEY);
                                     log(String.Format("Answer using virtual extension key press {0}/{1}", keyId, lamp.Description));
                                     KeyPress(keyId);
                                     doTerminalAnswer = false;
@@ -763,7 +763,7 @@ namespace TorvoTix.CtiServer
 						// Address N maps to LineKey1 + (N - 1), the same key that answer() derives
 						// from key number N + 27. Addresses 1 to 249 are treated as line keys and
 						// anything else as a phantom call.
-						ButtonIds keyId = (ButtonIds)(ButtonIds.LineKey1 + (call.Address - 1));
+						ButtonIds keyId = ButtonIds.LineKey1 + (call.Address - 1);
 						KeyPress(keyId);
 					}
 					else

@@ -54,7 +54,7 @@ namespace TorvoTix.CtiServer
 
                         // Key index 28 maps to LineKey1, index 29 to LineKey2, and so on. Indices
                         // below 28 give values before LineKey1 and are used only in log text.
-                        button = (ButtonIds)(ButtonIds.LineKey1 + (i - FIRST_LINEKEY));
+                        button = ButtonIds.LineKey1 + (i - FIRST_LINEKEY);
                         if (func == ButtonFunctions.VirtExt)
                         {
                             if (bi.DevSpecificSize > 0)

@@ -556,7 +556,7 @@ namespace TorvoTix.CtiServer
                         } else
                             pInfo.State = CallStates.Idle;
                         pInfo.Origin = (CallOrigins)lineInfo.Origin;
-                        if (((CallOrigins)pInfo.Origin & CallOrigins.Outbound) != 0) {
+                        if ((pInfo.Origin & CallOrigins.Outbound) != 0) {
                             log(String.Format("GetParkInfo: Mark call {0} as Outbound", pInfo));
                             pInfo.Outbound = true;
                         }

@@ -743,7 +743,7 @@ namespace TorvoTix.CtiServer
 						{
 							// Line lamps map onto button IDs from 49 upward, so lamp 28 is logged
 							// as button 49.
-							ButtonIds lineButton = (ButtonIds)(ButtonIds.LineKey1 + (details - FIRST_LINEKEY));
+							ButtonIds lineButton = ButtonIds.LineKey1 + (details - FIRST_LINEKEY);
 							log(string.Format("CaltetixDevice.phoneState: {0} mode = {1}", lineButton, lampMode), forceLog);
 						}
 						else

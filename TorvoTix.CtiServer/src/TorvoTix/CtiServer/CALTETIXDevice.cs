@@ -592,7 +592,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callInfoEvent2 = callInfoEvent;
-                    CallInfoEvent value2 = (CallInfoEvent)(Delegate)Delegate.Combine(callInfoEvent2, value);
+                    CallInfoEvent value2 = (CallInfoEvent)Delegate.Combine(callInfoEvent2, value);
                     callInfoEvent =
                             System.Threading.Interlocked.CompareExchange<CallInfoEvent>(ref m_tspCallInfo, value2, callInfoEvent2);
                 } while ((object)callInfoEvent != callInfoEvent2);
@@ -607,7 +607,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callInfoEvent2 = callInfoEvent;
-                    CallInfoEvent value2 = (CallInfoEvent)(Delegate)Delegate.Remove(callInfoEvent2, value);
+                    CallInfoEvent value2 = (CallInfoEvent)Delegate.Remove(callInfoEvent2, value);
                     callInfoEvent =
                             System.Threading.Interlocked.CompareExchange<CallInfoEvent>(ref m_tspCallInfo, value2, callInfoEvent2);
                 } while ((object)callInfoEvent != callInfoEvent2);
@@ -622,7 +622,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callStateEvent2 = callStateEvent;
-                    CallStateEvent value2 = (CallStateEvent)(Delegate)Delegate.Combine(callStateEvent2, value);
+                    CallStateEvent value2 = (CallStateEvent)Delegate.Combine(callStateEvent2, value);
                     callStateEvent =
                             System.Threading.Interlocked.CompareExchange<CallStateEvent>(ref m_tspCallState, value2, callStateEvent2);
                 } while ((object)callStateEvent != callStateEvent2);
@@ -634,7 +634,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callStateEvent2 = callStateEvent;
-                    CallStateEvent value2 = (CallStateEvent)(Delegate)Delegate.Remove(callStateEvent2, value);
+                    CallStateEvent value2 = (CallStateEvent)Delegate.Remove(callStateEvent2, value);
                     callStateEvent =
                             System.Threading.Interlocked.CompareExchange<CallStateEvent>(ref m_tspCallState, value2, callStateEvent2);
                 } while ((object)callStateEvent != callStateEvent2);
@@ -649,7 +649,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callReplyEvent2 = callReplyEvent;
-                    CallReplyEvent value2 = (CallReplyEvent)(Delegate)Delegate.Combine(callReplyEvent2, value);
+                    CallReplyEvent value2 = (CallReplyEvent)Delegate.Combine(callReplyEvent2, value);
                     callReplyEvent =
                             System.Threading.Interlocked.CompareExchange<CallReplyEvent>(ref m_tspReply, value2, callReplyEvent2);
                 } while ((object)callReplyEvent != callReplyEvent2);
@@ -661,7 +661,7 @@ namespace TorvoTix.CtiServer
                 do
                 {
                     callReplyEvent2 = callReplyEvent;
-                    CallReplyEvent value2 = (CallReplyEvent)(Delegate)Delegate.Remove(callReplyEvent2, value);
+                    CallReplyEvent value2 = (CallReplyEvent)Delegate.Remove(callReplyEvent2, value);
                     callReplyEvent =
                             System.Threading.Interlocked.CompareExchange<CallReplyEvent>(ref m_tspReply, value2, callReplyEvent2);
                 } while ((object)callReplyEvent != callReplyEvent2);

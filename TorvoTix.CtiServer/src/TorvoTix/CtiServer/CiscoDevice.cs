@@ -664,7 +664,7 @@ namespace TorvoTix.CtiServer
 								const int numButtons = 3;
 								
 								this.Log(true, string.Format("phoneSetStatusMessages(0x{0}, 0x{1}, 0x{2}", 
-									Convert.ToString((int)PHONE_STATES_OTHER, 16),
+									Convert.ToString(PHONE_STATES_OTHER, 16),
 									Convert.ToString(supportedButtons, 16), 
 									Convert.ToString(numButtons, 16)));
 								this.phonePending = this.m_phone.setStatusMessages(PHONE_STATES_OTHER, supportedButtons, numButtons);
@@ -2849,9 +2849,9 @@ namespace TorvoTix.CtiServer
 							// otherwise 0. Everything below only ORs bits in, except the MAX_HOLD
 							// cap and the XOR for an offering call.
 							if (noDrop)
-								m_FeatureMask = (TelephonyFeatures)0x00000004;
+								m_FeatureMask = TelephonyFeatures.Hold;
 							else
-								m_FeatureMask = (TelephonyFeatures)0x00000000;
+								m_FeatureMask = TelephonyFeatures.None;
 
 							if (this.m_xferCall == null)
 							{

@@ -129,7 +129,7 @@ namespace TorvoTix.CtiServer
 
         public IAcdFacilitor GetAcdManager()
         {
-            return acdProxy as IAcdFacilitor;
+            return acdProxy;
         }
 
         public PeriodicEvent RestartSchedule
@@ -667,7 +667,7 @@ namespace TorvoTix.CtiServer
                     dev = devList.FindByNumber(sExt) as CALTETIXDevice;
                     if (dev != null)
                     {
-                        ret = dev.SendPhoneMessage(request, handler, (UdpEventSource)null);
+                        ret = dev.SendPhoneMessage(request, handler, null);
                     }
                 }
             }
@@ -702,7 +702,7 @@ namespace TorvoTix.CtiServer
                         UdpEventSource udpSource = udpSender.Sources.Find(monId);
                         if (udpSource != null)
                         {
-                            ret = dev.SendPhoneMessage(request, (IPhoneMsgClient)null, udpSource);
+                            ret = dev.SendPhoneMessage(request, null, udpSource);
                         }
                     }
                 }
@@ -778,7 +778,7 @@ namespace TorvoTix.CtiServer
                         CALTETIXDevice dev = item as CALTETIXDevice;
                         if (dev != null && dev.Descriptor.Number == extension)
                         {
-                            ivm = (IVoiceMail)dev;
+                            ivm = dev;
                             break;
                         }
                     }

@@ -329,7 +329,7 @@ namespace TorvoTix.CtiServer
 
             if (n.IsOpen && (n.Descriptor.DeviceType == DeviceTypes.Extension))
               {
-              n.QueueEvent(new DevEventArgs((SelteLioDevice)n, DevEventType.ParkState, pArgs));
+              n.QueueEvent(new DevEventArgs(n, DevEventType.ParkState, pArgs));
               }
             }
           }
@@ -1064,7 +1064,7 @@ namespace TorvoTix.CtiServer
                   // state. Other phones raise no event.
                   if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                     {
-                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((SelteLioDevice)devList[0], DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
+                    ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs(devList[0], DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                     }
                   }
                 }
@@ -1083,7 +1083,7 @@ namespace TorvoTix.CtiServer
               // if DND or forwarded now, send an event to clients
               if ((d.CurrentState == DeviceStates.Dnd) || (d.CurrentState == DeviceStates.Forward))
                 {
-                ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs((SelteLioDevice)devList[0], 
+                ((CygnusDevice)devList[0]).QueueEvent(new DevEventArgs(devList[0], 
                                               DevEventType.DevChange, new DeviceChangeArgs(d, string.Empty)));
                 }
               }
