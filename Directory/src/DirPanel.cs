@@ -1252,7 +1252,7 @@ namespace Directory
         /// </summary>
         public int StateToImage(DeviceDescriptor desc)
         {
-            int ret = 0;
+            int ret = IMG_IDLE;
             switch (desc.CurrentState)
             {
                 case DeviceStates.Idle:
@@ -1281,7 +1281,7 @@ namespace Directory
                     ret = IMG_RING;
                     // Index 6 exists only when the list holds more than 6 images, so only then
                     // does the inbound icon replace ringing.
-                    if (m_client.CurrentUser.CanSeeBlfDetails && imgBlf.Images.Count > 6)
+                    if (m_client.CurrentUser.CanSeeBlfDetails && imgBlf.Images.Count > IMG_INBOUND)
                         ret = IMG_INBOUND;
                     break;
                 case DeviceStates.Dnd:
@@ -2567,7 +2567,7 @@ namespace Directory
                     // Later state changes reach the cell only through UpdateImage. Entries with no
                     // matching device show image 0.
                     case DirColumns.Blf:
-                        e.Value = imgBlf.Images[0];
+                        e.Value = imgBlf.Images[IMG_IDLE];
                         try
                         {
                             i = 0;
