@@ -159,28 +159,28 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// </summary>
 		private string ToProper(string value)
 		{
-			System.Text.StringBuilder Temp = new StringBuilder();
-			foreach (string tmp2 in value.Split('.'))
+			System.Text.StringBuilder builder = new StringBuilder();
+			foreach (string part in value.Split('.'))
 			{
-				int tmp = 0;
-				while (tmp < tmp2.Length && char.IsWhiteSpace(tmp2[tmp]))
+				int pos = 0;
+				while (pos < part.Length && char.IsWhiteSpace(part[pos]))
 				{
-					Temp.Append(tmp2[tmp]);
-					tmp++;
+					builder.Append(part[pos]);
+					pos++;
 				}
-				if (tmp < tmp2.Length)
+				if (pos < part.Length)
 				{
-					Temp.Append(char.ToUpper(tmp2[tmp]));
-					if (tmp + 1 < tmp2.Length)
+					builder.Append(char.ToUpper(part[pos]));
+					if (pos + 1 < part.Length)
 					{
-						Temp.Append(tmp2.Substring(tmp + 1, tmp2.Length - tmp - 1).ToLower());
+						builder.Append(part.Substring(pos + 1, part.Length - pos - 1).ToLower());
 					}
 				}
 				// A '.' is added after every part. The last one is removed below, since Split
 				// gives one more part than there are dots.
-				Temp.Append('.');
+				builder.Append('.');
 			}
-			string res = Temp.ToString();
+			string res = builder.ToString();
 			if (res.Length > 0)
 			{
 				return res.Substring(0, res.Length - 1);

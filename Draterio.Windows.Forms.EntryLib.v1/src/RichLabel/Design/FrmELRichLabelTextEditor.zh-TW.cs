@@ -635,7 +635,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1.RichLabel.Design
 				{
 					switch(m.Msg)
 					{
-						case 0x0F: //WM_PAINT
+						case NativeWin32.WM_PAINT:
 							m.Result = System.IntPtr.Zero;
 							break;
 					}
