@@ -105,7 +105,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             args.Write(accessString, true);
             // Function 1 opens the file and replies with the server file handle; handle 0 means
             // the open failed.
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(1, args);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileOpen, args);
 
             if (returnStream != null)
             {
@@ -147,7 +147,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             {
                 RpcBytestream args = CreateArgsStream();
 
-                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(2, args);
+                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileClose, args);
 
                 // The default of -1 means a missing reply counts as failure and throws, leaving
                 // the handle and _open unchanged so that Close can be retried.
@@ -290,7 +290,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 RpcBytestream args = CreateArgsStream();
                 args.Write(numBytesToRead);
 
-                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(3, args);
+                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileRead, args);
 
                 if (returnStream != null)
                 {
@@ -342,7 +342,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 RpcBytestream args = CreateArgsStream();
                 args.Write(numBytesToRead);
 
-                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(9, args);
+                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileVRead, args);
 
                 if (returnStream != null)
                 {
@@ -397,7 +397,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 args.Write((short)dataToWrite.Size);
                 args.Write(dataToWrite.Bytes);
 
-                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(4, args);
+                RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileWrite, args);
 
                 if (returnStream != null)
                 {
@@ -462,7 +462,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             args.Write(offset);
             args.Write(fseekOrigin);
 
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(5, args);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileSeek, args);
 
             if (returnStream != null)
             {
@@ -505,7 +505,7 @@ namespace BELNETIA.Network.Repartee.FileClient
 
             RpcBytestream args = CreateArgsStream();
 
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(6, args);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileTell, args);
 
             if (returnStream != null)
             {
@@ -554,7 +554,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             RpcBytestream args = CreateArgsStream();
             args.Write(newSize);
 
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(7, args);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileChSize, args);
 
             if (returnStream != null)
             {
@@ -603,7 +603,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             // same server for function 8 to use it.
             args.Write(fileToAppend._reparteeFileHandle);
 
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(8, args);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RFileAppend, args);
 
             if (returnStream != null)
             {

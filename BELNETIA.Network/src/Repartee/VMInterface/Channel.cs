@@ -111,7 +111,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 
 			// A null reply and a non-zero status are both treated as failure. Both end in the
 			// VmException below.
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(152, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanStop, argsStream);
 
 			if (replyStream != null)
 			{
@@ -164,7 +164,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			argsStream.Write((uint)0);
 			argsStream.Write(_rpcConnection.Bytes);
 
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(162, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanLiveRecord, argsStream);
 			
 			if (replyStream != null)
 			{
@@ -258,7 +258,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			argsStream.Write(_notificationID);
 			argsStream.Write(_rpcConnection.Bytes);
 
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(151, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanPlay, argsStream);
 
 			if (replyStream != null)
 			{
@@ -377,7 +377,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			argsStream.Write(_notificationID);
 			argsStream.Write(_rpcConnection.Bytes);
 
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(150, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanRecord, argsStream);
 			
 			if (replyStream != null)
 			{
@@ -446,7 +446,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			argsStream.Write(numBytesToRecord);
 			argsStream.Write(bufferID);
 
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(159, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanRecordBuffer, argsStream);
 			
 			if (replyStream != null)
 			{
@@ -497,7 +497,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			
 			// Unlike the other calls, this reply carries no status word. Only a null reply counts
 			// as failure.
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(160, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanGetRecordBuffer, argsStream);
 
 			if (replyStream != null)
 			{
@@ -548,7 +548,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				// Getter requests carry only the channel handle and the connection bytes. The
 				// server reply holds a status word followed by the value.
 				argsStream.Write(_rpcConnection.Bytes);
-				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(156, argsStream);
+				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanGetSpeed, argsStream);
 				
 				if (replyStream != null)
 				{
@@ -598,7 +598,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				argsStream.Write(value);
 				argsStream.Write(_rpcConnection.Bytes);
 				
-				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(157, argsStream);
+				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanSetSpeed, argsStream);
 				
 				if (replyStream != null)
 				{
@@ -641,7 +641,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				
 				argsStream.Write(_rpcConnection.Bytes);
 
-				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(154, argsStream);
+				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanGetVolume, argsStream);
 				
 				if (replyStream != null)
 				{
@@ -687,7 +687,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				argsStream.Write(value);
 				argsStream.Write(_rpcConnection.Bytes);
 				
-				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(155, argsStream);
+				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanSetVolume, argsStream);
 				
 				if (replyStream != null)
 				{
@@ -729,7 +729,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				RpcBytestream argsStream = CreateArgsStream();
 				
 				// This request carries only the channel handle.
-				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(161, argsStream);
+				RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanGetDevCaps, argsStream);
 				
 				if (replyStream != null)
 				{
@@ -920,7 +920,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 				argsStream.Write(buffer, numBytesToPlay);
 			}
 			
-			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(158, argsStream);
+			RpcBytestream replyStream = _rpcHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RChanPlayBuffer, argsStream);
 			
 			if (replyStream != null)
 			{

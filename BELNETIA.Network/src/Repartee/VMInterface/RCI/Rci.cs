@@ -458,7 +458,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
         args.Write(callHandle);
 
         // Submit RPC    
-        RpcBytestream reply = RPCHelper.CallRemoteProcedure(205, args);
+        RpcBytestream reply = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciCallGetInfo, args);
 
         // Check the return value.
         StreamUtils.GetReturnValueFrom(reply);

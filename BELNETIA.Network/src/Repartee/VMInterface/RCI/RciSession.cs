@@ -209,7 +209,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 							// close the Session with the passed-in sessionId
 							//
 							RpcBytestream argsStream = CreateArgsStream();
-							RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(201, argsStream);
+							RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciSesClose, argsStream);
 							// The session id is cleared as soon as the call returns, whatever the
 							// result code is.
 							ReparteeSessionID = 0;				
@@ -261,7 +261,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			}
 			
 			RpcBytestream argsStream = CreateArgsStream();
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(209, argsStream);	
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciSesUserInfo, argsStream);	
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);							
 			if (returnValue != (int)ReturnCodes.RS_OK)
 			{	
@@ -289,7 +289,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			
 			RpcBytestream argsStream = CreateArgsStream();
 			argsStream.Write(_NotificationID);
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(202, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciSesNotify, argsStream);
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);								
 			if (returnValue != (int)ReturnCodes.RS_OK)
 			{				
@@ -325,7 +325,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 				argsStream.WritePadBytes(11 - (pmb.Length + 1));
 				argsStream.Write((Int16) 1);
 				argsStream.Write(_NotificationID);	//unNotify
-				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(203, argsStream);
+				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciBoxlinkOpen, argsStream);
 				Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);								
 				if (returnValue != (int)ReturnCodes.RS_OK)
 				{
@@ -355,7 +355,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			{
 				RpcBytestream argsStream = CreateArgsStream();
 				argsStream.Write(pmb, 11, true);
-				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(204, argsStream);
+				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciBoxlinkClose, argsStream);
 				Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);					
 				if (returnValue != (int)ReturnCodes.RS_OK)
 				{
@@ -394,7 +394,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 				argsStream.Write(sayName);
 				argsStream.Write(sayNameTransfer);
 				argsStream.Write((Int16) 1); /* timesToRepeatPrompt */
-				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(211, argsStream);
+				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciBoxlinkSetPromptPolicies, argsStream);
 				Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);															
 				if (returnValue != (int)ReturnCodes.RS_OK)
 				{
@@ -421,7 +421,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			
 			RpcBytestream argsStream = CreateArgsStream();
 			argsStream.Write(delayInMs);
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(216, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciSetTransferDelay, argsStream);
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);								
 			if (returnValue != (int)ReturnCodes.RS_OK)
 			{
@@ -448,7 +448,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			bool success = true;
 									
 			RpcBytestream argsStream = CreateArgsStream();
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(212, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciDateTime, argsStream);
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);								
 			if (returnValue == (int)ReturnCodes.RS_OK)
 			{							
@@ -492,7 +492,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			serverVersion = null;
 			RpcBytestream argsStream = CreateArgsStream();
 			argsStream.Write(clientVersion.Bytes);
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(213, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciVersion, argsStream);
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);								
 			// A version mismatch still reads the server version but returns false, while any other
 			// code throws.
@@ -528,7 +528,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			languageShortName = null;
 			languageLongName = null;
 			RpcBytestream argsStream = CreateArgsStream();
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(217, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciLangGetFirst, argsStream);
 			
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);
 			if (returnValue == (Int16) ReturnCodes.RS_OK)
@@ -562,7 +562,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			languageShortName = null;
 			languageLongName = null;
 			RpcBytestream argsStream = CreateArgsStream();
-			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(218, argsStream);
+			RpcBytestream replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciLangGetNext, argsStream);
             
 			Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);
 			if (returnValue == (Int16) ReturnCodes.RS_OK)
@@ -639,7 +639,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			{
 				RpcBytestream argsStream = CreateArgsStream();
 				argsStream.Write(boxID, true);
-				replyStream = RPCHelper.CallRemoteProcedure(214, argsStream);
+				replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciGreetingGetFirst, argsStream);
 				Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);												
 				if (returnValue != (int)ReturnCodes.RS_OK)
 				{
@@ -675,7 +675,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 			{
 				RpcBytestream argsStream = CreateArgsStream();
 				argsStream.Write(boxID, true);
-				replyStream = RPCHelper.CallRemoteProcedure(215, argsStream);
+				replyStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RciGreetingGetNext, argsStream);
 				Int16 returnValue = StreamUtils.GetReturnValueFrom(replyStream);
 				if (returnValue != (int)ReturnCodes.RS_OK)
 				{

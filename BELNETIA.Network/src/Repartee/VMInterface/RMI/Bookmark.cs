@@ -72,7 +72,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			{
 				RpcBytestream argumentStream = CreateSessionArgsStream();
 				argumentStream.Write(this.Bytes);
-				RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(77, argumentStream);
+				RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiBookmarkDiscard, argumentStream);
 		
 				if (returnStream != null)
 				{

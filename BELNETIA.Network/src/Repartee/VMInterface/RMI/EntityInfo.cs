@@ -108,7 +108,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
 			RpcBytestream argumentStream = CreateSessionArgsStream();
 			argumentStream.Write(this.Bytes);
-			RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(96, argumentStream);
+			RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiSesKillEntity, argumentStream);
 			if (returnStream != null)
 			{
 				short returnValue = StreamUtils.GetReturnValueFrom(returnStream);

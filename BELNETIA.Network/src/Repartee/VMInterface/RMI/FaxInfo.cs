@@ -232,7 +232,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             RpcBytestream faxStream = CreateFaxObjectStream();
             faxStream.Write(faxes.Bytes);
             // A null reply and a non-zero return code are treated the same way, as a failure.
-            RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(275,
+            RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiSendFax,
                                                                        faxStream);
             if (returnStream != null)
             {

@@ -206,7 +206,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			// The request holds the fax object stream followed by a blank fax; on success the
 			// reply carries this library updated, then the new fax.
 			outStream.Write(fax.Bytes);
-			RpcBytestream inStream = RPCHelper.CallRemoteProcedure(273, outStream);
+			RpcBytestream inStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiFaxCreate, outStream);
 			if (inStream != null)
 			{
 					// check the return value
@@ -301,7 +301,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 				// if we get a response from the remote procedure call, check it for errors
 			RpcBytestream outStream = CreateSessionArgsStream();
 			outStream.Write(faxInfo.Bytes);
-			RpcBytestream inStream = RPCHelper.CallRemoteProcedure(270, outStream);
+			RpcBytestream inStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiCloseFirstNextFax, outStream);
 			if (inStream != null)
 			{
 					// check the return value

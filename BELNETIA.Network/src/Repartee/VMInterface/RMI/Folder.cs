@@ -66,7 +66,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
       // Make RPC for this entity's function ID (and the Folder class's 
       // DeleteFolder function ID)
-      RpcBytestream reply = RPCHelper.CallRemoteProcedure(253, request);
+      RpcBytestream reply = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiFolderDestroy, request);
       // A null reply and a non-zero return value are handled the same way, so both end up in the
       // one exception below.
       if (reply != null)
@@ -504,7 +504,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
       // Start index (zero; unused)
       request.Write((UInt32)0);
 
-      RpcBytestream reply = RPCHelper.CallRemoteProcedure(250, request);
+      RpcBytestream reply = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiFolderBookmarkInit, request);
 
       if (reply != null)
       {

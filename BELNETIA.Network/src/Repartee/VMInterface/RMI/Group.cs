@@ -59,7 +59,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             // Remote function 79 deletes the group. A null reply and a nonzero return code are
             // both turned into the same VmException, so callers cannot tell a transport failure
             // from a server refusal.
-            RPC.RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(79, args);
+            RPC.RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiGroupDestroy, args);
 
             if (returnStream != null)
             {
@@ -474,7 +474,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
             // Function 76 creates the bookmark on the session, not on the entity, which is why the
             // session args stream is used here.
-            RPC.RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(76, args);
+            RPC.RpcBytestream returnStream = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiGroupBookmarkInit, args);
 
             if (returnStream != null)
             {

@@ -634,7 +634,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
             // Send remote procedure call with no data:
             BELNETIA.Network.Repartee.RPC.RpcBytestream args = CreateArgsStream();
-            BELNETIA.Network.Repartee.RPC.RpcBytestream returnValue = RPCHelper.CallRemoteProcedure(73, args);
+            BELNETIA.Network.Repartee.RPC.RpcBytestream returnValue = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiDateTime, args);
             // Unlike most calls here, the reply is not checked for null before the result code is
             // read.
             short resultCodeFromServer = StreamUtils.GetReturnValueFrom(returnValue);
@@ -677,7 +677,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             BELNETIA.Network.Repartee.RPC.RpcBytestream args = new BELNETIA.Network.Repartee.RPC.RpcBytestream();
             args.Write(clientVersion.Bytes);
 
-            BELNETIA.Network.Repartee.RPC.RpcBytestream returnValue = RPCHelper.CallRemoteProcedure(75, args);
+            BELNETIA.Network.Repartee.RPC.RpcBytestream returnValue = RPCHelper.CallRemoteProcedure(RPC.Defs.Consts.FN_RmiVersion, args);
             short resultCodeFromServer = StreamUtils.GetReturnValueFrom(returnValue);
             // Result code 16 still carries the server version, but marks the client version as not
             // accepted. In that case false is returned instead of throwing.
