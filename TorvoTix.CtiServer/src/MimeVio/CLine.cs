@@ -555,8 +555,7 @@ namespace MimeVio
 		}
 		public virtual ILineTranslateOutput translateNumber(String number)
 		{
-			ILineTranslateOutput output = TapiProvider.tapiLine.GetTranslateAddress(DeviceID, number);
-			return output;	
+			return TapiProvider.tapiLine.GetTranslateAddress(DeviceID, number);
 		}
 		public virtual void translateDialog(String number)
 		{

@@ -1410,8 +1410,7 @@ namespace TorvoTix.CtiServer
     /// </summary>
     int ElriNia.IVoiceMail.VmGetActiveGreeting()
     {
-      int activeGreeting = _activeGreeting;
-      return activeGreeting;
+      return _activeGreeting;
     }
 
 

@@ -418,8 +418,7 @@ namespace TorvoTix.CtiServer {
 								//  Set the outbound info directly because we won't see the CID info again
 								((CCall)call).forceID(getDisplayableNumber(dest, false));
 								m_barging = true;
-								CallDescriptor d = call.Descriptor;
-								return d;
+								return call.Descriptor;
 							}
 						}
 					}

@@ -991,8 +991,7 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                int ret = -1;
-                return ret;
+                return -1;
             }
         }
 
@@ -1000,8 +999,7 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                int ret = -1;
-                return ret;
+                return -1;
             }
         }
 

@@ -1055,8 +1055,7 @@ namespace TorvoTix.CtiServer
 
         public ParkChangeArgs[] GetParkedCalls()
         {
-            ParkChangeArgs[] args = m_usedOrbits.ToArray();
-            return args;
+            return m_usedOrbits.ToArray();
         }
         #endregion Speed Dial
 

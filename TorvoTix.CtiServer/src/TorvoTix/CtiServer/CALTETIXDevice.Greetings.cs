@@ -144,8 +144,7 @@ namespace TorvoTix.CtiServer
         /// <returns>Always 0</returns>
         public int VmGetActiveGreeting( )
         {
-            int ret = 0;
-            return ret;
+            return 0;
         }
 
         #endregion // Voice Mail

@@ -213,16 +213,14 @@ namespace TorvoTix.CtiServer
         {
             get
             {
-                int id = -1;
-                return id;
+                return -1;
             }
         }
         public int WaveOutID
         {
             get
             {
-                int id = -1;
-                return id;
+                return -1;
             }
         }
         /// <summary>

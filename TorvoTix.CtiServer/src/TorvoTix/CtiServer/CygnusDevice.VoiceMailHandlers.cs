@@ -469,8 +469,7 @@ namespace TorvoTix.CtiServer
 
         public int VmGetActiveGreeting()
         {
-            int ret = 0;
-            return ret;
+            return 0;
         }
 
         #endregion
