@@ -125,16 +125,16 @@ namespace Assistant
 							switch ((int)lblAlerts.Tag)
 							{
 								case 0:
-									lblAlerts.ImageIndex = 5;
+									lblAlerts.ImageIndex = (int)ALERT_IMAGE.EXCLAMATION;
 									break;
 								case 1:
-									lblAlerts.ImageIndex = 5;
+									lblAlerts.ImageIndex = (int)ALERT_IMAGE.EXCLAMATION;
 									break;
 								case 2:
-									lblAlerts.ImageIndex = 4;
+									lblAlerts.ImageIndex = (int)ALERT_IMAGE.BLANK;
 									break;
 								case 3:
-									lblAlerts.ImageIndex = 4;
+									lblAlerts.ImageIndex = (int)ALERT_IMAGE.BLANK;
 									break;
 							}
 
