@@ -23,13 +23,13 @@ namespace RemoteAppDomain
                 SoapClientFormatterSinkProvider clientProv = new SoapClientFormatterSinkProvider();
                 SoapServerFormatterSinkProvider serverProv = new SoapServerFormatterSinkProvider();
                 serverProv.TypeFilterLevel = TypeFilterLevel.Full;
-                Hashtable ports = new Hashtable();
-                ports["port"] = Convert.ToString(0);
+                Hashtable channelProperties = new Hashtable();
+                channelProperties["port"] = Convert.ToString(0);
                 // Port number to listen (0 is default)
-                ports["name"] = "CygnusClientRemoteBus";
+                channelProperties["name"] = "CygnusClientRemoteBus";
                 // Port name to use
-                ports["bindTo"] = "127.0.0.1";
-                TcpChannel chan = new TcpChannel(ports, clientProv, serverProv);
+                channelProperties["bindTo"] = "127.0.0.1";
+                TcpChannel chan = new TcpChannel(channelProperties, clientProv, serverProv);
                 ChannelServices.RegisterChannel(chan, false);
                 m_remoteObjMethod = (RemoteObjectClass)Activator.GetObject(typeof(RemoteObjectClass), "tcp://localhost:38632/CygnusClientRemoteBus");
                 System.Threading.Thread.Sleep(100);
