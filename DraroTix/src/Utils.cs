@@ -161,17 +161,17 @@ namespace DraroTix {
             string ipAddrString;
             IDictionary props;
 
-            IServerChannelSinkProvider binaryServer;
-            IClientChannelSinkProvider binaryClient;
+            IServerChannelSinkProvider serverProvider;
+            IClientChannelSinkProvider clientProvider;
             if (Utils.UseSoap()) {
-                binaryClient = new SoapClientFormatterSinkProvider();
-                binaryServer = new SoapServerFormatterSinkProvider();
-                ((SoapServerFormatterSinkProvider)(binaryServer)).TypeFilterLevel = TypeFilterLevel.Full;
+                clientProvider = new SoapClientFormatterSinkProvider();
+                serverProvider = new SoapServerFormatterSinkProvider();
+                ((SoapServerFormatterSinkProvider)(serverProvider)).TypeFilterLevel = TypeFilterLevel.Full;
             }
             else {
-                binaryClient = new BinaryClientFormatterSinkProvider();
-                binaryServer = new BinaryServerFormatterSinkProvider();
-                ((BinaryServerFormatterSinkProvider)(binaryServer)).TypeFilterLevel = TypeFilterLevel.Full;
+                clientProvider = new BinaryClientFormatterSinkProvider();
+                serverProvider = new BinaryServerFormatterSinkProvider();
+                ((BinaryServerFormatterSinkProvider)(serverProvider)).TypeFilterLevel = TypeFilterLevel.Full;
             }
 
             try {
@@ -233,7 +233,7 @@ namespace DraroTix {
                 if ((ChannelServices.RegisteredChannels.Length == 0)) {
                     Log($"Register remoting channel on port {Globals.remoteServerPort}");
                     try {
-                        TcpChannel tcpChannel = new TcpChannel(props, binaryClient, binaryServer);
+                        TcpChannel tcpChannel = new TcpChannel(props, clientProvider, serverProvider);
                         ChannelServices.RegisterChannel(tcpChannel, false);
                         svrPort = Globals.remoteServerPort;
                         RemotingConfiguration.RegisterWellKnownServiceType(typeof(CtiManager), "ElriNiaManagerURI", WellKnownObjectMode.Singleton);
