@@ -249,8 +249,7 @@ namespace ElriNia
 		public override string ToString()
 		{
 			// Gives "ID=actual", for example "BTN_L3=" before an actual definition is set.
-			string strRet = m_id + "=" + m_actual;
-			return strRet;
+			return m_id + "=" + m_actual;
 		}
 	}
 

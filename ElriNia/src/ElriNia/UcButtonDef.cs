@@ -95,8 +95,7 @@ namespace ElriNia
 		/// characters. Label and the ring arrays are not written.
 		/// </summary>
 		public string ToXml() {
-			string str = string.Format("<j j='{0}'><k k='0'>{1}</k><k k='1'>{2}</k></j>", this.ButtonNo, this.Function, this.ExtraData);
-			return str;
+			return string.Format("<j j='{0}'><k k='0'>{1}</k><k k='1'>{2}</k></j>", this.ButtonNo, this.Function, this.ExtraData);
 		}
 		#region Properties
 		

@@ -70,8 +70,7 @@ namespace ElriNia
 		/// <returns></returns>
 		public override string ToString() {
 			// Shows FirstName before LastName.
-			String str = String.Format("[Row {0}] User: {1} Ext:{2} Name:{3} {4}", this.Index, this.UserID, this.Extension, this.FirstName, this.LastName);
-			return str;
+			return String.Format("[Row {0}] User: {1} Ext:{2} Name:{3} {4}", this.Index, this.UserID, this.Extension, this.FirstName, this.LastName);
 		}		
 		/// <summary>
 		/// Adds the remaining fields, password included, on tab-indented lines under the ToString

@@ -277,9 +277,7 @@ namespace ElriNia
             // Throws on out-of-range fields just as ToDateTime does. Example output: "Wednesday
             // 2024-05-15T13:45:00".
             DateTime dt = new DateTime(Year + 2000, Month, Day, Hour, Minute, Second);
-            string text = string.Format("{0} {1}", dw, dt.ToString("yyyy-MM-ddTHH:mm:ss"));
-
-            return text;
+            return string.Format("{0} {1}", dw, dt.ToString("yyyy-MM-ddTHH:mm:ss"));
         }
         #endregion // Public Methods
     }
@@ -577,9 +575,7 @@ namespace ElriNia
             sb.AppendFormat("EndingWeek:{0}; ", WeekOfMonth(EndingWeek));
             dw = (DayOfWeek)(EndingDay - 1);
             sb.AppendFormat("EndingDay:{0}; ", dw);
-            string text = sb.ToString();
-
-            return text;
+            return sb.ToString();
         }
         #endregion // Public Methods
     }

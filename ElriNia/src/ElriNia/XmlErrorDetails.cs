@@ -75,8 +75,7 @@ namespace ElriNia
         {
             // This writes Error, then "I=", "J=" and "K=" with their values, such as "... I=0 J=0
             // K=0".
-            string s = string.Format("{0} I={1} J={2} K={3}", Error, I, J, K);
-            return s;
+            return string.Format("{0} I={1} J={2} K={3}", Error, I, J, K);
         }
     }//XmlErrorDetails
 }

@@ -343,8 +343,7 @@ namespace WinUtils
             // This strips surrounding spaces and every bracket at either end, so "[ Main ]" gives
             // "Main".
             char[] removeChars = { ' ', '[', ']' };
-            string retVal = line.Trim(removeChars);
-            return retVal;
+            return line.Trim(removeChars);
         }
 
         public override string ToString()
@@ -423,8 +422,7 @@ namespace WinUtils
             {
                 // This is null when the key is absent, and ReadValue relies on that to apply its
                 // default.
-                string val = KeyPairs[key];
-                return val;
+                return KeyPairs[key];
             }
 
             internal void PutValue(string key, string val)
