@@ -834,7 +834,7 @@ namespace TorvoTix.CtiServer
                 {
                     Thread.Sleep(CRM_CODE);
                     wait++;
-                    if (m_consultCall != null && (m_consultCall.Trunk > 0 || (int)m_consultCall.State == 512
+                    if (m_consultCall != null && (m_consultCall.Trunk > 0 || m_consultCall.State == CallStates.Proceeding
 						|| m_consultCall.State == CallStates.Ringback || m_consultCall.State == CallStates.Busy))
                     {
                         break;
@@ -937,7 +937,7 @@ namespace TorvoTix.CtiServer
 					// shows raw state 256 or Destination. Otherwise the transfer key is pressed,
 					// then after 100 ms the remaining call is dropped. On that path hr stays 0.
 					if (!CtiManager.keyTransfer && ccd != null
-						&& ( (int)ccd.State == 256 || ccd.State == CallStates.Ringback ))
+						&& ( ccd.State == CallStates.Connected || ccd.State == CallStates.Ringback ))
 					{
 						Log("CompleteTransfer with Consult {0}", ccd);
 						hr = ((ITellaViaBasic)m_telBasic).CompleteTransfer(1, out replyPending);
@@ -1033,7 +1033,7 @@ namespace TorvoTix.CtiServer
 								// sent. stoppingTransfer stays true only while an Unhold is
 								// outstanding and is reset when there is no original call or
 								// Unhold fails.
-								if (prev != null && (int)prev.State == 256)
+								if (prev != null && prev.State == CallStates.Connected)
 								{
 									Log("StopTransfer:  Automatically reconnected to original call {0}", prev);
 								}

@@ -690,7 +690,7 @@ namespace TorvoTix.CtiServer
                             KeyLamp lamp = FindLamp(cd.Address);
                             if (lamp != null && (lamp.KeyType == DeviceTypes.CallAppearance || lamp.KeyType == DeviceTypes.Fastkey))
                             {
-                                if ((int)lamp.Color != 32768)
+                                if (lamp.Color != LampColor.Green)
                                 {
                                     cd.IsHidden = !IsAlerting;
                                 }

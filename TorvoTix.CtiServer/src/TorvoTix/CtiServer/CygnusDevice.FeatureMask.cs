@@ -533,7 +533,7 @@ namespace TorvoTix.CtiServer
             {   // sip calls will indicate phone mode
                 if (m_speakerOffhook || m_offhook)
                     m_desc.CurrentState = DeviceStates.Busy;
-                else if ((int)m_MWLamp.Color == 0xFF0000 && m_MWLamp.Pattern == LampPattern.Wink)
+                else if (m_MWLamp.Color == LampColor.Red && m_MWLamp.Pattern == LampPattern.Wink)
                     m_desc.CurrentState = DeviceStates.Ringing;
                 else
                     m_desc.CurrentState = DeviceStates.Idle;
