@@ -192,8 +192,7 @@ namespace Uninstaller
             Errors functionReturnValue;
             try
             {
-                functionReturnValue = run(application, NO_VERSION_CHECK, true);
-                return functionReturnValue;
+                return run(application, NO_VERSION_CHECK, true);
             }
             catch (Exception ex)
             {
@@ -208,8 +207,7 @@ namespace Uninstaller
             Errors functionReturnValue;
             try
             {
-                functionReturnValue = run(application, NO_VERSION_CHECK, uninstall);
-                return functionReturnValue;
+                return run(application, NO_VERSION_CHECK, uninstall);
             }
             catch (Exception ex)
             {
@@ -224,8 +222,7 @@ namespace Uninstaller
             Errors functionReturnValue;
             try
             {
-                functionReturnValue = run(application, version, true);
-                return functionReturnValue;
+                return run(application, version, true);
             }
             catch (Exception ex)
             {
@@ -240,8 +237,7 @@ namespace Uninstaller
             Errors functionReturnValue;
             try
             {
-                functionReturnValue = run(application, VersionStringToNumber(version), true);
-                return functionReturnValue;
+                return run(application, VersionStringToNumber(version), true);
             }
             catch (Exception ex)
             {
@@ -256,8 +252,7 @@ namespace Uninstaller
             Errors functionReturnValue;
             try
             {
-                functionReturnValue = run(application, VersionStringToNumber(version), uninstall);
-                return functionReturnValue;
+                return run(application, VersionStringToNumber(version), uninstall);
             }
             catch (Exception ex)
             {
@@ -378,16 +373,14 @@ namespace Uninstaller
                 {
                     _Message = "Failed to open " + UserDataKeyName;
                     Log("GetInstalledDirectory: " + _Message);
-                    functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                    return functionReturnValue;
+                    return Errors.E_GET_INSTALLED_DIRECTORY;
                 }
                 USKNames = UDKey.GetSubKeyNames();
                 if (USKNames == null)
                 {
                     _Message = "No UserData subkey names found.";
                     Log("GetInstalledDirectory: " + _Message);
-                    functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                    return functionReturnValue;
+                    return Errors.E_GET_INSTALLED_DIRECTORY;
                 }
                 int loopTo = UDKey.SubKeyCount - 1;
                 for (k = 0; k <= loopTo; k++)
@@ -397,24 +390,21 @@ namespace Uninstaller
                     {
                         _Message = @"Failed to open UserData\" + USKNames[k];
                         Log("GetInstalledDirectory: " + _Message);
-                        functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                        return functionReturnValue;
+                        return Errors.E_GET_INSTALLED_DIRECTORY;
                     }
                     RegistryKey Components = _HKLM.OpenSubKey(UserDataKeyName + @"\" + USKNames[k] + @"\Components");
                     if (Components == null)
                     {
                         _Message = @"Failed to open UserData\" + USKNames[k] + @"\Components";
                         Log("GetInstalledDirectory: " + _Message);
-                        functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                        return functionReturnValue;
+                        return Errors.E_GET_INSTALLED_DIRECTORY;
                     }
                     PCNames = Components.GetSubKeyNames();
                     if (PCNames == null)
                     {
                         _Message = "No Components subkey names found.";
                         Log("GetInstalledDirectory: " + _Message);
-                        functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                        return functionReturnValue;
+                        return Errors.E_GET_INSTALLED_DIRECTORY;
                     }
                     j = Array.IndexOf(PCNames, _MangledProductCode);
                     if (j >= 0)
@@ -424,8 +414,7 @@ namespace Uninstaller
                         {
                             _Message = "Failed to open " + USKNames[k] + @"\Components\" + PCNames[j];
                             Log("GetInstalledDirectory: " + _Message);
-                            functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                            return functionReturnValue;
+                            return Errors.E_GET_INSTALLED_DIRECTORY;
                         }
                         InstalledDirectory = Conversions.ToString(FoundProductKey.GetValue(_MangledProductCode, string.Empty));
                         if (string.Compare(InstalledDirectory, string.Empty) != 0)
@@ -437,15 +426,13 @@ namespace Uninstaller
                                 if (j >= 0)
                                 {
                                     _InstalledDirectory = InstalledDirectory.Substring(0, j + 1);
-                                    functionReturnValue = Errors.E_OK;
-                                    return functionReturnValue;
+                                    return Errors.E_OK;
                                 }
                             }
                             else
                             {
                                 _InstalledDirectory = InstalledDirectory;
-                                functionReturnValue = Errors.E_OK;
-                                return functionReturnValue;
+                                return Errors.E_OK;
                             }
                         }
                     }
@@ -457,8 +444,7 @@ namespace Uninstaller
                         {
                             _Message = "Failed to open " + USKNames[k] + @"\Components\" + PCNames[i];
                             Log("GetInstalledDirectory: " + _Message);
-                            functionReturnValue = Errors.E_GET_INSTALLED_DIRECTORY;
-                            return functionReturnValue;
+                            return Errors.E_GET_INSTALLED_DIRECTORY;
                         }
                         InstalledDirectory = Conversions.ToString(FoundProductKey.GetValue(_MangledProductCode, string.Empty));
                         if (string.Compare(InstalledDirectory, string.Empty) != 0)
@@ -470,15 +456,13 @@ namespace Uninstaller
                                 if (j >= 0)
                                 {
                                     _InstalledDirectory = InstalledDirectory.Substring(0, j + 1);
-                                    functionReturnValue = Errors.E_OK;
-                                    return functionReturnValue;
+                                    return Errors.E_OK;
                                 }
                             }
                             else
                             {
                                 _InstalledDirectory = InstalledDirectory;
-                                functionReturnValue = Errors.E_OK;
-                                return functionReturnValue;
+                                return Errors.E_OK;
                             }
                         }
                     }
@@ -535,23 +519,20 @@ namespace Uninstaller
                 {
                     _Message = "Failed to open " + UninstallKeyName;
                     Log("GetUninstallKey: " + _Message);
-                    functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                    return functionReturnValue;
+                    return Errors.E_GET_UNINSTALL_KEY;
                 }
                 if (UninstallKey.SubKeyCount < 1)
                 {
                     _Message = "No subkeys found.";
                     Log("GetUninstallKey: " + _Message);
-                    functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                    return functionReturnValue;
+                    return Errors.E_GET_UNINSTALL_KEY;
                 }
                 string[] UninstallNames = UninstallKey.GetSubKeyNames();
                 if (UninstallNames == null)
                 {
                     _Message = "No subkey names found.";
                     Log("GetUninstallKey: " + _Message);
-                    functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                    return functionReturnValue;
+                    return Errors.E_GET_UNINSTALL_KEY;
                 }
                 int loopTo = UninstallKey.SubKeyCount - 1;
                 for (i = 0; i <= loopTo; i++)
@@ -561,8 +542,7 @@ namespace Uninstaller
                     {
                         _Message = "Failed to open subkey " + UninstallNames[i];
                         Log("GetUninstallKey: " + _Message);
-                        functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                        return functionReturnValue;
+                        return Errors.E_GET_UNINSTALL_KEY;
                     }
                     value = Conversions.ToString(subKey.GetValue("DisplayName", string.Empty));
                     if (string.Compare(value, productName) == 0)
@@ -584,16 +564,14 @@ namespace Uninstaller
                                     {
                                         _Message = "Installed version newer than specified.";
                                         Log("GetUninstallKey: " + _Message);
-                                        functionReturnValue = Errors.E_NEWER_VERSION;
-                                        return functionReturnValue;
+                                        return Errors.E_NEWER_VERSION;
                                     }
                                 }
                                 else
                                 {
                                     _Message = "DisplayVersion not found.";
                                     Log("GetUninstallKey: " + _Message);
-                                    functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                                    return functionReturnValue;
+                                    return Errors.E_GET_UNINSTALL_KEY;
                                 }
                             }
                             _UninstallKey = UninstallNames[i];
@@ -607,12 +585,10 @@ namespace Uninstaller
                             {
                                 _Message = "UninstallString not found.";
                                 Log("GetUninstallKey: " + _Message);
-                                functionReturnValue = Errors.E_GET_UNINSTALL_KEY;
-                                return functionReturnValue;
+                                return Errors.E_GET_UNINSTALL_KEY;
                             }
                             result = Errors.E_OK;
-                            functionReturnValue = result;
-                            return functionReturnValue;
+                            return result;
                         }
                     }
                 }
@@ -749,8 +725,7 @@ namespace Uninstaller
                     }
                     else if (string.Compare(Conversions.ToString(input[i]), ".") != 0)
                     {
-                        functionReturnValue = 0;
-                        return functionReturnValue;
+                        return 0;
                     }
                     i = i + 1;
                     digitCount = digitCount + 1;
@@ -760,8 +735,7 @@ namespace Uninstaller
             {
                 _Message = ex.Message;
                 Log("VersionStringToNumber: " + _Message);
-                functionReturnValue = -1;
-                return functionReturnValue;
+                return -1;
             }
             return sum * sign;
         }
