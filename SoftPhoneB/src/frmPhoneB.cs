@@ -606,7 +606,7 @@ namespace SoftPhoneB {
                     // + 48: lk1 gives (ButtonIds)49 and dss1 gives (ButtonIds)89. A Tag that is
                     // null or neither a string nor an int leaves key at -1, and the click is
                     // ignored.
-                    var remoteKey = (ButtonIds)(key + 49);
+                    var remoteKey = (ButtonIds)(key + (int)ButtonIds.LineKey1);
                     LogUtil.Log("frmPhone.Blf_Click Control {0} Key {1}", button.Name, remoteKey);
                     if (e.Button == MouseButtons.Left) PressKey(remoteKey);
                     else if (e.Button == MouseButtons.Right) {
@@ -649,7 +649,7 @@ namespace SoftPhoneB {
             key = (int)btnCursor.CurrentCursor - 1;
 
             // A CurrentCursor value n maps to (ButtonIds)(n + 43).
-            var remoteKey = (ButtonIds)(key + 44);
+            var remoteKey = (ButtonIds)(key + (int)ButtonIds.Enter);
             LogUtil.Log("frmPhoneB KeyPress {0} via Jog Key (Cursor)", remoteKey);
             PressKey(remoteKey);
         }

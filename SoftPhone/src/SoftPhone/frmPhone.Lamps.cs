@@ -151,7 +151,7 @@ namespace SoftPhone {
 				if(id >= 0){
 					// Tags are 1-based: tag 1 becomes 0 and maps to ButtonIds value 49.
 					id--;
-					ButtonIds bId = (ButtonIds)(id + 49);
+					ButtonIds bId = (ButtonIds)(id + (int)ButtonIds.LineKey1);
 					LogUtil.Log("frmPhone.Blf_Click Control {0} Key {1}",btn.Name,bId);
 					// Left click to dial, and right click for custom window 
 					if(e.Button == MouseButtons.Left){
