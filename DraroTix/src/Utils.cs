@@ -96,12 +96,12 @@ namespace DraroTix {
         internal static bool GetOtherServiceStatus(string service) {
             bool retVal = false;
             try {
-                ServiceController[] devices = ServiceController.GetServices();
+                ServiceController[] services = ServiceController.GetServices();
                 int i = 0;
-                for (; (i < devices.Length); i = (i + 1)) {
-                    ServiceController d = devices[i];
-                    if ((string.Compare(d.ServiceName, service, true) == 0)) {
-                        Globals.SC = d;
+                for (; (i < services.Length); i = (i + 1)) {
+                    ServiceController controller = services[i];
+                    if ((string.Compare(controller.ServiceName, service, true) == 0)) {
+                        Globals.SC = controller;
                         retVal = true;
                         break;
                     }
