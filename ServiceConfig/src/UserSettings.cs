@@ -505,7 +505,7 @@ namespace ServiceConfig
         /// </summary>
         private bool HasChanged(CtiUser current, CtiUser old)
         {
-            bool b = true;
+            bool changed = true;
             try
             {
                 if (current.IsAttendant == old.IsAttendant
@@ -521,14 +521,14 @@ namespace ServiceConfig
                     && string.Compare(current.MobileLoginID, old.MobileLoginID) == 0
                     && string.Compare(current.MobilePassword, old.MobilePassword) == 0)
                 {
-                    b = false;
+                    changed = false;
                 }
             }
             catch (Exception ex)
             {
                 LogUtil.Log("UserSettings.HasChanged({0}) Error: {1}", current.Name, ex.Message);
             }
-            return b;
+            return changed;
         }
 
         #endregion
