@@ -43,13 +43,13 @@ namespace Assistant
         public string Caption
         {
             get { return m_caption; }
-            set { m_caption = value ?? string.Empty; Layout2(); }
+            set { m_caption = value ?? string.Empty; SizeToText(); }
         }
 
         public string Content
         {
             get { return m_content; }
-            set { m_content = value ?? string.Empty; Layout2(); }
+            set { m_content = value ?? string.Empty; SizeToText(); }
         }
 
         public new Icon Icon
@@ -60,7 +60,7 @@ namespace Assistant
 
         public new void Show()
         {
-            Layout2();
+            SizeToText();
             Location = AnchorPoint;
             base.Show();
             if (EnableTimeout)
@@ -70,7 +70,7 @@ namespace Assistant
             }
         }
 
-        private void Layout2()
+        private void SizeToText()
         {
             using (Graphics g = CreateGraphics())
             using (Font bold = new Font(Font, FontStyle.Bold))
