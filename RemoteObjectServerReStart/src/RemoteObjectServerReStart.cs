@@ -53,7 +53,7 @@ namespace RemoteObjectServerReStart
                 
                 try
                 {
-                    Process RemoteObjectServer = Process.Start(strRemoteObjectServerPath);
+                    Process.Start(strRemoteObjectServerPath);
                 }
                 catch (System.IO.FileNotFoundException ex)
                 {
