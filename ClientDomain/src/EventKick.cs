@@ -28,8 +28,7 @@ using System.Windows.Forms;
 		{
 			// This is created in the constructor and not on first use, so the field is set before
 			// any event method can be called.
-			EventSource eventIF=new EventSource();
-			m_EventIF=eventIF;
+			m_EventIF=new EventSource();
 		}
 
 		/// <summary>
