@@ -437,10 +437,10 @@ namespace PelraVio.Network.Common
 			// Char is special-cased because Marshal.SizeOf gives 1 for char, while
 			// BitConverter.ToChar needs 2. An int reads 4 bytes and a ushort reads 2.
 			byte[] tmp = new byte[t is char ? sizeof( char ) : t is bool ? sizeof( bool ) : Marshal.SizeOf( t )];
-			int result2 = this.Read( ref tmp );
+			int bytesRead = this.Read( ref tmp );
 			// On a short read the position still moves past the partial bytes, t keeps its preset
 			// value, and false is returned.
-			if ( result2 == tmp.Length )
+			if ( bytesRead == tmp.Length )
 			{
 				t = convert( tmp, 0 );
 				result = true;

@@ -182,7 +182,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 _log.Debug("Entry method : RemoteFile.CreateAccessString");
             }
 
-            string access2 = string.Empty;
+            string accessString = string.Empty;
 
             // Combinations not listed below throw. For example, Read only allows Open ("r"), and
             // ReadWrite with Truncate is rejected. Any other FileAccess value falls through and
@@ -193,7 +193,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 {
                     if (mode == FileMode.Open)
                     {
-                        access2 += "r";
+                        accessString += "r";
                     }
                     else
                     {
@@ -208,15 +208,15 @@ namespace BELNETIA.Network.Repartee.FileClient
                         mode == FileMode.CreateNew ||
                         mode == FileMode.OpenOrCreate)
                     {
-                        access2 += "w";
+                        accessString += "w";
                     }
                     else if (mode == FileMode.Open)
                     {
-                        access2 += "r+";
+                        accessString += "r+";
                     }
                     else if (mode == FileMode.Append)
                     {
-                        access2 += "a";
+                        accessString += "a";
                     }
                     else
                     {
@@ -233,15 +233,15 @@ namespace BELNETIA.Network.Repartee.FileClient
                     {
                         // Create, CreateNew and OpenOrCreate all become "w+", which truncates an
                         // existing file; the .NET distinctions between these modes are lost.
-                        access2 += "w+";
+                        accessString += "w+";
                     }
                     else if (mode == FileMode.Open)
                     {
-                        access2 += "r+";
+                        accessString += "r+";
                     }
                     else if (mode == FileMode.Append)
                     {
-                        access2 += "a+";
+                        accessString += "a+";
                     }
                     else
                     {
@@ -255,7 +255,7 @@ namespace BELNETIA.Network.Repartee.FileClient
             if (binary)
             {
                 // The "b" suffix goes last, which gives strings such as "r+b" and "ab".
-                access2 += "b";
+                accessString += "b";
             }
 
             if (_log.IsDebugEnabled)
@@ -263,7 +263,7 @@ namespace BELNETIA.Network.Repartee.FileClient
                 _log.Debug("Exit method : RemoteFile.CreateAccessString");
             }
 
-            return access2;
+            return accessString;
         }
 
         /// <summary>

@@ -105,18 +105,18 @@ namespace BELNETIA.Network.Repartee.RPC
                     {
                         Read(out c);
                         readCount++;
-                        ushort n2 = Convert.ToUInt16(c);
+                        ushort repeatCount = Convert.ToUInt16(c);
                         c = 239;
 
                         // When the count is below 4, no value byte follows and the repeated value
                         // is 239 itself. For example, 239 2 writes 239 239.
-                        if (n2 >= 4)
+                        if (repeatCount >= 4)
                         {
                             Read(out c);
                             readCount++;
                         }
 
-                        for (int i = 0; i < n2; i++)
+                        for (int i = 0; i < repeatCount; i++)
                         {
                             bs.WriteByte(c);
                         }
