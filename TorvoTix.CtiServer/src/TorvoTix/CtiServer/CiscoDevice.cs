@@ -437,7 +437,7 @@ namespace TorvoTix.CtiServer
 		public bool IsOffhook
 		{
 			// Bit 0x0008 of the feature mask, which UpdateFeatureMask sets for in-call states.
-			get { return ((int)m_FeatureMask & 0x0008) != 0; }
+			get { return (m_FeatureMask & TelephonyFeatures.Drop) != 0; }
 		}
 
 		public bool IsOnline
@@ -2753,7 +2753,7 @@ namespace TorvoTix.CtiServer
 					// Set feature mask when no current call exists
 					if (held > MAX_HOLD)
 					{
-						this.m_FeatureMask = (TelephonyFeatures)0x00000001;
+						this.m_FeatureMask = TelephonyFeatures.Dial;
 					}
 					else
 					{
@@ -2813,7 +2813,7 @@ namespace TorvoTix.CtiServer
 							// state assignment and StateChange event at the end are skipped, so
 							// m_desc keeps its previous state.
 							isRinging = true;
-							m_FeatureMask = (TelephonyFeatures)0x00000008;
+							m_FeatureMask = TelephonyFeatures.Drop;
 							return;
 						}
 					}
@@ -2863,14 +2863,14 @@ namespace TorvoTix.CtiServer
 										// conference, bit 0x20 needs fewer than 31 children. For
 										// example, 30 children plus the conference call is 31
 										// calls, leaving room for one more within 32.
-										m_FeatureMask |= (TelephonyFeatures)0x00000020;
-										m_FeatureMask |= (TelephonyFeatures)0x00000010;
+										m_FeatureMask |= TelephonyFeatures.Conference;
+										m_FeatureMask |= TelephonyFeatures.Transfer;
 									}
 									else if (m_confCall.ChildCallCount < 31)
 									{
 										// Max of 32 total calls
 										if (fullConf)
-											m_FeatureMask |= (TelephonyFeatures)0x00000020;
+											m_FeatureMask |= TelephonyFeatures.Conference;
 									}
 								}
 							}
@@ -2879,7 +2879,7 @@ namespace TorvoTix.CtiServer
 							{
 								// During a consult transfer, bit 28 (0x10000000) appears once the
 								// transfer call is Connected, Proceeding or Ringback.
-								m_FeatureMask |= (TelephonyFeatures)(1 << 28);
+								m_FeatureMask |= TelephonyFeatures.CompleteTransfer;
 							}
 
 							// Too many calls -- screws up client accounting
@@ -2888,7 +2888,7 @@ namespace TorvoTix.CtiServer
 								// Over MAX_HOLD held calls, this drops the bits set so far and
 								// keeps only 0x8. The offering and hold bits below are still added
 								// afterwards.
-								m_FeatureMask = (TelephonyFeatures)0x00000008;
+								m_FeatureMask = TelephonyFeatures.Drop;
 							}
 
 							cdesc = FindOfferingCall();
@@ -2898,21 +2898,21 @@ namespace TorvoTix.CtiServer
 								// on. If a later change sets 0x100 before this point, the XOR
 								// would clear it instead. An offering call with Trunk 0 or more
 								// also adds 0x80000.
-								m_FeatureMask ^= (TelephonyFeatures)0x00000100;
+								m_FeatureMask ^= TelephonyFeatures.Page;
 								if (cdesc.Trunk >= 0)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00080000;
+									m_FeatureMask |= TelephonyFeatures.Redirect;
 								}
 							}
 
 							// In this branch bit 0x8, which IsOffhook reads, is always set.
-							m_FeatureMask |= (TelephonyFeatures)0x00000008;
+							m_FeatureMask |= TelephonyFeatures.Drop;
 
 							if (!inUse)
 							{
 								if (noDrop)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00000040;
+									m_FeatureMask |= TelephonyFeatures.Park;
 								}
 							}
 
@@ -2920,18 +2920,18 @@ namespace TorvoTix.CtiServer
 							{
 								if (addDrop)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00008000;
+									m_FeatureMask |= TelephonyFeatures.AutoCallback;
 									if (this.hasVoiceMail())
 									{
-										m_FeatureMask |= (TelephonyFeatures)0x00100000;
+										m_FeatureMask |= TelephonyFeatures.VoiceMail;
 									}
 								}
 								else if (hasIncoming)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00008000;
+									m_FeatureMask |= TelephonyFeatures.AutoCallback;
 									if (this.hasVoiceMail())
 									{
-										m_FeatureMask |= (TelephonyFeatures)0x00100000;
+										m_FeatureMask |= TelephonyFeatures.VoiceMail;
 									}
 								}
 
@@ -2939,7 +2939,7 @@ namespace TorvoTix.CtiServer
 								// call is not InUse.
 								if (this.m_activeCall == null && !inUse)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00002000;
+									m_FeatureMask |= TelephonyFeatures.VoiceOver;
 								}
 							}
 							else
@@ -2956,14 +2956,14 @@ namespace TorvoTix.CtiServer
 
 								if (display)
 								{
-									m_FeatureMask |= (TelephonyFeatures)0x00004000;
+									m_FeatureMask |= TelephonyFeatures.AutoRedial;
 								}
 							}
 
 						}
 						else
 						{
-							m_FeatureMask = (TelephonyFeatures)0x00000008;
+							m_FeatureMask = TelephonyFeatures.Drop;
 						}
 					}
 					else if (m_curCall.State == CallStates.Offering || this.FindOfferingCall() != null)
@@ -2971,30 +2971,30 @@ namespace TorvoTix.CtiServer
 						// Ringing, or another call is still offering. The mask starts at 0x2, adds
 						// 0x8 when a Ringback or Proceeding call exists, and adds 0x80000 when the
 						// current call has a trunk.
-						m_FeatureMask = (TelephonyFeatures)0x00000002;
+						m_FeatureMask = TelephonyFeatures.Answer;
 
 						if (hasIncoming)
 						{
-							m_FeatureMask |= (TelephonyFeatures)0x00000008;
+							m_FeatureMask |= TelephonyFeatures.Drop;
 						}
 						if (m_curCall.Trunk > 0)
 						{
-							m_FeatureMask |= (TelephonyFeatures)0x00080000;
+							m_FeatureMask |= TelephonyFeatures.Redirect;
 						}
 					}
 					else
 					{
 						// Any other current-call state is treated as idle. The dial-out bits are
 						// offered and the state reported is Online.
-						this.m_FeatureMask = (TelephonyFeatures)0x00000001;
+						this.m_FeatureMask = TelephonyFeatures.Dial;
 
-						this.m_FeatureMask |= (TelephonyFeatures)0x00000100;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00000080;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00000200;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00000400;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00040000;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00001000;
-						this.m_FeatureMask |= (TelephonyFeatures)0x00000800;
+						this.m_FeatureMask |= TelephonyFeatures.Page;
+						this.m_FeatureMask |= TelephonyFeatures.Unpark;
+						this.m_FeatureMask |= TelephonyFeatures.Forward;
+						this.m_FeatureMask |= TelephonyFeatures.DoNotDisturb;
+						this.m_FeatureMask |= TelephonyFeatures.BackgroundMusic;
+						this.m_FeatureMask |= TelephonyFeatures.BargeIn;
+						this.m_FeatureMask |= TelephonyFeatures.Pickup;
 
 						// reset state to Online to enable dial out
 						state = DeviceStates.Idle;
@@ -3006,13 +3006,13 @@ namespace TorvoTix.CtiServer
 					// holding 0x1 becomes just 0x1, and other masks are left as they are.
 					if (held > MAX_HOLD)
 					{
-						if (((int)m_FeatureMask & 0x00000008) != 0)
+						if ((m_FeatureMask & TelephonyFeatures.Drop) != 0)
 						{
 							m_FeatureMask = (TelephonyFeatures)0x00000048;
 						}
-						else if (((int)m_FeatureMask & 0x00000001) != 0)
+						else if ((m_FeatureMask & TelephonyFeatures.Dial) != 0)
 						{
-							m_FeatureMask = (TelephonyFeatures)0x00000001;
+							m_FeatureMask = TelephonyFeatures.Dial;
 						}
 					}
 				}
