@@ -961,36 +961,36 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			{
 				switch (messageEvent)
 				{
-					case 1025:
+					case Defs.Consts.RCHAN_PLAYCOMPLETE:
 						// A wParam of 0 means success for the play, record and stop completion
 						// events.
 						FireOnPlayComplete(wParam == 0);
 						break;
 					
-					case 1026:
+					case Defs.Consts.RCHAN_RECCOMPLETE:
 						FireOnRecordComplete(wParam == 0);
 						break;
 					
-					case 1027:
+					case Defs.Consts.RCHAN_STOPCOMPLETE:
 						FireOnStopComplete(wParam == 0);
 						break;
 					
-					case 1028:
+					case Defs.Consts.RCHAN_PLAYBUFFERCOMPLETE:
 						// For buffer events, wParam carries the buffer ID that was passed when the
 						// buffer was queued.
 						FireOnPlayBufferComplete((short)wParam);
 						break;
 					
-					case 1029:
+					case Defs.Consts.RCHAN_RECORDBUFFERCOMPLETE:
 						// lParam is reinterpreted as unsigned and carries the recorded byte count.
 						FireOnRecordBufferComplete((short)wParam, (uint)lParam);
 						break;
 					
-					case 1030:
+					case Defs.Consts.RCHAN_PLAYBUFFERSTARTED:
 						FireOnPlayBufferStarted();
 						break;
 					
-					case 1031:
+					case Defs.Consts.RCHAN_RECORDBUFFERSTARTED:
 						FireOnRecordBufferStarted();
 						break;
 					

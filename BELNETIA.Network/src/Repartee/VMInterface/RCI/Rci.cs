@@ -316,12 +316,12 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
       if (_log.IsDebugEnabled) _log.Debug("Entry method : Rci.HandleServerMessage");
 
       // Only notification ID 1 is handled. Any other notification ID is ignored without an error.
-      if (notificationID == 1)
+      if (notificationID == Defs.Consts.RCI_NOTIFICATION_ID)
       {
         // Handle each of the (re)defined WM_USER messages
         switch(messageEvent)
         {
-          case 1025:
+          case Defs.Consts.RCI_STATE:
           {
             // For event 1025, lParam carries the call handle and wParam carries the new call
             // state.
@@ -348,7 +348,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
           }
           break;
 
-          case 1027:
+          case Defs.Consts.RCI_CMD_RESULT:
           {
             // wParam packs two byte values: the low byte is the command code and the next byte is
             // the result. For example, 0x0305 gives command 5 and result 3.
@@ -361,19 +361,19 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
           }
           break;
 
-          case 1026:
+          case Defs.Consts.RCI_SHUTDOWN:
           {
             FireOnConnectionEnded(ConnectionEndedReason.ServerShutdown);
           }
           break;
 
-          case 1028:
+          case Defs.Consts.RCI_ENT_KILL:
           {
             FireOnConnectionEnded(ConnectionEndedReason.ReceivedKillMessage);
           }
           break;
 
-          case 1029:
+          case Defs.Consts.RCI_NOTIFY_TIMEOUT:
           {
             FireOnConnectionEnded(ConnectionEndedReason.TimedOut);
           }

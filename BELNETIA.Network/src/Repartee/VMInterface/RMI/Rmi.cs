@@ -578,7 +578,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
       // Only notifications whose ID is 2 are dispatched; any other notification ID is ignored
       // without a log entry, so new server notification kinds need a branch here before any event
       // can fire.
-      if (notificationID == 2)
+      if (notificationID == Defs.Consts.RMI_NOTIFICATION_ID)
       {
         // Create ID object
         ObjectID ID = new ObjectID(wParam, (UInt32) lParam);
@@ -591,54 +591,54 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
           // The ObjectID passed to every handler is built from wParam and lParam. lParam is cast
           // from Int32 to UInt32 unchecked, so a negative value arrives as its two's-complement
           // bit pattern, e.g. -1 becomes 4294967295.
-          case 1025:
+          case Defs.Consts.RMI_MSG_DELETED:
             FireOnMessageDeleted(ID);
             break;
-          case 1026:
+          case Defs.Consts.RMI_MSG_ADDED:
             FireOnMessageAdded(ID);
             break;
-          case 1027:
+          case Defs.Consts.RMI_ENT_DELETED:
             FireOnEntityDeleted(ID);
             break;
-          case 1028:
+          case Defs.Consts.RMI_ENT_ADDED:
             FireOnEntityAdded(ID);
             break;
-          case 1029:
+          case Defs.Consts.RMI_MSG_MODIFIED:
             FireOnMessageModified(ID);
             break;
-          case 1030:
+          case Defs.Consts.RMI_ENT_MODIFIED:
             FireOnEntityModified(ID);
             break;
-          case 1031:
+          case Defs.Consts.RMI_PING:
             break;
-          case 1032:
+          case Defs.Consts.RMI_SHUTDOWN:
             FireOnRmiShutdown(ID);
             break;
-          case 1033:
+          case Defs.Consts.RMI_ENT_SIGNIN:
             FireOnRmiEntitySignIn(ID);
             break;
-          case 1034:
+          case Defs.Consts.RMI_ENT_SIGNOUT:
             FireOnRmiEntitySignOut(ID);
             break;
-          case 1035:
+          case Defs.Consts.RCI_ENT_SIGNIN:
             FireOnRciEntitySignIn(ID);
             break;
-          case 1036:
+          case Defs.Consts.RCI_ENT_SIGNOUT:
             FireOnRciEntitySignOut(ID);
             break;
-          case 1037:
+          case Defs.Consts.RMI_ENT_KILL:
             FireOnEntityKill(ID);
             break;
-          case 1038:
+          case Defs.Consts.RMI_NOTIFY_TIMEOUT:
             FireOnNotifyTimeout(ID);
             break;
-          case 1039:
+          case Defs.Consts.RMI_FAXLIB_DELETED:
             FireOnFaxLibDeleted(ID);
             break;
-          case 1040:
+          case Defs.Consts.RMI_FAXLIB_ADDED:
             FireOnFaxLibAdded(ID);
             break;
-          case 1041:
+          case Defs.Consts.RMI_FAXLIB_MODIFIED:
             FireOnFaxLibModified(ID);
             break;
           // An unknown code is only logged, never thrown, because this runs on the RPC
