@@ -484,7 +484,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
             // Only notification 1 is handled. Any other notificationId is ignored and not logged.
             switch (notificationId)
             {
-                case 1:
+                case Consts.RCI_NOTIFICATION_ID:
 
                     // For notification 1, messageId carries the call handle and messageType
                     // carries event-specific data.
@@ -492,7 +492,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
                     switch (messageEvent)
                     {
-                        case 1025:
+                        case Consts.RCI_STATE:
 
                             // For this event, messageType is the call's state.
                             UInt16 state = messageType;
@@ -519,7 +519,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
                             
                             break;
 
-                        case 1027:
+                        case Consts.RCI_CMD_RESULT:
 
                             // The low byte of messageType is the command code and the high byte is
                             // its result code. For example, 0x0203 gives command 3
@@ -531,15 +531,15 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
                             break;
 
-                        case 1026:
+                        case Consts.RCI_SHUTDOWN:
                             FireOnConnectionEnded(Enums.ConnectionEndedReason.ServerShutdown);
                             break;
 
-                        case 1028:
+                        case Consts.RCI_ENT_KILL:
                             FireOnConnectionEnded(Enums.ConnectionEndedReason.ReceivedKillMessage);
                             break;
 
-                        case 1029:
+                        case Consts.RCI_NOTIFY_TIMEOUT:
                             FireOnConnectionEnded(Enums.ConnectionEndedReason.TimedOut);
                             break;
 

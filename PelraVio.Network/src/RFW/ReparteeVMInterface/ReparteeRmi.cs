@@ -530,7 +530,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
          // Only notification 2 with message event 1037 is acted on. Every other combination is
          // ignored, and messageType and messageId are not used.
-         if (notificationId == 2)
+         if (notificationId == Defs.Consts.RMI_NOTIFICATION_ID)
          {
             switch (messageEvent)
             {

@@ -689,11 +689,11 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 				// process the message
 				switch (message)
 				{
-					case 0x1002:
+					case Consts.LINE_CALLSTATE:
 					{
 						switch (param1)
 						{
-							case 0x100:
+							case Consts.LINECALLSTATE_CONNECTED:
 							{ // connected - start the transfer if there is a number to transfer to
 								// TransferNumber is set by MakeCall and cleared once SetupTransfer
 								// succeeds.
@@ -709,7 +709,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 								break;
 							}
 
-							case 0x4000:
+							case Consts.LINECALLSTATE_DISCONNECTED:
 							{
 								DropCall();
 								CloseLine();
@@ -717,7 +717,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 								break;
 							}
 
-							case 0x10:
+							case Consts.LINECALLSTATE_DIALING:
 							{ // the transfer has started - move on to dialing
 								// Ignored unless a transfer was just set up, so a 0x10
 								// notification cannot skip SetupTransfer.
@@ -736,7 +736,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 						break;
 					}
 
-					case 0x100E:
+					case Consts.LINE_REPLY:
 					{
 						// Completes the transfer only after the dialing step has been reached.
 						if (_line.State == Line.Status.TransferDialing)
