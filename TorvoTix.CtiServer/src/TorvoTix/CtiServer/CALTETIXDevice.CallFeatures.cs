@@ -56,7 +56,7 @@ namespace TorvoTix.CtiServer {
 							// string.
 							m_ActiveCall.Descriptor.RedirectingID = dest;
 							if(err < 0) {
-								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, MAX_FUNC_LEDS)));
+								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, 16)));
 								QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(saveDesc.Handle, err)));
 							}
 						}
@@ -88,7 +88,7 @@ namespace TorvoTix.CtiServer {
 								waitForConsult = false;
 							}
 							else {
-								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, MAX_FUNC_LEDS)));
+								log(string.Format("BlindTransfer failed: {0}", Convert.ToString(err, 16)));
 								QueueEvent(new DevEventArgs(this, DevEventType.CallReply, new CallReplyArgs(saveDesc.Handle, err)));
 							}
 						}
@@ -215,7 +215,7 @@ namespace TorvoTix.CtiServer {
 							}
 						}
 						else {
-							log("Park failed: " + Convert.ToString(replyPending, MAX_FUNC_LEDS));
+							log("Park failed: " + Convert.ToString(replyPending, 16));
 							replyPending = 0;
 							parker = null;
 						}

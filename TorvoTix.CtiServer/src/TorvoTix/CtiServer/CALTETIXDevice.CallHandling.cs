@@ -97,7 +97,7 @@ namespace TorvoTix.CtiServer
 							    }
 						    }
 						    else
-							    log("Answer failed: 0x" + Convert.ToString(reply, MAX_FUNC_LEDS));
+							    log("Answer failed: 0x" + Convert.ToString(reply, 16));
                         }
                     }
 				} // Call flagged as ringing
@@ -302,11 +302,11 @@ namespace TorvoTix.CtiServer
 					// below is skipped.
 					if (replyPending <= 0)
 					{
-						log(String.Format("Dial Error: {0}", Convert.ToString(replyPending, MAX_FUNC_LEDS)), true);
+						log(String.Format("Dial Error: {0}", Convert.ToString(replyPending, 16)), true);
 						call = null;
 					}
 					else
-						log("Dial returned " + Convert.ToString(replyPending, MAX_FUNC_LEDS), true);
+						log("Dial returned " + Convert.ToString(replyPending, 16), true);
 				}
 				else
 				{
@@ -317,7 +317,7 @@ namespace TorvoTix.CtiServer
 					if (result > 0)
 					{
 						replyPending = result;
-						log("MakeCall Result = " + Convert.ToString(replyPending, MAX_FUNC_LEDS));
+						log("MakeCall Result = " + Convert.ToString(replyPending, 16));
 					}
 				}
 				if (replyPending > 0)
@@ -415,7 +415,7 @@ namespace TorvoTix.CtiServer
 				}
 				else
 				{
-					log(String.Format("CaltetixDevice.drop failed 0x{0}", Convert.ToString(nrc, MAX_FUNC_LEDS)));
+					log(String.Format("CaltetixDevice.drop failed 0x{0}", Convert.ToString(nrc, 16)));
 				}
 			}
 			catch(Exception e)
@@ -437,7 +437,7 @@ namespace TorvoTix.CtiServer
 				drop(call);
 				return;
 			}
-			log("CaltetixDevice.drop: Unable to find call with handle " + Convert.ToString(callHandle, MAX_FUNC_LEDS));
+			log("CaltetixDevice.drop: Unable to find call with handle " + Convert.ToString(callHandle, 16));
 			// An unknown handle still drops a call, whichever one drop() selects.
 			drop();
 		}
@@ -462,7 +462,7 @@ namespace TorvoTix.CtiServer
 			}
 			else
 			{
-				log(String.Format("CaltetixDevice.drop failed 0x{0}", Convert.ToString(nrc, MAX_FUNC_LEDS)));
+				log(String.Format("CaltetixDevice.drop failed 0x{0}", Convert.ToString(nrc, 16)));
 			}
 		}
 
@@ -699,7 +699,7 @@ namespace TorvoTix.CtiServer
 								nrc = m_XfrCall.completeTransfer(target);
 								if (nrc < 0)
 								{
-									log("CaltetixDevice.CompleteTransfer Error: 0x" + Convert.ToString(nrc, MAX_FUNC_LEDS));
+									log("CaltetixDevice.CompleteTransfer Error: 0x" + Convert.ToString(nrc, 16));
 								}
 							}
 							// Transfer state is cleared whatever the outcome.
@@ -818,7 +818,7 @@ namespace TorvoTix.CtiServer
 						replyPending = m_Line.prepareAddToConference(m_ConfCall);
 						if (replyPending > 0)
 						{
-							log(String.Format("PrepareAddToConference result: {0}", Convert.ToString(replyPending, MAX_FUNC_LEDS)));
+							log(String.Format("PrepareAddToConference result: {0}", Convert.ToString(replyPending, 16)));
 						}
 					}
 					else
@@ -829,13 +829,13 @@ namespace TorvoTix.CtiServer
 						replyPending = result;
 						if (result < 0)
 						{
-							log("Error setting up conference call: " + Convert.ToString(result, MAX_FUNC_LEDS));
+							log("Error setting up conference call: " + Convert.ToString(result, 16));
 							// The finally block releases the lock on this early return too.
 							return null;
 						}
 						else
 						{
-							log(String.Format("SetupConference result: {0}", Convert.ToString(replyPending, MAX_FUNC_LEDS)));
+							log(String.Format("SetupConference result: {0}", Convert.ToString(replyPending, 16)));
 						}
 					}
 					waitForReply();
@@ -955,7 +955,7 @@ namespace TorvoTix.CtiServer
 							if (nrc > 0)
                                 result = true;
 							else
-								log("AddToConference Error: " + Convert.ToString(nrc, MAX_FUNC_LEDS));
+								log("AddToConference Error: " + Convert.ToString(nrc, 16));
 						}
 						catch (Exception e)
 						{
@@ -1050,7 +1050,7 @@ namespace TorvoTix.CtiServer
 				unhold(call);
 				return;
 			}
-			log("CaltetixDevice.unhold:  Unable to find TAPI call for handle " + Convert.ToString(callHandle, MAX_FUNC_LEDS));
+			log("CaltetixDevice.unhold:  Unable to find TAPI call for handle " + Convert.ToString(callHandle, 16));
 		}
 
 		public virtual void unhold(MimeVio.ICall call)
@@ -1149,7 +1149,7 @@ namespace TorvoTix.CtiServer
 							    int newHandle = ((MimeVio.CCall)call).GetHCall();
 							    if (newHandle != preHandle)
 							    {
-								    log("CaltetixDevice.unhold:  New call handle " + Convert.ToString(newHandle, MAX_FUNC_LEDS)
+								    log("CaltetixDevice.unhold:  New call handle " + Convert.ToString(newHandle, 16)
 									    + " for call " + call);
 							    }
 							}

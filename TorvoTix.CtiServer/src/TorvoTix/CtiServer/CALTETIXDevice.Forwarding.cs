@@ -137,7 +137,7 @@ namespace TorvoTix.CtiServer
 
                                 if (!result)
                                 {
-                                    log("setForward of virtual extension failed: 0x" + Convert.ToString(r, MAX_FUNC_LEDS), true);
+                                    log("setForward of virtual extension failed: 0x" + Convert.ToString(r, 16), true);
                                 }
                                 else
                                 {
@@ -525,7 +525,7 @@ namespace TorvoTix.CtiServer
 
                             if (!result)
                             {
-                                log("cancelForward on virtual extension failed: 0x" + Convert.ToString(r, MAX_FUNC_LEDS), true);
+                                log("cancelForward on virtual extension failed: 0x" + Convert.ToString(r, 16), true);
                             }
                             else
                             {
@@ -733,7 +733,7 @@ namespace TorvoTix.CtiServer
 
                     if (!ret)
                     {
-                        log("DoNotDisturb of virtual extension failed: 0x" + Convert.ToString(replyPending, MAX_FUNC_LEDS), true);
+                        log("DoNotDisturb of virtual extension failed: 0x" + Convert.ToString(replyPending, 16), true);
                     }
                     else
                     {

@@ -109,7 +109,7 @@ namespace TorvoTix.CtiServer
                         {
                             LineErrReturn errcode = (LineErrReturn)replyPending;
                             log( string.Format( "VmSetActiveGreeting Request Error: {0}/0x{1}", errcode,
-                                Convert.ToString( replyPending, MAX_FUNC_LEDS ) ) );
+                                Convert.ToString( replyPending, 16 ) ) );
                         }
                     }
                 }

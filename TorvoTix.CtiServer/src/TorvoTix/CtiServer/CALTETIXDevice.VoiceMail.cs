@@ -49,11 +49,11 @@ namespace TorvoTix.CtiServer
                             int b = 0;
                             try
                             {
-                                // MAX_FUNC_LEDS is used as the number base. Convert.ToInt32
+                                // The text is read in base 16. Convert.ToInt32
                                 // accepts only bases 2, 8, 10 and 16 and throws on any other base
                                 // or on a digit outside it. The catch then leaves the mask at 0,
                                 // so no recording bits are set.
-                                b = Convert.ToInt32(s[4], MAX_FUNC_LEDS);
+                                b = Convert.ToInt32(s[4], 16);
                             }
                             catch (Exception)
                             {
@@ -444,7 +444,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmShutdown Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)), true);
+                    log(String.Format("VmShutdown Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)), true);
                 }
             }
             finally
@@ -543,7 +543,7 @@ namespace TorvoTix.CtiServer
                     else
                     {
                         errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                        log(String.Format("VmOpen Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                        log(String.Format("VmOpen Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                     }
                 }
                 else
@@ -615,7 +615,7 @@ namespace TorvoTix.CtiServer
                     else
                     {
                         errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                        log(String.Format("VmClose Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                        log(String.Format("VmClose Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                     }
                 }
             }
@@ -673,7 +673,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmGetBoxCounts Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmGetBoxCounts Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)
@@ -755,7 +755,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmGetMessageCounts Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmGetMessageCounts Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)
@@ -992,7 +992,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmDeleteMessage Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmDeleteMessage Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)
@@ -1046,7 +1046,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmPlayMessage Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmPlayMessage Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)
@@ -1142,7 +1142,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmSetMessageRead Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmSetMessageRead Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)
@@ -1216,7 +1216,7 @@ namespace TorvoTix.CtiServer
                 else
                 {
                     errRtn = (LineErrReturn)(uint)m_vmEvtPending;
-                    log(String.Format("VmSetMessageUnread Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, MAX_FUNC_LEDS)));
+                    log(String.Format("VmSetMessageUnread Request Error: {0}/0x{1}", errRtn, Convert.ToString(m_vmEvtPending, 16)));
                 }
             }
             catch (Exception ex)

@@ -646,10 +646,10 @@ namespace TorvoTix.CtiServer
                 Log("RecordStop Failed {0}", Convert.ToString(rc, 16));
             }
             Log("Recording Stopped on Track {0}", session.Track);
-            // The wait allows VERSION_CODE polls of 100 ms each. Any callback that clears
+            // The wait allows 20 polls of 100 ms each. Any callback that clears
             // replyPending ends it early, including the license and message callbacks. The session
             // is marked Saved after the wait whether the file was made, failed or timed out.
-            int retries = VERSION_CODE;
+            int retries = 20;
             FileInfo nfo = new FileInfo(session.FileName);
             // replyPending must be raised before MakeRecordFile, so a fast RecordOnFileMakedEvent
             // that clears it cannot be missed by the wait below.

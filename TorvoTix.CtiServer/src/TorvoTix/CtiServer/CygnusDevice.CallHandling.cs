@@ -832,7 +832,7 @@ namespace TorvoTix.CtiServer
                 int wait = 0;
                 while (wait < 500)
                 {
-                    Thread.Sleep(CRM_CODE);
+                    Thread.Sleep(10);
                     wait++;
                     if (m_consultCall != null && (m_consultCall.Trunk > 0 || m_consultCall.State == CallStates.Proceeding
 						|| m_consultCall.State == CallStates.Ringback || m_consultCall.State == CallStates.Busy))

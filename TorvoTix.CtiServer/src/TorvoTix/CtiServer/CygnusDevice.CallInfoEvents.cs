@@ -96,14 +96,14 @@ namespace TorvoTix.CtiServer
             {
                 CallDescriptor call = FindCallByAddress(callIn.Address, callIn.Kind, false, false);
                 // The call record may be created by another event after this work item was queued.
-                // The loop polls every 100 ms and gives up once count exceeds CRM_CODE. With
-                // CRM_CODE at 10 that is 11 sleeps, about 1.1 s.
+                // The loop polls every 100 ms and gives up once count exceeds 10. That
+                // is 11 sleeps, about 1.1 s.
                 while (call == null)
                 {
                     count++;
                     Thread.Sleep(100);
                     call = FindCallByAddress(callIn.Address, callIn.Kind, false, false);
-                    if (count > CRM_CODE)
+                    if (count > 10)
                     {
                         break;
                     }

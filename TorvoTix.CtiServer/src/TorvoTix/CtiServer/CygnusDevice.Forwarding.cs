@@ -770,16 +770,16 @@ namespace TorvoTix.CtiServer
         {
             //=HHMM
             StringBuilder sb = new StringBuilder();
-            // Numbers 7 and CRM_CODE carry the return time. Each field gets a leading '0' when it
-            // is below CRM_CODE.
-            if (num == 7 || num == CRM_CODE)
+            // Numbers 7 and 10 carry the return time. Each field gets a leading '0' when it
+            // is below 10.
+            if (num == 7 || num == 10)
             {
-                if (back.Hour < CRM_CODE)
+                if (back.Hour < 10)
                 {
                     sb.Append('0');
                 }
                 sb.Append(back.Hour.ToString());
-                if (back.Minute < CRM_CODE)
+                if (back.Minute < 10)
                 {
                     sb.Append('0');
                 }
@@ -787,12 +787,12 @@ namespace TorvoTix.CtiServer
             }
             else if (num == 1 || num == 3 || num == 5 || num == 6)
             {
-                if (back.Month < CRM_CODE)
+                if (back.Month < 10)
                 {
                     sb.Append('0');
                 }
                 sb.Append(back.Month.ToString());
-                if (back.Day < CRM_CODE)
+                if (back.Day < 10)
                 {
                     sb.Append('0');
                 }
@@ -819,7 +819,7 @@ namespace TorvoTix.CtiServer
                         // relies on this.
                         if (num > 0)
                         {
-                            if (num < CRM_CODE)
+                            if (num < 10)
                             {
                                 sb.Append('0');
                             }
@@ -995,9 +995,9 @@ namespace TorvoTix.CtiServer
                     waitForReply();
                     if (m_curCall == null)
                     {
-                        // Polls in 100 ms steps, at most CRM_CODE times. The fixed 2 s wait that
+                        // Polls in 100 ms steps, at most 10 times. The fixed 2 s wait that
                         // follows applies whether or not a call appeared.
-                        for (int i = CRM_CODE; i > 0; i--)
+                        for (int i = 10; i > 0; i--)
                         {
                             System.Threading.Thread.Sleep(100);
                             if (m_curCall != null)

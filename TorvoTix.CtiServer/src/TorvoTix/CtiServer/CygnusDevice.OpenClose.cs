@@ -28,9 +28,9 @@ namespace TorvoTix.CtiServer
                     Log("CygnusDevice Logout existing session");
                     replyPending = 1;
                     this.m_telBasic.Logout();
-                    // The logout wait is bounded by CRM_CODE calls to waitForReply. Errors here
+                    // The logout wait is bounded by 10 calls to waitForReply. Errors here
                     // are swallowed so the reopen still goes ahead.
-                    int n = CRM_CODE;
+                    int n = 10;
                     while (replyPending > 0 && (n > 0))
                     {
                         waitForReply();
@@ -949,8 +949,8 @@ namespace TorvoTix.CtiServer
                     && !string.IsNullOrEmpty(curSAName))
                 {
                     // The 11-placeholder format reads special[10], so it is used only when the
-                    // array is longer than CRM_CODE.
-                    if (special.Length > CRM_CODE)
+                    // array is longer than 10.
+                    if (special.Length > 10)
                     {
                         Log("SetSpecialAudioConfig {0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, {9} {10}", special);
                     }
