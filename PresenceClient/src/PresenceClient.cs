@@ -990,7 +990,7 @@ namespace PresenceClient
             DialogResult editUI = DialogResult.Cancel;
             try
             {
-                editUI = EditUI(userID, (IVoiceMail)null);
+                editUI = EditUI(userID, null);
             }
             catch (Exception ex)
             {
@@ -1438,9 +1438,9 @@ namespace PresenceClient
                         initializeRemoting = true;
                         Log("register attempts = " + retry);
                         Log("PresenceClient.InitializeRemoting: new tcp channel registered:");
-                        if ((((TcpChannel)PresenceChannel).ChannelData != null))
+                        if ((PresenceChannel.ChannelData != null))
                         {
-                            channelData = (ChannelDataStore)((TcpChannel)PresenceChannel).ChannelData;
+                            channelData = (ChannelDataStore)PresenceChannel.ChannelData;
                             foreach (string uriString in channelData.ChannelUris)
                             {
                                 Log(uriString);
@@ -2717,7 +2717,7 @@ namespace PresenceClient
         {
             try
             {
-                if (((object)e.StatusBarPanel == UI_Control) && (e.Button == System.Windows.Forms.MouseButtons.Right))
+                if ((e.StatusBarPanel == UI_Control) && (e.Button == System.Windows.Forms.MouseButtons.Right))
                     ShowPresenceDetailForm();
             }
             catch (Exception ex)

@@ -807,7 +807,7 @@ namespace PresenceServer
             // minute, whatever the check cost. For example, finishing at 12:05:42 gives (60 - 42)
             // * 1000 = 18000 ms, and finishing at second 0 gives a full 60000 ms. This line sits
             // outside the try, so the timer restarts even when the check threw.
-            this.tmrStatusChange.Interval = (double)((60 - System.DateTime.Now.Second) * 1000);
+            this.tmrStatusChange.Interval = (60 - System.DateTime.Now.Second) * 1000;
             this.tmrStatusChange.Start();
         }
         
@@ -1076,7 +1076,7 @@ namespace PresenceServer
                 this.eventProcessor.Start();
                 // The first tick is aligned to the next whole minute. Starting at second 50 gives
                 // (60 - 50) * 1000 = 10000 ms.
-                this.tmrStatusChange = new System.Timers.Timer((double)((60 - System.DateTime.Now.Second) * 1000));
+                this.tmrStatusChange = new System.Timers.Timer((60 - System.DateTime.Now.Second) * 1000);
                 this.tmrStatusChange.Elapsed += new ElapsedEventHandler(this.OnTimedEvent);
                 this.tmrStatusChange.Start();
             }

@@ -890,7 +890,7 @@ namespace PresenceServer
                         {
                             deletionList.Add(entry);
                         }
-                        else if (((ContactItem)Publics.ContactLst[ii]).IsHidden)
+                        else if (Publics.ContactLst[ii].IsHidden)
                         {
                             deletionList.Add(entry);
                         }
