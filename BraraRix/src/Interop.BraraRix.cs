@@ -107,7 +107,7 @@ namespace BraraRix {
             // A failing HRESULT surfaces as an exception before m_ConnectionPoint is assigned, so
             // the next add retries Init.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tempGUID, out tempConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tempConnectionPoint));
+            this.m_ConnectionPoint = tempConnectionPoint;
             // Init only runs while m_ConnectionPoint is null, and at that point the list is either
             // unset or already nulled by the last remove.
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
@@ -429,7 +429,7 @@ namespace BraraRix {
                         158,
                         50});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tempGUID, out tempConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tempConnectionPoint));
+            this.m_ConnectionPoint = tempConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 

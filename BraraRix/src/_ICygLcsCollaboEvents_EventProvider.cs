@@ -46,7 +46,7 @@ namespace BraraRix {
 			// Throws a COMException if the container has no connection point for this ID. The
 			// fields then stay unchanged, and the add that called Init() subscribes nothing.
 			m_ConnectionPointContainer.FindConnectionPoint(ref rguid, out cp);
-			m_ConnectionPoint = (IConnectionPoint)cp;
+			m_ConnectionPoint = cp;
 			// A fresh list is made on each Init, so after a full release nothing from earlier
 			// subscriptions carries over.
 			m_aEventSinkHelpers = new ArrayList();

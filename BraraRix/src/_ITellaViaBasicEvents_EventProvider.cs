@@ -38,7 +38,7 @@ using System.Runtime.InteropServices;
 			 // set, so both stay null and the next add retries Init from the start.
 			 System.Guid g_IID = new System.Guid(new byte[] {48,159,63,71,186,122,167,75,144,242,4,3,70,152,30,235});
 			 m_ConnectionPointContainer.FindConnectionPoint(ref g_IID,out pCP);
-			 m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+			 m_ConnectionPoint = pCP;
 			 m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 

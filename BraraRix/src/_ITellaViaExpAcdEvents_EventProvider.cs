@@ -19,7 +19,7 @@ namespace BraraRix {
 			// The GUID names the outgoing interface to find in the container. If the lookup
 			// throws, m_ConnectionPoint stays null and the next add tries again.
 			m_ConnectionPointContainer.FindConnectionPoint(ref m_ClsID, out pCP);
-			m_ConnectionPoint = (IConnectionPoint)pCP;
+			m_ConnectionPoint = pCP;
 			// The list is created only after a connection point is obtained, and both are cleared
 			// together, so a non-null list always comes with a connection point.
 			m_aEventSinkHelpers = new ArrayList();

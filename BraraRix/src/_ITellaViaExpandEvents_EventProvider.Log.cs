@@ -57,7 +57,7 @@ namespace BraraRix
             // exception before either field is assigned. m_ConnectionPoint then stays null, and
             // the next add tries Init again.
             m_ConnectionPointContainer.FindConnectionPoint(ref tmpGUID, out pCPLocal);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCPLocal));
+            this.m_ConnectionPoint = pCPLocal;
             // The list is created only after the lookup succeeds, so both fields become non-null
             // together.
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();

@@ -211,7 +211,7 @@ namespace BraviRia
 			// instead of leaving pCP null. The list is then not created, m_ConnectionPoint stays
 			// null, and the next add_ tries Init again.
 			m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+			m_ConnectionPoint = pCP;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 

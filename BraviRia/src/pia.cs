@@ -40,7 +40,7 @@ namespace BraviRia
             // If the container does not expose this interface, the interop call throws and neither
             // field is set, so the add that called Init throws as well.
             m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out connectionPoint);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint) connectionPoint;
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -441,7 +441,7 @@ namespace BraviRia
             System.Guid tmpIID = new System.Guid(new byte[] { 245, 86, 194, 65, 244, 11, 140, 77, 141, 242, 207, 132, 6, 85, 228, 233 });
 
             m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out connectionPoint);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)connectionPoint;
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
