@@ -568,13 +568,13 @@ namespace PelraVio.ViewCall.RFW.RFWService
 			if(_log.IsInfoEnabled) _log.Info("State Changed: Call={0} NewState={1}", call.ToString(), newState);
 
 			// If the call has terminated off the beeps or was released before any stopgo actions are confirmed than cancel and say goodbye.
-			if(600 == newState ||
-				190 == newState ||
-				490 == newState ||
-				500 == newState ||
-				550 == newState ||
-				9532 == newState ||
-				465 == newState)
+			if(Defs.Consts.BXS_A_CALL_ABANDONED == newState ||
+				Defs.Consts.BXS_A_XFER_COMPLETE == newState ||
+				Defs.Consts.BXS_A_SAY_BYE == newState ||
+				Defs.Consts.BXS_A_ROUTED_SELF == newState ||
+				Defs.Consts.BXS_A_ROUTED_BY_SYS == newState ||
+				Defs.Consts.BXS_V_ROUTED_BY_CLIENT == newState ||
+				Defs.Consts.BXS_A_MSG_LEFT == newState)
 			{
 				// Make sure we are not playing a sound or if we are cancel it.
 				if (VoicemailCallStatus.Monitor == _callStatus && _sound.IsPlaying)
@@ -586,31 +586,31 @@ namespace PelraVio.ViewCall.RFW.RFWService
 				// and result unchanged.
 				switch(newState)
 				{
-					case 600:
+					case Defs.Consts.BXS_A_CALL_ABANDONED:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.CallAbandoned;
 						break;
-					case 190:
+					case Defs.Consts.BXS_A_XFER_COMPLETE:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.LineDisconnected;
 						break;
-					case 490:
+					case Defs.Consts.BXS_A_SAY_BYE:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.ProgressDisconnect;
 						break;
-					case 500:
+					case Defs.Consts.BXS_A_ROUTED_SELF:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.CallReleased;
 						break;
-					case 550:
+					case Defs.Consts.BXS_A_ROUTED_BY_SYS:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.StopGo;
 						break;
-					case 9532:
+					case Defs.Consts.BXS_V_ROUTED_BY_CLIENT:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.LineDisconnected;
 						break;
-					case 465:
+					case Defs.Consts.BXS_A_MSG_LEFT:
 						_callStatus = VoicemailCallStatus.Idle;
 						_callResult = VoicemailCallResults.Answered;
 						break;
@@ -638,28 +638,28 @@ namespace PelraVio.ViewCall.RFW.RFWService
 					// Each case changes only the fields it names; the others keep whatever the
 					// last command or state set. Codes with no case change nothing but still raise
 					// CallStateChanged below.
-					case 8442:
+					case Defs.Consts.BXS_V_HOLD_INIT:
 						_log.Debug("Initialize hold");
 						_callStatus = VoicemailCallStatus.Hold;
 						_canHoldCall = false;
 						_canMonitorCall = false;
 						_canTakeMessage = true;
 						break;
-					case 9402:
+					case Defs.Consts.BXS_V_OFFER_HOLD1:
 						_log.Debug("Ask caller to hold");
 						_callStatus = VoicemailCallStatus.Hold;
 						_canHoldCall = false;
 						_canMonitorCall = false;
 						_canTakeMessage = true;
 						break;
-					case 8512:
+					case Defs.Consts.BXS_V_HOLD_OPTS:
 						_log.Debug("Offer hold options to caller");
 						_callStatus = VoicemailCallStatus.Hold;
 						_canHoldCall = false;
 						_canMonitorCall = false;
 						_canTakeMessage = true;
 						break;
-					case 8522:
+					case Defs.Consts.BXS_V_HOLD_MUSIC:
 						_log.Debug("Playing hold music");
 						_callStatus = VoicemailCallStatus.HoldMusic;
 						_canHoldCall = false;
@@ -668,12 +668,12 @@ namespace PelraVio.ViewCall.RFW.RFWService
 						break;
 					// This state leaves the accept, hold, message and transfer options as they
 					// were.
-					case 9222:
+					case Defs.Consts.BXS_V_NOW_AVAIL:
 						_log.Debug("Now available");
 						_callStatus = VoicemailCallStatus.AvailableToPortForSwitchInOutbound;
 						_canMonitorCall = false;
 						break;
-					case 4136:
+					case Defs.Consts.BXS_H_XFER_SAY:
 						_log.Debug("Holding transfer message");
 						_callStatus = VoicemailCallStatus.HoldMusic;
 						_canHoldCall = false;
@@ -681,14 +681,14 @@ namespace PelraVio.ViewCall.RFW.RFWService
 						break;
 					// 420 and 8612 are the only states that turn monitoring on. The check after
 					// this switch ends any playing sound whenever _canMonitorCall is false.
-					case 420:
+					case Defs.Consts.BXS_A_RECORD_MSG:
 						_log.Debug("Recording message");
 						_callStatus = VoicemailCallStatus.Monitor;
 						_callResult = VoicemailCallResults.Answered;
 						_canTakeMessage = false;
 						_canMonitorCall = true;
 						break;
-					case 8612:
+					case Defs.Consts.BXS_V_RECORD_MSG:
 						_log.Debug("Recording message per client request");
 						_callStatus = VoicemailCallStatus.Monitor;
 						_callResult = VoicemailCallResults.Answered;
@@ -697,8 +697,8 @@ namespace PelraVio.ViewCall.RFW.RFWService
 						break;
 					// These two codes only turn monitoring off, which makes the check after the
 					// switch stop any sound still playing.
-					case 430:
-					case 8622:
+					case Defs.Consts.BXS_A_RECORD_OFFER_EDIT:
+					case Defs.Consts.BXS_V_RECORD_OFFER_EDIT:
 						_canMonitorCall = false;
 						break;
 				}
