@@ -367,57 +367,57 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 								{
 									case TabAlignment.Top:
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-										(int)boxBorder.Left, (int)boxBorder.Bottom);
+										e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+										boxBorder.Left, boxBorder.Bottom);
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-										(int)boxBorder.Right, (int)boxBorder.Bottom);
+										e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+										boxBorder.Right, boxBorder.Bottom);
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-										(int)boxBorder.Right, (int)boxBorder.Bottom);
+										e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+										boxBorder.Right, boxBorder.Bottom);
 
 										// A gap is left in the border under the selected caption
 										// so the tab appears joined to its page; without a drawn
 										// caption the full edge is drawn.
 										if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 										{
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-											(int)SelectedTabPage.CaptionDrawRectangle.Left, (int)SelectedTabPage.CaptionDrawRectangle.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+											SelectedTabPage.CaptionDrawRectangle.Left, SelectedTabPage.CaptionDrawRectangle.Bottom);
 
-											e.Graphics.DrawLine(p, (int)SelectedTabPage.CaptionDrawRectangle.Right, (int)SelectedTabPage.CaptionDrawRectangle.Bottom,
-												(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, SelectedTabPage.CaptionDrawRectangle.Right, SelectedTabPage.CaptionDrawRectangle.Bottom,
+												boxBorder.Right, boxBorder.Top);
 										}
 										else
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-											(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+											boxBorder.Right, boxBorder.Top);
                         
 										break;
                     
 									case TabAlignment.Bottom:
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-										(int)boxBorder.Left, (int)boxBorder.Bottom);
+										e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+										boxBorder.Left, boxBorder.Bottom);
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-										(int)boxBorder.Right, (int)boxBorder.Bottom);
+										e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+										boxBorder.Right, boxBorder.Bottom);
                         
-										e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-										(int)boxBorder.Right, (int)boxBorder.Top);
+										e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+										boxBorder.Right, boxBorder.Top);
 
 										if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 										{
 											// Bottom captions were laid out in the 180 degree
 											// rotated frame, so their X range is mirrored: left +
 											// right - x.
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom, 
-											(int)boxBorder.Left + (int)boxBorder.Right - SelectedTabPage.CaptionDrawRectangle.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom, 
+											boxBorder.Left + boxBorder.Right - SelectedTabPage.CaptionDrawRectangle.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Right - SelectedTabPage.CaptionDrawRectangle.Left, (int)boxBorder.Bottom, 
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Right - SelectedTabPage.CaptionDrawRectangle.Left, boxBorder.Bottom, 
+												boxBorder.Right, boxBorder.Bottom);
 										}
 										else
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-											(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+											boxBorder.Right, boxBorder.Bottom);
                     
 										break;
                     
@@ -427,52 +427,52 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 										if ((RightToLeft == RightToLeft.No && PTabCaptionStyle.CaptionAlignment == TabAlignment.Left) ||
 											(RightToLeft == RightToLeft.Yes && PTabCaptionStyle.CaptionAlignment == TabAlignment.Right))
 										{
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Right, boxBorder.Top);
 
 											if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 											{
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-													(int)boxBorder.Left, (int)boxBorder.Top + (int)boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Right);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+													boxBorder.Left, boxBorder.Top + boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Right);
 
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom, 
-													(int)boxBorder.Left, (int)boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Left);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom, 
+													boxBorder.Left, boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Left);
 
 											}
 											else
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-													(int)boxBorder.Left, (int)boxBorder.Bottom);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+													boxBorder.Left, boxBorder.Bottom);
 											
 										}
 										else
 										{
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Right, boxBorder.Top);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Left, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Left, boxBorder.Bottom);
 
 											if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 											{
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-													(int)boxBorder.Right, (int)SelectedTabPage.CaptionDrawRectangle.Left);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+													boxBorder.Right, SelectedTabPage.CaptionDrawRectangle.Left);
 
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Bottom, 
-													(int)boxBorder.Right, (int)SelectedTabPage.CaptionDrawRectangle.Right);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Bottom, 
+													boxBorder.Right, SelectedTabPage.CaptionDrawRectangle.Right);
 
 											}
 											else
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-													(int)boxBorder.Right, (int)boxBorder.Bottom);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+													boxBorder.Right, boxBorder.Bottom);
 										}
 											
 										break;
@@ -482,51 +482,51 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 										if ((RightToLeft == RightToLeft.No && PTabCaptionStyle.CaptionAlignment == TabAlignment.Left) ||
 											(RightToLeft == RightToLeft.Yes && PTabCaptionStyle.CaptionAlignment == TabAlignment.Right))
 										{
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Right, boxBorder.Top);
 
 											if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 											{
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-													(int)boxBorder.Left, (int)boxBorder.Top + (int)boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Right);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+													boxBorder.Left, boxBorder.Top + boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Right);
 
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom, 
-													(int)boxBorder.Left, (int)boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Left);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom, 
+													boxBorder.Left, boxBorder.Bottom - SelectedTabPage.CaptionDrawRectangle.Left);
 
 											}
 											else
-												e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-													(int)boxBorder.Left, (int)boxBorder.Bottom);
+												e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+													boxBorder.Left, boxBorder.Bottom);
 										}
 										else
 										{
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Bottom,
-												(int)boxBorder.Right, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Bottom,
+												boxBorder.Right, boxBorder.Bottom);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Right, (int)boxBorder.Top);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Right, boxBorder.Top);
 
-											e.Graphics.DrawLine(p, (int)boxBorder.Left, (int)boxBorder.Top,
-												(int)boxBorder.Left, (int)boxBorder.Bottom);
+											e.Graphics.DrawLine(p, boxBorder.Left, boxBorder.Top,
+												boxBorder.Left, boxBorder.Bottom);
 
 											if (SelectedTabPage.CaptionDrawRectangle != Rectangle.Empty)
 											{
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-													(int)boxBorder.Right, (int)SelectedTabPage.CaptionDrawRectangle.Left);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+													boxBorder.Right, SelectedTabPage.CaptionDrawRectangle.Left);
 
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Bottom, 
-													(int)boxBorder.Right, (int)SelectedTabPage.CaptionDrawRectangle.Right);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Bottom, 
+													boxBorder.Right, SelectedTabPage.CaptionDrawRectangle.Right);
 
 											}
 											else
-												e.Graphics.DrawLine(p, (int)boxBorder.Right, (int)boxBorder.Top,
-													(int)boxBorder.Right, (int)boxBorder.Bottom);
+												e.Graphics.DrawLine(p, boxBorder.Right, boxBorder.Top,
+													boxBorder.Right, boxBorder.Bottom);
 										}
 									
 										break;

@@ -307,7 +307,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		internal override bool GetThemeBool(XPBoolProperty boolProperty)
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
-			bool themeBool = XPThemes.GetThemeBool(hTheme, (int)XPControlParts.RADIO_BUTTON, 
+			bool themeBool = XPThemes.GetThemeBool(hTheme, XPControlParts.RADIO_BUTTON, 
 				(int)(PState), boolProperty);
 			XPThemes.CloseThemeData(hTheme);
 			
@@ -379,7 +379,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		internal override int GetThemeInt(XPIntProperty intProperty)
 		{
 			IntPtr hTheme = XPThemes.OpenThemeData(PWindowHandle, XPControlClasses.BUTTON_CLASS);
-			int value = XPThemes.GetThemeInt(hTheme, (int)XPControlParts.RADIO_BUTTON, (int)(PState), 
+			int value = XPThemes.GetThemeInt(hTheme, XPControlParts.RADIO_BUTTON, (int)(PState), 
 				(int)intProperty);
 			XPThemes.CloseThemeData(hTheme);
 			

@@ -518,15 +518,15 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
 					{
 						// A Chamfer uses half the radius, so the default of 14 gives 7, and the
 						// path then halves that again to 3.
-						return (int)(PEdgeRadius / 2);
+						return PEdgeRadius / 2;
 					}
 					else
 					{
 						if (MyRectangle.Width > MyRectangle.Height)
 						{
-							return (int)((MyRectangle.Height - 1) / 2);
+							return (MyRectangle.Height - 1) / 2;
 						}
-						return (int)((MyRectangle.Width - 1) / 2);
+						return (MyRectangle.Width - 1) / 2;
 					}
 				default:
 					return 2;
