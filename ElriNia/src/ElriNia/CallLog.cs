@@ -105,7 +105,7 @@ namespace ElriNia
       // Indexes at or past the end are ignored.
       if (idx < this.m_entries.Count)
       {
-        LogEntry entry = (LogEntry)this.m_entries[idx];
+        LogEntry entry = this.m_entries[idx];
         removeEntry(entry);
       }
     }

@@ -21,8 +21,8 @@ namespace ElriNia {
     Unavail = 0x00000800,
     Intrude = 0x00001000,
     /** PRIVATE - do not use */
-    BreakInMonitor = unchecked ( (uint)0x40000000 ),
+    BreakInMonitor = 0x40000000,
     /** PRIVATE - do not use */
-    BreakIn = unchecked ( (uint)0x80000000 )
+    BreakIn = 0x80000000
   }
 }

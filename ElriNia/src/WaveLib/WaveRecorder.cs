@@ -555,7 +555,7 @@ namespace WaveLib
             {
                 mmr = WaveNative.waveInGetDevCaps(devID, ref caps, iCapsSize);
 
-                if (mmr == (int)MmSysResults.NoError)
+                if (mmr == MmSysResults.NoError)
                 {
                     chars = System.Text.Encoding.ASCII.GetChars(caps.szPName);
 

@@ -160,7 +160,7 @@ namespace WaveLib
 					m_Format.wBitsPerSample = ( size >= 16 ) ? reader.ReadInt16( ) : ( short )0;
 					m_Format.cbSize = ( size >= 18 ) ? reader.ReadInt16( ) : ( short )0;
 					m_Format.extension = new byte[ 32 ];
-					int extra = Math.Min( Math.Min( ( int )m_Format.cbSize, size - 18 ), 32 );
+					int extra = Math.Min( Math.Min( m_Format.cbSize, size - 18 ), 32 );
 					if( extra > 0 )
 					{
 						reader.Read( m_Format.extension, 0, extra );
@@ -172,7 +172,7 @@ namespace WaveLib
 					if( !haveFormat )
 						throw new InvalidDataException( "No format before the data" );
 					m_DataPos = m_Stream.Position;
-					m_Length = Math.Min( ( long )( uint )size, m_Stream.Length - m_DataPos );
+					m_Length = Math.Min( ( uint )size, m_Stream.Length - m_DataPos );
 					return;
 				}
 				m_Stream.Position = next;
@@ -199,7 +199,7 @@ namespace WaveLib
 			if( fmtSize > 16 )
 			{
 				writer.Write( m_Format.cbSize );
-				writer.Write( m_Format.extension, 0, Math.Min( ( int )m_Format.cbSize, m_Format.extension.Length ) );
+				writer.Write( m_Format.extension, 0, Math.Min( m_Format.cbSize, m_Format.extension.Length ) );
 			}
 			writer.Write( "data".ToCharArray( ) );
 			writer.Write( ( int )m_Length );
