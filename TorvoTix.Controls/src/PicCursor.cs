@@ -189,7 +189,7 @@ namespace TorvoTix.Controls
 				m_imgIdx = value;
 				// This shows any list image directly. The next MouseUp or MouseLeave swaps the
 				// normal image back in, if one is set.
-				this.BackgroundImage = (Image)SetTransparent(m_imgList.Images[m_imgIdx]);
+				this.BackgroundImage = SetTransparent(m_imgList.Images[m_imgIdx]);
 				Invalidate();
 			}
 			get { return m_imgIdx;}
@@ -200,7 +200,7 @@ namespace TorvoTix.Controls
 		public Image NormalImage
 		{
 			set {
-				imgNormal = (Image)SetTransparent(value);
+				imgNormal = SetTransparent(value);
 				this.BackgroundImage = imgNormal;
 			}
 			get { return imgNormal;}
@@ -210,35 +210,35 @@ namespace TorvoTix.Controls
 		[Description("Center Image")]
 		public Image CenterImage
 		{
-			set {imgCenter = (Image)SetTransparent(value);}
+			set {imgCenter = SetTransparent(value);}
 			get { return imgCenter;}
 		}
 		[Category("Appearance")]
 		[Description("Up Image")]
 		public Image UpImage
 		{
-			set {imgUp = (Image)SetTransparent(value);}
+			set {imgUp = SetTransparent(value);}
 			get { return imgUp;}
 		}
 		[Category("Appearance")]
 		[Description("Down Image")]
 		public Image DownImage
 		{
-			set {imgDown = (Image)SetTransparent(value);}
+			set {imgDown = SetTransparent(value);}
 			get { return imgDown;}
 		}
 		[Category("Appearance")]
 		[Description("Right Image")]
 		public Image RightImage
 		{
-			set {imgRight = (Image)SetTransparent(value);}
+			set {imgRight = SetTransparent(value);}
 			get { return imgRight;}
 		}
 		[Category("Appearance")]
 		[Description("Left Image")]
 		public Image LeftImage
 		{
-			set {imgLeft = (Image)SetTransparent(value);}
+			set {imgLeft = SetTransparent(value);}
 			get { return imgLeft;}
 		}
 		#region Component Designer generated code

@@ -64,7 +64,7 @@ namespace TorvoTix.Controls
                         Bitmap bmp = new Bitmap(m_imgList.Images[m_imgIdx]);
                         // Every pixel matching the top-left pixel's colour becomes transparent.
                         bmp.MakeTransparent(bmp.GetPixel(0, 0));
-                        this.BackgroundImage = (Image)bmp;
+                        this.BackgroundImage = bmp;
                         this.Invalidate();
                     }
                 }

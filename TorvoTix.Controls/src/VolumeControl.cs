@@ -67,7 +67,7 @@ namespace TorvoTix.Controls
 			// 38, 51, ..., 142. The plus sign moves to 172 and the white bar becomes 191 - 58 - 5
 			// = 128 wide.
 			int cli = this.Width/5;
-			int spc = System.Convert.ToInt32(((float)this.Width)*0.6f/9.0f);
+			int spc = System.Convert.ToInt32(this.Width*0.6f/9.0f);
 			vol1.Left = cli;
 			cli += spc;
 			vol2.Left = cli;
