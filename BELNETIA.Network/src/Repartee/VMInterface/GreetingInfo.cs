@@ -143,7 +143,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
       {
         // The low bits (0x01 to 0x40) give the greeting's kind. Bits 16 to 18 give its scope:
         // system, personal or box.
-        return (_flags & 0x00000001u) != 0;
+        return (_flags & Defs.Consts.DAY_GREETING) != 0;
       }
     }
 
@@ -155,7 +155,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000002u) != 0;
+        return (_flags & Defs.Consts.NIGHT_GREETING) != 0;
       }
     }
 
@@ -168,7 +168,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000004u) != 0;
+        return (_flags & Defs.Consts.ALT_GREETING) != 0;
       }
     }
 
@@ -181,7 +181,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000008u) != 0;
+        return (_flags & Defs.Consts.VIEWCALL_GREETING) != 0;
       }
     }
 
@@ -193,7 +193,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000010u) != 0;
+        return (_flags & Defs.Consts.DEFAULT_GREETING) != 0;
       }
     }
 
@@ -206,7 +206,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000020u) != 0;
+        return (_flags & Defs.Consts.NOT_AVAILABLE_GREETING) != 0;
       }
     }
 
@@ -219,7 +219,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00000040u) != 0;
+        return (_flags & Defs.Consts.BUSY_GREETING) != 0;
       }
     }
 
@@ -233,7 +233,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
       {
         // The scope bits start at bit 16, so they are separate from the kind bits above. A single
         // value can have both kinds of bit set.
-        return (_flags & 0x00010000u) != 0;
+        return (_flags & Defs.Consts.SYSTEM_GREETING) != 0;
       }
     }
 
@@ -246,7 +246,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00020000u) != 0;
+        return (_flags & Defs.Consts.PERSONAL_GREETING) != 0;
       }
     }
 
@@ -259,7 +259,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
     {
       get
       {
-        return (_flags & 0x00040000u) != 0;
+        return (_flags & Defs.Consts.BOX_GREETING) != 0;
       }
     }
 

@@ -223,7 +223,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
          {
             // The flag properties use bits 0x1 to 0x8000, the low 16 bits of the 32-bit field.
             // Higher bits are read but not exposed.
-            if ((_flags & 0x1) != 0)
+            if ((_flags & Defs.Consts.CALLER_SPNAME) != 0)
             {
                return true;
             }
@@ -239,7 +239,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x2) != 0)
+            if ((_flags & Defs.Consts.CALLER_SPNAME_CID) != 0)
             {
                return true;
             }
@@ -255,7 +255,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x4) != 0)
+            if ((_flags & Defs.Consts.CALLER_SPNAME_DB) != 0)
             {
                return true;
             }
@@ -270,7 +270,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x8) != 0)
+            if ((_flags & Defs.Consts.CALLER_SPNAME_TTS) != 0)
             {
                return true;
             }
@@ -285,7 +285,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x10) != 0)
+            if ((_flags & Defs.Consts.CALLER_PHONE) != 0)
             {
                return true;
             }
@@ -300,7 +300,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x20) != 0)
+            if ((_flags & Defs.Consts.CALLER_PHONE_CID) != 0)
             {
                return true;
             }
@@ -315,7 +315,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x40) != 0)
+            if ((_flags & Defs.Consts.CALLER_PHONE_DB) != 0)
             {
                return true;
             }
@@ -331,7 +331,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x80) != 0)
+            if ((_flags & Defs.Consts.CALLER_PHONE_TTS) != 0)
             {
                return true;
             }
@@ -346,7 +346,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x100) != 0)
+            if ((_flags & Defs.Consts.CALLER_ACCT) != 0)
             {
                return true;
             }
@@ -361,7 +361,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x200) != 0)
+            if ((_flags & Defs.Consts.CALLER_ACCT_CID) != 0)
             {
                return true;
             }
@@ -376,7 +376,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x400) != 0)
+            if ((_flags & Defs.Consts.CALLER_ACCT_DB) != 0)
             {
                return true;
             }
@@ -391,7 +391,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x800) != 0)
+            if ((_flags & Defs.Consts.CALLER_ACCT_TTS) != 0)
             {
                return true;
             }
@@ -406,7 +406,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x1000) != 0)
+            if ((_flags & Defs.Consts.CALLER_ASKED_PHONE) != 0)
             {
                return true;
             }
@@ -421,7 +421,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x2000) != 0)
+            if ((_flags & Defs.Consts.CALLER_ASKED_ACCT) != 0)
             {
                return true;
             }
@@ -436,7 +436,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x4000) != 0)
+            if ((_flags & Defs.Consts.CALLER_VOICENAME) != 0)
             {
                return true;
             }
@@ -451,7 +451,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_flags & 0x8000) != 0)
+            if ((_flags & Defs.Consts.CALLER_ASKED_VOICENAME) != 0)
             {
                return true;
             }

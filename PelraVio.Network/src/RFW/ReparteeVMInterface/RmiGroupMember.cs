@@ -103,7 +103,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
          {
             // The status bits are independent: 0x1 is view mail, 0x2 is Repartee and 0x4 is view
             // call. More than one login can be true at once.
-            if ((_entityInfo.StatusFlags & 0x2) != 0)
+            if ((_entityInfo.StatusFlags & Defs.Consts.SS_INREPARTEE) != 0)
             {
                return true;
             }
@@ -119,7 +119,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_entityInfo.StatusFlags & 0x4) != 0)
+            if ((_entityInfo.StatusFlags & Defs.Consts.SS_INVIEWCALL) != 0)
             {
                return true;
             }
@@ -135,7 +135,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
       {
          get
          {
-            if ((_entityInfo.StatusFlags & 0x1) != 0)
+            if ((_entityInfo.StatusFlags & Defs.Consts.SS_INVIEWMAIL) != 0)
             {
                return true;
             }

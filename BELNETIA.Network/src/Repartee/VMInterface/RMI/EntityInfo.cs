@@ -203,7 +203,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 1u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_INVIEWMAIL) != 0);
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 2u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_INREPARTEE) != 0);
 			}
 		}
 
@@ -219,7 +219,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 4u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_INVIEWCALL) != 0);
 			}
 		}
 
@@ -227,7 +227,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 8u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_OWNEDGROUP) != 0);
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 16u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_PUBLICGROUP) != 0);
 			}
 		}
 
@@ -243,7 +243,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 32u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_MAY_SND_FAX) != 0);
 			}
 		}
 
@@ -251,7 +251,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 64u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_MAY_RCV_FAX) != 0);
 			}
 		}
 
@@ -264,7 +264,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 256u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_MAY_SND_EMAIL) != 0);
 			}
 		}
 		
@@ -272,7 +272,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 512u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_MAY_RCV_EMAIL) != 0);
 			}
 		}
 
@@ -280,7 +280,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 4096u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_ISREMOTE) != 0);
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 8192u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_NODEFAILED) != 0);
 			}
 		}
 
@@ -296,7 +296,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 16384u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_PLUSNET) != 0);
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 32768u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_AMIS) != 0);
 			}
 		}
 
@@ -312,7 +312,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			get
 			{
-				return ((_statusFlags & 65536u) != 0);
+				return ((_statusFlags & Defs.Consts.SS_ISHOTELGUEST) != 0);
 			}
 		}
 

@@ -314,7 +314,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                 // The flag properties test single bits of Flags: 1 public, 2 message, 4 directory,
                 // 8 dispatch, 16 locked. For example, Flags = 18 (16 + 2) reports a locked message
                 // group.
-                return (Flags & 1u) != 0;
+                return (Flags & Defs.Consts.GF_PUBLIC) != 0;
             }
         }
 
@@ -325,7 +325,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
         {
             get
             {
-                return (Flags & 2u) != 0;
+                return (Flags & Defs.Consts.GF_MSG_GROUP) != 0;
             }
         }
 
@@ -336,7 +336,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
         {
             get
             {
-                return (Flags & 4u) != 0;
+                return (Flags & Defs.Consts.GF_DIR_GROUP) != 0;
             }
         }
 
@@ -347,7 +347,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
         {
             get
             {
-                return (Flags & 8u) != 0;
+                return (Flags & Defs.Consts.GF_DISPATCH) != 0;
             }
         }
 
@@ -358,7 +358,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
         {
             get
             {
-                return (Flags & 16u) != 0;
+                return (Flags & Defs.Consts.GF_LOCK) != 0;
             }
         }
 

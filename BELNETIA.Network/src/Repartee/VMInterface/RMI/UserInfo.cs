@@ -94,49 +94,49 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		/// Each permission is one bit of Flags1. For example, 0x00000101 gives both
 		/// CanMarkMessagesAsUrgent and CanSendMessages.
 		/// </summary>
-		public Boolean CanMarkMessagesAsUrgent { get { return ((_flags1 & 0x00000001) != 0); } }
-		public Boolean CanMarkMessagesAsPrivate { get { return ((_flags1 & 0x00000002) != 0); } }
-		public Boolean CanMarkMessagesForFutureDelivery { get { return ((_flags1 & 0x00000004) != 0); } }
-		public Boolean CanRequestReturnReceipt { get { return ((_flags1 & 0x00000008) != 0); } }
-		public Boolean AlwaysSendsWithPerMessageReturn { get { return ((_flags1 & 0x00000010) != 0); } }
-		public Boolean UseOwnersMessageLampNumber { get { return ((_flags1 & 0x00000020) != 0); } }
-		public Boolean CanDoAdvancedFeatures { get { return ((_flags1 & 0x00000040) != 0); } }
-		public Boolean CanReviewMessages { get { return ((_flags1 & 0x00000080) != 0); } }
-		public Boolean CanSendMessages { get { return ((_flags1 & 0x00000100) != 0); } }
-		public Boolean CanChangeGreeting { get { return ((_flags1 & 0x00000200) != 0); } }
-		public Boolean CanReportLengthOfMessages { get { return ((_flags1 & 0x00000400) != 0); } }
-		public Boolean CanOnlyLeaveMessagesForGuests { get { return ((_flags1 & 0x00000800) != 0); } }
-		public Boolean ExcludeFromDirectory { get { return ((_flags1 & 0x00001000) != 0); } }
-		public Boolean GetsCalledWithPublicMessages { get { return ((_flags1 & 0x00002000) != 0); } }
-		public Boolean CanLeaveMessagesByExtension { get { return ((_flags1 & 0x00004000) != 0); } }
-		public Boolean CanRedirectMessages { get { return ((_flags1 & 0x00008000) != 0); } }
-		public Boolean NoConfirmation { get { return ((_flags1 & 0x00010000) != 0); } }
-		public Boolean IsRestrictedFromGroupMessaging { get { return ((_flags1 & 0x00020000) != 0); } }
-		public Boolean IsAHGotelGuest { get { return ((_flags1 & 0x00040000) != 0); } }
-		public Boolean IsASystemManager { get { return ((_flags1 & 0x00080000) != 0); } }
-		public Boolean GetsPublicMessages { get { return ((_flags1 & 0x00100000) != 0); } }
-		public Boolean GetsCalledWithReceipts { get { return ((_flags1 & 0x00200000) != 0); } }
-		public Boolean CannotDialLongDistance { get { return ((_flags1 & 0x00400000) != 0); } }
-		public Boolean CanSendRemoteMessages { get { return ((_flags1 & 0x00800000) != 0); } }
-		public Boolean CanSendUrgentRemoteMessages { get { return ((_flags1 & 0x01000000) != 0); } }							
+		public Boolean CanMarkMessagesAsUrgent { get { return ((_flags1 & Defs.Consts.SF_URG_MSG) != 0); } }
+		public Boolean CanMarkMessagesAsPrivate { get { return ((_flags1 & Defs.Consts.SF_PRV_MSG) != 0); } }
+		public Boolean CanMarkMessagesForFutureDelivery { get { return ((_flags1 & Defs.Consts.SF_FUT_MSG) != 0); } }
+		public Boolean CanRequestReturnReceipt { get { return ((_flags1 & Defs.Consts.SF_RCT_REQ) != 0); } }
+		public Boolean AlwaysSendsWithPerMessageReturn { get { return ((_flags1 & Defs.Consts.SF_ALWAYS_RET_RCT) != 0); } }
+		public Boolean UseOwnersMessageLampNumber { get { return ((_flags1 & Defs.Consts.SF_DO_LAMPS) != 0); } }
+		public Boolean CanDoAdvancedFeatures { get { return ((_flags1 & Defs.Consts.SF_ADVANCED) != 0); } }
+		public Boolean CanReviewMessages { get { return ((_flags1 & Defs.Consts.SF_REVIEW) != 0); } }
+		public Boolean CanSendMessages { get { return ((_flags1 & Defs.Consts.SF_SEND_MSGS) != 0); } }
+		public Boolean CanChangeGreeting { get { return ((_flags1 & Defs.Consts.SF_GREETING) != 0); } }
+		public Boolean CanReportLengthOfMessages { get { return ((_flags1 & Defs.Consts.SF_MSG_LEN) != 0); } }
+		public Boolean CanOnlyLeaveMessagesForGuests { get { return ((_flags1 & Defs.Consts.SF_GST_ONLY) != 0); } }
+		public Boolean ExcludeFromDirectory { get { return ((_flags1 & Defs.Consts.SF_NOT_IN_DIR) != 0); } }
+		public Boolean GetsCalledWithPublicMessages { get { return ((_flags1 & Defs.Consts.SF_CALL_PUB) != 0); } }
+		public Boolean CanLeaveMessagesByExtension { get { return ((_flags1 & Defs.Consts.SF_BY_EXT) != 0); } }
+		public Boolean CanRedirectMessages { get { return ((_flags1 & Defs.Consts.SF_REDIRECT) != 0); } }
+		public Boolean NoConfirmation { get { return ((_flags1 & Defs.Consts.SF_NO_CONFIRM) != 0); } }
+		public Boolean IsRestrictedFromGroupMessaging { get { return ((_flags1 & Defs.Consts.SF_NO_SYS_GRP) != 0); } }
+		public Boolean IsAHGotelGuest { get { return ((_flags1 & Defs.Consts.SF_H_GST) != 0); } }
+		public Boolean IsASystemManager { get { return ((_flags1 & Defs.Consts.SF_SYS_MGR) != 0); } }
+		public Boolean GetsPublicMessages { get { return ((_flags1 & Defs.Consts.SF_GETS_PUB) != 0); } }
+		public Boolean GetsCalledWithReceipts { get { return ((_flags1 & Defs.Consts.SF_CALL_RCT) != 0); } }
+		public Boolean CannotDialLongDistance { get { return ((_flags1 & Defs.Consts.SF_NO_LONG_DISTANCE) != 0); } }
+		public Boolean CanSendRemoteMessages { get { return ((_flags1 & Defs.Consts.SF_REMOTE_MESSAGES) != 0); } }
+		public Boolean CanSendUrgentRemoteMessages { get { return ((_flags1 & Defs.Consts.SF_REMOTE_URGENT) != 0); } }							
 
 		public uint Flags2 { get { return _flags2; } }
 		/// <summary>
 		/// Flags2 holds the installed keys and fax/e-mail permissions, one bit each, in the same
 		/// way as Flags1.
 		/// </summary>
-		public Boolean FaxMailKeyIsInstalled { get { return ((_flags2 & 0x00000001) != 0); } }
-		public Boolean FaxLibraryKeyIsInstalled { get { return ((_flags2 & 0x00000002) != 0); } }
-		public Boolean ViewFaxKeyIsInstalled { get { return ((_flags2 & 0x00000004) != 0); } }
-		public Boolean EmailKeyIsInstalled { get { return ((_flags2 & 0x00000008) != 0); } }
-		public Boolean FaxDispatcherIsRunning { get { return ((_flags2 & 0x00000010) != 0); } }
-		public Boolean MaySendFaxes { get { return ((_flags2 & 0x00000020) != 0); } }
-		public Boolean MayReceiveFaxes { get { return ((_flags2 & 0x00000040) != 0); } }
-		public Boolean EmailApiIsAvailable { get { return ((_flags2 & 0x00000080) != 0); } }
-		public Boolean MaySendEmail { get { return ((_flags2 & 0x00000100) != 0); } }
-		public Boolean MayReceiveEmail { get { return ((_flags2 & 0x00000200) != 0); } }
-		public Boolean HasAFaxBox { get { return ((_flags2 & 0x00000400) != 0); } }
-		public Boolean MayLiveRecord { get { return ((_flags2 & 0x00000800) != 0); } }							
+		public Boolean FaxMailKeyIsInstalled { get { return ((_flags2 & Defs.Consts.SF2_FAX_MAIL_KEY) != 0); } }
+		public Boolean FaxLibraryKeyIsInstalled { get { return ((_flags2 & Defs.Consts.SF2_FAX_LIB_KEY) != 0); } }
+		public Boolean ViewFaxKeyIsInstalled { get { return ((_flags2 & Defs.Consts.SF2_VIEW_FAX_KEY) != 0); } }
+		public Boolean EmailKeyIsInstalled { get { return ((_flags2 & Defs.Consts.SF2_EMAIL_KEY) != 0); } }
+		public Boolean FaxDispatcherIsRunning { get { return ((_flags2 & Defs.Consts.SF2_FAX_RUNNING) != 0); } }
+		public Boolean MaySendFaxes { get { return ((_flags2 & Defs.Consts.SF2_MAY_SND_FAX) != 0); } }
+		public Boolean MayReceiveFaxes { get { return ((_flags2 & Defs.Consts.SF2_MAY_RCV_FAX) != 0); } }
+		public Boolean EmailApiIsAvailable { get { return ((_flags2 & Defs.Consts.SF2_EMAIL_RUNNING) != 0); } }
+		public Boolean MaySendEmail { get { return ((_flags2 & Defs.Consts.SF2_MAY_SND_EMAIL) != 0); } }
+		public Boolean MayReceiveEmail { get { return ((_flags2 & Defs.Consts.SF2_MAY_RCV_EMAIL) != 0); } }
+		public Boolean HasAFaxBox { get { return ((_flags2 & Defs.Consts.SF2_ENT_HAS_PFB) != 0); } }
+		public Boolean MayLiveRecord { get { return ((_flags2 & Defs.Consts.SF2_MAY_LIVE_RECORD) != 0); } }							
 	
 		internal EntityInfo EntityInfo { get { return _entityInfo; } }
 		
