@@ -830,51 +830,51 @@ namespace LorveTroLibrary
 
             switch (mi.MessageType)
             {
-                case 0x81:      //Registration_Response
+                case UniCornConst.MT_RESPONSE_REGISTRATION:      //Registration_Response
                     LoginResponse(mi);
                     if (operatorList.ContainsKey(0x81))
                     {
                         operatorList.Remove(0x81);
                     }
                     break;
-                case 0x82:      //Unregistration_Response
+                case UniCornConst.MT_RESPONSE_UNREGISTRATION:      //Unregistration_Response
                     logoutResponse(mi);
                     if (operatorList.ContainsKey(0x82))
                     {
                         operatorList.Remove(0x82);
                     }
                     break;
-                case 0x03:      //UnRegistration_Indication
+                case UniCornConst.MT_NOTIFICATION_UNREGISTRATION_INDICATION:      //UnRegistration_Indication
                     UnRegistrationIndicationResponse(mi);
                     break;
-                case 0x84:      //Buddy_List_Updating_Response
+                case UniCornConst.MT_RESPONSE_BUDDY_LIST_UPDATE:      //Buddy_List_Updating_Response
                     BuddyListUpdatingResponse(mi);
                     break;
-                case 0x85:      //Get_Buddy_List_Response
+                case UniCornConst.MT_RESPONSE_BUDDY_LIST_INFORMATION:      //Get_Buddy_List_Response
                     GetBuddyListResponse(mi);
                     if (operatorList.ContainsKey(0x85))
                     {
                         operatorList.Remove(0x85);
                     }
                     break;
-                case 0x86:      //Set_Presence_Response
+                case UniCornConst.MT_RESPONSE_PRESENCE_CHANGE:      //Set_Presence_Response
                     SetPresenceResponse(mi);
                     if (operatorList.ContainsKey(0x86))
                     {
                         operatorList.Remove(0x86);
                     }
                     break;
-                case 0x07:      //Presence_Changing_Notify
+                case UniCornConst.MT_NOTIFICATION_PRESENCE_UPDATE:      //Presence_Changing_Notify
                     PresenceChangingNotifyResponse(mi);
                     break;
-                case 0x88:      //Get_Call_History_List_Response
+                case UniCornConst.MT_RESPONSE_CALL_HISTORY_LIST:      //Get_Call_History_List_Response
                     GetCallHistoryResponse(mi);
                     if (operatorList.ContainsKey(0x88))
                     {
                         operatorList.Remove(0x88);
                     }
                     break;
-                case 0x09:      //KeepAlive_Request
+                case UniCornConst.MT_REQUEST_KEEPALIVE:      //KeepAlive_Request
                     UInt32 seqID = mi.SequenceID;
                     KeepAliveResponse(seqID);
                     break;
@@ -906,7 +906,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         Int32 resultFromServer = ie.content[0];
                         if (resultFromServer == 1)
                         {
@@ -924,13 +924,13 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("Login Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
-                    case 15:
+                    case UniCornConst.ET_PRESENCE:
                         presence = PresenceEncode(ie);
                         break;
-                    case 21:
+                    case UniCornConst.ET_SYSTEM_VERSION:
                         if (ie.content.Length == 3)
                         {
                             systemInfo.MajorVersion = ie.content[0];
@@ -938,7 +938,7 @@ namespace LorveTroLibrary
                             systemInfo.ReleaseVersion = ie.content[2];
                         }
                         break;
-                    case 23:
+                    case UniCornConst.ET_REGION:
                         systemInfo.Region = ie.content[0];
                         break;
                     default:
@@ -981,7 +981,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         Int32 resultFromServer = ie.content[0];
                         if (resultFromServer == 1)
                         {
@@ -999,7 +999,7 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("Logout Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
                     default:
@@ -1033,11 +1033,11 @@ namespace LorveTroLibrary
             for (Byte i = 0; i < mi.NumberOfIE; i++)
             {
                 UniCornInformationElementInfo ie = mi.IEList[i];
-                if (ie.ElementID == 20)
+                if (ie.ElementID == UniCornConst.ET_CLIENT_INFORMATIN)
                 {
                     clientInfo = ClientInfoEncode(ie);
                 }
-                else if (ie.ElementID == 26)
+                else if (ie.ElementID == UniCornConst.ET_UNREGISTRATION_REASON)
                 {
                     isSuccess = true;
                     LogLorveTro.Info("UnRegistrationIndication Response Success!");
@@ -1087,7 +1087,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         Int32 resultFromServer = ie.content[0];
                         if (resultFromServer == 1)
                         {
@@ -1105,10 +1105,10 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("GetBuddyList Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
-                    case 12:
+                    case UniCornConst.ET_BUDDY_LIST_INFORMATION:
                         isSuccess = true;
                         localBuddyList = BuddyListEncode(ie);
                         break;
@@ -1151,7 +1151,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         resultCode = ie.content[0];
                         if (resultCode == 1)
                         {
@@ -1169,20 +1169,20 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("BuddyListUpdating Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
-                    case 12:
+                    case UniCornConst.ET_BUDDY_LIST_INFORMATION:
                         buddyList = BuddyListEncode(ie);
                         break;
-                    case 25:
+                    case UniCornConst.ET_BUDDYLIST_ACTION_FAILURE_LIST:
                         if (buddyList == null)
                         {
                             buddyList = new List<PresenceBuddyInfo>();
                         }
                         BuddyListUpdFailureEncode(buddyList, ie);
                         break;
-                    case 31:
+                    case UniCornConst.ET_BUDDYLIST_ACTION_TYPE:
                         updateType = ie.content[0];
                         break;
                     default:
@@ -1237,7 +1237,7 @@ namespace LorveTroLibrary
             for (Byte i = 0; i < mi.NumberOfIE; i++)
             {
                 UniCornInformationElementInfo ie = mi.IEList[i];
-                if (ie.ElementID == 16)
+                if (ie.ElementID == UniCornConst.ET_PRESENCE_NOTIFY)
                 {
                     isSuccess = true;
                     List<PresenceBuddyInfo> presenceList = PresenceChangingNotifyEncode(ie);
@@ -1277,7 +1277,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         Int32 resultFromServer = ie.content[0];
                         if (resultFromServer == 1)
                         {
@@ -1295,7 +1295,7 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("SetPresence Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
                     default:
@@ -1334,7 +1334,7 @@ namespace LorveTroLibrary
                 UniCornInformationElementInfo ie = mi.IEList[i];
                 switch (ie.ElementID)
                 {
-                    case 9:
+                    case UniCornConst.ET_RESULT:
                         Int32 resultFromServer = ie.content[0];
                         if (resultFromServer == 1)
                         {
@@ -1352,14 +1352,14 @@ namespace LorveTroLibrary
                             LogLorveTro.Error(String.Format("GetCallHistory Response Failed! Unknow Result Code: {0}", resultCode.ToString()));
                         }
                         break;
-                    case 10:
+                    case UniCornConst.ET_REASON:
                         reasonCode = ie.content[0];
                         break;
-                    case 18:
+                    case UniCornConst.ET_CALL_HISTORY_INCOMING:
                         incomingList.AddRange(CallHistoryListEncode(ie, 0));
                         isSuccess = true;
                         break;
-                    case 19:
+                    case UniCornConst.ET_CALL_HISTORY_OUTGOING:
                         outgoingList.AddRange(OutgoingCallHistoryListEncode(ie));
                         isSuccess = true;
                         break;
