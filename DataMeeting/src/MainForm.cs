@@ -1364,14 +1364,14 @@ namespace CALTETIX.Softphone.DataMeeting
                     // phone sent.
                     if (this.traceLogInformation.IsSaveTraceLog == 0)
                     {
-                        LogUtil.GuiLogLevel = 0;
-                        LogUtil.ContainerLogLevel = 0;
+                        LogUtil.GuiLogLevel = DEBUG_LOG_LEVEL_NONE;
+                        LogUtil.ContainerLogLevel = DEBUG_LOG_LEVEL_NONE;
                     }
                     else
                     {
                         // Level 5 from the phone is replaced by DEBUG_LOG_LEVEL_CONV before it is
                         // passed to LogUtil. All other levels are passed through unchanged.
-                        if (this.traceLogInformation.GuiLogLevel == 5)
+                        if (this.traceLogInformation.GuiLogLevel == DEBUG_LOG_LEVEL)
                         {
                             LogUtil.GuiLogLevel = DEBUG_LOG_LEVEL_CONV;
                         }
@@ -1380,7 +1380,7 @@ namespace CALTETIX.Softphone.DataMeeting
                             LogUtil.GuiLogLevel = this.traceLogInformation.GuiLogLevel;
                         }
 
-                        if (this.traceLogInformation.ContainerLogLevel == 5)
+                        if (this.traceLogInformation.ContainerLogLevel == DEBUG_LOG_LEVEL)
                         {
                             LogUtil.ContainerLogLevel = DEBUG_LOG_LEVEL_CONV;
                         }
@@ -1584,7 +1584,7 @@ namespace CALTETIX.Softphone.DataMeeting
                     // Up to 8 participants (MAX_MEMBER_COUNT) are accepted. Nine or more get a
                     // WARNING result and nothing is created. The comparison is against
                     // ssd.UserList.Length and does not check for duplicate numbers.
-                    if (ssd.UserList.Length > 8)
+                    if (ssd.UserList.Length > MAX_MEMBER_COUNT)
                     {
                         LogWarning("User Max");
                         CreateMeetingEnded(new RtcData(EXEC_STATUS_WARNING, ssd.Gid));
@@ -1712,7 +1712,7 @@ namespace CALTETIX.Softphone.DataMeeting
                     // The limit counts current members plus the new ones. For example, 6 members
                     // plus 3 new gives 9, which is over the limit of 8, so the whole request is
                     // refused rather than partly applied.
-                    if (this.userList.UserInfoList.Count + userList.Count > 8)
+                    if (this.userList.UserInfoList.Count + userList.Count > MAX_MEMBER_COUNT)
                     {
                         LogWarning("User Max");
                         AddUserEnded(new RtcData(EXEC_STATUS_WARNING, ssd.Gid));
@@ -2143,7 +2143,7 @@ namespace CALTETIX.Softphone.DataMeeting
                             case SoftphoneConnector.SoftphoneConnector.OEP_TYPE_ADD_USER:
                                 // The add is all-or-nothing against the limit of 8, counted after
                                 // filtering. Nothing is applied when it would overflow.
-                                if (this.userList.UserInfoList.Count + tmpUserList.Count > 8)
+                                if (this.userList.UserInfoList.Count + tmpUserList.Count > MAX_MEMBER_COUNT)
                                 {
                                     LogWarning("User Max");
                                     OperateGuiEnded(RC_SH_FATAL, RC_SH_WARNING, null, 0, ssd.Gid);
