@@ -109,7 +109,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             // 2147483647 makes the sum -2147483635.
             if (messageSize < MESSAGE_MINIMUN_LENGTH)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SIZE);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SIZE);
                 return null;
             }
             try
@@ -120,7 +120,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             }
             catch (Exception)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 2, 0, EMSGLIB_ALLOC);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_MEMORY_ERROR, ERROR_MINORCODE, EMSGLIB_ALLOC);
                 return null;
             }
 
@@ -135,7 +135,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             {
                 message[index + i] = buffer[i];
             }
-            index = index + 4;
+            index = index + UINT_SIZE;
             message[index] = svclFlag;
             ++index;
 
@@ -144,7 +144,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             int slapIDLaneth = slapID.Length;
             if (slapIDLaneth != SLAPID_LENGTH)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SLAPID);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SLAPID);
                 return null;
             }
 
@@ -169,7 +169,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             {
                 message[index + i] = buffer[i];
             }
-            index = index + 4;
+            index = index + UINT_SIZE;
 
             // Copies data.Length bytes, not dataSize, so data must be non-null and no longer than
             // dataSize, or this throws.
@@ -246,12 +246,12 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             _errorCode = 0;
             if (message == null)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_BUFF);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_BUFF);
                 return _errorCode;
             }
             if (message.Length < MESSAGE_MINIMUN_LENGTH)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SIZE_HEAD);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SIZE_HEAD);
                 return _errorCode;
             }
             uint messageSize = 0;
@@ -263,7 +263,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             // messageSize are ignored: a 20-byte array whose header says 17 yields a 3-byte body.
             if (receivedSize < messageSize || (uint)message.Length < messageSize)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SIZE);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SIZE);
                 return _errorCode;
             }
 
@@ -272,13 +272,13 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             // first.
             if (messageSize < messageLength)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SIZE_HEAD);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SIZE_HEAD);
                 return _errorCode;
             }
             // Every error return above leaves the ref outputs untouched; from here on they are
             // overwritten.
             dataSize = messageSize - messageLength;
-            int index = 4;
+            int index = UINT_SIZE;
             svclFlag = message[index];
             ++index;
 
@@ -288,14 +288,14 @@ namespace CALTETIX.Rtc.RtcFoundationNet
                 slapIDArray[i] = System.Convert.ToChar(message[index + i]);
             }
             slapID = new string(slapIDArray);
-            index = index + 5;
+            index = index + SLAPID_LENGTH;
 
             int convertCmdId = System.BitConverter.ToInt32(message, index);
             // HostToNetworkOrder swaps the same way NetworkToHostOrder would, turning the
             // big-endian field back into host order; unchecked keeps values above int.MaxValue
             // intact.
             commandID = unchecked((uint)IPAddress.HostToNetworkOrder(convertCmdId));
-            index = index + 4;
+            index = index + UINT_SIZE;
 
             if (dataSize > 0)
             {
@@ -307,7 +307,7 @@ namespace CALTETIX.Rtc.RtcFoundationNet
                 }
                 catch (Exception)
                 {
-                    _errorCode = RtcError.MakeErrorCode(449, 2, 0, EMSGLIB_ALLOC);
+                    _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_MEMORY_ERROR, ERROR_MINORCODE, EMSGLIB_ALLOC);
                     return _errorCode;
                 }
                 for (int i = 0; i < dataSize; i++)
@@ -399,11 +399,11 @@ namespace CALTETIX.Rtc.RtcFoundationNet
             }
             else if (message != null)
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_SIZE_HEAD);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_SIZE_HEAD);
             }
             else
             {
-                _errorCode = RtcError.MakeErrorCode(449, 5, 0, EMSGLIB_PARAM_BUFF);
+                _errorCode = RtcError.MakeErrorCode(RtcError.RTC_MODULE_CODE_MSG_LIBRARY, RtcError.TYPE_PARAMETER_ERROR, ERROR_MINORCODE, EMSGLIB_PARAM_BUFF);
             }
             return _errorCode;
         }
