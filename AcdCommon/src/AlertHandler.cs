@@ -153,7 +153,7 @@ namespace AcdCommon
         {
             QCall[] qiq;
             QCall c;
-            int I = 0;
+            int pollCount = 0;
             TimeSpan d;
             while (Polling == true)
             {
@@ -199,10 +199,10 @@ namespace AcdCommon
                     // Runs on every 61st poll, about a minute at 950 ms each. It re-registers only
                     // if Renew hasn't run for over 2.1 minutes and the manager no longer lists
                     // this ID.
-                    I++;
-                    if (I > 60)
+                    pollCount++;
+                    if (pollCount > 60)
                     {
-                        I = 0;
+                        pollCount = 0;
                         d = DateTime.Now.Subtract(lastRenew);
                         if (d.TotalMinutes > 2.1 && !Manager.HasListener(myID))
                         {
