@@ -573,11 +573,11 @@ namespace XmlSubsetNamesSpace
 
                         if(File.Exists(lockFilePath))
                         {
-                            result_state = 81;
+                            result_state = XmlSubsetETicketXLib_state_defins.XMLSUBSET_ETICKETXLIB_STATE_LOCK;
                         }
                         else
                         {
-                            result_state = 80;
+                            result_state = XmlSubsetETicketXLib_state_defins.XMLSUBSET_ETICKETXLIB_STATE_UNLOCK;
                         }
                     }
                     catch
