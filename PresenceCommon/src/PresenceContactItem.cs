@@ -766,8 +766,8 @@ namespace PresenceCommon
                 {
                     if (((ArrayList)_PresenceLocationHistory[(int)GivenState]).Contains(value))
                         ((ArrayList)_PresenceLocationHistory[(int)GivenState]).Remove(value);
-                    if (((ArrayList)_PresenceLocationHistory[(int)GivenState]).Count == 5)
-                        ((ArrayList)_PresenceLocationHistory[(int)GivenState]).RemoveAt(4);
+                    if (((ArrayList)_PresenceLocationHistory[(int)GivenState]).Count == MAX_LOCATION_HISTORY)
+                        ((ArrayList)_PresenceLocationHistory[(int)GivenState]).RemoveAt(MAX_LOCATION_HISTORY - 1);
                     ((ArrayList)_PresenceLocationHistory[(int)GivenState]).Insert(0, value);
                     _CurrentLocation = value;
                 }
@@ -831,8 +831,8 @@ namespace PresenceCommon
                 {
                     if (((ArrayList)_PresenceNoteHistory[(int)GivenState]).Contains(value))
                         ((ArrayList)_PresenceNoteHistory[(int)GivenState]).Remove(value);
-                    if (((ArrayList)_PresenceNoteHistory[(int)GivenState]).Count == 1)
-                        ((ArrayList)_PresenceNoteHistory[(int)GivenState]).RemoveAt(0);
+                    if (((ArrayList)_PresenceNoteHistory[(int)GivenState]).Count == MAX_NOTE_HISTORY)
+                        ((ArrayList)_PresenceNoteHistory[(int)GivenState]).RemoveAt(MAX_NOTE_HISTORY - 1);
                     ((ArrayList)_PresenceNoteHistory[(int)GivenState]).Insert(0, value);
                     _CurrentNote = value;
                 }
@@ -896,8 +896,8 @@ namespace PresenceCommon
                 {
                     if (((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).Contains(value))
                         ((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).Remove(value);
-                    if (((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).Count == 1)
-                        ((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).RemoveAt(0);
+                    if (((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).Count == MAX_RETURN_TIME_HISTORY)
+                        ((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).RemoveAt(MAX_RETURN_TIME_HISTORY - 1);
                     ((ArrayList)_PresenceReturnTimeHistory[(int)GivenState]).Insert(0, value);
                 }
             }
@@ -963,8 +963,8 @@ namespace PresenceCommon
                 {
                     if (((ArrayList)_VmGreetingHistory[(int)GivenState]).Contains(value))
                         ((ArrayList)_VmGreetingHistory[(int)GivenState]).Remove(value);
-                    if (((ArrayList)_VmGreetingHistory[(int)GivenState]).Count == 1)
-                        ((ArrayList)_VmGreetingHistory[(int)GivenState]).RemoveAt(0);
+                    if (((ArrayList)_VmGreetingHistory[(int)GivenState]).Count == MAX_GREETING_HISTORY)
+                        ((ArrayList)_VmGreetingHistory[(int)GivenState]).RemoveAt(MAX_GREETING_HISTORY - 1);
                     ((ArrayList)_VmGreetingHistory[(int)GivenState]).Insert(0, value);
                     _CurrentVmGreeting = value;
                 }
