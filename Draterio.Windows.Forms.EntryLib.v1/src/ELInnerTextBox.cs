@@ -26,18 +26,18 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				case WM_PASTE:
 					// This builds the text as it would read after the paste, with the selection
 					// replaced by the clipboard text, so the handler judges the final result.
-					string MyString1 = this.Text.Substring(0,this.SelectionStart);
-					string MyString2 = (string)Clipboard.GetDataObject().GetData(DataFormats.StringFormat);
-					string MyString3 = this.Text.Substring(this.SelectionStart+this.SelectionLength,this.Text.Length-(this.SelectionStart+this.SelectionLength));
-					string MyFinalString = MyString1+MyString2+MyString3;
+					string MyTextBefore = this.Text.Substring(0,this.SelectionStart);
+					string MyPastedText = (string)Clipboard.GetDataObject().GetData(DataFormats.StringFormat);
+					string MyTextAfter = this.Text.Substring(this.SelectionStart+this.SelectionLength,this.Text.Length-(this.SelectionStart+this.SelectionLength));
+					string MyFinalString = MyTextBefore+MyPastedText+MyTextAfter;
 
-					ValidateTextEventArgs MyValidateTextEventArgs1 = new ValidateTextEventArgs(MyFinalString,true,TextBoxDataActions.Paste);
+					ValidateTextEventArgs MyPasteArgs = new ValidateTextEventArgs(MyFinalString,true,TextBoxDataActions.Paste);
 						if(ValidateText != null)
-							ValidateText(this,MyValidateTextEventArgs1);
+							ValidateText(this,MyPasteArgs);
 
 					// Returning without calling base.WndProc drops the message, so the clipboard
 					// action never happens.
-					if(MyValidateTextEventArgs1.ValidationResult==false)
+					if(MyPasteArgs.ValidationResult==false)
 						return;
 					break;
 
@@ -46,25 +46,25 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					// not change.
 					string MySelectedString = this.Text.Substring(this.SelectionStart,this.SelectionLength);
 
-					ValidateTextEventArgs MyValidateTextEventArgs2 = new ValidateTextEventArgs(MySelectedString,true,TextBoxDataActions.Copy);
+					ValidateTextEventArgs MyCopyArgs = new ValidateTextEventArgs(MySelectedString,true,TextBoxDataActions.Copy);
 						if(ValidateText != null)
-							ValidateText(this,MyValidateTextEventArgs2);
+							ValidateText(this,MyCopyArgs);
 
-					if(MyValidateTextEventArgs2.ValidationResult==false)
+					if(MyCopyArgs.ValidationResult==false)
 						return;
 					break;
 
 				case WM_CUT:
 					// For cut, the text is offered as it would read with the selection removed.
-					string MyString11 = this.Text.Substring(0,this.SelectionStart);
-					string MyString12 = this.Text.Substring(this.SelectionStart+this.SelectionLength,this.Text.Length-(this.SelectionStart+this.SelectionLength));
-					string MyFinalString2 = MyString11 + MyString12;
+					string MyCutBefore = this.Text.Substring(0,this.SelectionStart);
+					string MyCutAfter = this.Text.Substring(this.SelectionStart+this.SelectionLength,this.Text.Length-(this.SelectionStart+this.SelectionLength));
+					string MyCutText = MyCutBefore + MyCutAfter;
 
-					ValidateTextEventArgs MyValidateTextEventArgs3 = new ValidateTextEventArgs(MyFinalString2,true,TextBoxDataActions.Cut);
+					ValidateTextEventArgs MyCutArgs = new ValidateTextEventArgs(MyCutText,true,TextBoxDataActions.Cut);
 						if(ValidateText != null)
-							ValidateText(this,MyValidateTextEventArgs3);
+							ValidateText(this,MyCutArgs);
 
-					if(MyValidateTextEventArgs3.ValidationResult==false)
+					if(MyCutArgs.ValidationResult==false)
 						return;
 					break;
 
