@@ -512,7 +512,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
                                 FireOnStateChange(state, new ReparteeCall(callHandle));
 
                             }
-                            else if (state == 30)
+                            else if (state == Consts.BXS_A_NOTIFY_VIEWCALL)
                             {
                                 HandleNewCall(callHandle);
                             }

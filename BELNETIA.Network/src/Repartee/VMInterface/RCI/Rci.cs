@@ -342,7 +342,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
               FireOnStateChange(state, new Call(callHandle, _session, RPCHelper));
             }
 
-            else if (state == 30) {
+            else if (state == Defs.Consts.BXS_A_NOTIFY_VIEWCALL) {
               HandleNewCall(callHandle);
             }
           }

@@ -127,7 +127,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 				// A return code of 12 means the message was already locked. It is logged as a
 				// warning and treated as success, so calling Lock twice does not throw. Every
 				// other non-zero code fails.
-				if (returnCode == 12)
+				if (returnCode == Defs.Consts.RMIERR_MSGLOCKED)
 					_log.Warn("Attempt to lock a message more than once");
 				else if (returnCode != 0) returnStream = null;
 			}

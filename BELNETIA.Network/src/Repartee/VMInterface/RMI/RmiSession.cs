@@ -681,7 +681,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             short resultCodeFromServer = StreamUtils.GetReturnValueFrom(returnValue);
             // Result code 16 still carries the server version, but marks the client version as not
             // accepted. In that case false is returned instead of throwing.
-            if (resultCodeFromServer == Constants.ResultCode.RmiResOk || resultCodeFromServer == 16)
+            if (resultCodeFromServer == Constants.ResultCode.RmiResOk || resultCodeFromServer == Defs.Consts.RMIERR_BADVERSION)
             {
                 serverVersion = new VersionInfo(returnValue);
                 // Only an OK code counts as accepted. Code 16 fills serverVersion and returns
