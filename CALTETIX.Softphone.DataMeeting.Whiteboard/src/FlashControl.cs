@@ -1068,13 +1068,13 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             lParam.logFolder = LogUtil.TraceLogFolder;
             lParam.logFilename = "DataMeeting";
             lParam.logLevel = LogUtil.GuiLogLevel;
-            lParam.backupHour = 0;
-            lParam.logLineMax = 10000;
+            lParam.backupHour = Constant.DEFAULT_RTC_LOG_BACKUP_HOURS;
+            lParam.logLineMax = Constant.DEFAULT_RTC_LOG_LOG_LINE_MAX;
             lParam.logMode = true;
-            lParam.logSizeMax = 10000000;
-            lParam.queueSize = 16777216;
-            lParam.retryMax = 1057792;
-            lParam.fileComplessType = 1;
+            lParam.logSizeMax = Constant.DEFAULT_RTC_LOG_LOG_SIZE_MAX;
+            lParam.queueSize = Constant.DEFAULT_RTC_LOG_QUEUE_SIZE;
+            lParam.retryMax = Constant.DEFAULT_RTC_LOG_RETRY_MAX;
+            lParam.fileComplessType = Constant.RTC_LOG_FILECOMP_ZIP;
             lParam.fileCountMax = LogUtil.MaxCountMiddleLogFile;
 
             //flashコールバックデータ
