@@ -220,8 +220,8 @@ namespace ElriNia
                 RegistryKey k = Registry.CurrentUser.OpenSubKey("Software\\TorvoTix\\Logging");
                 if (k != null)
                 {
-                    object o = k.GetValue("Verbose", Boolean.FalseString);
-                    if (o.Equals(Boolean.TrueString))
+                    object verboseValue = k.GetValue("Verbose", Boolean.FalseString);
+                    if (verboseValue.Equals(Boolean.TrueString))
                     {
                         verbose = true;
                     }
