@@ -146,7 +146,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         internal void OnMessage(int nCode, uint wParam, int lParam)
         {
             //送信ポート競合通知
-            if (nCode == -2130608105)
+            if (nCode == (int)CALTETIXVideoStreamDefine.SendMessageErrorCode.ERR_SOURCEPORT)
             {
                 // Tells the waiting port loop in Begin that Start failed because the port was
                 // taken, so it moves to the next port instead of throwing.
@@ -271,8 +271,8 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             // For these two codes, listeners are told first and the filter is rebuilt once with
             // RenderType 2. The retry's result then goes through the normal check below.
             ret = this._sender.CreateFilter(this._mainWndHandle);
-            if (ret == -2130640636 ||
-                ret == -2130640638)
+            if (ret == (int)CALTETIXVideoStreamDefine.SendErrorCode.INIT_VR_WITH_MIRROR_MODE ||
+                ret == (int)CALTETIXVideoStreamDefine.SendErrorCode.ADD_FILTER)
             {
                 //ビデオ送受信が画面キャプチャに失敗
                 if (this.SenderNotifyEvent != null)
@@ -284,7 +284,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
 
                 this._loggingNet.Warning(string.Format("_sender.CreateFilter ErrorCode:[{0}]", ret));
                 // Only this retry changes the render type; the stored setting keeps its own value.
-                this._sender.RenderType = 2;
+                this._sender.RenderType = (ushort)CALTETIXVideoStreamDefine.RenderType.VR;
                 ret = this._sender.CreateFilter(this._mainWndHandle);
             }
 
