@@ -774,7 +774,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
                         OperatingSystem os = System.Environment.OSVersion;
                         if (os.Version.Major < 6)
                         {
-                            value = 2;
+                            value = (ushort)CALTETIXVideoStreamDefine.RenderType.VR;
                             _loggingNet.Information(string.Format("set receiver RenderType VR(OS <= XP)"));
                         }
                     }

@@ -829,7 +829,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
                         OperatingSystem os = Environment.OSVersion;
                         if (os.Version.Major < 6)
                         {
-                            value = 2;
+                            value = (ushort)CALTETIXVideoStreamDefine.RenderType.VR;
                             this._loggingNet.Information(string.Format("set sender RenderType VR(OS <= XP)"));
                         }
                     }
