@@ -1014,20 +1014,20 @@ namespace CALTETIX.Softphone.DataMeeting.Video {
 
                 // フラグによって送受信の状態を設定
                 switch (this.autoStart) {
-                    case 1:
+                    case (int)AutoStart.SendingReceiving:
                         this.videoClientAp.StartSend();
                         this.videoClientAp.StartReceive();
                         break;
                     // Selecting the send-stop button here also locks it for _toggleLockTime
                     // through its SelectedChanged handler.
-                    case 2:
+                    case (int)AutoStart.Receiving:
                         this.videoClientAp.StopSend();
                         this.videoClientAp.StartReceive();
                         this.SendVideoStopButton.Selected = true;
                         break;
                     // Setting the send/receive button's selection keeps the UI in step with the
                     // stopped state. The send-only button stays unselected.
-                    case 3:
+                    case (int)AutoStart.None:
                         this.videoClientAp.StopSend();
                         this.videoClientAp.StopReceive();
                         this.SendRecvVideoStopButton.Selected = true;

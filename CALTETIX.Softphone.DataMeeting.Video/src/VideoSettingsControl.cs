@@ -83,13 +83,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             // designer's default, send and receive.
             switch (autoStart)
             {
-                case 1:
+                case (int)AutoStart.SendingReceiving:
                     this.ReceivingSendingRadioButton.Checked = true;
                     break;
-                case 2:
+                case (int)AutoStart.Receiving:
                     this.ReceivingRadioButton.Checked = true;
                     break;
-                case 3:
+                case (int)AutoStart.None:
                     this.NoneRadioButton.Checked = true;
                     break;
             }
@@ -97,13 +97,13 @@ namespace CALTETIX.Softphone.DataMeeting.Video
             // designer.
             switch (videoQuality)
             {
-                case 1:
+                case (int)VideoQuality.Low:
                     this.LowRadioButton.Checked = true;
                     break;
-                case 2:
+                case (int)VideoQuality.Normal:
                     this.NormalRadioButton.Checked = true;
                     break;
-                case 3:
+                case (int)VideoQuality.High:
                     this.HighRadioButton.Checked = true;
                     break;
                 default:
@@ -117,7 +117,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void ReceivingSendingRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.autoStart = 1;
+            this.autoStart = (int)AutoStart.SendingReceiving;
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void ReceivingRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.autoStart = 2;
+            this.autoStart = (int)AutoStart.Receiving;
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void NoneRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.autoStart = 3;
+            this.autoStart = (int)AutoStart.None;
         }
         
         /// <summary>
@@ -141,7 +141,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void HighRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.videoQuality = 3;
+            this.videoQuality = (int)VideoQuality.High;
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void NormalRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.videoQuality = 2;
+            this.videoQuality = (int)VideoQuality.Normal;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace CALTETIX.Softphone.DataMeeting.Video
         /// </summary>
         private void LowRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            this.videoQuality = 1;
+            this.videoQuality = (int)VideoQuality.Low;
         }
 
         /// <summary>
