@@ -726,7 +726,7 @@ namespace CtiConsole
 
 					for (int i = 0; i < ent.AlternateNumbers.Count; i++)
 					{
-						n = (AlternateNumber)ent.AlternateNumbers[i];
+						n = ent.AlternateNumbers[i];
 
 
 						if (i < mnuDialAlt.DropDownItems.Count)
@@ -767,7 +767,7 @@ namespace CtiConsole
 
 					for (int i = 0; i < ent.AlternateNumbers.Count; i++)
 					{
-						n = (AlternateNumber)ent.AlternateNumbers[i];
+						n = ent.AlternateNumbers[i];
 
 
 						if (i < mnuXfrAlt.DropDownItems.Count)
@@ -900,7 +900,7 @@ namespace CtiConsole
 					// LayoutChanged is raised so the order can be saved through SaveLayout.
 					Point pClient = panel1.PointToClient(new Point(e.X, e.Y));
 
-					Control ctrl = (Control)panel1.GetChildAtPoint(pClient);
+					Control ctrl = panel1.GetChildAtPoint(pClient);
 					int newix = panel1.Controls.GetChildIndex(ctrl, false);
 
 					if (newix != panel1.Controls.GetChildIndex(cel, false))

@@ -650,7 +650,7 @@ namespace CtiConsole
                             // Now show the ones with data
                             for (int add = 0; ci != null && add < ci.AlternateNumbers.Count; add++)
                             {
-                                AlternateNumber alt = (AlternateNumber)ci.AlternateNumbers[add];
+                                AlternateNumber alt = ci.AlternateNumbers[add];
                                 // Empty alternate numbers are skipped, so indx counts only filled
                                 // slots and can fall behind add.
                                 if (string.IsNullOrEmpty(alt.Number) == false)
@@ -696,7 +696,7 @@ namespace CtiConsole
                             // Now show the ones with data
                             for (int add = 0; ci != null && add < ci.AlternateNumbers.Count; add++)
                             {
-                                AlternateNumber alt = (AlternateNumber)ci.AlternateNumbers[add];
+                                AlternateNumber alt = ci.AlternateNumbers[add];
                                 if (string.IsNullOrEmpty(alt.Number) == false)
                                 {
                                     ToolStripMenuItem tmi;
@@ -935,10 +935,10 @@ namespace CtiConsole
                 {
                     if (m_blfPanels[tabBlfs.SelectedIndex] is BLFPanel)
                     {
-                        BLFPanel pnl_var = m_blfPanels[tabBlfs.SelectedIndex] as BLFPanel;
-                        if (pnl_var.CurrentLamp == null)
+                        BLFPanel blfPanel = m_blfPanels[tabBlfs.SelectedIndex] as BLFPanel;
+                        if (blfPanel.CurrentLamp == null)
                             return;
-                        string msg = pnl_var.GetNote();
+                        string msg = blfPanel.GetNote();
                         if (msg == null || msg.Length == 0)
                             return;
                         try
@@ -946,13 +946,13 @@ namespace CtiConsole
                             // After clearing, every other BLF panel refreshes its note for the
                             // same contact, and the source panel is skipped because it was cleared
                             // directly. Nothing is refreshed when the number matches no contact.
-                            pnl_var.SetNote(string.Empty) ;
-                            ContactItem ci = m_client.FindContactByPhone(pnl_var.CurrentLamp.Number);
+                            blfPanel.SetNote(string.Empty) ;
+                            ContactItem ci = m_client.FindContactByPhone(blfPanel.CurrentLamp.Number);
                             if (ci != null)
                             {
                                 for (int x = 0; x < m_blfPanels.Count; x++)
                                 {
-                                    if ((pnl_var as object).Equals(m_blfPanels[x]) == false && m_blfPanels[x] is BLFPanel)
+                                    if (blfPanel.Equals(m_blfPanels[x]) == false && m_blfPanels[x] is BLFPanel)
                                         (m_blfPanels[x] as BLFPanel).UpdateNote(ci);
                                 }
                             }

@@ -75,7 +75,7 @@ namespace CtiConsole
                     myTitle = Constants.Strings.GetString("WindowTitle_JP");
                 }
                 else
-                {if(((ITelephonyApplication)m_client).IsTypeB)
+                {if(m_client.IsTypeB)
                         myTitle = Constants.Strings.GetString("WindowTitle_B");
                     else
                     {if(m_client.CurrentPbx >= PbxType.SL1100)
@@ -195,7 +195,7 @@ namespace CtiConsole
                 {
                     string addr = dd.Number;
                     if(addr != null && addr.Length > 0)
-                        ((ITelephonyApplication)m_client).InitiateTransfer(addr,blind);
+                        m_client.InitiateTransfer(addr,blind);
                 }
             }
             catch(Exception x)
@@ -263,7 +263,7 @@ namespace CtiConsole
                     BeginInvoke(new UpdateCallTableEvent(UpdateCallTable),new object[]{startRow,lastRow});
                     return;
                 }
-                ITelephonyApplication tapi = (ITelephonyApplication)m_client;
+                ITelephonyApplication tapi = m_client;
                 CallTableEntry cte, activeCte = m_client.ActiveEntry;
                 CallPanel cp = null;
                 CallImages image = CallImages.Idle;
@@ -290,7 +290,7 @@ namespace CtiConsole
                 int i;
                 for(i=startRow; i<=lastRow; i++)
                 {   if(i >= tapi.CallEntries.Count) break;
-                    cte = (CallTableEntry)tapi.CallEntries[i];
+                    cte = tapi.CallEntries[i];
                     // Call panels are matched to entries by index. A new panel is created only
                     // when there are more entries than panels.
                     if(i < m_callPanels.Count)

@@ -385,16 +385,16 @@ namespace CtiConsole
 			{
 				if (e.Reason == SessionSwitchReason.SessionLock)
 				{
-					((CtiClientCommon.ITelephonyApplication)m_client).Log("Workstation locked at: " + DateTime.Now.ToString());
+					m_client.Log("Workstation locked at: " + DateTime.Now.ToString());
 				}
 				else if (e.Reason == SessionSwitchReason.SessionUnlock)
 				{
-					((CtiClientCommon.ITelephonyApplication)m_client).Log("Workstation unlocked at: " + DateTime.Now.ToString());
+					m_client.Log("Workstation unlocked at: " + DateTime.Now.ToString());
 				}
 			}
 			catch (Exception ex)
 			{
-				((CtiClientCommon.ITelephonyApplication)m_client).Log("SystemEvents_SessionSwitch: " + ex.Message);
+				m_client.Log("SystemEvents_SessionSwitch: " + ex.Message);
 			}
 		}
 		private void tmrCalls_Tick(object sender, EventArgs e)
@@ -403,10 +403,10 @@ namespace CtiConsole
 			{
 				if (this.m_client != null)
 				{
-					if (((CtiClientCommon.ITelephonyApplication)this.m_client).CallEntries.Count > 0)
+					if (this.m_client.CallEntries.Count > 0)
 					{
 						// The call table range is inclusive, from 0 to Count - 1.
-						this.UpdateCallTable(0, ((CtiClientCommon.ITelephonyApplication)this.m_client).CallEntries.Count - 1);
+						this.UpdateCallTable(0, this.m_client.CallEntries.Count - 1);
 						this.CheckQMsgTimeouts();
 
 						if (this.m_client.RtpEncrypted)
@@ -427,7 +427,7 @@ namespace CtiConsole
 						// This is reached only when there are no entries and the active panel was
 						// already hidden on an earlier tick. Count is 0 here, so every call panel
 						// is cleared and hidden.
-						for (int i = ((CtiClientCommon.ITelephonyApplication)m_client).CallEntries.Count; i < m_callPanels.Count; ++i)
+						for (int i = m_client.CallEntries.Count; i < m_callPanels.Count; ++i)
 						{
 							TorvoTix.Controls.CallPanel panel = (TorvoTix.Controls.CallPanel)this.m_callPanels[i];
 							panel.Tag = null;
@@ -443,7 +443,7 @@ namespace CtiConsole
 					// sees no change.
 					if (this.m_lastMask != this.m_client.CommandMask ||
 						this.m_client.IsRecording != m_recording ||
-						this.m_destActive != ((CtiClientCommon.ITelephonyApplication)this.m_client).DestinationActive ||
+						this.m_destActive != this.m_client.DestinationActive ||
 						this.cpActive.Visible != this.btnDrop.Enabled ||
 						this.btnDataConf.Enabled != this.m_client.CanDataConference ||
 						this.btnVideo.Enabled != this.m_client.HasVideo ||
@@ -451,7 +451,7 @@ namespace CtiConsole
 					{
 						this.m_sizeChanged = false;
 						this.m_lastMask = this.m_client.CommandMask;
-						this.m_destActive = ((CtiClientCommon.ITelephonyApplication)this.m_client).DestinationActive;
+						this.m_destActive = this.m_client.DestinationActive;
 						m_recording = this.m_client.IsRecording;
 						this.EnableButtons(this.m_lastMask);
 					}
