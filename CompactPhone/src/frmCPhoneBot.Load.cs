@@ -19,36 +19,36 @@ namespace CompactPhone
             // Each image is copied and the colour of its top-left pixel made transparent, so
             // whatever fills that corner is treated as background throughout the image. Dial,
             // Encrypt, Redial and the Cti/Soft pair are keyed on magenta instead.
-            btnAns.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Answer));
+            btnAns.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Answer);
             img = new Bitmap(btnAns.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             btnAns.Image = img;
 
-            btnHold.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Hold));
+            btnHold.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Hold);
             img = new Bitmap(btnHold.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             btnHold.Image = img;
 
-            btnTransfer.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Transfer));
+            btnTransfer.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Transfer);
             img = new Bitmap(btnTransfer.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             btnTransfer.Image = img;
 
-            btnHangup.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Drop));
+            btnHangup.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Drop);
             img = new Bitmap(btnHangup.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             btnHangup.Image = img;
-            btnDial.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Dial));
+            btnDial.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Dial);
             img = new Bitmap(btnDial.Image);
             img.MakeTransparent(Color.Magenta);
             btnDial.Image = img;
 
-            btnConf.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Conf));
+            btnConf.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Conf);
             img = new Bitmap(btnConf.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             btnConf.Image = img;
 
-            btnRecord.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Record));
+            btnRecord.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Record);
             img = new Bitmap(btnRecord.Image);
             img.MakeTransparent(img.GetPixel(0, 0));
             // The record and stop images are also held in fields. The stop image is not put on any
@@ -56,7 +56,7 @@ namespace CompactPhone
             imgRecord = img;
             btnRecord.Image = imgRecord;
 
-            img = new Bitmap((Image)global::CtiClientCommon.Properties.Resources.B_Stop);
+            img = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Stop);
             img.MakeTransparent(img.GetPixel(0, 0));
             imgRecStop = img;
 
@@ -66,40 +66,40 @@ namespace CompactPhone
 
             // For type B this is the only place bmpCti and bmpSoft are set. Type A gets them in
             // LoadImages.
-            bmpCti = new Bitmap((Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Cti_Soft)));
+            bmpCti = new Bitmap(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Cti_Soft));
             bmpCti.MakeTransparent(Color.Magenta);
-            bmpSoft = new Bitmap((Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Soft_Cti)));
+            bmpSoft = new Bitmap(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Soft_Cti));
             bmpSoft.MakeTransparent(Color.Magenta);
 
-            btnPage.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Page));
-            btnPark.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Park));
-            btnUnpark.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Unpark));
-            btnMsg.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_QMsg));
-            btnPhoneMsg.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_PhMsg));
-            btnVideo.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Video));
-            btnChat.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Chat));
-            btnShare.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Share));
-            btnWhiteboard.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Whiteboard));
-            btnVoiceMail.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_VMail));
-            btnVoiceOver.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_VoiceOver));
-            btnRedirect.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Redirect));
+            btnPage.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Page);
+            btnPark.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Park);
+            btnUnpark.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Unpark);
+            btnMsg.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_QMsg);
+            btnPhoneMsg.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_PhMsg);
+            btnVideo.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Video);
+            btnChat.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Chat);
+            btnShare.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Share);
+            btnWhiteboard.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Whiteboard);
+            btnVoiceMail.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_VMail);
+            btnVoiceOver.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_VoiceOver);
+            btnRedirect.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Redirect);
             img = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Redial);
             img.MakeTransparent(Color.Magenta);
             btnRedial.Image = img;
-            btnOtherGrp.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_OtherPU));
-            btnNote.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Note));
-            btnNight.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Night));
-            btnMusic.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Music));
-            btnGrpPickup.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Pickup2));
-            btnDirPickup.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Pickup));
-            btnCustMsg.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_CustMsg));
-            btnFwd.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Fwd));
-            btnFTP.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Ftp));
-            btnDND.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Dnd));
-            btnCBReq.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_CBReq));
-            btnBarge.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_Barge));
-            btnAutoRedial.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_AutoRedial));
-            btnAutoCB.Image = (Image)(new Bitmap(global::CtiClientCommon.Properties.Resources.B_AutoCB));
+            btnOtherGrp.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_OtherPU);
+            btnNote.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Note);
+            btnNight.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Night);
+            btnMusic.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Music);
+            btnGrpPickup.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Pickup2);
+            btnDirPickup.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Pickup);
+            btnCustMsg.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_CustMsg);
+            btnFwd.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Fwd);
+            btnFTP.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Ftp);
+            btnDND.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Dnd);
+            btnCBReq.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_CBReq);
+            btnBarge.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_Barge);
+            btnAutoRedial.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_AutoRedial);
+            btnAutoCB.Image = new Bitmap(global::CtiClientCommon.Properties.Resources.B_AutoCB);
             // lblInfo sits at 45% of the closed panel's height, rounded, so a 200-pixel panel
             // gives 90.
             lblInfo.Top = Convert.ToInt32(pnlClosed.Height * 0.45F);
@@ -307,7 +307,7 @@ namespace CompactPhone
 
             // m_client must implement ITelephonyApplication here, because the direct cast throws
             // otherwise.
-            if (((CtiClientCommon.ITelephonyApplication)m_client).IsTypeB)
+            if (m_client.IsTypeB)
             {
                 m_typeB = true;
             }
@@ -400,7 +400,7 @@ namespace CompactPhone
                     ElriNia.DeviceDescriptor dev = m_client.CurrentDevice;
                     if (dev != null)
                     {
-                        CtiClientCommon.ITelephonyApplication tel = m_client as CtiClientCommon.ITelephonyApplication;
+                        CtiClientCommon.ITelephonyApplication tel = m_client;
                         TorvoTix.Directory.ContactItem contact = tel.FindContactByPhone(dev.Number);
                         // The header shows "name - number" when the device number matches a
                         // contact with a non-empty name, and otherwise just the number.

@@ -715,7 +715,7 @@ namespace CompactPhone {
                 if (this.topState == TopStates.Dial) {
                     // List positions must match the order of CallEntries.
                     if (lbTop.SelectedIndex >= 0 && lbTop.SelectedIndex < m_client.CallEntries.Count) {
-                        CallTableEntry  ce = (CallTableEntry)m_client.CallEntries[lbTop.SelectedIndex];
+                        CallTableEntry  ce = m_client.CallEntries[lbTop.SelectedIndex];
 
                         if (ce != null) {
                             m_client.ProcessEntryClick(ce);
