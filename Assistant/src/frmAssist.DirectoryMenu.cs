@@ -120,7 +120,7 @@ namespace Assistant
 					cbNumber.Text = string.Empty;
 
 				if (contact != null)
-					((CustomCombo)cbtDir).Value = contact.Name.ToString();
+					cbtDir.Value = contact.Name.ToString();
 			}
 			catch (Exception ex)
 			{

@@ -53,9 +53,9 @@ namespace Assistant
                     {
                         // A contact with an empty name is labeled by its number.
                         if (ci.Name.ToString().Length > 0)
-                            tn = (Tree)speedTree.AddSortedTreeNode(ci.Name.ToString());
+                            tn = speedTree.AddSortedTreeNode(ci.Name.ToString());
                         else
-                            tn = (Tree)speedTree.AddSortedTreeNode(ci.Number);
+                            tn = speedTree.AddSortedTreeNode(ci.Number);
 
                         tn.Tag = ci;
 
@@ -68,7 +68,7 @@ namespace Assistant
 
                             // Each alternate becomes a sorted child "Type - Number" tagged with
                             // its AlternateNumber. Selecting that child dials the alternate.
-                            subNode = (Tree)tn.AddSortedTreeNode(an.Type + " - " + an.Number);
+                            subNode = tn.AddSortedTreeNode(an.Type + " - " + an.Number);
                             subNode.Tag = an;
                         }
                     }
@@ -190,7 +190,7 @@ namespace Assistant
                                     {
                                         an = tmpAltList[j];
 
-                                        subNode = (Tree)tn.AddSortedTreeNode(an.Type + " - " + an.Number);
+                                        subNode = tn.AddSortedTreeNode(an.Type + " - " + an.Number);
                                         subNode.Tag = an;
                                     }
 

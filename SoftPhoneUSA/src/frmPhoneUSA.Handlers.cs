@@ -511,7 +511,7 @@ namespace SoftPhoneUSA
 				if ( l.Color != ElriNia.LampColor.None )
 				{
 					int i = 0;
-					if (IsLampOn((LampPattern)l.State,lampSlice))
+					if (IsLampOn(l.State,lampSlice))
 					{
 						switch (l.Color)
 						{
@@ -550,7 +550,7 @@ namespace SoftPhoneUSA
 				{
 					int i;
 					i = btn.ImageIndex % 2;		// clear any "active" (1 for top row key lamp) approximation
-					if (IsLampOn((LampPattern)l.State,lampSlice))
+					if (IsLampOn(l.State,lampSlice))
 					{
 						switch (l.Color)
 						{
@@ -581,7 +581,7 @@ namespace SoftPhoneUSA
 					// yellow. Keeping ImageIndex % 2 lets a blink step change colour without
 					// dropping the mouse state.
 					i = btn.ImageIndex % 2;		// clear any "active" (1 for top row key lamp) approximation
-					if (IsLampOn((LampPattern)k.Pattern,lampSlice))
+					if (IsLampOn(k.Pattern,lampSlice))
 					{
                         if (k.KeyNumber > 40)
                         {
@@ -601,7 +601,7 @@ namespace SoftPhoneUSA
                     // Keys above 40 have a separate green channel. With red and green both lit,
                     // the index becomes base + 4 + 2 = 6, the same image as yellow.
                     if ((k.KeyNumber > 40) &&
-                        IsLampOn((LampPattern)k.GreenPattern, lampSlice))
+                        IsLampOn(k.GreenPattern, lampSlice))
                     {
                         i += 2;
                     }

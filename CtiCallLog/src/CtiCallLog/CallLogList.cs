@@ -495,7 +495,7 @@ namespace CtiCallLog
 								cellValue = entry.Line;
 								break;
 							case (int)ListCols.DURATION:
-								cellValue = TextUtil.convertSecondsToString((long)entry.Duration);
+								cellValue = TextUtil.convertSecondsToString(entry.Duration);
 								break;
 							case (int)ListCols.NOTE:
 								cellValue = entry.Notes;
@@ -1487,7 +1487,7 @@ namespace CtiCallLog
                 row.Cells[3].Value = listItem.User;
                 row.Cells[4].Value = listItem.Number;
                 row.Cells[5].Value = listItem.Name;
-                row.Cells[6].Value = TextUtil.convertSecondsToString((long)listItem.Duration);
+                row.Cells[6].Value = TextUtil.convertSecondsToString(listItem.Duration);
                 row.Cells[7].Value = listItem.Line;
                 row.Cells[8].Value = listItem.Notes;
             }
@@ -1740,7 +1740,7 @@ namespace CtiCallLog
 
 			for(int i=0; i<m_log.LogEntries.Count; i++)
 			{
-				entry = (LogEntry) m_log.LogEntries[i];
+				entry = m_log.LogEntries[i];
 				// Only calendar dates are compared, so both the start day and the end day are
 				// included in full, whatever their times.
 				if(start.Date <= entry.Date.Date && end.Date >= entry.Date.Date)
@@ -2350,7 +2350,7 @@ m_log.removeEntry(entry);
 
 			for(int i=0; i<rows.Count; i++)
 			{
-				entry = (LogEntry)rows[i];
+				entry = rows[i];
 				
 				if(entry.Date < oldestDate)
 					oldestDate = entry.Date;

@@ -44,7 +44,7 @@ namespace SoftPhone
                 {
                     title = Strings.GetString("PhoneTitle_JP");
                 }
-                else if (((CtiClientCommon.ITelephonyApplication)m_client).IsTypeB)
+                else if (m_client.IsTypeB)
                 {
                     title = Strings.GetString("PhoneTitle_B");
                 }
@@ -167,7 +167,7 @@ namespace SoftPhone
 
                                     // find user name
                                     CtiClientCommon.ITelephonyApplication app =
-                                        (CtiClientCommon.ITelephonyApplication)m_client;
+                                        m_client;
                                     // The contact's name becomes the tip. When no contact matches,
                                     // the tip is the formatted tip with an empty description and
                                     // the number.
@@ -279,7 +279,7 @@ namespace SoftPhone
                 }
                 else if (m_client != null)
                 {
-                    if (((CtiClientCommon.ITelephonyApplication)m_client).ConfirmExit)
+                    if (m_client.ConfirmExit)
                     {
                         string title = Strings.Format(Strings.GetString("App_Exit"), this.Text);
                         DialogResult r = MessageBox.Show(this,

@@ -25,7 +25,7 @@ namespace SoftPhone {
 				LogUtil.Log("frmPhoneUSA.OnLampChange {0}",args);
 				if(args.KeyKind != DeviceTypes.LocalKey){
 					if(m_CurLamps.ContainsKey(args.Number)){
-						aKey = (KeyLamp)m_CurLamps[args.Number];
+						aKey = m_CurLamps[args.Number];
 						// Keys above 40 keep their stored colour and pattern. Only keys up to 40
 						// take them from each event.
 						if(aKey.KeyNumber > 40){
@@ -46,7 +46,7 @@ namespace SoftPhone {
 						}
 					}
 					if(m_BlfKeys.ContainsKey(args.Number)){
-						b = m_BlfKeys[args.Number] as PicListButton;
+						b = m_BlfKeys[args.Number];
 					}
 				}else{
 					// Numbers other than 1 and 6 to 10 leave b null, so only the 515 check below
