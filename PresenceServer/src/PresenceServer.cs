@@ -936,11 +936,10 @@ namespace PresenceServer
         public bool SaveDatabase()
         {
             bool success = false;
-            object tmpSyncObject;
             PresenceContactItem[] contactArray;
             FileStream contactFile;
             System.Xml.Serialization.XmlSerializer ser;
-            lock (tmpSyncObject = saveLock)
+            lock (saveLock)
             {
                 success = false;
                 try
@@ -1244,10 +1243,10 @@ namespace PresenceServer
             {
                 if (Publics.ContactLst != null)
                 {
-                    object o = Publics.ContactLst.IndexOf(entry);
-                    if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectGreaterEqual(o, 0, false))
+                    object index = Publics.ContactLst.IndexOf(entry);
+                    if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectGreaterEqual(index, 0, false))
                     {
-                        Publics.ContactLst[Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(o)] = entry;
+                        Publics.ContactLst[Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(index)] = entry;
                     }
                     else
                     {
@@ -1272,10 +1271,10 @@ namespace PresenceServer
             {
                 if (Publics.ContactLst != null)
                 {
-                    object o = Publics.ContactLst.IndexOf(entry);
-                    if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectGreaterEqual(o, 0, false))
+                    object index = Publics.ContactLst.IndexOf(entry);
+                    if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectGreaterEqual(index, 0, false))
                     {
-                        Publics.ContactLst[Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(o)] = entry;
+                        Publics.ContactLst[Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(index)] = entry;
                     }
                     else
                     {
