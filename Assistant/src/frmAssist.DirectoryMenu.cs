@@ -630,11 +630,11 @@ namespace Assistant
 
 		private void CallButtons_MouseHover(object sender, System.EventArgs e)
 		{
-			// active2 stops a second hover event from running while this one is still finding the
+			// hoverActive stops a second hover event from running while this one is still finding the
 			// button.
-			if (active2 == false)
+			if (hoverActive == false)
 			{
-				active2 = true;
+				hoverActive = true;
 				if (sender is ToolStrip)
 				{
 					Point p = tbCalls.PointToClient(Control.MousePosition);
@@ -692,7 +692,7 @@ namespace Assistant
 						}
 					}
 				}
-				active2 = false;
+				hoverActive = false;
 			}
 		}
 

@@ -108,7 +108,7 @@ namespace Assistant {
     internal bool m_initComplete = false;
 
     #region Screen Dragging
-    internal bool active2 = false;
+    internal bool hoverActive = false;
     #endregion
 
     #region Startup

@@ -816,13 +816,13 @@ namespace SoftPhoneB {
                             code = code.Replace('*', '_');
                             code = code.Replace('#', '1');
 
-                            string code1 = "FeatureCaption" + lamp.Code;
+                            string captionCode = "FeatureCaption" + lamp.Code;
 
-                            code1 = code1.Replace('*', '_');
-                            code1 = code1.Replace('#', '1');
+                            captionCode = captionCode.Replace('*', '_');
+                            captionCode = captionCode.Replace('#', '1');
 
                             keyDesc = S.GetString(code);
-                            keyCaption = S.GetString(code1);
+                            keyCaption = S.GetString(captionCode);
 
                             // A caption is drawn when the resources supply one, or when the key is
                             // a line, trunk, station or intercom key with a description.
