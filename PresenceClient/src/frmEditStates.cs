@@ -26,8 +26,7 @@ namespace PresenceClient
             // Works on clones, so the caller's descriptors stay unchanged until it reads
             // GetDescriptors.
             _details = new PresenceStateDescriptor[details.Length - 1 + 1];
-            var stopIndex = default(int);
-            stopIndex = details.Length - 1;
+            var stopIndex = details.Length - 1;
             for (int i = 0; i <= stopIndex; i++)
                 _details[i] = (PresenceStateDescriptor)details[i].Clone();
         }
@@ -74,8 +73,7 @@ namespace PresenceClient
 
         private void frmEditStates_Load(object sender, EventArgs e)
         {
-            var stopIndex = default(int);
-            stopIndex = _details.Length - 1;
+            var stopIndex = _details.Length - 1;
             for (int i = 0; i <= stopIndex; i++)
             {
                 int row = dgvDetails.Rows.Add();

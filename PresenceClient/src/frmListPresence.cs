@@ -218,8 +218,7 @@ namespace PresenceClient
                 }
                 else
                 {
-                    PresenceScheduleItem si = default(PresenceScheduleItem);
-                    si = (PresenceScheduleItem)dgvEvents.Rows[m_lastRow].Tag;
+                    PresenceScheduleItem si = (PresenceScheduleItem)dgvEvents.Rows[m_lastRow].Tag;
                     // Delete and Modify are enabled only for rows with an empty ForeignID;
                     // external calendar items stay read-only. The current event can still be
                     // modified, but Delete is turned off when its UniqueID matches CurrentDetails.

@@ -710,9 +710,8 @@ namespace PresenceServer
             Log(string.Format("PresenceServer.LoadStateDescriptors with current UI culture = {0}", Constants.Strings.DefaultCulture));
             for (J = 0; J <= I; J++)
             {
-                PresenceStateDescriptor descriptor = default(PresenceStateDescriptor);
+                PresenceStateDescriptor descriptor = new PresenceStateDescriptor();
                 PresenceStates state;
-                descriptor = new PresenceStateDescriptor();
                 state = (PresenceStates)J;
                 descriptor.State = state;
 
