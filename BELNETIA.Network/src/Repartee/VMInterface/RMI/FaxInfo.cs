@@ -188,7 +188,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             
             // Remote function numbers must match the server's table; 272 deletes and 274 puts this
             // record.
-            CallRemoteFunction(272, "Error deleting fax");
+            CallRemoteFunction(RPC.Defs.Consts.FN_RmiDeleteFax, "Error deleting fax");
             
             if (_log.IsDebugEnabled)
             {
@@ -204,7 +204,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                  _log.Debug("Entry method : FaxInfo.Put");
             }
             
-            CallRemoteFunction(274, "Error putting fax");
+            CallRemoteFunction(RPC.Defs.Consts.FN_RmiPutFax, "Error putting fax");
             
             if (_log.IsDebugEnabled)
             {

@@ -175,7 +175,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
 			// The remote procedure number picks the server operation; these numbers have to match
 			// the server.
-			CallRemoteFunction(265,
+			CallRemoteFunction(RPC.Defs.Consts.FN_RmiDeleteFaxLib,
 				"Error deleting fax library");
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.Delete"); }
@@ -186,7 +186,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		{
 			if (_log.IsDebugEnabled) { _log.Debug("Entry method : FaxLibInfo.Put"); }
 
-			CallRemoteFunction(267, 
+			CallRemoteFunction(RPC.Defs.Consts.FN_RmiPutFaxLib, 
 				"Error putting fax library");
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.Put"); }

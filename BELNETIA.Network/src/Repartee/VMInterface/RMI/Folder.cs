@@ -104,7 +104,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
       // efficent than creating (and then thronging away) a RpcBytestream 
       // object here.
       //
-      Lock(260);
+      Lock(RPC.Defs.Consts.FN_RmiFolderLock);
 
       if (_log.IsDebugEnabled) _log.Debug("Exit method : Folder.Lock");
     }
@@ -121,7 +121,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
       // efficent than creating (and then thronging away) a RpcBytestream 
       // object here.
       //
-      Unlock(261);
+      Unlock(RPC.Defs.Consts.FN_RmiFolderUnlock);
 
       if (_log.IsDebugEnabled) _log.Debug("Exit method : Folder.Unlock");
     }
@@ -414,7 +414,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
     protected override ushort FunctionIDOfGetRemoteProperty()
     { 
       // This is the remote function ID the base class uses to fetch this folder's properties.
-      return 256;
+      return RPC.Defs.Consts.FN_RmiFolderGetProp;
     }
 
 
@@ -425,7 +425,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
     protected override ushort FunctionIDOfSetRemoteProperty()
     {
       // This is the remote function ID the base class uses to store this folder's properties.
-      return 257;
+      return RPC.Defs.Consts.FN_RmiFolderPutProp;
     }
 
 

@@ -99,7 +99,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
             // Lock and Unlock pass their own remote function IDs (85 and 86) to the base
             // implementation, which is shared with other container entities.
-            Lock(85);
+            Lock(RPC.Defs.Consts.FN_RmiGroupLock);
 
             if (_log.IsDebugEnabled)
             {
@@ -114,7 +114,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                 _log.Debug("Entry method : Group.Unlock");
             }
 
-            Unlock(86);
+            Unlock(RPC.Defs.Consts.FN_RmiGroupUnlock);
 
             if (_log.IsDebugEnabled)
             {
@@ -398,12 +398,12 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
         protected override ushort FunctionIDOfGetRemoteProperty()
         {
-            return 81;
+            return RPC.Defs.Consts.FN_RmiGroupGetProp;
         }
 
         protected override ushort FunctionIDOfSetRemoteProperty()
         {
-            return 82;
+            return RPC.Defs.Consts.FN_RmiGroupPutProp;
         }
 
         private void ProcessMembers(List<GroupMember> members, ushort remoteFunctionID)
