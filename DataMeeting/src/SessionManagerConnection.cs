@@ -614,23 +614,23 @@ namespace CALTETIX.Softphone.DataMeeting
             // list and a table with no tool entries.
             bootToolList = new List<string>();
             
-            if ((toolList & 1u) != 0)
+            if ((toolList & MainForm.DATAMEETING_TOOL_OPERATOR) != 0)
             {
                 bootToolList.Add(SLAPID_SOLUTION);
             }
-            if ((toolList & 4u) != 0)
+            if ((toolList & MainForm.DATAMEETING_TOOL_CHAT) != 0)
             {
                 bootToolList.Add(SLAPID_CHAT);
             }
-            if ((toolList & 8u) != 0)
+            if ((toolList & MainForm.DATAMEETING_TOOL_FILE_TRANSFER) != 0)
             {
                 bootToolList.Add(SLAPID_FILETRANSFER);
             }
-            if ((toolList & 2u) != 0)
+            if ((toolList & MainForm.DATAMEETING_TOOL_VIDEO) != 0)
             {
                 bootToolList.Add(SLAPID_VIDEO);
             }
-            if ((toolList & 16u) != 0)
+            if ((toolList & MainForm.DATAMEETING_TOOL_WHITEBOARD) != 0)
             {
                 bootToolList.Add(SLAPID_WHITEBOARD);
             }
