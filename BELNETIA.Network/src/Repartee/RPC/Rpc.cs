@@ -240,7 +240,7 @@ namespace BELNETIA.Network.Repartee.RPC
             // Server notifications arrive as calls to function ID 183. RpcCallback turns them into
             // OnServerMessage events, which run on the function call thread because that thread
             // invokes registered functions.
-            Register(183, new RegisteredFunction(RpcCallback));
+            Register(Defs.Consts.FN_rpcPostMessage, new RegisteredFunction(RpcCallback));
 
             if (_log.IsDebugEnabled) { _log.Debug("Exit method : Rpc.Rpc"); }
         }

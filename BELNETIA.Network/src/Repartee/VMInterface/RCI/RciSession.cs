@@ -80,7 +80,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RCI
 				
 				// open the session
 				//
-				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure (200, argsStream);
+				RpcBytestream replyStream = RPCHelper.CallRemoteProcedure (RPC.Defs.Consts.FN_RciSesOpen, argsStream);
 				// The return code is read before the session id because the session id comes after
 				// it in the reply.
 				Int16 returnValue = StreamUtils.GetReturnValueFrom (replyStream);

@@ -249,7 +249,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
 			FaxInfo fax = new FaxInfo(faxID, Session, RPCHelper);
 			// The library is sent along, so the reply also refreshes this object.
-			GetFax(ref fax, 271, true);
+			GetFax(ref fax, RPC.Defs.Consts.FN_RmiFindFax, true);
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.FindFax"); }
 
@@ -264,7 +264,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			FaxInfo fax = new FaxInfo(Session, RPCHelper);
 			// Starts a server-side enumeration; GetNextFax continues it, and CloseFirstNextFax
 			// ends it.
-			GetFax(ref fax, 268, true);
+			GetFax(ref fax, RPC.Defs.Consts.FN_RmiGetFirstFax, true);
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.GetFirstFax"); }
 
@@ -279,7 +279,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			FaxInfo fax = new FaxInfo(Session, RPCHelper);
 			// The library is not sent, so this object is not refreshed; the server is expected to
 			// keep the position from GetFirstFax.
-			GetFax(ref fax, 269, false);
+			GetFax(ref fax, RPC.Defs.Consts.FN_RmiGetNextFax, false);
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.GetNextFax"); }
 

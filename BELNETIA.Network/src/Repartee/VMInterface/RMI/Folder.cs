@@ -165,7 +165,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
       // Function 258 adds the messages, and function 259 in RemoveMessages removes them. The
       // request layout is identical for both.
-      ProcessMessages(messages, 258);
+      ProcessMessages(messages, RPC.Defs.Consts.FN_RmiFolderAddMessages);
 
       if (_log.IsDebugEnabled) _log.Debug("Exit method : Folder.AddMessages");
     }
@@ -204,7 +204,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
       if (messages == null) throw new ArgumentNullException();
 
-      ProcessMessages(messages, 259);
+      ProcessMessages(messages, RPC.Defs.Consts.FN_RmiFolderRemoveMessages);
 
       if (_log.IsDebugEnabled) _log.Debug("Exit method : Folder.RemoveMessages");
     }
@@ -347,7 +347,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
           RemoteSearchUtils.GetAllRemoteItems<Folder>(
                                           args,
                                           bookmark,
-                                          255,
+                                          RPC.Defs.Consts.FN_RmiFolderGetSubfolders,
                                           RPCHelper,
                                           getFolder, 
                                           "Error getting sub-folders");
@@ -388,7 +388,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
           RemoteSearchUtils.GetAllRemoteItems<Message>(
                                           args,
                                           bookmark,
-                                          254,
+                                          RPC.Defs.Consts.FN_RmiFolderGetMessages,
                                           RPCHelper,
                                           getMessage, 
                                           "Error getting messages from folder");

@@ -170,7 +170,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 
             // Function 83 adds members; RemoveMembers uses the same helper with 84, and only the
             // function ID differs.
-            ProcessMembers(members, 83);
+            ProcessMembers(members, RPC.Defs.Consts.FN_RmiGroupAddMembers);
 
             if (_log.IsDebugEnabled)
             {
@@ -222,7 +222,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                 throw new ArgumentNullException();
             }
 
-            ProcessMembers(members, 84);
+            ProcessMembers(members, RPC.Defs.Consts.FN_RmiGroupRemoveMembers);
 
             if (_log.IsDebugEnabled)
             {
@@ -382,7 +382,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                 RPC.RpcBytestream args = CreateEntityArgsStream();
                 List<GroupMember> retVal =
                     RemoteSearchUtils.GetAllRemoteItems(
-                        args, myBookmark, 80, RPCHelper, x => { return new GroupMember(x, Session, RPCHelper); },
+                        args, myBookmark, RPC.Defs.Consts.FN_RmiGroupGetMembers, RPCHelper, x => { return new GroupMember(x, Session, RPCHelper); },
                         "Error getting member entities");
 
                 if (_log.IsDebugEnabled)
