@@ -69,8 +69,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
         public override string ToString()
         {
             // Group "5", document "7", page 3 gives "GID[5] DocID[7] PageNum[3]".
-            string text = string.Format("GID[{0}] DocID[{1}] PageNum[{2}]", GId, DocId, PageNum);
-            return text;
+            return string.Format("GID[{0}] DocID[{1}] PageNum[{2}]", GId, DocId, PageNum);
         }
 
         #endregion

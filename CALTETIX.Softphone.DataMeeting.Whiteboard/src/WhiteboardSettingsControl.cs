@@ -130,9 +130,7 @@ namespace CALTETIX.Softphone.DataMeeting.Whiteboard
             SettingElement element = sec.Settings.Get(key);
             element.SerializeAs = SettingsSerializeAs.String;
             SettingValueElement el = element.Value;
-            String val = el.ValueXml.FirstChild.Value;
-
-            return val;
+            return el.ValueXml.FirstChild.Value;
         }
 
         /// <summary>

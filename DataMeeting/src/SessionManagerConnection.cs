@@ -687,8 +687,7 @@ namespace CALTETIX.Softphone.DataMeeting
             itemList.AddRange(soluList.ToArray());
             itemList.AddRange(participant);
             table.Items = itemList.ToArray();
-            string resStr = table.Serialize();
-            return resStr;
+            return table.Serialize();
         }
         #endregion メソッド
     }
