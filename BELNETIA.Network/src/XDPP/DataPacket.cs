@@ -59,7 +59,7 @@ namespace BELNETIA.Network.XDPP
         private ListDictionary _dictionary = new ListDictionary();
 
         /// <summary>
-        /// Used to hold any illegal chars for the ISML tags.
+        /// Used to hold any illegal chars for the XML tags.
         /// </summary>
         private static char[] _badChars = new char[]
                 {'\"', '!', '@', '#', '$', '%', '^', '&', '*', ';', '(', 
@@ -417,7 +417,7 @@ namespace BELNETIA.Network.XDPP
 
 
         /// <summary>
-        /// Serializes this object to a byte array using ISML.
+        /// Serializes this object to a byte array using XML.
         /// </summary>
         public static Byte[] Serialize(DataPacket packet)
         {
@@ -481,7 +481,7 @@ namespace BELNETIA.Network.XDPP
 
 
         /// <summary>
-        /// DeSerializes this object from a byte array using ISML.
+        /// DeSerializes this object from a byte array using XML.
         /// </summary>
         public static DataPacket Deserialize(Byte[] data)
         {
@@ -593,7 +593,7 @@ namespace BELNETIA.Network.XDPP
 
 
         /// <summary>
-        /// Checks to see if the key conforms to ISML tag standards
+        /// Checks to see if the key conforms to XML tag standards
         /// </summary>
         private void ValidateKey(Object key)
         {
