@@ -93,8 +93,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.RemovePresenceClient Error: " + exception.Message);
+                    this.Log("PresenceGlue.RemovePresenceClient Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -207,8 +206,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.New: " + exception.Message);
+                this.Log("PresenceGlue.New: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -256,8 +254,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.New: " + exception.Message);
+                this.Log("PresenceGlue.New: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -545,8 +542,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.CheckLegacyUpdate Error: " + exception.Message);
+                this.Log("PresenceGlue.CheckLegacyUpdate Error: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -682,8 +678,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.EventIsHooked Error: " + exception.Message);
+                this.Log("PresenceGlue.EventIsHooked Error: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -706,8 +701,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.GetContact Error: " + exception.Message);
+                this.Log("PresenceGlue.GetContact Error: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -765,7 +759,6 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -781,8 +774,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.no_op: " + exception.Message);
+                this.Log("PresenceGlue.no_op: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -799,8 +791,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.OnTimedEvent: " + exception.Message);
+                this.Log("PresenceGlue.OnTimedEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             // The interval is recomputed after the check so the next tick lands on the next whole
@@ -820,8 +811,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.PerformSetup: " + exception.Message);
+                this.Log("PresenceGlue.PerformSetup: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -974,8 +964,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.RunFromLog: " + exception.Message);
+                this.Log("PresenceGlue.RunFromLog: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1000,8 +989,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.SetCustomIcon Error: " + exception.Message);
+                    this.Log("PresenceGlue.SetCustomIcon Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1025,8 +1013,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.SetMobilityInfo Error: " + exception.Message);
+                    this.Log("PresenceGlue.SetMobilityInfo Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1167,8 +1154,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.UpdateContact: " + exception.Message);
+                this.Log("PresenceGlue.UpdateContact: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -1273,8 +1259,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.VmConnected: " + exception.Message);
+                this.Log("PresenceGlue.VmConnected: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -1291,8 +1276,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.VmConnectionEnded: " + exception.Message);
+                this.Log("PresenceGlue.VmConnectionEnded: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             return result;
@@ -1307,8 +1291,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.InvokePresenceClientEvent: " + exception.Message);
+                this.Log("PresenceGlue.InvokePresenceClientEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1322,8 +1305,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.SendPresenceClientEvent: " + exception.Message);
+                this.Log("PresenceGlue.SendPresenceClientEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1341,8 +1323,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.SendPresenceClientEvent: " + exception.Message);
+                this.Log("PresenceGlue.SendPresenceClientEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1356,8 +1337,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.SendPresenceServerEvent: " + exception.Message);
+                this.Log("PresenceGlue.SendPresenceServerEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1377,8 +1357,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                this.Log("PresenceGlue.SendPresenceServerEvent: " + exception.Message);
+                this.Log("PresenceGlue.SendPresenceServerEvent: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1410,7 +1389,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1440,8 +1418,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.TaskProcessor.New: " + exception.Message);
+                    this.Log("PresenceGlue.TaskProcessor.New: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1486,8 +1463,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log(("PresenceGlue.TaskProcessor.DoTask: " + exception.Message));
+                    this.Log(("PresenceGlue.TaskProcessor.DoTask: " + ex.Message));
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1506,8 +1482,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.TaskProcessor.GetIncompleteTaskCount: " + exception.Message);
+                    this.Log("PresenceGlue.TaskProcessor.GetIncompleteTaskCount: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 return result;
@@ -1525,7 +1500,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1550,8 +1524,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.TaskProcessor.SubmitTask: " + exception.Message);
+                    this.Log("PresenceGlue.TaskProcessor.SubmitTask: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1571,8 +1544,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    this.Log("PresenceGlue.TaskProcessor.Stop: " + exception.Message);
+                    this.Log("PresenceGlue.TaskProcessor.Stop: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1596,7 +1568,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1649,7 +1620,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1663,7 +1633,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1682,7 +1651,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
@@ -1700,7 +1668,6 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     ProjectData.ClearProjectError();
                 }
             }
