@@ -138,7 +138,6 @@ namespace AcdCommon
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
                 ProjectData.ClearProjectError();
             }
             // Cleared outside the try, so Manager is null even if RemoveListener throws.

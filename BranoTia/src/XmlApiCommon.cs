@@ -605,7 +605,6 @@ namespace BranoTia
                           opcode = (XmlApiCommon.OPERATION)Conversions.ToInteger(Enum.Parse(typeof(XmlApiCommon.OPERATION), _opString));
                       } catch (Exception e) {
                             ProjectData.SetProjectError(e);
-                            Exception ex = e;
                             ProjectData.ClearProjectError();
                       }
                     }
@@ -614,7 +613,6 @@ namespace BranoTia
                           opcode = (XmlApiCommon.OPERATION)Conversions.ToInteger(Enum.Parse(typeof(XmlApiCommon.OPERATION), _privString));
                       } catch (Exception e) {
                             ProjectData.SetProjectError(e);
-                            Exception ex = e;
                             ProjectData.ClearProjectError();
                       }
                     }
@@ -623,7 +621,6 @@ namespace BranoTia
                           opcode = (XmlApiCommon.OPERATION)Conversions.ToInteger(Enum.Parse(typeof(XmlApiCommon.OPERATION), _stateString));
                       } catch (Exception e) {
                             ProjectData.SetProjectError(e);
-                            Exception ex = e;
                             ProjectData.ClearProjectError();
                       }
                     }

@@ -144,7 +144,6 @@ namespace CrmPlugin
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exp = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -452,7 +451,6 @@ namespace CrmPlugin
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exp = ex;
                     // Covers failed connects, read errors and handler exceptions alike.
                     if (m_sock is object)
                     {
