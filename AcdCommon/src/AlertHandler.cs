@@ -213,8 +213,7 @@ namespace AcdCommon
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
-                    RaiseLogMsg("AlertHandler.PollWorker Error: " + e.Message);
+                    RaiseLogMsg("AlertHandler.PollWorker Error: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 // A failed poll is logged above and polling continues after this sleep.

@@ -209,8 +209,7 @@ namespace CrmPlugin
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exp = ex;
-                Console.WriteLine("Parse Event Error: " + exp.Message);
+                Console.WriteLine("Parse Event Error: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
             if (xml is object)
