@@ -1165,7 +1165,7 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             
             BELNETIA.Network.Repartee.RPC.RpcBytestream args = CreateArgsStream();
             // The notification ID is sent as an unsigned 16-bit value.
-            args.Write((ushort)_NotificationID);
+            args.Write(_NotificationID);
 
             BELNETIA.Network.Repartee.RPC.RpcBytestream returnValue = RPCHelper.CallRemoteProcedure(Constants.RemoteFunction.Mailbox_ServerNotify, args);
             if (returnValue != null)
