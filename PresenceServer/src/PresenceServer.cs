@@ -415,14 +415,14 @@ namespace PresenceServer
 
         internal System.Drawing.Icon GetCustomIcon(PresenceStates state)
         {
-            string tmpStr = Publics.dbPath + state.ToString() + ".ico";
-            System.Drawing.Icon tmpIcon = null;
+            string iconPath = Publics.dbPath + state.ToString() + ".ico";
+            System.Drawing.Icon icon = null;
 
             try
             {
-                if (File.Exists(tmpStr))
+                if (File.Exists(iconPath))
                 {
-                    tmpIcon = new System.Drawing.Icon(tmpStr);
+                    icon = new System.Drawing.Icon(iconPath);
                 }
             }
             catch (Exception ex)
@@ -430,7 +430,7 @@ namespace PresenceServer
                 Log("SetCustomIcon Error: " + ex.Message);
             }
 
-            return tmpIcon;
+            return icon;
         }
 
         private bool InitializeDatabase()
@@ -759,7 +759,7 @@ namespace PresenceServer
 
         private string GetDefaultStateText(PresenceStates state)
         {
-            string tmpStr = string.Empty;
+            string stateText = string.Empty;
 
             try
             {
@@ -767,46 +767,46 @@ namespace PresenceServer
                 switch (state)
                 {
                     case PresenceStates.BusinessTravel:
-                        tmpStr = Constants.Strings.GetString("PresenceBusinessTravel");
+                        stateText = Constants.Strings.GetString("PresenceBusinessTravel");
                         break;
                     case PresenceStates.GoneForTheDay:
-                        tmpStr = Constants.Strings.GetString("PresenceGoneForTheDay");
+                        stateText = Constants.Strings.GetString("PresenceGoneForTheDay");
                         break;
                     case PresenceStates.InMeeting:
-                        tmpStr = Constants.Strings.GetString("PresenceInMeeting");
+                        stateText = Constants.Strings.GetString("PresenceInMeeting");
                         break;
                     case PresenceStates.InTheOffice:
-                        tmpStr = Constants.Strings.GetString("PresenceInTheOffice");
+                        stateText = Constants.Strings.GetString("PresenceInTheOffice");
                         break;
                     case PresenceStates.OnVacation:
-                        tmpStr = Constants.Strings.GetString("PresenceOnVacation");
+                        stateText = Constants.Strings.GetString("PresenceOnVacation");
                         break;
                     case PresenceStates.OutOfOffice:
-                        tmpStr = Constants.Strings.GetString("PresenceOutOfOffice");
+                        stateText = Constants.Strings.GetString("PresenceOutOfOffice");
                         break;
                     case PresenceStates.OutToLunch:
-                        tmpStr = Constants.Strings.GetString("PresenceOutToLunch");
+                        stateText = Constants.Strings.GetString("PresenceOutToLunch");
                         break;
                     case PresenceStates.Sick:
-                        tmpStr = Constants.Strings.GetString("PresenceSick");
+                        stateText = Constants.Strings.GetString("PresenceSick");
                         break;
                     case PresenceStates.UserDefined1:
-                        tmpStr = Constants.Strings.GetString("PresenceUserDefined1");
+                        stateText = Constants.Strings.GetString("PresenceUserDefined1");
                         break;
                     case PresenceStates.UserDefined2:
-                        tmpStr = Constants.Strings.GetString("PresenceUserDefined2");
+                        stateText = Constants.Strings.GetString("PresenceUserDefined2");
                         break;
                     case PresenceStates.UserDefined3:
-                        tmpStr = Constants.Strings.GetString("PresenceUserDefined3");
+                        stateText = Constants.Strings.GetString("PresenceUserDefined3");
                         break;
                     case PresenceStates.UserDefined4:
-                        tmpStr = Constants.Strings.GetString("PresenceUserDefined4");
+                        stateText = Constants.Strings.GetString("PresenceUserDefined4");
                         break;
                     case PresenceStates.Unavailable:
-                        tmpStr = Constants.Strings.GetString("PresenceUnavailable");
+                        stateText = Constants.Strings.GetString("PresenceUnavailable");
                         break;
                     default:
-                        tmpStr = Constants.Strings.GetString("PresenceUnknown");
+                        stateText = Constants.Strings.GetString("PresenceUnknown");
                         break;
                 }
             }
@@ -815,7 +815,7 @@ namespace PresenceServer
                 Log("GetDefaultStateText: " + ex.Message);
             }
 
-            return tmpStr;
+            return stateText;
         }
 
         private bool LoadMobileData()
@@ -823,9 +823,9 @@ namespace PresenceServer
             bool success = false;
             try
             {
-                string tmpStr = Publics.dbPath + "MobileData.xml";
+                string path = Publics.dbPath + "MobileData.xml";
 
-                if (File.Exists(tmpStr))
+                if (File.Exists(path))
                 {
                     FileStream dataFile = new FileStream((Publics.dbPath + "MobileData.xml"), System.IO.FileMode.Open);
                     XmlSerializer ser = new XmlSerializer(typeof(MobileAccountData));
@@ -1010,18 +1010,18 @@ namespace PresenceServer
 
         internal bool SetCustomIcon(PresenceStates state, System.Drawing.Icon ico)
         {
-            string tmpStr;
+            string iconPath;
             bool success = false;
 
-            tmpStr = Publics.dbPath + state.ToString() + ".ico";
+            iconPath = Publics.dbPath + state.ToString() + ".ico";
             try
             {
                 Log("PresenceServer.SetCustomIcon for " + state.ToString());
-                if (File.Exists(tmpStr))
+                if (File.Exists(iconPath))
                 {
-                    File.Delete(tmpStr);
+                    File.Delete(iconPath);
                 }
-                FileStream icoFile = File.Create(tmpStr);
+                FileStream icoFile = File.Create(iconPath);
                 try
                 {
                     ico.Save(icoFile);
