@@ -1053,7 +1053,7 @@ namespace PresenceClient
 
 						bool changeTime = true;
 
-						string sTemp;
+						string conflictText;
 						string sMsg;
 						// A null conflict means the close was refused only because the times were
 						// in the past or reversed.
@@ -1061,10 +1061,10 @@ namespace PresenceClient
 							MessageBox.Show(Constants.Strings.GetString("PresenceTimeConflict"), Constants.Strings.GetString("PresenceConflictCaption"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						else
 						{
-							sTemp = conflict.Title;
-							if (string.IsNullOrEmpty(sTemp))
-								sTemp = conflict.StartTime.ToString();
-							sMsg = Constants.Strings.Format(Constants.Strings.GetString("PresenceEventConflict"), sTemp);
+							conflictText = conflict.Title;
+							if (string.IsNullOrEmpty(conflictText))
+								conflictText = conflict.StartTime.ToString();
+							sMsg = Constants.Strings.Format(Constants.Strings.GetString("PresenceEventConflict"), conflictText);
 
 							// Entries with a ForeignID can only be reported, not offered for
 							// editing from here.
@@ -1079,7 +1079,7 @@ namespace PresenceClient
 							}
 							else
 							{
-								sMsg = Constants.Strings.Format(Constants.Strings.GetString("PresenceOutlookConflict"), sTemp);
+								sMsg = Constants.Strings.Format(Constants.Strings.GetString("PresenceOutlookConflict"), conflictText);
 								MessageBox.Show(sMsg, Constants.Strings.GetString("PresenceConflictCaption"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							}
 						}
@@ -1477,10 +1477,10 @@ namespace PresenceClient
 		{
 			try
 			{
-				string sTemp;
+				string typedText;
 				// Typed text is kept across the rebuild. Text belonging to a selected item is
 				// cleared first, so clearing the items does not leave it behind.
-				sTemp = cboContacts.Text;
+				typedText = cboContacts.Text;
 				if ((cboContacts.SelectedIndex >= 0))
 					cboContacts.Text = string.Empty;
 
@@ -1563,7 +1563,7 @@ namespace PresenceClient
 						((IDisposable)itor).Dispose();
 				}
 
-				cboContacts.Text = sTemp;
+				cboContacts.Text = typedText;
 				if ((Strings.Len(cboContacts.Text) == 0))
 				{
 					if ((cboContacts.Items.Count > 0))
@@ -1609,10 +1609,10 @@ namespace PresenceClient
 					foreach (object LoopVariable in ((IEnumerable)_presenceLocationHistory[((int)_presenceStatus)]))
 					{
 						objTemp = LoopVariable;
-						string sTemp;
-						sTemp = Conversions.ToString(objTemp);
-						if ((!string.IsNullOrEmpty(sTemp)))
-							cboLocation.Items.Add(sTemp);
+						string location;
+						location = Conversions.ToString(objTemp);
+						if ((!string.IsNullOrEmpty(location)))
+							cboLocation.Items.Add(location);
 					}
 				}
 
