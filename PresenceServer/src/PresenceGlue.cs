@@ -437,7 +437,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool D;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -459,8 +458,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.AddContact: " + exception.Message);
+                    this.Log("PresenceGlue.AddContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = D;
@@ -484,7 +482,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool D;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -506,8 +503,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.AddContact: " + exception.Message);
+                    this.Log("PresenceGlue.AddContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = D;
@@ -560,7 +556,6 @@ namespace PresenceServer
             bool sendForwardEvent;
             PresenceCommon.PresenceScheduleItem pres;
             System.Collections.DictionaryEntry entry;
-            Exception exception;
             System.Collections.IDictionaryEnumerator enumerator = default(System.Collections.IDictionaryEnumerator);
             System.Collections.DictionaryEntry emptyEntry = default(System.Collections.DictionaryEntry);
             try
@@ -657,8 +652,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                exception = ex;
-                this.Log("PresenceGlue.CheckForStateChanges: " + exception.Message);
+                this.Log("PresenceGlue.CheckForStateChanges: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -826,7 +820,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool D;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -848,8 +841,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.RemoveContact: " + exception.Message);
+                    this.Log("PresenceGlue.RemoveContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = D;
@@ -870,7 +862,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool D;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -892,8 +883,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.RemoveContact: " + exception.Message);
+                    this.Log("PresenceGlue.RemoveContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = D;
@@ -917,7 +907,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool D;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -939,8 +928,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.ResetContact: " + exception.Message);
+                    this.Log("PresenceGlue.ResetContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = D;
@@ -1029,7 +1017,6 @@ namespace PresenceServer
         public void Shutdown()
         {
             int i;
-            Exception exception;
             try
             {
                 for (i = 0; ((i < 5) && (this.eventProcessor.GetIncompleteTaskCount() > 0)); i = (i + 1))
@@ -1048,15 +1035,13 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                exception = ex;
-                this.Log("PresenceGlue.Shutdown: " + exception.Message);
+                this.Log("PresenceGlue.Shutdown: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
         
         private void StartEventProcessor()
         {
-            Exception exception;
             try
             {
                 this.eventProcessor = new PresenceGlue.TaskProcessor(this);
@@ -1070,8 +1055,7 @@ namespace PresenceServer
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                exception = ex;
-                this.Log("PresenceGlue.StartEventProcessor: " + exception.Message);
+                this.Log("PresenceGlue.StartEventProcessor: " + ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1088,7 +1072,6 @@ namespace PresenceServer
             object corTemp;
             bool lockTaken;
             bool mDirty;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -1128,8 +1111,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.UpdateContact: " + exception.Message);
+                    this.Log("PresenceGlue.UpdateContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = mDirty;
@@ -1174,7 +1156,6 @@ namespace PresenceServer
             bool lockTaken;
             bool mDirty;
             bool sendForwardEvent;
-            Exception exception;
             corTemp = this.ContactsLock;
             Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(corTemp);
             lockTaken = false;
@@ -1232,8 +1213,7 @@ namespace PresenceServer
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    exception = ex;
-                    this.Log("PresenceGlue.UpdateContact: " + exception.Message);
+                    this.Log("PresenceGlue.UpdateContact: " + ex.Message);
                     ProjectData.ClearProjectError();
                 }
                 result = mDirty;
