@@ -82,7 +82,6 @@ namespace PresenceClient
             catch (Exception ex) {
                 // Any layout error is dropped, leaving controls where they had got to.
                 ProjectData.SetProjectError(ex);
-                Exception bex = ex;
                 ProjectData.ClearProjectError();
             }
         }

@@ -1099,8 +1099,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("frmSetFuturePresence.FormClosing Error: " + e1.Message);
+				Log("frmSetFuturePresence.FormClosing Error: " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1322,8 +1321,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("frmSetFuturePresence_Load: " + e1.Message);
+				Log("frmSetFuturePresence_Load: " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1456,9 +1454,8 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("Init: " + e1.Message);
-				Log(e1.StackTrace);
+				Log("Init: " + ex.Message);
+				Log(ex.StackTrace);
                 ProjectData.ClearProjectError();
 			}
 		}
@@ -1582,8 +1579,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("LoadContactMethods Error: " + e1.Message);
+				Log("LoadContactMethods Error: " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1628,9 +1624,8 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("LoadLocations Error: " + e1.Message);
-				Log(e1.StackTrace);
+				Log("LoadLocations Error: " + ex.Message);
+				Log(ex.StackTrace);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1681,8 +1676,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e = ex;
-				Interaction.MsgBox("frmSetFuturePresence.Log: " + e.Message, MsgBoxStyle.OkOnly, null);
+				Interaction.MsgBox("frmSetFuturePresence.Log: " + ex.Message, MsgBoxStyle.OkOnly, null);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1715,8 +1709,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Interaction.MsgBox("cboContactMethods_KeyPress: " + e1.Message, MsgBoxStyle.OkOnly, null);
+				Interaction.MsgBox("cboContactMethods_KeyPress: " + ex.Message, MsgBoxStyle.OkOnly, null);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1753,8 +1746,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Interaction.MsgBox("cboState_SelectedIndexChanged: " + e1.Message, MsgBoxStyle.OkOnly, null);
+				Interaction.MsgBox("cboState_SelectedIndexChanged: " + ex.Message, MsgBoxStyle.OkOnly, null);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -1888,8 +1880,7 @@ namespace PresenceClient
 			}
 			catch (Exception ex) {
 				ProjectData.SetProjectError(ex);
-				Exception e1 = ex;
-				Log("frmSetFuturePresence.cboProfile_SelectedIndexChanged Error: " + e1.Message);
+				Log("frmSetFuturePresence.cboProfile_SelectedIndexChanged Error: " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 		}
