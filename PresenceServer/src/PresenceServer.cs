@@ -504,9 +504,6 @@ namespace PresenceServer
             IDictionary props;
             bool DirectoryServerSideUp;
             IChannel[] registered;
-            IChannel chan;
-            string uri;
-            string channelUri;
             try
             {
                 clientSinkProvider = null;
@@ -545,16 +542,14 @@ namespace PresenceServer
                 cds = null;
 
                 registered = ChannelServices.RegisteredChannels;
-                foreach (IChannel chan_loopVariable in registered)
+                foreach (IChannel chan in registered)
                 {
-                    chan = chan_loopVariable;
                     if (chan is TcpChannel)
                     {
                         Log("PresenceServer.InitializeDirectoryServiceRemoting: tcp channel already registered:");
                         cds = (ChannelDataStore)(((TcpChannel)chan).ChannelData);
-                        foreach (string uri_loopVariable in cds.ChannelUris)
+                        foreach (string uri in cds.ChannelUris)
                         {
-                            uri = uri_loopVariable;
                             Log(uri);
                             Uri URI = new Uri(uri);
                             if (URI.Port == 0)
@@ -581,9 +576,8 @@ namespace PresenceServer
                     }
 
                     cds = (ChannelDataStore)DirectoryServiceChannel.ChannelData;
-                    foreach (string uri_loopVariable in cds.ChannelUris)
+                    foreach (string channelUri in cds.ChannelUris)
                     {
-                        channelUri = uri_loopVariable;
                         Log(channelUri);
                     }
                 }
@@ -609,9 +603,6 @@ namespace PresenceServer
             bool ChannelRegistered;
             IServerFormatterSinkProvider serverSinkProvider;
             IChannel[] registered;
-            IChannel chan;
-            string uri;
-            string channelUri;
             try
             {
                 clientSinkProvider = null;
@@ -641,16 +632,14 @@ namespace PresenceServer
                 cds = null;
 
                 registered = ChannelServices.RegisteredChannels;
-                foreach (IChannel chan_loopVariable in registered)
+                foreach (IChannel chan in registered)
                 {
-                    chan = chan_loopVariable;
                     if (chan is TcpChannel)
                     {
                         Log("PresenceServer.InitializePresenceRemoting: tcp channel already registered:");
                         cds = (ChannelDataStore)(((TcpChannel)chan).ChannelData);
-                        foreach (string uri_loopVariable in cds.ChannelUris)
+                        foreach (string uri in cds.ChannelUris)
                         {
-                            uri = uri_loopVariable;
                             Log(uri);
                             Uri URI = new Uri(uri);
                             if (URI.Port == System.Convert.ToInt32(this.remotePresencePort))
@@ -672,9 +661,8 @@ namespace PresenceServer
                     Log("PresenceServer.InitializePresenceRemoting: new tcp channel registered:");
 
                     cds = (ChannelDataStore)(PresenceChannel.ChannelData);
-                    foreach (string uri_loopVariable in cds.ChannelUris)
+                    foreach (string channelUri in cds.ChannelUris)
                     {
-                        channelUri = uri_loopVariable;
                         Log(channelUri);
                     }
                 }
@@ -868,9 +856,6 @@ namespace PresenceServer
             ArrayList deletionList = new ArrayList();
             int ii;
             PresenceContactItem newEntry;
-            DictionaryEntry entry;
-            DictionaryEntry pEntry;
-            ContactItem contact;
 
             try
             {
@@ -881,9 +866,8 @@ namespace PresenceServer
                     //***Removes any users in the saved Presence database if they don't exist in the current
                     //***domain or if they are hidden.
                     ii = -1;
-                    foreach (DictionaryEntry param_loopVariable in Publics.savedDirectory)
+                    foreach (DictionaryEntry entry in Publics.savedDirectory)
                     {
-                        entry = param_loopVariable;
                         ii = Publics.ContactLst.IndexOf(((PresenceContactItem)entry.Value).UniqueID);
                         if (ii < 0)
                         {
@@ -895,9 +879,8 @@ namespace PresenceServer
                         }
                     }
 
-                    foreach (DictionaryEntry param_loopVariable in deletionList)
+                    foreach (DictionaryEntry pEntry in deletionList)
                     {
-                        pEntry = param_loopVariable;
                         Publics.savedDirectory.Remove(((PresenceContactItem)pEntry.Value).UniqueID);
                     }
                     deletionList.Clear();
@@ -905,9 +888,8 @@ namespace PresenceServer
                     //***Adds all non-hidden users in the current domain that are not included the 
                     //***saved Presence database list.
                     newEntry = null;
-                    foreach (ContactItem param_loopVariable in Publics.ContactLst)
+                    foreach (ContactItem contact in Publics.ContactLst)
                     {
-                        contact = param_loopVariable;
                         if (!contact.IsHidden)
                         {
                             if (Publics.savedDirectory.Contains(contact.UniqueID))
