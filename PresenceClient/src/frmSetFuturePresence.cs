@@ -1593,7 +1593,6 @@ namespace PresenceClient
 		{
 			try
 			{
-				object objTemp;
 				string sCurrentLocation;
 				sCurrentLocation = string.Empty;
 				if (this.cboLocation.SelectedIndex < 0)
@@ -1602,11 +1601,10 @@ namespace PresenceClient
 				this.cboLocation.Items.Clear();
 				if ((_presenceStatus != PresenceCommon.PresenceStates.Unknown))
 				{
-					foreach (object LoopVariable in ((IEnumerable)_presenceLocationHistory[((int)_presenceStatus)]))
+					foreach (object entry in ((IEnumerable)_presenceLocationHistory[((int)_presenceStatus)]))
 					{
-						objTemp = LoopVariable;
 						string location;
-						location = Conversions.ToString(objTemp);
+						location = Conversions.ToString(entry);
 						if ((!string.IsNullOrEmpty(location)))
 							cboLocation.Items.Add(location);
 					}
@@ -1639,14 +1637,12 @@ namespace PresenceClient
 			this.cboProfile.Items.Clear();
 			this.cboProfile.Items.Add(Constants.Strings.GetString("None"));
 
-			PresenceCommon.PresenceProfile profile;
 			if (this._user != null)
 			{
 				if ((_user.Profiles != null))
 				{
 					this._profiles = _user.Profiles;
-					foreach (PresenceCommon.PresenceProfile profile_loopVariable in _user.Profiles) {
-						profile = profile_loopVariable;
+					foreach (PresenceCommon.PresenceProfile profile in _user.Profiles) {
 						this.cboProfile.Items.Add(profile.Name);
 						if (!(string.IsNullOrEmpty(_defaultProfile)) && (string.Compare(_defaultProfile, profile.UniqueID, true) == 0))
 							this.cboProfile.SelectedIndex = (cboProfile.Items.Count - 1);
