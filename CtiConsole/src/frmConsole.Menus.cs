@@ -44,10 +44,10 @@ namespace CtiConsole
 				{
 					Dialpad = new frmDialpad();
 					Dialpad.Client = this.m_client;
-					// When CurrentPbx is below SL_Europe, the dialpad is marked as
+					// When the integer value of CurrentPbx is below 7, the dialpad is marked as
 					// not Is1100 and given the localized title. Otherwise it keeps its own
 					// defaults.
-					if (m_client.CurrentPbx < PbxType.SL_Europe)
+					if ((int)m_client.CurrentPbx < 7)
 					{
 						Dialpad.Is1100 = false;
 						Dialpad.Text = Strings.GetString("Dialpad");
@@ -523,9 +523,9 @@ namespace CtiConsole
                         elRichPanel1.HeaderStyle.BackgroundStyle.GradientStartColor = frm.GradientStart;
                         elRichPanel1.HeaderStyle.BackgroundStyle.GradientAngle = frm.GradientAngle;
 
-                        // The gradient is written to CurSettings only when CurrentPbx is below SL_Europe.
-                        // Otherwise the change lasts for this session only.
-                        if (m_client.CurrentPbx < PbxType.SL_Europe)
+                        // The gradient is written to CurSettings only when the integer value of
+                        // CurrentPbx is below 7. Otherwise the change lasts for this session only.
+                        if ((int)m_client.CurrentPbx < 7)
                         {
                             m_client.CurSettings.GradientEnd = frm.GradientEnd.ToArgb();
                             m_client.CurSettings.GradientStart = frm.GradientStart.ToArgb();
@@ -539,7 +539,7 @@ namespace CtiConsole
 
                         LayoutBlfs();
 
-                        if (m_client.CurrentPbx < PbxType.SL_Europe && m_client.PresenceReady)
+                        if ((int)m_client.CurrentPbx < 7 && m_client.PresenceReady)
                             UpdatePresence(m_client.PresenceClient.PresenceContactItems);
 
                         // The handler is copied to a local first, so an unsubscribe between the
@@ -609,7 +609,7 @@ namespace CtiConsole
 
 					LayoutBlfs();
 
-					if (m_client.CurrentPbx < PbxType.SL_Europe && m_client.PresenceReady)
+					if ((int)m_client.CurrentPbx < 7 && m_client.PresenceReady)
 						UpdatePresence(m_client.PresenceClient.PresenceContactItems);
 				}
 			}
