@@ -15,6 +15,9 @@ using Xunit;
 namespace Voicemail.Tests
 {
     /// <summary>024 PelraVio.Network against the voicemail server stand-in, used the way 056 uses it.</summary>
+    // 024's ReparteeRpc is one instance a process: a test that closes its connection while another
+    // opens one could meet the closing socket in its connection list, so these classes run one at a time.
+    [Collection("PelraVio ReparteeRpc")]
     public class PelraVioNetworkTests
     {
         // Offsets in the raw message record (056's RMIMSG): three ENTINFO of 355 bytes and three times of 6.

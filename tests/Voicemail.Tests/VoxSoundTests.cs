@@ -12,6 +12,9 @@ using Xunit;
 namespace Voicemail.Tests
 {
     /// <summary>VOX to WAV conversion (053 through 001, 049 through 024) and 049's SimpleSound.</summary>
+    // 024's ReparteeRpc is one instance a process: a test that closes its connection while another
+    // opens one could meet the closing socket in its connection list, so these classes run one at a time.
+    [Collection("PelraVio ReparteeRpc")]
     public class VoxSoundTests
     {
         // Two VOX bytes, four 4-bit ADPCM codes: 7, 7, 0, 15 (15 is 7 with the sign bit). Starting at
