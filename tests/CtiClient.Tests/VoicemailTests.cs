@@ -57,7 +57,10 @@ namespace CtiClient.Tests
                 // The right password as the preferences apply it.
                 handler.Password = "1234";
                 handler.Enabled = true;
-                Assert.True(WaitFor(() => handler.NewMessagesCount == 1));
+                // The count comes first and the message list after it, from the device's own thread; the window is
+                // opened once both are in, as the user opens it after the alert (opened between the two, it was
+                // left without the message in about 1 of 25 runs).
+                Assert.True(WaitFor(() => handler.NewMessagesCount == 1 && Get<VmMessageInfo[]>(handler, "_messages")?.Length == 1));
 
                 // The greeting choice is the device's list, "Do Not Change" first, on the mailbox's greeting (server 2 = entry 3).
                 handler.ShowForm();
