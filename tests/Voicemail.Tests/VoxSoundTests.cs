@@ -12,8 +12,7 @@ using Xunit;
 namespace Voicemail.Tests
 {
     /// <summary>VOX to WAV conversion (053 through 001, 049 through 024) and 049's SimpleSound.</summary>
-    // 024's ReparteeRpc is one instance a process: a test that closes its connection while another
-    // opens one could meet the closing socket in its connection list, so these classes run one at a time.
+    // SimpleSound opens its connection through 024's one ReparteeRpc, as PelraVioNetworkTests does (see there).
     [Collection("PelraVio ReparteeRpc")]
     public class VoxSoundTests
     {
