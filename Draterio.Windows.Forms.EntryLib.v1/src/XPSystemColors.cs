@@ -961,50 +961,50 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 
 		/// <summary>
 		/// Each wrapper passes the member unchanged to XPThemes.GetThemeSysColor, so a member's
-		/// value, not its name, picks the colour. Values run without gaps from 1 to 31. Renumbering
-		/// or reordering a member changes what every wrapper using it returns.
+		/// value, not its name, picks the colour. Values run without gaps from 0 to 30, the COLOR_
+		/// indices of GetSysColor. Renumbering or reordering a member changes what every wrapper
+		/// using it returns.
 		/// </summary>
 		internal enum XPSysColor
 		{
 			/// <summary>
-			/// Numbering starts at 1, not 0. No member has the value zero, so default(XPSysColor)
-			/// is not one of the named colours.
+			/// Numbering starts at 0, as COLOR_SCROLLBAR does, so default(XPSysColor) is ScrollBar.
 			/// </summary>
-			ScrollBar = 1,
-			Background = 2,
-			ActiveCaption = 3,
-			InactiveCaption = 4,
-			Menu = 5,
-			Window = 6,
-			WindowFrame = 7,
-			MenuText = 8,
-			WindowText = 9,
-			CaptionText = 10,
-			ActiveBorder = 11,
-			InactiveBorder = 12,
-			AppWorkspace = 13,
-			HighLight = 14,
-			HighLightText = 15,
-			BtnFace = 16,
-			BtnShadow = 17,
-			GrayText = 18,
-			BtnText = 19,
-			InactiveCaptionText = 20,
-			BtnHighLight = 21,
-			DKShadow3D = 22,
-			Light3D = 23,
-			InfoText = 24,
-			InfoBk = 25,
-			ButtonAlternateFace = 26,
-			HotTracking = 27,
-			GradientActiveCaption = 28,
-			GradientInactiveCaption = 29,
-			MenuHiLight = 30,
+			ScrollBar = 0,
+			Background = 1,
+			ActiveCaption = 2,
+			InactiveCaption = 3,
+			Menu = 4,
+			Window = 5,
+			WindowFrame = 6,
+			MenuText = 7,
+			WindowText = 8,
+			CaptionText = 9,
+			ActiveBorder = 10,
+			InactiveBorder = 11,
+			AppWorkspace = 12,
+			HighLight = 13,
+			HighLightText = 14,
+			BtnFace = 15,
+			BtnShadow = 16,
+			GrayText = 17,
+			BtnText = 18,
+			InactiveCaptionText = 19,
+			BtnHighLight = 20,
+			DKShadow3D = 21,
+			Light3D = 22,
+			InfoText = 23,
+			InfoBk = 24,
+			ButtonAlternateFace = 25,
+			HotTracking = 26,
+			GradientActiveCaption = 27,
+			GradientInactiveCaption = 28,
+			MenuHiLight = 29,
 			/// <summary>
-			/// MenuBar holds the highest value, 31. A new colour needs a member here and a wrapper
+			/// MenuBar holds the highest value, 30 (COLOR_MENUBAR). A new colour needs a member here and a wrapper
 			/// in each of the three overload sets above.
 			/// </summary>
-			MenuBar = 31
+			MenuBar = 30
 		}
 	}
 }
