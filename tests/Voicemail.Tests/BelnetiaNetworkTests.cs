@@ -98,6 +98,23 @@ namespace Voicemail.Tests
         }
 
         [Fact]
+        public void FaxManager_BlankFaxObjects_AreBuiltWithTheirTypeHeader()
+        {
+            using (VoicemailFixture vm = new VoicemailFixture())
+            {
+                VmClient client = new VmClient(IPAddress.Loopback, vm.Port);
+                Assert.True(client.OpenSession("100", "1234"));
+                // The header's size field (first uint) counts the whole record: count and 20 six-byte ids.
+                byte[] faxes = client.FaxManager.CreateFaxes(new List<string> { "12" }).Bytes;
+                Assert.Equal(12 + 2 + 20 * 6, faxes.Length);
+                Assert.Equal((uint)faxes.Length, BitConverter.ToUInt32(faxes, 0));
+                // The blank library and fax are built and sent; the stand-in keeps no faxes and refuses.
+                Assert.Equal("Error creating fax", Assert.Throws<VmException>(() => client.FaxManager.CreateFax()).Message);
+                client.Dispose();
+            }
+        }
+
+        [Fact]
         public void VmClient_MakeCall_RingsSubscriberThenTransfersToTarget()
         {
             using (VoicemailFixture vm = new VoicemailFixture())

@@ -70,13 +70,13 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
                  _log.Debug("Entry method : FaxInfo.FaxInfo");
             }
             
-            // Type info is registered before any field is set, so the SizeInBytes it reads is
-            // computed from whatever the base and the still-null fields hold at that point.
-            InitTypeInfo();
             _faxLibInfo = new FaxLibInfo(session, rpcHelper);
             _ID = String.Empty;
             _name = String.Empty;
             _message = new Message(session, rpcHelper);
+            // Type info is registered once every field is set, as the SizeInBytes it reads
+            // serializes them all.
+            InitTypeInfo();
 
             if (_log.IsDebugEnabled)
             {
@@ -138,7 +138,8 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
             }
 
             // SizeInBytes builds the whole byte image each time it is read, so this call
-            // serializes the object.
+            // serializes the object; the header it writes first is set up before that.
+            InitTypeInfo(925206796u, 1u, 0u);
             InitTypeInfo(925206796u,
                          1u,
                          SizeInBytes);

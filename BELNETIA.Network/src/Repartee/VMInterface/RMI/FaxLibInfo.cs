@@ -61,10 +61,6 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			// constructor does not need this step.
 			if (_log.IsDebugEnabled) { _log.Debug("Entry method : FaxLibInfo.FaxLibInfo"); }
 
-				// as we are creating what the client interface calls a faxInfo, we have to
-				// setup the typeInfo
-			InitTypeInfo();
-
 				// create the entity info class that our internal methods reference
 			_entityInfo = new EntityInfo(session, rpcHelper);
 
@@ -74,6 +70,10 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 			// data has been received.
 			_coverSheet = String.Empty;
 			_voiceFilename = String.Empty;
+
+				// as we are creating what the client interface calls a faxInfo, we have to
+				// setup the typeInfo, once the fields that its size serializes are set
+			InitTypeInfo();
 
 			if (_log.IsDebugEnabled) { _log.Debug("Exit method : FaxLibInfo.FaxLibInfo"); }
 		}
@@ -137,7 +137,9 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI
 		/// <summary>Setup the FaxLibInfo's TypeInfo struct.</summary>
 		private void InitTypeInfo()
 		{
-				// uses the type code of the FaxInfo
+				// uses the type code of the FaxInfo; the header is set up before SizeInBytes
+				// serializes it
+			InitTypeInfo(902467360u, 1u, 0u);
 			InitTypeInfo(902467360u, 1u, SizeInBytes);
 		}
 

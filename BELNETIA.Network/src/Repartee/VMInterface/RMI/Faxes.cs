@@ -67,13 +67,13 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI {
 				_log.Debug("Entry method : Faxes.Faxes");
 			}
 
-			// Initialize the type information.
-			InitTypeInfo();
-
 			// Initialize the ID list to empty strings.
 			for (int i = 0; i < _faxIDs.Length; i++) {
 				_faxIDs[i] = String.Empty;
 			}
+
+			// Initialize the type information, once the IDs that its size serializes are set.
+			InitTypeInfo();
 
 			if (_log.IsDebugEnabled) {
 				_log.Debug("Exit method : Faxes.Faxes");
@@ -117,9 +117,9 @@ namespace BELNETIA.Network.Repartee.VMInterface.RMI {
 				_log.Debug("Entry method : Faxes.InitTypeInfo");
 			}
 
-			// SizeInBytes serialises the object, which needs type info; this relies on Bytes and
-			// InitTypeInfo behaving at this point, so changes to either must keep that order
-			// working.
+			// SizeInBytes serialises the object, which needs type info, so the header is set up
+			// first and then given the size.
+			InitTypeInfo(2110226458u, 1u, 0u);
 			InitTypeInfo(2110226458u, 1u, SizeInBytes);
 
 			if (_log.IsDebugEnabled) {
