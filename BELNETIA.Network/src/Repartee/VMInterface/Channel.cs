@@ -494,6 +494,7 @@ namespace BELNETIA.Network.Repartee.VMInterface
 			
 			argsStream.Write(reparteeFileHandle);
 			argsStream.Write(maxNumBytesToRead);
+			argsStream.Write(recordBufferID);
 			
 			// Unlike the other calls, this reply carries no status word. Only a null reply counts
 			// as failure.
