@@ -54,6 +54,41 @@ namespace Controls.Tests
             Assert.Equal(Color.Red.ToArgb(), other.BackgroundStyle.SolidColor.ToArgb());
         }
 
+        [Serializable]
+        public sealed class NotAnImage
+        {
+            public static bool Made;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void Deserialized(System.Runtime.Serialization.StreamingContext context)
+            {
+                Made = true;
+            }
+        }
+
+        // An image value is written with the binary formatter; reading it back makes only the
+        // types that the writer puts there.
+        [Fact]
+        public void SavedImageLoadsButAnImageValueOfAnotherTypeIsNotMade()
+        {
+            ELButton button = RedButton();
+            button.BackgroundImageStyle.Image = new Bitmap(3, 2);
+            StringWriter saved = new StringWriter();
+            button.SaveStyle(saved);
+            ELButton other = new ELButton();
+            other.LoadStyle(new StringReader(saved.ToString()));
+            Assert.Equal(new Size(3, 2), other.BackgroundImageStyle.Image.Size);
+
+            XmlDocument style = new XmlDocument();
+            style.LoadXml(saved.ToString());
+            MemoryStream foreign = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(foreign, new NotAnImage());
+            ((XmlElement)style.SelectSingleNode("//Property[@Name='BackgroundImageStyle']/Class/Property[@Name='Image']"))
+                .SetAttribute("Value", Convert.ToBase64String(foreign.ToArray()));
+            other.LoadStyle(new StringReader(style.OuterXml));
+            Assert.False(NotAnImage.Made);
+        }
+
         [Fact]
         public void StyleManagerAppliesItsStyleToTheControlsThatUseIt()
         {

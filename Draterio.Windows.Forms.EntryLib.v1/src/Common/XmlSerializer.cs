@@ -2,9 +2,11 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Reflection;
 using System.Xml;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Resources;
 using System.Globalization;
@@ -341,8 +343,25 @@ namespace Draterio.Windows.Forms.EntryLib.v1.Common
                 {
                     MemoryStream MyMemoryStream = new MemoryStream(Convert.FromBase64String(MyXmlElement.Attributes["Value"].Value));
                     BinaryFormatter MyBinaryFormatter = new BinaryFormatter();
+                    MyBinaryFormatter.Binder = new ValueBinder();
                     MyPropertyDescriptor.SetValue(MyObject, MyBinaryFormatter.Deserialize(MyMemoryStream));
                 }
+            }
+        }
+
+        /// <summary>
+        ///	Binds only the types that SerializePropertyToXml writes with the binary formatter: images and image indices.
+        /// </summary>
+        private sealed class ValueBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type MyType in new Type[] { typeof(int), typeof(Bitmap), typeof(Metafile) })
+                {
+                    if (MyType.FullName == typeName)
+                        return MyType;
+                }
+                throw new SerializationException("A style value of type " + typeName + " is not read.");
             }
         }
 	}
