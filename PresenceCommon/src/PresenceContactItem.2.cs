@@ -781,27 +781,30 @@ namespace PresenceCommon
         /// <summary>
         /// Removes the first queued event whose UniqueID matches, ignoring case, or whose ForeignID
         /// matches when the given item has one. An empty ForeignID never matches on ForeignID
-        /// alone. Returns false when nothing matched. This runs without taking _FutureSync.
+        /// alone. Returns false when nothing matched. The scan runs under _FutureSync.
         /// </summary>
         public bool RemoveScheduledEvent(PresenceScheduleItem item)
         {
             PresenceScheduleItem thisItem;
             bool rc = false;
             int ptr;
-            for (ptr = 0; ptr <= _FutureEvents.Count - 1; ptr++)
+            lock (_FutureSync)
             {
-                thisItem = (PresenceScheduleItem)_FutureEvents[ptr];
-                if (string.Compare(thisItem.UniqueID, item.UniqueID, true) == 0)
+                for (ptr = 0; ptr <= _FutureEvents.Count - 1; ptr++)
                 {
-                    _FutureEvents.RemoveAt(ptr);
-                    rc = true;
-                    break;
-                }
-                else if (!string.IsNullOrEmpty(item.ForeignID) && string.Compare(thisItem.ForeignID, item.ForeignID, true) == 0)
-                {
-                    _FutureEvents.RemoveAt(ptr);
-                    rc = true;
-                    break;
+                    thisItem = (PresenceScheduleItem)_FutureEvents[ptr];
+                    if (string.Compare(thisItem.UniqueID, item.UniqueID, true) == 0)
+                    {
+                        _FutureEvents.RemoveAt(ptr);
+                        rc = true;
+                        break;
+                    }
+                    else if (!string.IsNullOrEmpty(item.ForeignID) && string.Compare(thisItem.ForeignID, item.ForeignID, true) == 0)
+                    {
+                        _FutureEvents.RemoveAt(ptr);
+                        rc = true;
+                        break;
+                    }
                 }
             }
 
@@ -1119,20 +1122,23 @@ namespace PresenceCommon
             }
             else
             {
-                for (ptr = 0; ptr <= _FutureEvents.Count - 1; ptr++)
+                lock (_FutureSync)
                 {
-                    thisItem = (PresenceScheduleItem)_FutureEvents[ptr];
-                    if (string.Compare(thisItem.UniqueID, item.UniqueID, true) == 0)
+                    for (ptr = 0; ptr <= _FutureEvents.Count - 1; ptr++)
                     {
-                        _FutureEvents.RemoveAt(ptr);
-                        rc = true;
-                        break;
-                    }
-                    else if (!string.IsNullOrEmpty(item.ForeignID) && string.Compare(thisItem.ForeignID, item.ForeignID, true) == 0)
-                    {
-                        _FutureEvents.RemoveAt(ptr);
-                        rc = true;
-                        break;
+                        thisItem = (PresenceScheduleItem)_FutureEvents[ptr];
+                        if (string.Compare(thisItem.UniqueID, item.UniqueID, true) == 0)
+                        {
+                            _FutureEvents.RemoveAt(ptr);
+                            rc = true;
+                            break;
+                        }
+                        else if (!string.IsNullOrEmpty(item.ForeignID) && string.Compare(thisItem.ForeignID, item.ForeignID, true) == 0)
+                        {
+                            _FutureEvents.RemoveAt(ptr);
+                            rc = true;
+                            break;
+                        }
                     }
                 }
                 AddScheduledEvent(item);

@@ -185,8 +185,8 @@ namespace PresenceCommon
         private static string DefaultSupervisorName = Constants.Strings.GetString("PresenceSupervisor");
 
         /// <summary>
-        /// Sorted by StartTime with the earliest at index 0. Adding, applying and peeking take
-        /// _FutureSync.
+        /// Sorted by StartTime with the earliest at index 0. Adding, removing, applying and peeking
+        /// take _FutureSync.
         /// </summary>
         private ArrayList _FutureEvents;
 
@@ -987,22 +987,25 @@ namespace PresenceCommon
             bool retValue = false;
             int i;
             PresenceScheduleItem ps;
-            for (i = 0; i <= _FutureEvents.Count - 1; i++)
+            lock (_FutureSync)
             {
-                ps = (PresenceScheduleItem)_FutureEvents[i];
-                if (string.Compare(ps.UniqueID, item.UniqueID, true) == 0)
+                for (i = 0; i <= _FutureEvents.Count - 1; i++)
                 {
-                    _FutureEvents.RemoveAt(i);
-                    retValue = true;
-                    break;
-                }
-                if (!string.IsNullOrEmpty(item.ForeignID))
-                {
-                    if (string.Compare(ps.ForeignID, item.ForeignID, true) == 0)
+                    ps = (PresenceScheduleItem)_FutureEvents[i];
+                    if (string.Compare(ps.UniqueID, item.UniqueID, true) == 0)
                     {
                         _FutureEvents.RemoveAt(i);
                         retValue = true;
                         break;
+                    }
+                    if (!string.IsNullOrEmpty(item.ForeignID))
+                    {
+                        if (string.Compare(ps.ForeignID, item.ForeignID, true) == 0)
+                        {
+                            _FutureEvents.RemoveAt(i);
+                            retValue = true;
+                            break;
+                        }
                     }
                 }
             }
@@ -1282,28 +1285,31 @@ namespace PresenceCommon
             // not me, look in the queue!
             else
             {
-                // The bound is taken once. The loop stops right after a removal, so the shortened
-                // list is never indexed past its end.
-                lastIndex = _FutureEvents.Count - 1;
-
-                for (i = 0; i <= lastIndex; i++)
+                lock (_FutureSync)
                 {
-                    ps = (PresenceScheduleItem)_FutureEvents[i];
+                    // The bound is taken once. The loop stops right after a removal, so the
+                    // shortened list is never indexed past its end.
+                    lastIndex = _FutureEvents.Count - 1;
 
-                    if (string.Compare(ps.UniqueID, item.UniqueID, true) == 0)
+                    for (i = 0; i <= lastIndex; i++)
                     {
-                        _FutureEvents.RemoveAt(i);
-                        retValue = true;
-                        break;
-                    }
+                        ps = (PresenceScheduleItem)_FutureEvents[i];
 
-                    if (!string.IsNullOrEmpty(item.ForeignID))
-                    {
-                        if (string.Compare(ps.ForeignID, item.ForeignID, true) == 0)
+                        if (string.Compare(ps.UniqueID, item.UniqueID, true) == 0)
                         {
                             _FutureEvents.RemoveAt(i);
                             retValue = true;
                             break;
+                        }
+
+                        if (!string.IsNullOrEmpty(item.ForeignID))
+                        {
+                            if (string.Compare(ps.ForeignID, item.ForeignID, true) == 0)
+                            {
+                                _FutureEvents.RemoveAt(i);
+                                retValue = true;
+                                break;
+                            }
                         }
                     }
                 }
