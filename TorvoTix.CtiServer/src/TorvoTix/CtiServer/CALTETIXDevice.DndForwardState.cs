@@ -377,14 +377,14 @@ namespace TorvoTix.CtiServer
                         if (m_fwdSettings.ForwardType == UcForwardState.ForwardAll)
                         {
                             m_fwdState = ForwardStates.On;
-                            immediate = status.ForwardDestination;
-                            m_fwdDest = status.ForwardDestination;
-                            log("CheckDndForward: Set forward on with dest " + status.ForwardDestination);
+                            immediate = m_fwdSettings.InternalDestination;
+                            m_fwdDest = m_fwdSettings.InternalDestination;
+                            log("CheckDndForward: Set forward on with dest " + m_fwdSettings.InternalDestination);
                         }
-                        else if (status.ForwardState == UcForwardState.ForwardBusy)
+                        else if (m_fwdSettings.ForwardType == UcForwardState.ForwardBusy)
                         {
                             m_fwdState = ForwardStates.On;
-                            m_fwdDest = status.ForwardDestination;
+                            m_fwdDest = m_fwdSettings.InternalDestination;
                         }
                         else
                             m_fwdState = ForwardStates.Off;
