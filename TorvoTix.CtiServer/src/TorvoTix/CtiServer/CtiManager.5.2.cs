@@ -480,13 +480,11 @@ namespace TorvoTix.CtiServer
                     int rc;
                     lock (om)
                     {
+                        omPending = true;
                         rc = om.GetServiceCodes();
                         log("LoadOM:  GetServiceCodes return = " + rc);
                         if (rc == 1)
                         {
-                            // Set after GetServiceCodes returns; a fast callback that clears it
-                            // before this line would make the wait run for the full 60 s.
-                            omPending = true;
                             tries = 600;
                             // 600 x 100 ms = 60 seconds for service codes, and again for text
                             // messages.
@@ -498,8 +496,8 @@ namespace TorvoTix.CtiServer
                             else
                             {
                                 // The feature names are stored in the caller, queue a text message query...
-                                om.GetTextMessages();
                                 omPending = true;
+                                om.GetTextMessages();
                                 tries = 600;
                                 while (omPending && tries > 0) { Thread.Sleep(100); tries--; }
                                 retVal = true;

@@ -759,13 +759,13 @@ namespace TorvoTix.CtiServer
 
           lock (om)
             {
+            omPending = true;
             int loadResult = om.GetServiceCodes();
             log("LoadOM:  GetServiceCodes return = " + loadResult.ToString());
             if (loadResult == 1)
               {
               // Text messages are requested only after the service-code reply arrives. Each reply
               // gets up to 600 x 100 ms = 60 s.
-              omPending = true;
               int count = 600;
               while (omPending && (count > 0))
                 {
@@ -779,8 +779,8 @@ namespace TorvoTix.CtiServer
                 }
               else
                 {
-                om.GetTextMessages();
                 omPending = true;
+                om.GetTextMessages();
                 count = 600;
                 while (omPending && (count > 0))
                   {
