@@ -344,12 +344,12 @@ namespace TorvoTix.CtiServer
             else if (m_sipOnly)
             {
                 Log("SipOnly Drop via keypress");
-                // A SIP-only line hangs up with keypresses. BTN_REDIAL is pressed when the phone
+                // A SIP-only line hangs up with keypresses. The hook goes on when the phone
                 // is off hook on a hookable handset, and the speaker button is pressed if the
                 // speaker is in use.
                 if (m_canHook && m_offhook)
                 {
-                    KeyPress(ButtonIds.BTN_REDIAL);
+                    KeyPress(ButtonIds.HookOn);
                 }
                 if (m_speakerOffhook)
                 {
