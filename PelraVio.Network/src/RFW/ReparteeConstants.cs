@@ -21,6 +21,7 @@ namespace PelraVio.Network.RFW
     {
         public const ushort OpenRciSession = 200;
         public const ushort CloseRciSession = 201;
+        public const ushort ServerNotify = 202;
         public const ushort OpenBoxLink = 203;
         public const ushort CloseBoxLink = 204;
         public const ushort GetUserInfo = 209;

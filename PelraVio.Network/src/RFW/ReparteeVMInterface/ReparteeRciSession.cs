@@ -512,7 +512,7 @@ namespace PelraVio.Network.RFW.ReparteeVMInterface
 
             RpcBytestream argsStream = ReparteeStreamUtils.CreateSessionArgsStream(this);
             argsStream.Write(_NotificationId);
-            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(ReparteeFunctionId.GetUserInfo, argsStream);
+            RpcBytestream returnStream = _rpcHelper.CallRemoteProcedure(ReparteeFunctionId.ServerNotify, argsStream);
             short returnValue = ReparteeStreamUtils.GetReturnValueFrom(returnStream);
             if (returnValue != ReparteeReturnCode.Ok)
             {
