@@ -1580,7 +1580,7 @@ namespace CtiConsole
 			//
 			this.AutoScaleDimensions = new System.Drawing.SizeF (6.0f, 13.0f);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size (761, 396);
+			this.ClientSize = new System.Drawing.Size (990, 396);
 			this.Controls.Add (this.label3);
 			this.Controls.Add (this.btnDefault);
 			this.Controls.Add (this.btnCancel);

@@ -63,5 +63,17 @@ namespace Views.Tests
                     Assert.Equal(chosen.ToArgb(), ((UserSettings)new XmlSerializer(typeof(UserSettings)).Deserialize(r)).GradientStart);
             }
         }
+
+        [Fact]
+        public void GradientAngleChoicesLieInsideTheDialog()
+        {
+            using (frmColor dlg = new frmColor())
+            {
+                dlg.Show();
+                Application.DoEvents();
+                Control angles = dlg.Controls.Find("rbBackward", true)[0].Parent;
+                Assert.True(dlg.ClientRectangle.Contains(angles.Bounds), angles.Bounds + " lies outside " + dlg.ClientRectangle);
+            }
+        }
     }
 }
