@@ -82,5 +82,23 @@ namespace ElriNia.Tests
 				Assert.All(data, b => Assert.Equal(0x80, b));   // the stand-in's silence
 			}
 		}
+
+		[Fact]
+		public void WaveRecorderRecordsAgainAfterClose()
+		{
+			var recorder = new WaveRecorder(0);
+			recorder.Stop(recorder.Record(file));
+			recorder.Close();
+
+			RecordingSession session = recorder.Record(file + "2");
+			Assert.NotNull(session);
+			Thread.Sleep(500);
+			recorder.Stop(session);
+			for (int i = 0; i < 50 && session.WaveFile.CanWrite; i++) Thread.Sleep(100);
+			recorder.Close();
+			using (var wave = new WaveStream(file + "2"))
+				Assert.InRange(wave.Length, 3600, 8000);
+			File.Delete(file + "2");
+		}
 	}
 }

@@ -163,6 +163,7 @@ namespace WaveLib
                             m_CurrentBuffer.Record();
                         }
 
+                        m_Finished = false;
                         m_Thread = new Thread(new ThreadStart(ThreadProc));
                         m_Thread.Start();
                         m_open = true;
@@ -330,6 +331,7 @@ namespace WaveLib
                     {
                         m_Thread = null;
                         m_WaveIn = IntPtr.Zero;
+                        m_open = false;
                     }
                 }
             }
