@@ -980,13 +980,13 @@ namespace CtiPhone
                         {
                             clientSink = new System.Runtime.Remoting.Channels.SoapClientFormatterSinkProvider();
                             serverSink = new System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider();
-                            ((System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider)serverSink).TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+                            ((System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider)serverSink).TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                         }
                         else
                         {
                             clientSink = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
                             serverSink = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
-                            ((System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider)serverSink).TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+                            ((System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider)serverSink).TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                         }
 
                         System.Collections.IDictionary props =

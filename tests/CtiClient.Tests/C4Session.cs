@@ -112,8 +112,8 @@ namespace CtiClient.Tests
 
         private static TcpChannel clientChannel;
 
-        /// <summary>A remoting channel on 127.0.0.1 on a free port, binary and TypeFilterLevel.Full as the programs' hosts make it.</summary>
-        internal static TcpChannel NewChannel(string name)
+        /// <summary>A remoting channel on 127.0.0.1 on a free port, binary and with the type filter level that the program's host gives it (Full for Shared Services, Low for the client's InitSvc).</summary>
+        internal static TcpChannel NewChannel(string name, TypeFilterLevel level = TypeFilterLevel.Full)
         {
             System.Collections.Hashtable props = new System.Collections.Hashtable();
             props["name"] = name;
@@ -121,7 +121,7 @@ namespace CtiClient.Tests
             props["bindTo"] = "127.0.0.1";
             props["machineName"] = "127.0.0.1";
             BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider();
-            server.TypeFilterLevel = TypeFilterLevel.Full;
+            server.TypeFilterLevel = level;
             return new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server);
         }
 
@@ -133,7 +133,7 @@ namespace CtiClient.Tests
             {
                 if (ChannelServices.GetChannel("CtiClient") != null)
                     ChannelServices.UnregisterChannel(clientChannel);
-                clientChannel = NewChannel("CtiClient");
+                clientChannel = NewChannel("CtiClient", TypeFilterLevel.Low);
                 ChannelServices.RegisterChannel(clientChannel, false);
             }
             return new Uri(clientChannel.GetUrlsForUri("x")[0]).Port;

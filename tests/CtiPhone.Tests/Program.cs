@@ -112,6 +112,7 @@ namespace CtiPhone.Tests
             {
                 case "wizard": Wizard(); break;
                 case "handoff": Handoff(); break;
+                case "port": Port(); break;
                 case "trial": Trial(int.Parse(args[2])); break;
                 case "call": Call(); break;
             }
@@ -153,6 +154,29 @@ namespace CtiPhone.Tests
             Print("signalled", RmtMgr.Signal.WaitOne(30000) && RmtMgr.StartGui);
             Print("secondReturned", second.Join(10000));
         }
+
+        /// <summary>
+        /// The remoting port that InitSvc opens, called as the Outlook add-in calls it: a plain call
+        /// is answered; an object reference sent to it, here a handler for CtiManager's user
+        /// events, is refused.
+        /// </summary>
+        private static void Port()
+        {
+            Call<bool>("InitSvc");
+            ICtiManager manager = (ICtiManager)Activator.GetObject(typeof(ICtiManager), "tcp://localhost:" + Get<int>("localPort") + "/CtiManager");
+            Print("version", manager.GetVersion() != null);
+            try
+            {
+                manager.OnCtiUserAdded += UserAdded;
+                Print("handler", "taken");
+            }
+            catch (Exception e)
+            {
+                Print("handler", e.GetType().Name);
+            }
+        }
+
+        private static void UserAdded(CtiUser user) { }
 
         /// <summary>Startup.Initialize in trial mode, after the given number of earlier starts.</summary>
         private static void Trial(int earlierStarts)

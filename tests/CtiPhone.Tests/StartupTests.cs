@@ -79,6 +79,14 @@ namespace CtiPhone.Tests
         }
 
         [Fact]
+        public void ThePhonesRemotingPortAnswersPlainCallsAndRefusesObjectReferences()
+        {
+            Dictionary<string, string> r = Run("port");
+            Assert.Equal("True", r["version"]);
+            Assert.Equal("SecurityException", r["handler"]);
+        }
+
+        [Fact]
         public void CallsThroughTheAssistantAreDialledHeldDroppedAnsweredAndTransferred()
         {
             Dictionary<string, string> r = Run("call");

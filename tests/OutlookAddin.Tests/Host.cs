@@ -53,7 +53,7 @@ namespace OutlookAddin.Tests
             props["bindTo"] = "127.0.0.1";
             props["name"] = "CtiPhone";
             BinaryServerFormatterSinkProvider srv = new BinaryServerFormatterSinkProvider();
-            srv.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+            srv.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
             ChannelServices.RegisterChannel(new TcpChannel(props, new BinaryClientFormatterSinkProvider(), srv), false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(RmtMgr), "RmtMgr", WellKnownObjectMode.Singleton);
             CtiManager manager = new CtiManager();
