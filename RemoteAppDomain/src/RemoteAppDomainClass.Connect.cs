@@ -22,7 +22,7 @@ namespace RemoteAppDomain
             {
                 SoapClientFormatterSinkProvider clientProv = new SoapClientFormatterSinkProvider();
                 SoapServerFormatterSinkProvider serverProv = new SoapServerFormatterSinkProvider();
-                serverProv.TypeFilterLevel = TypeFilterLevel.Full;
+                serverProv.TypeFilterLevel = TypeFilterLevel.Low;
                 Hashtable channelProperties = new Hashtable();
                 channelProperties["port"] = Convert.ToString(0);
                 // Port number to listen (0 is default)
