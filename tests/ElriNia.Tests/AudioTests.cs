@@ -87,10 +87,12 @@ namespace ElriNia.Tests
 		public void WaveRecorderRecordsAgainAfterClose()
 		{
 			var recorder = new WaveRecorder(0);
-			recorder.Stop(recorder.Record(file));
+			RecordingSession session = recorder.Record(file);
+			recorder.Stop(session);
+			for (int i = 0; i < 50 && session.WaveFile.CanWrite; i++) Thread.Sleep(100);
 			recorder.Close();
 
-			RecordingSession session = recorder.Record(file + "2");
+			session = recorder.Record(file + "2");
 			Assert.NotNull(session);
 			Thread.Sleep(500);
 			recorder.Stop(session);
