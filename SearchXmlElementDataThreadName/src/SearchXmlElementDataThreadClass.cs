@@ -326,8 +326,8 @@ namespace SearchXmlElementDataThreadName
 
 		/// <summary>
 		/// Returns 0 when Select throws on a bad pattern, such as a "*" in the middle, and 1
-		/// otherwise. No caller reads the value. This is the only item search that catches that
-		/// exception; in the others it propagates out of SearchXMLEngine.
+		/// otherwise. No caller reads the value. The other item searches return on that exception
+		/// too, so a bad pattern finds nothing and the search still reports its finish.
 		/// </summary>
 		private Int64 SearchPersonNameItem()
 		{
@@ -515,7 +515,8 @@ namespace SearchXmlElementDataThreadName
 				RowFilter="AddressCode_Text = '"+EscapeFilterValue(searchString)+"'";
 			}
 
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 			if(dataRows!=null)
 			{
 				foreach(DataRow desiredInformationFragment in dataRows)
@@ -580,7 +581,8 @@ namespace SearchXmlElementDataThreadName
 			{
 				RowFilter="FullAddress_Text = '"+EscapeFilterValue(searchString)+"'";
 			}
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 
 			if(dataRows!=null)
 			{
@@ -725,7 +727,8 @@ namespace SearchXmlElementDataThreadName
 			}
 
 			// A filter of "" makes Select return all rows.
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 
 			if(dataRows!=null)
 			{
@@ -832,7 +835,8 @@ namespace SearchXmlElementDataThreadName
 				RowFilter="PhoneItem_Text = '"+EscapeFilterValue(searchString)+"'";
 			}
 
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 
 			if(dataRows!=null)
 			{
@@ -927,7 +931,8 @@ namespace SearchXmlElementDataThreadName
 				RowFilter="EmailItem_Text = '"+EscapeFilterValue(searchString)+"'";
 			}
 
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 			if(dataRows!=null)
 			{
 				foreach(DataRow desiredInformationFragment in dataRows)
@@ -1033,7 +1038,8 @@ namespace SearchXmlElementDataThreadName
 				RowFilter="ExtensionItem_Text = '"+EscapeFilterValue(searchString)+"'";
 			}
 
-			DataRow[] dataRows=currentTable.Select(RowFilter);
+			DataRow[] dataRows;
+			try{dataRows=currentTable.Select(RowFilter);}catch{return;}
 			if(dataRows!=null)
 			{
 				foreach(DataRow desiredInformationFragment in dataRows)

@@ -62,7 +62,7 @@ public class XmlSubsetTests : IDisposable
     }
 
     // Search: exact and wildcard text, element groups (name, phone, extension), and an element
-    // outside every group, which finds nothing.
+    // outside every group or a "*" inside the text, which find nothing.
     [Fact]
     public void Search_MatchesTheChosenElement()
     {
@@ -76,6 +76,7 @@ public class XmlSubsetTests : IDisposable
         Assert.StartsWith("2:", Assert.Single(Collect(true, "NickName", "jiro")));
         Assert.Empty(Collect(true, "CallingPartyName1", "jiro"));
         Assert.Empty(Collect(true, "NoSuchElement", "Taro"));
+        Assert.Empty(Collect(true, "Phone1", "1*1"));
     }
 
     // A contact with two Phone groups keeps both home numbers; a search sends each contact once,
