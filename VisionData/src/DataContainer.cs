@@ -710,6 +710,10 @@ namespace Vision.Data
 				// none was set.
 				if(col.Caption!=null)
 					writer.WriteAttributeString(CAPTION, col.Caption);
+				// Read back by DeserializeColumns; a column without a default writes none.
+				writer.WriteAttributeString("Type", col.DataType.ToString());
+				if(col.DefaultValue!=DBNull.Value)
+					writer.WriteAttributeString("DefaultValue", Convert.ToString(col.DefaultValue));
 				if(col.ExtendedProperties.Count>0)
 				{
 					foreach(object key in col.ExtendedProperties.Keys)

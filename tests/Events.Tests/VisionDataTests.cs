@@ -65,6 +65,7 @@ public class VisionDataTests
         t.Columns.Add("Queue", typeof(string));
         t.Columns.Add("Waiting", typeof(int));
         t.Columns["Waiting"].Caption = "Calls Waiting";
+        t.Columns["Waiting"].DefaultValue = -1;
         t.Rows.Add("Sales", 4);
         t.Rows.Add("Support", 0);
 
@@ -79,6 +80,8 @@ public class VisionDataTests
         Assert.Equal("Support", rt.Rows[1]["Queue"]);
         Assert.Equal("4", rt.Rows[0]["Waiting"].ToString());
         Assert.Equal("Calls Waiting", rt.Columns["Waiting"].Caption);
+        Assert.Equal(typeof(int), rt.Columns["Waiting"].DataType);
+        Assert.Equal(-1, rt.Columns["Waiting"].DefaultValue);
     }
 
     [Fact]
