@@ -160,7 +160,7 @@ namespace Vision.Data
 					// If there exists another  DisplayMessage.
 					else if(reader.Name.Equals("DisplayMessage"))
 					{
-						DeserializeMessage(reader, owner.MessagePool);
+						DeserializeMessage(reader, owner == null ? null : owner.MessagePool);
 					}
 					else
 					{
