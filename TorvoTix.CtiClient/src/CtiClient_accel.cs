@@ -290,6 +290,7 @@ namespace TorvoTix.CtiClient
                         parent = null;
                         for (int i=1; i<entry.CallCount; ++i)
                         {
+                            parent = entry.getCallAt(i);
                             if (!parent.IsChildCall)
                             {
                                 call = parent;

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using System.Windows.Forms;
 using CtiClientCommon;
 using ElriNia;
 using TorvoTix.Directory;
@@ -118,6 +122,45 @@ namespace CtiClient.Tests
             Client client = NewClient(out bob);
             Call(client, "CallStateChange", Inbound("1234", CallStates.Idle));
             Assert.Empty(client.CallEntries);
+        }
+
+        /// <summary>A phone device that only notes the calls made on it.</summary>
+        private class NotedDevice : RealProxy
+        {
+            public readonly List<string> Calls = new List<string>();
+
+            public NotedDevice() : base(typeof(SelteLioDevice)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                lock (Calls) Calls.Add(call.MethodName + "(" + string.Join(",", call.Args) + ")");
+                return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void ClickOnRowLedByChildCallUnholdsTheParentCall()
+        {
+            ContactItem bob;
+            Client client = NewClient(out bob);
+            Call(client, "SetupPanels");
+            NotedDevice device = new NotedDevice();
+            Set(client, "m_device", device.GetTransparentProxy());
+            client.MainForm = new Form();
+            CallDescriptor child = Inbound("1234", CallStates.OnHold);
+            child.IsChildCall = true;
+            CallDescriptor parent = Inbound("1234", CallStates.OnHold);
+            CallTableEntry entry = new CallTableEntry(client, child);
+            entry.addCall(parent);
+
+            client.ProcessEntryClick(entry);
+
+            string unhold = "unhold(" + parent.Handle + ")";
+            for (int i = 0; i < 100 && !device.Calls.Contains(unhold); i++)
+                Thread.Sleep(50);
+            lock (device.Calls) Assert.Equal(new[] { unhold }, device.Calls);
+            client.MainForm.Dispose();
         }
 
         [Fact]
