@@ -960,12 +960,12 @@ namespace TorvoTix.CtiClient
                     // info is the object held in m_users, so the assignments below change the
                     // cached user even if the server write later fails.
                     info = temp;
-                    // The setting is taken by list position and only outside info-only mode. In
-                    // info-only mode settingInfo stays null, and the remapped idx is always 2 to
-                    // 5, so case 0 is never reached.
-                    if (idx < m_userSettings.Count && !m_infoOnly)
+                    // The setting is taken by the user's Index, as on load, and only outside
+                    // info-only mode. In info-only mode settingInfo stays null, and the remapped
+                    // idx is always 2 to 5, so case 0 is never reached.
+                    if (temp.Index < m_userSettings.Count && !m_infoOnly)
                     {
-                        settingInfo = m_userSettings[idx];
+                        settingInfo = m_userSettings[temp.Index];
                     }
                     break;
                 }

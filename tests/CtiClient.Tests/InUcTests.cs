@@ -128,5 +128,25 @@ namespace CtiClient.Tests
                     done();
             }
         }
+
+        [Fact]
+        public void SoftphoneNumberEditedInTheDirectoryGoesToItsOwnUsersSetting()
+        {
+            // Bob, the PBX's only UC user, sits at its index 1; the settings hold index 0 (another extension's) and 1.
+            PbxDatabase db = new PbxDatabase(null);
+            db.Process("<put><mb mb='2057'><i i='1'><k k='0'>bob</k><k k='2'>Lane</k><k k='3'>Bob</k><k k='40'>102</k></i></mb>"
+                + "<mb mb='2059'><i i='0'><k k='0'>100</k><k k='4'>100</k><k k='5'>200</k></i><i i='1'><k k='0'>102</k><k k='4'>102</k><k k='5'>202</k></i></mb></put>");
+            using (PbxXmlServer pbx = new PbxXmlServer(0, "PBX_USER_PLACEHOLDER", "PBX_PASSWORD_PLACEHOLDER", db))
+            {
+                ContactDirInUc dir = (ContactDirInUc)new InUcHandler("127.0.0.1", pbx.Port, null, new Client(null) { UcInfoOnly = false }).Directory;
+                TorvoTix.Directory.ContactItem bob = dir.GetEntries()[0];
+                Assert.Equal("202", bob.AlternateNumbers[0].Number); // the Softphone number, from Bob's own setting
+                bob.AlternateNumbers[0].Number = "302";
+
+                dir.UpdateEntry(bob);
+
+                Assert.Equal(new[] { "200", "302" }, new XmlProWrapper("127.0.0.1", pbx.Port).GetUserSettings().Select(u => u.SoftphoneExt));
+            }
+        }
     }
 }
