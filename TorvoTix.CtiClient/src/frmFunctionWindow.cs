@@ -2778,10 +2778,10 @@ namespace TorvoTix.CtiClient
 
                     switch (state)
                     {
-                        case DeviceStates.Ringing: intImage = 1; break;
-                        case DeviceStates.OnHold: intImage = 2; break;
-                        case DeviceStates.Forward: intImage = 3; break;
-                        case DeviceStates.Dnd: intImage = 4; break;
+                        case DeviceStates.Busy: intImage = 1; break;
+                        case DeviceStates.Ringing: intImage = 2; break;
+                        case DeviceStates.Dnd: intImage = 3; break;
+                        case DeviceStates.Forward: intImage = 4; break;
                         default: intImage = 0; break;
                     }
                     btn.Image = (System.Drawing.Image)blfImages[intImage];

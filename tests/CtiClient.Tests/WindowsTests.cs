@@ -104,6 +104,51 @@ namespace CtiClient.Tests
             }
         }
 
+        /// <summary>The client's function window with one company-directory key, for 102, as LoadPreferences and ToggleCustomWindow set it up.</summary>
+        private static LinkLabel DirectoryKeyFor102(TorvoTix.CtiClient.CtiClient client)
+        {
+            Set(client, "m_manager", new CtiManager());
+            Set(client, "m_devList", client.GetDevices());
+            DirectoryService dirs = new DirectoryService();
+            ContactDirectory company = dirs.FetchDirectory("c4-" + System.Guid.NewGuid().ToString("N"));
+            Set(client, "m_companyDir", company);
+            Set(client, "m_contactDir", dirs.FetchDirectory("External"));
+            Set(client, "m_privateDir", dirs.FetchDirectory("c4-" + System.Guid.NewGuid().ToString("N")));
+            ContactItem bob = new ContactItem(new FullName("Bob", "Lane"), "102");
+            company.AddEntry(bob);
+            client.CurSettings.CustomWindowSettings.Reset();
+            client.CurSettings.CustomWindowSettings.Paged = true;
+            client.CurSettings.CustomWindowSettings.AddFunction(new CustomFunction
+            {
+                Group = 1, TypeName = Constants.Strings.GetString("Directory"), ContactID = bob.UniqueID, KeyText = "Bob"
+            });
+            client.ToggleCustomWindow();
+            return All(Get<frmFunctionWindow>(client, "m_CustomWindow")).OfType<LinkLabel>().Single(l => l.Text.Contains("Bob"));
+        }
+
+        [Fact]
+        public void FunctionWindowKeyShowsItsExtensionRinging()
+        {
+            StartServer("101,102");
+            SelteLioDevice b = Dev("102");
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("101"), main);
+                Set(client, "m_dirListener", new DirectoryListener());
+                // The server's state events of 102, handed to the client as its event monitor hands them.
+                b.StateChanged += (DeviceStateChangeEvent)System.Delegate.CreateDelegate(typeof(DeviceStateChangeEvent), client, "DeviceChange");
+                LinkLabel key = DirectoryKeyFor102(client);
+                System.Collections.ArrayList images = Get<System.Collections.ArrayList>(key.FindForm(), "blfImages"); // idle, busy, ringing, dnd, forward
+                Assert.Same(images[0], key.Image);
+
+                client.InitiateDial("102");
+
+                Assert.True(WaitFor(() => key.Image == images[2]), "102's key shows the ringing image");
+                client.HandleDrop();
+                key.FindForm().Close();
+            }
+        }
+
         [Fact]
         public void VideoWindowOpensAndLeavesNoPanelWithoutAVideoEngine()
         {
