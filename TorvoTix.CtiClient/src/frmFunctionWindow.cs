@@ -2045,7 +2045,7 @@ namespace TorvoTix.CtiClient
         }
 
         /// <summary>
-        /// With no active call, the number is dialled. During a call, a key whose picture is the
+        /// With no active call, the number is dialled. During a call, a key whose label shows the
         /// busy image gets the configured double-click action: camp, voice mail transfer when voice
         /// mail is enabled, or voice over. Any other key transfers the call, passing
         /// OneTouchTransfer along.
@@ -2062,7 +2062,7 @@ namespace TorvoTix.CtiClient
                 {
                     // The test compares by reference against the busy image cached by LoadImages,
                     // so only that exact object matches, not another image with the same pixels.
-                    if (lblx.pic.Image.Equals((System.Drawing.Image)this.blfImages[1]))
+                    if (lblx.llbl.Image == (System.Drawing.Image)this.blfImages[1])
                     {
                         switch (m_client.DoubleClickBehavior)
                         {

@@ -127,6 +127,32 @@ namespace CtiClient.Tests
         }
 
         [Fact]
+        public void FunctionWindowKeyTransfersTheActiveCallToItsContact()
+        {
+            StartServer("101,102,103");
+            SelteLioDevice b = Dev("102"), c = Dev("103");
+            bool bRings = false, cRings = false;
+            b.CallStateChange += d => { if (d.State == CallStates.Offering) bRings = true; };
+            c.CallStateChange += d => { if (d.State == CallStates.Offering) cRings = true; };
+            using (Form main = new Form())
+            {
+                var client = ClientWithWindow(Dev("101"), main);
+                LinkLabel key = DirectoryKeyFor102(client);
+                client.InitiateDial("103");
+                Assert.True(WaitFor(() => cRings));
+                c.answer();
+                Assert.True(WaitFor(() => client.CallEntries.Count == 1 && client.CallEntries[0].FirstCall.State == CallStates.Connected));
+
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(key, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+
+                Assert.True(WaitFor(() => bRings), "the key transfers the call to 102");
+                client.HandleDrop();
+                key.FindForm().Close();
+            }
+        }
+
+        [Fact]
         public void FunctionWindowKeyShowsItsExtensionRinging()
         {
             StartServer("101,102");
