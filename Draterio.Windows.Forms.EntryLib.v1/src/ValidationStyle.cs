@@ -661,7 +661,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 		/// </summary>
 		private void PropertyChanged(object sender, System.EventArgs e)
 		{
-			TextBox_TextChanged(sender, e);
+			TextBox_TextChanged(TextBox, e);
 			try
 			{
 				// Formatting can fail when the new rules do not fit the stored value, so the
