@@ -700,11 +700,12 @@ namespace Uninstaller
 
         private int VersionStringToNumber(string input)
         {
-            int digitCount;
+            int partCount;
             int functionReturnValue;
             int sum = 0;
+            int part = 0;
             int sign = 1;
-            digitCount = 0;
+            partCount = 0;
             try
             {
                 int i = 0;
@@ -716,20 +717,28 @@ namespace Uninstaller
                         i = i + 1;
                     }
                 }
-                while (i < input.Length && digitCount < 3)
+                // The first three parts take three decimal places each, so 6.10 follows 6.2.
+                while (i < input.Length && partCount < 3)
                 {
                     if (char.IsDigit(input[i]))
                     {
-                        sum = sum * 10;
-                        sum = sum + (int)Conversion.Val(input[i]);
+                        part = part * 10;
+                        part = part + (int)Conversion.Val(input[i]);
                     }
                     else if (string.Compare(Conversions.ToString(input[i]), ".") != 0)
                     {
                         return 0;
                     }
                     i = i + 1;
-                    digitCount = digitCount + 1;
+                    if (i == input.Length || input[i - 1] == '.')
+                    {
+                        sum = sum * 1000 + part;
+                        part = 0;
+                        partCount = partCount + 1;
+                    }
                 }
+                for (; partCount < 3; partCount++)
+                    sum = sum * 1000;
             }
             catch (Exception ex)
             {

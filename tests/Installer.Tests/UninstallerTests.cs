@@ -70,6 +70,16 @@ public class UninstallerTests : IDisposable
     }
 
     [Fact]
+    public void RunLeavesAnInstallWhoseTwoDigitMinorVersionIsNewer()
+    {
+        Entry("6.10", @"C:\Program Files\Test App\");
+        var u = new Uninstaller.Uninstaller();
+
+        Assert.Equal(Errors.E_NEWER_VERSION, u.run(App, "6.2", true));
+        Assert.False(File.Exists(MsiArgs));
+    }
+
+    [Fact]
     public void RunFindsTheInstallFolderOfTheComponentsUnderThePackedProductCode()
     {
         Entry("1.5", "");
