@@ -332,9 +332,7 @@ namespace AcdCommon
 						{
 							if (grp.CAR == null)
 								grp.CAR = this.m_factory.CreateCAR();
-							// The two-argument GetAttribute looks the attribute up by namespace
-							// URI (here the current CAR DN), not by default value.
-							s = reader.GetAttribute("DN", grp.CAR.DN);
+							s = reader.GetAttribute("DN");
 							if (s !=null && s.Length > 0)
 								grp.CAR.DN = s;
 							s = reader.GetAttribute("LedChannel");

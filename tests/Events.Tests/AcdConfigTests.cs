@@ -92,6 +92,19 @@ public class AcdConfigTests
     }
 
     [Fact]
+    public void XmlLoadReplacesACarDnAlreadySet()
+    {
+        string file = Path.GetTempFileName();
+        Sample().Save(file);
+        AcdConfig c = Sample();
+        c.Groups.Find("1").CAR.DN = "499";
+        c.Load(file);
+        File.Delete(file);
+
+        Assert.Equal("401", c.Groups.Find("1").CAR.DN);
+    }
+
+    [Fact]
     public void AcdPlusConfigRoundTrips()
     {
         string file = Path.GetTempFileName();
