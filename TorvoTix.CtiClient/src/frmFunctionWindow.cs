@@ -2780,6 +2780,7 @@ namespace TorvoTix.CtiClient
                     {
                         case DeviceStates.Busy: intImage = 1; break;
                         case DeviceStates.Ringing: intImage = 2; break;
+                        case DeviceStates.OnHold: intImage = 2; break;
                         case DeviceStates.Dnd: intImage = 3; break;
                         case DeviceStates.Forward: intImage = 4; break;
                         default: intImage = 0; break;
