@@ -107,10 +107,10 @@ namespace TorvoTix.Directory
            // Whatever format was stored, the caller always receives PNG bytes, because the image
            // is re-encoded below.
            Image img = Image.FromStream(fs);
-           fs.Close();
 
            MemoryStream ms = new MemoryStream();
            img.Save(ms, ImageFormat.Png);
+           fs.Close();
            ms.Flush();
            photoData = ms.ToArray();
          }

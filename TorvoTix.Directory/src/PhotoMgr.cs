@@ -70,9 +70,9 @@ namespace TorvoTix.Directory {
                 if(photoPath != null && File.Exists(photoPath)) {
                     FileStream fs = File.OpenRead(photoPath);
                     Image img = Image.FromStream(fs);
-                    fs.Close();
                     MemoryStream ms = new MemoryStream();
                     img.Save(ms,ImageFormat.Png);
+                    fs.Close();
                     ms.Flush();
                     imageBytes = ms.ToArray();
                 }// if exists
