@@ -122,9 +122,10 @@ namespace ServiceConfig
         }
 
         /// <summary>
-        /// Recursive copy that overwrites existing files, files first and then subfolders. An
-        /// exception ends only the current folder; the caller goes on with its siblings. Each file
-        /// steps the bar through a blocking Invoke.
+        /// Recursive copy that overwrites existing files, files first and then subfolders. A file
+        /// that fails to copy is logged and the copy goes on; any other exception ends only the
+        /// current folder, and the caller goes on with its siblings. Each file steps the bar
+        /// through a blocking Invoke.
         /// </summary>
         private void CopyFolder(string sourceFolder, string destFolder)
         {
@@ -143,7 +144,15 @@ namespace ServiceConfig
 
                     string name = System.IO.Path.GetFileName(file);
                     string dest = System.IO.Path.Combine(destFolder, name);
-                    System.IO.File.Copy(file, dest, true);
+                    try
+                    {
+                        System.IO.File.Copy(file, dest, true);
+                    }
+                    catch (Exception oErr)
+                    {
+                        LogUtil.Log("frmFileCopy.CopyFolder: {0}"
+                            , new object[] { oErr.Message });
+                    }
                     progressBar1.Invoke(new VoidDelegate(progressBar1.PerformStep));
                 }
                 string[] folders = System.IO.Directory.GetDirectories(sourceFolder);

@@ -217,6 +217,27 @@ public class ServiceConfigTests : IDisposable
         }
     }
 
+    // The copy of an install CD to the share (clientInstalls' load button): a file on the share
+    // that is locked leaves the rest of the tree copied.
+    [Fact]
+    public void AFileThatFailsToCopyLeavesTheRestOfTheTreeCopied()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "filecopy-" + Guid.NewGuid().ToString("N"));
+        string source = Path.Combine(root, "cd"), dest = Path.Combine(root, "share");
+        Directory.CreateDirectory(Path.Combine(source, "sub"));
+        foreach (string f in new[] { "a.txt", "b.txt", Path.Combine("sub", "c.txt") })
+            File.WriteAllText(Path.Combine(source, f), f);
+        Directory.CreateDirectory(dest);
+
+        using (new FileStream(Path.Combine(dest, "b.txt"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+        using (var form = new ServiceConfig.frmFileCopy { Source = source, Dest = dest })
+            form.ShowDialog();
+
+        Assert.True(File.Exists(Path.Combine(dest, "a.txt")));
+        Assert.True(File.Exists(Path.Combine(dest, "sub", "c.txt")));
+        Directory.Delete(root, true);
+    }
+
     // The program's own start in a process of its own (Program.cs): once the feature codes were
     // fetched over O&M and OK has closed the window, the process ends.
     [Fact]
