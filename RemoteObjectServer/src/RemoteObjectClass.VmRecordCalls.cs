@@ -28,10 +28,10 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			// The exclusion is released only after the component call has returned, so a
-			// conflicting call is refused for the whole time the component is working.
-			rvResult = m_tellaViaExpSystemVm_interface.SetVmBox(boxNo, password, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetVmBox]);
+			// The exclusion is released only after the component call has returned or thrown, so
+			// a conflicting call is refused for the whole time the component is working.
+			try { rvResult = m_tellaViaExpSystemVm_interface.SetVmBox(boxNo, password, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetVmBox]); }
 			return;
 		}
 
@@ -46,8 +46,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.CloseVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CloseVm]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.CloseVm(out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.CloseVm]); }
 			return;
 		}
 
@@ -62,8 +62,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageCounts(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageCounts]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageCounts(out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageCounts]); }
 			return;
 		}
 
@@ -77,8 +77,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageLists(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageLists]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.GetVmMessageLists(messageNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.GetVmMessageLists]); }
 			return;
 		}
 
@@ -92,8 +92,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.StartMessageRecordingVm(type, boxNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartMessageRecordingVm]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.StartMessageRecordingVm(type, boxNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StartMessageRecordingVm]); }
 			return;
 		}
 
@@ -104,8 +104,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.StopMessageRecordingVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopMessageRecordingVm]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.StopMessageRecordingVm(out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.StopMessageRecordingVm]); }
 			return;
 		}
 
@@ -116,8 +116,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessage]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessage(messageNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessage]); }
 			return;
 		}
 
@@ -132,8 +132,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageFastForward(step, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageFastForward]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageFastForward(step, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageFastForward]); }
 			return;
 		}
 
@@ -147,8 +147,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageRewind(step, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageRewind]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.PlayVmMessageRewind(step, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.PlayVmMessageRewind]); }
 			return;
 		}
 
@@ -162,8 +162,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.DeleteVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.DeleteVmMessage]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.DeleteVmMessage(messageNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.DeleteVmMessage]); }
 			return;
 		}
 
@@ -177,8 +177,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.TransferVmMessage(messageNo, boxNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.TransferVmMessage]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.TransferVmMessage(messageNo, boxNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.TransferVmMessage]); }
 			return;
 		}
 
@@ -189,8 +189,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.AddCommentToCallRecordingVm(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.AddCommentToCallRecordingVm]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.AddCommentToCallRecordingVm(out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.AddCommentToCallRecordingVm]); }
 			return;
 		}
 
@@ -201,8 +201,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.SetSaveVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetSaveVmMessage]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.SetSaveVmMessage(messageNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetSaveVmMessage]); }
 			return;
 		}
 
@@ -213,8 +213,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.SetNewVmMessage(messageNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetNewVmMessage]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.SetNewVmMessage(messageNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetNewVmMessage]); }
 			return;
 		}
 
@@ -225,8 +225,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpSystemVm_interface.SetActiveGreetingVm(greetingNo, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetActiveGreetingVm]);
+			try { rvResult = m_tellaViaExpSystemVm_interface.SetActiveGreetingVm(greetingNo, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpSystemVm[(int)methodNumbersTellaViaExpSystemVm.SetActiveGreetingVm]); }
 			return;
 		}
 
@@ -243,8 +243,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.LoginAcd(loginId, aicCode, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LoginAcd]);
+			try { rvResult = m_tellaViaExpAcd_interface.LoginAcd(loginId, aicCode, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LoginAcd]); }
 			return;
 		}
 
@@ -255,8 +255,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.LogoutAcd(out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LogoutAcd]);
+			try { rvResult = m_tellaViaExpAcd_interface.LogoutAcd(out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.LogoutAcd]); }
 			return;
 		}
 
@@ -267,8 +267,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.SetAcdStatus(state, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.SetAcdStatus]);
+			try { rvResult = m_tellaViaExpAcd_interface.SetAcdStatus(state, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.SetAcdStatus]); }
 			return;
 		}
 
@@ -282,8 +282,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.AcdEmergencyCall(controlMode, information, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdEmergencyCall]);
+			try { rvResult = m_tellaViaExpAcd_interface.AcdEmergencyCall(controlMode, information, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdEmergencyCall]); }
 			return;
 		}
 
@@ -294,8 +294,8 @@ namespace RemoteObject
 				requestId = 0;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.AcdMonitor(number, out requestId);
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdMonitor]);
+			try { rvResult = m_tellaViaExpAcd_interface.AcdMonitor(number, out requestId); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.AcdMonitor]); }
 			return;
 		}
 
@@ -310,8 +310,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.GetAcdStatus();
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.GetAcdStatus]);
+			try { rvResult = m_tellaViaExpAcd_interface.GetAcdStatus(); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.GetAcdStatus]); }
 			return;
 		}
 
@@ -324,8 +324,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_tellaViaExpAcd_interface.InitializeAcd();
-			EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.InitializeAcd]);
+			try { rvResult = m_tellaViaExpAcd_interface.InitializeAcd(); }
+			finally { EndMethodExclusion(methodsIsStateTellaViaExpAcd[(int)methodNumbersTellaViaExpAcd.InitializeAcd]); }
 			return;
 		}
 
@@ -339,8 +339,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetLiveRecConfirmToneSwitch(confirmSwitch);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneSwitch]);
+			try { rvResult = m_cygRecord_interface.SetLiveRecConfirmToneSwitch(confirmSwitch); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneSwitch]); }
 			return;
 		}
 
@@ -355,8 +355,8 @@ namespace RemoteObject
 				confirmSwitch = 0;
 				return;
 			}
-			rvResult = m_cygRecord_interface.GetLiveRecConfirmToneSwitch(out confirmSwitch);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneSwitch]);
+			try { rvResult = m_cygRecord_interface.GetLiveRecConfirmToneSwitch(out confirmSwitch); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneSwitch]); }
 			return;
 		}
 
@@ -372,8 +372,8 @@ namespace RemoteObject
 				recordingTrack = 0;
 				return;
 			}
-			rvResult = m_cygRecord_interface.StartRec(out recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StartRec]);
+			try { rvResult = m_cygRecord_interface.StartRec(out recordingTrack); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StartRec]); }
 			return;
 		}
 
@@ -386,8 +386,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.StopRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRec]);
+			try { rvResult = m_cygRecord_interface.StopRec(recordingTrack); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRec]); }
 			return;
 		}
 
@@ -397,8 +397,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SuspendRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SuspendRec]);
+			try { rvResult = m_cygRecord_interface.SuspendRec(recordingTrack); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SuspendRec]); }
 			return;
 		}
 
@@ -408,8 +408,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.PlayRecordFile(path, fileName);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayRecordFile]);
+			try { rvResult = m_cygRecord_interface.PlayRecordFile(path, fileName); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayRecordFile]); }
 			return;
 		}
 
@@ -419,8 +419,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.StopRecordFile();
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRecordFile]);
+			try { rvResult = m_cygRecord_interface.StopRecordFile(); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopRecordFile]); }
 			return;
 		}
 
@@ -434,8 +434,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.MakeRecordFile(recordingTrack, path, name);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.MakeRecordFile]);
+			try { rvResult = m_cygRecord_interface.MakeRecordFile(recordingTrack, path, name); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.MakeRecordFile]); }
 			return;
 		}
 
@@ -455,8 +455,8 @@ namespace RemoteObject
 			// file must be assigned on this path as well, because it is an out parameter.
 			file = "";
 			int m_cygRecord_interface_out_args_0 = 0;
-			rvResult = m_cygRecord_interface_out_args_0;
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]);
+			try { rvResult = m_cygRecord_interface_out_args_0; }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]); }
 			return;
 		}
 
@@ -466,8 +466,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetRecordType(formatType);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordType]);
+			try { rvResult = m_cygRecord_interface.SetRecordType(formatType); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordType]); }
 			return;
 		}
 
@@ -478,8 +478,8 @@ namespace RemoteObject
 				formatType = 0;
 				return;
 			}
-			rvResult = m_cygRecord_interface.GetRecordType(out formatType);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordType]);
+			try { rvResult = m_cygRecord_interface.GetRecordType(out formatType); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordType]); }
 			return;
 		}
 
@@ -489,8 +489,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetLiveRecConfirmToneConfig(file, confirmCyclePlayType, confirmCycleInterval);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneConfig]);
+			try { rvResult = m_cygRecord_interface.SetLiveRecConfirmToneConfig(file, confirmCyclePlayType, confirmCycleInterval); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetLiveRecConfirmToneConfig]); }
 			return;
 		}
 
@@ -507,8 +507,8 @@ namespace RemoteObject
 				confirmCycleInterval = 0;
 				return;
 			}
-			rvResult = m_cygRecord_interface.GetLiveRecConfirmToneConfig(out file, out confirmCyclePlayType, out confirmCycleInterval);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneConfig]);
+			try { rvResult = m_cygRecord_interface.GetLiveRecConfirmToneConfig(out file, out confirmCyclePlayType, out confirmCycleInterval); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetLiveRecConfirmToneConfig]); }
 			return;
 		}
 
@@ -518,8 +518,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.PlayAnswerMessage(path, fileName, playPatarnType);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayAnswerMessage]);
+			try { rvResult = m_cygRecord_interface.PlayAnswerMessage(path, fileName, playPatarnType); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.PlayAnswerMessage]); }
 			return;
 		}
 
@@ -529,8 +529,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.StopAnswerMessage();
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopAnswerMessage]);
+			try { rvResult = m_cygRecord_interface.StopAnswerMessage(); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.StopAnswerMessage]); }
 			return;
 		}
 
@@ -540,8 +540,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetRecordSource(type);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordSource]);
+			try { rvResult = m_cygRecord_interface.SetRecordSource(type); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecordSource]); }
 			return;
 		}
 
@@ -551,8 +551,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetSoundCardInputForAda(deviceId);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardInputForAda]);
+			try { rvResult = m_cygRecord_interface.SetSoundCardInputForAda(deviceId); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardInputForAda]); }
 			return;
 		}
 
@@ -562,8 +562,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetRecFilePlayOutput(type);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecFilePlayOutput]);
+			try { rvResult = m_cygRecord_interface.SetRecFilePlayOutput(type); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetRecFilePlayOutput]); }
 			return;
 		}
 
@@ -573,8 +573,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetSoundCardOutputForAda(deviceId);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardOutputForAda]);
+			try { rvResult = m_cygRecord_interface.SetSoundCardOutputForAda(deviceId); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetSoundCardOutputForAda]); }
 			return;
 		}
 
@@ -584,8 +584,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.SetAnsMessageOutput(type);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetAnsMessageOutput]);
+			try { rvResult = m_cygRecord_interface.SetAnsMessageOutput(type); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.SetAnsMessageOutput]); }
 			return;
 		}
 
@@ -599,8 +599,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.Initialize(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Initialize]);
+			try { rvResult = m_cygRecord_interface.Initialize(licenseDeActivateMode); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Initialize]); }
 			return;
 		}
 
@@ -610,8 +610,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.Shutdown(licenseRelease);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Shutdown]);
+			try { rvResult = m_cygRecord_interface.Shutdown(licenseRelease); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.Shutdown]); }
 			return;
 		}
 
@@ -625,8 +625,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygRecord_interface.ResumeRec(recordingTrack);
-			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.ResumeRec]);
+			try { rvResult = m_cygRecord_interface.ResumeRec(recordingTrack); }
+			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.ResumeRec]); }
 			return;
 		}
 
@@ -640,8 +640,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.SetOfficeSmartTagNotifyConfig(enableSmartTag);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetOfficeSmartTagNotifyConfig]);
+			try { rvResult = m_cygLcsCollabo.SetOfficeSmartTagNotifyConfig(enableSmartTag); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetOfficeSmartTagNotifyConfig]); }
 			return;
 		}
 
@@ -651,8 +651,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.LcInitialize(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcInitialize]);
+			try { rvResult = m_cygLcsCollabo.LcInitialize(licenseDeActivateMode); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcInitialize]); }
 			return;
 		}
 
@@ -662,8 +662,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.LcClose(licenseDeActivate);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcClose]);
+			try { rvResult = m_cygLcsCollabo.LcClose(licenseDeActivate); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcClose]); }
 			return;
 		}
 
@@ -677,8 +677,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.SetLcsAccount(account, password, sipUri, lcsIpAddress, protocol);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsAccount]);
+			try { rvResult = m_cygLcsCollabo.SetLcsAccount(account, password, sipUri, lcsIpAddress, protocol); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsAccount]); }
 			return;
 		}
 
@@ -688,8 +688,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.LcsSignin();
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignin]);
+			try { rvResult = m_cygLcsCollabo.LcsSignin(); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignin]); }
 			return;
 		}
 
@@ -699,8 +699,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.LcsSignout();
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignout]);
+			try { rvResult = m_cygLcsCollabo.LcsSignout(); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.LcsSignout]); }
 			return;
 		}
 
@@ -716,8 +716,8 @@ namespace RemoteObject
 				sessionId = 0;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.StartSession(sessionType, destination, out sessionId, portNumber);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.StartSession]);
+			try { rvResult = m_cygLcsCollabo.StartSession(sessionType, destination, out sessionId, portNumber); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.StartSession]); }
 			return;
 		}
 
@@ -730,8 +730,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.AddOrRestoreShareItemToSession(sessionId, sessionType);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddOrRestoreShareItemToSession]);
+			try { rvResult = m_cygLcsCollabo.AddOrRestoreShareItemToSession(sessionId, sessionType); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddOrRestoreShareItemToSession]); }
 			return;
 		}
 
@@ -741,8 +741,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.AnswerForNewShareItem(sessionId, answer);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AnswerForNewShareItem]);
+			try { rvResult = m_cygLcsCollabo.AnswerForNewShareItem(sessionId, answer); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AnswerForNewShareItem]); }
 			return;
 		}
 
@@ -752,8 +752,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.CloseSession(sessionId);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.CloseSession]);
+			try { rvResult = m_cygLcsCollabo.CloseSession(sessionId); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.CloseSession]); }
 			return;
 		}
 
@@ -763,8 +763,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.ModifyLcsPresence(status);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.ModifyLcsPresence]);
+			try { rvResult = m_cygLcsCollabo.ModifyLcsPresence(status); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.ModifyLcsPresence]); }
 			return;
 		}
 
@@ -774,8 +774,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.AddLcsPresenceBuddy(addSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddLcsPresenceBuddy]);
+			try { rvResult = m_cygLcsCollabo.AddLcsPresenceBuddy(addSipUri); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddLcsPresenceBuddy]); }
 			return;
 		}
 
@@ -785,8 +785,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.DeleteLcsPresenceBuddy(deleteSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceBuddy]);
+			try { rvResult = m_cygLcsCollabo.DeleteLcsPresenceBuddy(deleteSipUri); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceBuddy]); }
 			return;
 		}
 
@@ -796,8 +796,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.SetLcsPresenceWatcherStatus(watcherSipUri, permission);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsPresenceWatcherStatus]);
+			try { rvResult = m_cygLcsCollabo.SetLcsPresenceWatcherStatus(watcherSipUri, permission); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SetLcsPresenceWatcherStatus]); }
 			return;
 		}
 
@@ -807,8 +807,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.DeleteLcsPresenceWatcher(deleteSipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceWatcher]);
+			try { rvResult = m_cygLcsCollabo.DeleteLcsPresenceWatcher(deleteSipUri); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.DeleteLcsPresenceWatcher]); }
 			return;
 		}
 
@@ -821,8 +821,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.SendImMessage(sessionId, message);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SendImMessage]);
+			try { rvResult = m_cygLcsCollabo.SendImMessage(sessionId, message); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.SendImMessage]); }
 			return;
 		}
 
@@ -832,8 +832,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygLcsCollabo.AddMemberForIm(sessionId, sipUri);
-			EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddMemberForIm]);
+			try { rvResult = m_cygLcsCollabo.AddMemberForIm(sessionId, sipUri); }
+			finally { EndMethodExclusion(methodsIsStateCygLcsCollabo[(int)methodNumbersCygLcsCollabo.AddMemberForIm]); }
 			return;
 		}
 
@@ -846,8 +846,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygVideo_interface.InitializeVideo(licenseDeActivateMode);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.InitializeVideo]);
+			try { rvResult = m_cygVideo_interface.InitializeVideo(licenseDeActivateMode); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.InitializeVideo]); }
 			return;
 		}
 
@@ -857,8 +857,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygVideo_interface.ShutdownVideo(licenseRelease);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ShutdownVideo]);
+			try { rvResult = m_cygVideo_interface.ShutdownVideo(licenseRelease); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.ShutdownVideo]); }
 			return;
 		}
 
@@ -875,8 +875,8 @@ namespace RemoteObject
 				myVideoHandle = "";
 				return;
 			}
-			rvResult = m_cygVideo_interface.StartMyVideo(showWindowHandle, showWindowWidth, showWindowHeight, out myVideoHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartMyVideo]);
+			try { rvResult = m_cygVideo_interface.StartMyVideo(showWindowHandle, showWindowWidth, showWindowHeight, out myVideoHandle); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.StartMyVideo]); }
 			return;
 		}
 
@@ -886,8 +886,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygVideo_interface.EndMyVideo(myVideoHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndMyVideo]);
+			try { rvResult = m_cygVideo_interface.EndMyVideo(myVideoHandle); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndMyVideo]); }
 			return;
 		}
 
@@ -902,8 +902,8 @@ namespace RemoteObject
 				myVideoHandleList = null;
 				return;
 			}
-			rvResult = m_cygVideo_interface.GetMyVideoList(out myVideoHandleList);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoList]);
+			try { rvResult = m_cygVideo_interface.GetMyVideoList(out myVideoHandleList); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.GetMyVideoList]); }
 			return;
 		}
 
@@ -913,8 +913,8 @@ namespace RemoteObject
 				rvResult = S_REMOTING_EXCLUSION;
 				return;
 			}
-			rvResult = m_cygVideo_interface.EndVideoSession(conferenceHandle);
-			EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndVideoSession]);
+			try { rvResult = m_cygVideo_interface.EndVideoSession(conferenceHandle); }
+			finally { EndMethodExclusion(methodsIsStateCygVideo[(int)methodNumbersCygVideo.EndVideoSession]); }
 			return;
 		}
 	}

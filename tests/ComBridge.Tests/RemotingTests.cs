@@ -3,8 +3,10 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization;
 using RemoteObject;
 using Xunit;
 
@@ -73,6 +75,21 @@ public class RemotingTests
             Assert.Contains("ole32", ex.ToString());
         }
         finally { Stop(server); }
+    }
+
+    [Fact]
+    public void ARecordCallThatThrowsLeavesItsMethodFreeForTheNextCall()
+    {
+        // Built as far as the constructor gets before the COM objects; the record component has no
+        // coclass, so the constructor leaves it null and each record call throws.
+        var server = (RemoteObjectClass)FormatterServices.GetUninitializedObject(typeof(RemoteObjectClass));
+        server.thisLock = new object();
+        typeof(RemoteObjectClass).GetField("methodsIsStateCygRecord", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server, new int[23][]);
+        typeof(RemoteObjectClass).GetMethod("InitializeMethodExclusionCygRecord", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(server, null);
+
+        Assert.Throws<NullReferenceException>(() => server.CoreCygRecordStartRec(out int track, out int rv));
+        // The second call reaches the component again instead of being refused as busy.
+        Assert.Throws<NullReferenceException>(() => server.CoreCygRecordStartRec(out int track, out int rv));
     }
 
     [Fact]
