@@ -143,9 +143,9 @@ namespace MimeVio
         [DllImport("Tapi32.dll", EntryPoint = "lineHold", CharSet = CharSet.Auto, SetLastError = true)]
         internal static extern int lineHold(uint hCall);
 
-        [DllImport("Tapi32.dll", EntryPoint = "lineInitializeW", CharSet = CharSet.Auto, SetLastError = true)]
+        [DllImport("Tapi32.dll", EntryPoint = "lineInitialize", CharSet = CharSet.Ansi, SetLastError = true)]
         internal static extern LineErrReturn lineInitialize(out IntPtr hLineApp, IntPtr hAppHandle,
-           LineCallBack lCalllBack, string FriendlyAppName, out uint NumDevices, ref uint APIVersion);
+           LineCallBack lCalllBack, string FriendlyAppName, out uint NumDevices);
 
         /// <summary>
         /// TAPI calls back through lCalllBack for as long as the application stays initialized. The
