@@ -3,11 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using BELNETIA.Network.Common;
 using BELNETIA.Network.Repartee.FileClient;
 using BELNETIA.Network.Repartee.VMInterface;
 using BELNETIA.Network.Repartee.VMInterface.RMI;
+using BELNETIA.Network.XDPP;
 using static BELNETIA.Network.Repartee.VMInterface.Defs.Enums;
 using Xunit;
 
@@ -111,6 +113,38 @@ namespace Voicemail.Tests
                 // The blank library and fax are built and sent; the stand-in keeps no faxes and refuses.
                 Assert.Equal("Error creating fax", Assert.Throws<VmException>(() => client.FaxManager.CreateFax()).Message);
                 client.Dispose();
+            }
+        }
+
+        [Fact]
+        public void XdppConnection_TwoTimedSendsAtOnce_EachGetsItsAcknowledgement()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            XDPPConnectionManager server = new XDPPConnectionManager();
+            server.Start(port, 10, 65536);
+            XDPPServerConnection client = new XDPPServerConnection();
+            client.Connect("127.0.0.1", port, 0);
+            try
+            {
+                // The manager acknowledges every packet; both senders wait on the one connection.
+                for (int round = 0; round < 20; round++)
+                {
+                    int other = 0;
+                    Thread second = new Thread(() => other = client.Send(new DataPacket(), 2000));
+                    second.Start();
+                    int first = client.Send(new DataPacket(), 2000);
+                    second.Join();
+                    Assert.NotEqual(-1, first);
+                    Assert.NotEqual(-1, other);
+                }
+            }
+            finally
+            {
+                client.Disconnect();
+                server.Stop();
             }
         }
 

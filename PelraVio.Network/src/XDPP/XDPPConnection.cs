@@ -50,10 +50,10 @@ namespace PelraVio.Network.XDPP {
 		/// </summary>
 		private AcknowledgementQueue _acknowledgements = new AcknowledgementQueue();
 		/// <summary>
-		/// Signalled whenever an acknowledgement arrives. The timed Send resets it before sending
-		/// so that earlier signals are not counted.
+		/// Acknowledged packet IDs that a waiting sender took from the queue, kept for the sender
+		/// of that packet. IDs wrap below 255, so the set stays small. Guarded like the queue.
 		/// </summary>
-		private ManualResetEvent _waitEvent = new ManualResetEvent(false);
+		private HashSet<int> _acknowledged = new HashSet<int>();
 
         protected static Logger _log = LogManager.GetCurrentClassLogger();
 
@@ -206,8 +206,12 @@ namespace PelraVio.Network.XDPP {
 			// itself.
 			DateTime start = DateTime.Now;
 			
-			// Resetting before Send keeps a stale signal from ending the first wait early.
-			_waitEvent.Reset();
+			// An acknowledgement kept from an earlier packet with the same ID is not this one's.
+			if(packet != null) {
+				lock(_acknowledgements.SyncrhonizationObject) {
+					_acknowledged.Remove(packet.PID);
+				}
+			}
 			Send(packet);
 
 			int timeNeeded = 0;
@@ -218,14 +222,15 @@ namespace PelraVio.Network.XDPP {
 
 				bool isFound = false;
 				do{
-					// Each wait covers only the time that remains. For a 5000 ms timeout with 1200
-					// ms already gone, the wait is 3800 ms.
-					if(_waitEvent.WaitOne(waitTimeout == SEND_WAIT_TIMEOUT ? Timeout.Infinite : (waitTimeout - tempWait), false)) {
-						_waitEvent.Reset();
-
-						lock(_acknowledgements.SyncrhonizationObject) {
-							// Acknowledgements for other packet IDs are dequeued and dropped here,
-							// so another sender waiting at the same time cannot see them.
+					lock(_acknowledgements.SyncrhonizationObject) {
+						// Each wait covers only the time that remains. For a 5000 ms timeout with
+						// 1200 ms already gone, the wait is 3800 ms. There is no wait while an
+						// acknowledgement is there to look at, and the look and the wait are under
+						// the lock that HandleAcknowledgement pulses, so no arrival is missed.
+						if(_acknowledgements.Count > 0 || _acknowledged.Contains(packet.PID) ||
+						   Monitor.Wait(_acknowledgements.SyncrhonizationObject, waitTimeout == SEND_WAIT_TIMEOUT ? Timeout.Infinite : (waitTimeout - tempWait))) {
+							// Acknowledgements for other packet IDs are kept in _acknowledged, so
+							// another sender waiting at the same time still finds its own.
 							while(_acknowledgements.Count > 0) {
 								int result = _acknowledgements.Dequeue();
 
@@ -233,20 +238,21 @@ namespace PelraVio.Network.XDPP {
                                     _log.Trace("ACKCHECK: RCV'D=[{0}] SOURCE=[{1}]", result, packet.PID);
                                 }
 
-								isFound = result == packet.PID;
+								_acknowledged.Add(result);
+							}
 
-								if(isFound) {
-									// tempWait is the elapsed time measured before this wait. The
-									// reported time therefore leaves out the wait that succeeded.
-									timeNeeded = tempWait;
-									break;
-								}
+							isFound = _acknowledged.Remove(packet.PID);
+
+							if(isFound) {
+								// tempWait is the elapsed time measured before this wait. The
+								// reported time therefore leaves out the wait that succeeded.
+								timeNeeded = tempWait;
 							}
 						}
-						
-						if(isFound) {
-							break;
-						}
+					}
+					
+					if(isFound) {
+						break;
 					}
 					
 					// Elapsed time is measured again after every wake-up or timeout, and the loop
@@ -339,13 +345,12 @@ namespace PelraVio.Network.XDPP {
 		/// </summary>
 		/// <param name="packetID"></param>
 		protected internal void HandleAcknowledgement(int packetID) {
-			// Runs on the receiving side. It enqueues the ID under the lock and then wakes any
-			// sender waiting in Send.
+			// Runs on the receiving side. It enqueues the ID and wakes every sender waiting in
+			// Send, all under the lock, so no sender misses it between its look and its wait.
 			lock(_acknowledgements.SyncrhonizationObject) {
 				_acknowledgements.Enqueue(packetID);
+				Monitor.PulseAll(_acknowledgements.SyncrhonizationObject);
 			}
-
-			_waitEvent.Set();
 		}
 
 		private void _service_ConnectionOpened(TCPIP.AvTCPIPConnection connection) {
