@@ -1414,14 +1414,13 @@ namespace OandM
                 string ext = extNo;
                 if (rc == OM_OK)
                 {
-                    // The stride is a fixed 4 bytes rather than a string width, so each entry is
-                    // read as a string starting 4 bytes after the previous one. PtrToStringAuto
-                    // reads up to the first terminator in the platform's default character set.
-                    int size = 4;
+                    // The numbers arrive in OM_MAX_EXTNO (512) byte slots of single-byte
+                    // characters, as SetFollowMe sends them; each is read up to its first zero byte.
+                    int size = OM_MAX_EXTNO;
                     IntPtr buffer = numbers;
                     for (int n = 0; n < count; n++)
                     {
-                        string num = Marshal.PtrToStringAuto(buffer);
+                        string num = Marshal.PtrToStringAnsi(buffer);
                         nums.Add(num);
                         buffer = new IntPtr(buffer.ToInt64() + size);
                     }

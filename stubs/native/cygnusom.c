@@ -640,7 +640,7 @@ int OM_SetCallForward(SetCb cb, const char *ext, const ForwardItem *fwd, uint32_
 	return setResult(cb, rc, F_SETFORWARD);
 }
 
-/* OMLib reads the follow-me numbers from 4-byte slots. */
+/* The follow-me numbers go back in 512-byte slots, as OM_SetFollowMe takes them. */
 int OM_GetFollowMe(ExtListCb cb, const char *ext)
 {
 	Ext *e;
@@ -649,9 +649,9 @@ int OM_GetFollowMe(ExtListCb cb, const char *ext)
 	Job *j = queue(K_EXTLIST, (void *)cb, rc);
 	copyStr(j->s1, EXTNO, ext);
 	if (rc == OM_OK) {
-		char *s = items(j, 4, e->numFollow);
+		char *s = items(j, 512, e->numFollow);
 		for (uint32_t i = 0; i < e->numFollow; i++)
-			copyStr(s + 4 * i, 4, e->follow[i]);
+			copyStr(s + 512 * i, 512, e->follow[i]);
 	}
 	pthread_mutex_unlock(&lock);
 	return OM_OK;

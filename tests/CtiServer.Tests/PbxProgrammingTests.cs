@@ -70,6 +70,20 @@ namespace CtiServer.Tests
         }
 
         [Fact]
+        public void FollowMeNumbersComeBackAsTheyWereSet()
+        {
+            var om = new OMLib();
+            Assert.Equal(OMLib.OM_OK, Register(om, "USER1", "1111"));
+            Assert.Equal(OMLib.OM_OK, Set(om, OMLib.OM_SETFOLLOWME, () => om.SetFollowMe("109", true, new[] { "2015", "5550123" })));
+            string[] numbers = null;
+            var done = new ManualResetEvent(false);
+            om.OnFollowMeResult += (rc, ext, list) => { numbers = list; done.Set(); };
+            om.GetFollowMe("109");
+            Assert.True(done.WaitOne(Wait));
+            Assert.Equal(new[] { "2015", "5550123" }, numbers);
+        }
+
+        [Fact]
         public void ExtensionNamesAreListedAndRenamed()
         {
             var om = new OMLib();
