@@ -105,8 +105,8 @@ namespace DraroTix
         #endregion
 
         /// <summary>
-        /// No exception leaves this method. An ArgumentException returns silently, and anything
-        /// else is shown in a message box while installation carries on.
+        /// An ArgumentException returns silently. Anything else is shown in a message box and
+        /// thrown on, so that the setup fails and rolls back.
         /// </summary>
         public override void Install(System.Collections.IDictionary stateSaver)
         {
@@ -121,6 +121,7 @@ namespace DraroTix
                     return;
                 }
                 Interaction.MsgBox("An exception was thrown during service installation:\r\n" + ex.ToString());
+                throw;
             }
         }
 
