@@ -105,6 +105,7 @@ namespace TorvoTix.CtiClient
 								frmFtp ftp = new frmFtp();
 								ftp.Client = this;
 								ftp.Session = session;
+								ftp.Service = m_fileSvr;
 								ftp.Show();
 							}
 							else

@@ -159,7 +159,12 @@ namespace TorvoTix.CtiClient
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
-			// Only closes the window. Nothing shown here stops the session.
+			// While the remote user is still asked, the remote file server is told to cancel the
+			// session, so the send stops and a later accept there is refused.
+			if (m_session.State == ElriNia.FileSessionStates.Asking && m_svc != null && m_svc.Server != null)
+			{
+				m_svc.Server.CancelRequest();
+			}
 			Close();
 		}
 

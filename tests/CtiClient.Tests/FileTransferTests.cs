@@ -22,7 +22,6 @@ namespace CtiClient.Tests
             int port = ClientChannel();
             if (!RemotingConfiguration.GetRegisteredWellKnownServiceTypes().Any(t => t.ObjectUri == "FileServer"))
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(FileService), "FileServer", WellKnownObjectMode.Singleton);
-            const string appKey = @"Software\TorvoTix\CtiPhone";
             object oldPort = Registry.CurrentUser.CreateSubKey(appKey).GetValue("Port");
             string work = StartServer("101,102");
             var sender = NewClient(Dev("101"));
@@ -66,15 +65,66 @@ namespace CtiClient.Tests
             }
             finally
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appKey))
-                {
-                    if (oldPort != null)
-                        key.SetValue("Port", oldPort);
-                    else
-                        key.DeleteValue("Port", false);
-                }
+                RestorePort(oldPort);
                 t.Dispose();
                 main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CancelWhileTheReceiverIsAskedCancelsTheSessionThere()
+        {
+            int port = ClientChannel();
+            if (!RemotingConfiguration.GetRegisteredWellKnownServiceTypes().Any(t => t.ObjectUri == "FileServer"))
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(FileService), "FileServer", WellKnownObjectMode.Singleton);
+            object oldPort = Registry.CurrentUser.CreateSubKey(appKey).GetValue("Port");
+            string work = StartServer("101,102");
+            var sender = NewClient(Dev("101"));
+            var receiver = NewClient(Dev("102"));
+            Form main = new Form();
+            main.Show();
+            receiver.MainForm = main;
+            string source = Path.Combine(work, "notes.txt");
+            File.WriteAllText(source, "minutes of the meeting");
+            try
+            {
+                Registry.CurrentUser.CreateSubKey(appKey).SetValue("Port", port.ToString());
+                FileSession session = new FileSession { Caption = "102", FileNames = new[] { source }, Destination = "127.0.0.1", Source = "101" };
+                // The window as ShowFtpWindow opens it, with the sender's file service.
+                FileService service = Get<FileService>(sender, "m_fileSvr");
+                frmFtp ftp = new frmFtp { Client = sender, Session = session, Service = service };
+                // While the receiver's invitation is open the sender cancels; the receiver then declines.
+                FileSessionStates? there = null;
+                Answer<frmInvite>(f =>
+                {
+                    Call(ftp, "btnCancel_Click", Get<Button>(ftp, "btnCancel"), EventArgs.Empty); // the invitation, modal in this one process, disables the window
+                    there = service.GetRemoteSession().State;
+                    f.CancelButton.PerformClick();
+                });
+                ThreadPool.QueueUserWorkItem(s => Call(sender, "SendFiles", s), session);
+                ftp.Show();
+
+                Assert.True(WaitFor(() => there != null), "the receiver is asked");
+                Assert.Equal(FileSessionStates.Canceled, there);
+                Assert.True(WaitFor(() => session.State != FileSessionStates.Asking), "the send ends");
+            }
+            finally
+            {
+                RestorePort(oldPort);
+                main.Dispose();
+            }
+        }
+
+        private const string appKey = @"Software\TorvoTix\CtiPhone";
+
+        private static void RestorePort(object oldPort)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appKey))
+            {
+                if (oldPort != null)
+                    key.SetValue("Port", oldPort);
+                else
+                    key.DeleteValue("Port", false);
             }
         }
     }
