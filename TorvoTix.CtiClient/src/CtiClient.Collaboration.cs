@@ -195,6 +195,12 @@ namespace TorvoTix.CtiClient
 			catch (Exception e)
 			{
 				Log("CtiClient.SendFiles Error: " + e.Message);
+				// As when the request fails above: the session ends as not sent, so the transfer
+				// window shows the failure.
+				FileSession session = (FileSession)state;
+				session.SendCount = -1;
+				session.State = FileSessionStates.Canceled;
+				m_fileSvr.OnSendFileResponse(false, session);
 			}
 		}
 		#endregion

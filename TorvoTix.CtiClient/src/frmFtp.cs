@@ -187,8 +187,9 @@ namespace TorvoTix.CtiClient
 						btnCancel.Text = Strings.GetString("Close");
 						break;
 
+					case ElriNia.FileSessionStates.Canceled:
 					case ElriNia.FileSessionStates.Complete:
-						// A session that is complete but sent fewer files than it was given is
+						// A session that ended but sent fewer files than it was given is
 						// reported as failed. For example, 2 sent of 3 files counts as failed.
 						if (m_session.SendCount < m_session.FileNames.Length)
 						{

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Threading;
 using System.Windows.Forms;
@@ -112,6 +114,33 @@ namespace CtiClient.Tests
             {
                 RestorePort(oldPort);
                 main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SendToAnUnreachablePeerShowsAsFailed()
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            object oldPort = Registry.CurrentUser.CreateSubKey(appKey).GetValue("Port");
+            try
+            {
+                Registry.CurrentUser.CreateSubKey(appKey).SetValue("Port", port.ToString());
+                FileSession session = new FileSession { Caption = "102", FileNames = new[] { "notes.txt" }, Destination = "127.0.0.1", Source = "101" };
+                frmFtp ftp = new frmFtp { Client = new TorvoTix.CtiClient.CtiClient(null), Session = session };
+                ftp.Show();
+
+                Call(ftp.Client, "SendFiles", session);
+
+                Label prompt = Get<Label>(ftp, "lblPrompt");
+                Assert.True(WaitFor(() => prompt.Text == Constants.Strings.GetString("FileSendFailed")), prompt.Text);
+                ftp.Close();
+            }
+            finally
+            {
+                RestorePort(oldPort);
             }
         }
 
