@@ -717,8 +717,8 @@ namespace Uninstaller
                         i = i + 1;
                     }
                 }
-                // The first three parts take three decimal places each, so 6.10 follows 6.2.
-                while (i < input.Length && partCount < 3)
+                // Major and minor version take three decimal places each, so 6.10 follows 6.2.
+                while (i < input.Length && partCount < 2)
                 {
                     if (char.IsDigit(input[i]))
                     {
@@ -737,7 +737,7 @@ namespace Uninstaller
                         partCount = partCount + 1;
                     }
                 }
-                for (; partCount < 3; partCount++)
+                for (; partCount < 2; partCount++)
                     sum = sum * 1000;
             }
             catch (Exception ex)
