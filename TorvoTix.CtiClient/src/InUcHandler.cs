@@ -2173,6 +2173,8 @@ namespace TorvoTix.CtiClient
 
             Log("InUcHandler.Login using IM Port {0}",imPort);
 
+            // Only this login's answer counts; OnLoginComplete sets the flag again on success.
+            m_loggedIn = false;
             m_presence.Login((byte)2, user, (byte)0, ext, (byte)2, pwd, imPort, 30, appVersion, (byte)1);
             // A login not confirmed within 5000 ms counts as failed.
             if (m_sync.WaitOne(5000) && m_loggedIn)

@@ -121,6 +121,9 @@ namespace CtiClient.Tests
                 Assert.False(signedIn);
                 Assert.Equal(Constants.Strings.GetString("LoginError"), told());
                 Assert.Null(mallory.QuickMessageClient);
+                // A sign-in again that the server refuses is refused.
+                InUcHandler again = (InUcHandler)alice.QuickMessageClient;
+                Assert.False(again.Login("alice", "guess", "101", 0));
             }
             finally
             {
