@@ -2207,7 +2207,7 @@ namespace TorvoTix.CtiClient
                 }
 
                 // Set Presence Properties
-                byte appState;
+                int appState;
                 UcUserInfo user2 = m_dir.FindUserByUserId(m_user);
                 if (user2 != null)
                 {

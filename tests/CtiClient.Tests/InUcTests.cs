@@ -121,8 +121,11 @@ namespace CtiClient.Tests
                 Assert.False(signedIn);
                 Assert.Equal(Constants.Strings.GetString("LoginError"), told());
                 Assert.Null(mallory.QuickMessageClient);
-                // A sign-in again that the server refuses is refused.
+                // Signing in again, Alice's own entry takes the presence that the server holds for her, 0: none set;
+                // a sign-in again that the server refuses is refused.
                 InUcHandler again = (InUcHandler)alice.QuickMessageClient;
+                Assert.True(again.Login("alice", "secret", "101", 0));
+                Assert.Equal(PresenceStates.Unknown, again.PresenceUser.PresenceStatus);
                 Assert.False(again.Login("alice", "guess", "101", 0));
             }
             finally
