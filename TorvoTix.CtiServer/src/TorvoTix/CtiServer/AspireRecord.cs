@@ -491,9 +491,9 @@ namespace TorvoTix.CtiServer
                 if (!reader.Read()) break;
             while (reader.MoveToNextAttribute())
             {
-                // The lookup uses RecordContext's public fields, so fields declared only in this
-                // class are not matched by name.
-                FieldInfo f = typeof(RecordContext).GetField(reader.Name);
+                // The lookup uses this class's public fields, including those inherited from
+                // RecordContext.
+                FieldInfo f = typeof(AspireCallRecordContext).GetField(reader.Name);
                 if (null != f)
                 {
                     string value = reader.Value;
