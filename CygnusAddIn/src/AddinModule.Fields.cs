@@ -44,6 +44,7 @@ namespace CygnusAddIn
         private const int MSG_STATUS = 0x1002;
         private const int MSG_PRESENCE = 0x1003;
         private const int MSG_OPEN = 0x1004;
+        private const int MSG_SYNC = 0x1005;
 
         /// <summary>
         /// These prefixes are internal, so other classes may depend on their exact text. Changing
@@ -382,7 +383,7 @@ namespace CygnusAddIn
         }
 
         /// <summary>
-        /// Messages that match none of the four constants are ignored. Each branch checks its
+        /// Messages that match none of the five constants are ignored. Each branch checks its
         /// target for null and silently does nothing if the add-in is not yet set up.
         /// </summary>
         private void AddinModule_OnSendMessage(object sender, AddinExpress.MSO.ADXSendMessageEventArgs e)
@@ -410,6 +411,10 @@ namespace CygnusAddIn
                     m_client.Log("AddinModule_OnSendMessage: Start highlight dial from main thread");
                     m_client.StartHighlightDial();
                 }
+            }
+            else if (e.Message == MSG_SYNC)
+            {
+                SyncAppointments(null);
             }
         }
 

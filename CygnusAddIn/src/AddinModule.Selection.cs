@@ -81,9 +81,9 @@ namespace CygnusAddIn
     #region Synchronize appointments
     internal void PresenceReady()
     {
-      // Reading the whole calendar over COM can be slow, so the sync runs on a pool thread instead
-      // of the caller's thread.
-      ThreadPool.QueueUserWorkItem(SyncAppointments);
+      // The ready event can come on any thread, but Outlook's objects answer only on the
+      // add-in's main thread, so the sync is posted there.
+      SendMessage(MSG_SYNC, IntPtr.Zero, IntPtr.Zero);
     }
 
     internal void SyncAppointments(object state)
@@ -95,8 +95,7 @@ namespace CygnusAddIn
       string entryId;
       StringCollection appIDs = new StringCollection();
 
-      // Every failure is logged and swallowed, because this runs on a pool thread where an
-      // unhandled exception would end the process.
+      // Every failure is logged and swallowed, so that none escapes the message handler it runs in.
       try
       {
         Log("Synchronize Outlook Appointments with Presence Schedule");

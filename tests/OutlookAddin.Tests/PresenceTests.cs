@@ -77,6 +77,40 @@ namespace OutlookAddin.Tests
             }
         }
 
+        /// <summary>Outlook as it answers a call from a thread other than its own: with an error.</summary>
+        private sealed class OwnThreadOutlook : Outlook._Application
+        {
+            private readonly Outlook._Application m_app;
+            private readonly Thread m_thread = Thread.CurrentThread;
+            internal OwnThreadOutlook(Outlook._Application app) { m_app = app; }
+            public Outlook.Explorers Explorers { get { return m_app.Explorers; } }
+            public Outlook.Inspectors Inspectors { get { return m_app.Inspectors; } }
+            public Outlook.Explorer ActiveExplorer() { return m_app.ActiveExplorer(); }
+            public Outlook.Inspector ActiveInspector() { return m_app.ActiveInspector(); }
+            public Outlook.NameSpace GetNamespace(string type)
+            {
+                if (Thread.CurrentThread != m_thread) throw new InvalidOperationException("Outlook called off its thread");
+                return m_app.GetNamespace(type);
+            }
+        }
+
+        [Fact]
+        public void TheCalendarSyncReadsOutlookOnOutlooksOwnThread()
+        {
+            using (OutlookWithAddin o = new OutlookWithAddin(CTI, NO_CONNECT))
+            {
+                o.GrantDevice("103");
+                string id = User("103");
+                PresenceContactItem me = Glue.GetContact(id);
+                me.AddScheduledEvent(Item("deleted-in-outlook", PresenceStates.OutToLunch));
+                Assert.True(Glue.UpdateContact(me));
+
+                o.Module.HostApplication = new OwnThreadOutlook(o.App);
+                o.GrantPresence(ServicesHost.Port);
+                Assert.True(Util.PumpUntil(() => Glue.GetContact(id).FutureEvents.Count == 0, 10000));
+            }
+        }
+
         [Fact]
         public void PresenceSetOnAnAppointmentGoesIntoTheScheduleWhenSavedAndLeavesWhenDeleted()
         {
