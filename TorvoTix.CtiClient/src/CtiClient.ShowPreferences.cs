@@ -909,12 +909,13 @@ namespace TorvoTix.CtiClient
 
                     if (m_crm != null)
                     {
-                        // A failed Initialize leaves m_crm set, so the error text built here is
-                        // not shown by the check below, which requires m_crm to be null.
+                        // A failed Initialize drops the connector, so the check below shows the
+                        // error text built here.
                         if (!m_crm.Initialize())
                         {
                             errMsg = string.Format(GetString("CtiClient_MsgBox12"), GetString(m_contactMgr), mainForm.Text);
                             title = mainForm.Text;
+                            m_crm = null;
                         }
                         else
                         {

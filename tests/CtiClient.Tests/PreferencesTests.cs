@@ -51,6 +51,25 @@ namespace CtiClient.Tests
         }
 
         [Fact]
+        public void ContactManagerThatFailsToStartIsDroppedAndReported()
+        {
+            // The web pop chosen with no web address: the connector is there but its Initialize refuses.
+            var client = new TorvoTix.CtiClient.CtiClient(null);
+            UserSettings settings = new UserSettings();
+            settings.ScreenPopSettings.ContactMgr = "WebPop";
+            Set(client, "currentSettings", settings);
+            Set(client, "m_contactMgr", "WebPop");
+            Form main = new Form { Text = "Phone" };
+            main.Show();
+            Set(client, "mainForm", main);
+            System.Func<string> told = CatchMessageBox("Phone");
+            Call(client, "InitScreenPops", new object());
+            Assert.True(WaitFor(() => told() != null), "the failure is shown");
+            Assert.Null(client.Crm);
+            main.Dispose();
+        }
+
+        [Fact]
         public void EveryPageIsListedAndShown()
         {
             StartServer("101,102");
