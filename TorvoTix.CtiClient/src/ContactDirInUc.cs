@@ -237,7 +237,8 @@ namespace TorvoTix.CtiClient
             try
             {
                 m_users = xp.GetUserInfo();
-                m_userSettings = xp.GetUserSettings();
+                // As at construction, info-only mode reads no settings.
+                m_userSettings = m_infoOnly ? new List<ElriNia.UcUserSetting>() : xp.GetUserSettings();
                 ContactItem  entry;
                 Organization org;
                 ElriNia.UcUserSetting setting;

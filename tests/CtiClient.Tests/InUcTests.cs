@@ -154,5 +154,22 @@ namespace CtiClient.Tests
                 Assert.Equal(new[] { "200", "302" }, new XmlProWrapper("127.0.0.1", pbx.Port).GetUserSettings().Select(u => u.SoftphoneExt));
             }
         }
+
+        [Fact]
+        public void InfoOnlyDirectoryRefreshedKeepsItsUsers()
+        {
+            // Bob has a setting with a deskset and a softphone extension; info-only mode reads no settings.
+            PbxDatabase db = new PbxDatabase(null);
+            db.Process("<put><mb mb='2057'><i i='0'><k k='0'>bob</k><k k='2'>Lane</k><k k='3'>Bob</k><k k='40'>102</k></i></mb>"
+                + "<mb mb='2059'><i i='0'><k k='0'>bob</k><k k='4'>112</k><k k='5'>202</k></i></mb></put>");
+            using (PbxXmlServer pbx = new PbxXmlServer(0, "PBX_USER_PLACEHOLDER", "PBX_PASSWORD_PLACEHOLDER", db))
+            {
+                ContactDirInUc dir = (ContactDirInUc)new InUcHandler("127.0.0.1", pbx.Port, null, new Client(null) { UcInfoOnly = true }).Directory;
+
+                TorvoTix.Directory.ContactItem bob = dir.Refresh().Cast<TorvoTix.Directory.ContactItem>().Single();
+
+                Assert.Equal("102", bob.Number); // the user record's extension, not the setting's deskset
+            }
+        }
     }
 }
