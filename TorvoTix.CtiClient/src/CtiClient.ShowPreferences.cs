@@ -334,7 +334,7 @@ namespace TorvoTix.CtiClient
                             // re-init.
                             modeChange = true;
                         }
-                        else if (oldContactMgr.Equals(OUTLOOK_TAG) && m_contactFolder != null && m_contactFolder.Length > 0)
+                        else if (oldContactMgr.Equals(OUTLOOK_TAG) && m_crm != null && m_contactFolder != null && m_contactFolder.Length > 0)
                         {
                             ((OutlookMapper)m_crm).SetFolder(m_contactFolder);
                         }
