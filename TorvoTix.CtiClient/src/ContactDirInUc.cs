@@ -293,6 +293,7 @@ namespace TorvoTix.CtiClient
             for (int i = start; i < DEF_TYPES.Length; i++)
             {
                 s = Constants.Strings.GetString( DEF_TYPES[i] );
+                m_altTypes.Add( s );
                 defaultAlternates.Add( s  );
             }
         }

@@ -156,7 +156,7 @@ namespace CtiClient.Tests
         }
 
         [Fact]
-        public void InfoOnlyDirectoryRefreshedKeepsItsUsers()
+        public void InfoOnlyDirectoryRefreshedKeepsItsUsersAndNumberTypes()
         {
             // Bob has a setting with a deskset and a softphone extension; info-only mode reads no settings.
             PbxDatabase db = new PbxDatabase(null);
@@ -169,6 +169,8 @@ namespace CtiClient.Tests
                 TorvoTix.Directory.ContactItem bob = dir.Refresh().Cast<TorvoTix.Directory.ContactItem>().Single();
 
                 Assert.Equal("102", bob.Number); // the user record's extension, not the setting's deskset
+                // The edit form offers the directory's number types: those the entries carry.
+                Assert.Equal(bob.AlternateNumbers.Cast<TorvoTix.Directory.AlternateNumber>().Select(a => a.Type), dir.AlternateTypes.Cast<string>());
             }
         }
     }
