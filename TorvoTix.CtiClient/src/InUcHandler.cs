@@ -2101,7 +2101,15 @@ namespace TorvoTix.CtiClient
             }
             else
             {
-                System.Net.IPAddress[] list = System.Net.Dns.GetHostAddresses(m_pbx);
+                System.Net.IPAddress[] list = null;
+                try
+                {
+                    list = System.Net.Dns.GetHostAddresses(m_pbx);
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    // A name that does not resolve leaves list null.
+                }
                 if (list != null && list.Length > 0)
                 {
                     // Only the first address returned by DNS is used.

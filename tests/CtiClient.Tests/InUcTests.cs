@@ -136,6 +136,12 @@ namespace CtiClient.Tests
         }
 
         [Fact]
+        public void APbxNameThatDoesNotResolveFailsTheStart()
+        {
+            Assert.False(new InUcHandler("pbx.invalid", 1, null, new Client(null)).Initialize());
+        }
+
+        [Fact]
         public void SoftphoneNumberEditedInTheDirectoryGoesToItsOwnUsersSetting()
         {
             // Bob, the PBX's only UC user, sits at its index 1; the settings hold index 0 (another extension's) and 1.
