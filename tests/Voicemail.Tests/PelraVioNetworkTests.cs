@@ -3,12 +3,14 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Text;
 using PelraVio.Network.Common;
 using PelraVio.Network.RFW.ReparteeFileClient;
 using PelraVio.Network.RFW.ReparteeRPC;
 using PelraVio.Network.RFW.ReparteeVMInterface;
+using PelraVio.Network.XDPP;
 using static PelraVio.Network.RFW.ReparteeVMInterface.Defs.Enums;
 using Xunit;
 
@@ -140,6 +142,24 @@ namespace Voicemail.Tests
                 }
                 client.Dispose();
             }
+        }
+
+        [Fact]
+        public void XdppConnectionManager_Stop_StopsListeningUntilStartedAgain()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            XDPPConnectionManager server = new XDPPConnectionManager();
+            server.Start(port, 10, 65536);
+            server.Stop();
+            Assert.False(server.Connected);
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
+            server.Start(port, 10, 65536);
+            Assert.True(server.Connected);
+            new TcpClient("127.0.0.1", port).Close();
+            server.Stop();
         }
     }
 }

@@ -69,6 +69,8 @@ namespace PelraVio.Network.TCPIP
 		private static Logger _log = LogManager.GetCurrentClassLogger();
 		#endregion
 
+		private Socket _listener;
+
 		#region Public Methods
 
 		public AvTCPIPServerHost( IAvCommsService service ) : base ( service )
@@ -112,7 +114,8 @@ namespace PelraVio.Network.TCPIP
 				if (mode == AvCommsTypes.SynchMode.Asynchronous)
 				{
 					ss.BeginAccept( new AsyncCallback( AcceptCallback ), ss );
-					// The listener stays open for further asynchronous accepts.
+					// The listener stays open for further asynchronous accepts, until Stop.
+					_listener = ss;
 					ss = null;
 				}
 				else
@@ -141,6 +144,19 @@ namespace PelraVio.Network.TCPIP
 			{
 				_log.Debug ("Exit method : " + MethodBase.GetCurrentMethod().Name);
 			}
+		}
+
+		/// <summary>
+		/// Closes the listening socket as well, so no connection is accepted once stopped.
+		/// </summary>
+		public override void Stop()
+		{
+			if (_listener != null)
+			{
+				_listener.Close();
+				_listener = null;
+			}
+			base.Stop();
 		}
 
 		#endregion

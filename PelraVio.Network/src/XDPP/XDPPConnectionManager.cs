@@ -95,7 +95,7 @@ namespace PelraVio.Network.XDPP
 
 		/// <summary>
 		/// Listens on loopback only, so only processes on this machine can connect. On failure all
-		/// registered clients are cleared and the exception is rethrown.
+		/// registered clients are cleared, the host is stopped and the exception is rethrown.
 		/// </summary>
 		public void Start (int listeningPort, int connectionBacklog, int maxBytesForConnectionToRecieve)
 		{
@@ -109,6 +109,9 @@ namespace PelraVio.Network.XDPP
 
                 if (_log.IsInfoEnabled)
                     _log.Info("ConnectionManager: Listening @ {0}", listeningSpec.LocalEndPoint.ToString());
+                // A host that Stop ended is started again.
+                if (!_host.IsRunning)
+                    _host.Start();
                 _host.AcceptConnections(listeningSpec, AvCommsTypes.SynchMode.Asynchronous);
             }
             catch (Exception e)
@@ -126,6 +129,8 @@ namespace PelraVio.Network.XDPP
             if (_log.IsTraceEnabled)
                 _log.Trace("Stop enter"); 
    			ClearClients();
+            // The host stops too: it closes its listening socket, and Connected turns false.
+            _host.Stop();
 
             if (_log.IsTraceEnabled)
                 _log.Trace("Stop enter");
