@@ -149,6 +149,24 @@ namespace Voicemail.Tests
         }
 
         [Fact]
+        public void XdppConnectionManager_Stop_StopsListeningUntilStartedAgain()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            XDPPConnectionManager server = new XDPPConnectionManager();
+            server.Start(port, 10, 65536);
+            server.Stop();
+            Assert.False(server.Connected);
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
+            server.Start(port, 10, 65536);
+            Assert.True(server.Connected);
+            new TcpClient("127.0.0.1", port).Close();
+            server.Stop();
+        }
+
+        [Fact]
         public void VmClient_MakeCall_RingsSubscriberThenTransfersToTarget()
         {
             using (VoicemailFixture vm = new VoicemailFixture())

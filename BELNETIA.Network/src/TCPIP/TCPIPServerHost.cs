@@ -16,6 +16,8 @@ namespace BELNETIA.Network.TCPIP
 	public class TCPIPServerHost : TCPIPHost, ICommsServerHost
 	{		
 		private static Logger _log = LogManager.GetCurrentClassLogger();
+
+		private Socket _listener;
 	
 		public class AcceptSpec {
 			
@@ -95,7 +97,8 @@ namespace BELNETIA.Network.TCPIP
 				if (mode == CommsTypes.SynchMode.Asynchronous)
 				{
 					socket.BeginAccept (new AsyncCallback (AcceptCallback), socket);
-					// The listener stays open for further asynchronous accepts.
+					// The listener stays open for further asynchronous accepts, until Stop.
+					_listener = socket;
 					socket = null;
 				}
 				else
@@ -129,6 +132,17 @@ namespace BELNETIA.Network.TCPIP
 			}
 		}				
 		
+		// Closes the listening socket as well, so no connection is accepted once stopped.
+		public override void Stop ()
+		{
+			if (_listener != null)
+			{
+				_listener.Close ();
+				_listener = null;
+			}
+			base.Stop ();
+		}
+
 		private void AcceptCallback (IAsyncResult ar) 
 		{
 			if (_log.IsDebugEnabled)

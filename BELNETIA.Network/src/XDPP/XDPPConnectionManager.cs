@@ -178,12 +178,18 @@ namespace BELNETIA.Network.XDPP
                 {
                     _log.Info("ConnectionManager: Listening @ {0}", spec.LocalEndPoint.ToString());
                 }
+                // A host that Stop ended is started again.
+                if (!_host.IsRunning)
+                {
+                    _host.Start();
+                }
                 _host.AcceptConnections(spec, SynchMode.Asynchronous);
             }
             catch (Exception ex)
             {
                 _log.Error("Start.Exception: {0} - {1}", ex.Message, ex);
-                // Registered clients are dropped before the original exception is rethrown.
+                // Registered clients are dropped and the host is stopped before the original
+                // exception is rethrown.
                 Stop();
                 // Rethrowing with throw ex resets the stack trace to this method.
                 throw ex;
@@ -205,8 +211,9 @@ namespace BELNETIA.Network.XDPP
             {
                 _log.Trace("Stop enter");
             }
-            // Only clears clients; the host itself is not stopped here.
             ClearClients();
+            // The host stops too: it closes its listening socket, and Connected turns false.
+            _host.Stop();
             if (_log.IsTraceEnabled)
             {
                 _log.Trace("Stop enter");
