@@ -666,11 +666,11 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 			{
 				// Formatting can fail when the new rules do not fit the stored value, so the
 				// default is shown instead.
-				TextBox.Text = MyCurrentValidator.ToString(PValue);
+				if (TextBox != null) TextBox.Text = MyCurrentValidator.ToString(PValue);
 			}
 			catch
 			{
-				TextBox.Text = MyCurrentValidator.ToString(MyCurrentValidator.Default);
+				if (TextBox != null) TextBox.Text = MyCurrentValidator.ToString(MyCurrentValidator.Default);
 			}
 			if (ValidationPropertyChanged != null)
 			{

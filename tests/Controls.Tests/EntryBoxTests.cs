@@ -164,5 +164,19 @@ namespace Controls.Tests
                 Assert.Equal("One..Two. ", box.Value);
             }
         }
+
+        [Fact]
+        public void ASubStyleSetBeforeTheStyleMeetsItsBoxIsKept()
+        {
+            ValidationStyle style = new ValidationStyle();
+            style.StringValidationStyle = new StringValidationStyle();
+            style.StringValidationStyle.CharacterCasing = Draterio.Windows.Forms.EntryLib.v1.CharacterCasing.Upper;
+            ELEntryBox box = new ELEntryBox { ValidationStyle = style };
+            using (new UiHost(box))
+            {
+                UiHost.Type(Inner(box), "ab");
+                Assert.Equal("AB", box.Value);
+            }
+        }
     }
 }
