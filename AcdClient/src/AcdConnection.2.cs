@@ -84,7 +84,7 @@ namespace AcdClient
 
         public bool CanEmergency
         {
-            get { return this.m_hasEmg && (this.m_currentState == AcdAgentStates.AcdBusy); }
+            get { return this.m_hasEmg && ((this.m_currentState == AcdAgentStates.AcdBusy) || (this.m_currentState == AcdAgentStates.AcdEmergency)); }
         }
 
         public bool IsLoggedIn

@@ -121,7 +121,7 @@ namespace AcdClient
     {
       get
       {
-        return m_hasEmg && (m_currentState == AcdAgentStates.Busy);
+        return m_hasEmg && ((m_currentState == AcdAgentStates.Busy) || (m_currentState == AcdAgentStates.Emergency));
       }
     }
     public bool IsLoggedIn

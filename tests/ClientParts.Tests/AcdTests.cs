@@ -133,6 +133,20 @@ namespace ClientParts.Tests
         }
 
         [Fact]
+        public void AnAgentInEmergencyCanEndIt()
+        {
+            Mock<ElriNia.SelteLioDevice> dev = new Mock<ElriNia.SelteLioDevice>();
+            dev.Setup(d => d.AcdState).Returns(ElriNia.AcdAgentStates.Emergency);
+            dev.Setup(d => d.AcdCommands).Returns(ElriNia.AcdButtons.Emergency);
+            Mock<ICtiClient> client = new Mock<ICtiClient>();
+            client.Setup(c => c.Provider).Returns(dev.Object);
+            AcdConnection acd = new AcdConnection(client.Object, new AcdSettings { IsEnabled = true });
+            Assert.True(acd.CanEmergency);
+            acd.PushEmergency();
+            dev.Verify(d => d.AcdEmergencyCall(ElriNia.AcdEmergencyModes.terminateEmergency, string.Empty));
+        }
+
+        [Fact]
         public void QueueMonitorShowsTheChosenQueue()
         {
             AcdConnection acd = NewConnection();
