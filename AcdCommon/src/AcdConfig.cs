@@ -679,7 +679,9 @@ namespace AcdCommon
 				txtWtr = null;
 			}
 			catch (Exception e)
-			{}
+			{
+				throw;
+			}
 
 			GC.Collect();
 		}

@@ -92,6 +92,13 @@ public class AcdConfigTests
     }
 
     [Fact]
+    public void XmlSaveThatFailsThrows()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "acd.xml");
+        Assert.ThrowsAny<IOException>(() => Sample().Save(file));
+    }
+
+    [Fact]
     public void XmlLoadReplacesACarDnAlreadySet()
     {
         string file = Path.GetTempFileName();
