@@ -132,6 +132,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					this.PStringValidationStyle.InvalidCharactersChanged -= MyPropertyChangedHandler;
 				}
 				this.PStringValidationStyle = value;
+				if (this.PValidationType == ValidationTypes.String) this.MyCurrentValidator = value;
 				this.PStringValidationStyle.CharacterCasingChanged += MyPropertyChangedHandler;
 				this.PStringValidationStyle.InvalidCharactersChanged += MyPropertyChangedHandler;
 			}
@@ -157,6 +158,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					this.PDateTimeValidationStyle.EntryTypeChanged -= MyPropertyChangedHandler;
 				}
 				this.PDateTimeValidationStyle = value;
+				if (this.PValidationType == ValidationTypes.DateTime) this.MyCurrentValidator = value;
 				this.PDateTimeValidationStyle.DateSeparatorChanged += MyPropertyChangedHandler;
 				this.PDateTimeValidationStyle.FormatTypeChanged += MyPropertyChangedHandler;
 				this.PDateTimeValidationStyle.MaximumChanged += MyPropertyChangedHandler;
@@ -191,6 +193,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					this.PNumericValidationStyle.ThousandSeparatorChanged -= MyPropertyChangedHandler;
 				}
 				this.PNumericValidationStyle = value;
+				if (this.PValidationType == ValidationTypes.Numeric) this.MyCurrentValidator = value;
 				this.PNumericValidationStyle.AllowParenthesessChanged += MyPropertyChangedHandler;
 				this.PNumericValidationStyle.CurrencySymbolChanged += MyPropertyChangedHandler;
 				this.PNumericValidationStyle.DecimalDigitsChanged += MyPropertyChangedHandler;
@@ -222,6 +225,7 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					this.PMaskValidationStyle.PromptCharChanged -= MyPropertyChangedHandler;
 				}
 				this.PMaskValidationStyle = value;
+				if (this.PValidationType == ValidationTypes.Mask) this.MyCurrentValidator = value;
 				this.PMaskValidationStyle.AllowPromptChanged += MyPropertyChangedHandler;
 				this.PMaskValidationStyle.MaskChanged += MyPropertyChangedHandler;
 				this.PMaskValidationStyle.PromptCharChanged += MyPropertyChangedHandler;

@@ -178,5 +178,19 @@ namespace Controls.Tests
                 Assert.Equal("AB", box.Value);
             }
         }
+
+        [Fact]
+        public void AReplacedStyleOfTheActiveTypeTakesOver()
+        {
+            ELEntryBox box = new ELEntryBox();
+            using (new UiHost(box))
+            {
+                StringValidationStyle upper = new StringValidationStyle();
+                upper.CharacterCasing = Draterio.Windows.Forms.EntryLib.v1.CharacterCasing.Upper;
+                box.ValidationStyle.StringValidationStyle = upper;
+                UiHost.Type(Inner(box), "ab");
+                Assert.Equal("AB", Inner(box).Text);
+            }
+        }
     }
 }
