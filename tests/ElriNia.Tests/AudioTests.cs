@@ -84,6 +84,21 @@ namespace ElriNia.Tests
 		}
 
 		[Fact]
+		public void WaveRecorderClosesRightAfterStop()
+		{
+			var recorder = new WaveRecorder(0);
+			RecordingSession session = recorder.Record(file);
+			Thread.Sleep(500);
+			recorder.Stop(session);
+			var closer = new Thread(recorder.Close) { IsBackground = true };
+			closer.Start();
+			Assert.True(closer.Join(5000));
+			Assert.False(session.WaveFile.CanWrite);
+			using (var wave = new WaveStream(file))
+				Assert.InRange(wave.Length, 3600, 8000);
+		}
+
+		[Fact]
 		public void WaveRecorderRecordsAgainAfterClose()
 		{
 			var recorder = new WaveRecorder(0);

@@ -322,7 +322,10 @@ namespace WaveLib
                         if (m_WaveIn != IntPtr.Zero)
                             WaveNative.waveInReset(m_WaveIn);
                         WaitForAllBuffers();
-                        m_Thread.Join();
+                        // The capture thread may wait for this lock in ProcessBuffer; Wait lets
+                        // the lock go, even when Open holds it too, until the thread has ended.
+                        while (!m_Thread.Join(0))
+                            Monitor.Wait(this, 10);
                         FreeBuffers();
                         if (m_WaveIn != IntPtr.Zero)
                             WaveNative.waveInClose(m_WaveIn);
@@ -367,8 +370,9 @@ namespace WaveLib
 
         /// <summary>
         /// Waits for each buffer in ring order, writes it, and requeues it. Once m_Finished is set,
-        /// the waited buffer is neither written nor requeued, so Close finds every buffer returned.
-        /// Any exception ends the thread silently.
+        /// no buffer is requeued, so Close finds every buffer returned, and the waited buffer is
+        /// written only while a stopped session still waits for its last one. Any exception ends
+        /// the thread silently.
         /// </summary>
         private void ThreadProc()
         {
@@ -378,10 +382,11 @@ namespace WaveLib
                 {
                     Advance();
 
-                    if (!m_Finished)
+                    if (!m_Finished || m_closingSess != null)
                     {
                         ProcessBuffer(m_CurrentBuffer.Data, m_CurrentBuffer.BytesRecorded);
-                        m_CurrentBuffer.Record();
+                        if (!m_Finished)
+                            m_CurrentBuffer.Record();
                     }
                 }
             }
