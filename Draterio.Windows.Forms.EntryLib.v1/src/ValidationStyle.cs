@@ -573,9 +573,9 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 					}
 					if (CurrentTextBox.SelectionLength > 0)
 					{
-						// Writing Text sets the contents directly, so KeyPress does not run again
-						// for the substituted character.
-						CurrentTextBox.Text = CurrentTextBox.Text.Remove(CurrentTextBox.SelectionStart, CurrentTextBox.SelectionLength);
+						// Clearing the selection leaves the caret at its start, where the character
+						// goes. Neither write runs KeyPress again for the substituted character.
+						CurrentTextBox.SelectedText = "";
 					}
 					CurrentTextBox.Text = CurrentTextBox.Text.Insert(CurrentTextBox.SelectionStart, "" + MyCurrentChar);
 					CurrentTextBox.SelectionStart = CharPos + 1;

@@ -192,5 +192,20 @@ namespace Controls.Tests
                 Assert.Equal("AB", Inner(box).Text);
             }
         }
+
+        [Fact]
+        public void ACasedKeyReplacesTheSelectionWhereItIs()
+        {
+            ELEntryBox box = new ELEntryBox { Width = 200 };
+            box.ValidationStyle.StringValidationStyle.CharacterCasing = Draterio.Windows.Forms.EntryLib.v1.CharacterCasing.Upper;
+            using (new UiHost(box))
+            {
+                UiHost.Type(Inner(box), "ABCD");
+                Inner(box).Select(1, 2);
+                UiHost.Type(Inner(box), "x");
+                Assert.Equal("AXD", Inner(box).Text);
+                Assert.Equal(2, Inner(box).SelectionStart);
+            }
+        }
     }
 }
