@@ -1016,6 +1016,10 @@ namespace PresenceCommon
                 if (!_SanityChecked)
                 {
                     int i = 0;
+                    if (_FutureEvents is null)
+                    {
+                        _FutureEvents = ArrayList.Synchronized(new ArrayList());
+                    }
                     if (_LastForwardSettings is null)
                     {
                         _LastForwardSettings = new ArrayList();

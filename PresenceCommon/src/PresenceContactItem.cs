@@ -1203,10 +1203,12 @@ namespace PresenceCommon
                 if (item.UniqueID != null)
                     _UniqueID = item.UniqueID;
                 // This pass runs once per instance, and Clone copies the flag. A per-status list
-                // with fewer than 13 slots is rebuilt empty, so its old contents are lost. The
-                // event queue is not touched here.
+                // with fewer than 13 slots is rebuilt empty, so its old contents are lost. A
+                // missing event queue is created empty; a loaded one is kept.
                 if (!_SanityChecked)
                 {
+                    if (_FutureEvents == null)
+                        _FutureEvents = ArrayList.Synchronized(new ArrayList());
                     if (_LastForwardSettings == null)
                         _LastForwardSettings = new ArrayList();
                     if (_LastForwardSettings.Count < 13)

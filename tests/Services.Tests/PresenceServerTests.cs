@@ -94,4 +94,17 @@ public class PresenceServerTests
         Assert.Equal(PresenceStates.OutToLunch, after.PresenceStatus);
         Assert.Empty(after.FutureEvents);
     }
+
+    // A contact built bare (as a saved database without a FutureEvents element loads it) and
+    // merged with its directory entry, as the server's start does, still queues scheduled events.
+    [Fact]
+    public void ABareContactMergedWithItsEntryQueuesScheduledEvents()
+    {
+        var me = new PresenceContactItem();
+        me.UpdateLegacy(new ContactItem(new FullName("Cid", "Tester"), "203"));
+        Assert.Equal(PresenceConstants.MAX_DATE, me.FutureStartTime);
+        DateTime start = DateTime.Now.AddHours(1);
+        me.AddScheduledEvent(new PresenceScheduleItem { Status = PresenceStates.OutToLunch, StartTime = start });
+        Assert.Equal(start, me.FutureStartTime);
+    }
 }
