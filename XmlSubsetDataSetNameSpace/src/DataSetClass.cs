@@ -1690,7 +1690,8 @@ namespace XmlSubsetDataSetNameSpace
             int currentIdx = currentRows - 1;
             DataRow currentRow = table.Rows[currentIdx];
 
-            int id = (int)currentRow["ContactXMLItem_Id"];
+            // A deleted last row keeps its id only in its original version.
+            int id = (int)currentRow["ContactXMLItem_Id", currentRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current];
 
             id++;
 

@@ -119,6 +119,21 @@ public class XmlSubsetTests : IDisposable
         Assert.Contains("NickName=hana;", saved[1]);
     }
 
+    // Delete the newest item of a loaded file, then add one: the new item is added and saved.
+    // The rows are accepted first, as .NET's ReadXml leaves a loaded file (Mono's leaves them added).
+    [Fact]
+    public void AddAfterTheNewestLoadedItemIsDeleted()
+    {
+        xs.AddXMLDataMethod("FullName=Taro;Phone1=111;NickName=taro;");
+        xs.dataSetThreadObject.DataSetObjectGet().DataSetGet().AcceptChanges();
+        Assert.Equal(S.API_RETURN_CODE_DONE, xs.DeleteXMLDataMethod(1));
+        Assert.Equal(S.API_RETURN_CODE_DONE, xs.AddXMLDataMethod("FullName=Jiro;Phone1=333;NickName=jiro;"));
+        Assert.Equal(S.API_RETURN_CODE_DONE, xs.SaveXMLDataMethod());
+        var again = new XmlSubsetClass();
+        Assert.Equal(20, again.SetXMLFileMethod(file));
+        Assert.Single(new XmlSubsetTests(again, file).Collect(true, "FullName", "Jiro"));
+    }
+
     // Create from the template, switch files (the old one is saved first), and delete a file:
     // the active one is refused.
     [Fact]
