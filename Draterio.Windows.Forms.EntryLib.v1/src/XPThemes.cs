@@ -162,8 +162,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				thisPermission.Assert();
 
 				// Only the origins are mapped into device coordinates; width and height keep the
-				// values the RECT constructor took from the rectangles, so a scale or rotation
-				// transform is not applied to the size.
+				// sizes of the rectangles, so a scale or rotation transform is not applied to the
+				// size.
 				Point[] points = new Point[2];
 				points[0] = rect.Location;
 				points[1] = clipRect.Location;
@@ -176,9 +176,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left = points[0].X;
 				paintRect.top  = points[0].Y;
+				paintRect.right = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 				RECT clippingRect = new RECT(clipRect);
 				clippingRect.left = points[1].X;
 				clippingRect.top  = points[1].Y;
+				clippingRect.right = points[1].X + clipRect.Width;
+				clippingRect.bottom = points[1].Y + clipRect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -234,9 +238,13 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left   = points[0].X;
 				paintRect.top    = points[0].Y;
+				paintRect.right  = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 				RECT clippingRect = new RECT(clipRect);
 				clippingRect.left = points[1].X;
 				clippingRect.top  = points[1].Y;
+				clippingRect.right = points[1].X + clipRect.Width;
+				clippingRect.bottom = points[1].Y + clipRect.Height;
 				DTBGOPTS dtbopts = new DTBGOPTS();
 				// The flags are the raw integer value of opts, so XPDrawBgOpts must match the
 				// native DTBG_ values bit for bit.
@@ -297,6 +305,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left   = points[0].X;
 				paintRect.top    = points[0].Y;
+				paintRect.right  = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -358,6 +368,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left   = points[0].X;
 				paintRect.top    = points[0].Y;
+				paintRect.right  = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -411,6 +423,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left   = points[0].X;
 				paintRect.top    = points[0].Y;
+				paintRect.right  = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -464,6 +478,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT paintRect = new RECT(rect);
 				paintRect.left   = points[0].X;
 				paintRect.top    = points[0].Y;
+				paintRect.right  = points[0].X + rect.Width;
+				paintRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -616,6 +632,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -671,6 +689,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -725,6 +745,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -1099,6 +1121,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				MARGINS margins = new MARGINS();
 			
@@ -1196,6 +1220,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -1928,6 +1954,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 
 				// get hdc
 				hdc = graphics.GetHdc();
@@ -2041,6 +2069,8 @@ namespace Draterio.Windows.Forms.EntryLib.v1
 				RECT pxRect = new RECT(rect);
 				pxRect.left   = points[0].X;
 				pxRect.top    = points[0].Y;
+				pxRect.right  = points[0].X + rect.Width;
+				pxRect.bottom = points[0].Y + rect.Height;
 				// The region handle is taken before GetHdc because GetHrgn needs the Graphics,
 				// which is unusable once the hdc is out.
 				IntPtr hRegion = (region == null) ? IntPtr.Zero : region.GetHrgn(graphics);
