@@ -84,6 +84,23 @@ namespace ElriNia.Tests
 		}
 
 		[Fact]
+		public void WaveRecorderKeepsTheAudioBeforeAPause()
+		{
+			var recorder = new WaveRecorder(0);
+			RecordingSession session = recorder.Record(file);
+			Thread.Sleep(1000);
+			recorder.Pause(session);
+			Thread.Sleep(200);
+			recorder.Resume(session);
+			Thread.Sleep(300);
+			recorder.Stop(session);
+			for (int i = 0; i < 50 && session.WaveFile.CanWrite; i++) Thread.Sleep(100);
+			recorder.Close();
+			using (var wave = new WaveStream(file))
+				Assert.InRange(wave.Length, 9000, 16000);   // 1.3 s at 8000 bytes/s
+		}
+
+		[Fact]
 		public void WaveRecorderClosesRightAfterStop()
 		{
 			var recorder = new WaveRecorder(0);

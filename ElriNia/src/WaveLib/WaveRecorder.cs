@@ -243,8 +243,8 @@ namespace WaveLib
                     Console.WriteLine("WaveInStop returned: " + iResult);
                 }
                 catch { }
-                // Until Resume sets a session, captured buffers are counted but written nowhere.
-                m_curSess = null;		// Break link to recording session.
+                // The link stays until the capture thread has written the partly filled buffer
+                // that waveInStop returns; ProcessBuffer breaks it then.
             }
         }
         public void Resume(RecordingSession session)
@@ -256,9 +256,10 @@ namespace WaveLib
                 session.State = RecordState.STARTED;
                 try
                 {
-                    // Input is restarted only if no session was current. Otherwise the running
-                    // session is paused and replaced.
-                    if (m_curSess == null)
+                    // Input is restarted if no session was current, or if the resumed session
+                    // is still linked, waiting for its last buffer from Pause. Otherwise the
+                    // running session is paused and replaced.
+                    if (m_curSess == null || m_curSess == session)
                     {
                         iResult = WaveNative.waveInStart(m_WaveIn);
                     }
@@ -371,8 +372,8 @@ namespace WaveLib
         /// <summary>
         /// Waits for each buffer in ring order, writes it, and requeues it. Once m_Finished is set,
         /// no buffer is requeued, so Close finds every buffer returned, and the waited buffer is
-        /// written only while a stopped session still waits for its last one. Any exception ends
-        /// the thread silently.
+        /// written only while a stopped or paused session still waits for its last one. Any
+        /// exception ends the thread silently.
         /// </summary>
         private void ThreadProc()
         {
@@ -382,7 +383,7 @@ namespace WaveLib
                 {
                     Advance();
 
-                    if (!m_Finished || m_closingSess != null)
+                    if (!m_Finished || m_closingSess != null || m_curSess != null && m_curSess.State == RecordState.PAUSED)
                     {
                         ProcessBuffer(m_CurrentBuffer.Data, m_CurrentBuffer.BytesRecorded);
                         if (!m_Finished)
@@ -456,6 +457,10 @@ namespace WaveLib
                                 m_curSess.WaveFile.Write(cbuf, 0, cbuf.Length);
                             }
                         }
+                        // A paused session has taken the buffer Pause's waveInStop returned. Until
+                        // Resume sets a session, captured buffers are counted but written nowhere.
+                        if (m_curSess.State == RecordState.PAUSED)
+                            m_curSess = null;		// Break link to recording session.
                     }
                     // Counted even when no session receives the buffer.
                     writeCount += 1;
