@@ -65,7 +65,8 @@ namespace ClientCommon.Tests
             handler.Startup("100", "1234");
 
             Assert.True(OnDialog.WaitFor(() => handler.NewMessagesCount == 2));
-            client.Verify(c => c.ShowAlert(global::Constants.NotifyType.VOICEMAIL));
+            // the alert follows the count on the handler's thread
+            Assert.True(OnDialog.WaitFor(() => client.Invocations.Any(i => i.Method.Name == "ShowAlert" && Equals(i.Arguments[0], global::Constants.NotifyType.VOICEMAIL))));
             Assert.True(((IVoiceMail)device).VmIsSignedIn);
             Assert.Equal(new[] { "Day", "Night" }, ((IVoiceMail)device).VmGreetingNames);
 
