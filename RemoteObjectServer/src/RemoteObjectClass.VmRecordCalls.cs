@@ -455,8 +455,8 @@ namespace RemoteObject
 			// file must be assigned on this path as well, because it is an out parameter.
 			file = "";
 			int m_cygRecord_interface_out_args_0 = 0;
-			try { rvResult = m_cygRecord_interface_out_args_0; }
-			finally { EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]); }
+			rvResult = m_cygRecord_interface_out_args_0;
+			EndMethodExclusion(methodsIsStateCygRecord[(int)methodNumbersCygRecord.GetRecordFile]);
 			return;
 		}
 
